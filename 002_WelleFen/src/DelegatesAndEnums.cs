@@ -1,0 +1,134 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Windows.Forms;
+
+namespace WelleFen
+{
+	/// [public delegates]
+	public delegate void VoidDelegate();
+	/// <summary>
+	/// Shared callback signatures used across the application.
+	/// </summary>
+	public delegate void IntDelegate(int i);
+	public delegate void StringDelegate(string t);
+	public delegate void TotalChangedEventHandler(object sender, TotalChangedEventArgs args);
+	public delegate void LogonEventHandler(
+		object sender,
+		LogonEventArgs e);
+	public delegate void LogoffEventHandler(
+		object sender,
+		LogoffEventArgs e);
+	public delegate void IntEventHandler(object sender, IntEventArgs e);
+	public delegate void DateStringArrayEventHandler(object sender, DateStringArrayEventArgs e);
+	public delegate void BoolEventHandler(object sender, BoolEventArgs e);
+	public delegate void BoolDelegate(bool f);
+	public delegate void ObjectDelegate(object o);
+    public delegate bool ObjectDelegateReturnBool(object o);
+	public delegate string StringReturnStringDelegate(string t);
+	public delegate int VoidReturnIntDelegate();
+	public delegate NullableInt VoidReturnNullableIntDelegate();
+	public delegate bool IntReturnBoolDelegate(int i);
+	public delegate NullableInt BoolReturnNullableIntDelegate(bool f);
+	public delegate object ObjectDelegateReturnObject(object o);
+	public delegate object VoidReturnObjectDelegate();
+	public delegate string ReturnStringDelegate();
+	public delegate void SqlTransactionDelegate(SqlTransaction t);
+	public delegate void SqlTransactionIntDelegate(SqlTransaction transaction,int i);
+	public delegate void SqlTransactionIntStringDelegate(SqlTransaction transaction,int i,string t);
+	public delegate int SqlTransactionStringReturnIntDelegate(SqlTransaction transaction,string t);
+	public delegate void SqlConnectionDelegate(SqlConnection openConnection);
+	public delegate string SqlExceptionReturnStringDelegate(SqlException e);
+	public delegate void SqlConnectionIntStringDelegate(SqlConnection openConnection,int i,string t);
+	public delegate string SqlConnectionIntReturnStringDelegate(SqlConnection c,int i);
+	public delegate void SqlConnectionIntNullableIntDelegate(SqlConnection c,int i,NullableInt j);
+	public delegate int SqlConnectionStringReturnIntDelegate(SqlConnection openConnection,string t);
+	public delegate void SqlConnectionIntDelegate(SqlConnection openConnection,int i);
+	public delegate IListItem[] SqlConnectionReturnIListItemsDelegate(SqlConnection openConnection);
+	public delegate IListItem[] SqlConnectionDelegateReturnListItemsDelegate(SqlConnection openConnection);
+	public delegate IListItem[] SqlConnectionIntDelegateReturnListItemsDelegate(SqlConnection openConnection,int i);
+	public delegate DataTable ReturnDataTableDelegate();
+	public delegate bool ReturnBoolDelegate();
+	public delegate bool IListItemReturnBoolDelegate(IListItem item);
+	public delegate DateTime ReturnDateTimeDelegate();
+	public delegate decimal DecimalDelegate(decimal d);
+	public delegate void DataRowDelegate(DataRow r);
+	internal delegate void CurrencyManagerIntDelegate(CurrencyManager dataSource,int rowNum);
+	/// <summary>
+	/// Flag values are shared across these enums, so Write is 2 and Create is 4 in each, and a
+	/// value can be cast between them without remapping.
+	/// </summary>
+	[Flags]
+	public enum ReadWriteEnum
+	{
+		Read = 0x00000001,
+		Write = 0x00000002
+	}
+	[Flags]
+	public enum WriteCreateDeleteEnum
+	{
+		Write = 0x00000002,
+		Create = 0x00000004,
+		Delete = 0x00000008
+	}
+	[Flags]
+	public enum CreateDeleteEnum
+	{
+		Create = 0x00000004,
+		Delete = 0x00000008
+	}
+	[Flags]
+	public enum ReadWriteCreateDeleteEnum
+	{
+		Read = 0x00000001,
+		Write = 0x00000002,
+		Create = 0x00000004,
+		Delete = 0x00000008
+	}
+	public enum SaveChangesResult
+	{
+		Drop,
+		Save,
+		Cancel
+	}
+	public enum DateFormat
+	{
+		List,
+		Short,
+	}
+	public enum HoursDaysFormat
+	{
+		/// <summary>
+		/// Values start at 1; AppendLabel is 8, a separate bit from the 1 to 6 range.
+		/// </summary>
+		Normal0=1,
+		Blank0=2,
+		SingleDigit0=3,
+		SpaceFor0=4,
+		NBSPFor0=5,
+		None0=6,
+		AppendLabel=8,
+	}
+	public enum CellBehaviorEnum
+	{
+		ReadWrite,
+		IgnoreEdit,
+		ReadDenyWrite,
+	}
+	public enum DataGridHTMLRenderFunctionEnum
+	{
+		EntireTable,
+		BodyOnly,
+		BareBonesEntireTable,
+	}
+	public enum MonthDayFormatEnum
+	{
+		MMminusdd=0,
+		Mminusd=1,
+		MMMd=2,
+		MMMMd=3,
+		MMdd=4,
+		MMslashdd=5,
+		Mslashd=6,
+	}
+}

@@ -1,0 +1,15 @@
+namespace WelleFen
+{
+	/// <summary>
+	/// Values 1 to 5 choose how zero is shown; AppendHrs is a separate bit OR-ed onto one of them.
+	/// </summary>
+	public enum HoursFormat
+	{
+		Normal0 = 1,
+		Blank0 = 2,
+		SingleDigit0 = 3,
+		SpaceFor0 = 4,
+		NBSPFor0 = 5,
+		AppendHrs = 8
+	}
+}

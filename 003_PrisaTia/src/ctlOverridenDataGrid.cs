@@ -1,0 +1,173 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+using WelleFen;
+
+namespace PrisaTia
+{
+	/// <summary>
+	/// This class allows us to scroll using the keypad through readonly cells
+	/// </summary>
+	public class ctlOverridenDataGrid : DataGrid
+	{
+		private const int WM_KEYDOWN = 0x0100;
+
+		public WelleFen.VoidDelegate InterceptDeleteKey;
+
+		protected override void OnKeyUp(KeyEventArgs e)
+		{
+			//This traps for Tab and Shift-tab
+			try
+			{
+				// Shift-Tab must be tested first, because the plain Tab test also matches when
+				// Shift is held.
+				if(e.Shift && e.KeyCode == Keys.Tab)
+				{
+					SkipROCells(-1);		
+				}
+				else if(e.KeyCode == Keys.Tab)
+				{
+					SkipROCells(1);
+				}
+			}
+			catch
+			{
+				//we want to suppresss this as we don't know the number of grid columns
+				//and get an index out of range exception when we first try to show the grid
+			}
+			// Skipping runs on key up, so it acts on the cell the grid has already moved to.
+			base.OnKeyUp (e);
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown (e);
+		}
+
+		//This function checks to see if the current cell is readonly
+		//and skips it if so
+		//This has some flakiness when there aer several cells on the same
+		//row that are readonly.  As it determines if it should skip
+		//before processing the key, only one pass through can be made
+		//so we only skip past one cell
+		private void SkipROCells(int iIncrement)
+		{
+			//the table style is ready actively.  We need to bang on the grid
+			//to figure out how many columns there are
+			GridColumnStylesCollection colcol = this.TableStyles[0].GridColumnStyles;
+			
+			//current cell contains column and row
+			int iCol = this.CurrentCell.ColumnNumber;
+			int iRow = this.CurrentCell.RowNumber;
+			
+			//This means that we have gone from the below control to the grid
+			if(iCol < 0)
+			{
+				// The first row has no earlier row, so start at column 0.
+				if(iRow == 0)
+					iCol = 0;
+				else
+				{
+					iCol = colcol.Count-1;
+					iRow = iRow - 1;
+				}
+			}
+			//this indicates that we went from the last column to the next row
+			else if(iCol >= colcol.Count)
+			{
+				// With 5 columns, column 5 becomes column 0 of the next row.
+				iCol = 0;
+				iRow = iRow + 1;
+			}
+			
+			if(colcol[iCol].ReadOnly == true)
+			{
+				int iNewCol = iCol;
+				int iNewRow = iRow;
+				bool bSorted = false;
+				//We want to skip past the current cell
+				for(; iNewCol < colcol.Count && iNewCol>=0 && colcol[iNewCol].ReadOnly == true; 
+					iNewCol = iNewCol + iIncrement)
+				{
+					bSorted = true;
+				}
+				
+				if(bSorted)
+				{
+					//The first time this tab is hit we want to skip ahead
+					//if this is hit when moving forward through the grid
+					//we want to move forward to the next row
+					if(iNewCol >= colcol.Count)
+					{
+						iNewRow = iRow + 1;
+						iNewCol = 0;
+						for(; iNewCol < colcol.Count && iNewCol >= 0 &&
+							colcol[iNewCol].ReadOnly == true; iNewCol = iNewCol + iIncrement)
+						{
+						
+						}
+					}
+					//This case is when we are going backward through the grid
+					else if(iNewCol < 0)
+					{
+						iRow = iRow - 1;
+						iNewCol = colcol.Count-1;
+						for(; iNewCol < colcol.Count && iNewCol >= 0 && 
+							colcol[iNewCol].ReadOnly == true; iNewCol = iNewCol + iIncrement)
+						{
+				
+						}
+					}
+
+					//if they do a shift-tab to the first column and the 
+					//like then we need to leave them there
+					if(iNewCol < 0 || iNewCol >= colcol.Count)
+					{	
+						// The scan left the column range without finding an editable cell, so stay
+						// on the cell it started from.
+						iNewCol = iCol;
+						iNewRow = iRow;
+					}
+
+					this.CurrentCell = new DataGridCell(iNewRow, iNewCol);
+				}
+			}			
+		}
+
+		private void InitializeComponent()
+		{
+			((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this)).EndInit();
+		}
+
+
+		public override bool PreProcessMessage(ref Message msg)
+		{
+			//This is the winform equivalent of trapping the delete key
+			//down event to override default behavior
+			//The primary use for this right now is intercepting a delete of a record
+			Keys key = ((Keys)((int)msg.WParam) & Keys.KeyCode);
+			if((msg.Msg == WM_KEYDOWN) && (key == Keys.Delete))
+			{
+				// Without a handler, Delete falls through to the grid's default behavior.
+				if(InterceptDeleteKey != null)
+				{
+					try
+					{
+						InterceptDeleteKey();
+					}
+					catch(Exception ex)
+					{
+						// Handler errors go to the application's thread-exception handling rather
+						// than escaping message preprocessing.
+						Application.OnThreadException(ex);
+					}
+					// Returning true marks the message handled, so the grid's own Delete handling
+					// never runs, even when the handler throws.
+					return true;
+				}
+			}
+			return base.PreProcessMessage (ref msg);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using System.Data.SqlClient;
+
+using WelleFen;
+
+namespace WellaRia
+{
+}

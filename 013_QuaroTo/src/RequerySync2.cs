@@ -1,0 +1,32 @@
+using System;
+using System.Collections;
+
+namespace QuaroTo
+{
+    public partial class RequerySync2
+    {
+        private ArrayList m_oSync2 = new ArrayList();
+
+        public RequerySync2() { }
+
+        public void Subscribe(WelleFen.ObjectDelegate fnRequery)
+        {
+            if (!m_oSync2.Contains(fnRequery))
+                m_oSync2.Add(fnRequery);
+        }
+
+        public void Unsubscribe(WelleFen.ObjectDelegate fnRequery)
+        {
+            if (m_oSync2.Contains(fnRequery))
+                m_oSync2.Remove(fnRequery);
+        }
+
+        /// <summary>
+        /// A null delegate means no subscriber is left out of the notification.
+        /// </summary>
+        public void Requery(Object arg)
+        {
+            Requery((WelleFen.ObjectDelegate)null, arg);
+        }
+    }
+}

@@ -1,0 +1,1794 @@
+using System;
+using System.Windows.Forms;
+using PrisaTia;
+using WelleFen;
+using WellaRia;
+using System.Collections;
+
+namespace ApexPeopleGridCtls
+{
+	/// <summary>
+	/// Builds the cell values of one row of the people grid.
+	/// </summary>
+	public class PeopleGridRow
+	{
+		/// <summary>
+		/// Shown when a user tries to write to a locked cell. Every method sets this text for cells
+		/// of a person the rule applies to, whatever the permission bits are.
+		/// </summary>
+		string m_tNoPermission = "You do not have permission to edit this cell.";
+		/// <summary>
+		/// Shown instead of the no-permission text when the person's RoleMask excludes them from
+		/// the column. The user's rights are not the cause in that case.
+		/// </summary>
+		string tNotApplicable = "The information in this cell does not apply to the current person.";
+		/// <summary>
+		/// NullText for cells that do not apply to the person. AddColumn_Terminated also uses the
+		/// same literal for an owned person with read rights, so the text alone does not show which
+		/// case applies.
+		/// </summary>
+		string tNullTextForNotApplicable = "<Not Applicable>";
+
+		/// <summary>
+		/// Cells are only ever appended, never removed. Building a second person's row with the
+		/// same instance keeps the first person's cells in front of the new ones.
+		/// </summary>
+		public ArrayList ColumnValues = new ArrayList();
+		public PersonRow CurrentPersonRow;
+		
+		public void AddColumn_Title()
+		{
+			// Only the write bit decides editing. A mask that has the read bit but no write bit
+			// gives AllowNone. These columns have no role check and no NullText, so they are never
+			// marked not applicable.
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			// ColumnID values such as 1 here identify the column the cell belongs to. Each method
+			// uses its own number, and any two cells that share a number would address the same
+			// column.
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 1;
+			// When there is no Work record the cell gets DBNull rather than null. Otherwise Work
+			// is cast to Person to reach the field.
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Title;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_FirstName()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 2;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).FirstName;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_MiddleName()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 3;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).MiddleName;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_LastName()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 4;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).LastName;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+		
+		public void AddColumn_Suffix()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 5;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Suffix;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+		
+		public void AddColumn_Credentials()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 84;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Credentials;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		
+		public void AddColumn_PayGrade()
+		{
+			// Pay grade is governed by OrgPermissionMask, not CompensationPermissionMask. It has
+			// no role check, so every person gets either an editable or a locked cell.
+			bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 100;
+			tempColumn.Value = CurrentPersonRow.Compensation == null ? System.DBNull.Value : (object)CurrentPersonRow.Compensation.PayGrade;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_PayStep()
+		{
+			// Uses the same organization mask and null handling as pay grade, with ColumnID 101.
+			bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 101;
+			tempColumn.Value = CurrentPersonRow.Compensation == null ? System.DBNull.Value : (object)CurrentPersonRow.Compensation.PayStep;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_DOH()
+		{
+			bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 102;
+			// The hire date is turned into a short date string here. The text "<Unspecified>" is
+			// passed to the formatter for an unset date, so the cell holds text rather than a date
+			// value.
+			tempColumn.Value = CurrentPersonRow.Org == null ? System.DBNull.Value : (object)CurrentPersonRow.Org.DOH.ToShortDateString("<Unspecified>");
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Sex()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 6;
+			// The column is typed bool, but the value stored is the integer 1 for Male and 0
+			// otherwise, or DBNull when there is no Work record.
+			tempColumn.Type = typeof(bool);
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (((Person) CurrentPersonRow.Work).Male ? (object)1 : (object)0);
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			 
+			ColumnValues.Add(tempColumn);
+
+		}		
+
+		public void AddColumn_WorkEmail()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 7;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkEmail;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;			
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_ExtendedWorkPhone()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 83;
+			// FullWorkPhone is read from Work without a cast to Person, unlike the other work
+			// fields.
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.FullWorkPhone;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+		
+		public void AddColumn_FITExemptions()
+		{
+			// Exemptions are governed by PayStepPermissionMask and read from the PayStep record. A
+			// missing PayStep gives DBNull.
+			bool allowEdit = (CurrentPersonRow.PayStepPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 1019;
+			tempColumn.Value = CurrentPersonRow.PayStep == null ? System.DBNull.Value : (object)CurrentPersonRow.PayStep.FITExemptions;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_WorkPhoneNote()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 10;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkPhoneNote;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		
+		public void AddColumn_WorkFax()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 11;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkFax;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+		}
+		
+		public void AddColumn_WorkPhone()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 8;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkPhone;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_WorkPhoneExtension()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 9;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Extension;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_TollFreePhone()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 12;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).TollFreePhone;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_MobilePhone()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 13;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).MobilePhone;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);			
+		}
+
+		public void AddColumn_HomeOfficePhone()
+		{
+			// Editing is decided by HomePermissionMask, while the value is read from the Work
+			// record.
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 14;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).HomeOfficePhone;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Pager()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 15;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Pager;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);						
+		}
+
+
+		public void AddColumn_Note()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 16;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Note;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_WorkAddress() 
+		{		
+			
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+								
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 17;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkAddress;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+			
+
+
+		}
+		
+		public void AddColumn_WorkAddress2() 
+		{
+			
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			 	
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 18;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkAddress2;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+			
+
+		}
+		
+		public void AddColumn_WorkCity() 
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 19;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkCity;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+			
+		}
+		
+		
+		public void AddColumn_WorkState() 
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 20;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkState;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+			
+		}
+
+
+		public void AddColumn_WorkZip() 
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 21;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkZip;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);
+			
+		}
+
+
+		public void AddColumn_WorkCountry() 
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+			
+					
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 22;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkCountry;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);	
+			
+		}
+
+
+		public void AddColumn_HomeEmail()
+		{
+			// Home fields use HomePermissionMask and the Home record. A missing Home record gives
+			// DBNull.
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 23;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.HomeEmail;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);					
+		}
+		
+
+		public void AddColumn_HomePhone()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 24;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.HomePhone;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;			
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+
+		public void AddColumn_HomeFax()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 25;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.HomeFax;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+		
+		public void AddColumn_ExtendedHomeAddress()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 1027;
+			// The value is whatever GetExtendedAddress returns for the Home record cast to
+			// PersonAddress. The cell has ColumnID 1027, which sits outside the low-numbered
+			// block.
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).GetExtendedAddress();
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+		
+		public void AddColumn_ExtendedWorkAddress()
+		{
+			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 1028;
+			// FullWorkAddress is read from Work without a cast to Person.
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.FullWorkAddress;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+
+		public void AddColumn_HomeAddress()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 26;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).Address;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+		
+		public void AddColumn_HomeAddress2()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 27;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).Address2;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
+			ColumnValues.Add(tempColumn);			
+		}
+		
+		public void AddColumn_HomeCity()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 28;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).City;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+		
+		public void AddColumn_HomeState()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 29;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).State;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+
+		public void AddColumn_HomeZip()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 30;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).Zip;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+
+		public void AddColumn_HomeCountry()
+		{
+			bool allowEdit = (CurrentPersonRow.HomePermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 31;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).Country;
+			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+			ColumnValues.Add(tempColumn);						
+		}
+
+
+		public void AddColumn_Race() 
+		{
+			bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+			bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    // Either role bit is enough. A RoleMask with only Self set, or only Employee set,
+		    // counts as owned. Columns that test Employee alone treat a Self-only person as not
+		    // applicable.
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 32;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).RaceID;
+			// A person outside both roles always gets AllowNourishment, whatever the permission
+			// bits. Only owned people are switched between AllowAll and AllowNone by the write
+			// bit.
+			tempColumn.Behavior = isOwnedPerson ? (allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone) : CellBehaviorEnum.AllowNourishment;
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				// With read rights an empty value shows "<Unspecified>". Without them the helper's
+				// no-permission text is shown instead, so the user cannot tell an empty field from
+				// a hidden one.
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		// Read Only
+		public void AddColumn_InOutLastUpdated()
+		{
+		    // Read rights only pick the NullText for owned people. This column never becomes
+		    // editable.
+		    bool allowView = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    // Only the Employee bit counts here, so a Self-only person gets the not-applicable
+		    // texts.
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 107;
+			// Typed NullableInt. The stored value is LastUpdated or DBNull.
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.LastUpdated;
+			// This column is AllowNourishment for every person, whatever the permissions. No write
+			// right is read, so only the message and NullText depend on role and read rights.
+			tempColumn.Behavior = CellBehaviorEnum.AllowNourishment; // Read Only
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_InOutReturn()
+		{
+		    bool allowEdit = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 106;
+			tempColumn.Type = typeof(NullableDate);
+			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)((EmployeeInOutStatus)CurrentPersonRow.InOut).Returning;
+			// Behavior and the texts are chosen by two separate tests on the same flag. Both
+			// branches must stay in step so that a non-owned cell never carries the no-permission
+			// message.
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_InOutComment()
+		{
+		    bool allowEdit = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 105;
+			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)((EmployeeInOutStatus)CurrentPersonRow.InOut).Comment;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_InOutStatusID()
+		{
+		    bool allowEdit = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 104;
+			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)((EmployeeInOutStatus)CurrentPersonRow.InOut).StatusID;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_EmployeeNumber()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    // Owned means the Self or the Employee bit is set, as for the other personal-detail
+		    // columns.
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 61;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).EmployeeNumber;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_PIDCardNumber()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 1060;
+			// The card number comes from the Terminal record cast to TerminalEmployee. A missing
+			// Terminal record gives DBNull.
+			tempColumn.Value = CurrentPersonRow.Terminal == null ? DBNull.Value : (object)((TerminalEmployee)CurrentPersonRow.Terminal).PIDCardNumber;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_SSN()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 33;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).SSN;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		
+		public void AddColumn_DOB()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 34;
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).DOB;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_DriverLicense()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 35;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).DriverLicense;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_DriverLicenseExpires()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 36;
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).DriverLicenseExpires.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_DriverInsuranceExpires() 
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 37;
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).InsuranceExpires.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		
+		public void AddColumn_Spouse()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 39;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Spouse;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Children()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 40;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Children;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_MaritalStatus()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 41;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).MaritalStatusID;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Smoker()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 42;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Smoker;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Disabled()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 43;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Disabled;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_I9Status()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 44;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).I9StatusID;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		
+		public void AddColumn_RenewI9Status()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 45;
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).RenewI9Status.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_CountryOfCitizenship()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 46;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).CountryOfCitizenship;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Visa()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 47;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Visa;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_VisaExpires()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 48;
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).VisaExpires.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Passport()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 49;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Passport;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_PassportExpires()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & (SecurityRoles.Self | SecurityRoles.Employee)) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 50;
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).PassportExpires.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Shift()
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    // Shift edits use PersonalPermissionMask, but ownership needs the Employee bit, so a
+		    // Self-only person sees the not-applicable texts here.
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 51;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).ShiftID;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Manager()
+		{
+		    bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 52;
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).ManagerID;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				// An owned person with read rights and no manager shows "<None>" instead of
+				// "<Unspecified>".
+				tempColumn.NullText = (allowView ? "<None>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Division()
+		{
+		    bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 53;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).DivisionID;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Location()
+		{
+		    bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 54;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).LocationID;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Department()
+		{
+		    bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 55;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).DepartmentID;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+
+		
+		public void AddColumn_CurrentPosition() 
+		{
+		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 56;
+			tempColumn.Type = typeof(NullableInt);
+			// There are two levels of absence. A missing Org record and a null LastPositionID both
+			// give DBNull. A position object is stored only when the ID is set, so the NullText
+			// "<To Be Determined>" appears for a person who has an Org record but no position.
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (CurrentPersonRow.Org.LastPositionID.IsNull ? DBNull.Value : (object)CurrentPersonRow.Org.LastPosition);
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<To Be Determined>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+
+		public void AddColumn_SeniorityBegins()
+		{
+		    bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 58;
+			// Typed int. The value is SeniorityBegins from the Org record, or DBNull when that
+			// record is missing.
+			tempColumn.Type = typeof(int);
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).SeniorityBegins;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Terminated()
+		{
+		    bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 60;
+			tempColumn.Type = typeof(NullableInt);
+			// Read from the Termination record cast to EmployeeTermination2. A missing record
+			// gives DBNull, which shows "<Not Applicable>" to an owned person with read rights.
+			tempColumn.Value = CurrentPersonRow.Termination == null ? DBNull.Value : (object)((EmployeeTermination2)CurrentPersonRow.Termination).Terminated;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Not Applicable>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+		
+
+		public void AddColumn_Account()
+	    {
+	        // Account edits follow AccountPermissionMask. The value comes from SecurityAccount,
+	        // and a missing account gives DBNull.
+	        bool allowEdit = (CurrentPersonRow.AccountPermissionMask & SecurityPermissions.WritePermission) != 0;
+	        bool allowView = (CurrentPersonRow.AccountPermissionMask & SecurityPermissions.ReadPermission) != 0;
+	        bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+	        var tempColumn = new PossibleReadOnlyCell();
+	        tempColumn.RowID = CurrentPersonRow.PersonID;
+	        tempColumn.ColumnID = 59;
+	        tempColumn.Value = CurrentPersonRow.SecurityAccount == null ? DBNull.Value : (object)CurrentPersonRow.SecurityAccount.Account;
+	        if (isOwnedPerson) {
+	            tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+	        } else {
+	            tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+	        }
+	        if (isOwnedPerson) {
+	            tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+	            tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+	        } else {
+	            tempColumn.MessageOnWriteAttempt = tNotApplicable;
+	            tempColumn.NullText = tNullTextForNotApplicable;
+	        }
+	        ColumnValues.Add(tempColumn);
+	    }
+
+		public void AddColumn_NextPerformanceReview()
+		{
+		    // Review columns use ReviewPermissionMask for both editing and the NullText choice.
+		    bool allowEdit = (CurrentPersonRow.ReviewPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.ReviewPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 62;
+			tempColumn.Type = typeof(NullableInt);
+			tempColumn.Value = CurrentPersonRow.Review == null ? DBNull.Value : (object)((EmployeeReviewInfo)CurrentPersonRow.Review).NextPerformanceReview.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		
+		public void AddColumn_LastPerformanceReview() 
+		{
+		    bool allowEdit = (CurrentPersonRow.ReviewPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.ReviewPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 63;
+			// Formatted like the hire date, so the cell value is a string. "<Unspecified>" is
+			// handed to the formatter for an unset date.
+			tempColumn.Value = CurrentPersonRow.Review == null ? DBNull.Value : (object)CurrentPersonRow.Review.LastPerformanceReview.ToShortDateString("<Unspecified>");
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+		
+		public void AddColumn_PositionStatus() 
+		{
+		    // Position and employment status use CompensationPermissionMask, while pay grade and
+		    // pay step use the organization mask.
+		    bool allowEdit = (CurrentPersonRow.CompensationPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.CompensationPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 1035;
+			tempColumn.Value = CurrentPersonRow.Compensation == null ? DBNull.Value : (object)CurrentPersonRow.Compensation.PositionStatus;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);			
+		}
+		
+		public void AddColumn_EmploymentStatus() 
+		{
+		    bool allowEdit = (CurrentPersonRow.CompensationPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.CompensationPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 1034;
+			tempColumn.Value = CurrentPersonRow.Compensation == null ? DBNull.Value : (object)CurrentPersonRow.Compensation.EmploymentStatus;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);			
+		}
+
+		public void AddColumn_AnnualizedPay() 
+		{
+		    bool allowEdit = (CurrentPersonRow.CompensationPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.CompensationPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 64;
+			// The cell holds a formatted string, not a number. For example, 52000 becomes
+			// "52000.00" and 18.5 becomes "18.50". Whenever Compensation exists the value is never
+			// DBNull, so "<No Compensation>" can only appear when the Compensation record itself
+			// is missing.
+			tempColumn.Value = CurrentPersonRow.Compensation == null ? DBNull.Value : (object)CurrentPersonRow.Compensation.AnnualizedCompensation.ToString("0.00");
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<No Compensation>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+		
+		
+		public void AddColumn_HourlyPay()
+		{
+		    bool allowEdit = (CurrentPersonRow.CompensationPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.CompensationPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 103;
+			// Formatted the same way as the annualized pay. An hourly rate of 18.5 is stored as
+			// "18.50".
+			tempColumn.Value = CurrentPersonRow.Compensation == null ? DBNull.Value : (object)CurrentPersonRow.Compensation.HourlyCompensation.ToString("0.00");
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<No Compensation>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_SuccessorsNames()
+		{
+		    // Successor columns use SuccessorPermissionMask. The "succeeds" columns use the
+		    // separate SucceedsPermissionMask, so their rights can differ.
+		    bool allowEdit = (CurrentPersonRow.SuccessorPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.SuccessorPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+			
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 67;
+			// Read straight from the row with no null check on a related record, unlike the other
+			// columns. The cell value is whatever SuccessorNames.Value holds.
+			tempColumn.Value = CurrentPersonRow.SuccessorNames.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				// An empty successor list shows "<None>" to an owned person with read rights.
+				tempColumn.NullText = (allowView ? "<None>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+		
+		public void AddColumn_SuccessorsInitials()
+		{
+		    bool allowEdit = (CurrentPersonRow.SuccessorPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.SuccessorPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 68;
+			// Same direct read as the successor names.
+			tempColumn.Value = CurrentPersonRow.SuccessorInitials.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<None>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+		
+		public void AddColumn_SucceedsNames()
+		{
+		    bool allowEdit = (CurrentPersonRow.SucceedsPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.SucceedsPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+			
+		 	PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 69;
+			// Same direct read as the successor names.
+			tempColumn.Value = CurrentPersonRow.SucceedsNames.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<None>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+		
+		public void AddColumn_SucceedsInitials() 
+		{
+		    bool allowEdit = (CurrentPersonRow.SucceedsPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.SucceedsPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			var tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 70;
+			// Same direct read as the successor names.
+			tempColumn.Value = CurrentPersonRow.SucceedsInitials.Value;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<None>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumn_Active()
+		{
+		    bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
+
+			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+			tempColumn.RowID = CurrentPersonRow.PersonID;
+			tempColumn.ColumnID = 71;
+			// ActiveEmployee is read from the Org record cast to EmployeeOrg. A missing record
+			// gives DBNull and the "<Unspecified>" text for an owned reader.
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).ActiveEmployee;
+			if (isOwnedPerson) {
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+			}else {
+				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+			}
+			if (isOwnedPerson) {
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
+			}else {
+				tempColumn.MessageOnWriteAttempt = tNotApplicable;
+				tempColumn.NullText = tNullTextForNotApplicable;
+			}
+			ColumnValues.Add(tempColumn);
+		}
+
+		public void AddColumns_CustomFields()
+		{
+		    // Only the write bit is tested for custom fields. There is no role check and no
+		    // NullText, so these cells are never marked not applicable.
+		    bool allowEdit = (CurrentPersonRow.CustomFieldsPermissionMask & SecurityPermissions.WritePermission) != 0;
+
+			// Adds one cell per entry of CustomFieldTextArray in array order. An empty array adds
+			// no cells. All of the cells share a single write check.
+			for(int i = 0; i < CurrentPersonRow.CustomFieldTextArray.Length; i++) {
+				PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
+				tempColumn.RowID = CurrentPersonRow.PersonID;
+				// The custom cells carry no column identity. They are placed only by their
+				// position after the cells already appended.
+				tempColumn.ColumnID = -1; // Special value which means "don't use ColumnID", since these aren't stored in the DataTable.
+				tempColumn.Value = CurrentPersonRow.CustomFieldTextArray[i];
+				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
+				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
+				ColumnValues.Add(tempColumn);
+			}
+		}
+		
+	}
+}
