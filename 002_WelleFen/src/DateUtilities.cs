@@ -504,5 +504,11 @@ namespace WelleFen
         {
             GetDateMinusPlusMonths(months, months, out start, out stop);
         }
+
+        public static void GetDateMinusPlusMonths(int monthsBack, int monthsAhead, out DateTime start, out DateTime stop)
+        {
+            start = DateTime.Today.AddMonths(-monthsBack);
+            stop = DateTime.Today.AddMonths(monthsAhead);
+        }
     }
 }

@@ -83,23 +83,29 @@ namespace WelleFen
 		Read = 0x00000001,
 		Write = 0x00000002,
 		Create = 0x00000004,
-		Delete = 0x00000008
+		Delete = 0x00000008,
+		Denied = 0,
+		All = Read | Write | Create | Delete
 	}
 	public enum SaveChangesResult
 	{
 		Drop,
 		Save,
-		Cancel
+		Cancel,
+		DontSave = Drop
 	}
 	public enum DateFormat
 	{
 		List,
 		Short,
+		SQL,
+		MSSQL = SQL,
+		DateNext = Short,
 	}
 	public enum HoursDaysFormat
 	{
 		/// <summary>
-		/// Values start at 1; AppendLabel is 8, a separate bit from the 1 to 6 range.
+		/// Values start at 1; AppendLabel is 8, a separate bit from the 1 to 7 range.
 		/// </summary>
 		Normal0=1,
 		Blank0=2,
@@ -107,6 +113,7 @@ namespace WelleFen
 		SpaceFor0=4,
 		NBSPFor0=5,
 		None0=6,
+		Blank0CountPunc=7,
 		AppendLabel=8,
 	}
 	public enum CellBehaviorEnum
@@ -114,6 +121,15 @@ namespace WelleFen
 		ReadWrite,
 		IgnoreEdit,
 		ReadDenyWrite,
+		// The grid column styles name the same three behaviours after what each does to an edit.
+		ChangeIfContainingRecordUnlocked = ReadWrite,
+		ReadOnly = IgnoreEdit,
+		NotApplicable = IgnoreEdit,
+		DisplayOnly = IgnoreEdit,
+		ReadOnlyWarning = ReadDenyWrite,
+		ReadOnlyWithMessage = ReadDenyWrite,
+		SoundWarningOnChange = ReadDenyWrite,
+		IsReadOnly = ReadDenyWrite,
 	}
 	public enum DataGridHTMLRenderFunctionEnum
 	{

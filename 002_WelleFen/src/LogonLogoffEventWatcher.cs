@@ -15,6 +15,12 @@ namespace WelleFen
         public int EventCode;
         public DateTime Time = DateTime.MinValue;
         public Exception Exception = null;
+
+        // WMI gives times in the CIM DATETIME form (yyyymmddHHMMSS.mmmmmm+UUU).
+        public void SetTimeFromEventTime(string eventTime)
+        {
+            Time = ManagementDateTimeConverter.ToDateTime(eventTime);
+        }
     }
     public class LogonEventArgs : LogoffEventArgs
     {

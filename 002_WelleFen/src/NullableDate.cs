@@ -36,6 +36,10 @@ namespace WelleFen {
             info.AddValue("D", D);
             info.AddValue("IsNull", IsNull);
         }
+        protected NullableDate(SerializationInfo info, StreamingContext context) {
+            D = info.GetDateTime("D");
+            IsNull = info.GetBoolean("IsNull");
+        }
         /// <summary>
         /// Start of the previous month at midnight. It falls back to MinValue in year 1, month 1.
         /// </summary>
@@ -993,6 +997,11 @@ namespace WelleFen {
         
         public static void GetDateMinusPlusMonths(int months, out DateTime start, out DateTime stop) {
             GetDateMinusPlusMonths(months, months, out start, out stop);
+        }
+
+        public static void GetDateMinusPlusMonths(int monthsBack, int monthsAhead, out DateTime start, out DateTime stop) {
+            start = DateTime.Today.AddMonths(-monthsBack);
+            stop = DateTime.Today.AddMonths(monthsAhead);
         }
     }
 }

@@ -764,15 +764,15 @@ namespace WelleFen
 		{
 			FillOptionsForSelect(html, items, key, null, null);
 		}
-		public static void FillOptionsForSelect(ListItemCollection selectItems, IListItem[] items, NullableInt key)
+		public static void FillOptionsForSelect(System.Web.UI.WebControls.ListItemCollection selectItems, IListItem[] items, NullableInt key)
 		{
 			FillOptionsForSelect(selectItems, items, key, null, null);
 		}
-		public static void FillOptionsForSelect(ListItemCollection selectItems, IListItem[] items, NullableInt key, string noneKey, string noneText)
+		public static void FillOptionsForSelect(System.Web.UI.WebControls.ListItemCollection selectItems, IListItem[] items, NullableInt key, string noneKey, string noneText)
 		{
 			if (noneText != null)
 			{
-				ListItem li = new ListItem(noneText, noneKey);
+				System.Web.UI.WebControls.ListItem li = new System.Web.UI.WebControls.ListItem(noneText, noneKey);
 				// The none entry is selected only when key is null, so at most one of it and the
 				// matching item is selected.
 				li.Selected = key.IsNull;
@@ -780,7 +780,7 @@ namespace WelleFen
 			}
 			foreach (IListItem l in items)
 			{
-				ListItem li = new ListItem (l.Text, l.Key.ToString());
+				System.Web.UI.WebControls.ListItem li = new System.Web.UI.WebControls.ListItem (l.Text, l.Key.ToString());
 				li.Selected = key.Equals(l.Key);
 				selectItems.Add(li);
 			}

@@ -389,12 +389,6 @@ namespace WellaRia
     // delegate for callbacks
 	public delegate ReportColumnCollection GetReportColumnCollectionDelegate(System.Data.SqlClient.SqlConnection openConnection);
 
-    public interface ICourseCreditX
-    {
-        decimal Credits { get; }
-        int CreditTypeID { get; }
-        int ItemID { get; }
-    }
 
     public interface ICustomField
 	{
@@ -475,15 +469,6 @@ namespace WellaRia
         /// </summary>
         IndividualPolicayNumber
     }
-    public interface IPersonAddress
-	{
-        string Address { get; set; }
-        string Address2 { get; set; }
-        string City { get; set; }
-        string State { get; set; }
-        string Zip { get; set; }
-        string Country { get; set; }
-	}
     public interface IReportTemplateListItem : IListItem
     {
         string Name { get; }
@@ -526,22 +511,6 @@ namespace WellaRia
         Due = 8,
         Total = 16,
         Balance = 32
-    }
-	public enum InvoiceStandardFilterEnum
-	{
-		DueToday,
-		DueWithin30,
-		Overdue1to30,
-		Overdue31to45,
-		Overdue46to90,
-		Overdue91,
-		AllInvoices,
-		OpenInvoices,
-		ClosedInvoices,
-		CreatedToday,
-		Created0to7,
-		Created0to30,
-		Created0to90
     }
     /// <summary>
     /// Approved is implicit and becomes 2. Denied is set to 4, so the three statuses are distinct

@@ -126,6 +126,24 @@ namespace WellaRia
 			}
 		}
 
+		/// <summary>
+		/// Reads the values Save writes under HKCU\Software\Apex\HR; a value not there yet keeps its default.
+		/// </summary>
+		public static UserSettings2 Load()
+		{
+			UserSettings2 settings = new UserSettings2();
+			RegistryKey key = Registry.CurrentUser.CreateSubKey("Software").CreateSubKey("Apex").CreateSubKey("HR");
+			settings.TrySALogonOnStartUp = 1 == (int)key.GetValue("TrySALogonOnStartUp", 0);
+			settings.m_tLocalUpdateFolder = (string)key.GetValue("LocalUpdateFolder", "");
+			settings.m_fLocalUpdateFolderDefined = settings.m_tLocalUpdateFolder != "";
+			settings.LogonServer = (string)key.GetValue("LogonServer", DefaultServer);
+			settings.LogonUser = (string)key.GetValue("LogonUser", "");
+			settings.LogonSQL = 1 == (int)key.GetValue("LogonSQL", 1);
+			settings.Database = (string)key.GetValue("Database", DefaultDatabase);
+			settings.m_dtAutoUpdateLast = settings.m_dt1900.AddDays((int)key.GetValue("AutoUpdateLast", 0));
+			return settings;
+		}
+
 		public void Save()
 		{
 			RegistryKey

@@ -28,7 +28,4 @@ namespace WellaRia {
 		public int DefaultTimeTypeID;
 		public int PayrollDelay;
 	}
-	public class EmployeePayStepSelect : EmployeePayStep {
-		public string FilingStatus;
-	}
 }

@@ -7,7 +7,6 @@ using System.Web;
 using System.Text;
 
 using WelleFen;
-using WelleFen.Data;
 
 namespace WellaRia {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System.Data.SqlClient;
 
 using WelleFen;
-using WelleFen.Data;
 
 namespace WellaRia {
 	/// <summary>

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Xml.Serialization;
 
 using WelleFen;
-using WelleFen.Data;
 
 
 namespace WellaRia {

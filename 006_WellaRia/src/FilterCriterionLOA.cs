@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Xml.Serialization;
 
 using WelleFen;
-using WelleFen.Data;
 
 namespace WellaRia {
 	/// <summary>

@@ -6,19 +6,6 @@ using WelleFen;
 
 namespace WellaRia
 {
-    /// <summary>
-    /// Adds no members to InOutStatus; it is the type taken by the Update overloads that read the
-    /// ID from status.StatusID.
-    /// </summary>
-    public class InOutStatusX : InOutStatus
-    {
-    }
-    /// <summary>
-    /// The type built by Select and List; it adds nothing over InOutStatusX.
-    /// </summary>
-    public class InOutStatusSelect : InOutStatusX
-    {
-    }
     //----------------------------------------------------------------
     //			InOutStatuses
     //----------------------------------------------------------------

@@ -17,9 +17,9 @@ namespace WellaRia
 			{
 			}
 
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.TimeCards;
+			return CustomReportMenuEnum.TimeCards;
 			}
 
 		/// <summary>
@@ -32,10 +32,10 @@ namespace WellaRia
 
 			this.SortColumns = new string[] {"Row"};
 			this.SelectedColumns = new string[] {"Row", "vIn", "vOut", "vHours", "vBreak"};
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.PunchAnalysis;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.BasisID = (int) CustomReportBasisEnum.PunchAnalysis;
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
-			this.Period = new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.ThisWeek);
+			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.ThisWeek);
 
 			this.ReportOutputSelections.SaveToFile = true;
 			// The order of these Adds fixes the slot indexes that IsValid and the properties read,
@@ -90,7 +90,7 @@ namespace WellaRia
 
 		public static new PunchAnalysisReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.PunchAnalysis);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.PunchAnalysis);
 
 			PunchAnalysisReportSettings settings = new PunchAnalysisReportSettings(basic);
 

@@ -16,9 +16,9 @@ namespace WellaRia
 			{
 			}
 			
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.TimeCards;
+			return CustomReportMenuEnum.TimeCards;
 			}
 			
 		/// <summary>
@@ -27,13 +27,13 @@ namespace WellaRia
 		public override void Reset()
 			{
 			base.Reset ();
-			this.Period = new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.LastPayPeriod);
+			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.LastPayPeriod);
 			this.Filter = FilterCriteriaEmployees.All;
 
 			this.SelectedColumns = new string[] {"Person List As", "Date", "Actual In", "Actual Out", "PPE", "Hours", "Project", "Type", "Pay Rate", "Exceptions"};
 			
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.TimecardExceptions;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.BasisID = (int) CustomReportBasisEnum.TimecardExceptions;
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			
 			// This is slot 2 only if base.Reset left exactly two entries. ExceptionMaskFilter and
 			// IsValid depend on that position.
@@ -77,7 +77,7 @@ namespace WellaRia
 
 		public static new TExceptionsReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.TimecardExceptions);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.TimecardExceptions);
 
 			TExceptionsReportSettings settings = new TExceptionsReportSettings(basic);
 
@@ -113,9 +113,9 @@ namespace WellaRia
 			{
 			}
 
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.Occurrences;
+			return CustomReportMenuEnum.Occurrences;
 			}
 
 		public override void Reset()
@@ -124,8 +124,8 @@ namespace WellaRia
 
 			// set the defaults
 			this.SelectedColumns = new string[] {"Person List As", "Type", "Date", "Weight", "Balance", "Balance3", "Expires", "Balance2"};
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.OccurrenceDetail;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.BasisID = (int) CustomReportBasisEnum.OccurrenceDetail;
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 
 			// This stores a NullableInt null, not a C# null, so the "!= null" test in IsValid
 			// still passes. A plain null here would make a freshly reset template invalid.
@@ -184,7 +184,7 @@ namespace WellaRia
 
 		public static new OccurrencesReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.OccurrenceDetail);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.OccurrenceDetail);
 
 			OccurrencesReportSettings settings = new OccurrencesReportSettings(basic);
 
@@ -217,9 +217,9 @@ namespace WellaRia
 			{
 			}
 
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.LeaveListsAndCalendars;
+			return CustomReportMenuEnum.LeaveListsAndCalendars;
 			}
 
 		public override bool IsValid()
@@ -235,7 +235,7 @@ namespace WellaRia
 				this.Settings[6] != null && this.Settings[6] is int &&
 				this.Settings[7] != null && this.Settings[7] is int &&
 				this.Settings[8] != null && this.Settings[8] is bool &&
-				this.Settings[9] != null && this.Settings[9] is WelleFen.BasisCollection.LOAStatusEnum;
+				this.Settings[9] != null && this.Settings[9] is LOAStatusEnum;
 
 			valid = valid && base.IsValid();
 
@@ -353,11 +353,11 @@ namespace WellaRia
 			
 		// variable property setters
 
-		public WelleFen.BasisCollection.LOAStatusEnum StatusMask
+		public LOAStatusEnum StatusMask
 			{
 			get
 				{
-				return (WelleFen.BasisCollection.LOAStatusEnum) this.Settings[9];
+				return (LOAStatusEnum) this.Settings[9];
 				}
 			set
 				{
@@ -375,25 +375,25 @@ namespace WellaRia
 			
 			if (this.OnlyListLast == true)
 				{
-				filter.Flags |= WelleFen.BasisCollection.LeaveListFlagEnum.OnlyListLast;
+				filter.Flags |= LeaveListFlagEnum.OnlyListLast;
 				}
 			// The status mask is cleared first, so only the statuses chosen in StatusMask below
 			// end up set, whatever GetUsedLeave put there.
 			filter.StatusOrMask = 0;
-			if ((this.StatusMask & WelleFen.BasisCollection.LOAStatusEnum.Approved) != 0)
+			if ((this.StatusMask & LOAStatusEnum.Approved) != 0)
 				{
-				filter.StatusOrMask |= WelleFen.BasisCollection.LOAStatusEnum.Approved;
+				filter.StatusOrMask |= LOAStatusEnum.Approved;
                 // The approval-type mask is copied only when Approved is among the chosen
                 // statuses. Otherwise the filter keeps the value it already had.
                 filter.TypesOfApprovalOrMask = this.ApprovalTypeMask;
 				}
-			if ((this.StatusMask & WelleFen.BasisCollection.LOAStatusEnum.Denied) != 0)
+			if ((this.StatusMask & LOAStatusEnum.Denied) != 0)
 				{
-				filter.StatusOrMask |= WelleFen.BasisCollection.LOAStatusEnum.Denied;
+				filter.StatusOrMask |= LOAStatusEnum.Denied;
 				}
-			if ((this.StatusMask & WelleFen.BasisCollection.LOAStatusEnum.Pending) != 0)
+			if ((this.StatusMask & LOAStatusEnum.Pending) != 0)
 				{
-				filter.StatusOrMask |= WelleFen.BasisCollection.LOAStatusEnum.Pending;
+				filter.StatusOrMask |= LOAStatusEnum.Pending;
 				}
 
 			// With the default of int.MaxValue, every bit is set, so no leave type is excluded.
@@ -421,22 +421,22 @@ namespace WellaRia
 			// set the defaults			
 			this.SelectedColumns = DefaultColumns;
 						
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.LeavesOfAbsence;
+			this.BasisID = (int) CustomReportBasisEnum.LeavesOfAbsence;
 			this.Filter = FilterCriteriaEmployees.Active2;
 
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			
 			// Every period defaults to Everything, so no date range narrows the list until the
 			// user sets one.
-			this.Settings.Add(new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything)); // 1
+			this.Settings.Add(new SelectedPeriodStandard(PeriodOptionEnum.Everything)); // 1
 
-			this.Settings.Add(new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything)); // 2
+			this.Settings.Add(new SelectedPeriodStandard(PeriodOptionEnum.Everything)); // 2
 	
-			this.Settings.Add(new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything)); // 3
+			this.Settings.Add(new SelectedPeriodStandard(PeriodOptionEnum.Everything)); // 3
 
-			this.Settings.Add(new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything)); // 4
+			this.Settings.Add(new SelectedPeriodStandard(PeriodOptionEnum.Everything)); // 4
 
-			this.Settings.Add(new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything)); // 5
+			this.Settings.Add(new SelectedPeriodStandard(PeriodOptionEnum.Everything)); // 5
 			
 			// All bits are set, so by default every leave type is matched.
 			this.Settings.Add(int.MaxValue); // 6
@@ -447,7 +447,7 @@ namespace WellaRia
 			this.Settings.Add(false); // 8
 
 			// By default only approved leaves are listed.
-			this.Settings.Add(WelleFen.BasisCollection.LOAStatusEnum.Approved); // 9
+			this.Settings.Add(LOAStatusEnum.Approved); // 9
 						
 			this.SortColumns = new string[] {"Employee"};
 			}
@@ -463,7 +463,7 @@ namespace WellaRia
 
 		public static new LeavesOfAbsenceReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.LeavesOfAbsence);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.LeavesOfAbsence);
 
 			LeavesOfAbsenceReportSettings settings = new LeavesOfAbsenceReportSettings(basic);
 
@@ -526,9 +526,9 @@ namespace WellaRia
 			{
 			}
 
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.ContinuingEducation;
+			return CustomReportMenuEnum.ContinuingEducation;
 			}
 
 		public override void Reset()
@@ -536,11 +536,11 @@ namespace WellaRia
 			base.Reset ();
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Course", "Credits", "Completed", "Expires", "Comment"};
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.ContinuingEducationDetail;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.BasisID = (int) CustomReportBasisEnum.ContinuingEducationDetail;
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
-			this.Period = new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything);
+			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.Everything);
 
 			// This must stay in slot 2 for ExcludeExpired and IsValid to line up.
 			this.Settings.Add(false); // 2
@@ -572,7 +572,7 @@ namespace WellaRia
 
 		public static new ContinuingEdDetailReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.ContinuingEducationDetail);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.ContinuingEducationDetail);
 
 			ContinuingEdDetailReportSettings settings = new ContinuingEdDetailReportSettings(basic);
 
@@ -609,9 +609,9 @@ namespace WellaRia
 			{
 			}
 
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.ContinuingEducation;
+			return CustomReportMenuEnum.ContinuingEducation;
 			}
 
 		public override void Reset()
@@ -619,11 +619,11 @@ namespace WellaRia
 			base.Reset ();
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Credits", "Courses"};
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.ContinuingEducationSummary;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.BasisID = (int) CustomReportBasisEnum.ContinuingEducationSummary;
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
-			this.Period = new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything);
+			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.Everything);
 
 			// The defaults of -99999.9999 to 99999.9999 span the whole range, so no one is
 			// filtered out on credits by default.
@@ -679,7 +679,7 @@ namespace WellaRia
 
 		public static new ContinuingEdReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.ContinuingEducationSummary);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.ContinuingEducationSummary);
 
 			ContinuingEdReportSettings settings = new ContinuingEdReportSettings(basic);
 
@@ -716,9 +716,9 @@ namespace WellaRia
 			{
 			}
 
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.Training;
+			return CustomReportMenuEnum.Training;
 			}
 
 		public override void Reset()
@@ -726,11 +726,11 @@ namespace WellaRia
 			base.Reset ();
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Hours", "Courses"};
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.TrainingSummary;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.BasisID = (int) CustomReportBasisEnum.TrainingSummary;
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
-			this.Period = new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything);
+			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.Everything);
 
 			// The wide range from -99999.9999 to 99999.9999 means hours do not restrict the report
 			// by default.
@@ -803,7 +803,7 @@ namespace WellaRia
 
 		public static new TrainingSummaryReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.TrainingSummary);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.TrainingSummary);
 
 			TrainingSummaryReportSettings settings = new TrainingSummaryReportSettings(basic);
 
@@ -845,9 +845,9 @@ namespace WellaRia
 			{
 			}
 
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.Training;
+			return CustomReportMenuEnum.Training;
 			}
 
 		public override void Reset()
@@ -857,11 +857,11 @@ namespace WellaRia
 			// "__Credits_*" is kept as written, because it must match a column name returned by
 			// the column procedure.
 			this.SelectedColumns = new string[] {"Employee", "Last Position", "Course", "Required", "Last Completed", "Expires", "__Credits_*"};
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.TrainingDetail;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.BasisID = (int) CustomReportBasisEnum.TrainingDetail;
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
-			this.Period = new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.Everything);
+			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.Everything);
 			// ExpiresAsOf goes into TempSettingsHash, unlike Courses and AllCourses, which go into
 			// SettingsHash.
 			this.ExpiresAsOf = DateTime.Today;
@@ -931,7 +931,7 @@ namespace WellaRia
 
 		public static new EmployeeCourseReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.TrainingDetail);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.TrainingDetail);
 
 			EmployeeCourseReportSettings settings = new EmployeeCourseReportSettings(basic);
 
@@ -962,9 +962,9 @@ namespace WellaRia
 			{
 			}
 
-		public override WelleFen.BasisCollection.CustomReportMenuEnum GetDefaultParentMenuID()
+		public override CustomReportMenuEnum GetDefaultParentMenuID()
 			{
-			return WelleFen.BasisCollection.CustomReportMenuEnum.PerformanceReviews;
+			return CustomReportMenuEnum.PerformanceReviews;
 			}
 
 		public override void Reset()
@@ -972,11 +972,11 @@ namespace WellaRia
 			base.Reset ();
 			this.SortColumns = new string[] {"Employee", "Date"};
 			this.SelectedColumns = new string[] {"Employee", "Date", "Type", "Rating", "Changed Salary", "Reviewed", "Comment"};
-			this.BasisID = (int) WelleFen.BasisCollection.CustomReportBasisEnum.PerformanceReviewHistory;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((WelleFen.BasisCollection.CustomReportBasisEnum) BasisID).ToString());
+			this.BasisID = (int) CustomReportBasisEnum.PerformanceReviewHistory;
+			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
-			this.Period = new SelectedPeriodStandard(WelleFen.BasisCollection.PeriodOptionEnum.YearToDate);
+			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.YearToDate);
 			}
 
 		public new static ReviewHistoryReportSettings Select(System.Data.SqlClient.SqlConnection openConnection, int templateID)
@@ -990,7 +990,7 @@ namespace WellaRia
 
 		public new static ReviewHistoryReportSettings SelectDefault(System.Data.SqlClient.SqlConnection openConnection)
 			{
-			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, WelleFen.BasisCollection.CustomReportBasisEnum.PerformanceReviewHistory);
+			ReportTemplate4 basic = ReportTemplates3.SelectDefault(openConnection, CustomReportBasisEnum.PerformanceReviewHistory);
 
 			ReviewHistoryReportSettings settings = new ReviewHistoryReportSettings(basic);
 

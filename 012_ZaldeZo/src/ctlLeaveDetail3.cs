@@ -13,7 +13,7 @@ namespace ZaldeZo
 	/// Adds a Change Accrual button to the inherited leave list and gates it with its own
 	/// accrual-plan permission.
 	/// </summary>
-	internal class ctlLeaveDetail3 : PrivaFen.ctlLeaveDetail2
+	internal class ctlLeaveDetail3 : ctlLeaveDetail2
 	{
 		private System.Windows.Forms.Button btnChangeAccrual;
 

@@ -13,7 +13,6 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Timers;
 using Outlook = Microsoft.Office.Interop.Outlook;
-using Excel = Microsoft.Office.Interop.Excel;
 
 
 namespace ZenlaBex

@@ -97,7 +97,7 @@ namespace InstantHR
 
 		public void RequeryIfDepartmentView()
 		{
-			if (View == PeopleViewEnum.ByDepartment)
+			if (View == PeopleViewEnum.DepartmentsEmployees)
 			{
 				RequeryIfSmall();
 			}
@@ -105,7 +105,7 @@ namespace InstantHR
 
 		public void RequeryIfLocationView()
 		{
-			if (View == PeopleViewEnum.ByLocation)
+			if (View == PeopleViewEnum.LocationsEmployees)
 			{
 				RequeryIfSmall();
 			}
@@ -114,7 +114,7 @@ namespace InstantHR
 
 		public void RequeryIfDivisionView()
 		{
-			if (View == PeopleViewEnum.ByDivision)
+			if (View == PeopleViewEnum.DivisionsEmployees)
 			{
 				RequeryIfSmall();
 			}
@@ -880,7 +880,7 @@ namespace InstantHR
 					{
 						switch (m_iView)
 						{
-							case PeopleViewEnum.ByLeave:
+							case PeopleViewEnum.LeaveStatus:
 								ArrayList categories = new ArrayList();
 								LeaveStatusFilter filter = LeaveStatusFilter.Returning;
 								UsedLeaveSelect[] oLeaves = filter.List(oConn, LeaveStatusOrderByEnum.ByStart);
@@ -913,7 +913,7 @@ namespace InstantHR
 								Items = (IListItem[]) categories.ToArray(typeof(IListItem));
 								HierarchalItems = true;
 								break;
-							case PeopleViewEnum.ByDivision:
+							case PeopleViewEnum.DivisionsEmployees:
 								Items = Divisions.ListAsListItems(oConn, true);
 								foreach (ListItem oDivision in Items)
 								{					
@@ -921,7 +921,7 @@ namespace InstantHR
 									SecondaryItems[oDivision.Key] = Employees.ListInDivision(oConn, oDivision.Key, TriState.True);
 								}
 								break;
-							case PeopleViewEnum.ByDepartment:
+							case PeopleViewEnum.DepartmentsEmployees:
 								Items = Departments.ListAsListItems(oConn, true);
 								foreach (ListItem oDepartment in Items)
 								{					
@@ -929,7 +929,7 @@ namespace InstantHR
 									SecondaryItems[oDepartment.Key] = Employees.ListInDepartment(oConn, oDepartment.Key, TriState.True);
 								}
 								break;
-							case PeopleViewEnum.ByLocation:
+							case PeopleViewEnum.LocationsEmployees:
 								Items = Locations.ListAsListItems(oConn, true);
 								foreach (ListItem oLocation in Items)
 								{					
@@ -937,13 +937,13 @@ namespace InstantHR
 									SecondaryItems[oLocation.Key] = Employees.ListAtLocation(oConn, oLocation.Key, TriState.True);
 								}
 								break;
-							case PeopleViewEnum.ByName:
+							case PeopleViewEnum.Employees:
 								Items = Employees.List(oConn, TriState.True);
 								break;
-							case PeopleViewEnum.Terminated:
+							case PeopleViewEnum.EmployeesInactive:
 								Items = Employees.List(oConn, TriState.False);
 								break;
-							case PeopleViewEnum.ByManager:
+							case PeopleViewEnum.ManagersEmployee:
 								Items = Employees.ListManagers(oConn);
 								foreach (ListItem oManager in Items)
 								{					

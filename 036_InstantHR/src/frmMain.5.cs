@@ -269,7 +269,7 @@ namespace InstantHR
 			bool frmPersonOpen = false;
 			foreach (Form form in this.MdiChildren)
 			{
-				if (form is ObveMex.frmPerson && form.Visible)
+				if (form is frmPerson && form.Visible)
 				{
 					frmPersonOpen = true;
 					break;

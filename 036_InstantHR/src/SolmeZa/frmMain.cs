@@ -42,7 +42,7 @@ using GalneTec;
 using NorneTo;
 
 
-namespace SolmeZa
+namespace InstantHR
 {
 	public partial class frmMain : Form, IRequeryUserField
 	{
@@ -139,7 +139,7 @@ namespace SolmeZa
 		/// </summary>
 		private void AdjustFeatures(int serverVersion, int custom, bool dbOwner)
 		{
-			mnuMinotoTimeAuthorizationReport.Visible = (custom == 1);
+			mnuTimarcsTimeAuthorizationReport.Visible = (custom == 1);
 			mnuReportTimeAuthorization.Visible = (custom == 1);
 
 			mnuBackup.Visible = dbOwner;

@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Forms;
+
+using WellaRia;
+
+namespace InstantHR
+{
+	/// <summary>
+	/// InstantHRMain.exe: logs on, then opens the main window.
+	/// </summary>
+	public class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			Application.EnableVisualStyles();
+			UserSettings2 settings2 = UserSettings2.Load();
+			string connectionString;
+			bool sspi;
+			string password;
+			using (frmLogon logon = new frmLogon())
+			{
+				if (!logon.ShowDialog(settings2))
+					return;
+				connectionString = logon.ConnectionString;
+				sspi = logon.SSPI;
+				password = logon.Password;
+			}
+			frmMain main = new frmMain();
+			main.Init(connectionString, settings2, sspi, password);
+			Application.Run(main);
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Text;
+using WelleFen;
+using WellaRia;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Opening a person's HR folder first makes the folder and a shortcut to it in the HR root.
+    public class InteropShortcut
+    {
+        [Fact]
+        public void PersonFolderGetsAShortcutFileToIt()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "ihr-lnk-" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(root);
+            string connectionString = Environment.GetEnvironmentVariable("IHR_CONNECTION");
+            using (SqlConnection cn = Data.OpenConnection(connectionString))
+            {
+                string oldPath = CompanyFolder.Select(cn).RootPath;
+                using (SqlTransaction t = cn.BeginTransaction()) { CompanyFolder.Update(t, root); t.Commit(); }
+                try
+                {
+                    CompanyFolder folder = CompanyFolder.Select(cn);
+                    folder.Recreate(new IListItem[] { new ListItem("Miller Anna", 42) });
+                }
+                finally
+                {
+                    using (SqlTransaction t = cn.BeginTransaction()) { CompanyFolder.Update(t, oldPath); t.Commit(); }
+                }
+            }
+
+            string[] links = Directory.GetFiles(root, "*.lnk");
+            Assert.Single(links);
+            Assert.Equal("Miller Anna.lnk", Path.GetFileName(links[0]));
+            byte[] link = File.ReadAllBytes(links[0]);
+            Assert.Equal(0x4C, BitConverter.ToInt32(link, 0));
+            Assert.Contains(root + "Store\\42\\", Encoding.Default.GetString(link));
+            Directory.Delete(root, true);
+        }
+    }
+}
