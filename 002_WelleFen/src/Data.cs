@@ -2967,5 +2967,30 @@ namespace WelleFen
 				}
 			}
 		}
+		/// <summary>
+		/// Like ExecuteCommandReturnNullableInt with one int input, but returns a NullableID: a NULL
+		/// output parameter gives a null ID.
+		/// </summary>
+		public static NullableID ExecuteCommandReturnNullableID(SqlConnection openConnection, string storedProc, string paramIn, int valueIn, string paramOut)
+		{	SqlCommand cmd = CreateSqlCommand(storedProc,openConnection);
+			SqlParameterCollection p = cmd.Parameters;
+			p.Add(paramIn,SqlDbType.Int).Value = valueIn;
+			SqlParameter returnValue = p.Add(paramOut,SqlDbType.Int);
+			returnValue.Direction = ParameterDirection.Output;
+			Data.ExecuteNonQueryRetryDeadlock(cmd);
+			return new NullableID(returnValue.Value);
+		}
+		/// <summary>
+		/// Runs a stored procedure with an int and a bit parameter and returns its reader. The bit
+		/// value may be DBNull (TriState.Value).
+		/// </summary>
+		public static IDataReader ExecuteCommandBoolReturnReader(SqlConnection openConnection, string storedProc
+			, string paramIn, int valueIn, string paramBool, object valueBool)
+		{	SqlCommand cmd = CreateSqlCommand(storedProc, openConnection);
+			SqlParameterCollection p = cmd.Parameters;
+			p.Add(paramIn,SqlDbType.Int).Value = valueIn;
+			p.Add(paramBool,SqlDbType.Bit).Value = valueBool;
+			return Data.ExecuteReaderRetryDeadlock(cmd);
+		}
 	}
 }

@@ -46,7 +46,7 @@ namespace PrisaTia
 		/// </summary>
 		public PossibleReadOnlyCell m_oCell = null;
 		
-		public DataGridDateTimeColumnStyle(string mappingNameAndHeaderText, bool showCheckBox)
+		public DataGridDateTimeColumnStyle(string mappingNameAndHeaderText, bool showCheckBox = false)
 		{
 
 			m_oControl.ShowCheckBox = showCheckBox;

@@ -11,7 +11,7 @@ namespace PrisaTia {
 	public class DataGridHoursColumnStyle : DataGridNUDColumnStyle {
 		private bool m_fRoundThirds;
 
-		public DataGridHoursColumnStyle(string mappingNameAndHeaderText, bool roundThirds) : base(mappingNameAndHeaderText) {
+		public DataGridHoursColumnStyle(string mappingNameAndHeaderText, bool roundThirds = false) : base(mappingNameAndHeaderText) {
 			m_fRoundThirds = roundThirds;
 		}
 

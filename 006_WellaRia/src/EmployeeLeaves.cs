@@ -1721,7 +1721,7 @@ namespace WellaRia
 		public static DataTable SummarizeUsed(SqlConnection openConnection, DateTime startDate, DateTime stopDate, int batchID, LeaveSummaryReportEnum groupBy, bool days, out bool authorized)
 		{
 			// The bool overload maps true to the Days flag and false to None.
-			return SummarizeUsed(openConnection, startDate, stopDate, batchID, groupBy, days ? UsedLeaveReportFlagEnum.Days : UsedLeaveReportFlagEnum.None, out authorized);
+			return SummarizeUsed(openConnection, startDate, stopDate, batchID, groupBy, days ? UsedLeaveReportFlagEnum.Days : UsedLeaveReportFlagEnum.Zero, out authorized);
 		}
 
 		public static DataTable SummarizeUsed(SqlConnection openConnection, DateTime startDate, DateTime stopDate, int batchID, LeaveSummaryReportEnum groupBy, UsedLeaveReportFlagEnum flags, out bool authorized)

@@ -1329,11 +1329,11 @@ namespace WellaRia
 				NullableDate.ConvertDateTimeToDaysPast1900(effective);
 			// Each action is a flag in the TerminateActionEnum mask; the test is rewritten as a
 			// bool for each bit parameter.
-			parameters.Add("@compensation" , SqlDbType.Bit).Value = (((actions & TerminateActionEnum.KeepActive) > 0) ?
+			parameters.Add("@compensation" , SqlDbType.Bit).Value = (((actions & TerminateActionEnum.Compensation) > 0) ?
 				true : false);
-			parameters.Add("@inactive" , SqlDbType.Bit).Value = (((actions & TerminateActionEnum.MakeInactive) > 0) ? 
+			parameters.Add("@inactive" , SqlDbType.Bit).Value = (((actions & TerminateActionEnum.Inactivate) > 0) ? 
 				true : false);
-			parameters.Add("@leave" , SqlDbType.Bit).Value = (((actions & TerminateActionEnum.EndLeave) > 0) ?
+			parameters.Add("@leave" , SqlDbType.Bit).Value = (((actions & TerminateActionEnum.Leave) > 0) ?
 				true : false);
 			parameters.Add("@reason" , SqlDbType.Text).Value = reason;
 			parameters.Add("@rehire" , SqlDbType.Bit).Value = rehire;
@@ -1341,7 +1341,7 @@ namespace WellaRia
 			// reports from 82, task reassignment from 100, and the reason ID from 103.
 			if (serverVersion >= 82)
 			{
-				parameters.Add("@reassign" , SqlDbType.Bit).Value = (((actions & TerminateActionEnum.ReassignDirectReports) > 0) ?
+				parameters.Add("@reassign" , SqlDbType.Bit).Value = (((actions & TerminateActionEnum.ReassignManager) > 0) ?
 					true : false);
 				// A null new manager is sent as the NullableInt's Value, unchanged.
 				parameters.Add("@new_manager_id" , SqlDbType.Int).Value = newManagerID.Value;

@@ -262,7 +262,7 @@ namespace WellaRia
 				message += criterionDescription;
 			}
             // Generally 'employees' are not included...
-			if(message.Length>0 && ((int)optionMask&(int)FilterCriteriaEmployeeDescriptionOptionEnum.IncludeEmployees)>0)
+			if(message.Length>0 && ((int)optionMask&(int)FilterCriteriaEmployeeDescriptionOptionEnum.PrependSemiColon)>0)
 				message = ";"+message;
 			
 			return message;

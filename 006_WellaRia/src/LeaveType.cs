@@ -60,14 +60,14 @@ namespace WellaRia
 			parms.Add("@abbreviation", SqlDbType.NVarChar, 4).Value = this.Abbreviation;
 			parms.Add("@type", SqlDbType.NVarChar).Value = this.Type;
 			parms.Add("@paid", SqlDbType.Int).Value = ((this.Flags & LeaveTypeFlagEnum.Paid) != 0);
-			parms.Add("@ot_eligible", SqlDbType.Int).Value = ((this.Flags & LeaveTypeFlagEnum.OTEligible) != 0);
+			parms.Add("@ot_eligible", SqlDbType.Int).Value = ((this.Flags & LeaveTypeFlagEnum.EligibleForOT) != 0);
 			if (serverVersion >= 041)
 				parms.Add("@bank", SqlDbType.Int).Value = ((this.Flags & LeaveTypeFlagEnum.Bank) != 0);
 			if (serverVersion >= 103)
 				parms.Add("@holiday_concurrent", SqlDbType.Bit).Value = ((this.Flags & LeaveTypeFlagEnum.HolidayConcurrent) != 0);
 			if (serverVersion >= 224)
 			{
-				parms.Add("@suspend_accrual", SqlDbType.Bit).Value = ((this.Flags & LeaveTypeFlagEnum.SuspendAccrual) != 0);
+				parms.Add("@suspend_accrual", SqlDbType.Bit).Value = ((this.Flags & LeaveTypeFlagEnum.SuspendPaidLeave) != 0);
 				parms.Add("@comp_eligible", SqlDbType.Bit).Value = ((this.Flags & LeaveTypeFlagEnum.CompEligible) != 0);
 				parms.Add("@carryover_limit_seconds", SqlDbType.Int).Value = CarryoverLimitSeconds;
 				parms.Add("@carryover_offset_days", SqlDbType.Int).Value = CarryoverOffsetDays;
@@ -137,7 +137,7 @@ namespace WellaRia
 		/// <summary>
 		/// True when the CompBalance bit of the read-only flags is set.
 		/// </summary>
-		public bool Comp { get { return ((this.FlagsRO & LeaveTypeROEnum.CompBalance) > 0); } }
+		public bool Comp { get { return ((this.FlagsRO & LeaveTypeROEnum.Comp) > 0); } }
 	}
 
 	public class LeaveTypeSelectSummary : LeaveTypeSelect

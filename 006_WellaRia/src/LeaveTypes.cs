@@ -243,7 +243,7 @@ namespace WellaRia
             p.Add("@advanced", SqlDbType.Int).Value =
                 ((flags & LeaveTypeFlagEnum.Advanced) > 0);
             p.Add("@ot_eligible", SqlDbType.Int).Value =
-                ((flags & LeaveTypeFlagEnum.OTEligible) > 0);
+                ((flags & LeaveTypeFlagEnum.EligibleForOT) > 0);
 			p.Add("@initial_period_id", SqlDbType.Int).Value = initialPeriodID.Value;
 			p.Add("@initial_seconds", SqlDbType.Int).Value = initialSeconds.Value;
             // @bank is sent only to servers at version 41 or later, and @holiday_concurrent only

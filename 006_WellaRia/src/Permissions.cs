@@ -40,13 +40,13 @@ namespace WellaRia
 			else
 			{
 				CreateDeleteEnum p = GetPermissionOnObjectForCurrentUser (openConnection, PermissionObjectCDEnum.Employees);
-				if (((int) p & (int) CreateDeleteEnum.CanCreate) > 0)
+				if (((int) p & (int) CreateDeleteEnum.Create) > 0)
 				{
 					// Being able to create employees also grants the flags packed into this
 					// combined value, so the CanCreate bit sets more than one summary flag.
 					summary |= (CommonPermissionEnum) 0x8002;
 				}
-				if (((int) p & (int) CreateDeleteEnum.CanDelete) > 0)
+				if (((int) p & (int) CreateDeleteEnum.Delete) > 0)
 				{
 					summary |= CommonPermissionEnum.CanDeleteEmployee;
 				}
@@ -81,7 +81,7 @@ namespace WellaRia
 						// If an exception is thrown between Prepare and Delete, the batch is left
 						// in place because nothing here runs the delete in a finally block.
 						batchID = Batches.Prepare (openConnection, TriState.True);
-						Batches.DeleteWhereUserLacksPermission (openConnection, batchID, 10011, ReadWriteCreateDeleteEnum.CanWrite);
+						Batches.DeleteWhereUserLacksPermission (openConnection, batchID, 10011, ReadWriteCreateDeleteEnum.Write);
 						if (Batches.CountItems (openConnection, batchID) > 0)
 						{
 							summary |= CommonPermissionEnum.CanApproveExpenses;
@@ -90,7 +90,7 @@ namespace WellaRia
 
 						// see if current user can approve leave
 						batchID = Batches.Prepare (openConnection, TriState.True);
-						Batches.DeleteWhereUserLacksPermission (openConnection, batchID, 10013, ReadWriteCreateDeleteEnum.CanWrite);
+						Batches.DeleteWhereUserLacksPermission (openConnection, batchID, 10013, ReadWriteCreateDeleteEnum.Write);
 						if (Batches.CountItems (openConnection, batchID) > 0)
 						{
 							summary |= CommonPermissionEnum.CanApproveLeave;
@@ -99,7 +99,7 @@ namespace WellaRia
 
 						// see if current user can approve time
 						batchID = Batches.Prepare (openConnection, TriState.True);
-						Batches.DeleteWhereUserLacksPermission (openConnection, batchID, 262145, ReadWriteCreateDeleteEnum.CanWrite);
+						Batches.DeleteWhereUserLacksPermission (openConnection, batchID, 262145, ReadWriteCreateDeleteEnum.Write);
 						if (Batches.CountItems (openConnection, batchID) > 0)
 						{
 							summary |= CommonPermissionEnum.CanApproveTime;
@@ -143,7 +143,7 @@ namespace WellaRia
 
 					// find out whether current user can add approved leave for self
 					WriteCreateDeleteEnum s = GetPermissionOnAttributeForCurrentUser (openConnection, PermissionAttributeWCDEnum.EmployeeLeaveDetailApproved, personID.ID);
-					if (((int) s & (int) WriteCreateDeleteEnum.CanCreate) > 0)
+					if (((int) s & (int) WriteCreateDeleteEnum.Create) > 0)
 					{
 						summary |= CommonPermissionEnum.CanAddApprovedLeaveForSelf;
 					}
@@ -787,7 +787,7 @@ namespace WellaRia
 		public static bool GetPermissionOnAttributeForCurrentUser (SqlConnection openConnection, PermissionAttributeWEnum attribute, int personID)
 		{
 			int result = GetPermissionOnAttributeForCurrentUser (openConnection, (int) attribute, personID);
-			return ((result & (int) WriteEnum.CanWrite) != 0);
+			return ((result & (int) ReadWriteEnum.Write) != 0);
 		}
 
 		public static bool GetPermissionOnAttributeForCurrentUser (SqlConnection openConnection, PermissionAttributeDEnum attribute, int personID)
@@ -833,7 +833,7 @@ namespace WellaRia
 		{
 			int result = GetPermissionOnObjectForCurrentUser (openConnection, (int) objectID);
 			// Every bit of CanRead must be present, not just one of them.
-			return ((result & (int) ReadEnum.CanRead) == (int) ReadEnum.CanRead);
+			return ((result & (int) ReadWriteEnum.Read) == (int) ReadWriteEnum.Read);
 		}
 
 		public static int GetPermissionOnObjectForCurrentUser (SqlConnection openConnection, int objectID)

@@ -184,6 +184,11 @@ namespace WellaRia
 		Textarea = Radio,
 		LongDate = Radio,
 		Time = Checkboxes,
+		/// <summary>
+		/// The low bits hold the control kind above (or, for decimals, the fixed places).
+		/// </summary>
+		IndexMask = 255,
+		IndexCustom = ComboCustom,
 	}
 
 	public enum CustomFieldType

@@ -32,6 +32,7 @@ namespace PrivaFen
 		private NullableID m_oItemID = new NullableID();
 		private SelriVel.ctlSelectLeavePlan ctlPlanID;
 		private System.Data.SqlClient.SqlConnection m_oConnection;
+		private QuaroTo.Global m_oGlobal;
 		private bool m_fRefreshAllEmployees;
 		private bool m_fRefreshEmployee;
 
@@ -47,12 +48,13 @@ namespace PrivaFen
         /// Shows the edit dialog for the specified leave accrual plans for this employee.
         /// </summary>
         /// <param name="owner">The form that will own this dialog.</param>
-        /// <param name="closedConnection">A closed connection to our database, that we'll open and close ourselves.</param>
+        /// <param name="global">The program's connection string and settings.</param>
         /// <param name="employeeID">The unique ID of the employee we're looking at.</param>
-        public void ShowDialog(IWin32Window owner, SqlConnection closedConnection, int employeeID)
+        public void ShowDialog(IWin32Window owner, QuaroTo.Global global, int employeeID)
         {
-            // The connection must arrive closed; it is opened only for the two lookups and closed
-            // again before the other overload opens it once more.
+            // The connection is opened only for the two lookups and closed again before the other
+            // overload opens it once more.
+            SqlConnection closedConnection = new SqlConnection(global.ConnectionString);
             m_oConnection = closedConnection;
             m_oConnection.Open();
             string fullName;
@@ -66,7 +68,7 @@ namespace PrivaFen
             {
                 m_oConnection.Close();
             }
-            ShowDialog(owner, closedConnection, employeeID, seniorityStart, fullName);
+            ShowDialog(owner, global, employeeID, seniorityStart, fullName);
 
         }
 
@@ -75,14 +77,16 @@ namespace PrivaFen
 		/// Shows the edit dialog for the specified leave accrual plans for this employee.
 		/// </summary>
 		/// <param name="owner">The form that will own this dialog.</param>
-        /// <param name="closedConnection">A closed connection to our database, that we'll open and close ourselves.</param>
+        /// <param name="global">The program's connection string and settings.</param>
         /// <param name="employeeID">The unique ID of the employee we're looking at.</param>
         /// <param name="seniorityStart">The date this employee first started working with the company.</param>
         /// <param name="fullName">The first name and last name of this employee.</param>
-        public void ShowDialog(IWin32Window owner, SqlConnection closedConnection, int employeeID, DateTime seniorityStart, string fullName) 
+        public void ShowDialog(IWin32Window owner, QuaroTo.Global global, int employeeID, DateTime seniorityStart, string fullName) 
 		{
 			this.m_fRefreshAllEmployees = false;
 			this.m_fRefreshEmployee = false;
+			this.m_oGlobal = global;
+			SqlConnection closedConnection = new SqlConnection(global.ConnectionString);
 			this.m_oConnection = closedConnection;
 			this.m_iEmployeeID = employeeID;
 
@@ -401,7 +405,7 @@ namespace PrivaFen
 		private void btnPlans_Click(object sender, System.EventArgs e)
 		{
 			frmLeavePlans dlg = new frmLeavePlans();
-			dlg.ShowDialog(this, this.m_oConnection, null, null);
+			dlg.ShowDialog(this, this.m_oGlobal);
 			// Plan definitions are shared, so both plan lists are reloaded and all employees are
 			// marked for refresh.
 			if (dlg.Added || dlg.Updated || dlg.Deleted) 

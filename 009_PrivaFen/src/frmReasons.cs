@@ -23,10 +23,10 @@ namespace PrivaFen
         /// Same contract as the qualifying events dialog, but bound to the Reasons calls. The lists
         /// differ only in their data source and background colour.
         /// </summary>
-        public void ShowDialog(IWin32Window owner, SqlConnection closedConnection)
+        public void ShowDialog(IWin32Window owner, string connectionString)
         {
             base.ShowDialog(owner,
-                            closedConnection,
+                            connectionString,
                             new SqlConnectionReturnListItemsDelegate(Reasons.List),
                             new SqlConnectionIntDelegate(Reasons.Delete),
                             new SqlTransactionIntStringDelegate(Reasons.Update),

@@ -93,6 +93,66 @@ namespace ZaldeZo
         }
 
         /// <summary>
+        /// Null when new entries are added; otherwise the chosen employees with the same mode
+        /// choices as the leave filters, pending entries selected by status.
+        /// </summary>
+        public EmployeeTimeFilter GetTimeFilter()
+        {
+            if (radNew.Checked)
+                return null;
+            EmployeeTimeFilter filter = new EmployeeTimeFilter();
+            filter.Employees = m_oCriteria;
+            if (radPending.Checked)
+            {
+                filter.StatusAndMask = EmployeeTimeStatusEnum.Pending;
+                return filter;
+            }
+            bool range = radRange.Checked;
+            DateTime start = range ? dtRange.Start.Date : dtTarget.Value;
+            DateTime stop = range ? dtRange.Stop.Date : dtTarget.Value;
+            switch ((MyFilterFieldEnum)(range ? cboOperationRange.SelectedIndex : cboOperationTarget.SelectedIndex))
+            {
+                case MyFilterFieldEnum.created:
+                    filter.CreatedStart = start;
+                    filter.CreatedStop = stop;
+                    break;
+                case MyFilterFieldEnum.PPE:
+                    filter.PPEStart = start;
+                    filter.PPEStop = stop;
+                    break;
+                default:
+                    filter.InStart = start;
+                    filter.InStop = stop;
+                    break;
+            }
+            return filter;
+        }
+
+        /// <summary>
+        /// Manual earned entries, for the earned leave grid; null when new entries are added.
+        /// </summary>
+        public WellaRia.LeaveFilter GetLeaveFilter()
+        {
+            if (radNew.Checked)
+                return null;
+            WellaRia.LeaveFilter filter = WellaRia.LeaveFilter.GetELEarnedManual();
+            RestrictLeaveFilter(filter);
+            return filter;
+        }
+
+        /// <summary>
+        /// Used leave, for the leave detail list; null when new entries are added.
+        /// </summary>
+        public WellaRia.LeaveFilter GetLeaveFilter2()
+        {
+            if (radNew.Checked)
+                return null;
+            WellaRia.LeaveFilter filter = WellaRia.LeaveFilter.GetUsedLeave(false);
+            RestrictLeaveFilter(filter);
+            return filter;
+        }
+
+        /// <summary>
         /// Switches to single-date editing on the "dated" field; the range combo is reset too so
         /// both agree.
         /// </summary>

@@ -489,7 +489,7 @@ namespace QuaroTo
                 LastText = due.ToShortDateString() + " " + text;
 
                 Tasks++;
-                String format = NullableDate.GetMonthDayFormatString(MonthDayFormatEnum.MonthNamexDay) + "/yyyy";
+                String format = NullableDate.GetMonthDayFormatString(MonthDayFormatEnum.MMMMd) + "/yyyy";
                 text = due.ToString(format) + " " + (urgent ? "<FONT color=red>!</FONT> " : "") + System.Web.HttpUtility.HtmlEncode(text);
                 // Items due on today's date go under Today, later dates under Upcoming, and
                 // earlier dates under Overdue.

@@ -31,5 +31,17 @@ namespace QuaroTo
             // A null delegate means no subscriber is left out of the notification.
             Requery((WelleFen.VoidDelegate)null);
         }
+
+        /// <summary>
+        /// Calls every subscriber except the one that made the change, which already shows it.
+        /// </summary>
+        public void Requery(WelleFen.VoidDelegate exception)
+        {
+            foreach (WelleFen.VoidDelegate fnRequery in m_oSync)
+            {
+                if (fnRequery != exception)
+                    fnRequery();
+            }
+        }
     }
 }

@@ -28,5 +28,17 @@ namespace QuaroTo
         {
             Requery((WelleFen.ObjectDelegate)null, arg);
         }
+
+        /// <summary>
+        /// Hands arg to every subscriber except the one that made the change.
+        /// </summary>
+        public void Requery(WelleFen.ObjectDelegate exception, Object arg)
+        {
+            foreach (WelleFen.ObjectDelegate fnRequery in m_oSync2)
+            {
+                if (fnRequery != exception)
+                    fnRequery(arg);
+            }
+        }
     }
 }

@@ -243,7 +243,7 @@ namespace PrivaFen
 
 		public void Requery(RequeryLeaveReasonEnum reasonMask)
 		{
-			if ((reasonMask & RequeryLeaveReasonEnum.LeaveTypes) != 0)
+			if ((reasonMask & RequeryLeaveReasonEnum.TypesChanged) != 0)
 			{
 				using (SqlConnection openConnection = m_oGlobal.OpenConnection())
 				{

@@ -38,7 +38,7 @@ namespace PrivaFen
         {
             // Only the LeavePlan bit of the mask triggers a reload; notices for other leave
             // changes are ignored.
-            if ((reasonMask & RequeryLeaveReasonEnum.LeavePlan) != 0)
+            if ((reasonMask & RequeryLeaveReasonEnum.LeavePlanChanged) != 0)
                 this.Requery();
         }
 
@@ -155,7 +155,7 @@ namespace PrivaFen
 
                 // Notifies every subscriber, this control included, so the list reloads through
                 // Requery(RequeryLeaveReasonEnum) rather than being edited in place.
-                this.m_oGlobal.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeavePlan);
+                this.m_oGlobal.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeavePlanChanged);
                 base.EnableDisableButtons();
             }
         }

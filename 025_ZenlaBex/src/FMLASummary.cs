@@ -4,8 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using ActiveReports;
-using ActiveReports.Interfaces;
 using PrisaTia;
 using WelleFen;
 using WelleFen.ApexControls;

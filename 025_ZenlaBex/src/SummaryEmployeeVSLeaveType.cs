@@ -1,7 +1,6 @@
 using System;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
-using DataDynamics.ActiveReports.Toc;
 using ADONET= System.Data;
 using WellaRia;
 

@@ -12,6 +12,7 @@ using QuaroTo;
 using TorvaTor;
 
 using DataDynamics.ActiveReports;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace ZenlaBex
 {

@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.ComponentModel;
-using ActiveReports;
-using ActiveReports.Viewer;
 using WellaRia;
 using QuaroTo;
 using SelriVel;

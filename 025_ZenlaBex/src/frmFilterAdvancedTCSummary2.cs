@@ -8,7 +8,8 @@ using QuaroTo;
 using WelleFen;
 using TorvaTor;
 using DataDynamics.ActiveReports;
-using PrisaTia.SelectBoxes;
+using CheckBox = System.Windows.Forms.CheckBox;
+using SelriVel;
 
 namespace ZenlaBex
 {

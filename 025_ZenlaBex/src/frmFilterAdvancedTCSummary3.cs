@@ -13,6 +13,8 @@ namespace ZenlaBex
 	using QuaroTo;
 	using TorvaTor;
 	using DataDynamics.ActiveReports;
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
 
 	public class frmFilterAdvancedTCSummary3 : frmFilterAdvancedPeriod
 	{

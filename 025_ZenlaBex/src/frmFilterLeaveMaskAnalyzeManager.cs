@@ -4,6 +4,7 @@ using WellaRia;
 using QuaroTo;
 using SelriVel;
 using DataDynamics.ActiveReports;
+using Label = System.Windows.Forms.Label;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;

@@ -3,6 +3,7 @@ using PrisaTia;
 using WellaRia;
 using QuaroTo;
 using DataDynamics.ActiveReports;
+using CheckBox = System.Windows.Forms.CheckBox;
 using System;
 using System.ComponentModel;
 using System.Data;

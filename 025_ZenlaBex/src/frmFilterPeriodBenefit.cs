@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using ActiveReports;
 using WelleFen;
 using PrisaTia;
 using QuaroTo;

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
-using ActiveReports;
 using WelleFen;
 using PrisaTia;
 using QuaroTo;

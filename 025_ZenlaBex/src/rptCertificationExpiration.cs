@@ -5,7 +5,6 @@ namespace ZenlaBex
 	using System;
 	using DataDynamics.ActiveReports;
 	using DataDynamics.ActiveReports.Document;
-	using DataDynamics.ActiveReports.Export.Excel;
 	using DataDynamics.ActiveReports.Export.Pdf;
 	using DataDynamics.ActiveReports.Export.Html;
 	using TorvaTor;

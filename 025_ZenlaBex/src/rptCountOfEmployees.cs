@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using DataDynamics.ActiveReports;
+using Label = DataDynamics.ActiveReports.Label;
+using TextBox = DataDynamics.ActiveReports.TextBox;
 using DataDynamics.ActiveReports.Document;
 using QuaroTo;
 using WellaRia;

@@ -6,6 +6,8 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 using DataDynamics.ActiveReports;
+using Label = DataDynamics.ActiveReports.Label;
+using TextBox = DataDynamics.ActiveReports.TextBox;
 using DataDynamics.ActiveReports.Document;
 using QuaroTo;
 using WellaRia;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
-using DataDynamics.ActiveReports.ReportsXmlCode;
 using WellaRia;
 using TorvaTor;
 using ZenlaBex;

@@ -7,7 +7,6 @@ using System.Data;
 using WelleFen;
 using PrisaTia;
 using WellaRia;
-using PrisaTia.ApexGridCtls;
 
 namespace ZenlaBex
 {

@@ -228,6 +228,14 @@ namespace SelriVel
 		///		Used with OrgRecordPartSelectControl.FilterRecordPart.
 		///</remarks>
 		EmploymentStatusesAll = 131072,
+
+		///<summary>
+		///		Names the organisation filters use for Divisions, Departments, Locations and Active.
+		///</summary>
+		Division = Divisions,
+		Dept = Departments,
+		Area = Locations,
+		ActiveEmployeesOnly = Active,
 	}
 	#endregion
 
@@ -277,6 +285,61 @@ namespace SelriVel
 		///		Accrued
 		///</summary>
 		Accrued = 256,
+
+		///<summary>
+		///		A type must be chosen: no placeholder entry
+		///</summary>
+		RequireSelection = 8,
+
+		///<summary>
+		///		Points are not asked of the chosen type; all types are listed
+		///</summary>
+		DontRequirePoints = 128,
+
+		///<summary>
+		///		Comp time types only
+		///</summary>
+		Comp = 512,
+
+		///<summary>
+		///		Banked types only
+		///</summary>
+		BankingOnly = 1024,
+
+		///<summary>
+		///		Targets of a personal account limit; all types are listed
+		///</summary>
+		PersonalAccount = 2048,
+
+		///<summary>
+		///		Targets of a self-funding limit; all types are listed
+		///</summary>
+		SelfFunding = 4096,
+
+		///<summary>
+		///		Carryover targets; all types are listed
+		///</summary>
+		CarryoverShowUsedLeaveAccounts = 8192,
+
+		///<summary>
+		///		An entry for all leave
+		///</summary>
+		LeaveAll = 16384,
+
+		///<summary>
+		///		An entry for all tardiness
+		///</summary>
+		TardinessAll = 32768,
+
+		///<summary>
+		///		An entry for all leave and tardiness, the types, then an FMLA entry
+		///</summary>
+		LeaveAndOptionalFMLA = 65536,
+
+		///<summary>
+		///		An entry for all leave, the person's default view
+		///</summary>
+		IncludePersonDefault = 131072,
 	}
 	#endregion
 }

@@ -285,8 +285,8 @@ namespace SelriVel
 
 			switch(operation)
 			{
-				case FilterCriterionOperationEnum.Contains:
-				case FilterCriterionOperationEnum.StartsWith:
+				case FilterCriterionOperationEnum.Like:
+				case FilterCriterionOperationEnum.NotLike:
 					ShowTextBox();
 					break;
 				case FilterCriterionOperationEnum.Between:
@@ -294,8 +294,8 @@ namespace SelriVel
 					break;
 				case FilterCriterionOperationEnum.LessThan:
 				case FilterCriterionOperationEnum.GreaterThan:
-				case FilterCriterionOperationEnum.DaysFromTodayGreaterThan:
-				case FilterCriterionOperationEnum.DaysFromTodayLessThan:
+				case FilterCriterionOperationEnum.GreaterThanOrEqualTo:
+				case FilterCriterionOperationEnum.LessThanOrEqualTo:
 					ShowLessGreaterThan();
 					break;
 				case FilterCriterionOperationEnum.Is:
@@ -304,8 +304,8 @@ namespace SelriVel
 				case FilterCriterionOperationEnum.Excludes:
 					ShowIs();
 					break;
-				case FilterCriterionOperationEnum.Today:
-				case FilterCriterionOperationEnum.Tomorrow:
+				case FilterCriterionOperationEnum.IsTrue:
+				case FilterCriterionOperationEnum.IsFalse:
 					HideAll();
 					break;
 				default:

@@ -171,12 +171,12 @@ namespace SelriVel
 			FilterCriterionOperationEnum operation = (FilterCriterionOperationEnum) ctlOp.SelectedInt;
 			switch (operation)
 			{
-				case FilterCriterionOperationEnum.Period:
+				case FilterCriterionOperationEnum.Between:
 					ShowPeriod();
 					break;
-				case FilterCriterionOperationEnum.GreaterEqual:
+				case FilterCriterionOperationEnum.GreaterThanOrEqualTo:
 				case FilterCriterionOperationEnum.GreaterThan:
-				case FilterCriterionOperationEnum.LessEqual:
+				case FilterCriterionOperationEnum.LessThanOrEqualTo:
 				case FilterCriterionOperationEnum.LessThan:
 					ShowDate();
 					break;

@@ -78,7 +78,7 @@ namespace SelriVel
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
 			// Start allows only date comparisons and ranges, not Is/IsNot.
-			item.OperationMask = FilterCriterionOperationEnum.Period | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterEqual | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessEqual;
+			item.OperationMask = FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			comboBox1.Items.Add(item);
 			item = new MyItem();
@@ -115,7 +115,7 @@ namespace SelriVel
 			item.SelectedText = item.Text;
 			// Finish also allows Is/IsNot, which ShowIs pairs with a date picker because
 			// ValueControl is DateTime.
-			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Period | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterEqual | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessEqual;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			comboBox1.Items.Add(item);
 
@@ -148,9 +148,9 @@ namespace SelriVel
 		/// </summary>
 		private IListItem[] ListAuthorizationTypes(SqlConnection ignore)
 		{
-			return new IListItem[] { new ListItem("Pending", (int) AuthorizationStatusEnum.Pending),
-									   new ListItem("Approved", (int) AuthorizationStatusEnum.Approved),
-									   new ListItem("Denied", (int) AuthorizationStatusEnum.Rejected) };
+			return new IListItem[] { new ListItem("Pending", (int) LOAStatusEnum.Pending),
+									   new ListItem("Approved", (int) LOAStatusEnum.Approved),
+									   new ListItem("Denied", (int) LOAStatusEnum.Denied) };
 		}
 
 		private IListItem[] ListUsedEarned(SqlConnection ignore)

@@ -202,7 +202,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.ListDepartments);
 			list.Add(item);
@@ -211,7 +211,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = "Employee";
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is;
 			item.ValueControl = FilterFieldValueControlEnum.Person;
 			list.Add(item);
 			item = new MyItemPerson();
@@ -219,7 +219,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.ListPositions);
 			list.Add(item);
@@ -230,7 +230,7 @@ namespace SelriVel
 			// text.
 			item.Text = global.CompanySettings.DivisionLabel;
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
             item.FillComboFn = new WelleFen.SqlConnectionReturnIListItemsDelegate(MyListDivisions);
 			list.Add(item);
@@ -239,7 +239,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(EmploymentStatuses.List);
 			list.Add(item);
@@ -248,28 +248,28 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-            item.OperationMask = FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+            item.OperationMask = FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 			list.Add(item);
 			item = new MyItemPerson();
 			item.FieldID = PeopleFieldEnum.IsSupervisor;
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-            item.OperationMask = FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+            item.OperationMask = FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 			list.Add(item);
 			item = new MyItemPerson();
 			item.FieldID = PeopleFieldEnum.IsTerminated;
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-            item.OperationMask = FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+            item.OperationMask = FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 			list.Add(item);
 			item = new MyItemPerson();
 			item.FieldID = PeopleFieldEnum.LocationDescription;
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.ListLocations);
 			list.Add(item);
@@ -278,7 +278,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn | FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes | FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 			item.ValueControl = FilterFieldValueControlEnum.Person;
 			list.Add(item);
 			item = new MyItemPerson();
@@ -286,7 +286,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.In;
+			item.OperationMask = FilterCriterionOperationEnum.Includes;
 			item.ValueControl = FilterFieldValueControlEnum.Text;
 			list.Add(item);
 			// The pay-grade field is offered only from database version 103 on. On older
@@ -299,7 +299,7 @@ namespace SelriVel
 				item.Image = MyImageEnum.None;
 				item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 				item.SelectedText = item.Text;
-				item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn | FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+				item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes | FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 				item.ValueControl = FilterFieldValueControlEnum.Combo;
 				item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.MyListPayGrades);
 				list.Add(item);
@@ -309,7 +309,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(PositionStatuses.List);
 			list.Add(item);
@@ -318,7 +318,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.MyListRaces);
 			list.Add(item);
@@ -327,7 +327,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = "Salaried";
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+			item.OperationMask = FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			list.Add(item);
 			item = new MyItemPerson();
@@ -335,7 +335,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = "Seniorty Begins/Date of Hire";
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			list.Add(item);
 			item = new MyItemPerson();
@@ -343,7 +343,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.ListShifts);
 			list.Add(item);
@@ -352,7 +352,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 			item.ValueControl = FilterFieldValueControlEnum.Person;
 			list.Add(item);
 			item = new MyItemPerson();
@@ -360,7 +360,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo | FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo | FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			list.Add(item);
 			item = new MyItemPerson();
@@ -368,7 +368,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-            item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+            item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 			item.ValueControl = FilterFieldValueControlEnum.Combo;
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(Trainings.List);
 			list.Add(item);
@@ -385,25 +385,25 @@ namespace SelriVel
                 switch (customField.TypeID)
                 {
                     case CustomFieldType.Decimal:
-						customItem.OperationMask = FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+						customItem.OperationMask = FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
                         break;
 
                     case CustomFieldType.Date:
 						customItem.ValueControl = FilterFieldValueControlEnum.DateTime;
-						customItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo | FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+						customItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo | FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
                         break;
 
                     case CustomFieldType.Integer:
 						customItem.ValueControl = FilterFieldValueControlEnum.Decimal;
-						customItem.OperationMask = FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo | FilterCriterionOperationEnum.NotEqualTo;
+						customItem.OperationMask = FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo | FilterCriterionOperationEnum.IsNot;
                         break;
 
                     case CustomFieldType.Text:
-						customItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo;
+						customItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
                         // Multi-line text also allows the null and not-null tests, on top of
                         // equality.
                         if ((customField.Attributes & CustomFieldAttributeEnum.Text_MultiLine) != 0)
-							customItem.OperationMask |= FilterCriterionOperationEnum.DateNull | FilterCriterionOperationEnum.NotDateNull;
+							customItem.OperationMask |= FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 
                         // Only the bits under CustomFieldControlMask choose the editor, so other
                         // attribute flags such as Text_MultiLine do not affect this switch.
@@ -412,24 +412,24 @@ namespace SelriVel
                         {
                             case CustomFieldAttributeEnum.Lookup_Locations:
 								customItem.ValueControl = FilterFieldValueControlEnum.Combo;
-								customItem.OperationMask |= FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+								customItem.OperationMask |= FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
                                 customItem.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.ListLocations);
                                 break;
 
                             case CustomFieldAttributeEnum.Lookup_Departments:
 								customItem.ValueControl = FilterFieldValueControlEnum.Combo;
-								customItem.OperationMask |= FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+								customItem.OperationMask |= FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
                                 customItem.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.ListDepartments);
                                 break;
                             case CustomFieldAttributeEnum.Lookup_Divisions:
 								customItem.ValueControl = FilterFieldValueControlEnum.Combo;
-								customItem.OperationMask |= FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+								customItem.OperationMask |= FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
                                 customItem.FillComboFn = new SqlConnectionReturnIListItemsDelegate(this.MyListDivisions);
                                 break;
 
                             case CustomFieldAttributeEnum.Lookup_Employees:
 								customItem.ValueControl = FilterFieldValueControlEnum.Person;
-								customItem.OperationMask |= FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+								customItem.OperationMask |= FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
                                 break;
 
                             case CustomFieldAttributeEnum.Comment_Text:
@@ -442,29 +442,29 @@ namespace SelriVel
 
                             case CustomFieldAttributeEnum.Comment_YesNo:
 								// Yes/No replaces the mask entirely rather than adding to it, so
-								// only IsYes and IsNo are offered, even for multi-line text.
-								customItem.OperationMask = FilterCriterionOperationEnum.IsYes | FilterCriterionOperationEnum.IsNo;
+								// only Is and IsNot are offered, even for multi-line text.
+								customItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
 								customItem.ValueControl = FilterFieldValueControlEnum.Combo;
 								customItem.FillComboFn = new SqlConnectionReturnIListItemsDelegate(customItem.ListItems);
                                 break;
 
                             case CustomFieldAttributeEnum.Comment_MultipleChoice:
 								customItem.ValueControl = FilterFieldValueControlEnum.Combo;
-								customItem.OperationMask |= FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+								customItem.OperationMask |= FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 								customItem.FillComboFn = new SqlConnectionReturnIListItemsDelegate(customItem.ListItems);
                                 break;
 							// A text field with no recognised control flag adds range comparisons
 							// to the equality and null tests set above.
 							default:
 								customItem.ValueControl = FilterFieldValueControlEnum.Integer;
-								customItem.OperationMask |= FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+								customItem.OperationMask |= FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 								break;
                         }
                         break;
 
                     default:
 						customItem.ValueControl = FilterFieldValueControlEnum.Text;
-						customItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo | FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+						customItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
                         break;
                 }
 				list.Add(customItem);
@@ -484,7 +484,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.None;
 			item.Text = "COBRA";
 			item.SelectedText = "COBRA Eligibility & Enrollment";
-            item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo;
+            item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
 			item.ValueControl = FilterFieldValueControlEnum.BenefitEnrollment;
 			this.comboBox1.Items.Add(item);
 			item = new MyItemPerson();
@@ -492,7 +492,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.Middle;
 			item.Text = "Notified";
 			item.SelectedText = "COBRA Notified";
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			this.comboBox1.Items.Add(item);
 			item = new MyItemPerson();
@@ -500,7 +500,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.Middle;
 			item.Text = "Eligible";
 			item.SelectedText = "COBRA Eligible";
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			this.comboBox1.Items.Add(item);
 			item = new MyItemPerson();
@@ -508,7 +508,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.Middle;
 			item.Text = "First Enrolled";
 			item.SelectedText = "COBRA First Enrolled";
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			this.comboBox1.Items.Add(item);
 			item = new MyItemPerson();
@@ -516,7 +516,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.Middle;
 			item.Text = "Last Enrolled";
 			item.SelectedText = "COBRA Last Enrolled";
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			this.comboBox1.Items.Add(item);
 			item = new MyItemPerson();
@@ -524,7 +524,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.Middle;
 			item.Text = "Expires";
 			item.SelectedText = "COBRA Expires";
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			this.comboBox1.Items.Add(item);
 			item = new MyItemPerson();
@@ -532,7 +532,7 @@ namespace SelriVel
 			item.Image = MyImageEnum.Last;
 			item.Text = "Declined";
 			item.SelectedText = "COBRA Declined/Discontinued";
-			item.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			this.comboBox1.Items.Add(item);
 
@@ -555,7 +555,7 @@ namespace SelriVel
                 // SelectedText prefixes the benefit name so the closed box shows which benefit a
                 // child row belongs to.
                 myItem.SelectedText = benefit.Benefit + " Eligibility & Enrollment";
-                myItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.NotEqualTo;
+                myItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
                 myItem.ValueControl = FilterFieldValueControlEnum.BenefitEnrollment;
 				this.comboBox1.Items.Add(myItem);
 
@@ -565,7 +565,7 @@ namespace SelriVel
 				myItem.Image = MyImageEnum.Middle;
 				myItem.Text = "Provider";
 				myItem.SelectedText = benefit.Benefit + " Provider";
-				myItem.OperationMask = FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+				myItem.OperationMask = FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 				myItem.ValueControl = FilterFieldValueControlEnum.Text;
 				this.comboBox1.Items.Add(myItem);
 
@@ -575,7 +575,7 @@ namespace SelriVel
                 myItem.Image = MyImageEnum.Middle;
                 myItem.Text = "Plan";
                 myItem.SelectedText = benefit.Benefit + " Plan";
-                myItem.OperationMask = FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+                myItem.OperationMask = FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
                 myItem.ValueControl = FilterFieldValueControlEnum.Text;
                 this.comboBox1.Items.Add(myItem);
 
@@ -585,7 +585,7 @@ namespace SelriVel
                 myItem.Image = MyImageEnum.Middle;
                 myItem.Text = "Coverage";
                 myItem.SelectedText = benefit.Benefit + " Coverage";
-                myItem.OperationMask = FilterCriterionOperationEnum.In | FilterCriterionOperationEnum.NotIn;
+                myItem.OperationMask = FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
                 myItem.ValueControl = FilterFieldValueControlEnum.Text;
                 this.comboBox1.Items.Add(myItem);
 
@@ -595,7 +595,7 @@ namespace SelriVel
 				myItem.Image = MyImageEnum.Middle;
 				myItem.Text = "Notified";
 				myItem.SelectedText = benefit.Benefit + " Notified";
-				myItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+				myItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 				myItem.ValueControl = FilterFieldValueControlEnum.DateTime;
 				this.comboBox1.Items.Add(myItem);
 
@@ -605,7 +605,7 @@ namespace SelriVel
 				myItem.Image = MyImageEnum.Middle;
 				myItem.Text = "Eligible";
 				myItem.SelectedText = benefit.Benefit + " Eligible";
-				myItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+				myItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 				myItem.ValueControl = FilterFieldValueControlEnum.DateTime;
 				this.comboBox1.Items.Add(myItem);
 
@@ -615,7 +615,7 @@ namespace SelriVel
 				myItem.Image = MyImageEnum.Middle;
 				myItem.Text = "First Enrolled";
 				myItem.SelectedText = benefit.Benefit + " First Enrolled";
-				myItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+				myItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 				myItem.ValueControl = FilterFieldValueControlEnum.DateTime;
 				this.comboBox1.Items.Add(myItem);
 
@@ -625,7 +625,7 @@ namespace SelriVel
 				myItem.Image = MyImageEnum.Middle;
 				myItem.Text = "Last Enrolled";
 				myItem.SelectedText = benefit.Benefit + " Last Enrolled";
-				myItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+				myItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 				myItem.ValueControl = FilterFieldValueControlEnum.DateTime;
 				this.comboBox1.Items.Add(myItem);
 
@@ -635,7 +635,7 @@ namespace SelriVel
 				myItem.Image = MyImageEnum.Middle;
 				myItem.Text = "Expires";
 				myItem.SelectedText = benefit.Benefit + " Expires";
-				myItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+				myItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 				myItem.ValueControl = FilterFieldValueControlEnum.DateTime;
 				this.comboBox1.Items.Add(myItem);
 
@@ -645,7 +645,7 @@ namespace SelriVel
 				myItem.Image = MyImageEnum.Last;
 				myItem.Text = "Declined";
 				myItem.SelectedText = benefit.Benefit + " Declined/Discontinued";
-				myItem.OperationMask = FilterCriterionOperationEnum.EqualTo | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanEqualTo;
+				myItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 				myItem.ValueControl = FilterFieldValueControlEnum.DateTime;
 				this.comboBox1.Items.Add(myItem);
 
@@ -797,7 +797,7 @@ namespace SelriVel
 			MyItem item = this.comboBox1.SelectedItem as MyItem;
 			if (item == null)
 			{
-				operationMask = FilterCriterionOperationEnum.None;
+				operationMask = 0;
 				valueControl = FilterFieldValueControlEnum.Combo;
 				fillComboFn = null;
 			}

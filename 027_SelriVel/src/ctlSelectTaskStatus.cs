@@ -44,11 +44,11 @@ namespace SelriVel
 			}
 		}
 
-		public TaskFilterStatusEnum Status
+		public TorreRix.TaskFilterStatusEnum Status
 		{
 			// With nothing selected this yields (TaskFilterStatusEnum)(-1), which is not one of
 			// the listed entries.
-			get { return (TaskFilterStatusEnum) this.SelectedIndex; }
+			get { return (TorreRix.TaskFilterStatusEnum) this.SelectedIndex; }
 			set { this.SelectedIndex = (int) value; }
 		}
 

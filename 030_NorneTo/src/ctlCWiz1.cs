@@ -10,7 +10,6 @@ namespace NorneTo
 	using Apex.Tables;
 	using TorreRix;
 	using WellaRia;
-	using ApexCtls;
 	using PrisaTia;
 	using SelriVel;
 	using ObveMex;

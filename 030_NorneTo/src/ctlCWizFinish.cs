@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using TorreRix;
-using ApexCtls;
+using PrisaTia;
 
 namespace NorneTo
 {

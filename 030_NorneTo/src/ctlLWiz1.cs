@@ -2,7 +2,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using ApexCtls;
+using PrisaTia;
 using TorreRix;
 using GarriTia;
 using PrivaFen;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using QuaroTo;
 using PrisaTia;
-using PrisaTia.WorkWeek;
 using System.Data.SqlClient;
 using WelleFen;
 using WellaRia;

@@ -21,7 +21,7 @@ using ApexInjuryCtls;
 using ObteMex;
 using ApexExpenseCtls;
 using ApexTerminalCtls;
-using ApexSelectBoxCtls;
+using SelriVel;
 using ApexHolidayCtls;
 using ApexOrgCtls;
 using ApexOccurrenceCtls;

@@ -188,7 +188,7 @@ namespace DataDynamics.ActiveReports
 		{
 			if (Report == null) return y + Top + Height;
 			float height = Report.RunBand(items, x + Left, y + Top);
-			return y + Top + (CanGrow ? Math.Max(height, Height) : Height);
+			return y + Top + ((CanGrow && height > Height) || (CanShrink && height < Height) ? height : Height);
 		}
 	}
 

@@ -55,8 +55,8 @@ namespace DataDynamics.ActiveReports.Document
 				if (!showStatusDialog) print.PrintController = new StandardPrintController();
 				print.PrintPage += delegate(object sender, PrintPageEventArgs e)
 				{
-					e.Graphics.PageUnit = GraphicsUnit.Inch;
-					if (next < Pages.Count) Pages[next++].Draw(e.Graphics);
+					e.Graphics.PageUnit = GraphicsUnit.Pixel;
+					if (next < Pages.Count) Pages[next++].Draw(e.Graphics, 0f, 0f, e.Graphics.DpiX);
 					e.HasMorePages = next < Pages.Count;
 				};
 				print.Print();
@@ -78,36 +78,38 @@ namespace DataDynamics.ActiveReports.Document
 			using (Bitmap bitmap = new Bitmap(1, 1))
 			using (Graphics g = Graphics.FromImage(bitmap))
 			{
-				g.PageUnit = GraphicsUnit.Inch;
-				return width > 0 ? g.MeasureString(text, font, new SizeF(width, 1000f)) : g.MeasureString(text, font);
+				SizeF size = width > 0 ? g.MeasureString(text, font, new SizeF(width * g.DpiX, 100000f)) : g.MeasureString(text, font);
+				return new SizeF(size.Width / g.DpiX, size.Height / g.DpiY);
 			}
 		}
 
-		/// <summary>Paints the page's items on a graphics whose unit is the inch.</summary>
-		public void Draw(Graphics g)
+		/// <summary>Paints the page's items with its top-left corner at (x, y) pixels, dpi pixels to the inch.</summary>
+		public void Draw(Graphics g, float x, float y, float dpi)
 		{
+			float fontScale = dpi / g.DpiY;
 			foreach (Item item in Items)
 			{
-				RectangleF r = item.Bounds;
+				RectangleF r = new RectangleF(x + item.Bounds.X * dpi, y + item.Bounds.Y * dpi, item.Bounds.Width * dpi, item.Bounds.Height * dpi);
 				if (item.Image != null)
 					g.DrawImage(item.Image, r);
 				else if (item.IsLine)
-					using (Pen pen = new Pen(item.LineColor, item.LineWeight / 72f))
+					using (Pen pen = new Pen(item.LineColor, Math.Max(1f, item.LineWeight * dpi / 72f)))
 						g.DrawLine(pen, r.Left, r.Top, r.Right, r.Bottom);
-				else if (item.Text == null)
-				{
-					if (item.BackColor.A != 0) using (Brush b = new SolidBrush(item.BackColor)) g.FillRectangle(b, r);
-					if (item.LineColor.A != 0) using (Pen pen = new Pen(item.LineColor, 1f / 72f)) g.DrawRectangle(pen, r.X, r.Y, r.Width, r.Height);
-				}
 				else
 				{
 					if (item.BackColor.A != 0) using (Brush b = new SolidBrush(item.BackColor)) g.FillRectangle(b, r);
+					if (item.Text == null)
+					{
+						if (item.LineColor.A != 0) using (Pen pen = new Pen(item.LineColor)) g.DrawRectangle(pen, r.X, r.Y, r.Width, r.Height);
+						continue;
+					}
+					using (Font font = new Font(item.Font.FontFamily, item.Font.SizeInPoints * fontScale, item.Font.Style, GraphicsUnit.Point))
 					using (StringFormat format = new StringFormat())
 					using (Brush b = new SolidBrush(item.ForeColor))
 					{
 						format.Alignment = item.Alignment == TextAlignment.Right ? StringAlignment.Far
 							: item.Alignment == TextAlignment.Center ? StringAlignment.Center : StringAlignment.Near;
-						g.DrawString(item.Text, item.Font, b, r, format);
+						g.DrawString(item.Text, font, b, r, format);
 					}
 				}
 			}

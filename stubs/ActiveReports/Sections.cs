@@ -1,6 +1,8 @@
 // Stand-in for the report engine's sections (DataDynamics.ActiveReports): bands that hold controls in
 // order, raise Format each time they print, and lay their controls out at a given origin (inches).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using DataDynamics.ActiveReports.Document;
 
@@ -23,10 +25,24 @@ namespace DataDynamics.ActiveReports
 		internal float Lay(Page.ItemList items, float x, float y, float width)
 		{
 			Page.Item back = BackColor.A == 0 ? null : items.AddBox(new RectangleF(x, y, width, Height), BackColor, Color.Transparent);
-			float bottom = y + Height;
-			foreach (ARControl c in Controls)
-				if (c.Visible) bottom = Math.Max(bottom, c.Lay(items, x, y));
-			float height = CanGrow ? bottom - y : Height;
+			// A control that grows or shrinks moves the controls that start below it by as much.
+			List<ARControl> visible = new List<ARControl>();
+			foreach (ARControl c in Controls) if (c.Visible) visible.Add(c);
+			List<KeyValuePair<float, float>> moves = new List<KeyValuePair<float, float>>();
+			float bottom = y, moved = 0f;
+			foreach (ARControl c in visible.OrderBy(c => c.Top))
+			{
+				float shift = moves.Where(m => m.Key <= c.Top + 0.001f).Sum(m => m.Value);
+				float end = c.Lay(items, x, y + shift);
+				float growth = end - (y + shift + c.Top + Math.Max(0f, c.Height));
+				if (Math.Abs(growth) > 0.001f && (c is TextBox || c is SubReport))
+				{
+					moves.Add(new KeyValuePair<float, float>(c.Top + c.Height, growth));
+					moved += growth;
+				}
+				bottom = Math.Max(bottom, end);
+			}
+			float height = CanGrow ? Math.Max(bottom - y, Height + Math.Min(0f, moved)) : Height;
 			if (back != null) back.Bounds.Height = height;
 			return height;
 		}

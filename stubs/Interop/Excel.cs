@@ -36,7 +36,7 @@ namespace Excel
 		public Workbook Add(object Template)
 		{
 			Workbook book = new Workbook("Book" + (Count + 1));
-			Add(book);
+			base.Add(book);
 			m_oApp.ActiveWorkbook = book;
 			return book;
 		}

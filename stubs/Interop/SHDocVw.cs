@@ -1,5 +1,5 @@
 // Stand-in for Internet Explorer's automation library (SHDocVw). Navigate hands the address to the
-// desktop's opener (xdg-open), which shows it in the user's browser.
+// shell (Process.Start; under Mono the desktop's opener, xdg-open), which shows it in the user's browser.
 using System;
 using System.Diagnostics;
 
@@ -14,9 +14,7 @@ namespace SHDocVw
 
 		public void Navigate(string URL, ref object Flags, ref object TargetFrameName, ref object PostData, ref object Headers)
 		{
-			ProcessStartInfo psi = new ProcessStartInfo("xdg-open", "\"" + URL.Replace("\"", "%22") + "\"");
-			psi.UseShellExecute = false;
-			Process.Start(psi).Dispose();
+			using (Process.Start(URL)) {}
 		}
 	}
 

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using WelleFen;
 using PrisaTia;
-using ApexCtls;
 using WellaRia;
 using TorreRix;
 using ApexRecruitmentCtls;

@@ -1,0 +1,226 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using WelleFen;
+
+namespace PrisaTia
+{
+	/// <summary>
+	/// A number box. With ShowCheckBox an unchecked box means no value; with FreeForm a blank box
+	/// means no value, otherwise a blank box reads as zero kept in range. A typed value is kept
+	/// within Minimum and Maximum and rounded to DecimalPlaces.
+	/// </summary>
+	public class ctlAxNUD : System.Windows.Forms.UserControl
+	{
+		private System.Windows.Forms.CheckBox chkValue;
+		private System.Windows.Forms.NumericUpDown nudValue;
+		private bool m_fShowCheckBox = false;
+		private bool m_fFreeForm = false;
+
+		public ctlAxNUD()
+		{
+			InitializeComponent();
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public NullableDecimal Value
+		{
+			get
+			{
+				if (m_fShowCheckBox && !chkValue.Checked)
+				{
+					return NullableDecimal.Null;
+				}
+				if (nudValue.Text.Trim().Length == 0)
+				{
+					return m_fFreeForm ? NullableDecimal.Null : new NullableDecimal(Limit(0));
+				}
+				return new NullableDecimal(Limit(ParsedValue));
+			}
+			set
+			{
+				if (value == null || value.IsNull)
+				{
+					chkValue.Checked = false;
+					nudValue.Text = "";
+				}
+				else
+				{
+					chkValue.Checked = true;
+					nudValue.Value = Limit(value.Decimal);
+					nudValue.Text = nudValue.Value.ToString("F" + nudValue.DecimalPlaces);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The typed text when it parses, so a value not yet committed by the box still counts.
+		/// </summary>
+		private decimal ParsedValue
+		{
+			get
+			{
+				decimal d;
+				if (decimal.TryParse(nudValue.Text, System.Globalization.NumberStyles.Number, null, out d))
+				{
+					return d;
+				}
+				return nudValue.Value;
+			}
+		}
+
+		private decimal Limit(decimal d)
+		{
+			d = Math.Round(d, nudValue.DecimalPlaces);
+			if (d < nudValue.Minimum)
+			{
+				return nudValue.Minimum;
+			}
+			if (d > nudValue.Maximum)
+			{
+				return nudValue.Maximum;
+			}
+			return d;
+		}
+
+		public int DecimalPlaces
+		{
+			get { return nudValue.DecimalPlaces; }
+			set { nudValue.DecimalPlaces = value; }
+		}
+
+		public decimal Minimum
+		{
+			get { return nudValue.Minimum; }
+			set { nudValue.Minimum = value; }
+		}
+
+		public decimal Maximum
+		{
+			get { return nudValue.Maximum; }
+			set { nudValue.Maximum = value; }
+		}
+
+		public decimal Increment
+		{
+			get { return nudValue.Increment; }
+			set { nudValue.Increment = value; }
+		}
+
+		public bool ShowCheckBox
+		{
+			get { return m_fShowCheckBox; }
+			set
+			{
+				m_fShowCheckBox = value;
+				chkValue.Visible = value;
+				LayoutBoxes();
+			}
+		}
+
+		public bool Checked
+		{
+			get { return chkValue.Checked; }
+			set { chkValue.Checked = value; }
+		}
+
+		public bool FreeForm
+		{
+			get { return m_fFreeForm; }
+			set { m_fFreeForm = value; }
+		}
+
+		public bool TabEnable
+		{
+			get { return nudValue.TabStop; }
+			set
+			{
+				nudValue.TabStop = value;
+				chkValue.TabStop = value;
+			}
+		}
+
+		public int PreferredHeight
+		{
+			get { return nudValue.PreferredHeight; }
+		}
+
+		private void LayoutBoxes()
+		{
+			int left = m_fShowCheckBox ? chkValue.Width : 0;
+			nudValue.Location = new Point(left, 0);
+			nudValue.Width = Math.Max(0, this.ClientSize.Width - left);
+			nudValue.Enabled = !m_fShowCheckBox || chkValue.Checked;
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			LayoutBoxes();
+		}
+
+		private void chkValue_CheckedChanged(object sender, EventArgs e)
+		{
+			nudValue.Enabled = chkValue.Checked;
+			OnTextChanged(e);
+		}
+
+		private void nudValue_TextChanged(object sender, EventArgs e)
+		{
+			OnTextChanged(e);
+		}
+
+		private void nudValue_Leave(object sender, EventArgs e)
+		{
+			if (nudValue.Text.Trim().Length > 0)
+			{
+				nudValue.Value = Limit(ParsedValue);
+			}
+			else if (!m_fFreeForm)
+			{
+				nudValue.Value = Limit(0);
+				nudValue.Text = nudValue.Value.ToString("F" + nudValue.DecimalPlaces);
+			}
+		}
+
+		#region Component Designer generated code
+		private void InitializeComponent()
+		{
+			this.chkValue = new System.Windows.Forms.CheckBox();
+			this.nudValue = new System.Windows.Forms.NumericUpDown();
+			((System.ComponentModel.ISupportInitialize)(this.nudValue)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// chkValue
+			// 
+			this.chkValue.Location = new System.Drawing.Point(0, 0);
+			this.chkValue.Name = "chkValue";
+			this.chkValue.Size = new System.Drawing.Size(16, 20);
+			this.chkValue.TabIndex = 0;
+			this.chkValue.Visible = false;
+			this.chkValue.CheckedChanged += new System.EventHandler(this.chkValue_CheckedChanged);
+			// 
+			// nudValue
+			// 
+			this.nudValue.Location = new System.Drawing.Point(0, 0);
+			this.nudValue.Name = "nudValue";
+			this.nudValue.Size = new System.Drawing.Size(96, 20);
+			this.nudValue.TabIndex = 1;
+			this.nudValue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.nudValue.TextChanged += new System.EventHandler(this.nudValue_TextChanged);
+			this.nudValue.Leave += new System.EventHandler(this.nudValue_Leave);
+			// 
+			// ctlAxNUD
+			// 
+			this.Controls.AddRange(new System.Windows.Forms.Control[] {
+																		  this.chkValue,
+																		  this.nudValue});
+			this.Name = "ctlAxNUD";
+			this.Size = new System.Drawing.Size(96, 20);
+			((System.ComponentModel.ISupportInitialize)(this.nudValue)).EndInit();
+			this.ResumeLayout(false);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using DataDynamics.ActiveReports.Document;
+using TorvaTor;
+using WellaRia;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // The reports as the filter dialogs run them: the program's report class over the rows its query returns.
+    public class ReportRuns
+    {
+        static DataTable AuditRows()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Action");
+            table.Columns.Add("Created", typeof(DateTime));
+            table.Columns.Add("User");
+            table.Columns.Add("Object");
+            table.Columns.Add("Event");
+            table.Columns.Add("Regarding");
+            table.Columns.Add("Description");
+            table.Rows.Add("Write", new DateTime(2024, 3, 5, 14, 30, 0), "alice", "Person", "Salary changed", "Smith, Ann", "from 100 to 120");
+            table.Rows.Add("Delete", new DateTime(2024, 3, 6, 9, 0, 0), "bob", "Leave", "Leave removed", "Jones, Bo", "two days");
+            return table;
+        }
+
+        [Fact]
+        public void AuditLogShowsEachRowOnItsPageAndShadesEveryOtherRow()
+        {
+            rptAuditLog report = new rptAuditLog();
+            report.Run(AuditRows());
+
+            Page page = Assert.Single(report.Document.Pages);
+            string[] texts = page.Items.Where(i => i.Text != null).Select(i => i.Text).ToArray();
+            foreach (string value in new[] { "alice", "Salary changed", "Smith, Ann", "bob", "Leave removed", "two days" })
+                Assert.Contains(value, texts);
+            Assert.Contains("Page 1 of ", texts);
+            Assert.Contains(DateTime.Today.ToShortDateString(), texts);
+            // The layout starts Detail white, so the first row prints light gray and the second white.
+            Color[] shades = page.Items.Where(i => i.Text == null && !i.IsLine && i.BackColor.A != 0).Select(i => i.BackColor).ToArray();
+            Assert.Equal(new[] { Color.LightGray, Color.White }, shades);
+        }
+
+        [Fact]
+        public void SavingAsCsvWritesTheDetailColumnsFromTheData()
+        {
+            rptAuditLog report = new rptAuditLog();
+            report.Run(AuditRows());
+            string path = Path.Combine(Path.GetTempPath(), "ihr-report-" + Guid.NewGuid() + ".csv");
+            try
+            {
+                ReportColumns.SaveReport(report, path, ReportExportFormatEnum.EXCEL);
+                string[] lines = File.ReadAllLines(path);
+                Assert.Equal(3, lines.Length);
+                Assert.Equal("\"Action\",\"Created\",\"Object\",\"User\",\"Event\",\"Regarding\",\"Description\"", lines[0]);
+                Assert.Equal("\"Write\",\"" + new DateTime(2024, 3, 5).ToShortDateString() + "\",\"Person\",\"alice\",\"Salary changed\",\"Smith, Ann\",\"from 100 to 120\"", lines[1]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
