@@ -30,7 +30,12 @@ CREATE TABLE IF NOT EXISTS FilterField (
   PRIMARY KEY (Kind, FieldID)
 );
 INSERT IGNORE INTO FilterField (Kind, FieldID, Source) VALUES
-  ('P', 0, 'SELECT PersonID, PersonID AS Value FROM Person'),
+  ('P', 2, 'SELECT PersonID, `First Name` AS Value FROM Person'),
+  ('P', 3, 'SELECT PersonID, `Middle Name` AS Value FROM Person'),
+  ('P', 4, 'SELECT PersonID, `Last Name` AS Value FROM Person'),
+  ('P', 5, 'SELECT PersonID, Suffix AS Value FROM Person'),
+  ('P', 1003, 'SELECT PersonID, PersonID AS Value FROM Person'),
+  ('P', 1029, 'SELECT s.EmployeeID AS PersonID, m.EmployeeID AS Value FROM Employee s JOIN Employee m ON fnIsSuperior(m.EmployeeID, s.EmployeeID)'),
   ('P', 52, 'SELECT EmployeeID AS PersonID, ManagerID AS Value FROM Employee'),
   ('P', 53, 'SELECT EmployeeID AS PersonID, DivisionID AS Value FROM Employee'),
   ('P', 54, 'SELECT EmployeeID AS PersonID, LocationID AS Value FROM Employee'),

@@ -62,20 +62,36 @@ namespace WelleFen
 	public enum ReadWriteEnum
 	{
 		Read = 0x00000001,
-		Write = 0x00000002
+		Write = 0x00000002,
+		None = 0,
+		NoRead = None,
+		NoPermission = None,
+		Denied = None,
+		DenyAllAccess = None,
+		AllowRead = Read,
+		ReadAllowed = Read,
+		AllowWrite = Write,
+		WriteAllowed = Write,
+		WRITE = Write,
+		Create = 0x00000004,
 	}
 	[Flags]
 	public enum WriteCreateDeleteEnum
 	{
 		Write = 0x00000002,
 		Create = 0x00000004,
-		Delete = 0x00000008
+		Delete = 0x00000008,
+		Read = 0x00000001,
+		None = 0,
+		Neither = None,
+		Both = Write | Create | Delete
 	}
 	[Flags]
 	public enum CreateDeleteEnum
 	{
 		Create = 0x00000004,
-		Delete = 0x00000008
+		Delete = 0x00000008,
+		CanCreate = Create
 	}
 	[Flags]
 	public enum ReadWriteCreateDeleteEnum
@@ -85,14 +101,38 @@ namespace WelleFen
 		Create = 0x00000004,
 		Delete = 0x00000008,
 		Denied = 0,
-		All = Read | Write | Create | Delete
+		All = Read | Write | Create | Delete,
+		None = Denied,
+		_None = Denied,
+		NoPermission = Denied,
+		Disallowed = Denied,
+		_Read = Read,
+		ReadOnly = Read,
+		Update = Write,
+		WriteAllowed = Write,
+		ReadWrite = Read | Write,
+		_Create = Create,
+		CreateAllowed = Create,
+		CreateOwn = Create,
+		DeleteAllowed = Delete,
+		CreateDelete = Create | Delete,
+		NoDelete = Read | Write | Create
 	}
 	public enum SaveChangesResult
 	{
 		Drop,
 		Save,
 		Cancel,
-		DontSave = Drop
+		DontSave = Drop,
+		No = Drop,
+		Ignore = Drop,
+		DoNotSaveChanges = Drop,
+		Yes = Save,
+		SaveChanges = Save,
+		ChangesSaved = Save,
+		SaveAndContinue = Save,
+		Cancelled = Cancel,
+		DoNotPerformWorkflowAction = Cancel
 	}
 	public enum DateFormat
 	{
@@ -100,7 +140,27 @@ namespace WelleFen
 		Short,
 		SQL,
 		MSSQL = SQL,
+		YYYY_MM_DD = SQL,
+		yyyy_mm_dd = SQL,
+		// The formats below differ only in name: every format but SQL uses the culture's short date.
 		DateNext = Short,
+		AlwaysDate = Short,
+		Australian = Short,
+		BioDataGrid = Short,
+		DisplayDateTime = Short,
+		EN_GB_SHORT = Short,
+		Formatted = Short,
+		Long = Short,
+		LongFormat = Short,
+		LongString = Short,
+		MedDate = Short,
+		MonthDayYear = Short,
+		Numeric = Short,
+		ShortCommaWeekday = Short,
+		Standard = Short,
+		YearShortMonthDay = Short,
+		ddMMMyyyy = Short,
+		mmddyyyy = Short,
 	}
 	public enum HoursDaysFormat
 	{
@@ -115,13 +175,28 @@ namespace WelleFen
 		None0=6,
 		Blank0CountPunc=7,
 		AppendLabel=8,
+		// Named for the callers' columns; each shows hours as Normal0 does.
+		Hours=Normal0,
+		HoursFull=Normal0,
+		HrsMin=Normal0,
+		HrsMinToLeadingZeros=Normal0,
+		Max2=Normal0,
+		ShortBrief=Normal0,
+		ShowDecimalHours=Normal0,
+		TwoDecHours=Normal0,
 	}
 	public enum CellBehaviorEnum
 	{
 		ReadWrite,
 		IgnoreEdit,
 		ReadDenyWrite,
-		// The grid column styles name the same three behaviours after what each does to an edit.
+		// The grid column styles and the people grid name the same three behaviours after what
+		// each does to an edit.
+		AllowAll = ReadWrite,
+		AllowNone = ReadDenyWrite,
+		AllowNourishment = IgnoreEdit,
+		Read = IgnoreEdit,
+		Protected = ReadDenyWrite,
 		ChangeIfContainingRecordUnlocked = ReadWrite,
 		ReadOnly = IgnoreEdit,
 		NotApplicable = IgnoreEdit,
@@ -146,5 +221,7 @@ namespace WelleFen
 		MMdd=4,
 		MMslashdd=5,
 		Mslashd=6,
+		Long=MMMMd,
+		MonthDayWithSpaceSeparator=MMdd,
 	}
 }

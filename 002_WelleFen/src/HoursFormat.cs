@@ -10,6 +10,14 @@ namespace WelleFen
 		SingleDigit0 = 3,
 		SpaceFor0 = 4,
 		NBSPFor0 = 5,
-		AppendHrs = 8
+		AppendHrs = 8,
+		// Named for the callers' columns; each shows decimal hours as Normal0 does.
+		Auto = Normal0,
+		Decimal = Normal0,
+		decimalhours = Normal0,
+		Hours = Normal0,
+		HoursMinutes = Normal0,
+		HoursAndMinutes = Normal0,
+		Rate = Normal0
 	}
 }

@@ -46,6 +46,19 @@ namespace PrisaTia
 		/// </summary>
 		public PossibleReadOnlyCell m_oCell = null;
 		
+		/// <summary>
+		/// The picker's checkbox lets a date be left empty; the column widens to fit it.
+		/// </summary>
+		public bool ShowCheckBox
+		{
+			get { return m_oControl.ShowCheckBox; }
+			set
+			{
+				m_oControl.ShowCheckBox = value;
+				Width = (int)((value ? 116 : 92) * WindowUtilities.GetDPIRatioX());
+			}
+		}
+
 		public DataGridDateTimeColumnStyle(string mappingNameAndHeaderText, bool showCheckBox = false)
 		{
 

@@ -661,6 +661,13 @@ namespace PrisaTia
 		Medium = 2,
 		Long = 3,
 		TextLength = 4,
+		Standard = Default,
+		Normal = Default,
+		Tiny = Short,
+		Small = Short,
+		StandardSmallScaled = Short,
+		FromTitle = Long,
+		FromLongestText = TextLength,
 	}
 
 	/// <summary>
@@ -694,6 +701,17 @@ namespace PrisaTia
 		Inserted = 1,
 		Updated = 2,
 		Deleted = 4,
+		// A reordered list is requeried whole.
+		Move = 8,
+		Add = Inserted,
+		Insert = Inserted,
+		ExternalInsert = Inserted,
+		Edit = Updated,
+		Update = Updated,
+		Modify = Updated,
+		Amended = Updated,
+		ExternalUpdate = Updated,
+		Delete = Deleted,
 	}
 
 	#endregion

@@ -19,6 +19,8 @@ namespace PrisaTia
 		protected System.Windows.Forms.Panel pnlHost;
 		protected System.Windows.Forms.Panel pnlReadOnly;
 		protected System.Windows.Forms.Panel pnlGridROContainer;
+		// The permission notice under the name the older grid layouts use.
+		protected System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Label lblPermission;
 		private System.Windows.Forms.Timer tmrCheckRequery;
 		private System.ComponentModel.IContainer components;
@@ -632,6 +634,7 @@ namespace PrisaTia
 			this.pnlReadOnly.Name = "pnlReadOnly";
 			this.pnlReadOnly.Size = new System.Drawing.Size(344, 280);
 			this.pnlReadOnly.Visible = false;
+			this.panel1 = this.pnlReadOnly;
 			// 
 			// pnlHost
 			// 

@@ -17,6 +17,8 @@ namespace PrisaTia
 		private System.Windows.Forms.NumericUpDown nudValue;
 		private bool m_fShowCheckBox = false;
 		private bool m_fFreeForm = false;
+		// The box was cleared: the number box itself always shows some number.
+		private bool m_fBlank = false;
 
 		public ctlAxNUD()
 		{
@@ -28,29 +30,19 @@ namespace PrisaTia
 		{
 			get
 			{
-				if (m_fShowCheckBox && !chkValue.Checked)
+				if ((m_fShowCheckBox && !chkValue.Checked) || (m_fFreeForm && m_fBlank))
 				{
 					return NullableDecimal.Null;
 				}
-				if (nudValue.Text.Trim().Length == 0)
-				{
-					return m_fFreeForm ? NullableDecimal.Null : new NullableDecimal(Limit(0));
-				}
-				return new NullableDecimal(Limit(ParsedValue));
+				return new NullableDecimal(Limit(m_fBlank ? 0 : ParsedValue));
 			}
 			set
 			{
-				if (value == null || value.IsNull)
-				{
-					chkValue.Checked = false;
-					nudValue.Text = "";
-				}
-				else
-				{
-					chkValue.Checked = true;
-					nudValue.Value = Limit(value.Decimal);
-					nudValue.Text = nudValue.Value.ToString("F" + nudValue.DecimalPlaces);
-				}
+				bool isNull = value == null || value.IsNull;
+				chkValue.Checked = !isNull;
+				nudValue.Value = Limit(isNull ? 0 : value.Decimal);
+				nudValue.Text = isNull && (m_fFreeForm || m_fShowCheckBox) ? "" : nudValue.Value.ToString("F" + nudValue.DecimalPlaces);
+				m_fBlank = isNull && !m_fShowCheckBox;
 			}
 		}
 
@@ -168,12 +160,13 @@ namespace PrisaTia
 
 		private void nudValue_TextChanged(object sender, EventArgs e)
 		{
+			m_fBlank = nudValue.Text.Trim().Length == 0;
 			OnTextChanged(e);
 		}
 
 		private void nudValue_Leave(object sender, EventArgs e)
 		{
-			if (nudValue.Text.Trim().Length > 0)
+			if (!m_fBlank)
 			{
 				nudValue.Value = Limit(ParsedValue);
 			}

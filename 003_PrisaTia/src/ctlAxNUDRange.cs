@@ -23,14 +23,19 @@ namespace PrisaTia
 
 		public void SetRange(int min, int max)
 		{
-			nudMin.DecimalPlaces = 0;
-			nudMax.DecimalPlaces = 0;
-			SetRange((decimal)min, (decimal)max);
+			MySetRange(min, max, 0);
 		}
 
 		public void SetRange(decimal min, decimal max)
 		{
+			MySetRange(min, max, 2);
+		}
+
+		private void MySetRange(decimal min, decimal max, int decimalPlaces)
+		{
 			m_fAdjusting = true;
+			nudMin.DecimalPlaces = decimalPlaces;
+			nudMax.DecimalPlaces = decimalPlaces;
 			nudMin.Value = new NullableDecimal(min);
 			nudMax.Value = new NullableDecimal(Math.Max(min, max));
 			m_fAdjusting = false;

@@ -59,7 +59,8 @@ namespace WellaRia
     
 	public enum EmployeeCompensationEventStartFlagEnum
 	{
-		Hire = 1
+		Hire = 1,
+		None = 0,
 	}
     
 	public enum EmployeeCompensationEventStopFlagEnum
@@ -96,7 +97,8 @@ namespace WellaRia
     {
 		Approved = 1,
 		Denied = 2,
-		Pending = 8
+		Pending = 8,
+		All = Approved | Denied | Pending,
     }
 
     [Flags()]
@@ -258,7 +260,8 @@ namespace WellaRia
 		Accumulated = 2,
 		ProjectTracking = 4,
 		RequiresApproval = 8,
-		VisibleOnWeb = 16
+		VisibleOnWeb = 16,
+		None = 0,
     }
     
     [Flags()]
@@ -277,7 +280,8 @@ namespace WellaRia
     {
 		Undefined,
 		Defined,
-		OldTraining
+		OldTraining,
+		DefinedMask = Defined | OldTraining,
     }
     
 	/// <summary>
@@ -489,7 +493,8 @@ namespace WellaRia
         PayrollDelay = 0x80L,
         Credentials = 0x100L,
         DriverLicenseNumber = 0x200L,
-        DriverLicenseClass = 0x400L
+        DriverLicenseClass = 0x400L,
+        Visible = 0L,
     }
     [Flags()]
 	public enum InvoiceDetailColumnEnum
@@ -520,7 +525,8 @@ namespace WellaRia
 	{
         Pending = 1,
 		Approved,
-		Denied = 4
+		Denied = 4,
+        Posted = 8,
 	}
     public enum LanguageProficiencyFlagEnum
     {
@@ -983,6 +989,7 @@ namespace WellaRia
         COBRANotified = 94,
         COBRATrack = 90,
         COBRAEligibilityAndEnrollment = 99,
+        LifeEligibilityAndEnrollment = 110,
         COBRAEnrolled = 1041,
         LeaveAccrualMultiplier = 1050,
         // Leave Accrual Override Begin
@@ -1018,7 +1025,8 @@ namespace WellaRia
         Weekly = 128,
         Daily = 256,
         Hourly = 512,
-        Quarterly = 1024
+        Quarterly = 1024,
+        MaskPeriodOnly = Biannually | Annually | Semiannually | Bimonthly | Monthly | Semimonthly | Biweekly | Weekly | Daily | Hourly | Quarterly,
     }
     [Flags()]
 	public enum PeriodOptionEnum
@@ -1240,7 +1248,9 @@ namespace WellaRia
         Recruiter = 4, //That owns Applicants
         Physician = 8, //Medical Facility Dependent On
         EmergencyContact = 16,
-        Dependent = 32
+        Dependent = 32,
+        All = Employee | Applicant | Recruiter | Physician | EmergencyContact | Dependent,
+        Any = All,
     }
     public enum PersonTabEnum
     {

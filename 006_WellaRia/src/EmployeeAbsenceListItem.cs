@@ -1,5 +1,4 @@
 using WelleFen;
-using TorreRix;
 using System;
 using System.Data.SqlClient;
 

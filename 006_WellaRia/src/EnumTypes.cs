@@ -27,6 +27,7 @@ namespace WellaRia {
   }
   public enum SubfolderOptionEnum {
     WebShare = 1,
+    All = WebShare,
   }
   public enum TODOptionEnum {
     FirstPeriod = 0,
@@ -113,6 +114,8 @@ namespace WellaRia {
     Billing = 1,
     Pay = 2,
     Detail = 4,
+    PayComponent = 8,
+    CostCenter = 16,
   }
   [System.FlagsAttribute()]
   public enum TimeTotalBatchOptionEnum {
@@ -131,6 +134,7 @@ namespace WellaRia {
     TotalPayCalcHourly = 131072,
     TotalPayCalcNone = 262144,
     DoNotRemove0Columns = 67108864,
+    TotalPayCalcTimeTypeMask = TotalPayCalcAll | TotalPayCalcHourly | TotalPayCalcNone,
   }
   public enum TimeTypeFlagEnum {
     Regular = 1,
@@ -208,6 +212,7 @@ namespace WellaRia {
     TimeOutNearestDay = 80,
     LogOriginalPunchInEmployeeComment = 256,
     All = 255,
+    Undefined = 0,
   }
   [System.FlagsAttribute()]
   public enum TimecardSummaryFlagEnum {
@@ -258,5 +263,36 @@ namespace WellaRia {
   public enum XEmployeesReportOptionEnum {
     GroupByRehire = 1,
     GroupByReasonID = 2,
+    UseFilter = 4,
+    WhenNoLongerHaveInsuranceIncludeEarnedLeave = 8,
+  }
+  /// <summary>
+  /// The classes of leave and time columns that the time reports total. The numbers are the
+  /// class IDs the procedures return and take (@pending_leave_class_id).
+  /// </summary>
+  public enum LeaveClassEnum {
+    Paid = 1,
+    Unpaid = 2,
+    Earned = 3,
+    TakePaid = 4,
+    Pending = 5,
+  }
+
+  /// <summary>
+  /// The @flags bits of the time filter procedures: what to leave out, and whether to apply
+  /// the payroll delay.
+  /// </summary>
+  public enum EmployeeTimeFilterFlags {
+    NoPending = 1,
+    NoPendingLeave = 2,
+    NoPayRate = 4,
+    PayrollDelay = 8,
+  }
+
+  /// <summary>
+  /// The bits of Course.Flags.
+  /// </summary>
+  public enum CourseFlagEnum {
+    Active = 1,
   }
 }

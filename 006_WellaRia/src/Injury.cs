@@ -14,8 +14,8 @@ namespace WellaRia
 		/// The flag properties read and write single bits of Flags, so several can be set at once.
 		/// Flags is stored as one int.
 		/// </summary>
-		public bool HospitalizedOvernight{get{return (this.Flags&InjuryFlagEnum.HospitalizedOvernight)>0;}set{MathUtilities.SetFlag(ref this.Flags,InjuryFlagEnum.HospitalizedOvernight, value);}}
-		public bool EmergencyRoom{get{return (this.Flags&InjuryFlagEnum.EmergencyRoom)>0;}set{MathUtilities.SetFlag(ref this.Flags,InjuryFlagEnum.EmergencyRoom, value);}}
+		public bool HospitalizedOvernight{get{return (this.Flags&InjuryFlagEnum.HospitalizedOvernight)>0;}set{this.Flags=(InjuryFlagEnum)MathUtilities.SetFlag((int)this.Flags,(int)InjuryFlagEnum.HospitalizedOvernight, value);}}
+		public bool EmergencyRoom{get{return (this.Flags&InjuryFlagEnum.EmergencyRoom)>0;}set{this.Flags=(InjuryFlagEnum)MathUtilities.SetFlag((int)this.Flags,(int)InjuryFlagEnum.EmergencyRoom, value);}}
 		/// <summary>
 		/// The four RTW dates start Null and are sent as a day count past 1900 rather than as
 		/// DateTime.

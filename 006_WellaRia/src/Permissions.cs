@@ -832,7 +832,7 @@ namespace WellaRia
 		public static bool GetPermissionOnObjectForCurrentUser (SqlConnection openConnection, PermissionObjectREnum objectID)
 		{
 			int result = GetPermissionOnObjectForCurrentUser (openConnection, (int) objectID);
-			// Every bit of CanRead must be present, not just one of them.
+			// Every bit of Read must be present, not just one of them.
 			return ((result & (int) ReadWriteEnum.Read) == (int) ReadWriteEnum.Read);
 		}
 

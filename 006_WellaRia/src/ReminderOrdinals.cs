@@ -28,9 +28,9 @@ namespace WellaRia {
 		public void FillObjectFromReader(Reminder reminder, IDataReader reader) {
 			reminder.ReminderTypeID = reader.GetInt32(m_iReminderTypeIDOrdinal);
 			reminder.OwnerID = reader.GetInt32(m_iOwnerIDOrdinal);
-			// RegardingID is nullable, so it goes through NullableID instead of GetInt32.
-			reminder.RegardingID = new WelleFen.NullableID(reader, m_iRegardingIDOrdinal);
-			reminder.ReminderText = reader.GetString(m_iReminderTextOrdinal);
+			// RegardingID is nullable, so it goes through NullableInt instead of GetInt32.
+			reminder.RegardingID = WelleFen.NullableInt.Reader(reader, m_iRegardingIDOrdinal);
+			reminder.Text = reader.GetString(m_iReminderTextOrdinal);
 			reminder.Due = reader.GetDateTime(m_iDueOrdinal);
 			reminder.Urgent = reader.GetBoolean(m_iUrgentOrdinal);
 		}

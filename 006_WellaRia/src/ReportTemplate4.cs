@@ -32,7 +32,7 @@ namespace WellaRia
 
 			this.SelectedColumns = new string[] {"Person List As", "Date", "Actual In", "Actual Out", "PPE", "Hours", "Project", "Type", "Pay Rate", "Exceptions"};
 			
-			this.BasisID = (int) CustomReportBasisEnum.TimecardExceptions;
+			this.BasisID = CustomReportBasisEnum.TimecardExceptions;
 			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			
 			// This is slot 2 only if base.Reset left exactly two entries. ExceptionMaskFilter and
@@ -124,7 +124,7 @@ namespace WellaRia
 
 			// set the defaults
 			this.SelectedColumns = new string[] {"Person List As", "Type", "Date", "Weight", "Balance", "Balance3", "Expires", "Balance2"};
-			this.BasisID = (int) CustomReportBasisEnum.OccurrenceDetail;
+			this.BasisID = CustomReportBasisEnum.OccurrenceDetail;
 			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 
 			// This stores a NullableInt null, not a C# null, so the "!= null" test in IsValid
@@ -404,7 +404,7 @@ namespace WellaRia
 			this.Created.GetPeriod(out filter.CreatedStart, out filter.CreatedStop);
 			this.Absent.GetPeriod (out filter.Start, out filter.Stop);
 			this.Requested.GetPeriod(out filter.RequestedStart, out filter.RequestedStop);
-			this.AuthorizedStart.GetPeriod(out filter.AuthorizedStart, out filter.AuthorizedStart);
+			this.AuthorizedStart.GetPeriod(out filter.AuthorizedStart, out filter.AuthorizedStop);
 			
 			
 			return filter;
@@ -421,7 +421,7 @@ namespace WellaRia
 			// set the defaults			
 			this.SelectedColumns = DefaultColumns;
 						
-			this.BasisID = (int) CustomReportBasisEnum.LeavesOfAbsence;
+			this.BasisID = CustomReportBasisEnum.LeavesOfAbsence;
 			this.Filter = FilterCriteriaEmployees.Active2;
 
 			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
@@ -536,7 +536,7 @@ namespace WellaRia
 			base.Reset ();
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Course", "Credits", "Completed", "Expires", "Comment"};
-			this.BasisID = (int) CustomReportBasisEnum.ContinuingEducationDetail;
+			this.BasisID = CustomReportBasisEnum.ContinuingEducationDetail;
 			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
@@ -619,7 +619,7 @@ namespace WellaRia
 			base.Reset ();
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Credits", "Courses"};
-			this.BasisID = (int) CustomReportBasisEnum.ContinuingEducationSummary;
+			this.BasisID = CustomReportBasisEnum.ContinuingEducationSummary;
 			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
@@ -726,7 +726,7 @@ namespace WellaRia
 			base.Reset ();
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Hours", "Courses"};
-			this.BasisID = (int) CustomReportBasisEnum.TrainingSummary;
+			this.BasisID = CustomReportBasisEnum.TrainingSummary;
 			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
@@ -857,7 +857,7 @@ namespace WellaRia
 			// "__Credits_*" is kept as written, because it must match a column name returned by
 			// the column procedure.
 			this.SelectedColumns = new string[] {"Employee", "Last Position", "Course", "Required", "Last Completed", "Expires", "__Credits_*"};
-			this.BasisID = (int) CustomReportBasisEnum.TrainingDetail;
+			this.BasisID = CustomReportBasisEnum.TrainingDetail;
 			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
@@ -972,7 +972,7 @@ namespace WellaRia
 			base.Reset ();
 			this.SortColumns = new string[] {"Employee", "Date"};
 			this.SelectedColumns = new string[] {"Employee", "Date", "Type", "Rating", "Changed Salary", "Reviewed", "Comment"};
-			this.BasisID = (int) CustomReportBasisEnum.PerformanceReviewHistory;
+			this.BasisID = CustomReportBasisEnum.PerformanceReviewHistory;
 			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults

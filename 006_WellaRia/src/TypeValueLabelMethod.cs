@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using WelleFen;
-using WelleFen.InitMaster;
 using System.Windows.Forms;
 
 namespace WellaRia

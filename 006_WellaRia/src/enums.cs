@@ -21,6 +21,9 @@ namespace WellaRia
 		Create = (1 << 2),
 		Delete = (1 << 3),
 		Grant = (1 << 4),
+		ReadWrite = Read | Write,
+		All = Read | Write | Create | Delete,
+		Prohibit = None,
 	}
 
 	public enum AutoLeaveApproveEnum
@@ -96,6 +99,7 @@ namespace WellaRia
 		HasAnyKindOfSubordinates = HasSubordinates | HasIndirectSubordinates | HasDirectSubordinates | HasEffectiveSubordinates,
 		IsSysAdmin = 0x4000,
 		CanEditEmployee = 0x8000,
+		None = 0,
 	}
 
 	[Flags]

@@ -32,7 +32,7 @@ namespace ZaldeZo
 			m_fnRequery = new QuaroTo.RequerySyncDelegate(MySyncRequery);
 			m_oGlobal.Syncs.TimeSchemaSync.Subscribe(false, m_fnRequery);
 			using (SqlConnection openConnection = m_oGlobal.OpenConnection())
-				SetPermission(Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.TimecardSchemas));
+				SetPermission(Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.TimeSchemas));
 		}
 
 		private void MySyncRequery(object source, RequeryReasonEnum reason, IListItem item)

@@ -74,7 +74,7 @@ namespace ZaldeZo
 			using (SqlConnection cn = m_oGlobal.OpenConnection())
 			{
 				// get permission granted to current user on this object
-				permission = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.TimecardSchemas); 
+				permission = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.TimeSchemas); 
 
 				time = TimeSchemas.Select(cn, schemaID);
 				breaks = TimeSchemaBreaks.List(cn, schemaID);
@@ -113,7 +113,7 @@ namespace ZaldeZo
 			using (SqlConnection cn = global.OpenConnection())
 			{
 				// get permission granted to current user on this object
-				permission = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.TimecardSchemas); 
+				permission = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.TimeSchemas); 
 			}
 			// The Create bit is checked before the form is built, so a user without it never sees
 			// the dialog.

@@ -472,6 +472,10 @@ namespace TorvaTor
 			Add(columns, LayoutColumnFlagEnum.SHOW_COLUMN_CAPTION_WITH_WORD_WRAP);
 		}
 
+		public ReportColumnControls Add(DataColumn column)
+		{
+			return Add(column, LayoutColumnFlagEnum.SHOW_COLUMN_CAPTION_WITH_WORD_WRAP);
+		}
 
 		public void Add(DataColumnCollection columns, LayoutColumnFlagEnum options)
 		{

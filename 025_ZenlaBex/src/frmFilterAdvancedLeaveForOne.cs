@@ -8,6 +8,7 @@ using WelleFen;
 using PrisaTia;
 using WellaRia;
 using QuaroTo;
+using SelriVel;
 
 namespace ZenlaBex
 {

@@ -110,10 +110,10 @@ namespace SelriVel
 			return true;
 		}
 
-		private static Flag NewFlag(DataRow row)
+		private Flag NewFlag(DataRow row)
 		{
 			Flag flag = new Flag();
-			flag.Text = (string)row[1];
+			flag.Text = (string)row[m_oFlagColumn];
 			return flag;
 		}
 	}

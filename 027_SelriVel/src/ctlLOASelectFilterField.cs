@@ -91,7 +91,7 @@ namespace SelriVel
 			comboBox1.Items.Add(item);
 
 			item = new MyItem();
-			item.FieldID = LeaveFieldEnum.AuthorizationStatus;
+			item.FieldID = LeaveFieldEnum.Authorization;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
 			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
@@ -120,7 +120,7 @@ namespace SelriVel
 			comboBox1.Items.Add(item);
 
 			item = new MyItem();
-			item.FieldID = LeaveFieldEnum.LeaveType;
+			item.FieldID = LeaveFieldEnum.TypeOfLeave;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
 			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
@@ -129,7 +129,7 @@ namespace SelriVel
 			comboBox1.Items.Add(item);
 
 			item = new MyItem();
-			item.FieldID = LeaveFieldEnum.UsedOrEarned;
+			item.FieldID = LeaveFieldEnum.UsedEarned;
 			item.Text = "Used/Earned";
 			item.SelectedText = item.Text;
 			// Only Is, because with just two values IsNot would be the same as Is on the other

@@ -35,6 +35,11 @@ namespace SelriVel
 			Requery(NullableInt.Null, noneText);
 		}
 
+		public void Requery(int id)
+		{
+			Requery(NullableInt.Int(id), m_tNone);
+		}
+
 		public void Requery(NullableInt id)
 		{
 			Requery(id, m_tNone);

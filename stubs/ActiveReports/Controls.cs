@@ -13,8 +13,8 @@ namespace DataDynamics.ActiveReports
 	public enum TextAlignment { Left, Center, Right, Justify }
 	public enum VerticalTextAlignment { Top, Middle, Bottom }
 	public enum BorderLineStyle { None, Solid, Dash, Dot }
-	/// <summary>PageCount is what a layout gives the "of N" page box.</summary>
-	public enum SummaryType { None, GrandTotal, SubTotal, PageTotal, PageCount }
+	/// <summary>A layout gives PageNumber to a box showing the current page, PageCount to the "of N" box.</summary>
+	public enum SummaryType { None, GrandTotal, SubTotal, PageTotal, PageCount, PageNumber }
 	public enum SummaryFunc { Sum, Count }
 	public enum SummaryRunning { None, Group, All }
 	public enum NewPage { None, Before, After }

@@ -18,7 +18,7 @@ namespace DataDynamics.ActiveReports
 		readonly List<GroupHeader> m_aHeaders = new List<GroupHeader>();
 		readonly List<GroupFooter> m_aFooters = new List<GroupFooter>();
 		Section m_oReportHeader, m_oReportFooter, m_oPageHeader, m_oPageFooter, m_oDetail;
-		readonly Dictionary<TextBox, decimal[]> m_oSums = new Dictionary<TextBox, decimal[]>();
+		readonly Dictionary<TextBox, double[]> m_oSums = new Dictionary<TextBox, double[]>();
 		readonly Dictionary<TextBox, int> m_oSumLevels = new Dictionary<TextBox, int>();
 		Page m_oPage;
 		float m_fY, m_fLeft, m_fLimit, m_fPageWidth, m_fPageHeight;
@@ -49,8 +49,8 @@ namespace DataDynamics.ActiveReports
 				foreach (ARControl c in s.Controls)
 				{
 					TextBox box = c as TextBox;
-					if (box == null || box.SummaryType == SummaryType.None || box.SummaryType == SummaryType.PageCount) continue;
-					m_oSums[box] = new decimal[2];
+					if (box == null || box.SummaryType == SummaryType.None || box.SummaryType >= SummaryType.PageCount) continue;
+					m_oSums[box] = new double[2];
 					int level = m_aHeaders.FindIndex(h => h.Name == box.SummaryGroup);
 					if (level < 0) level = s is GroupHeader ? m_aHeaders.IndexOf((GroupHeader)s) : s is GroupFooter ? m_aFooters.IndexOf((GroupFooter)s) : -1;
 					m_oSumLevels[box] = level;
@@ -131,7 +131,7 @@ namespace DataDynamics.ActiveReports
 
 		void Accumulate(Hashtable record)
 		{
-			foreach (KeyValuePair<TextBox, decimal[]> s in m_oSums)
+			foreach (KeyValuePair<TextBox, double[]> s in m_oSums)
 			{
 				object value = record != null && s.Key.DataField != "" && record.ContainsKey(s.Key.DataField) ? record[s.Key.DataField] : null;
 				if (value == null || value is DBNull)
@@ -140,7 +140,7 @@ namespace DataDynamics.ActiveReports
 					continue;
 				}
 				s.Value[1]++;
-				if (!(value is string) && value is IConvertible) s.Value[0] += Convert.ToDecimal(value);
+				if (!(value is string) && value is IConvertible) s.Value[0] += Convert.ToDouble(value);
 			}
 		}
 
@@ -210,9 +210,10 @@ namespace DataDynamics.ActiveReports
 			{
 				TextBox box = c as TextBox;
 				if (box == null) continue;
-				decimal[] sum;
+				double[] sum;
 				if (m_oSums.TryGetValue(box, out sum)) box.Value = box.SummaryFunc == SummaryFunc.Count ? (object)(int)sum[1] : sum[0];
 				else if (box.SummaryType == SummaryType.PageCount) box.Value = PageCountMark;
+				else if (box.SummaryType == SummaryType.PageNumber) box.Value = m_oReport.PageNumber;
 			}
 			section.OnFormat();
 			if (!section.Visible) return null;
@@ -259,7 +260,7 @@ namespace DataDynamics.ActiveReports
 			m_fLimit = m_fPageHeight - setup.Margins.Bottom - (m_oPageFooter != null && m_oPageFooter.Visible ? m_oPageFooter.Height : 0f);
 			m_fY = setup.Margins.Top;
 			m_fHeaderHeight = 0f;
-			foreach (KeyValuePair<TextBox, decimal[]> s in m_oSums)
+			foreach (KeyValuePair<TextBox, double[]> s in m_oSums)
 				if (s.Key.SummaryType == SummaryType.PageTotal) s.Value[0] = s.Value[1] = 0;
 			if (header) PrintPageHeader();
 			return true;

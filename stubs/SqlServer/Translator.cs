@@ -1,6 +1,6 @@
 // Stand-in for Microsoft SQL Server: the small T-SQL to MariaDB translation for batches and sp_executesql text:
 // [x] -> `x`, dbo. dropped, N'..' -> '..', SELECT TOP n -> LIMIT n, GETDATE() -> NOW(), ISNULL( -> IFNULL(,
-// sysusers/syscolumns -> MariaDB's catalogue. @name stays: a bound parameter, else a session variable.
+// syscolumns -> MariaDB's catalogue. @name stays: a bound parameter, else a session variable.
 using System.Text;
 
 namespace SqlServerStandIn;
@@ -9,7 +9,7 @@ public static class Translator
 {
 	static readonly Dictionary<string, string> Words = new(StringComparer.OrdinalIgnoreCase)
 	{
-		["GETDATE"] = "NOW", ["ISNULL"] = "IFNULL", ["syscolumns"] = "information_schema.COLUMNS", ["sysusers"] = "mysql.user",
+		["GETDATE"] = "NOW", ["ISNULL"] = "IFNULL", ["syscolumns"] = "information_schema.COLUMNS"
 	};
 
 	public static string Translate(string sql)
