@@ -71,6 +71,15 @@ namespace WelleFen
 			IsNull = false;
 			m_iID = id;
 		}
+		// NullableID and NullableInt are the same nullable ID under two names; callers pass one where the other is declared.
+		public static implicit operator NullableInt(NullableID id)
+		{
+			return new NullableInt(id.IsNull, id.m_iID);
+		}
+		public static implicit operator NullableID(NullableInt id)
+		{
+			return new NullableID(id.IsNull, id.ID);
+		}
 		public NullableID()
 		{
 			IsNull = true;

@@ -209,6 +209,16 @@ namespace PrisaTia
 			set{ctlAxComboBase1.SelectedID = value;}
 		}
 
+		/// <summary>
+		/// The selected key as an object, as the designer sets it: null selects no key.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),ReadOnly(true)]
+		public object SelectedValue
+		{
+			get{return SelectedID.IsNull ? null : (object)SelectedID.ID;}
+			set{SelectedID = value == null ? NullableInt.Null : new NullableInt(value);}
+		}
+
 		public ComboBox.ObjectCollection Items
 		{
 			get{return ctlAxComboBase1.Items;}

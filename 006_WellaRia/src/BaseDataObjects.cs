@@ -711,7 +711,8 @@ namespace WellaRia
 		Fiscal,
 		Operational,
         Anniversary,
-        Custom
+        Custom,
+        Rolling
 	}
     /// <summary>
     /// Bit 4 is unused, so EligibleForOT jumps to 8.

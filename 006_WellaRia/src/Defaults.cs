@@ -180,6 +180,15 @@ namespace WellaRia
 		{
 			SelectedRadio = radio;
 		}
+		/// <summary>
+		/// The first and last day of the period; a period with no dates of its own is open at
+		/// both ends (DateTime.MinValue to DateTime.MaxValue).
+		/// </summary>
+		public virtual void GetPeriod(out DateTime start, out DateTime stop)
+		{
+			start = DateTime.MinValue;
+			stop = DateTime.MaxValue;
+		}
 	}
 
 	[Serializable]
@@ -189,6 +198,16 @@ namespace WellaRia
 		public SelectedPeriodStandard(PeriodOptionEnum option) : base(PeriodRadioEnum.StandardRange)
 		{
 			SelectedStandardOption = option;
+		}
+		/// <summary>
+		/// With no payroll dates at hand the pay-period options stay open at both ends (see
+		/// Periods.GetPeriodFromOption).
+		/// </summary>
+		public override void GetPeriod(out DateTime start, out DateTime stop)
+		{
+			PeriodOption period = Periods.GetPeriodFromOption(new DateTime[0], SelectedStandardOption, DayOfWeek.Sunday);
+			start = period.Start;
+			stop = period.Stop;
 		}
 		public static SelectedPeriodStandard CreateYTD()
 		{
@@ -278,6 +297,11 @@ namespace WellaRia
 		{
 			this.Start = start;
 			this.Stop = stop;
+		}
+		public override void GetPeriod(out DateTime start, out DateTime stop)
+		{
+			start = this.Start;
+			stop = this.Stop;
 		}
 	}
 	[Serializable]

@@ -1885,6 +1885,59 @@ namespace WellaRia
 			return SummarizeAccruedLeaveForEmployee(openConnection, employeeID, accumulatedAsOf, advanced, typeMask, showDaysInsteadOfHrs, rollFromToday, thisYear, lastYear);
 		}
 
+		/// <summary>
+		/// The leave year that contains today and the one before it: calendar, fiscal and
+		/// operational years start on the company's dates, anniversary years on the employee's
+		/// seniority date, and any other choice is the rolling year ending today.
+		/// </summary>
+		private static void GetLeaveYear(SqlConnection openConnection, int employeeID, LeaveSummaryYearEnum leaveYear, out DateRange thisYear, out DateRange lastYear)
+		{
+			CompanySettings settings;
+			switch (leaveYear)
+			{
+				case LeaveSummaryYearEnum.Calendar:
+					GetLeaveYear(DateTime.Today, 1, 1, out thisYear, out lastYear);
+					break;
+				case LeaveSummaryYearEnum.Fiscal:
+					settings = CompanySettings.Select(openConnection);
+					GetLeaveYear(DateTime.Today, settings.FiscalYearStartMonth, settings.FiscalYearStartDay, out thisYear, out lastYear);
+					break;
+				case LeaveSummaryYearEnum.Operational:
+					settings = CompanySettings.Select(openConnection);
+					GetLeaveYear(DateTime.Today, settings.OpYearStartMonth, settings.OpYearStartDay, out thisYear, out lastYear);
+					break;
+				case LeaveSummaryYearEnum.Anniversary:
+					DateTime seniority = Employees.GetSeniority(openConnection, employeeID);
+					GetLeaveYear(DateTime.Today, seniority.Month, seniority.Day, out thisYear, out lastYear);
+					break;
+				default:
+					thisYear = new DateRange(DateTime.Today.AddDays(1).AddYears(-1), DateTime.Today);
+					lastYear = new DateRange(thisYear.Start.AddYears(-1), thisYear.Start.AddDays(-1));
+					break;
+			}
+		}
+
+		/// <summary>
+		/// The year starting on startMonth/startDay that contains today, and the year before it;
+		/// both stops are the last day of the year. A start day past the end of the month (29
+		/// February) falls on the month's last day. A month or day of 0 counts as 1.
+		/// </summary>
+		public static void GetLeaveYear(DateTime today, int startMonth, int startDay, out DateRange thisYear, out DateRange lastYear)
+		{
+			DateTime start = GetLeaveYearStart(today.Year, startMonth, startDay);
+			if (start > today)
+				start = GetLeaveYearStart(today.Year - 1, startMonth, startDay);
+			thisYear = new DateRange(start, GetLeaveYearStart(start.Year + 1, startMonth, startDay).AddDays(-1));
+			lastYear = new DateRange(GetLeaveYearStart(start.Year - 1, startMonth, startDay), start.AddDays(-1));
+		}
+
+		private static DateTime GetLeaveYearStart(int year, int month, int day)
+		{
+			month = Math.Max(month, 1);
+			day = Math.Min(Math.Max(day, 1), DateTime.DaysInMonth(year, month));
+			return new DateTime(year, month, day);
+		}
+
 		public static LeaveTypeSelectSummary[] SummarizeAccruedLeaveForEmployee(SqlConnection openConnection, int employeeID, DateTime accumulatedAsOf, TriState advanced, int typeMask, bool showDaysInsteadOfHrs, bool rollFromToday, DateRange thisYear, DateRange lastYear)
 		{
 			DateTime rollingStart, rollingStop;
