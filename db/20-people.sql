@@ -60,11 +60,11 @@ INSERT IGNORE INTO Race (RaceID, Race, `Report Column`) VALUES
 CREATE TABLE IF NOT EXISTS I9Status (
   StatusID INT AUTO_INCREMENT PRIMARY KEY,
   Status VARCHAR(50) NOT NULL,
-  Natural BOOL NOT NULL DEFAULT 0,
+  `Natural` BOOL NOT NULL DEFAULT 0,
   CONSTRAINT IX_I9Status_Status UNIQUE (Status),
   CONSTRAINT CK_I9Status_StatusNotBlank CHECK (Status <> '')
 );
-INSERT IGNORE INTO I9Status (StatusID, Status, Natural) VALUES
+INSERT IGNORE INTO I9Status (StatusID, Status, `Natural`) VALUES
   (1, 'Not verified', 0), (2, 'Citizen', 1), (3, 'Permanent resident', 0), (4, 'Authorized alien', 0);
 
 CREATE TABLE IF NOT EXISTS VisaStatus (
@@ -137,10 +137,12 @@ INSERT IGNORE INTO PersonX (PersonID) SELECT PersonID FROM Person;
 -- The employee (db/00 creates the key, Active, ManagerID, org IDs and SID). The terminal and
 -- in/out columns are the employee's own settings that the time area's screens edit.
 ALTER TABLE Employee
+  ADD COLUMN IF NOT EXISTS ShiftID INT NULL,
+  ADD COLUMN IF NOT EXISTS EmploymentStatusID INT NULL,
   ADD COLUMN IF NOT EXISTS `Employee Number` VARCHAR(50) NOT NULL DEFAULT '',
   ADD COLUMN IF NOT EXISTS `Seniority Begins` DATETIME NULL,
   ADD COLUMN IF NOT EXISTS DOH DATETIME NULL,
-  ADD COLUMN IF NOT EXISTS Terminated DATETIME NULL,
+  ADD COLUMN IF NOT EXISTS `Terminated` DATETIME NULL,
   ADD COLUMN IF NOT EXISTS `Reason for Termination` TEXT NULL,
   ADD COLUMN IF NOT EXISTS Rehire BOOL NOT NULL DEFAULT 1,
   ADD COLUMN IF NOT EXISTS TerminationReasonID INT NULL,
@@ -504,7 +506,7 @@ SELECT p.PersonID, p.Title, COALESCE(p.`First Name`, '') AS `First Name`, p.`Mid
        fnPersonListAs(e.DelegatedManagerID) AS `Delegated Manager`, fnPersonListAs(COALESCE(e.DelegatedManagerID, e.ManagerID)) AS `Effective Manager`,
        em.`Work Email` AS `Effective Manager Work E-mail`,
        e.`Next Performance Review`, e.`Last Performance Review`, COALESCE(e.Account, '') AS Account,
-       e.Terminated, COALESCE(e.`Reason for Termination`, '') AS `Reason for Termination`, fnBool(COALESCE(e.Rehire, 1)) AS Rehire,
+       e.`Terminated`, COALESCE(e.`Reason for Termination`, '') AS `Reason for Termination`, fnBool(COALESCE(e.Rehire, 1)) AS Rehire,
        COALESCE(tr.Reason, '') AS Reason, e.TerminationReasonID, e.`Exit Interview`, fnPersonListAs(e.ExitInterviewByEmployeeID) AS `Exit Interview by`,
        e.ExitInterviewByEmployeeID,
        fnPeopleLastPositionID(e.EmployeeID) AS LastPositionID, CAST(fnPeopleCompensationText(e.EmployeeID, 'position') AS CHAR(100)) AS `Last Position`,

@@ -55,6 +55,44 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void ALeaveYearIsTheOneContainingTodayAndStartsOnTheLastDayOfAShortMonth()
+        {
+            DateRange thisYear, lastYear;
+            EmployeeLeaves.GetLeaveYear(new DateTime(2026, 3, 10), 7, 1, out thisYear, out lastYear);
+            Assert.Equal(new DateTime(2025, 7, 1), thisYear.Start);
+            Assert.Equal(new DateTime(2026, 6, 30), thisYear.Stop);
+            Assert.Equal(new DateTime(2024, 7, 1), lastYear.Start);
+            Assert.Equal(new DateTime(2025, 6, 30), lastYear.Stop);
+
+            EmployeeLeaves.GetLeaveYear(new DateTime(2025, 3, 1), 2, 29, out thisYear, out lastYear);
+            Assert.Equal(new DateTime(2025, 2, 28), thisYear.Start);
+            Assert.Equal(new DateTime(2026, 2, 27), thisYear.Stop);
+            Assert.Equal(new DateTime(2024, 2, 29), lastYear.Start);
+        }
+
+        [Fact]
+        public void StandardPeriodsEndOnTheirLastDayAndPayPeriodsFollowThePayrollStarts()
+        {
+            DateTime today = DateTime.Today;
+            PeriodOption week = Periods.GetPeriodFromOption(new DateTime[0], PeriodOptionEnum.ThisWeek, today.DayOfWeek);
+            Assert.Equal(today, week.Start);
+            Assert.Equal(today.AddDays(6), week.Stop);
+
+            DateTime[] starts = { today.AddDays(-20), today.AddDays(-6), today.AddDays(8) };
+            PeriodOption pay = Periods.GetPeriodFromOption(starts, PeriodOptionEnum.ThisPayPeriod, DayOfWeek.Sunday);
+            Assert.Equal(today.AddDays(-6), pay.Start);
+            Assert.Equal(today.AddDays(7), pay.Stop);
+            PeriodOption last2 = Periods.GetPeriodFromOption(starts, PeriodOptionEnum.Last2PayPeriod, DayOfWeek.Sunday);
+            Assert.Equal(today.AddDays(-34), last2.Start);
+            Assert.Equal(today.AddDays(-7), last2.Stop);
+
+            DateTime start, stop;
+            new SelectedPeriodStandard(PeriodOptionEnum.Everything).GetPeriod(out start, out stop);
+            Assert.Equal(DateTime.MinValue, start);
+            Assert.Equal(DateTime.MaxValue, stop);
+        }
+
+        [Fact]
         public void ARequeryReachesEverySubscriberButTheOneThatMadeTheChange()
         {
             QuaroTo.RequerySync sync = new QuaroTo.RequerySync();

@@ -12,7 +12,7 @@ namespace InstantHR.Tests
         [Fact]
         public void AProcedureGivesItsRowsAndThenItsOutputParameter()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
                 new SqlCommand("CREATE OR REPLACE PROCEDURE spTestSubfolderCount(IN p_name VARCHAR(50), OUT p_count INT) BEGIN "
                     + "SELECT p_name AS Subfolder, CAST(7 AS INT) AS SubfolderID; SELECT COUNT(*) INTO p_count FROM Subfolder WHERE Subfolder = p_name; END",
@@ -37,7 +37,7 @@ namespace InstantHR.Tests
         public void ARolledBackTransactionLeavesNothingBehind()
         {
             string name = "Rolled back " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
                 SqlTransaction transaction = connection.BeginTransaction();
                 SqlCommand insert = new SqlCommand("INSERT INTO [Subfolder] ([Subfolder]) VALUES (@name)", connection, transaction);
@@ -53,7 +53,7 @@ namespace InstantHR.Tests
         [Fact]
         public void AnUnknownProcedureAndAWrongPasswordFailWithSqlServersNumbers()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
                 SqlCommand command = new SqlCommand("spNoSuchProcedure", connection) { CommandType = CommandType.StoredProcedure };
                 Assert.Equal(2812, Assert.Throws<SqlException>(() => command.ExecuteNonQuery()).Number);

@@ -12,7 +12,7 @@ namespace InstantHR.Tests
         [Fact]
         public void CompanySettingsOfAFreshDatabaseAreReadAtTheNewestServerVersion()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
                 Assert.Equal(234, Company.GetServerVersion(connection));
                 CompanySettings settings = CompanySettings.Select(connection);
@@ -31,7 +31,7 @@ namespace InstantHR.Tests
         public void ReconnectLoadsTheCompanyAndAFreshDatabaseHoldsNoLicenceKey()
         {
             QuaroTo.Global global = new QuaroTo.Global();
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
                 global.Reconnect(connection);
             Assert.Equal("USD", global.CompanySettings.Currency);
             Assert.Equal("", global.CompanyFolder.RootPath);

@@ -11,29 +11,14 @@ namespace InstantHR.Tests
     // company screens save with, against the SQL Server stand-in and db/.
     public class DbCompanyOrganisation
     {
-        // The stand-in's connection string; the test run sets it.
-        internal static SqlConnection Open()
-        {
-            string connectionString = Environment.GetEnvironmentVariable("IHR_TEST_CONN");
-            Assert.False(string.IsNullOrEmpty(connectionString), "IHR_TEST_CONN is not set");
-            SqlConnection connection = new SqlConnection(connectionString);
-            connection.Open();
-            return connection;
-        }
-
-        internal static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         [Fact]
         public void SettingsAreSavedAndABadDUNSNumberIsRefused()
         {
-            using (SqlConnection connection = Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
                 CompanySettings original = CompanySettings.Select(connection);
                 CompanySettings settings = CompanySettings.Select(connection);
-                settings.Company = Unique("Acme");
+                settings.Company = TestDatabase.Unique("Acme");
                 settings.FiscalYearStartMonth = 7;
                 settings.Update(connection);
                 CompanyParent parent = CompanyParent.Select(connection);
@@ -64,10 +49,10 @@ namespace InstantHR.Tests
         [Fact]
         public void LocationsAreListedAndOneWithoutACityIsRefused()
         {
-            using (SqlConnection connection = Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
-                Location north = new Location { ListAs = Unique("North"), City = "Duluth", State = "MN", Zip = "55802", Country = "USA" };
-                Location south = new Location { ListAs = Unique("South"), City = "Austin", State = "TX", Zip = "73301", Country = "USA" };
+                Location north = new Location { ListAs = TestDatabase.Unique("North"), City = "Duluth", State = "MN", Zip = "55802", Country = "USA" };
+                Location south = new Location { ListAs = TestDatabase.Unique("South"), City = "Austin", State = "TX", Zip = "73301", Country = "USA" };
                 int northID = north.Insert(connection);
                 int southID = south.Insert(connection);
                 try
@@ -77,7 +62,7 @@ namespace InstantHR.Tests
                     Assert.Contains(south.ListAs, listed);
                     Assert.Equal("Austin", Locations.Select(connection, southID).City);
 
-                    Location nowhere = new Location { ListAs = Unique("Nowhere"), State = "TX", Zip = "73301", Country = "USA" };
+                    Location nowhere = new Location { ListAs = TestDatabase.Unique("Nowhere"), State = "TX", Zip = "73301", Country = "USA" };
                     SqlException refused = Assert.Throws<SqlException>(() => nowhere.Insert(connection));
                     Assert.Equal("City, State\\Region, Zip\\Postal Code and Country are all required.", TALLETRAUtilities.GetErrorMessage(refused));
                 }
@@ -92,10 +77,10 @@ namespace InstantHR.Tests
         [Fact]
         public void DivisionsAreListedAndADuplicateNameIsRefused()
         {
-            using (SqlConnection connection = Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
-                Division east = new Division { DivisionText = Unique("East") };
-                Division west = new Division { DivisionText = Unique("West") };
+                Division east = new Division { DivisionText = TestDatabase.Unique("East") };
+                Division west = new Division { DivisionText = TestDatabase.Unique("West") };
                 int eastID = east.Insert(connection);
                 int westID = west.Insert(connection);
                 try
@@ -118,10 +103,10 @@ namespace InstantHR.Tests
         [Fact]
         public void DepartmentsAreListedAndADuplicateNameIsRefused()
         {
-            using (SqlConnection connection = Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
-                Department sales = new Department { DepartmentText = Unique("Sales") };
-                Department support = new Department { DepartmentText = Unique("Support") };
+                Department sales = new Department { DepartmentText = TestDatabase.Unique("Sales") };
+                Department support = new Department { DepartmentText = TestDatabase.Unique("Support") };
                 int salesID = sales.Insert(connection);
                 int supportID = support.Insert(connection);
                 try

@@ -27,10 +27,10 @@ namespace InstantHR.Tests
         [Fact]
         public void FiltersAreSavedWithTheirCriteriaAndADuplicateNameIsRefused()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
-                FilterCriteriaEmployees first = InDepartment(DbCompanyOrganisation.Unique("Dept 3"), 3);
-                FilterCriteriaEmployees second = InDepartment(DbCompanyOrganisation.Unique("Dept 4"), 4);
+                FilterCriteriaEmployees first = InDepartment(TestDatabase.Unique("Dept 3"), 3);
+                FilterCriteriaEmployees second = InDepartment(TestDatabase.Unique("Dept 4"), 4);
                 first.Save(connection);
                 second.Save(connection);
                 try
@@ -56,10 +56,10 @@ namespace InstantHR.Tests
         [Fact]
         public void ExportsRunTheirOwnSqlOverABatchAndAMistakeInTheSqlFails()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
-                Export payroll = new Export { Interface = DbCompanyOrganisation.Unique("Payroll"), Seperator = ',', PrintColumnHeaders = true };
-                Export benefits = new Export { Interface = DbCompanyOrganisation.Unique("Benefits"), Seperator = '\t' };
+                Export payroll = new Export { Interface = TestDatabase.Unique("Payroll"), Seperator = ',', PrintColumnHeaders = true };
+                Export benefits = new Export { Interface = TestDatabase.Unique("Benefits"), Seperator = '\t' };
                 int payrollID = Exports.Insert(connection, payroll, "SELECT X AS [Person], @x_stop_day_0512 - @x_start_day_0512 AS [Days] FROM TempX WHERE BatchID = @batch_id ORDER BY X");
                 int benefitsID = Exports.Insert(connection, benefits, "SELECT X FROM TempX WHERE BatchID = @batch_id");
                 int batchID = Batches.Prepare(connection, new int[] { 11, 12 });
@@ -93,11 +93,11 @@ namespace InstantHR.Tests
         [Fact]
         public void SpreadsheetsKeepTheirFieldsAndADuplicateNameIsRefused()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
-                ReportTemplate2 names = new ReportTemplate2 { Template = DbCompanyOrganisation.Unique("Names") };
+                ReportTemplate2 names = new ReportTemplate2 { Template = TestDatabase.Unique("Names") };
                 names.Fields = new[] { new ReportTemplateField(PeopleFieldEnum.FirstName), new ReportTemplateField(PeopleFieldEnum.LastName) };
-                ReportTemplate2 places = new ReportTemplate2 { Template = DbCompanyOrganisation.Unique("Places") };
+                ReportTemplate2 places = new ReportTemplate2 { Template = TestDatabase.Unique("Places") };
                 places.Fields = new[] { new ReportTemplateField(PeopleFieldEnum.Location) };
                 int namesID = names.Insert(connection);
                 int placesID = places.Insert(connection);
@@ -123,10 +123,10 @@ namespace InstantHR.Tests
         [Fact]
         public void CustomReportsAreListedByBasisWithTheirDefaultAndADuplicateNameIsRefused()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
-                ReportTemplate4 plain = new ReportTemplate4 { Name = DbCompanyOrganisation.Unique("Plain"), BasisID = CustomReportBasisEnum.PaymentSummary };
-                ReportTemplate4 usual = new ReportTemplate4 { Name = DbCompanyOrganisation.Unique("Usual"), BasisID = CustomReportBasisEnum.PaymentSummary, Flags = CustomReportFlagEnum.Default };
+                ReportTemplate4 plain = new ReportTemplate4 { Name = TestDatabase.Unique("Plain"), BasisID = CustomReportBasisEnum.PaymentSummary };
+                ReportTemplate4 usual = new ReportTemplate4 { Name = TestDatabase.Unique("Usual"), BasisID = CustomReportBasisEnum.PaymentSummary, Flags = CustomReportFlagEnum.Default };
                 int plainID = plain.Insert(connection);
                 int usualID = usual.Insert(connection);
                 try

@@ -17,7 +17,7 @@ namespace InstantHR.Tests
         [Fact]
         public void PermissionsOnListsAreKeptPerUserAndAMemberOfDBOwnerIsFoundAndRemoved()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
                 Permissions.SetPermissionsOnObjectForUser(connection, (int)PermissionObjectWCDEnum.Departments, PublicRole,
                     ReadWriteCreateDeleteEnum.Write | ReadWriteCreateDeleteEnum.Create, 0);
@@ -47,13 +47,13 @@ namespace InstantHR.Tests
         [Fact]
         public void BackupWritesTheDataAndAMissingFolderGetsTheFolderMessage()
         {
-            using (SqlConnection connection = DbCompanyOrganisation.Open())
+            using (SqlConnection connection = TestDatabase.Open())
             {
-                Department first = new Department { DepartmentText = DbCompanyOrganisation.Unique("Backed up") };
-                Department second = new Department { DepartmentText = DbCompanyOrganisation.Unique("Backed up") };
+                Department first = new Department { DepartmentText = TestDatabase.Unique("Backed up") };
+                Department second = new Department { DepartmentText = TestDatabase.Unique("Backed up") };
                 int firstID = first.Insert(connection);
                 int secondID = second.Insert(connection);
-                string file = Path.Combine(Path.GetTempPath(), DbCompanyOrganisation.Unique("ihr-backup").Replace(' ', '-') + ".bak");
+                string file = Path.Combine(Path.GetTempPath(), TestDatabase.Unique("ihr-backup").Replace(' ', '-') + ".bak");
                 try
                 {
                     TALLETRAUtilities.Backup(connection, file);

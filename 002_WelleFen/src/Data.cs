@@ -2992,5 +2992,39 @@ namespace WelleFen
 			p.Add(paramBool,SqlDbType.Bit).Value = valueBool;
 			return Data.ExecuteReaderRetryDeadlock(cmd);
 		}
+			/// <summary>
+		/// The pivot of ConvertDataReaderToDataTable with a row text column and no value
+		/// conversion.
+		/// </summary>
+		public static DataTable ConvertDataReaderToDataTable(IDataReader reader, string rowIDColumn, string rowTextColumn, string colTextColumn, string dataColumn)
+		{	return ConvertDataReaderToDataTable(reader, rowIDColumn, rowTextColumn, colTextColumn, dataColumn, null, new string[0]);
+		}
+		/// <summary>
+		/// The column-name-base pivot of ConvertDataReaderToDataTable with no value conversion.
+		/// </summary>
+		public static DataTable ConvertDataReaderToDataTable(IDataReader reader, string columnNameBase, string x, string xCaption, string y, string xy)
+		{	return ConvertDataReaderToDataTable(reader, columnNameBase, x, xCaption, y, xy, null, new string[0]);
+		}
+		/// <summary>
+		/// Runs a stored procedure whose parameters come as name, value pairs
+		/// ({"@a", 1, "@b", "x"}); each type follows its value and null is sent as DBNull.
+		/// </summary>
+		public static void ExecuteCommand(SqlConnection openConnection, string storedProc, object[] parameters)
+		{	SqlCommand cmd = CreateSqlCommand(storedProc, openConnection);
+			AddParameters(cmd, parameters);
+			Data.ExecuteNonQueryRetryDeadlock(cmd);
+		}
+		/// <summary>
+		/// ExecuteCommand with name, value pairs, returning the reader.
+		/// </summary>
+		public static IDataReader ExecuteCommandReturnReader(SqlConnection openConnection, string storedProc, object[] parameters)
+		{	SqlCommand cmd = CreateSqlCommand(storedProc, openConnection);
+			AddParameters(cmd, parameters);
+			return Data.ExecuteReaderRetryDeadlock(cmd);
+		}
+		private static void AddParameters(SqlCommand cmd, object[] parameters)
+		{	for (int i = 0; i + 1 < parameters.Length; i += 2)
+				cmd.Parameters.AddWithValue((string)parameters[i], parameters[i + 1] == null ? DBNull.Value : parameters[i + 1]);
+		}
 	}
 }

@@ -119,7 +119,7 @@ namespace WellaRia
 			{
 				// The three names rename the result columns to X, Y and XY for the pivot
 				// consumers.
-				table = WelleFen.Data.ConvertDataReaderToDataTable(reader,"X","Y","XY",null);
+				table = WelleFen.Data.ConvertDataReaderToDataTable(reader,"X","Y","XY",(WelleFen.ObjectDelegateReturnObject)null);
 			}
 
 			authorized = (bool) parameterAuthorized.Value;

@@ -71,7 +71,7 @@ namespace WellaRia
 		{
 			if(Company.GetServerVersion(connection)<148)
 				return new ListItem("",0);
-			return ListItems.Select(connection,"Item","itemID","spUserFieldItemSelect","@item_id",(object)itemID);
+			return ListItems.Select(connection,"Item","itemID","spUserFieldItemSelect","@item_id",itemID);
 		}
 		public static IListItem[] List(SqlConnection connection,UserFieldEnum fieldID)
 		{
