@@ -338,7 +338,9 @@ CREATE TABLE IF NOT EXISTS PeopleField (
   Label VARCHAR(128) NOT NULL,
   `Order` INT NOT NULL,
   Reportable BOOL NOT NULL DEFAULT 1,
-  Importable BOOL NOT NULL DEFAULT 0
+  Importable BOOL NOT NULL DEFAULT 0,
+  `Update Table` VARCHAR(10) NULL,
+  `Update Column` VARCHAR(128) NULL
 );
 INSERT IGNORE INTO PeopleField (FieldID, `Column Name`, Label, `Order`, Reportable, Importable) VALUES
   (1, 'Title', 'Title', 1, 1, 1), (2, 'First Name', 'First Name', 2, 1, 1), (3, 'Middle Name', 'Middle Name', 3, 1, 1),
@@ -377,6 +379,21 @@ INSERT IGNORE INTO PeopleField (FieldID, `Column Name`, Label, `Order`, Reportab
   (106, 'InOutReturn', 'In/Out Returning', 83, 1, 0), (107, 'InOutLastUpdated', 'In/Out Last Updated', 84, 1, 0),
   (108, 'Reason', 'Termination Reason', 85, 1, 0), (1050, 'Leave Accrual Multiplier', 'Leave Accrual Multiplier', 86, 1, 1),
   (1051, 'Seconds per Day Override', 'Seconds per Day Override', 87, 1, 1), (1060, 'PID Card Number', 'PID Card Number', 88, 1, 1);
+
+-- Where spPersonUpdateField and spPersonUpdateValue write each field that can be written.
+UPDATE PeopleField SET `Update Table` = 'Person', `Update Column` = `Column Name`
+ WHERE FieldID IN (1, 2, 3, 4, 5, 84, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 26, 27, 28, 29, 30, 31);
+UPDATE PeopleField SET `Update Table` = 'Person', `Update Column` = 'Male' WHERE FieldID = 6;
+UPDATE PeopleField SET `Update Table` = 'PersonX', `Update Column` = `Column Name`
+ WHERE FieldID IN (33, 34, 35, 36, 109, 37, 39, 40, 42, 43, 45, 46, 47, 48, 49, 50);
+UPDATE PeopleField SET `Update Table` = 'PersonX', `Update Column` = ELT(FIELD(FieldID, 32, 41, 44), 'RaceID', 'MaritalStatusID', 'I9StatusID')
+ WHERE FieldID IN (32, 41, 44);
+UPDATE PeopleField SET `Update Table` = 'Employee', `Update Column` = `Column Name`
+ WHERE FieldID IN (58, 59, 60, 61, 62, 63, 72, 102, 1019, 1037, 1039, 1040, 105, 106, 1050, 1051, 1060);
+UPDATE PeopleField SET `Update Table` = 'Employee',
+       `Update Column` = ELT(FIELD(FieldID, 51, 52, 53, 54, 55, 71, 1034, 104, 108), 'ShiftID', 'ManagerID', 'DivisionID', 'LocationID',
+         'DepartmentID', 'Active', 'EmploymentStatusID', 'InOutStatusID', 'TerminationReasonID')
+ WHERE FieldID IN (51, 52, 53, 54, 55, 71, 1034, 104, 108);
 
 DELIMITER $$
 

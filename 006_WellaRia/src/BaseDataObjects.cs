@@ -308,7 +308,37 @@ namespace WellaRia
 		Projects =   0x04000L, // 0x4000L
 		BenefitsInvoicing = 0x8000L,
 		COBRA = 0x10000L,
-        Expenses = 0x20000L
+        Expenses = 0x20000L,
+		// Callers name the features after the pages and reports they unlock.
+		Vacation = Leave,
+		PaidLeave = Leave,
+		Timecard = Timecards,
+		TimeAttendance = Timecards,
+		ClassicBenefit = Benefits,
+		BenefitsTracking = Benefits,
+		Compensation = PositionControl,
+		EmployeeCompensation = PositionControl,
+		Payroll = PositionControl,
+		Training = EducationTraining,
+		Certifications = EducationTraining,
+		LicensesAndTests = EducationTraining,
+		Review = ReviewsCommunication,
+		ReviewTypes = ReviewsCommunication,
+		Appraisal = ReviewsCommunication,
+		Skill = SkillsUnions,
+		Unions = SkillsUnions,
+		Union = SkillsUnions,
+		SuccessorStages = Succession,
+		EmergencyContact = EmergencyContacts,
+		Personal = PersonalInformation,
+		EEO = USFeatures,
+		EmployerEEOIDs = USFeatures,
+		Occurrence = Tardiness,
+		Photos = Portraits,
+		Project = Projects,
+		BenefitInvoice = BenefitsInvoicing,
+		Receivables = BenefitsInvoicing,
+		Expense = Expenses,
 	}
 
     /// <summary>
@@ -368,7 +398,8 @@ namespace WellaRia
 		IsTrue = (int)512,
 		IsFalse = (int)1024,
 		Includes = (int)2048,
-		Excludes = (int)4096
+		Excludes = (int)4096,
+		BetweenInclusive = Between,
     }
     
 	public enum FilterFormMaskEnum
@@ -527,6 +558,9 @@ namespace WellaRia
 		Approved,
 		Denied = 4,
         Posted = 8,
+        LOARequest = Pending,
+        LOAApproved = Approved,
+        LOARejected = Denied,
 	}
     public enum LanguageProficiencyFlagEnum
     {

@@ -250,6 +250,9 @@ namespace WellaRia {
     Zero = 0,
     Days = 1,
     Accumulated = 2,
+    None = Zero,
+    DisplayTimeInDays = Days,
+    DisplayAccumulatedBalance = Accumulated,
   }
   [System.FlagsAttribute()]
   public enum UserFieldEnum {

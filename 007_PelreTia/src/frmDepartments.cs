@@ -6,9 +6,9 @@ using System.Data.SqlClient;
 
 using WelleFen;
 using PrisaTia;
-using TorreRix;
+using QuaroTo;
 
-namespace PelreTia {
+namespace ApexOrgCtls {
 	public class frmDepartments : Form {
 		private Button button1;
 		private ctlDepartments ctlDepartments1;
@@ -28,13 +28,13 @@ namespace PelreTia {
 		/// The Closing handler saves the list, so the linked list is requeried only after the
 		/// dialog has closed and only if the control reports changes.
 		/// </summary>
-		public void ShowDialog(IWin32Window owner, SqlConnection closedConnection, RequerySync departmentsSync) {
+		public void ShowDialog(IWin32Window owner, Global global) {
 			this.DialogResult = DialogResult.Cancel;
-			ctlDepartments1.Init(closedConnection);
+			ctlDepartments1.Init(global);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.ClosedForm);
 			ShowDialog(owner);
 			if (ctlDepartments1.Changed) {
-				departmentsSync.Requery();
+				global.Syncs.DepartmentsSync.Requery();
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace PelreTia {
 		/// </summary>
 		private void InitializeComponent() {
 			this.button1 = new System.Windows.Forms.Button();
-			this.ctlDepartments1 = new PelreTia.ctlDepartments();
+			this.ctlDepartments1 = new ApexOrgCtls.ctlDepartments();
 			this.SuspendLayout();
 			// 
 			// button1

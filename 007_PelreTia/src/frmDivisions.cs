@@ -6,9 +6,9 @@ using System.Data.SqlClient;
 
 using WelleFen;
 using PrisaTia;
-using TorreRix;
+using QuaroTo;
 
-namespace PelreTia {
+namespace ApexOrgCtls {
 	public class frmDivisions : Form {
 		private ctlDivisions ctlDivisions1;
 		private Button btnOK;
@@ -29,12 +29,12 @@ namespace PelreTia {
 		/// Closing saves the list; the linked list is requeried once the dialog returns, and only
 		/// if the control reports changes.
 		/// </summary>
-		public void ShowDialog(IWin32Window owner, SqlConnection closedConnection, RequerySync divisionsSync) {
-			ctlDivisions1.Init(closedConnection);
+		public void ShowDialog(IWin32Window owner, Global global) {
+			ctlDivisions1.Init(global);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.ClosedForm);
 			ShowDialog(owner);
 			if (ctlDivisions1.Changed) {
-				divisionsSync.Requery();
+				global.Syncs.UserFieldsSync.Requery(WellaRia.UserFieldEnum.Division, RequeryUserFieldReasonEnum.ItemsChanged);
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace PelreTia {
 		/// </summary>
 		private void InitializeComponent() {
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(frmDivisions));
-			this.ctlDivisions1 = new PelreTia.ctlDivisions();
+			this.ctlDivisions1 = new ApexOrgCtls.ctlDivisions();
 			this.btnOK = new System.Windows.Forms.Button();
 			this.SuspendLayout();
 			// 

@@ -4,9 +4,9 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using PrisaTia;
 using WelleFen;
-using TorreRix;
+using QuaroTo;
 
-namespace PelreTia {
+namespace ApexOrgCtls {
 	public class frmShifts : Form {
 		private System.Windows.Forms.Button btnOK;
 		private System.ComponentModel.Container components = null;
@@ -16,18 +16,27 @@ namespace PelreTia {
 			InitializeComponent();
 		}
 
-		public void ShowDialog(IWin32Window owner, SqlConnection closedConnection, RequerySync shiftSync)
+		/// <summary>
+		/// Company > Shifts: the dialog shown modally and disposed when it closes.
+		/// </summary>
+		public static void Show(IWin32Window owner, Global global)
+		{
+			using (frmShifts frm = new frmShifts())
+				frm.ShowDialog(owner, global);
+		}
+
+		public void ShowDialog(IWin32Window owner, Global global)
 		{
 			DialogResult = DialogResult.Cancel;
 
-			ctlShifts1.Init(closedConnection);
+			ctlShifts1.Init(global);
 			
 			Closing += new System.ComponentModel.CancelEventHandler(ClosedForm);
 			ShowDialog(owner);
 						
 			// Runs once the dialog has closed, however it was closed.
 			if (ctlShifts1.Changed)  //we'd better requery in either case because employee shifts could have changed
-				shiftSync.Requery();
+				global.Syncs.ShiftsSync.Requery();
 		}
 		
 		

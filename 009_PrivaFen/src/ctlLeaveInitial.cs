@@ -57,7 +57,7 @@ namespace PrivaFen
 					// The note records the type name so the opening credit can be recognised.
 					o.Note = "Beginning Earned " + (string)item["Type"];
 					o.TypeID = (int)item["TypeID"];
-					o.Insert(transaction);
+					o.Insert(transaction, true);
 				}
 			}
 		}

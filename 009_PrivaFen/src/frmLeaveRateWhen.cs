@@ -12,7 +12,7 @@ namespace PrivaFen
     /// <summary>
     /// A popup window the prompts the user for a LeaverateWhen option
     /// </summary>
-    public class frmLeaveRateWhen : System.Windows.Forms.Form
+    public partial class frmLeaveRateWhen : System.Windows.Forms.Form
     {
         #region Private Members
 
@@ -74,12 +74,12 @@ namespace PrivaFen
             // Leave passes DBNull rather than false to the list queries.
             m_oPayroll = payroll ? (object)true : System.DBNull.Value;
             int iGroup = 0;
-            ListItem[] oGroups = LeaveRatePeriodGroups.List(openConnection, m_oPayroll);
+            ListItem[] oGroups = LeaveRatePeriodGroups.List(openConnection, new TriState(m_oPayroll));
             m_oPeriods = new LeaveRatePeriod[oGroups.Length][];
             foreach (ListItem oG in oGroups)
             {
                 cboGroupID.AddItem(oG);
-                m_oPeriods[iGroup++] = LeaveRatePeriods.List(openConnection, oG.Key, m_oPayroll);
+                m_oPeriods[iGroup++] = LeaveRatePeriods.List(openConnection, oG.Key, new TriState(m_oPayroll));
             }
 
             m_oPeriodHash.Clear();

@@ -24,7 +24,14 @@ namespace QuaroTo
 		Currency,
 		ReminderCreation,
 		TimecardRounding,
-		AuditSettings
+		AuditSettings,
+		// Callers name some pages after what they hold.
+		Company = General,
+		Reminder = ReminderCreation,
+		Tasks = ReminderCreation,
+		Rounding = TimecardRounding,
+		Audit = AuditSettings,
+		CustomForm = Features,
 	}
 
 	public delegate OpenCompanySettingsReturnEnum OpenCompanySettingsDelegate(CompanySettingsTabEnum page);

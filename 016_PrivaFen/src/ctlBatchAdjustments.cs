@@ -171,7 +171,7 @@ namespace PrivaFen
 				// Zero-hour rows still have their employee looked up, so an unknown employee fails
 				// the save even when nothing would be inserted for that row.
 				if(obj.CreditSeconds != 0)
-					obj.Insert(transaction);
+					obj.Insert(transaction, true);
 			}
 		}
 

@@ -165,11 +165,11 @@ namespace PrivaFen
             {
                 sAdvanced = "";
             }
-            else if ((item.Flags & LeaveTypeFlags.Advanced) > 0)
+            else if ((item.Flags & LeaveTypeFlagEnum.Advanced) > 0)
             {
                 sAdvanced = "Advanced";
             }
-            else if ((item.Flags & LeaveTypeFlags.Paid) > 0)
+            else if ((item.Flags & LeaveTypeFlagEnum.Paid) > 0)
             {
                 sAdvanced = "Paid";
             }
@@ -182,11 +182,11 @@ namespace PrivaFen
             string sOvertime;
             // Advanced types leave the Overtime column blank, whether or not the eligible flag is
             // set.
-            if ((item.Flags & LeaveTypeFlags.Advanced) > 0)
+            if ((item.Flags & LeaveTypeFlagEnum.Advanced) > 0)
             {
                 sOvertime = "";
             }
-            else if ((item.Flags & LeaveTypeFlags.EligibleForOvertime) > 0)
+            else if ((item.Flags & LeaveTypeFlagEnum.EligibleForOT) > 0)
             {
                 sOvertime = "Eligible";
             }

@@ -81,7 +81,7 @@ namespace PrivaFen
 
             using (SqlConnection cn = global.OpenConnection())
             {
-                nPerm = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.TimeType);
+                nPerm = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.TimeTypes);
             }
 
             if ((nPerm & WriteCreateDeleteEnum.Create) == WriteCreateDeleteEnum.None)
@@ -128,7 +128,7 @@ namespace PrivaFen
 
             using (SqlConnection cn = m_oGlobal.OpenConnection())
             {
-                nPerm = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.TimeType);
+                nPerm = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.TimeTypes);
                 m_oTimeType = TimeTypes.Select(cn, TimeTypeID);
             }
 
@@ -239,7 +239,7 @@ namespace PrivaFen
         private void Save()
         {
             // Clears the seven dialog-owned flags; the "& int.MaxValue" also clears the top bit.
-            m_oTimeType.Flags = (TimeTypeFlagEnum)((int)m_oTimeType.Flags & (int)(~(TimeTypeFlagEnum.OTEligible | TimeTypeFlagEnum.Holiday | TimeTypeFlagEnum.OT | TimeTypeFlagEnum.Regular | TimeTypeFlagEnum.OTDisable | TimeTypeFlagEnum.DisableNonExemptLeaveCredit | TimeTypeFlagEnum.NotPaid)) & int.MaxValue);
+            m_oTimeType.Flags = (TimeTypeFlagEnum)((int)m_oTimeType.Flags & (int)(~(TimeTypeFlagEnum.OTEligible | TimeTypeFlagEnum.Holiday | TimeTypeFlagEnum.OT | TimeTypeFlagEnum.Regular | TimeTypeFlagEnum.OTDisable | TimeTypeFlagEnum.DisableNonExemptLeaveCredit | TimeTypeFlagEnum.Unpaid)) & int.MaxValue);
 
             if (chkOTEligible.Checked) m_oTimeType.Flags |= TimeTypeFlagEnum.OTEligible;
             if (chkHoliday.Checked) m_oTimeType.Flags |= TimeTypeFlagEnum.Holiday;
@@ -248,7 +248,7 @@ namespace PrivaFen
             if (chkAg.Checked) m_oTimeType.Flags |= TimeTypeFlagEnum.OTDisable;
             if (chkDisableNonExemptLeaveCredit.Checked) m_oTimeType.Flags |= TimeTypeFlagEnum.DisableNonExemptLeaveCredit;
             // Paid is stored inverted: an unchecked box sets NotPaid.
-            if (!chkPaid.Checked) m_oTimeType.Flags |= TimeTypeFlagEnum.NotPaid;
+            if (!chkPaid.Checked) m_oTimeType.Flags |= TimeTypeFlagEnum.Unpaid;
 
             m_oTimeType.BillingRate = ctlBillingRate.Value;
             m_oTimeType.BillingRateB = nudBillingRateB.Value;

@@ -135,7 +135,7 @@ namespace ApexOrgCtls
             
             // Without retrieve permission the grid is left as it is, but the employee, dirty and
             // error state are still reset.
-            if (Permission.AllowsRetrieve(m_iPermission))
+            if ((m_iPermission & ReadWriteCreateDeleteEnum.Read) != 0)
             {
                 RequeryCombo(openConnection);
                 // read the employee user fields

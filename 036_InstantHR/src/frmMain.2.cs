@@ -3,8 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 
-using ActiveReports.Document;
-using ActiveReports;
 
 using ApexActivitiesCtls;
 using WelleFen;

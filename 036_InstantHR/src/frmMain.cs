@@ -8,8 +8,6 @@ namespace InstantHR
 	using System.Security.Principal;
 	using QuaroTo;
 	using WelleFen;
-	using ActiveReports.Design;
-	using ActiveReports;
 	using PrisaTia;
 	using ApexOccurrences;
 	using ApexOrgCtls;

@@ -274,7 +274,16 @@ public sealed partial class Session(TcpClient client, Settings settings)
 			if (n >= 0) w.Done(0xFF, 0x11, 0xC3, n);
 		}
 		else if (!SystemProcedure(bare, ps))
+		{
+			// SQL Server makes one procedure spExportX<id> of each export's SQL; here spExportX runs it by id.
+			var export = System.Text.RegularExpressions.Regex.Match(bare, @"^spExportX(\d+)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+			if (export.Success)
+			{
+				ps.Add(new ParamInfo { Name = "@export_id", Type = 0x26, MaxLen = 4, Value = int.Parse(export.Groups[1].Value) });
+				bare = "spExportX";
+			}
 			Call(bare, ps, w);
+		}
 		w.Byte(0x79); w.Int(0);
 		w.Done(0xFE, 0, 0, 0);
 	}
