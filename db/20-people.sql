@@ -378,7 +378,19 @@ INSERT IGNORE INTO PeopleField (FieldID, `Column Name`, Label, `Order`, Reportab
   (104, 'InOut Status', 'In/Out Status', 81, 1, 0), (105, 'InOutComment', 'In/Out Comment', 82, 1, 0),
   (106, 'InOutReturn', 'In/Out Returning', 83, 1, 0), (107, 'InOutLastUpdated', 'In/Out Last Updated', 84, 1, 0),
   (108, 'Reason', 'Termination Reason', 85, 1, 0), (1050, 'Leave Accrual Multiplier', 'Leave Accrual Multiplier', 86, 1, 1),
-  (1051, 'Seconds per Day Override', 'Seconds per Day Override', 87, 1, 1), (1060, 'PID Card Number', 'PID Card Number', 88, 1, 1);
+  (1051, 'Seconds per Day Override', 'Seconds per Day Override', 87, 1, 1), (1060, 'PID Card Number', 'PID Card Number', 88, 1, 1),
+  -- kept by other areas; labelled here, not listed by the people procedures
+  (65, 'Current Unused Paid Leave', 'Current Unused Paid Leave', 89, 0, 0), (66, 'Next Scheduled Leave', 'Next Scheduled Leave', 90, 0, 0),
+  (67, 'Successors Names', 'Successors', 91, 0, 0), (68, 'Successors Initials', 'Successors (Initials)', 92, 0, 0),
+  (69, 'Succeeds Names', 'Succeeds', 93, 0, 0), (70, 'Succeeds Initials', 'Succeeds (Initials)', 94, 0, 0),
+  (1029, 'Superior', 'Superior', 95, 0, 0), (1030, 'FLSA Exempt', 'FLSA Exempt', 96, 0, 0), (1031, 'Training Began', 'Training Began', 97, 0, 0),
+  (1032, 'Union', 'Union', 98, 0, 0), (1033, 'Job Category', 'Job Category', 99, 0, 0), (1070, 'Daily Pay', 'Daily Pay', 100, 0, 0),
+  (90, 'COBRA Track', 'COBRA Track', 101, 0, 0), (93, 'COBRA Eligible', 'COBRA Eligible', 102, 0, 0), (94, 'COBRA Notified', 'COBRA Notified', 103, 0, 0),
+  (95, 'COBRA First Enrolled', 'COBRA First Enrolled', 104, 0, 0), (96, 'COBRA Last Enrolled', 'COBRA Last Enrolled', 105, 0, 0),
+  (97, 'COBRA Declined', 'COBRA Declined', 106, 0, 0), (98, 'COBRA Expires', 'COBRA Expires', 107, 0, 0),
+  (99, 'COBRA Eligibility and Enrollment', 'COBRA Eligibility and Enrollment', 108, 0, 0), (1041, 'COBRA Enrolled', 'COBRA Enrolled', 109, 0, 0),
+  (1052, 'Seconds per Day Override FTE', 'Seconds per Day Override FTE', 110, 0, 0), (1053, 'Last Leave Accrual Plan', 'Last Leave Accrual Plan', 111, 0, 0),
+  (1062, 'HolidayPlanID', 'Holiday Plan', 112, 0, 0);
 
 -- Where spPersonUpdateField and spPersonUpdateValue write each field that can be written.
 UPDATE PeopleField SET `Update Table` = 'Person', `Update Column` = `Column Name`
@@ -389,11 +401,19 @@ UPDATE PeopleField SET `Update Table` = 'PersonX', `Update Column` = `Column Nam
 UPDATE PeopleField SET `Update Table` = 'PersonX', `Update Column` = ELT(FIELD(FieldID, 32, 41, 44), 'RaceID', 'MaritalStatusID', 'I9StatusID')
  WHERE FieldID IN (32, 41, 44);
 UPDATE PeopleField SET `Update Table` = 'Employee', `Update Column` = `Column Name`
- WHERE FieldID IN (58, 59, 60, 61, 62, 63, 72, 102, 1019, 1037, 1039, 1040, 105, 106, 1050, 1051, 1060);
+ WHERE FieldID IN (58, 59, 60, 61, 62, 63, 72, 102, 1019, 1037, 1039, 1040, 105, 106, 1050, 1051, 1060, 1062);
 UPDATE PeopleField SET `Update Table` = 'Employee',
        `Update Column` = ELT(FIELD(FieldID, 51, 52, 53, 54, 55, 71, 1034, 104, 108), 'ShiftID', 'ManagerID', 'DivisionID', 'LocationID',
          'DepartmentID', 'Active', 'EmploymentStatusID', 'InOutStatusID', 'TerminationReasonID')
  WHERE FieldID IN (51, 52, 53, 54, 55, 71, 1034, 104, 108);
+
+-- What the person filter (kind P, db/12's FilterField) tests for each person field: the column of
+-- vwPersonAll, or the id behind a named field.
+INSERT IGNORE INTO FilterField (Kind, FieldID, Source)
+SELECT 'P', FieldID, CONCAT('SELECT PersonID, `', CASE WHEN `Update Column` LIKE '%ID' THEN `Update Column`
+         WHEN `Update Column` = 'Active' THEN 'Active Employee' WHEN `Update Column` = 'Male' THEN 'Male' ELSE `Column Name` END,
+       '` AS Value FROM vwPersonAll')
+  FROM PeopleField WHERE Reportable OR `Update Column` IS NOT NULL;
 
 DELIMITER $$
 
@@ -462,12 +482,39 @@ BEGIN
   RETURN NULL;
 END$$
 
+CREATE OR REPLACE FUNCTION fnPeoplePositionStatusID(p_employee_id INT) RETURNS INT READS SQL DATA
+BEGIN
+  RETURN NULL;
+END$$
+
+-- A date the program sends as a day number since 1900-01-01; NULL and DateTime.MinValue are no date.
+CREATE OR REPLACE FUNCTION fnPeopleDay(p_day INT) RETURNS DATETIME DETERMINISTIC
+BEGIN
+  IF p_day IS NULL OR p_day <= -2147483647 THEN RETURN NULL; END IF;
+  RETURN fnDayToDate(p_day);
+END$$
+
+-- The text of a custom field value: the item's text for fields with an item list, else the value.
+CREATE OR REPLACE FUNCTION fnPeopleCustomFieldText(p_field_id INT, p_value VARCHAR(4000)) RETURNS VARCHAR(4000) READS SQL DATA
+BEGIN
+  DECLARE v_lookup INT;
+  IF p_value IS NULL THEN RETURN NULL; END IF;
+  SELECT COALESCE(CopyFieldID, FieldID) INTO v_lookup FROM CustomField WHERE FieldID = p_field_id;
+  RETURN COALESCE((SELECT i.Text FROM CustomFieldItem i WHERE i.FieldID = v_lookup AND CAST(i.Value AS CHAR) = p_value LIMIT 1), p_value);
+END$$
+
 -- A person's list name, kept in Person.`List As` whenever a name is given.
 CREATE OR REPLACE TRIGGER trPersonListAsInsert BEFORE INSERT ON Person FOR EACH ROW
 BEGIN
   IF CONCAT(COALESCE(NEW.`First Name`, ''), COALESCE(NEW.`Last Name`, '')) <> '' THEN
     SET NEW.`List As` = fnPeopleListAs(NEW.`First Name`, NEW.`Middle Name`, NEW.`Last Name`, NEW.Suffix);
   END IF;
+END$$
+
+-- Every person has its personal record (PersonX), whoever adds the person.
+CREATE OR REPLACE TRIGGER trPersonPersonX AFTER INSERT ON Person FOR EACH ROW
+BEGIN
+  INSERT IGNORE INTO PersonX (PersonID) VALUES (NEW.PersonID);
 END$$
 
 CREATE OR REPLACE TRIGGER trPersonListAsUpdate BEFORE UPDATE ON Person FOR EACH ROW
@@ -504,8 +551,8 @@ SELECT p.PersonID, p.Title, COALESCE(p.`First Name`, '') AS `First Name`, p.`Mid
        COALESCE(x.Spouse, '') AS Spouse, COALESCE(x.Children, '') AS Children, fnInt(COALESCE(x.Dependents, 0)) AS Dependents,
        COALESCE(x.`Driver License`, '') AS `Driver License`, COALESCE(x.`Driver License State`, '') AS `Driver License State`,
        COALESCE(x.`Driver License Class`, '') AS `Driver License Class`, x.`Driver License Expires`, x.`Driver Insurance Expires`,
-       fnBool(COALESCE(x.`Commercial Driver License`, 0)) AS `Commercial Driver License`, fnBool(COALESCE(x.Disabled, 0)) AS Disabled,
-       fnBool(COALESCE(x.Smoker, 0)) AS Smoker, x.MilitaryBranchID, fnBool(COALESCE(x.Reserves, 0)) AS Reserves,
+       x.`Commercial Driver License` AS `Commercial Driver License`, x.Disabled AS Disabled,
+       x.Smoker AS Smoker, x.MilitaryBranchID, x.Reserves AS Reserves,
        CAST(COALESCE(CONCAT(mb.Branch, IF(x.Reserves, ' Reserves', '')), '') AS CHAR(60)) AS `Military Service`,
        x.PrimaryLanguageID, COALESCE(pl.Language, '') AS `Primary Language`, fnInt(COALESCE(x.`Secondary Language Mask`, 0)) AS `Secondary Language Mask`,
        e.EmployeeID, e.ManagerID, fnPersonListAs(e.ManagerID) AS Manager, fnInt(COALESCE(e.ShiftID, 0)) AS ShiftID,
@@ -513,7 +560,7 @@ SELECT p.PersonID, p.Title, COALESCE(p.`First Name`, '') AS `First Name`, p.`Mid
        fnInt(COALESCE(e.LocationID, 0)) AS LocationID, COALESCE(l.`List As`, '') AS Location,
        fnInt(COALESCE(e.DivisionID, 0)) AS DivisionID, COALESCE(dv.Division, '') AS Division,
        fnInt(COALESCE(e.DepartmentID, 0)) AS DepartmentID, COALESCE(dp.Department, '') AS Department,
-       fnBool(COALESCE(e.Active, 0)) AS `Active Employee`, e.`Seniority Begins`, COALESCE(e.`Employee Number`, '') AS `Employee Number`,
+       e.Active AS `Active Employee`, e.`Seniority Begins`, COALESCE(e.`Employee Number`, '') AS `Employee Number`,
        COALESCE(e.`Employee Number`, '') AS EmployeeNumberT,
        e.OrgUserField1, COALESCE(e.SyncID, '') AS SyncID, e.EmploymentStatusID,
        CAST(fnPeopleLookup('employment status', e.EmploymentStatusID) AS CHAR(50)) AS `Employment Status`, e.DOH,
@@ -523,7 +570,7 @@ SELECT p.PersonID, p.Title, COALESCE(p.`First Name`, '') AS `First Name`, p.`Mid
        fnPersonListAs(e.DelegatedManagerID) AS `Delegated Manager`, fnPersonListAs(COALESCE(e.DelegatedManagerID, e.ManagerID)) AS `Effective Manager`,
        em.`Work Email` AS `Effective Manager Work E-mail`,
        e.`Next Performance Review`, e.`Last Performance Review`, COALESCE(e.Account, '') AS Account,
-       e.`Terminated`, COALESCE(e.`Reason for Termination`, '') AS `Reason for Termination`, fnBool(COALESCE(e.Rehire, 1)) AS Rehire,
+       e.`Terminated`, COALESCE(e.`Reason for Termination`, '') AS `Reason for Termination`, e.Rehire AS Rehire,
        COALESCE(tr.Reason, '') AS Reason, e.TerminationReasonID, e.`Exit Interview`, fnPersonListAs(e.ExitInterviewByEmployeeID) AS `Exit Interview by`,
        e.ExitInterviewByEmployeeID,
        fnPeopleLastPositionID(e.EmployeeID) AS LastPositionID, CAST(fnPeopleCompensationText(e.EmployeeID, 'position') AS CHAR(100)) AS `Last Position`,
@@ -532,15 +579,15 @@ SELECT p.PersonID, p.Title, COALESCE(p.`First Name`, '') AS `First Name`, p.`Mid
        CAST(fnPeopleCompensationText(e.EmployeeID, 'pay step') AS CHAR(100)) AS `Pay Step`,
        CAST(fnPeopleCompensationText(e.EmployeeID, 'position status') AS CHAR(100)) AS `Position Status`,
        fnPeopleCompensationPay(e.EmployeeID, 'annualized') AS `Annualized Pay`, fnPeopleCompensationPay(e.EmployeeID, 'hourly') AS `Hourly Pay`,
-       fnBool(COALESCE(e.Salaried, 0)) AS Salaried, COALESCE(e.`OT Basis`, 0) AS `OT Basis`, fnInt(COALESCE(e.FilingStatusID, 0)) AS FilingStatusID,
+       e.Salaried AS Salaried, e.`OT Basis`, fnInt(COALESCE(e.FilingStatusID, 0)) AS FilingStatusID,
        CAST(fnPeopleLookup('filing status', e.FilingStatusID) AS CHAR(50)) AS `Filing Status`, fnInt(COALESCE(e.`FIT Exemptions`, 0)) AS `FIT Exemptions`,
        fnInt(COALESCE(e.DefaultTimeTypeID, 0)) AS DefaultTimeTypeID, COALESCE(e.`Direct Deposit Account Number`, '') AS `Direct Deposit Account Number`,
        fnInt(COALESCE(e.`Payroll Delay`, 0)) AS `Payroll Delay`, COALESCE(e.`Leave Note`, '') AS `Leave Note`, e.`Recertify Condition`,
-       fnBool(COALESCE(e.`Ongoing Condition`, 0)) AS `Ongoing Condition`, fnInt(COALESCE(e.HolidayPlanID, 0)) AS HolidayPlanID, e.TimeSchemaID,
+       e.`Ongoing Condition` AS `Ongoing Condition`, fnInt(COALESCE(e.HolidayPlanID, 0)) AS HolidayPlanID, e.TimeSchemaID,
        fnInt(COALESCE(e.`Seconds per Day Override`, 0)) AS `Seconds per Day Override`,
        COALESCE(e.`Leave Accrual Multiplier`, 1) AS `Leave Accrual Multiplier`,
-       fnBool(COALESCE(e.NSF, 0)) AS NSF, fnBool(COALESCE(e.BatchCreateInvoice, 0)) AS BatchCreateInvoice,
-       fnBool(COALESCE(e.`Advance Pay`, 0)) AS `Advance Pay`,
+       e.NSF AS NSF, e.BatchCreateInvoice AS BatchCreateInvoice,
+       e.`Advance Pay` AS `Advance Pay`,
        e.InOutStatusID, CAST(fnPeopleLookup('in out status', e.InOutStatusID) AS CHAR(50)) AS `InOut Status`, e.InOutReturn,
        COALESCE(e.InOutComment, '') AS InOutComment, e.InOutLastUpdated, COALESCE(e.InOutLastSource, '') AS InOutLastSource,
        COALESCE(e.`Terminal Password`, '') AS `Terminal Password`, COALESCE(e.`PID Card Number`, '') AS `PID Card Number`,
@@ -568,3 +615,6 @@ CREATE OR REPLACE VIEW vwPersonListItem AS
 SELECT PersonID, `List As`, `Full Name`, `First Name`, `Last Name`, SSN, DOB, `Employee Number`, `Role Mask`, `Active Role Mask`,
        `Home Address`, `Home Address (cont.)`, `Home City`, `Home State`, `Home ZIP`, `Home Country`
   FROM vwPersonAll;
+
+-- The employees with all their fields, for LDAP synchronisation's column lists.
+CREATE OR REPLACE VIEW vwEmployeeAll AS SELECT * FROM vwPersonAll WHERE EmployeeID IS NOT NULL;

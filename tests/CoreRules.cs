@@ -93,6 +93,14 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void PayIsAnnualizedByThePeriodsOfAFortyHourYear()
+        {
+            Assert.Equal(20800m, Positions.AnnualizePay(10m, (int)PeriodEnum.Hourly));
+            Assert.Equal(26000m, Positions.AnnualizePay(1000m, (int)PeriodEnum.Biweekly));
+            Assert.Equal(12000m, Positions.AnnualizePay(1000m, 2048 + (int)PeriodEnum.Monthly));
+        }
+
+        [Fact]
         public void ARequeryReachesEverySubscriberButTheOneThatMadeTheChange()
         {
             QuaroTo.RequerySync sync = new QuaroTo.RequerySync();

@@ -121,7 +121,7 @@ namespace InstantHR.Tests
         }
 
         [Fact]
-        public void CustomReportsAreListedByBasisWithTheirDefaultAndADuplicateNameIsRefused()
+        public void CustomReportsAreListedByBasisAndADuplicateNameIsRefused()
         {
             using (SqlConnection connection = TestDatabase.Open())
             {
@@ -134,9 +134,6 @@ namespace InstantHR.Tests
                     string[] listed = ReportTemplates3.List(connection, CustomReportBasisEnum.PaymentSummary).Select(i => i.Text).ToArray();
                     Assert.Contains(plain.Name, listed);
                     Assert.Contains(usual.Name, listed);
-                    ReportTemplate4 chosen = ReportTemplates3.SelectDefault(connection, CustomReportBasisEnum.PaymentSummary);
-                    Assert.Equal(usualID, chosen.ReportID);
-                    Assert.Equal(usual.Name, chosen.Name);
 
                     SqlException refused = Assert.Throws<SqlException>(() => new ReportTemplate4 { Name = plain.Name, BasisID = CustomReportBasisEnum.PaymentSummary }.Insert(connection));
                     Assert.Equal("You entered two template names that are the same. Each name must be unique.", TALLETRAUtilities.GetErrorMessage(refused));

@@ -2,6 +2,9 @@ using System;
 using System.Data.SqlClient;
 using Xunit;
 
+// The tests share one database, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace InstantHR.Tests
 {
     // The database the tests run against: the SQL Server stand-in that .ci/run starts (IHR_TEST_CONN).

@@ -147,9 +147,9 @@ namespace TalriRex
             else if (column == colPlan) return EmployeeBenefitFieldEnum.Plan;
             else if (column == colCoverage) return EmployeeBenefitFieldEnum.Coverage;
             else if (column == colVolume) return EmployeeBenefitFieldEnum.Volume;
-            else if (column == colIndividualNumber) return EmployeeBenefitFieldEnum.IndivPolicy;
-            else if (column == colGroupNumber) return EmployeeBenefitFieldEnum.GrpPolicy;
-            else if (column == colPremiums) return EmployeeBenefitFieldEnum.Premiums;
+            else if (column == colIndividualNumber) return EmployeeBenefitFieldEnum.IndividualPolicyNumber;
+            else if (column == colGroupNumber) return EmployeeBenefitFieldEnum.GroupPolicyNumber;
+            else if (column == colPremiums) return EmployeeBenefitFieldEnum.EmployeePremium;
             else if (column == colNote) return EmployeeBenefitFieldEnum.Note;
             else return EmployeeBenefitFieldEnum.Employee;
         }

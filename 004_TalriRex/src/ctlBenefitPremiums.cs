@@ -132,7 +132,7 @@ namespace TalriRex {
 			EncounteredErrorDuringSave = false;
 			WelleFen.WriteCreateDeleteEnum write;
 			using (System.Data.SqlClient.SqlConnection oConn = WelleFen.Data.OpenConnection(m_tConnectionString)) {
-				write = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(oConn, WellaRia.PermissionObjectWCDEnum.BenefitPremium);
+				write = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(oConn, WellaRia.PermissionObjectWCDEnum.Benefits);
 			}
 			SetPermission(write);
             m_iBenefitID = benefitID;

@@ -105,7 +105,7 @@ namespace TalriRex
             using (SqlConnection connection = m_oGlobal.OpenConnection())
             {
                 permission = Permissions.GetPermissionOnObjectForCurrentUser
-                    (connection, PermissionObjectWCDEnum.BenefitCOBRAQE);
+                    (connection, PermissionObjectWCDEnum.COBRAQEs);
             }
             SetPermission(permission);
 

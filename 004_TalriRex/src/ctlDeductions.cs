@@ -87,7 +87,7 @@ namespace TalriRex
 			{
 				wcdPermission = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(
 					openConnection,
-					WellaRia.PermissionObjectWCDEnum.Deduction);
+					WellaRia.PermissionObjectWCDEnum.Benefits);
 			}
 
 			// Permission is applied before the rows load, so the grid never shows as editable

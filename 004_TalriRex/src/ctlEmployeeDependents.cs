@@ -47,7 +47,7 @@ namespace TalriRex
 		public void Requery(int employeeID)
 		{
 			EmployeeID.ID = employeeID;
-			if((m_iPermission & ReadWriteEnum.Read) != 0)
+			if((m_iPermission & ReadWriteCreateDeleteEnum.Read) != 0)
 				RefreshList();
 		}
 

@@ -52,7 +52,7 @@ namespace TalriRex
 			// Sync notifications whose item is not a report template are ignored.
 			if (rt == null) 
 				return;
-			if (rt.BasisID == CustomReportBasisEnum.BenefitEnrollment)
+			if (rt.BasisID == CustomReportBasisEnum.InsuranceEnrollment)
 				Requery();
 		}
 
@@ -63,7 +63,7 @@ namespace TalriRex
 
 			// Forget what we already have
 			this.Clear();
-			CustomReportBasisEnum testforBasis = CustomReportBasisEnum.BenefitEnrollment;
+			CustomReportBasisEnum testforBasis = CustomReportBasisEnum.InsuranceEnrollment;
 
 			// Get list of report templates
 			ReportTemplate4ListItem[] alist = new ReportTemplate4ListItem[0];

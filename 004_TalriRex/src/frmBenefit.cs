@@ -84,7 +84,7 @@ namespace TalriRex
 				dbVersion = Company.GetServerVersion(cn);
 				// Permissions come back as a bit mask; the dialog is editable only when the
 				// InsertUpdate bit is set.
-				permissionInsertUpdate = ((PermissionLevel.InsertUpdate & Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.InsuranceBenefits)) != 0);
+				permissionInsertUpdate = ((WriteCreateDeleteEnum.Write & Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.Benefits)) != 0);
 			}
 
 			txtBenefit.Enabled = permissionInsertUpdate;

@@ -398,8 +398,7 @@ namespace WellaRia
 		IsTrue = (int)512,
 		IsFalse = (int)1024,
 		Includes = (int)2048,
-		Excludes = (int)4096,
-		BetweenInclusive = Between,
+		Excludes = (int)4096
     }
     
 	public enum FilterFormMaskEnum
@@ -579,7 +578,16 @@ namespace WellaRia
         AddReportFooterWithTotals = 0x08,
         SubtotalInGroupFooter = 0x10,
         SubtotalInGroupHeader = 0x20,
-        DontCompressColumnWidths = 0x40
+        DontCompressColumnWidths = 0x40,
+		None = Zero,
+		Default = Zero,
+		Totals = AddReportFooterWithTotals,
+		SHOW_REPORT_TOTALS = AddReportFooterWithTotals,
+		AddTotalRow = AddReportFooterWithTotals,
+		IncludeSubTotal = SubtotalInGroupFooter,
+		SHOW_GROUP_TOTALS = SubtotalInGroupFooter,
+		DO_NOT_COMPRESS = DontCompressColumnWidths,
+		PAD_WITH_WHITE_SPACE = PadColumnsToFitPage,
     }
 	public enum LayoutColumnFlagEnum
 	{
@@ -588,7 +596,15 @@ namespace WellaRia
 		TotalInReportFooter = 0x02,
 		SubtotalInGroupHeader = 0x04,
 		SubtotalInGroupFooter = 0x08,
-		LockWidth = 0x10
+		LockWidth = 0x10,
+		None = Zero,
+		Total = TotalInReportFooter,
+		Totals = TotalInReportFooter,
+		ShowTotal = TotalInReportFooter,
+		SHOW_COLUMN_TOTALS = TotalInReportFooter,
+		SHOW_COLUMN_CAPTION_WITH_WORD_WRAP = WordWrapLabel,
+		SHOW_SUBTOTAL_FOR_GROUP_IN_GROUP_HEADER = SubtotalInGroupHeader,
+		SHOW_SUBTOTAL_FOR_GROUP = SubtotalInGroupFooter,
 	}
     public enum LeaveAnalysisSortBy
     {
@@ -1033,7 +1049,56 @@ namespace WellaRia
         LastLeaveAccrualPlan = 1053,
         // Leave Accrual Override End
         PIDCardNumber = 1060,
-        HolidayPlan = 1062
+        HolidayPlan = 1062,
+        // Other names the callers use for the same fields.
+        First = FirstName,
+        Middle = MiddleName,
+        Last = LastName,
+        FamilyName = LastName,
+        Male = Sex,
+        TitleID = Title,
+        SuffixID = Suffix,
+        BirthDate = DOB,
+        Hired = DOH,
+        StartDate = DOH,
+        SeniorityDate = SeniorityBegins,
+        TerminationDate = Terminated,
+        IsTerminated = Terminated,
+        I9RenewDate = RenewI9Status,
+        InsuranceExpires = DriverInsuranceExpires,
+        RaceDescription = Race,
+        Position = CurrentPosition,
+        PositionTitle = CurrentPosition,
+        PayAnnualized = AnnualizedPay,
+        PayGradeCode = PayGrade,
+        PayFITExemptions = FITExemptions,
+        PayrollAccount = Account,
+        NextReview = NextPerformanceReview,
+        LastReview = LastPerformanceReview,
+        Successors = SuccessorsNames,
+        Successees = SucceedsNames,
+        SuccesseesInitials = SucceedsInitials,
+        ManagerEmpId = Manager,
+        SupervisorEmpId = Superior,
+        DepartmentID = Department,
+        DepartmentName = Department,
+        DivisionID = Division,
+        DivisionId = Division,
+        DivisionName = Division,
+        LocationID = Location,
+        LocationName = Location,
+        ShiftName = Shift,
+        Status = EmploymentStatus,
+        EmploymentStatusName = EmploymentStatus,
+        InOutLastReturn = InOutReturning,
+        COBRA = COBRATrack,
+        EligibleDate = COBRAEligible,
+        FirstEnrolled = COBRAFirstEnrolled,
+        LastEnrolled = COBRALastEnrolled,
+        EnrolledCOBRADate = COBRAEnrolled,
+        DeclinedDate = COBRADeclined,
+        BilledDate = BatchInvoiceCreation,
+        AdvancedDate = AdvancePay,
     }
     public enum PeopleViewEnum
     {
@@ -1298,7 +1363,14 @@ namespace WellaRia
         Equipment,
         Reviews,
         Benefits,
-        Other
+        Other,
+        COBRA,
+        Info = General,
+        Contact = PersonalContact,
+        PersonalInfo = Personal,
+        Benefit = Benefits,
+        Timecard = Timecards,
+        Performance = Reviews,
     }
     [Flags()]
     public enum PlaceClassEnum
@@ -1382,7 +1454,12 @@ namespace WellaRia
     {
         Standard,
         Custom,
-        Bonus
+        Bonus,
+        // The names the grid and report screens use: a people field and a custom field.
+        PeopleField = Standard,
+        CoreEntity = Standard,
+        Base = Standard,
+        CustomField = Custom
     }
 	[Flags()]
 	public enum RestrictionsEnum
@@ -1405,7 +1482,14 @@ namespace WellaRia
         Unspecified = 4,
         AddEmployee = 8,
         Employees = 16,
-        Applicants = 32
+        Applicants = 32,
+        Default = 0,
+        ShowNone = None,
+        AllPeople = All,
+        ShowAll = All,
+        AllowUnspecified = Unspecified,
+        Employee = Employees,
+        AllEmployees = Employees,
     }
     public enum ShiftFlagEnum
     {

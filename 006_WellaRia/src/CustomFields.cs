@@ -345,7 +345,7 @@ namespace WellaRia
 			CustomFieldAttributeEnum kind = field.Attributes & CustomFieldAttributeEnum.IndexMask;
 			return kind == CustomFieldAttributeEnum.Radio
 				|| kind == CustomFieldAttributeEnum.Checkboxes
-				|| kind == CustomFieldAttributeEnum.IndexCustom;
+				|| kind == CustomFieldAttributeEnum.ComboCustom;
 		}
 
 		/// <summary>

@@ -164,6 +164,18 @@ namespace WellaRia {
     Source = 16384,
     PPE = 32768,
     GMTHours = 65536,
+    None = 0,
+    Hours = DateHours,
+    Odometer = OdometerStartStop,
+    UseOdometer = OdometerStartStop,
+    UseMileage = Mileage,
+    Project = Projects,
+    ProjectClass = ProjectClasses,
+    EmployeeComment = EmployeeComments,
+    FixedPayRate = FixedPay,
+    FixedBillingRate = FixedBilling,
+    TimeType = Type,
+    GMT = GMTHours,
   }
   public enum TimecardFormatEnum {
     /// <summary>
@@ -213,6 +225,18 @@ namespace WellaRia {
     LogOriginalPunchInEmployeeComment = 256,
     All = 255,
     Undefined = 0,
+    RoundClock = RoundPunchesInsteadOfReports,
+    InNearest = TimeInNearest,
+    InUp = TimeInUp,
+    InDown = TimeInDown,
+    InMask = TimeInNearest | TimeInUp,
+    OutCurrent = TimeOutNone,
+    OutUp = TimeOutUp,
+    OutDown = TimeOutDown,
+    OutNearest = TimeOutNearest,
+    OutNearestDay = TimeOutNearestDay,
+    OutMask = TimeOutNone | TimeOutUp | TimeOutNearest,
+    None = Undefined,
   }
   [System.FlagsAttribute()]
   public enum TimecardSummaryFlagEnum {
@@ -237,6 +261,10 @@ namespace WellaRia {
     ExcludePendingTime = 524288,
     ExcludePendingPaidLeave = 1048576,
     PayrollDelay = 2097152,
+    None = 0,
+    TotalHours = TotalTime,
+    Paid = TotalPaid,
+    ID = EmployeeID,
   }
   public enum UsedLeaveFlagEnum {
     SetPendingDeleteLeave = 1,

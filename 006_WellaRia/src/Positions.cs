@@ -8,6 +8,30 @@ namespace WellaRia
 {
 	public class Positions
 	{
+		/// <summary>
+		/// A pay rate per period given as a payroll period ID (PeriodEnum) turned into pay per
+		/// year, with the year of 52 weeks of 40 hours that Periods.Select assumes: 26 biweekly
+		/// periods, 260 days, 2080 hours.
+		/// </summary>
+		public static decimal AnnualizePay(decimal pay, int periodID)
+		{
+			switch (Periods.GetPeriodEnumFromPayrollPeriodID(periodID))
+			{
+				case PeriodEnum.Biannually: return pay / 2;
+				case PeriodEnum.Annually: return pay;
+				case PeriodEnum.Semiannually: return pay * 2;
+				case PeriodEnum.Quarterly: return pay * 4;
+				case PeriodEnum.Bimonthly: return pay * 6;
+				case PeriodEnum.Monthly: return pay * 12;
+				case PeriodEnum.Semimonthly: return pay * 24;
+				case PeriodEnum.Biweekly: return pay * 26;
+				case PeriodEnum.Weekly: return pay * 52;
+				case PeriodEnum.Daily: return pay * 260;
+				case PeriodEnum.Hourly: return pay * 2080;
+				default: throw new ApplicationException("Case not handled " + periodID.ToString());
+			}
+		}
+
 		#region "Update()"
 
 		public static void Update(SqlConnection openConnection, PositionX position)

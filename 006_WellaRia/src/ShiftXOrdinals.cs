@@ -2,6 +2,12 @@ using System;
 using WelleFen;
 namespace WellaRia {
 	public partial class Shifts {
+		/// <summary>
+		/// The shifts as list items: text "Shift", key "ShiftID" from spShiftList.
+		/// </summary>
+		public static ListItem[] ListAsItems(System.Data.SqlClient.SqlConnection openConnection) {
+			return ListItems.List(openConnection, "Shift", "ShiftID", "spShiftList");
+		}
 		private partial class ShiftXOrdinals {
 			/// <summary>
 			/// Columns the server version did not return (ordinal -1) keep the object's defaults.

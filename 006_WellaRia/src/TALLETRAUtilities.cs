@@ -12,6 +12,23 @@ namespace WellaRia
 	/// </summary>
 	public class TALLETRAUtilities
 	{
+		/// <summary>
+		/// A new batch of the given person IDs (see Batches.Prepare).
+		/// </summary>
+		public static int Batch(SqlConnection openConnection, System.Collections.ArrayList personIDs)
+		{
+			return Batches.Prepare(openConnection, (int[]) personIDs.ToArray(typeof(int)));
+		}
+
+		/// <summary>
+		/// A new batch of the people the organization filters select (see Batches.Prepare); the
+		/// employment status is not filtered.
+		/// </summary>
+		public static int Batch(SqlConnection openConnection, NullableInt managerID, bool noManager, NullableID employeeID, NullableInt departmentID, NullableInt divisionID, NullableInt shiftID, NullableInt locationID, TriState active)
+		{
+			return Batches.Prepare(openConnection, managerID, noManager, employeeID, departmentID, divisionID, shiftID, locationID, new NullableInt(), active);
+		}
+
 		#region TALLETRA System
 		/// <summary>
 		/// Returns a script that will create SQL logins and assign them to employees

@@ -140,6 +140,8 @@ namespace WellaRia
 		MissedPunchMask = MissedPunchEndShift | MissedPunchDoNothing,
 		DontBreakTimeIntoDaysWhenRounding = 0x1000,
 		ShowLeaveSummariesInDays = 0x2000,
+		ShowWizOnStartup = ShowWizardOnStartup,
+		TimecardSignatures = IncludeSignatureLinesOnTimecard,
 	}
 
 	/// <summary>
@@ -189,10 +191,45 @@ namespace WellaRia
 		LongDate = Radio,
 		Time = Checkboxes,
 		/// <summary>
-		/// The low bits hold the control kind above (or, for decimals, the fixed places).
+		/// The low bits hold the control kind above (or, for decimals, the fixed places); 0
+		/// (IndexCustom) is the plain control of the field's type.
 		/// </summary>
 		IndexMask = 255,
-		IndexCustom = ComboCustom,
+		IndexCustom = 0,
+		// The names the custom field screens and filters use for the same values.
+		AttributeMask = IndexMask,
+		CustomFieldControlMask = IndexMask,
+		Optional = Nullable,
+		UnspecifiedAllowed = Nullable,
+		RadioButtonGroup = Radio,
+		Select_RadioButtons = Radio,
+		Comment_YesNo = Radio,
+		CheckBoxGroup = Checkboxes,
+		Select_Checkboxes = Checkboxes,
+		Comment_MultipleChoice = Checkboxes,
+		SelectboxCustomSpecify = ComboCustom,
+		Select_DropDown_MultipleOpt = ComboCustom,
+		Comment_Text = ComboCustom,
+		SelectboxDepartment = ComboDepartment,
+		Department = ComboDepartment,
+		Lookup_Departments = ComboDepartment,
+		SelectboxDivision = ComboDivision,
+		Division = ComboDivision,
+		Lookup_Divisions = ComboDivision,
+		SelectboxLocation = ComboLocation,
+		Location = ComboLocation,
+		Lookup_Locations = ComboLocation,
+		SelectboxEmployee = ComboEmployee,
+		Employee = ComboEmployee,
+		Lookup_Employees = ComboEmployee,
+		TextArea = Textarea,
+		Text_MultiLine = Textarea,
+		IsLong = Textarea,
+		IndexIsLong = Textarea,
+		LongDateFormat = LongDate,
+		DateTime_ShowLongDate = LongDate,
+		ShowTimeAndDate = Time,
+		DateTime_UseTime = Time,
 	}
 
 	public enum CustomFieldType
@@ -200,6 +237,7 @@ namespace WellaRia
 		Integer = 1,
 		Decimal = 2,
 		Checkbox = 3,
+		Boolean = Checkbox,
 		Date = 5,
 		/// <summary>
 		/// These numbers are stored data, so keep them as they are.

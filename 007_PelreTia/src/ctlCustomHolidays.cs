@@ -18,6 +18,7 @@ namespace PelreTia
 	public class ctlCustomHolidays : ctlAxGridX
 	{
 		private string m_tConnectionString;
+		private int m_iPlanID;
 		private bool Dirty = false;
 		public event EventHandler DirtyRaised;
 
@@ -81,13 +82,14 @@ namespace PelreTia
 		{
 			using (SqlConnection oConnection = Data.OpenConnection(m_tConnectionString))
 			{
-				Requery(oConnection);
+				Requery(oConnection, m_iPlanID);
 			}
 		}
 
-		public void Requery(SqlConnection openConnection)
+		public void Requery(SqlConnection openConnection, int planID)
 		{
-			HolidayCollection oRecords = Holidays.List(openConnection);
+			m_iPlanID = planID;
+			HolidayCollection oRecords = Holidays.List(openConnection, m_iPlanID);
 
 			Unbind();
 			foreach (HolidayX oHoliday in oRecords.Nonrecurring)
@@ -161,6 +163,15 @@ namespace PelreTia
 		/// </summary>
 		public void Save(SqlTransaction transaction)
 		{
+			CommitDeletes(transaction);
+			CommitUpdatesInserts(transaction);
+		}
+
+		/// <summary>
+		/// The holidays window runs every grid's deletes before any update or insert.
+		/// </summary>
+		public void CommitDeletes(SqlTransaction transaction)
+		{
 			EndCurrentEdit();
 
 			// Deletes:
@@ -175,8 +186,12 @@ namespace PelreTia
 				}
 			}
 
+		}
+
+		public void CommitUpdatesInserts(SqlTransaction transaction)
+		{
 			// Updates:
-			oRows = Table.Select("", "", DataViewRowState.ModifiedCurrent);
+			DataRow[] oRows = Table.Select("", "", DataViewRowState.ModifiedCurrent);
 			if (oRows != null)
 			{
 				foreach (DataRow oRow in oRows)
@@ -194,7 +209,7 @@ namespace PelreTia
 				foreach (DataRow oRow in oRows)
 				{
 					HolidayX oHoliday = GetObjectFromColumnValues(oRow);
-					int nNewKey = oHoliday.Insert(transaction);
+					int nNewKey = oHoliday.Insert(transaction, m_iPlanID);
 					m_oKeysForNewlySavedRows.Add(nNewKey, oRow);
 				}
 			}

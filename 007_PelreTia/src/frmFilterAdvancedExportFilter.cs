@@ -14,6 +14,8 @@ namespace PelreTia
 
         // Result
         public int BatchID;
+        public System.DateTime Start;
+        public System.DateTime Stop;
 
         private System.ComponentModel.Container components = null;
 
@@ -40,6 +42,7 @@ namespace PelreTia
                 // dialog is cancelled and must be read only after DialogResult.OK.
                 BatchID = m_oCriteria.Batch(oConnection);
             }
+            GetPeriod(out Start, out Stop);
 
             DialogResult = DialogResult.OK;
         }

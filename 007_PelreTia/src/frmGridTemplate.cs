@@ -12,9 +12,8 @@ namespace PelreTia
 	/// </summary>
 	public class frmGridTemplate : System.Windows.Forms.Form
 	{
-		private SqlConnection m_oConnection;
 		private System.Windows.Forms.Button btnClose;
-		private PelreTia.ctlAxGridTemplate ctlAxGridTemplate2;
+		private ZenlaBex.ctlAxGridTemplate ctlAxGridTemplate2;
 		private System.ComponentModel.Container components = null;
 
 		public frmGridTemplate()
@@ -25,28 +24,17 @@ namespace PelreTia
 			InitializeComponent();
 		}
 		/// <summary>
-		/// The connection is passed to the control as given. This form never opens it.
+		/// Reports > Custom View Templates: the list opens a template's people grid through fnOpenGrid.
 		/// </summary>
-		public void ShowDialog(Form owner, SqlConnection closedConnection)
+		public void ShowDialog(Form owner, QuaroTo.Global global, IntReturnBoolDelegate fnOpenGrid)
 		{
-			// Save Args
-			m_oConnection=closedConnection;
-
 			// Init
-			this.ctlAxGridTemplate2.Init(closedConnection, WindowUtilities.GetMDIParent(owner));
+			this.ctlAxGridTemplate2.Init(global, fnOpenGrid);
 			this.ctlAxGridTemplate2.Requery();
 
 			// Show template form
 			this.ShowDialog(owner);
 		}
-		/// <summary>
-		/// Read after ShowDialog returns. The value comes straight from the template control.
-		/// </summary>
-		public ReportTemplate Template
-		{
-			get {return this.ctlAxGridTemplate2.Template;}
-		}
-
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
@@ -71,7 +59,7 @@ namespace PelreTia
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(frmGridTemplate));
 			this.btnClose = new System.Windows.Forms.Button();
-			this.ctlAxGridTemplate2 = new PelreTia.ctlAxGridTemplate();
+			this.ctlAxGridTemplate2 = new ZenlaBex.ctlAxGridTemplate();
 			this.SuspendLayout();
 			// 
 			// btnClose

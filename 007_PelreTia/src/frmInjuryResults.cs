@@ -25,11 +25,37 @@ namespace PelreTia
 		public void ShowDialog(IWin32Window owner, Global global)
 		{
 			ShowDialog(owner, global.ConnectionString,
-				new SqlConnectionReturnIListItemsDelegate(InjuryResults.List),
+				new SqlConnectionReturnIListItemsDelegate(MyList),
 				new SqlConnectionIntDelegate(InjuryResults.Delete),
-				new SqlTransactionIntStringDelegate(InjuryResults.Update),
-				new SqlTransactionStringReturnIntDelegate(InjuryResults.Insert),
+				new SqlTransactionIntStringDelegate(MyUpdate),
+				new SqlTransactionStringReturnIntDelegate(MyInsert),
 				Color.LavenderBlush);
+		}
+
+		/// <summary>
+		/// Each result keeps the OSHA result it was listed with; the grid edits only the text, and
+		/// a new result has none (0).
+		/// </summary>
+		private System.Collections.Hashtable m_oOSHAResults = new System.Collections.Hashtable();
+
+		private IListItem[] MyList(System.Data.SqlClient.SqlConnection openConnection)
+		{
+			IntListItem[] items = InjuryResults.List(openConnection);
+			m_oOSHAResults.Clear();
+			foreach (IntListItem item in items)
+				m_oOSHAResults[item.Key] = item.X;
+			return items;
+		}
+
+		private void MyUpdate(System.Data.SqlClient.SqlTransaction transaction, int resultID, string result)
+		{
+			object osha = m_oOSHAResults[resultID];
+			InjuryResults.Update(transaction, result, osha == null ? 0 : (int)osha, resultID);
+		}
+
+		private int MyInsert(System.Data.SqlClient.SqlTransaction transaction, string result)
+		{
+			return InjuryResults.Insert(transaction, result, 0);
 		}
 
 		protected override void Dispose( bool disposing )

@@ -102,7 +102,7 @@ namespace ApexCourseCtls
 		public void Requery(SqlConnection openConnection, int courseID)
 		{
 			// Without write permission the table is left empty, but Dirty is still cleared below.
-			if ((m_iPermission & WriteCreateDeleteEnum.Write) == WriteCreateDeleteEnum.Write)
+			if ((m_iPermission & ReadWriteCreateDeleteEnum.Write) == ReadWriteCreateDeleteEnum.Write)
 			{
 				// Only requery the types if we haven't done so since the form constructor.
 				// We may need to requery deliberately after a change occurs.

@@ -40,6 +40,14 @@ namespace PrivaFen
 			this.Bind();
 		}
 
+		/// <summary>
+		/// The hire form passes its Global as well; the list needs only the connection.
+		/// </summary>
+		public void InitWithOpenConnection(System.Data.SqlClient.SqlConnection openConnection, QuaroTo.Global global)
+		{
+			InitWithOpenConnection(openConnection);
+		}
+
 		public void Save(System.Data.SqlClient.SqlTransaction transaction, int employeeID, System.DateTime effective)
 		{
 			// Only rows whose hours were edited are saved, and a zero balance is skipped, so each

@@ -127,8 +127,8 @@ namespace ApexCustomFieldCtls
 		{
 			base.EnableDisableButtons ();
 			// Reordering needs Write permission and at least one row.
-			btnMoveUp.Enabled = !IsEmpty && (m_iPermission & WriteCreateDeleteEnum.Write) != 0;
-			btnMoveDn.Enabled = !IsEmpty && (m_iPermission & WriteCreateDeleteEnum.Write) != 0;
+			btnMoveUp.Enabled = !IsEmpty && (m_iPermission & ReadWriteCreateDeleteEnum.Write) != 0;
+			btnMoveDn.Enabled = !IsEmpty && (m_iPermission & ReadWriteCreateDeleteEnum.Write) != 0;
 		}
 
 		protected override void EnableDisableMenuItems()

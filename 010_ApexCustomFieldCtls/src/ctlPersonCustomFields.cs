@@ -129,9 +129,9 @@ namespace ApexCustomFieldCtls
 				ctrlFld.DirtyRaised += up;
 				ctrlFld.Height = ctrlFld.PreferredHeight;
 
-				// A text area marked AutolocateBelowRow starts below everything placed so far and
+				// A text area (a text field with the TextArea attribute) starts below everything placed so far and
 				// spans the full width. For example, with PreferredHeight 40 it sits at top 48.
-				if (field.TypeID == CustomFieldTypeEnum.TextArea && (field.Attributes & CustomFieldAttributesBitEnum.AutolocateBelowRow) != 0)
+				if (field.TypeID == CustomFieldType.Text && (field.Attributes & CustomFieldAttributeEnum.TextArea) != 0)
 				{
 					left = 0;
 					if (this.PreferredHeight > top)

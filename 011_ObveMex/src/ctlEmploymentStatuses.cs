@@ -27,7 +27,7 @@ namespace ObveMex
 			WriteCreateDeleteEnum iPermission;
 			using (SqlConnection connection = global.OpenConnection())
 			{
-				iPermission = Permissions.GetPermissionOnObjectForCurrentUser(connection, PermissionObjectWCDEnum.EmploymentStatus);
+				iPermission = Permissions.GetPermissionOnObjectForCurrentUser(connection, PermissionObjectWCDEnum.EmploymentStatuses);
 			}
 			// The current user's permission is applied before the list is initialized. The
 			// connection is closed before Init opens its own from the connection string.

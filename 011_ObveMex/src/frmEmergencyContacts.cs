@@ -44,7 +44,7 @@ namespace ObveMex
 				Text = "Emergency Contacts for " + WellaRia.People.GetFullNameFromPersonID(oConnection, employeeID);
 
 				rwcdPermission = WellaRia.Permissions.GetPermissionOnAttributeForCurrentUser
-					(oConnection, PermissionAttributeRWCDEnum.EmployeeEmergencyContacts, employeeID);
+					(oConnection, PermissionAttributeRWCDEnum.EmergencyContacts, employeeID);
 			}
 
 			// The permission is applied before Init and Requery, so it is already set when the

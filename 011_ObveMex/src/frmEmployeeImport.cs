@@ -21,13 +21,13 @@ namespace ObveMex
 		private System.Windows.Forms.Button btnImport;
 		private System.Windows.Forms.Button btnClearSelection;
 		private System.Windows.Forms.Button btnLoad;
-		private ctlEmployeeImportListRight ctlEmployeeImportListRight1;
+		private PelreTia.ctlEmployeeImportListRight ctlEmployeeImportListRight1;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.CheckBox chkSkipFirstRow;
 		private System.Windows.Forms.Button btnClose;
 		private System.Windows.Forms.Panel panel1;
-		private ctlImportIntro ctlImportIntro1;
-		private ObveMex.ctlEmployeeImportListLeft ctlEmployeeImportListLeft1;
+		private PelreTia.ctlImportIntro ctlImportIntro1;
+		private PelreTia.ctlEmployeeImportListLeft ctlEmployeeImportListLeft1;
 		private System.Windows.Forms.Button btnSave;
 		private System.Windows.Forms.CheckBox chkImportNewEmployeesInactive;
 		private System.Windows.Forms.Button btnTest;
@@ -156,7 +156,7 @@ namespace ObveMex
 		{
 			this.btnImport = new System.Windows.Forms.Button();
 			this.btnClearSelection = new System.Windows.Forms.Button();
-			this.ctlEmployeeImportListRight1 = new ObveMex.ctlEmployeeImportListRight();
+			this.ctlEmployeeImportListRight1 = new PelreTia.ctlEmployeeImportListRight();
 			this.label1 = new System.Windows.Forms.Label();
 			this.chkSkipFirstRow = new System.Windows.Forms.CheckBox();
 			this.btnClose = new System.Windows.Forms.Button();
@@ -165,8 +165,8 @@ namespace ObveMex
 			this.chkImportNewEmployeesInactive = new System.Windows.Forms.CheckBox();
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnLoad = new System.Windows.Forms.Button();
-			this.ctlEmployeeImportListLeft1 = new ObveMex.ctlEmployeeImportListLeft();
-			this.ctlImportIntro1 = new ObveMex.ctlImportIntro();
+			this.ctlEmployeeImportListLeft1 = new PelreTia.ctlEmployeeImportListLeft();
+			this.ctlImportIntro1 = new PelreTia.ctlImportIntro();
 			this.panel1.SuspendLayout();
 			this.SuspendLayout();
 			// 

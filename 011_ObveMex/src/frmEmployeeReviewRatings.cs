@@ -37,7 +37,7 @@ namespace ObveMex
             // dialog opens. The editor connects again through the connection string.
             using (SqlConnection conn = global.OpenConnection())
             {
-                permission = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(conn, WellaRia.PermissionObjectWCDEnum.EmployeeReviewRating);
+                permission = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(conn, WellaRia.PermissionObjectWCDEnum.ReviewRatings);
             }
             // Set the rights before the base ShowDialog call, because that call does not return
             // until the dialog is closed.

@@ -37,7 +37,7 @@ namespace ObveMex
             {
                 // Uses the review type permission object, not the rating one, so a user can have
                 // different rights on each list.
-                permission = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(conn, WellaRia.PermissionObjectWCDEnum.EmployeeReviewType);
+                permission = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(conn, WellaRia.PermissionObjectWCDEnum.ReviewTypes);
             }
             // This call must come before base.ShowDialog, which blocks until the dialog closes.
             ctlGrid.SetPermission(permission);

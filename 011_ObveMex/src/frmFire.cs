@@ -119,9 +119,9 @@ namespace ObveMex
 			m_oGlobal     = global;
 			this.Text     = "Terminate " + fullName;
 
-			bool bCompensation = (global.Features & Features.Payroll) != 0;
-			bool bLeaveAccrual = (global.Features & Features.Leave)   != 0;
-			bool bCOBRA        = (global.Features & Features.COBRA)   != 0;
+			bool bCompensation = (global.Features & FeatureEnum.Payroll) != 0;
+			bool bLeaveAccrual = (global.Features & FeatureEnum.Leave)   != 0;
+			bool bCOBRA        = (global.Features & FeatureEnum.COBRA)   != 0;
 
 			chkCompensation.Enabled = bCompensation;
 			chkStopAccrual.Enabled  = bLeaveAccrual;
@@ -170,14 +170,14 @@ namespace ObveMex
 		{
 			get 
 			{
-				TerminateActionEnum eAction = TerminateActionEnum.None;
+				TerminateActionEnum eAction = 0;
 
 				// Each checked box adds its flag. For example, Compensation plus Inactive alone
-				// yields Compensation | MakeInactive.
+				// yields Compensation | Inactivate.
 				if (this.Compensation)   eAction |= TerminateActionEnum.Compensation;
-				if (this.Inactive)       eAction |= TerminateActionEnum.MakeInactive;
-				if (this.LeaveAccrual)   eAction |= TerminateActionEnum.StopLeaveAccrual; 
-				if (this.ReassignManager)eAction |= TerminateActionEnum.ReassignSubordinates; 
+				if (this.Inactive)       eAction |= TerminateActionEnum.Inactivate;
+				if (this.LeaveAccrual)   eAction |= TerminateActionEnum.Leave; 
+				if (this.ReassignManager)eAction |= TerminateActionEnum.ReassignManager; 
 				if (this.ReassignTasks)  eAction |= TerminateActionEnum.ReassignTasks; 
 
 				return eAction;

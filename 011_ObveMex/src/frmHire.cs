@@ -384,7 +384,7 @@ namespace ObveMex
 			{
 				terminalEmployee = TerminalEmployees.Select(connection, m_iEmployeeID);
 				permission = Permissions.GetPermissionOnAttributeForCurrentUser(
-							connection, PermissionAttributeRWEnum.TerminalSync, m_iEmployeeID);
+							connection, PermissionAttributeRWEnum.TerminalSyncSettings, m_iEmployeeID);
 			}
 			// Without read permission the dialog is not opened at all. Write permission only
 			// decides whether it is editable.

@@ -62,15 +62,15 @@ namespace ZaldeZo
 
 		protected override void EnableDisableButtons() {
 			// Moving needs a non-empty list and the Edit permission bit.
-			btnMoveUp.Enabled = !IsEmpty && ((m_iPermission & (int)ePermission.Edit) > 0);
-			btnMoveDown.Enabled = !IsEmpty && ((m_iPermission & (int)ePermission.Edit) > 0);
+			btnMoveUp.Enabled = !IsEmpty && ((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Write) != 0);
+			btnMoveDown.Enabled = !IsEmpty && ((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Write) != 0);
 			base.EnableDisableButtons ();
 		}
 
 		protected override void EnableDisableMenuItems() {
 			ListViewItem item = SelectedItem;
-			mnuMoveUp.Visible = item != null && ((m_iPermission & (int)ePermission.Edit) > 0);
-			mnuMoveDown.Visible = item != null && ((m_iPermission & (int)ePermission.Edit) > 0);
+			mnuMoveUp.Visible = item != null && ((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Write) != 0);
+			mnuMoveDown.Visible = item != null && ((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Write) != 0);
 			base.EnableDisableMenuItems ();
 		}
 

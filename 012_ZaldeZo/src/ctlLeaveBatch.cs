@@ -165,7 +165,7 @@ namespace ZaldeZo
 			m_oPPEColumn = Columns.Add(m_oPPEColumnStyle.MappingName, typeof(DateTime));
 			m_oPPEColumn.AllowDBNull = false;
 			m_oPPEColumn.DefaultValue = DateTime.Today;
-			if ((@global.Flags & GlobalFlags.OfferPPEToBalanced) != 0) {
+			if ((@global.Flags & CompanyFlagEnum.LeavePPE) != 0) {
 				ColumnStyles.Add(m_oPPEColumnStyle);
 			}
 
@@ -177,7 +177,7 @@ namespace ZaldeZo
 			m_oDateColumn = AddColumnAndStyle(oDateColumnStyle, typeof(DateTime), false, DateTime.Today);
 			oDateColumnStyle.BeganEdit += eh;
 
-			m_oAdjustmentColumnStyle = new DataGridHoursColumnStyle("Earned Hrs", (@global.Flags & GlobalFlags.AllowEditingLeaveStartBalance) == 0);
+			m_oAdjustmentColumnStyle = new DataGridHoursColumnStyle("Earned Hrs", (@global.Flags & CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes) == 0);
 			m_oEarnedColumn = AddColumnAndStyle(m_oAdjustmentColumnStyle, typeof(int), false, 0);
 			m_oAdjustmentColumnStyle.BeganEdit += eh;
 			// Set before Earned is assigned below, so the setter flips the header and link only

@@ -180,7 +180,7 @@ namespace ZaldeZo
 			// FormatItem. Otherwise subitems land under the wrong headers.
 			if (!showEmployee) 
 				lvItems.Columns.Remove(colEmployee);
-			if ((global.Flags & FirmFlagsEnum.UsePaidLeave) == 0) 
+			if ((global.Flags & CompanyFlagEnum.LeavePPE) == 0) 
 			{
 				m_fShowPPE = false;
 				lvItems.Columns.Remove(colPPE);

@@ -10,6 +10,7 @@ using System.Threading;
 using System.Runtime.Serialization;
 
 using WelleFen;
+using Debug = WelleFen.Debug;
 using QuaroTo;
 using WellaRia;
 
@@ -205,8 +206,8 @@ namespace ZaldeZo
             this.m_oDateColumn.AllowDBNull = false;
             this.m_oDateColumn.DefaultValue = System.DateTime.Today;
 
-            // The hours style gets true unless the company flag UseDaysForHours is set.
-            this.m_oHoursColumnStyle = new DataGridHoursColumnStyle("Hours", (global.Flags & ApexCompanyFlagEnum.UseDaysForHours) == 0);
+            // The hours style rounds thirds of hours unless the company flag turns that off.
+            this.m_oHoursColumnStyle = new DataGridHoursColumnStyle("Hours", (global.Flags & CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes) == 0);
             this.m_oHoursColumnStyle.BeganEdit += oEventHandler;
             this.m_oHoursColumn = this.Columns.Add(this.m_oHoursColumnStyle.MappingName, typeof(int));
             this.m_oHoursColumn.AllowDBNull = false;

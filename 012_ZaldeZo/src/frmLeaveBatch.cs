@@ -8,7 +8,6 @@ using PrisaTia;
 using WelleFen;
 using QuaroTo;
 using WellaRia;
-using WellaRia.Reports;
 using ZenlaBex;
 using ApexHolidayCtls;
 namespace ZaldeZo {

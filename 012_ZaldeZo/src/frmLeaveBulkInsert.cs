@@ -117,11 +117,11 @@ namespace ZaldeZo
 				{
 					// Uses the same hours-to-seconds conversion, and the same Gateway flag test,
 					// as the Credit property.
-					nWorkedCapS = NullableDate.ConvertHoursToSeconds(ctlMaxHoursWorked.Value.Decimal, (m_oGlobal.Flags & Globals.Flags.Gateway)==0);
+					nWorkedCapS = NullableDate.ConvertHoursToSeconds(ctlMaxHoursWorked.Value.Decimal, (m_oGlobal.Flags & WellaRia.CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)==0);
 				}
 				else if (radCreditedMax.Checked)
 				{
-					nCreditCapS = NullableDate.ConvertHoursToSeconds(ctlMaxCredit.Value.Decimal, (m_oGlobal.Flags & Globals.Flags.Gateway)==0);
+					nCreditCapS = NullableDate.ConvertHoursToSeconds(ctlMaxCredit.Value.Decimal, (m_oGlobal.Flags & WellaRia.CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)==0);
 				}
 
 				DateTime dtBegin, dtEnd;
@@ -181,7 +181,7 @@ namespace ZaldeZo
 
 		public DateTime Effective { get { return ctlLeaveEarned1.Departing; } }
 		public DateTime PPE { get { return ctlLeaveEarned1.PPE; } }
-		public int Credit { get { return NullableDate.ConvertHoursToSeconds(ctlLeaveEarned1.Credit, (m_oGlobal.Flags & Globals.Flags.Gateway)==0); } }
+		public int Credit { get { return NullableDate.ConvertHoursToSeconds(ctlLeaveEarned1.Credit, (m_oGlobal.Flags & WellaRia.CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)==0); } }
 		public string Note { get { return ctlLeaveEarned1.Note; } }
 		public int TypeID { get { return ctlLeaveEarned1.TypeID; } }
 

@@ -13,7 +13,10 @@ namespace QuaroTo
 	{
 		Dirty,
 		Working,
-		Clean
+		Clean,
+		Ready = Dirty,
+		Running = Working,
+		Completed = Clean,
 	}
 
 	// delegates (must be declared at namespace level)

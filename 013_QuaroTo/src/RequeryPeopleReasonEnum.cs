@@ -11,6 +11,10 @@ namespace QuaroTo
 		SingleInsert = 1,
 		SingleDelete = 2,
 		SingleUpdate = 4,
-		MultipleChange = 8
+		MultipleChange = 8,
+		Added = SingleInsert,
+		AddedPerson = SingleInsert,
+		Deleted = SingleDelete,
+		DeletedPerson = SingleDelete,
 	}
 }

@@ -25,9 +25,9 @@ namespace QuaroTo
 
         #endregion Constructors
 
-        #region Methods (5)
+        #region Methods (6)
 
-        // Public Methods (4)
+        // Public Methods (5)
 
         public AsyncRequeryPeople AsyncRequeryHash(string connectionString, PersonRoleEnum roleMask)
         {
@@ -78,6 +78,19 @@ namespace QuaroTo
         {
             if (m_oSync.Contains(fnRequery))
                 m_oSync.Remove(fnRequery);
+        }
+
+        /// <summary>
+        /// Tells every subscriber except the one that made the change which person was added,
+        /// changed or deleted.
+        /// </summary>
+        public void Requery(RequeryPeopleDelegate exception, RequeryPeopleReasonEnum reason, ListItem person)
+        {
+            foreach (RequeryPeopleDelegate fnRequery in m_oSync)
+            {
+                if (fnRequery != exception)
+                    fnRequery(reason, person);
+            }
         }
 
         #endregion Methods
@@ -131,7 +144,7 @@ namespace QuaroTo
 
         #endregion Constructors
 
-        #region Methods (5)
+        #region Methods (6)
 
         // Public Methods (3)
 

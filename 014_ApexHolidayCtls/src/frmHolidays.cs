@@ -16,8 +16,8 @@ namespace ApexHolidayCtls
 		private SelriVel.ctlSelectHolidayPlan ctlSelectHolidayPlan1;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Button btnHolidayPlans;
-		private ctlCustomHolidays ctlCustomHolidays1;
-		private ctlAnnualHolidays ctlAnnualHolidays1;
+		private PelreTia.ctlCustomHolidays ctlCustomHolidays1;
+		private PelreTia.ctlAnnualHolidays ctlAnnualHolidays1;
 		private System.ComponentModel.Container components = null;
 		private QuaroTo.Global m_oGlobal;
 
@@ -86,8 +86,8 @@ namespace ApexHolidayCtls
 		{
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnClose = new System.Windows.Forms.Button();
-			this.ctlCustomHolidays1 = new ApexHolidayCtls.ctlCustomHolidays();
-			this.ctlAnnualHolidays1 = new ApexHolidayCtls.ctlAnnualHolidays();
+			this.ctlCustomHolidays1 = new PelreTia.ctlCustomHolidays();
+			this.ctlAnnualHolidays1 = new PelreTia.ctlAnnualHolidays();
 			this.ctlSelectHolidayPlan1 = new SelriVel.ctlSelectHolidayPlan();
 			this.label1 = new System.Windows.Forms.Label();
 			this.btnHolidayPlans = new System.Windows.Forms.Button();

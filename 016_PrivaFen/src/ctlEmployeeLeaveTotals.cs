@@ -230,7 +230,7 @@ namespace PrivaFen
 			
 			// The table is only filled if the Reader permission bit is set. Otherwise the grid
 			// keeps its previous contents.
-			if((this.m_iPermission & (int)AdminLevelEnum.Reader) != 0){
+			if((this.m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Read) != 0){
 				m_dtDate = date;
 
 				Caption = "Leave Summary as of " + date.ToShortDateString();

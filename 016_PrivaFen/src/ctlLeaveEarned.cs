@@ -81,7 +81,7 @@ namespace PrivaFen
 				ctlTypeID.Requery(connection, typeID);
 			}
 
-			bool useppe = (global.Flags & FlagsConfig.UsePPEOnEffectiveGroup) != 0;
+			bool useppe = (global.Flags & WellaRia.CompanyFlagEnum.LeavePPE) != 0;
 
 			m_iPreferredHeight = pnlEffective.Height;
 			

@@ -344,13 +344,13 @@ namespace PrivaFen
                                     // opens the new run, not from the run being written.
                                     LeaveRateFlagEnum flags = 0;
                                     if (!spID.CommonSettings.ApplyFTE)
-                                        flags |= LeaveRateFlagEnum.NoFTE;
+                                        flags |= LeaveRateFlagEnum.DontApplyFTE;
                                     if (spID.CommonSettings.ProrateFirst)
-                                        flags |= LeaveRateFlagEnum.ProrateFirst;
+                                        flags |= LeaveRateFlagEnum.ProrateFirstPeriod;
                                     if (spID.CommonSettings.ProrateMiddle)
-                                        flags |= LeaveRateFlagEnum.ProrateMiddle;
+                                        flags |= LeaveRateFlagEnum.ProrateMiddlePeriods;
                                     if (spID.CommonSettings.ProrateLast)
-                                        flags |= LeaveRateFlagEnum.ProrateLast;
+                                        flags |= LeaveRateFlagEnum.ProrateLastPeriod;
 
                                     // INSERT
                                     if(iLastSeconds>0)
@@ -393,13 +393,13 @@ namespace PrivaFen
                             // For the final run, the flags come from the column's settings rather
                             // than from a row.
                             if (!col.CommonSettings.ApplyFTE)
-                                flags |= LeaveRateFlagEnum.NoFTE;
+                                flags |= LeaveRateFlagEnum.DontApplyFTE;
                             if (col.CommonSettings.ProrateFirst)
-                                flags |= LeaveRateFlagEnum.ProrateFirst;
+                                flags |= LeaveRateFlagEnum.ProrateFirstPeriod;
                             if (col.CommonSettings.ProrateMiddle)
-                                flags |= LeaveRateFlagEnum.ProrateMiddle;
+                                flags |= LeaveRateFlagEnum.ProrateMiddlePeriods;
                             if (col.CommonSettings.ProrateLast)
-                                flags |= LeaveRateFlagEnum.ProrateLast;
+                                flags |= LeaveRateFlagEnum.ProrateLastPeriod;
 
                             // INSERT
                             LeaveRates.Insert(
@@ -690,10 +690,10 @@ namespace PrivaFen
                                         value.LimitMonth = val.LimitMonth;
                                         value.LimitPeriod = val.LimitPeriod;
                                         value.CommonSettings.IneligibleMonths = val.IneligibleMonths;
-                                        value.CommonSettings.ApplyFTE = (val.Flags & WellaRia.LeaveRateFlagEnum.NoFTE) == 0;
-                                        value.CommonSettings.ProrateFirst = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateFirst) != 0;
-                                        value.CommonSettings.ProrateMiddle = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateMiddle) != 0;
-                                        value.CommonSettings.ProrateLast = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateLast) != 0;
+                                        value.CommonSettings.ApplyFTE = (val.Flags & WellaRia.LeaveRateFlagEnum.DontApplyFTE) == 0;
+                                        value.CommonSettings.ProrateFirst = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateFirstPeriod) != 0;
+                                        value.CommonSettings.ProrateMiddle = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateMiddlePeriods) != 0;
+                                        value.CommonSettings.ProrateLast = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateLastPeriod) != 0;
 
                                         // First
                                         iRow++;
@@ -713,10 +713,10 @@ namespace PrivaFen
                                         value.LimitMonth = val.LimitMonth;
                                         value.LimitPeriod = val.LimitPeriod;
                                         value.CommonSettings.IneligibleMonths = val.IneligibleMonths;
-                                        value.CommonSettings.ApplyFTE = (val.Flags & WellaRia.LeaveRateFlagEnum.NoFTE) == 0;
-                                        value.CommonSettings.ProrateFirst = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateFirst) != 0;
-                                        value.CommonSettings.ProrateMiddle = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateMiddle) != 0;
-                                        value.CommonSettings.ProrateLast = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateLast) != 0;
+                                        value.CommonSettings.ApplyFTE = (val.Flags & WellaRia.LeaveRateFlagEnum.DontApplyFTE) == 0;
+                                        value.CommonSettings.ProrateFirst = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateFirstPeriod) != 0;
+                                        value.CommonSettings.ProrateMiddle = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateMiddlePeriods) != 0;
+                                        value.CommonSettings.ProrateLast = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateLastPeriod) != 0;
                                     }
                                 }
                             }

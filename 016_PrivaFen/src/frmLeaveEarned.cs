@@ -198,7 +198,7 @@ namespace PrivaFen
 				EmployeeLeaveEarned		fields		= new EmployeeLeaveEarned();
 
 				// The flag check is passed to the hours-to-seconds conversion.
-				fields.CreditSeconds				= NullableDate.ConvertHoursToSeconds(ctlLeaveEarned1.Credit, (m_oGlobal.Flags & QuaroTo.FlagsEnum.EmployeeTimeWorkPerAgreement_Flag) == 0);
+				fields.CreditSeconds				= NullableDate.ConvertHoursToSeconds(ctlLeaveEarned1.Credit, (m_oGlobal.Flags & WellaRia.CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes) == 0);
 				fields.Effective					= ctlLeaveEarned1.Departing;
 				fields.TypeID						= ctlLeaveEarned1.TypeID;
 				fields.Note							= ctlLeaveEarned1.Note;

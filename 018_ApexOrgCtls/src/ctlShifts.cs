@@ -303,7 +303,7 @@ namespace ApexOrgCtls
 				{
 					Shift item = GetObjectFromColumnValues(row);
 					// Column 0 is Shift ID, the first column added in Init.
-					item.Update(transaction, (int)row[0]);
+					item.Update(transaction, (int)row[0], 0);
 				}
 			}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Windows.Forms;
 using WelleFen;
 using WellaRia;
@@ -32,6 +33,34 @@ namespace GarriTia
 		public ctlName()
 		{
 			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Fills the title and suffix choices from the titles and suffixes already in use, and takes
+		/// the company's captions for the fields. The shown values stay as they are.
+		/// </summary>
+		public void InitWithOpenConnection(QuaroTo.Global global, SqlConnection openConnection)
+		{
+			string title = Title, suffix = Suffix;
+			txtTitle.Items.Clear();
+			txtTitle.Items.AddRange(People.ListTitles(openConnection));
+			txtSuffix.Items.Clear();
+			txtSuffix.Items.AddRange(People.ListSuffixes(openConnection));
+			Title = title;
+			Suffix = suffix;
+			SetLabel(global, lblTitle, PeopleFieldEnum.Title);
+			SetLabel(global, lblFirst, PeopleFieldEnum.FirstName);
+			SetLabel(global, lblMiddle, PeopleFieldEnum.MiddleName);
+			SetLabel(global, lblLast, PeopleFieldEnum.LastName);
+			SetLabel(global, lblSuffix, PeopleFieldEnum.Suffix);
+			SetLabel(global, lblCredentials, PeopleFieldEnum.Credentials);
+		}
+
+		private static void SetLabel(QuaroTo.Global global, Label label, PeopleFieldEnum field)
+		{
+			string text = global.LabelHash == null ? null : global.LabelHash[field] as string;
+			if (text != null && text.Length > 0)
+				label.Text = text;
 		}
 
 		/// <summary>

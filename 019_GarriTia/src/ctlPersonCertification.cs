@@ -179,7 +179,7 @@ namespace GarriTia
 		{
 			// Without read permission the grid is left unfilled, but the person ID and flags are
 			// still reset below.
-			if ((m_iPermission & WelleFen.ReadWriteEnum.Read) == WelleFen.ReadWriteEnum.Read)
+			if ((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Read) == WelleFen.ReadWriteCreateDeleteEnum.Read)
 			{
 				RequeryCombo(openConnection);
 				WellaRia.PersonXCertificationSelect[]	alPersonCertifications

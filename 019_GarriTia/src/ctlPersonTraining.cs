@@ -239,7 +239,7 @@ namespace GarriTia
 		{
 			// Rows load only when bit 1 of the permission is set. The person ID is still stored
 			// and Dirty still cleared either way.
-			if (System.Convert.ToBoolean( 1 & m_iPermission))
+			if (System.Convert.ToBoolean( 1 & (int)m_iPermission))
 			{
 				RequeryCombo(openConnection);
 

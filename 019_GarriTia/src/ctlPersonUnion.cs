@@ -139,7 +139,7 @@ namespace GarriTia
 
 		public void Requery(SqlConnection openConnection, int personID)
 		{
-			if((m_iPermission & State.AllowQuery) != 0)
+			if((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Read) != 0)
 			{
 				RequeryCombo(openConnection);
 				// populate grid

@@ -171,7 +171,7 @@ namespace GarriTia
 		/// </summary>
 		public void Requery(SqlConnection openConnection, int personID)
         {
-            if ((m_iPermission & PermissionLevel.Read) != 0)
+            if ((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Read) != 0)
             {
                 RequeryLanguagesCombo(openConnection);
                 RequeryProficienciesCombo(openConnection);

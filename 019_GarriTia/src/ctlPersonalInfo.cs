@@ -43,7 +43,7 @@ namespace GarriTia
 
 			// The Eculloch feature flag decides both which extra fields the child panels show and
 			// whether the military group is visible at all.
-			bool fEculloch	= ((global.Features & QuaroTo.Features.Eculloch) != 0);
+			bool fEculloch	= ((global.Features & WellaRia.FeatureEnum.PersonalInformation) != 0);
 
 			// Population of combo boxes.
 			ctlPersonal1.Init(global, fEculloch);

@@ -29,7 +29,7 @@ namespace GarriTia {
 		public void Init(string connectionString) {
 			WriteCreateDeleteEnum permission;
 			using(SqlConnection connection = WelleFen.Data.OpenConnection(connectionString)) {
-				permission = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(connection,PermissionObjectWCDEnum.Trainings);
+				permission = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(connection,PermissionObjectWCDEnum.TrainingCourses);
 			}
 			this.SetPermission(permission);
 			// The connection used for the permission lookup is closed by now, so the base grid

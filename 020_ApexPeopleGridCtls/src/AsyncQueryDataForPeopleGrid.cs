@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using WelleFen;
-using WelleFen.SqlServerExtensionMethods;
 using WellaRia;
 using QuaroTo;
 

@@ -633,7 +633,7 @@ namespace ApexPeopleGridCtls
 		{
 		    // Read rights only pick the NullText for owned people. This column never becomes
 		    // editable.
-		    bool allowView = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool allowView = ((ReadWriteCreateDeleteEnum)CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
 		    // Only the Employee bit counts here, so a Self-only person gets the not-applicable
 		    // texts.
 		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
@@ -659,8 +659,8 @@ namespace ApexPeopleGridCtls
 
 		public void AddColumn_InOutReturn()
 		{
-		    bool allowEdit = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
-		    bool allowView = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool allowEdit = ((ReadWriteCreateDeleteEnum)CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = ((ReadWriteCreateDeleteEnum)CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
 		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
@@ -688,8 +688,8 @@ namespace ApexPeopleGridCtls
 
 		public void AddColumn_InOutComment()
 		{
-		    bool allowEdit = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
-		    bool allowView = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool allowEdit = ((ReadWriteCreateDeleteEnum)CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = ((ReadWriteCreateDeleteEnum)CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
 		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
@@ -713,8 +713,8 @@ namespace ApexPeopleGridCtls
 
 		public void AddColumn_InOutStatusID()
 		{
-		    bool allowEdit = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
-		    bool allowView = (CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
+		    bool allowEdit = ((ReadWriteCreateDeleteEnum)CurrentPersonRow.InOutPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowView = ((ReadWriteCreateDeleteEnum)CurrentPersonRow.InOutPermissionMask & SecurityPermissions.ReadPermission) != 0;
 		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
@@ -1773,7 +1773,7 @@ namespace ApexPeopleGridCtls
 		{
 		    // Only the write bit is tested for custom fields. There is no role check and no
 		    // NullText, so these cells are never marked not applicable.
-		    bool allowEdit = (CurrentPersonRow.CustomFieldsPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowEdit = ((ReadWriteCreateDeleteEnum)CurrentPersonRow.CustomFieldsPermissionMask & SecurityPermissions.WritePermission) != 0;
 
 			// Adds one cell per entry of CustomFieldTextArray in array order. An empty array adds
 			// no cells. All of the cells share a single write check.

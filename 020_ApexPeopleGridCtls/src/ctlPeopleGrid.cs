@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using WelleFen;
-using WelleFen.SqlServerExtensionMethods;
 using PrisaTia;
 using WellaRia;
 using ObveMex;

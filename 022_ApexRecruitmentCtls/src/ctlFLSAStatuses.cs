@@ -218,7 +218,7 @@ namespace ApexRecruitmentCtls
 			}
 			catch (Exception ex)
 			{
-				StandardMsgs.Err(this, ex.GetErrorMessage(), "Delete Failed");
+				StandardMsgs.Err(this, TALLETRAUtilities.GetErrorMessage(ex), "Delete Failed");
 			}
 			#endregion
 
@@ -262,7 +262,7 @@ namespace ApexRecruitmentCtls
                     // A SQL error is rewrapped with the Status of the row being saved, but only
                     // when that Status is not empty.
                     if (item != null && sqlExc != null && item.Status.Length > 0)
-                        throw new FriendlyException(sqlExc.GetFriendlySqlMessage() + " (Status=" + item.Status + ")");
+                        throw new FriendlyException(TALLETRAUtilities.GetFriendlySqlMessage(sqlExc) + " (Status=" + item.Status + ")");
                     else
                         throw;
                 }

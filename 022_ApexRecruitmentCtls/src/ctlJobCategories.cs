@@ -85,7 +85,7 @@ namespace ApexRecruitmentCtls
 			}
 			catch (Exception ex)
 			{
-				StandardMsgs.Err(this, ex.GetErrorMessage(), "Delete Failed");
+				StandardMsgs.Err(this, TALLETRAUtilities.GetErrorMessage(ex), "Delete Failed");
 			}
 
 		}

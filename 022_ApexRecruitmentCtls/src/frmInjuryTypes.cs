@@ -28,7 +28,20 @@ namespace ApexRecruitmentCtls
 				// insert order, matching its parameter types; every list, delete, update and
 				// insert from this dialog goes to WellaRia.InjuryTypes on the global connection
 				// string.
-				base.ShowDialog(owner, global.ConnectionString, new SqlConnectionReturnIListItemsDelegate(WellaRia.InjuryTypes.List), new SqlConnectionIntDelegate(WellaRia.InjuryTypes.Delete), new SqlTransactionIntStringDelegate(WellaRia.InjuryTypes.Update), new SqlTransactionStringReturnIntDelegate(WellaRia.InjuryTypes.Insert), System.Drawing.Color.LavenderBlush);
+				base.ShowDialog(owner, global.ConnectionString, new SqlConnectionReturnIListItemsDelegate(WellaRia.InjuryTypes.List), new SqlConnectionIntDelegate(WellaRia.InjuryTypes.Delete), new SqlTransactionIntStringDelegate(Update), new SqlTransactionStringReturnIntDelegate(Insert), System.Drawing.Color.LavenderBlush);
+		}
+
+		/// <summary>
+		/// The list edits only the text: an edited type keeps its OSHA type, a new one has none (0).
+		/// </summary>
+		private static void Update(System.Data.SqlClient.SqlTransaction transaction, int typeID, string type)
+		{
+			WellaRia.InjuryTypes.Update(transaction, type, WellaRia.InjuryTypes.Select(transaction, typeID).X, typeID);
+		}
+
+		private static int Insert(System.Data.SqlClient.SqlTransaction transaction, string type)
+		{
+			return WellaRia.InjuryTypes.Insert(transaction, type, 0);
 		}
 
 		/// <summary>

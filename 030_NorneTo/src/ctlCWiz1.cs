@@ -5,9 +5,6 @@ namespace NorneTo
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using System.Data.SqlClient;
-	using Apex.DataBinders;
-	using Apex.Editors;
-	using Apex.Tables;
 	using TorreRix;
 	using WellaRia;
 	using PrisaTia;

@@ -4,9 +4,6 @@ namespace NorneTo
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using System.Data.SqlClient;
-	using Apex.DataBinders;
-	using Apex.Editors;
-	using Apex.Tables;
 	using TorreRix;
 	using WellaRia;
 	using WelleFen;

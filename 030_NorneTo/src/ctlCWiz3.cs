@@ -7,9 +7,6 @@ namespace NorneTo
 	using System.Data.SqlClient;
 	using PelreTia;
 	using WellaRia;
-	using Apex.DataBinders;
-	using Apex.Editors;
-	using Apex.Tables;
 	using PrivaFen;
 
 	/// <summary>

@@ -6,9 +6,6 @@ namespace NorneTo
 	using System.Data.SqlClient;
 	using PrivaFen;
 	using WellaRia;
-	using Apex.DataBinders;
-	using Apex.Editors;
-	using Apex.Tables;
 	using TorreRix;
 	using WelleFen;
 

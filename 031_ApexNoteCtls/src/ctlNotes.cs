@@ -123,7 +123,7 @@ namespace ApexNoteCtls
         public override void Requery()
         {
             
-            if((this.m_iPermission & WinFormsUtilities.PermissionEnum.Read) != 0)
+            if((this.m_iPermission & ReadWriteCreateDeleteEnum.Read) != 0)
             {
                 if (m_fnRequery == null)
                 {

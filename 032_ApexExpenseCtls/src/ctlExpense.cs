@@ -423,7 +423,7 @@ namespace ApexExpenseCtls
         {
             // Other requery reasons are ignored. Only account changes can alter which fields are
             // shown.
-            if (reason == RequeryExpenseReasonEnum.AccountsChanged)
+            if (reason == RequeryExpenseReasonEnum.ExpenseAccountChanged)
             {
                 ShowHideCtls();
             }

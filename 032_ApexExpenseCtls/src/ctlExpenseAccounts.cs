@@ -53,7 +53,7 @@ namespace ApexExpenseCtls
         /// </summary>
         void IRequeryExpense.Requery(RequeryExpenseReasonEnum reason)
         {
-            if (reason == RequeryExpenseReasonEnum.Type) this.Requery();
+            if (reason == RequeryExpenseReasonEnum.ExpenseAccountChanged) this.Requery();
         }
         public override void Requery()
         {
@@ -109,7 +109,7 @@ namespace ApexExpenseCtls
                 // The list is not reloaded here. The Type broadcast updates every subscribed view,
                 // including this one and any expense lists whose columns depend on account
                 // options.
-                m_oGlobal.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.Type); 
+                m_oGlobal.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.ExpenseAccountChanged); 
             }
         }
 

@@ -56,7 +56,7 @@ namespace ApexExpenseCtls
         /// </summary>
         void IRequeryExpense.Requery(RequeryExpenseReasonEnum reason)
         {
-            if (reason == RequeryExpenseReasonEnum.Type) this.RequeryColumns();
+            if (reason == RequeryExpenseReasonEnum.ExpenseAccountChanged) this.RequeryColumns();
             this.Requery();
         }
         /// <summary>
@@ -250,7 +250,7 @@ namespace ApexExpenseCtls
                 }
                 // The Editor reason reloads rows only, because deleting an entry does not change
                 // which columns apply.
-                m_oGlobal.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.Editor); 
+                m_oGlobal.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.ExpenseChanged); 
             }
         }
 

@@ -49,14 +49,14 @@ namespace ApexExpenseCtls
             // A blank choice is offered only when no employee is given; otherwise the given
             // employee is preselected.
             this.ctlSelectPerson1.Requery(employeeID, 
-                                          employeeID.IsNull ? SelectPersonOptionEnum.Blank : SelectPersonOptionEnum.None);     
+                                          employeeID.IsNull ? SelectPersonOptionEnum.Unspecified : SelectPersonOptionEnum.None);     
                                        
             this.ctlExpense1.Init(global, accountID);
 
             base.ShowDialog();
             // Views are refreshed once, after the dialog closes, and only if at least one save
             // committed.
-            if (m_fChanged) global.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.Editor);
+            if (m_fChanged) global.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.ExpenseChanged);
        
         }
         private void ctlExpense1_PreferredHeightChanged(object sender, EventArgs e)
@@ -89,7 +89,7 @@ namespace ApexExpenseCtls
             this.ctlExpense1.Init(global, expense, NullableInt.Int(expense.AccountID));
 
             base.ShowDialog();
-            if (m_fChanged) global.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.Editor);
+            if (m_fChanged) global.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.ExpenseChanged);
 
         }
         private void btnSave_Click(object sender, System.EventArgs e)

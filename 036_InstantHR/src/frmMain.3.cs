@@ -18,7 +18,7 @@ namespace InstantHR {
    using ApexHolidayCtls;
    using SolnoVio;
    using ObteMex;
-   using ApexOccurrences;
+   using ApexOccurrenceCtls;
    using TalriRex;
    using ZenlaBex;
    using PrisaTia;
@@ -27,7 +27,7 @@ namespace InstantHR {
    using ApexExpenseCtls;
    using ApexOrgCtls;
    using ApexInjuryCtls;
-   using ApexProjects;
+   using ApexProjectCtls;
 
    public partial class frmMain : System.Windows.Forms.Form, IRequeryUserField {
 

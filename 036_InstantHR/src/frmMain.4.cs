@@ -20,7 +20,7 @@ using ZaldeZo;
 using ApexInjuryCtls;
 using ObteMex;
 using ApexExpenseCtls;
-using ApexTerminalCtls;
+using SolnoVio;
 using SelriVel;
 using ApexHolidayCtls;
 using ApexOrgCtls;
@@ -437,7 +437,7 @@ namespace InstantHR
 
         private void mnuCompanyInjuryTypes_Click(object sender, System.EventArgs e)
         {
-            using (ApexInjuryCtls.frmInjuryTypes frm = new ApexInjuryCtls.frmInjuryTypes())
+            using (ApexRecruitmentCtls.frmInjuryTypes frm = new ApexRecruitmentCtls.frmInjuryTypes())
             {
                 frm.ShowDialog(this, m_oGlobal);
             }
@@ -445,7 +445,7 @@ namespace InstantHR
 
         private void mnuCompanyInjuryResults_Click(object sender, System.EventArgs e)
         {
-            using (ApexInjuryCtls.frmInjuryResults frm = new ApexInjuryCtls.frmInjuryResults())
+            using (PelreTia.frmInjuryResults frm = new PelreTia.frmInjuryResults())
             {
                 frm.ShowDialog(this, m_oGlobal);
             }

@@ -9,7 +9,7 @@ namespace InstantHR
 	using QuaroTo;
 	using WelleFen;
 	using PrisaTia;
-	using ApexOccurrences;
+	using ApexOccurrenceCtls;
 	using ApexOrgCtls;
 	using ApexRecruitmentCtls;
 	using PrivaFen;
@@ -34,7 +34,7 @@ namespace InstantHR
 	using ObteMex;
 	using ApexInjuryCtls;
 	using ApexExpenseCtls;
-	using ApexProjects;
+	using ApexProjectCtls;
 
 
 	/// <summary>

@@ -1,6 +1,7 @@
-namespace ObveMex
+namespace PelreTia
 {
 	using WelleFen;
+	using ObveMex;
 	using System;
 	using System.Drawing;
 	using System.ComponentModel;
@@ -89,6 +90,14 @@ namespace ObveMex
 			// MdiParent is set before Show so the form opens as a child of the given parent.
 			this.MdiParent = parent;
 			this.Show();		
+		}
+		/// <summary>
+		/// Company > Export > Customize Export Interfaces: the control keeps a closed connection to
+		/// the company database and opens it per query.
+		/// </summary>
+		public void Show(Form parent, QuaroTo.Global global, VoidDelegate fnRefresh)
+		{
+			Show(parent, new SqlConnection(global.ConnectionString), fnRefresh);
 		}
 		private void frmExports_Closed(object sender, System.EventArgs e)
 		{

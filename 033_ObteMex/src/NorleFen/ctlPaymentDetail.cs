@@ -168,6 +168,20 @@ namespace NorleFen
 		}
 
 		/// <summary>
+		/// Fills the invoice drop-down with the employee's invoices, so a payment is applied by
+		/// choosing one; the cell still accepts a typed number.
+		/// </summary>
+		public void RequeryInvoicesList(int employeeID)
+		{
+			InvoiceSelect[] invoices;
+			using(SqlConnection oConn = m_oGlobal.OpenConnection())
+				invoices = InvoiceFilter.InvoicesForEmployee(employeeID).List(oConn);
+			m_oInvoiceIDStyle.Clear();
+			foreach(InvoiceSelect invoice in invoices)
+				m_oInvoiceIDStyle.AddItem(invoice.InvoiceID.ToString());
+		}
+
+		/// <summary>
 		/// Based on the given payment, gets all the detail records.
 		/// The detail ID is stored in the grid-list along with the column values,
 		/// so we can look them up for deleting or updating later.

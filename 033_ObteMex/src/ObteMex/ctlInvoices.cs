@@ -201,13 +201,13 @@ namespace ObteMex {
         return InvoiceFieldEnum.Status;
       }
       if (column == colEmployee) {
-        return InvoiceFieldEnum.EmployeeID;
+        return InvoiceFieldEnum.Employee;
       }
       if (column == colDue) {
-        return InvoiceFieldEnum.ChargeDate;
+        return InvoiceFieldEnum.Due;
       }
       if (column == colTotal) {
-        return InvoiceFieldEnum.InvoiceTotal;
+        return InvoiceFieldEnum.Total;
       }
       if (column == colBalance) {
         return InvoiceFieldEnum.Balance;
@@ -364,6 +364,35 @@ namespace ObteMex {
       lvItems.ItemCheck -= new ItemCheckEventHandler(lvItems_ItemCheck);
       RefreshList();
       lvItems.ItemCheck += new ItemCheckEventHandler(lvItems_ItemCheck);
+    }
+
+    /// <summary>
+    /// Fills the list from the last completed query, one row an invoice keyed by its ID, with the
+    /// values in the order the columns stand now (the employee column comes and goes).
+    /// </summary>
+    private void RefreshList() {
+      InvoiceSelect[] aoInvoices = m_oAsyncRequery.Invoices;
+      string tDateFormat = NullableDate.GetShortDateYYFormatString();
+      BeginRefreshingList(aoInvoices.Length);
+      try {
+        foreach (InvoiceSelect oInvoice in aoInvoices) {
+          if (Canceled) {
+            break;
+          }
+          ArrayList aoValues = new ArrayList(lvItems.Columns.Count);
+          foreach (ColumnHeader oColumn in lvItems.Columns) {
+            if (oColumn == colInvoiceID) aoValues.Add(oInvoice.InvoiceID.ToString());
+            else if (oColumn == colStatus) aoValues.Add(oInvoice.Status);
+            else if (oColumn == colEmployee) aoValues.Add(oInvoice.Employee);
+            else if (oColumn == colDue) aoValues.Add(oInvoice.Due.ToString(tDateFormat));
+            else if (oColumn == colTotal) aoValues.Add(oInvoice.Total.ToString("0.00"));
+            else aoValues.Add(oInvoice.Balance.ToString("0.00"));
+          }
+          AddItem(oInvoice, aoValues, oInvoice.InvoiceID);
+        }
+      } finally {
+        EndRefreshingList();
+      }
     }
 
     protected override void EnableDisableButtons() {
@@ -799,7 +828,7 @@ namespace ObteMex {
         return;
       }
 
-      m_oGlobal.FnOpenPerson(oInvoice.EmployeeID, PersonTabEnum.Invoices);
+      m_oGlobal.FnOpenPerson(oInvoice.EmployeeID, PersonTabEnum.Benefits);
     }
   }
 }

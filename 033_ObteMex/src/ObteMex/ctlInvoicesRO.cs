@@ -154,6 +154,30 @@ namespace ObteMex
 		}
 
 		/// <summary>
+		/// Lists the invoices of the current filter; after Clear there is no filter and the sync
+		/// leaves the list empty.
+		/// </summary>
+		private void MyRequery()
+		{
+			if(m_oFilter == null) return;
+			InvoiceSelect[] invoices;
+			using(SqlConnection cn = m_oGlobal.OpenConnection())
+				invoices = m_oFilter.List(cn);
+			string dateFormat = NullableDate.GetShortDateYYFormatString();
+			lvItems.Items.Clear();
+			foreach(InvoiceSelect invoice in invoices)
+			{
+				ListViewItem item = lvItems.Items.Add(invoice.InvoiceID.ToString());
+				item.SubItems.Add(invoice.Status);
+				item.SubItems.Add(invoice.Due.ToString(dateFormat));
+				item.SubItems.Add(invoice.Total.ToString("0.00"));
+				item.SubItems.Add(invoice.Balance.ToString("0.00"));
+				item.Tag = invoice.InvoiceID;
+			}
+			label1.Text = invoices.Length == 0 ? "No invoices." : "Invoices";
+		}
+
+		/// <summary>
 		/// Standard requery action.  Shows the invoices of the given employee.
 		/// </summary>
 		public void Requery(int employeeID)

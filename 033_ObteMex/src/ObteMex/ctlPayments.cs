@@ -88,14 +88,14 @@ namespace ObteMex
 
 		private PaymentFieldEnum ConvertColumnObjectToColumnNumber( ColumnHeader column )
 		{
-			if( column == this.colStatus ) return PaymentFieldEnum.PaymentStatus;
-			if( column == this.colEmployee ) return PaymentFieldEnum.EmployeeName;
-			if( column == this.colTransaction ) return PaymentFieldEnum.TransactionDate;
-			if( column == this.colReceived ) return PaymentFieldEnum.AmountReceived;
-			if( column == this.colPayment ) return PaymentFieldEnum.PaymentDate;
-			if( column == this.colApplied ) return PaymentFieldEnum.AppliedAmt;
-			if( column == this.colUnapplied ) return PaymentFieldEnum.UnappliedAmt;
-			if( column == this.colRefunded ) return PaymentFieldEnum.RefundedAmt;
+			if( column == this.colStatus ) return PaymentFieldEnum.Status;
+			if( column == this.colEmployee ) return PaymentFieldEnum.Employee;
+			if( column == this.colTransaction ) return PaymentFieldEnum.Type;
+			if( column == this.colReceived ) return PaymentFieldEnum.Received;
+			if( column == this.colPayment ) return PaymentFieldEnum.Total;
+			if( column == this.colApplied ) return PaymentFieldEnum.Applied;
+			if( column == this.colUnapplied ) return PaymentFieldEnum.Unapplied;
+			if( column == this.colRefunded ) return PaymentFieldEnum.Refund;
 
 			// Applied Invoices and any unmapped column sort by PaymentID.
 			return PaymentFieldEnum.PaymentID;
@@ -571,6 +571,43 @@ namespace ObteMex
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Fills the list from the last completed query, one row a payment keyed by its ID, with
+		/// the values in the order the columns stand now (the employee column comes and goes).
+		/// </summary>
+		private void RefreshList()
+		{
+			PaymentSelect[] payments = m_oAsyncRequery.Payments;
+			string dateFormat = NullableDate.GetShortDateYYFormatString();
+			BeginRefreshingList( payments.Length );
+			try
+			{
+				foreach ( PaymentSelect payment in payments )
+				{
+					if ( Canceled ) break;
+					ArrayList values = new ArrayList( lvItems.Columns.Count );
+					foreach ( ColumnHeader column in lvItems.Columns )
+					{
+						if ( column == colPaymentID ) values.Add( payment.PaymentID.ToString() );
+						else if ( column == colStatus ) values.Add( payment.Status );
+						else if ( column == colEmployee ) values.Add( payment.Employee );
+						else if ( column == colTransaction ) values.Add( ( payment.Type + " " + payment.TransactionNumber ).Trim() );
+						else if ( column == colInvoices ) values.Add( payment.Invoices );
+						else if ( column == colReceived ) values.Add( payment.Received.ToString( dateFormat ) );
+						else if ( column == colPayment ) values.Add( payment.Total.ToString( "0.00" ) );
+						else if ( column == colRefunded ) values.Add( payment.Refund.ToString( "0.00" ) );
+						else if ( column == colApplied ) values.Add( payment.Applied.ToString( "0.00" ) );
+						else values.Add( payment.Unapplied.ToString( "0.00" ) );
+					}
+					AddItem( payment, values, payment.PaymentID );
+				}
+			}
+			finally
+			{
+				EndRefreshingList();
+			}
+		}
 
 		protected override void EnableDisableButtons()
 		{

@@ -22,11 +22,11 @@ namespace ObteMex {
             m_oGlobal = global;
 			Init(global);
 			ctlDetail.Bind();
-            SelectPersonOptionEnum spOpt = SelectPersonOptionEnum.Persons | SelectPersonOptionEnum.Employees;
+            SelectPersonOptionEnum spOpt = SelectPersonOptionEnum.All | SelectPersonOptionEnum.Employees;
             // New employees may be created from the picker only when no employee was passed in.
             if (employeeID.IsNull)
             {
-                spOpt |= WellaRia.SelectPersonOptionEnum.CreatableEmployees;
+                spOpt |= WellaRia.SelectPersonOptionEnum.AddEmployee;
             }
             ctlEmployeeID.Requery(employeeID, spOpt);
 			// New invoices are due 20 days from today by default.
@@ -57,6 +57,29 @@ namespace ObteMex {
             var frm = new frmInvoice();
 			frm.MyShowForUpdate(mdiParent, global, invoice);
 		}		
+
+		/// <summary>
+		/// Shows a saved invoice: its lines and credits, employee, template and due date. A saved
+		/// invoice cannot become a series, so the recurring link is hidden.
+		/// </summary>
+		private void MyShowForUpdate(Form mdiParent, Global global, InvoiceSelect invoice) {
+			Init(global);
+			ctlDetail.Requery(invoice.InvoiceID);
+			ctlEmployeeID.Requery(new NullableInt(invoice.EmployeeID), SelectPersonOptionEnum.All | SelectPersonOptionEnum.Employees);
+			ctlTemplateID.Requery();
+			ctlTemplateID.SelectedInt= invoice.TemplateID;
+			ctlInvoiceDue1.Due= invoice.Due;
+			ctlInvoiceDue1.DisableRecurring();
+
+			lblCreated.Text= invoice.Created.ToShortDateString() + " " + invoice.CreatedBy;
+			lblUpdated.Text= invoice.LastUpdated.ToShortDateString() + " " + invoice.LastUpdatedBy;
+			this.Text= "Invoice " + invoice.InvoiceID.ToString();
+			btnSave.Enabled= false;
+
+			AttachEventHandlers();
+			this.MdiParent= mdiParent;
+			this.Show();
+		}
 
 		private void AttachEventHandlers() {
 			/* Dirty state handlers are set in the designer as EventHandler.
@@ -280,7 +303,7 @@ namespace ObteMex {
 				// Closing is cancelled when the save fails validation, so the user can correct the
 				// data.
 				e.Cancel= ! this.Save();
-			} else if (result == SaveChangesResult.DontSave) {
+			} else if (result == SaveChangesResult.Cancel) {
 				e.Cancel= true;
 			}
 		}

@@ -3,11 +3,12 @@ using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using PrisaTia;
+using PrivaFen;
 using QuaroTo;
 using WellaRia;
 using WelleFen;
 
-namespace PrivaFen
+namespace ZaldeZo
 {
 	/// <summary>
 	/// One leave of an employee, paid or family/medical: who leaves and when it was requested,
@@ -32,7 +33,7 @@ namespace PrivaFen
 		private System.Windows.Forms.TabPage tpLinks;
 		private System.Windows.Forms.TabPage tpNote;
 		private PrivaFen.ctlLeaveBlock ctlBlocks;
-		private ZaldeZo.ctlLeaveLinks ctlLinks;
+		private ctlLeaveLinks ctlLinks;
 		private System.Windows.Forms.TextBox txtNote;
 		private System.Windows.Forms.Button btnDelete;
 		private System.Windows.Forms.Button btnSave;
@@ -306,7 +307,7 @@ namespace PrivaFen
 			this.tpLinks = new System.Windows.Forms.TabPage();
 			this.tpNote = new System.Windows.Forms.TabPage();
 			this.ctlBlocks = new PrivaFen.ctlLeaveBlock();
-			this.ctlLinks = new ZaldeZo.ctlLeaveLinks();
+			this.ctlLinks = new ctlLeaveLinks();
 			this.txtNote = new System.Windows.Forms.TextBox();
 			this.btnDelete = new System.Windows.Forms.Button();
 			this.btnSave = new System.Windows.Forms.Button();

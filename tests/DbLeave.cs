@@ -1,0 +1,359 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using WelleFen;
+using WellaRia;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Leave (types and plans, leave recorded for an employee, plans set for a batch of employees,
+    // FMLA, holidays, occurrences, tardiness, the leave reports) through the business objects the
+    // leave screens use, against the SQL Server stand-in and db/30-32.
+    public class DbLeave
+    {
+        // The message the program shows for a refused change.
+        static string Shown(Exception refused)
+        {
+            string outer;
+            Exception sql = Data.GetInnerSqlException(refused, out outer);
+            return TALLETRAUtilities.GetErrorMessage(sql ?? refused);
+        }
+
+        static int AddType(SqlConnection connection, string name, string abbreviation)
+        {
+            LeaveType type = new LeaveType();
+            type.Type = TestDatabase.Unique(name);
+            type.Abbreviation = abbreviation;
+            type.Flags = LeaveTypeFlagEnum.Paid;
+            return type.Insert(connection);
+        }
+
+        static int AddEmployee(SqlConnection connection, string first)
+        {
+            return Employees.Insert(connection, "", first, "", TestDatabase.Unique("Leave"), "", "");
+        }
+
+        static int AddLeave(SqlConnection connection, int employeeID, int typeID, params DateTime[] days)
+        {
+            UsedLeave leave = new UsedLeave();
+            leave.DepartingEmployeeID = employeeID;
+            leave.Status = LOAStatusEnum.Approved;
+            leave.Requested = DateTime.Today;
+            SqlTransaction transaction = connection.BeginTransaction();
+            int leaveID = leave.Insert(transaction);
+            foreach (DateTime day in days)
+            {
+                UsedLeaveItem item = new UsedLeaveItem();
+                item.Date = day;
+                item.Seconds = 4 * 3600;
+                item.TypeID = typeID;
+                item.Insert(transaction, leaveID);
+            }
+            transaction.Commit();
+            return leaveID;
+        }
+
+        [Fact]
+        public void TypesAndPlansAreSetUpAndADuplicateTypeIsRefused()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int vacation = AddType(connection, "Vacation", "VAC");
+                int sick = AddType(connection, "Sick", "SCK");
+                LeavePlan full = new LeavePlan { Plan = TestDatabase.Unique("Full time"), Description = "40 hours", FTE = 1 };
+                LeavePlan half = new LeavePlan { Plan = TestDatabase.Unique("Half time"), Description = "20 hours", FTE = 0.5M };
+                int fullID = full.Insert(connection);
+                int halfID = half.Insert(connection);
+                try
+                {
+                    Assert.NotEqual(vacation, sick);
+                    string[] types = LeaveTypes.List(connection, false).Select(t => t.Type).ToArray();
+                    Assert.Contains(LeaveTypes.GetNameFromTypeID(connection, vacation), types);
+                    Assert.Contains(LeaveTypes.GetNameFromTypeID(connection, sick), types);
+                    Assert.Equal(new[] { full.Plan, half.Plan }, LeavePlans.List(connection).Where(p => p.PlanID == fullID || p.PlanID == halfID)
+                        .OrderBy(p => p.PlanID).Select(p => p.Plan).ToArray());
+
+                    SqlTransaction transaction = connection.BeginTransaction();
+                    LeaveRates.Insert(transaction, fullID, vacation, 0, 60, 8 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                    LeaveRates.Insert(transaction, fullID, vacation, 60, int.MaxValue, 12 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                    transaction.Commit();
+                    Assert.Equal(new[] { 8 * 3600, 12 * 3600 }, LeaveRates.List(connection, fullID, vacation).Select(r => r.Seconds).ToArray());
+                    Assert.Equal("Monthly", LeaveRates.GetPeriodForPlanIDTypeID(connection, fullID, vacation));
+
+                    LeaveType again = new LeaveType();
+                    again.Type = LeaveTypes.GetNameFromTypeID(connection, sick);
+                    again.Abbreviation = "SCK2";
+                    Exception refused = Assert.ThrowsAny<Exception>(() => again.Insert(connection));
+                    Assert.Equal("You entered a duplicate type of leave. Rename the new type and try again.", Shown(refused));
+                }
+                finally
+                {
+                    LeavePlans.Delete(connection, fullID);
+                    LeavePlans.Delete(connection, halfID);
+                    LeaveTypes.Delete(connection, vacation, NullableInt.Null);
+                    LeaveTypes.Delete(connection, sick, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
+        public void LeaveIsRecordedForAnEmployeeAndADuplicateDayIsRefused()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Personal", "PER");
+                int employeeID = AddEmployee(connection, "Lena");
+                DateTime monday = DateTime.Today.AddDays(-14);
+                EmployeeLeaveEarned credit = new EmployeeLeaveEarned { EmployeeID = employeeID, TypeID = typeID, CreditSeconds = 8 * 3600, Effective = monday.AddDays(-7) };
+                int firstCredit = credit.Insert(connection, false);
+                credit.Effective = monday.AddDays(-1);
+                int secondCredit = credit.Insert(connection, false);
+                int leaveID = AddLeave(connection, employeeID, typeID, monday, monday.AddDays(1));
+                try
+                {
+                    UsedLeaveSelect leave = UsedLeaves.Select(connection, leaveID);
+                    Assert.Equal(LOAStatusEnum.Approved, leave.Status);
+                    Assert.Equal(monday, leave.Start);
+                    Assert.Equal(8 * 3600, leave.Seconds);
+                    Assert.Equal(2, UsedLeaveItems.List(connection, leaveID, DateTime.MinValue, DateTime.MaxValue).Length);
+                    Assert.Equal(8 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, DateTime.Today));
+
+                    SqlTransaction transaction = connection.BeginTransaction();
+                    UsedLeaveItem twice = new UsedLeaveItem { Date = monday, Seconds = 3600, TypeID = typeID };
+                    Exception refused = Assert.ThrowsAny<Exception>(() => twice.Insert(transaction, leaveID));
+                    transaction.Rollback();
+                    Assert.StartsWith("You entered duplicate leave.", Shown(refused));
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, leaveID);
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, firstCredit);
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, secondCredit);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
+        public void APlanIsSetForABatchWhichAccruesAndThePlanCannotThenBeDeleted()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Annual", "ANL");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Monthly"), Description = "", FTE = 1 }.Insert(connection);
+                int[] employees = { AddEmployee(connection, "Ada"), AddEmployee(connection, "Bo") };
+                DateTime start = DateTime.Today.AddMonths(-3).AddDays(-1);
+                try
+                {
+                    SqlTransaction transaction = connection.BeginTransaction();
+                    LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                    transaction.Commit();
+                    transaction = connection.BeginTransaction();
+                    foreach (int employeeID in employees)
+                    {
+                        // Leave accrues from the seniority date; the employees were hired at the plan's start.
+                        EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
+                        org.SeniorityBegins = start;
+                        org.Update(transaction, employeeID);
+                    }
+                    transaction.Commit();
+                    int batchID = Batches.Prepare(connection, employees);
+                    transaction = connection.BeginTransaction();
+                    ListItem[] affected = EmployeeLeavePlans.ClearAndSetAllStep1(transaction, planID, start, false, batchID);
+                    EmployeeLeavePlans.ClearAndSetAllStep2(transaction, start, batchID);
+                    transaction.Commit();
+                    Assert.Equal(employees.OrderBy(e => e), affected.Select(a => a.Key).OrderBy(k => k));
+
+                    foreach (int employeeID in employees)
+                        Assert.Equal(3 * 8 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, DateTime.Today));
+                    AccrualSummary[] rates = EmployeeLeaves.SummarizeAccruedLeaveForType(connection, typeID, DateTime.Today, Batches.Prepare(connection, employees));
+                    Assert.Equal(new[] { 8 * 3600, 8 * 3600 }, rates.Select(r => r.RateSeconds).ToArray());
+
+                    Exception refused = Assert.ThrowsAny<Exception>(() => LeavePlans.Delete(connection, planID));
+                    Assert.Equal("You cannot delete this leave plan because an employee is associated with it.", Shown(refused));
+                }
+                finally
+                {
+                    foreach (int employeeID in employees)
+                    {
+                        foreach (EmployeeLeavePlanSelect plan in EmployeeLeavePlans.List(connection, employeeID))
+                            EmployeeLeavePlans.Delete(connection, plan.ItemID);
+                        Employees.Delete(connection, employeeID);
+                    }
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
+        public void FMLACasesAreRecordedAndADuplicateReasonIsRefused()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = AddEmployee(connection, "Fay");
+                int eventID = QualifyingEvents.List(connection)[0].Key;
+                int[] cases = new int[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    FMLA item = new FMLA { EventID = eventID, RequestedDate = DateTime.Today.AddDays(-30 * i), Note = "case " + i, ReasonForDenial = "",
+                        AuthorizedByEmployeeID = new NullableID(DBNull.Value), Authorized = NullableDate.Null,
+                        EmployerFirstRequestedCertification = NullableDate.Null, EmployerLastRequestedCertification = NullableDate.Null,
+                        EmployeeFirstProvidedCertification = NullableDate.Null, EmployeeLastProvidedCertification = NullableDate.Null,
+                        FirstDayOff = NullableDate.Null, AnticipatedLastDayOff = NullableDate.Null };
+                    cases[i] = item.Insert(connection, employeeID);
+                }
+                Reason reason = new Reason { Text = TestDatabase.Unique("Own illness"), FMLA = true };
+                int reasonID = Reasons.Insert(connection, reason);
+                try
+                {
+                    Assert.Equal(new[] { "case 0", "case 1" }, FMLAs.List(connection, employeeID).Select(f => f.Note).OrderBy(n => n).ToArray());
+                    Assert.Equal(2, FMLAs.ListAsListItem(connection, employeeID).Length);
+                    Assert.Equal(employeeID, FMLAs.Select(connection, cases[1]).RequestedByEmployeeID);
+                    int seconds;
+                    DateTime lastDayOff;
+                    FMLAs.GetRemaining(connection, employeeID, DateTime.Today, out seconds, out lastDayOff);
+                    Assert.Equal(480 * 3600, seconds);
+
+                    Exception refused = Assert.ThrowsAny<Exception>(() => Reasons.Insert(connection, reason));
+                    Assert.Equal("You entered a duplicate reason. Reasons must be unique. Either rename the reason or delete it.", Shown(refused));
+                }
+                finally
+                {
+                    Reasons.Delete(connection, reasonID);
+                    foreach (int fmlaID in cases)
+                        FMLAs.Delete(connection, fmlaID);
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        [Fact]
+        public void HolidaysArePlannedAndADuplicateDayIsRefused()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int planID = HolidayPlans.Insert(connection, TestDatabase.Unique("Plant"));
+                Holiday newYear = new Holiday { HolidayText = "New Year", Month = 1, Day = 1, Year = NullableInt.Null };
+                Holiday boxingDay = new Holiday { HolidayText = "Boxing Day", Month = 12, Day = 26, Year = new NullableInt(2030) };
+                int[] holidays = { newYear.Insert(connection, planID), boxingDay.Insert(connection, planID) };
+                try
+                {
+                    HolidayCollection listed = Holidays.List(connection, planID);
+                    Assert.Equal(new[] { "New Year", "Boxing Day" }, listed.Cast<HolidaySelect>().Select(h => h.HolidayText).ToArray());
+                    Assert.Equal(new[] { "New Year" }, Holidays.ListSummary(connection, planID, 2029).Select(h => h.Holiday).ToArray());
+
+                    Holiday again = new Holiday { HolidayText = "Boxing Day again", Month = 12, Day = 26, Year = new NullableInt(2030) };
+                    Exception refused = Assert.ThrowsAny<Exception>(() => again.Insert(connection, planID));
+                    Assert.StartsWith("The holiday has already been entered.", Shown(refused));
+                }
+                finally
+                {
+                    foreach (int holidayID in holidays)
+                        Holidays.Delete(connection, holidayID);
+                    HolidayPlans.Delete(connection, planID);
+                }
+            }
+        }
+
+        [Fact]
+        public void OccurrencesAddUpAndADuplicateTypeIsRefused()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string name = TestDatabase.Unique("No show");
+                int typeID = new OccurrenceType { Type = name, Abbreviation = name.Substring(name.Length - 5) }.Insert(connection);
+                int employeeID = AddEmployee(connection, "Otto");
+                int[] occurrences = new int[2];
+                for (int i = 0; i < 2; i++)
+                    occurrences[i] = new Occurrence { EmployeeID = employeeID, TypeID = typeID, Date = DateTime.Today.AddDays(-i - 1), Expires = NullableDate.Null,
+                        Weight = i + 1, Note = "" }.Insert(connection);
+                try
+                {
+                    Assert.Equal(3M, Occurrences.Summarize(connection, employeeID, typeID, DateTime.Today).Balance);
+                    OccurrenceSelect later = Occurrences.Select(connection, occurrences[0]);
+                    Assert.Equal(name, later.Type);
+                    Assert.Equal(3M, later.BalanceInitial);
+
+                    OccurrenceType again = new OccurrenceType { Type = name, Abbreviation = "DUP" };
+                    Exception refused = Assert.ThrowsAny<Exception>(() => again.Insert(connection));
+                    Assert.Equal("You entered two occurrence types that are the same. Each type must be unique.", Shown(refused));
+                }
+                finally
+                {
+                    foreach (int occurrenceID in occurrences)
+                        Occurrences.Delete(connection, occurrenceID);
+                    Employees.Delete(connection, employeeID);
+                    OccurrenceTypes.Delete(connection, typeID);
+                }
+            }
+        }
+
+        [Fact]
+        public void TardiesAreRecordedAndOnlyUnexcusedOnesCount()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = AddEmployee(connection, "Tim");
+                int late = new EmployeeTardy { EmployeeID = employeeID, Date = DateTime.Today.AddDays(-2), Note = "bus", Excused = false }.Insert(connection);
+                int excused = new EmployeeTardy { EmployeeID = employeeID, Date = DateTime.Today.AddDays(-1), Note = "doctor", Excused = true }.Insert(connection);
+                try
+                {
+                    EmployeeTardySelect first = EmployeeTardies.Select(connection, late);
+                    Assert.Equal(DateTime.Today.AddDays(-2), first.Date);
+                    Assert.Equal("bus", first.Note);
+                    Assert.True(EmployeeTardies.Select(connection, excused).Excused);
+
+                    using (IDataReader reader = EmployeeLeaves.ListEmployeeMostTruant(connection, 10, DateTime.Today.AddDays(-7), DateTime.Today,
+                        EmployeeOrgFilter.Employee(employeeID).Batch(connection)))
+                    {
+                        DataTable table = Data.ConvertDataReaderToDataTable(reader);
+                        Assert.Equal(1, (int)table.Rows[0]["Tardies"]);
+                    }
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        [Fact]
+        public void UsedLeaveIsSummarizedByEmployeeAndAnInvertedRangeListsNothing()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Jury duty", "JURY");
+                int[] employees = { AddEmployee(connection, "Ina"), AddEmployee(connection, "Jo") };
+                DateTime day = DateTime.Today.AddDays(-10);
+                int[] leaves = { AddLeave(connection, employees[0], typeID, day), AddLeave(connection, employees[1], typeID, day, day.AddDays(1)) };
+                try
+                {
+                    bool authorized;
+                    DataTable table = EmployeeLeaves.SummarizeUsed(connection, day.AddDays(-1), DateTime.Today, Batches.Prepare(connection, employees),
+                        LeaveSummaryReportEnum.Employee, false, out authorized);
+                    Assert.True(authorized);
+                    string column = LeaveTypes.GetNameFromTypeID(connection, typeID);
+                    Assert.Equal(new[] { 4M, 8M }, employees.Select(e => Convert.ToDecimal(table.Select("RowID = " + e)[0][column])).ToArray());
+
+                    LeaveFilter inverted = LeaveFilter.EverythingBetween(DateTime.Today, day);
+                    Assert.Empty(EmployeeLeaves.List(connection, Batches.Prepare(connection, employees), inverted, out authorized));
+                    LeaveListItem[] listed = EmployeeLeaves.List(connection, Batches.Prepare(connection, employees), LeaveFilter.EverythingBetween(day, DateTime.Today),
+                        out authorized);
+                    Assert.Equal(new[] { 4 * 3600, 8 * 3600 }, employees.Select(e => listed.Single(l => l.EmployeeID == e).UsedSeconds).ToArray());
+                }
+                finally
+                {
+                    foreach (int leaveID in leaves)
+                        UsedLeaves.Delete(connection, leaveID);
+                    foreach (int employeeID in employees)
+                        Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+    }
+}
