@@ -421,11 +421,8 @@ END$$
 
 -- Employees of the department move to @assign_orphans_to_department_id when it is given.
 -- The document cache also calls it with only @employee_id, to remove that employee's cached documents.
-CREATE OR REPLACE PROCEDURE spDepartmentDelete(IN p_department_id INT, IN p_assign_orphans_to_department_id INT, IN p_employee_id INT)
+CREATE OR REPLACE PROCEDURE spDepartmentDelete(IN p_department_id INT, IN p_assign_orphans_to_department_id INT)
 BEGIN
-  IF p_department_id IS NULL THEN
-    DELETE FROM DocumentCache WHERE EmployeeID <=> p_employee_id;
-  END IF;
   IF p_assign_orphans_to_department_id IS NOT NULL THEN
     UPDATE Employee SET DepartmentID = p_assign_orphans_to_department_id WHERE DepartmentID = p_department_id;
   END IF;

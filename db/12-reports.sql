@@ -740,6 +740,11 @@ BEGIN
   SET p_document_id = LAST_INSERT_ID();
 END$$
 
+CREATE OR REPLACE PROCEDURE spDocumentCacheDelete(IN p_employee_id INT)
+BEGIN
+  DELETE FROM DocumentCache WHERE EmployeeID <=> p_employee_id;
+END$$
+
 CREATE OR REPLACE PROCEDURE spDocumentCacheList(IN p_employee_id INT)
 BEGIN
   SELECT DocumentID, Document, Path, Subfolder, EmployeeID FROM DocumentCache

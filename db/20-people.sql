@@ -45,6 +45,8 @@ ALTER TABLE Person
   ADD CONSTRAINT IF NOT EXISTS CK_Person_HomeEmail CHECK (`Home Email` = '' OR `Home Email` LIKE '%_@_%._%');
 UPDATE Person p SET `Role Mask` = `Role Mask` | 1 WHERE EXISTS (SELECT * FROM Employee e WHERE e.EmployeeID = p.PersonID);
 
+-- Report Column is the race's EEO-1 column: 0 Hispanic or Latino, 1 White, 2 Black, 3 Pacific Islander,
+-- 4 Asian, 5 American Indian, 6 two or more races (-1: not reported).
 CREATE TABLE IF NOT EXISTS Race (
   RaceID INT AUTO_INCREMENT PRIMARY KEY,
   Race VARCHAR(50) NOT NULL,
@@ -53,9 +55,9 @@ CREATE TABLE IF NOT EXISTS Race (
   CONSTRAINT CK_Race_RaceNotBlank CHECK (Race <> '')
 );
 INSERT IGNORE INTO Race (RaceID, Race, `Report Column`) VALUES
-  (1, 'Not specified', 0), (2, 'White', 1), (3, 'Black or African American', 2), (4, 'Hispanic or Latino', 3),
-  (5, 'Asian', 4), (6, 'American Indian or Alaska Native', 5), (7, 'Native Hawaiian or Other Pacific Islander', 6),
-  (8, 'Two or More Races', 7);
+  (1, 'Not specified', -1), (2, 'White', 1), (3, 'Black or African American', 2), (4, 'Hispanic or Latino', 0),
+  (5, 'Asian', 4), (6, 'American Indian or Alaska Native', 5), (7, 'Native Hawaiian or Other Pacific Islander', 3),
+  (8, 'Two or More Races', 6);
 
 CREATE TABLE IF NOT EXISTS I9Status (
   StatusID INT AUTO_INCREMENT PRIMARY KEY,
@@ -465,8 +467,9 @@ BEGIN
 END$$
 
 -- The employee's current compensation (Job Title, Pay Grade, Pay Step, Position Status, Last
--- Position, Annualized Pay, Hourly Pay). The positions and pay area (db/70) replaces these two
--- with ones over its compensation history; until then an employee has none.
+-- Position, Annualized Pay, Hourly Pay), position, position status and EEO-1 job category. The
+-- positions and pay area (db/70) replaces these functions with ones over its compensation
+-- history; until then an employee has none.
 CREATE OR REPLACE FUNCTION fnPeopleCompensationText(p_employee_id INT, p_what VARCHAR(20)) RETURNS VARCHAR(100) READS SQL DATA
 BEGIN
   RETURN '';
@@ -483,6 +486,12 @@ BEGIN
 END$$
 
 CREATE OR REPLACE FUNCTION fnPeoplePositionStatusID(p_employee_id INT) RETURNS INT READS SQL DATA
+BEGIN
+  RETURN NULL;
+END$$
+
+-- The EEO-1 job category (1-10) of the employee's position.
+CREATE OR REPLACE FUNCTION fnPeopleEEOJobCategory(p_employee_id INT) RETURNS INT READS SQL DATA
 BEGIN
   RETURN NULL;
 END$$

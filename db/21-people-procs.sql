@@ -866,16 +866,33 @@ BEGIN
    GROUP BY 1, 2, 3, 4 ORDER BY 1, 2, 3, 4;
 END$$
 
--- EEO counts: employees on the payroll in the period (hired by its end, not terminated before its
--- start), by race (row) and sex (column), at a location or all.
+-- EEO-1 counts of the employees on the payroll in the period (hired by its end, not terminated
+-- before its start), at a location or all: rows 1-10 the job categories, 11 the total, 12 the
+-- previously reported total (LocationRaceEEO); columns "<EEO column>.M|F" (Race.Report Column)
+-- and "T"; every cell is given.
 CREATE OR REPLACE PROCEDURE spEmployeeCountEEO2(IN p_start INT, IN p_stop INT, IN p_location_id INT)
 BEGIN
-  SELECT v.Race AS `Row`, CAST(IF(v.Male, 'Male', 'Female') AS CHAR(6)) AS `Column`, fnInt(COUNT(*)) AS `Count`
-    FROM vwPersonAll v
+  CREATE OR REPLACE TEMPORARY TABLE tmpPeopleEEO AS
+  SELECT fnPeopleEEOJobCategory(v.EmployeeID) AS Category, r.`Report Column` AS Eeo, v.Male
+    FROM vwPersonAll v JOIN Race r ON r.RaceID = v.RaceID
    WHERE v.EmployeeID IS NOT NULL AND (p_location_id IS NULL OR v.LocationID = p_location_id)
      AND COALESCE(v.DOH, v.`Seniority Begins`, '1753-01-01') <= fnDayToDate(p_stop)
      AND (v.`Terminated` IS NULL OR v.`Terminated` >= fnDayToDate(p_start))
-   GROUP BY v.RaceID, v.Race, v.Male ORDER BY v.RaceID, v.Male;
+     AND r.`Report Column` BETWEEN 0 AND 6;
+  WITH RECURSIVE n AS (SELECT 1 AS RowID UNION ALL SELECT RowID + 1 FROM n WHERE RowID < 12),
+       e AS (SELECT 0 AS Eeo UNION ALL SELECT Eeo + 1 FROM e WHERE Eeo < 6),
+       c AS (SELECT e.Eeo, s.Male, CONCAT(e.Eeo, '.', IF(s.Male, 'M', 'F')) AS Col, e.Eeo * 2 + s.Male AS Ord
+               FROM e CROSS JOIN (SELECT 0 AS Male UNION ALL SELECT 1) s
+             UNION ALL SELECT NULL, NULL, 'T', 99)
+  SELECT fnInt(n.RowID) AS `Row`, c.Col AS `Column`,
+         fnInt(IF(n.RowID = 12,
+           (SELECT COALESCE(SUM(l.`Previous Count`), 0) FROM LocationRaceEEO l
+             WHERE (p_location_id IS NULL OR l.LocationID = p_location_id) AND (c.Eeo IS NULL OR (l.RaceID = c.Eeo AND l.Male = c.Male))),
+           (SELECT COUNT(*) FROM tmpPeopleEEO t
+             WHERE (n.RowID = 11 OR t.Category = n.RowID) AND (c.Eeo IS NULL OR (t.Eeo = c.Eeo AND t.Male = c.Male))))) AS `Count`
+    FROM n CROSS JOIN c
+   ORDER BY n.RowID, c.Ord;
+  DROP TEMPORARY TABLE tmpPeopleEEO;
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeCountEEOList(IN p_start INT, IN p_stop INT, IN p_location_id INT)

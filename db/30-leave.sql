@@ -106,6 +106,9 @@ CREATE TABLE IF NOT EXISTS HolidayPlan (
   Plan VARCHAR(50) NOT NULL
 );
 INSERT INTO HolidayPlan (PlanID, Plan) SELECT 1, 'Holidays' FROM DUAL WHERE NOT EXISTS (SELECT * FROM HolidayPlan);
+-- An employee is on the first holiday plan unless given another (the program's default plan is 1).
+ALTER TABLE Employee ALTER COLUMN HolidayPlanID SET DEFAULT 1;
+UPDATE Employee SET HolidayPlanID = 1 WHERE HolidayPlanID IS NULL;
 ALTER TABLE Employee ADD CONSTRAINT FK_Employee_HolidayPlan FOREIGN KEY IF NOT EXISTS (HolidayPlanID) REFERENCES HolidayPlan (PlanID);
 
 -- A holiday on Month/Day of Year, or of every year when Year is NULL, lasting Length days.
@@ -502,7 +505,7 @@ END$$
 -- Every plan, checked when the employee has ever been on it.
 CREATE OR REPLACE PROCEDURE spLeavePlanListCheckPlansAssociatedWithEmployee(IN p_employee_id INT)
 BEGIN
-  SELECT Plan, Description, FTE, PlanID, EXISTS (SELECT * FROM EmployeeLeavePlan e WHERE e.PlanID = l.PlanID AND e.EmployeeID = p_employee_id) AS `Check`
+  SELECT Plan, Description, FTE, PlanID, fnBool(EXISTS (SELECT * FROM EmployeeLeavePlan e WHERE e.PlanID = l.PlanID AND e.EmployeeID = p_employee_id)) AS `Check`
     FROM LeavePlan l ORDER BY Plan;
 END$$
 

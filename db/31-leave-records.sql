@@ -111,6 +111,13 @@ CREATE TABLE IF NOT EXISTS EmployeeLeaveUsedLink (
 
 DELIMITER $$
 
+-- An employee's accruals go with the employee (entries made by hand keep the employee, as
+-- FK_EmployeeLeave_Employee says); the person's row is what a delete removes.
+CREATE OR REPLACE TRIGGER trgPersonDeleteLeaveAccruals BEFORE DELETE ON Person FOR EACH ROW
+BEGIN
+  DELETE FROM EmployeeLeave WHERE EmployeeID = OLD.PersonID AND Auto;
+END$$
+
 -- ---------------------------------------------------------------- balances
 
 -- The current user may read the leave of the person (Employee Leave Summary).
@@ -707,7 +714,7 @@ BEGIN
     END IF;
     SET v_day = v_day + INTERVAL 1 DAY;
   END WHILE;
-  SELECT fnDateToDay(Day) AS `Day past 1900`, Seconds, TypeID, 0 AS `Advanced Type Mask`, CAST(NULL AS DATETIME) AS PPE FROM tmpProjected ORDER BY Day;
+  SELECT fnDateToDay(Day) AS `Day past 1900`, Seconds, TypeID, fnInt(0) AS `Advanced Type Mask`, CAST(NULL AS DATETIME) AS PPE FROM tmpProjected ORDER BY Day;
   DROP TEMPORARY TABLE tmpProjected;
   DROP TEMPORARY TABLE tmpProjectedBalance;
 END$$
@@ -771,7 +778,7 @@ BEGIN
    WHERE fnLeaveReadable(l.EmployeeID)
      AND (l.TypeMask & v_type_or) <> 0 AND (l.TypeMask & v_type_and) = v_type_and
      AND l.Stop >= v_start AND l.Start <= v_stop
-     AND (p_created_start IS NULL OR l.Created >= fnDayToDate(p_created_start)) AND (p_created_stop IS NULL OR l.Created < fnDayToDate(p_created_stop) + INTERVAL 1 DAY)
+     AND (p_created_start IS NULL OR l.Created >= fnDayToDate(p_created_start)) AND (p_created_stop IS NULL OR DATE(l.Created) <= fnDayToDate(p_created_stop))
      AND (p_requested_start IS NULL OR l.Requested IS NULL OR l.Requested >= fnDayToDate(p_requested_start))
      AND (p_requested_stop IS NULL OR l.Requested IS NULL OR l.Requested <= fnDayToDate(p_requested_stop))
      AND (p_ppe_start IS NULL OR l.PPEStop >= fnDayToDate(p_ppe_start)) AND (p_ppe_stop IS NULL OR l.PPEStart <= fnDayToDate(p_ppe_stop))
@@ -925,7 +932,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spFMLAListUsedLeaves(IN p_fmla_id INT)
 BEGIN
   SELECT COALESCE(s.Start, u.Requested) AS Start, COALESCE(s.Stop, u.Requested) AS Stop, fnInt(COALESCE(s.Seconds, 0)) AS Seconds, u.LeaveID, u.Note,
-         COALESCE(u.FMLAID = p_fmla_id, 0) AS Included
+         fnBool(COALESCE(u.FMLAID = p_fmla_id, 0)) AS Included
     FROM EmployeeLeaveUsed u JOIN FMLA f ON f.EmployeeID = u.EmployeeID AND f.FMLAID = p_fmla_id
     LEFT JOIN (SELECT LeaveID, MIN(Day) Start, MAX(Day) Stop, SUM(Seconds) Seconds FROM EmployeeLeaveUsedItem GROUP BY LeaveID) s ON s.LeaveID = u.LeaveID
    WHERE u.Status <> 4 ORDER BY Start;

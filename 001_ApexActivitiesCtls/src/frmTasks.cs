@@ -27,7 +27,7 @@ namespace ApexActivitiesCtls {
 			this.m_oGlobal=global;
 			
 			ctlFilter.Init(global,regardingID,false,lookupCurrentPersonID);
-			ctlTasksX1.Init(global,TaskColumnEnum._DueDate);
+			ctlTasksX1.Init(global,TaskColumnEnum.Due);
 
 			Requery();
 

@@ -68,7 +68,6 @@ namespace TalriRex
 				items = EmployeeDeductions.List(connection, employeeID);
 
 			Unbind();
-			Table.Rows.Clear();
 			foreach (EmployeeDeductionSelect item in items)
 				Table.Rows.Add(new object[] { item.DeductionID, item.Deduction, item.Amount, item.Comment });
 			Bind();

@@ -107,12 +107,12 @@ namespace WellaRia
 		/// </summary>
 		public static void Delete(SqlConnection openConnection, NullableInt employeeID)
 		{
-			MyDelete(Data.CreateSqlCommand("spDepartmentDelete", openConnection), employeeID);
+			MyDelete(Data.CreateSqlCommand("spDocumentCacheDelete", openConnection), employeeID);
 		}
 
 		public static void Delete(SqlTransaction transaction, NullableInt employeeID)
 		{
-			MyDelete(Data.CreateSqlCommand("spDepartmentDelete", transaction), employeeID);
+			MyDelete(Data.CreateSqlCommand("spDocumentCacheDelete", transaction), employeeID);
 		}
 
 		/// <summary>

@@ -148,6 +148,15 @@ namespace PelreTia
 		}
 		#endregion
 
+		/// <summary>
+		/// Company > Back Up Database: the backup runs on a closed connection to the company
+		/// database.
+		/// </summary>
+		public void Start(QuaroTo.Global global, IWin32Window owner)
+		{
+			Start(new SqlConnection(global.ConnectionString), owner);
+		}
+
 		public void Start(SqlConnection closedConnection, IWin32Window owner)
 		{
 			this.m_oConnection = closedConnection;

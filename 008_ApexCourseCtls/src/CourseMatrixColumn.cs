@@ -141,12 +141,12 @@ namespace ApexCourseCtls
 				s = item.GetCellText(DateTime.Today, out status);
 				switch (status)
 				{
-					case CourseCellStatusEnum.Expired:
+					case CourseCellStatusEnum.Error:
 						backBrush = Brushes.Red;
 						foreBrush = Brushes.White;
 						break;
 					
-					case CourseCellStatusEnum.ComingDue:
+					case CourseCellStatusEnum.Warning:
 						backBrush = Brushes.Pink;
 						foreBrush = Brushes.Black;
 						break;

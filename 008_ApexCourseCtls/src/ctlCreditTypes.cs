@@ -80,7 +80,7 @@ namespace ApexCourseCtls
 			{
 				// This reads permission from the CourseMatrix object. The same rights govern the
 				// matrix and the credit types.
-				iPermission = Permissions.GetPermissionOnObjectForCurrentUser(cnn, PermissionObjectWCDEnum.CourseMatrix);
+				iPermission = Permissions.GetPermissionOnObjectForCurrentUser(cnn, PermissionObjectWCDEnum.CreditTypes);
 			}
 
 			SetPermission(iPermission);

@@ -400,7 +400,7 @@ namespace SysaTo {
 			ctlEmployeesGrossPaySummary2.Init(m_oConnection);
 			m_oConnection.Open();
 			try{
-				int iBatchID = TALLETRAUtilities.Batch(m_oConnection, m_oPersonIDs);
+				int iBatchID = Batches.Prepare(m_oConnection, (int[])m_oPersonIDs.ToArray(typeof(int)));
 				grossPay = EmployeeCompensations.ListGrossPay(m_oConnection, iBatchID);
 								
 			}finally{

@@ -72,7 +72,7 @@ namespace ApexProjectCtls
             WriteCreateDeleteEnum permission;
             using (SqlConnection oConnection = global.OpenConnection())
             {
-                permission = Permissions.GetPermissionOnObjectForCurrentUser(oConnection, PermissionObjectWCDEnum.CO_PROJECT_DATA);
+                permission = Permissions.GetPermissionOnObjectForCurrentUser(oConnection, PermissionObjectWCDEnum.Projects);
             }
 
             // Permissions are bit flags. Only the Create bit matters here.
@@ -97,7 +97,7 @@ namespace ApexProjectCtls
 
             using (SqlConnection oConnection = m_oGlobal.OpenConnection())
             {
-                ctlManagerID.Requery(NullableInt.Null, SelectPersonOptionEnum.EE_ACTIVE_ONLY);
+                ctlManagerID.Requery(NullableInt.Null, SelectPersonOptionEnum.Employees);
                 ctlLocationID.Requery();
                 ctlClassID.Requery();
                 this.ctlTTypeID.Requery("<Unspecified>");
@@ -128,11 +128,11 @@ namespace ApexProjectCtls
 
             using (SqlConnection oConnection = m_oGlobal.OpenConnection())
             {
-                permission = Permissions.GetPermissionOnObjectForCurrentUser(oConnection, PermissionObjectWCDEnum.CO_PROJECT_DATA);
+                permission = Permissions.GetPermissionOnObjectForCurrentUser(oConnection, PermissionObjectWCDEnum.Projects);
                 oProject = Projects.Select(oConnection, projectID);
 
                 ctlLocationID.Requery(NullableInt.Int(oProject.LocationID), "");
-                this.ctlManagerID.Requery(oProject.ProjectManagerID, SelectPersonOptionEnum.EE_ACTIVE_ONLY);
+                this.ctlManagerID.Requery(oProject.ProjectManagerID, SelectPersonOptionEnum.Employees);
                 this.ctlClassID.Requery();
                 this.ctlTTypeID.Requery("<Unspecified>");
             }

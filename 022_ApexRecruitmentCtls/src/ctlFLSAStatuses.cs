@@ -96,7 +96,7 @@ namespace ApexRecruitmentCtls
 			WriteCreateDeleteEnum permission;
 			using (System.Data.SqlClient.SqlConnection oConn = m_oGlobal.OpenConnection())
 			{
-				permission = Permissions.GetPermissionOnObjectForCurrentUser(oConn, PermissionObjectWCDEnum.FLSAStatus);
+				permission = Permissions.GetPermissionOnObjectForCurrentUser(oConn, PermissionObjectWCDEnum.FLSAOptions);
 			}
 			SetPermission(permission);
             // Move Up and Move Down are enabled only when the permission value includes bit 2.

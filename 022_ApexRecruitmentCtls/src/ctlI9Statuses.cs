@@ -82,7 +82,7 @@ namespace ApexRecruitmentCtls
             WriteCreateDeleteEnum permission;
             using (System.Data.SqlClient.SqlConnection openConnection = m_oGlobal.OpenConnection())
             {
-                permission = Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.I9Statuses);
+                permission = Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.I9Status);
             }
 		}
 

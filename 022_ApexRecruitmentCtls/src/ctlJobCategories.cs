@@ -118,7 +118,7 @@ namespace ApexRecruitmentCtls
 			WriteCreateDeleteEnum permission;
 			using (System.Data.SqlClient.SqlConnection openConnection = global.OpenConnection())
 			{
-                permission = Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.JobCategory);
+                permission = Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.JobCategories);
 			}
 
 			SetPermission(permission);

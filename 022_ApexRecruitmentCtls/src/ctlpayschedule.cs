@@ -65,7 +65,7 @@ namespace ApexRecruitmentCtls
             // Only the exact PayScheduleSaved value is skipped. That is the value AcceptChanges
             // publishes, so a save does not rebuild these grids. Any other value, including a mask
             // that combines it, rebuilds.
-            if (reasonMask != RequeryPayReasonEnum.PayScheduleSaved)
+            if (reasonMask != RequeryPayReasonEnum.RateChanged)
                 Requery();
         }
 
@@ -203,7 +203,7 @@ namespace ApexRecruitmentCtls
         {
             this.Dirty = false;
             base.AcceptChanges();
-            m_oGlobal.Syncs.PaySync.Requery(RequeryPayReasonEnum.PayScheduleSaved);    // don't worry about the grids winding up different on each row
+            m_oGlobal.Syncs.PaySync.Requery(RequeryPayReasonEnum.RateChanged);    // don't worry about the grids winding up different on each row
         }
 
         /// <summary>

@@ -134,7 +134,7 @@ namespace ApexRecruitmentCtls
 
             using (SqlConnection connection = global.OpenConnection())
             {
-                myAccess = Permissions.GetPermissionOnObjectForCurrentUser(connection, PermissionObjectRWCDEnum.PayGrade);
+                myAccess = Permissions.GetPermissionOnObjectForCurrentUser(connection, PermissionObjectRWCDEnum.PayGrades);
             }
 
             this.SetPermission(myAccess);

@@ -43,7 +43,7 @@ namespace ApexRecruitmentCtls
         
 			if (this.ctlFLSAStatuses1.Changed)
 			{
-				global.Syncs.PositionsSync2.Requery(RequeryPositionReasonEnum.GridParametersChanged);
+				global.Syncs.PositionsSync2.Requery(RequeryPositionReasonEnum.FLSAStatusChanged);
 			}
 		}
 

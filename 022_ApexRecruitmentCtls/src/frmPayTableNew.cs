@@ -64,7 +64,7 @@ namespace ApexRecruitmentCtls
 			// Disabling here also stops the Closing prompt from saving the same name a second time
 			// after btnSave_Click calls Close.
 			this.btnSave.Enabled = false;
-			m_oGlobal.Syncs.PaySync.Requery(RequeryPayReasonEnum.InsertOrDeletePayTable);
+			m_oGlobal.Syncs.PaySync.Requery(RequeryPayReasonEnum.TableChanged);
 		}
 
 		#region Dispose

@@ -36,7 +36,7 @@ namespace ApexRecruitmentCtls
 		{
 			// Only the PayTable flag of the mask triggers a reload; other pay changes are ignored
 			// by this list.
-			if ((reasonMask & QuaroTo.RequeryPayReasonEnum.PayTable) != 0)
+			if ((reasonMask & QuaroTo.RequeryPayReasonEnum.TableChanged) != 0)
 				Requery();
 		}
 		#endregion
@@ -137,7 +137,7 @@ namespace ApexRecruitmentCtls
 				}
 				// The pay sync then reloads every subscribed view, this one included, so the
 				// deleted table disappears from the list.
-				m_oGlobal.Syncs.PaySync.Requery(QuaroTo.RequeryPayReasonEnum.PayTable);
+				m_oGlobal.Syncs.PaySync.Requery(QuaroTo.RequeryPayReasonEnum.TableChanged);
 			}
 		}
 		#endregion ctlOrderCriteria overrides
@@ -252,7 +252,7 @@ namespace ApexRecruitmentCtls
 			WelleFen.ReadWriteCreateDeleteEnum rwcd;
 			using(SqlConnection oConnection = m_oGlobal.OpenConnection())
 			{
-				rwcd = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(oConnection, WellaRia.PermissionObjectRWCDEnum.Position);
+				rwcd = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(oConnection, WellaRia.PermissionObjectRWCDEnum.Positions);
 				// Delete All stays disabled, as set in the designer, unless the server version is
 				// 59 or later and the current user owns the database.
 				if(WellaRia.Company.GetServerVersion(oConnection) >= 59)
@@ -275,7 +275,7 @@ namespace ApexRecruitmentCtls
 		{
 			// Changes to pay grades and position statuses also reload the list, because each row
 			// shows the grade and status text.
-			if((reasonMask & (QuaroTo.RequeryPositionReasonEnum.Position | QuaroTo.RequeryPositionReasonEnum.PayGrade | QuaroTo.RequeryPositionReasonEnum.PositionStatus)) != 0)
+			if((reasonMask & (QuaroTo.RequeryPositionReasonEnum.PositionChanged | QuaroTo.RequeryPositionReasonEnum.PayGrade | QuaroTo.RequeryPositionReasonEnum.PositionStatusChanged)) != 0)
 				Requery();
 		}
 
@@ -359,7 +359,7 @@ namespace ApexRecruitmentCtls
 				new WelleFen.SqlConnectionIntReturnStringDelegate(WellaRia.Positions.DeleteTest),
 				new WelleFen.SqlConnectionIntNullableIntDelegate(WellaRia.Positions.Delete),
 				new WelleFen.SqlConnectionReturnIListItemsDelegate(MyListPositions), testOnlyDelegate))
-				m_oGlobal.Syncs.PositionsSync2.Requery(QuaroTo.RequeryPositionReasonEnum.Position);
+				m_oGlobal.Syncs.PositionsSync2.Requery(QuaroTo.RequeryPositionReasonEnum.PositionChanged);
 		}
 		private WelleFen.IListItem[] MyListPositions(SqlConnection openConnection)
 		{
@@ -382,7 +382,7 @@ namespace ApexRecruitmentCtls
 				}
 				// All subscribers of the position sync are told to reload, including this control,
 				// which receives the request through Requery(reasonMask).
-				m_oGlobal.Syncs.PositionsSync2.Requery(QuaroTo.RequeryPositionReasonEnum.Position);
+				m_oGlobal.Syncs.PositionsSync2.Requery(QuaroTo.RequeryPositionReasonEnum.PositionChanged);
 			}
 		}
 		#endregion ricols_overrides
@@ -533,7 +533,7 @@ namespace ApexRecruitmentCtls
 			WelleFen.WriteCreateDeleteEnum wcd;
 			using(SqlConnection oConnection = global.OpenConnection())
 			{
-				wcd = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(oConnection, WellaRia.PermissionObjectWCDEnum.PositionStatus);
+				wcd = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(oConnection, WellaRia.PermissionObjectWCDEnum.PositionStatuses);
 			}
 			SetPermission(wcd);
 			base.Init(global.ConnectionString, "Position Status", Color.BlanchedAlmond,
@@ -681,7 +681,7 @@ namespace ApexRecruitmentCtls
 			WelleFen.WriteCreateDeleteEnum wcd;
 			using(SqlConnection oConnection = global.OpenConnection())
 			{
-				wcd = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(oConnection, WellaRia.PermissionObjectWCDEnum.Race);
+				wcd = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(oConnection, WellaRia.PermissionObjectWCDEnum.Races);
 			}
 			SetPermission(wcd);
 		}

@@ -52,7 +52,7 @@ namespace SolnoVio
 
 			this.txtPassword.Text = employee.Password;
 			this.txtPIDCard.Text = employee.PIDCardNumber;
-			this.chkAdmin.Checked = (0!=(employee.Flags2 & WellaRia.TerminalUserSyncFlag2Enum.AUTHORIZED));
+			this.chkAdmin.Checked = (0!=(employee.Flags2 & WellaRia.TerminalUserSyncFlag2Enum.Admin));
 
 			// Fingerprints must not be null, because its length is read directly.
 			this.lblFPs.Text = employee.Fingerprints.Length.ToString();
@@ -72,7 +72,7 @@ namespace SolnoVio
 			this.m_oEmployee.Password = this.txtPassword.Text;
 			this.m_oEmployee.PIDCardNumber = this.txtPIDCard.Text;
 			// Changes only the AUTHORIZED bit and keeps the other Flags2 bits.
-			this.m_oEmployee.Flags2 = (WellaRia.TerminalUserSyncFlag2Enum)MathUtilities.SetFlag((int)this.m_oEmployee.Flags2, (int)WellaRia.TerminalUserSyncFlag2Enum.AUTHORIZED, this.chkAdmin.Checked);
+			this.m_oEmployee.Flags2 = (WellaRia.TerminalUserSyncFlag2Enum)MathUtilities.SetFlag((int)this.m_oEmployee.Flags2, (int)WellaRia.TerminalUserSyncFlag2Enum.Admin, this.chkAdmin.Checked);
 			this.GetValues(out this.m_oEmployee.Flags, out this.m_oEmployee.EnrolledTerminalsMask);
 		}
 		#endregion

@@ -73,18 +73,18 @@ namespace SolnoVio
 			this.chkInactivated.CheckedChanged-=oEventHandler;
 			this.chkReactivated.CheckedChanged-=oEventHandler;
 
-			bool	fRemoveAll = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.REMOVE_ALL));
-			bool	fEnrollAll = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.ENROLL_ALL));
+			bool	fRemoveAll = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.RemoveUserFromAllTerminals));
+			bool	fEnrollAll = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.EnrollUserOnAllTerminals));
 
 			this.radRemoveAll.Checked = fRemoveAll;
 			this.radEnrollAll.Checked = fEnrollAll;
 			// If neither REMOVE_ALL nor ENROLL_ALL is set, the choice falls to the
 			// selected-terminals option. That means flags of 0 show as "enroll on selected".
 			this.radEnrollSelected.Checked = !fRemoveAll && !fEnrollAll;
-			this.chkSynch.Checked = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.SYNC_TERMINALS)); 
-			this.chkEnableAll.Checked = 0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.ENABLE_ALL);
-			this.chkInactivated.Checked = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.REMOVE_INACTIVATED));
-			this.chkReactivated.Checked = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.ENROLL_REACTIVATED));
+			this.chkSynch.Checked = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.SynchUser)); 
+			this.chkEnableAll.Checked = 0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.EnableUserOnEnrolledTerminals);
+			this.chkInactivated.Checked = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.RemoveUserFromAllTerminalsWhenInactivated));
+			this.chkReactivated.Checked = (0!=((int)flags & (int)WellaRia.TerminalUserSyncFlagEnum.EnrollUserOnAllTerminalsWhenReactivated));
 
 			this.radRemoveAll.CheckedChanged+=oEventHandler;
 			this.radEnrollAll.CheckedChanged+=oEventHandler;
@@ -106,17 +106,17 @@ namespace SolnoVio
 		{
 			flags = 0;
 			if(this.radRemoveAll.Checked)
-				flags |= WellaRia.TerminalUserSyncFlagEnum.REMOVE_ALL;
+				flags |= WellaRia.TerminalUserSyncFlagEnum.RemoveUserFromAllTerminals;
 			if(this.radEnrollAll.Checked)
-				flags |= WellaRia.TerminalUserSyncFlagEnum.ENROLL_ALL;
+				flags |= WellaRia.TerminalUserSyncFlagEnum.EnrollUserOnAllTerminals;
 			if(this.chkEnableAll.Checked)
-				flags |= WellaRia.TerminalUserSyncFlagEnum.ENABLE_ALL;
+				flags |= WellaRia.TerminalUserSyncFlagEnum.EnableUserOnEnrolledTerminals;
 			if(this.chkReactivated.Checked)
-				flags |= WellaRia.TerminalUserSyncFlagEnum.ENROLL_REACTIVATED;
+				flags |= WellaRia.TerminalUserSyncFlagEnum.EnrollUserOnAllTerminalsWhenReactivated;
 			if(this.chkInactivated.Checked)
-				flags |= WellaRia.TerminalUserSyncFlagEnum.REMOVE_INACTIVATED;
+				flags |= WellaRia.TerminalUserSyncFlagEnum.RemoveUserFromAllTerminalsWhenInactivated;
 			if(this.chkSynch.Checked)
-				flags |= WellaRia.TerminalUserSyncFlagEnum.SYNC_TERMINALS;
+				flags |= WellaRia.TerminalUserSyncFlagEnum.SynchUser;
 			
 			enrolledTerminalMask = this.ctlTerminals.GetCheckedTerminalMask();
 		}

@@ -160,9 +160,9 @@ namespace SolnoVio
 				ti.Flags |= TerminalFlagEnum.Master;
 			// The checkbox is inverted: leaving fingerprints unchecked sets NoFingerprints.
 			if (!chkFP.Checked)
-				ti.Flags |= TerminalFlagEnum.NoFingerprints;
+				ti.Flags |= TerminalFlagEnum.FingerprintsDisabled;
 			if (chkUseV10.Checked)
-				ti.Flags |= TerminalFlagEnum.V10Algorithm;
+				ti.Flags |= TerminalFlagEnum.UseV10Algorithm;
 			ti.Password = ctlPassword.Value.Int;
 			ti.Port = ctlPort.Value.Int;
 			ti.TerminalID = ctlTerminal.Value.Int;

@@ -60,7 +60,7 @@ namespace ApexNoteCtls
             AddColumn("Regarding",    HorizontalAlignment.Left,  (int)(160f*fDPI), WellaRia.NoteFieldEnum.Regarding, false);
             AddColumn("Category",    HorizontalAlignment.Left,   (int)(160f*fDPI), WellaRia.NoteFieldEnum.Class, false);
             AddColumn("Subject",     HorizontalAlignment.Left,   (int)(160f*fDPI), WellaRia.NoteFieldEnum.Subject, false);
-            AddColumn("Note",        HorizontalAlignment.Left,   (int)(320f*fDPI), WellaRia.NoteFieldEnum.Text, false);
+            AddColumn("Note",        HorizontalAlignment.Left,   (int)(320f*fDPI), WellaRia.NoteFieldEnum.Note, false);
             
             m_oSorter.Column = global.UserSettings.NoteSortField;
             m_oSorter.Descending = global.UserSettings.NoteSortDescending;
@@ -103,7 +103,7 @@ namespace ApexNoteCtls
                     case NoteFieldEnum.Subject:
                         iResult = noteA.Subject.CompareTo(noteB.Subject);
                         break;
-                    case NoteFieldEnum.Text:
+                    case NoteFieldEnum.Note:
                         iResult = noteA.Text.CompareTo(noteB.Text);
                         break;
                     default:
@@ -195,7 +195,7 @@ namespace ApexNoteCtls
                     oItem.SubItems.Add(each.Class);
                 if (((int)this.m_iFieldMask & (int)WellaRia.NoteFieldEnum.Subject) != 0)
                     oItem.SubItems.Add(each.Subject);
-                if (((int)this.m_iFieldMask & (int)WellaRia.NoteFieldEnum.Text) != 0)
+                if (((int)this.m_iFieldMask & (int)WellaRia.NoteFieldEnum.Note) != 0)
                     oItem.SubItems.Add(StringUtilities.CleanNote(each.Text));
             }    
 

@@ -263,14 +263,14 @@ namespace ZenlaBex
 
 			// first populate the tree
 			TreeNode oParentNode;
-			ListItem[] managers = Employees.ListManagers(m_oConnection);
+			IListItem[] managers = Employees.ListManagers(m_oConnection);
 			
 			oParentNode = treeView1.Nodes[0];
 
 			//create a function pointer delegate
-			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(Employees.ListInManager); 
+			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(delegate(SqlConnection c, int id) { return Employees.ListInManager(c, id, TriState.True); }); 
 
-			foreach(ListItem manager in managers)
+			foreach(IListItem manager in managers)
 			{
 				TreeNode child = new TreeNode(manager.Text); 
 				child.Tag = manager.Key; 
@@ -280,9 +280,9 @@ namespace ZenlaBex
 			
 			oParentNode = treeView1.Nodes[1];  
 			//create a function pointer delegate
-			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(Employees.ListInDepartment); 
-			ListItem[] depts = Departments.ListAsListItems(m_oConnection, true); 
-			foreach(ListItem dept in depts)
+			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(delegate(SqlConnection c, int id) { return Employees.ListInDepartment(c, id, TriState.True); }); 
+			IListItem[] depts = Departments.ListAsListItems(m_oConnection, true); 
+			foreach(IListItem dept in depts)
 			{
 				TreeNode child = new TreeNode(dept.Text); 
 				child.Tag = dept.Key; 
@@ -291,9 +291,9 @@ namespace ZenlaBex
 
 			oParentNode = treeView1.Nodes[2]; 
 			//create a function pointer delegate
-			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(Employees.ListInDivision); 
-			ListItem[] divisions = Divisions.List(m_oConnection);
-			foreach(ListItem division in divisions)
+			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(delegate(SqlConnection c, int id) { return Employees.ListInDivision(c, id, TriState.True); }); 
+			IListItem[] divisions = Divisions.List(m_oConnection);
+			foreach(IListItem division in divisions)
 			{
 				TreeNode child = new TreeNode(division.Text); 
 				child.Tag = division.Key; 
@@ -302,9 +302,9 @@ namespace ZenlaBex
 
 			oParentNode = treeView1.Nodes[3]; 
 			//create a function pointer delegate
-			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(Employees.ListInShift); 
-			ListItem[] shifts = Shifts.ListAsItems(m_oConnection);               
-			foreach(ListItem shift in shifts)
+			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(delegate(SqlConnection c, int id) { return Employees.ListInShift(c, id, TriState.True); }); 
+			IListItem[] shifts = Shifts.List(m_oConnection);               
+			foreach(IListItem shift in shifts)
 			{
 				TreeNode child = new TreeNode(shift.Text); 
 				child.Tag = shift.Key; 
@@ -313,9 +313,9 @@ namespace ZenlaBex
 
 			oParentNode = treeView1.Nodes[4]; 
 			//create a function pointer delegate
-			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(Employees.ListAtLocation); 
-			ListItem[] locations = Locations.ListAsListItems(m_oConnection, true); 
-			foreach(ListItem location in locations)
+			oParentNode.Tag = new SqlConnectionIntDelegateReturnListItemsDelegate(delegate(SqlConnection c, int id) { return Employees.ListAtLocation(c, id, TriState.True); }); 
+			IListItem[] locations = Locations.ListAsListItems(m_oConnection, true); 
+			foreach(IListItem location in locations)
 			{
 				TreeNode child = new TreeNode(location.Text); 
 				child.Tag = location.Key; 
@@ -451,7 +451,7 @@ namespace ZenlaBex
 			int leafID = (int)leaf.Tag; 
 			SqlConnectionIntDelegateReturnListItemsDelegate pFunc = (SqlConnectionIntDelegateReturnListItemsDelegate)leaf.Parent.Tag;   
 
-			ListItem[] oEmployees = null; 
+			IListItem[] oEmployees = null; 
 
 			// The connection is opened only around the lookup and closed in finally, so it is
 			// closed again even if the query throws.
@@ -466,7 +466,7 @@ namespace ZenlaBex
 			}
 
 			//enumerate the listbox for emp's
-			foreach(ListItem employee in oEmployees)
+			foreach(IListItem employee in oEmployees)
 			{
 				for(int x=0; x < clbEmployees.Items.Count; x++)
 				{
