@@ -392,7 +392,7 @@ INSERT IGNORE INTO PeopleField (FieldID, `Column Name`, Label, `Order`, Reportab
   (97, 'COBRA Declined', 'COBRA Declined', 106, 0, 0), (98, 'COBRA Expires', 'COBRA Expires', 107, 0, 0),
   (99, 'COBRA Eligibility and Enrollment', 'COBRA Eligibility and Enrollment', 108, 0, 0), (1041, 'COBRA Enrolled', 'COBRA Enrolled', 109, 0, 0),
   (1052, 'Seconds per Day Override FTE', 'Seconds per Day Override FTE', 110, 0, 0), (1053, 'Last Leave Accrual Plan', 'Last Leave Accrual Plan', 111, 0, 0),
-  (1062, 'HolidayPlanID', 'Holiday Plan', 112, 0, 0);
+  (1062, 'HolidayPlanID', 'Holiday Plan', 112, 0, 0), (110, 'Life Eligibility and Enrollment', 'Life Eligibility and Enrollment', 113, 0, 0);
 
 -- Where spPersonUpdateField and spPersonUpdateValue write each field that can be written.
 UPDATE PeopleField SET `Update Table` = 'Person', `Update Column` = `Column Name`
@@ -503,12 +503,18 @@ BEGIN
   RETURN fnDayToDate(p_day);
 END$$
 
--- The text of a custom field value: the item's text for fields with an item list, else the value.
+-- The text of a custom field value: the item's text for fields with an item list (the checked
+-- items' texts for a list of check boxes, whose value is a mask of item bits), else the value.
 CREATE OR REPLACE FUNCTION fnPeopleCustomFieldText(p_field_id INT, p_value VARCHAR(4000)) RETURNS VARCHAR(4000) READS SQL DATA
 BEGIN
   DECLARE v_lookup INT;
+  DECLARE v_bits BOOL;
   IF p_value IS NULL THEN RETURN NULL; END IF;
-  SELECT COALESCE(CopyFieldID, FieldID) INTO v_lookup FROM CustomField WHERE FieldID = p_field_id;
+  SELECT COALESCE(CopyFieldID, FieldID), TypeID = 1 AND (Attributes & 255) = 2 INTO v_lookup, v_bits FROM CustomField WHERE FieldID = p_field_id;
+  IF v_bits AND p_value RLIKE '^[0-9]+$' THEN
+    RETURN COALESCE((SELECT GROUP_CONCAT(i.Text ORDER BY i.Value SEPARATOR ', ') FROM CustomFieldItem i
+                      WHERE i.FieldID = v_lookup AND (i.Value & CAST(p_value AS UNSIGNED)) <> 0), '');
+  END IF;
   RETURN COALESCE((SELECT i.Text FROM CustomFieldItem i WHERE i.FieldID = v_lookup AND CAST(i.Value AS CHAR) = p_value LIMIT 1), p_value);
 END$$
 

@@ -165,10 +165,12 @@ BEGIN
   DEALLOCATE PREPARE people_statement;
 END$$
 
--- The person a leave is for (the leave area's EmployeeLeave).
+-- The employee of a leave of absence (the leave area's EmployeeLeaveUsed) with the leave's dates,
+-- for mail merge.
 CREATE OR REPLACE PROCEDURE spPersonListAsReaderLOA(IN p_leave_id INT)
 BEGIN
-  SELECT v.* FROM vwPersonAll v WHERE v.PersonID = (SELECT EmployeeID FROM EmployeeLeave WHERE LeaveID = p_leave_id);
+  SELECT v.*, l.LeaveID, l.Requested, l.`Expected Departure`, l.`Expected Return`, l.Authorized
+    FROM EmployeeLeaveUsed l JOIN vwPersonAll v ON v.PersonID = l.EmployeeID WHERE l.LeaveID = p_leave_id;
 END$$
 
 -- Birthdays in the months of a batch's people.
@@ -422,6 +424,15 @@ BEGIN
     UPDATE Employee SET ManagerID = IF(p_new_manager_id = EmployeeID, NULL, p_new_manager_id) WHERE ManagerID = p_employee_id;
     UPDATE Employee SET DelegatedManagerID = NULL WHERE DelegatedManagerID = p_employee_id;
   END IF;
+  -- @leave: the leave the employee would take after leaving is dropped (the leave area's tables).
+  IF COALESCE(p_leave, 0) THEN
+    BEGIN
+      DECLARE CONTINUE HANDLER FOR 1146 BEGIN END;
+      DELETE FROM EmployeeLeaveUsedItem WHERE EmployeeID = p_employee_id AND Day > fnPeopleDay(p_effective);
+      DELETE FROM EmployeeLeaveUsed WHERE EmployeeID = p_employee_id AND `Expected Departure` > fnPeopleDay(p_effective)
+         AND NOT EXISTS (SELECT * FROM EmployeeLeaveUsedItem i WHERE i.LeaveID = EmployeeLeaveUsed.LeaveID);
+    END;
+  END IF;
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeUpdate2(IN p_employee_id INT, IN p_active BOOL, IN p_seniority INT, IN p_terminated INT,
@@ -468,7 +479,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spEmployeeUpdateLeaveInfo(IN p_employee_id INT, IN p_note TEXT, IN p_recertify INT, IN p_ongoing BOOL, IN p_holiday_plan_id INT)
 BEGIN
   UPDATE Employee SET `Leave Note` = COALESCE(p_note, ''), `Recertify Condition` = fnPeopleDay(p_recertify), `Ongoing Condition` = COALESCE(p_ongoing, 0),
-         HolidayPlanID = p_holiday_plan_id
+         HolidayPlanID = COALESCE(NULLIF(p_holiday_plan_id, 0), HolidayPlanID)
    WHERE EmployeeID = p_employee_id;
 END$$
 

@@ -794,7 +794,8 @@ BEGIN
   CALL spPeopleCustomFieldMove(p_field_id, 0);
 END$$
 
--- The items of a pick-list field; a new item takes the next value.
+-- The items of a pick-list field; a new item takes the next value, or the next bit in a list of
+-- check boxes (Attributes index 2).
 CREATE OR REPLACE PROCEDURE spCustomFieldItemList(IN p_field_id INT)
 BEGIN
   SELECT ItemID, Text, Value FROM CustomFieldItem WHERE FieldID = p_field_id ORDER BY Value;
@@ -802,8 +803,10 @@ END$$
 
 CREATE OR REPLACE PROCEDURE spCustomFieldItemInsert(IN p_field_id INT, IN p_text VARCHAR(50), OUT p_item_id INT)
 BEGIN
+  DECLARE v_bits BOOL DEFAULT COALESCE((SELECT (Attributes & 255) = 2 FROM CustomField WHERE FieldID = p_field_id), 0);
+  DECLARE v_max INT DEFAULT COALESCE((SELECT MAX(Value) FROM CustomFieldItem WHERE FieldID = p_field_id), 0);
   INSERT INTO CustomFieldItem (FieldID, Text, Value)
-  SELECT p_field_id, COALESCE(p_text, ''), COALESCE(MAX(Value), 0) + 1 FROM CustomFieldItem WHERE FieldID = p_field_id;
+  VALUES (p_field_id, COALESCE(p_text, ''), IF(v_bits, IF(v_max = 0, 1, 1 << (FLOOR(LOG2(v_max)) + 1)), v_max + 1));
   SET p_item_id = LAST_INSERT_ID();
 END$$
 

@@ -216,11 +216,45 @@ CREATE TABLE IF NOT EXISTS TempXYZ (
   KEY IX_TempXYZ_BatchID (BatchID)
 );
 
-INSERT IGNORE INTO ReportColumn (Report, colID, Name, Caption) VALUES
-  ('spLeaveSummaryListReportColumns', 1, 'Employee', 'Employee'), ('spLeaveSummaryListReportColumns', 2, 'Type', 'Type of Leave'),
-  ('spLeaveSummaryListReportColumns', 3, 'Hrs', 'Hours'), ('spLeaveSummaryListReportColumns', 4, 'Department', 'Department'),
-  ('spLeaveSummaryListReportColumns', 5, 'Division', 'Division'), ('spLeaveSummaryListReportColumns', 6, 'Location', 'Location'),
-  ('spLeaveSummaryListReportColumns', 7, 'Manager', 'Manager'), ('spLeaveSummaryListReportColumns', 8, 'Reason', 'Reason');
+-- The columns of the consolidated summary of one type of leave (spLeaveSummarizeUnused3).
+INSERT IGNORE INTO ReportColumn (Report, colID, Name, Caption, Example, `Group`) VALUES
+  ('spLeaveSummaryListReportColumns', 1, 'Employee', 'Employee', 'Doe, John', 'Name'),
+  ('spLeaveSummaryListReportColumns', 2, 'Accumulated', 'Available Hrs', '100.00', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 3, 'Annualized Hrs', 'Annualized Accrual', '80.00', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 4, 'Available Hrs', 'Accumulated Hrs', '100.00', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 5, 'Accumulated Hrs', 'Accumulated Hrs', '100.00', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 6, 'Recent', 'Recent', 'May 5, Feb 4, Jan 3', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 7, 'Scheduled Hrs', 'Scheduled Hrs', '100.00', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 8, 'Used Hrs', 'Used Hrs', '100.00', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 9, 'Used Last Year Hrs', 'Used Last Year', '100.00', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 10, 'Used Rolling Year Hrs', 'Used Rolling Year', '100.00', 'Leave'),
+  ('spLeaveSummaryListReportColumns', 11, 'Used This Year Hrs', 'Used This Year', '100.00', 'Leave');
+
+-- The columns the leave list report (spEmployeeLeaveList2) and the occurrence report (spOccurrenceList2) can show.
+INSERT IGNORE INTO ReportColumn (Report, colID, Name, Caption, Example, `Group`) VALUES
+  ('spEmployeeLeaveList2Columns', 1, 'Employee', 'Employee', 'Doe,John', 'Employment'),
+  ('spEmployeeLeaveList2Columns', 2, 'Employee Number', 'Employee Number', 'A1245', 'Employment'),
+  ('spEmployeeLeaveList2Columns', 3, 'SSN', 'SSN', '123-45-6789', 'Personal'),
+  ('spEmployeeLeaveList2Columns', 4, 'Manager', 'Manager', 'Jones,John', 'Employment'),
+  ('spEmployeeLeaveList2Columns', 5, 'Department', 'Department', '', 'Employment'),
+  ('spEmployeeLeaveList2Columns', 6, 'Location', 'Location', '', 'Employment'),
+  ('spEmployeeLeaveList2Columns', 7, 'Requested', 'Requested', 'Feb 3,2000', 'Leave'),
+  ('spEmployeeLeaveList2Columns', 8, 'Period', 'Period', 'Feb 3,2000 to Mar 4,2000', 'Leave'),
+  ('spEmployeeLeaveList2Columns', 9, 'Types', 'Types', 'PTO,FMLA', 'Leave'),
+  ('spEmployeeLeaveList2Columns', 10, 'Reason', 'Reason', '', 'Leave'),
+  ('spEmployeeLeaveList2Columns', 11, 'Used Hrs', 'Used Hrs', '120.00', 'Leave'),
+  ('spEmployeeLeaveList2Columns', 12, 'Preapproved Employee', 'Preapproved Employee', '', 'Leave'),
+  ('spEmployeeLeaveList2Columns', 13, 'Preapproved Date', 'Preapproved Date', 'Apr 5,2000', 'Leave'),
+  ('spEmployeeLeaveList2Columns', 14, 'Status Text', 'Note', 'Approved by SF for Intermittent', 'Leave'),
+  ('spOccurrenceListReportColumns', 1, 'Employee', 'Employee', 'Doe, John', 'Employment'),
+  ('spOccurrenceListReportColumns', 2, 'Type', 'Type', 'Tardy', 'Occurrence'),
+  ('spOccurrenceListReportColumns', 3, 'Date', 'Date', 'Feb 3,2000', 'Occurrence'),
+  ('spOccurrenceListReportColumns', 4, 'Weight', 'Weight', '1.00', 'Occurrence'),
+  ('spOccurrenceListReportColumns', 5, 'Balance', 'Initial Balance', '2.00', 'Occurrence'),
+  ('spOccurrenceListReportColumns', 6, 'Balance3', 'Current Balance', '1.00', 'Occurrence'),
+  ('spOccurrenceListReportColumns', 7, 'Expires', 'Expires', 'Feb 3,2001', 'Occurrence'),
+  ('spOccurrenceListReportColumns', 8, 'Balance2', 'Balance after Expiry', '1.00', 'Occurrence'),
+  ('spOccurrenceListReportColumns', 9, 'Note', 'Note', '', 'Occurrence');
 
 DELIMITER $$
 

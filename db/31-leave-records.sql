@@ -82,6 +82,8 @@ CREATE TABLE IF NOT EXISTS EmployeeLeaveUsed (
 );
 
 -- A day of a leave of absence: seconds of a basic type, and the advanced types it also counts as.
+-- Its type key's name begins FK_EmployeeLeave_LeaveType, the name the program explains a refused
+-- delete of a type in use by.
 CREATE TABLE IF NOT EXISTS EmployeeLeaveUsedItem (
   ItemID INT AUTO_INCREMENT PRIMARY KEY,
   LeaveID INT NOT NULL,
@@ -93,7 +95,7 @@ CREATE TABLE IF NOT EXISTS EmployeeLeaveUsedItem (
   PPE DATETIME NULL,
   UNIQUE KEY IX_EmployeeLeaveUsedItem_DuplicateDay (EmployeeID, TypeID, Day) COMMENT '2601',
   CONSTRAINT FK_EmployeeLeaveUsedItem_EmployeeLeaveUsed FOREIGN KEY (LeaveID) REFERENCES EmployeeLeaveUsed (LeaveID) ON DELETE CASCADE,
-  CONSTRAINT FK_EmployeeLeaveUsedItem_LeaveType FOREIGN KEY (TypeID) REFERENCES LeaveType (TypeID),
+  CONSTRAINT FK_EmployeeLeave_LeaveType_Used FOREIGN KEY (TypeID) REFERENCES LeaveType (TypeID),
   CONSTRAINT CK_EmployeeLeaveUsedItem_NegativeSeconds CHECK (Seconds >= 0),
   CONSTRAINT CK_EmployeeLeaveUsedItem_SecondsExceedOneDay CHECK (Seconds > 0 AND Seconds <= 86400)
 );
@@ -108,6 +110,36 @@ CREATE TABLE IF NOT EXISTS EmployeeLeaveUsedLink (
   CONSTRAINT FK_EmployeeLeaveUsedLink_EmployeeLeaveUsed FOREIGN KEY (LeaveID) REFERENCES EmployeeLeaveUsed (LeaveID) ON DELETE CASCADE,
   CONSTRAINT FK_EmployeeLeaveUsedLink_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID) ON DELETE CASCADE
 );
+
+-- What the leave filter (kind L, db/12's FilterField and spLeaveListPrepareBatch) tests for each
+-- LeaveFieldEnum field: the person, the leave of absence or the earned entry, and the value.
+INSERT IGNORE INTO FilterField (Kind, FieldID, Source) VALUES
+  ('L', 1, 'SELECT i.EmployeeID AS PersonID, i.LeaveID AS UsedID, NULL AS EarnedID, i.Day AS Value FROM EmployeeLeaveUsedItem i UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, l.Effective AS Value FROM EmployeeLeave l'),
+  ('L', 2, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.ApprovalTypeID AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 4, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.Authorized AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 8, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.DenialReasonID AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 16, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.Requested AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 32, 'SELECT i.EmployeeID AS PersonID, i.LeaveID AS UsedID, NULL AS EarnedID, i.TypeID AS Value FROM EmployeeLeaveUsedItem i UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, l.TypeID AS Value FROM EmployeeLeave l'),
+  ('L', 128, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.EmployeeID AS Value FROM EmployeeLeaveUsed u UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, l.EmployeeID AS Value FROM EmployeeLeave l'),
+  ('L', 512, 'SELECT i.EmployeeID AS PersonID, i.LeaveID AS UsedID, NULL AS EarnedID, SUM(i.Seconds) AS Value FROM EmployeeLeaveUsedItem i GROUP BY i.EmployeeID, i.LeaveID'),
+  ('L', 1024, 'SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, l.Seconds AS Value FROM EmployeeLeave l'),
+  ('L', 2048, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.Note AS Value FROM EmployeeLeaveUsed u UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, l.Note AS Value FROM EmployeeLeave l'),
+  ('L', 4096, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.ReasonID AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 8192, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, (SELECT ManagerID FROM Employee e WHERE e.EmployeeID = u.EmployeeID) AS Value FROM EmployeeLeaveUsed u UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, (SELECT ManagerID FROM Employee e WHERE e.EmployeeID = l.EmployeeID) AS Value FROM EmployeeLeave l'),
+  ('L', 16384, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, (SELECT LocationID FROM Employee e WHERE e.EmployeeID = u.EmployeeID) AS Value FROM EmployeeLeaveUsed u UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, (SELECT LocationID FROM Employee e WHERE e.EmployeeID = l.EmployeeID) AS Value FROM EmployeeLeave l'),
+  ('L', 32768, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, (SELECT `Employee Number` FROM Employee e WHERE e.EmployeeID = u.EmployeeID) AS Value FROM EmployeeLeaveUsed u UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, (SELECT `Employee Number` FROM Employee e WHERE e.EmployeeID = l.EmployeeID) AS Value FROM EmployeeLeave l'),
+  ('L', 65536, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, (u.Flags & 65536) <> 0 AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 131072, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, (SELECT DepartmentID FROM Employee e WHERE e.EmployeeID = u.EmployeeID) AS Value FROM EmployeeLeaveUsed u UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, (SELECT DepartmentID FROM Employee e WHERE e.EmployeeID = l.EmployeeID) AS Value FROM EmployeeLeave l'),
+  ('L', 262144, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, (SELECT SSN FROM PersonX x WHERE x.PersonID = u.EmployeeID) AS Value FROM EmployeeLeaveUsed u UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, (SELECT SSN FROM PersonX x WHERE x.PersonID = l.EmployeeID) AS Value FROM EmployeeLeave l'),
+  ('L', 524288, 'SELECT i.EmployeeID AS PersonID, i.LeaveID AS UsedID, NULL AS EarnedID, i.PPE AS Value FROM EmployeeLeaveUsedItem i UNION ALL SELECT l.EmployeeID AS PersonID, NULL AS UsedID, l.LeaveID AS EarnedID, l.PPE AS Value FROM EmployeeLeave l'),
+  ('L', 1048576, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.Status AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 2097152, 'SELECT i.EmployeeID AS PersonID, i.LeaveID AS UsedID, NULL AS EarnedID, MIN(i.Day) AS Value FROM EmployeeLeaveUsedItem i GROUP BY i.EmployeeID, i.LeaveID'),
+  ('L', 4194304, 'SELECT i.EmployeeID AS PersonID, i.LeaveID AS UsedID, NULL AS EarnedID, MAX(i.Day) AS Value FROM EmployeeLeaveUsedItem i GROUP BY i.EmployeeID, i.LeaveID'),
+  ('L', 8388608, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.`First Certified` AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 16777216, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.`Last MD Note` AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 33554432, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.Recertify AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 67108864, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.Authorized AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 134217728, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.`Authorization Expires` AS Value FROM EmployeeLeaveUsed u');
 
 DELIMITER $$
 
@@ -361,7 +393,8 @@ BEGIN
     AND Effective = fnDayToDate(p_day) AND Seconds = p_seconds);
 END$$
 
--- Credits for hours worked, from the time cards of the period (db/50's EmployeeTime), for the
+-- Credits for hours worked, from the time cards of the period (db/50's EmployeeTime: `In`, Seconds;
+-- none while that table is missing or differs), for the
 -- hourly rates of the employees' plans.
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveCalcHourlyAccrual(IN p_start_day INT, IN p_stop_day INT, IN p_max_seconds INT, IN p_flags INT,
   IN p_paid_leave BOOL, IN p_max_credit INT)
@@ -369,13 +402,14 @@ BEGIN
   DECLARE v_start DATETIME DEFAULT fnDayToDate(p_start_day);
   DECLARE v_stop DATETIME DEFAULT fnDayToDate(p_stop_day);
   CREATE OR REPLACE TEMPORARY TABLE tmpLeaveWorked (EmployeeID INT PRIMARY KEY, Seconds BIGINT NOT NULL);
-  IF EXISTS (SELECT * FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'EmployeeTime') THEN
+  IF EXISTS (SELECT * FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'EmployeeTime') THEN BEGIN
+    DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN END;
     SET @leave_hourly_start = v_start, @leave_hourly_stop = v_stop + INTERVAL 1 DAY;
     PREPARE stmt FROM 'INSERT INTO tmpLeaveWorked SELECT EmployeeID, SUM(Seconds) FROM EmployeeTime
       WHERE `In` >= @leave_hourly_start AND `In` < @leave_hourly_stop GROUP BY EmployeeID';
     EXECUTE stmt;
     DEALLOCATE PREPARE stmt;
-  END IF;
+  END; END IF;
   IF (COALESCE(p_flags, 0) & 1) <> 0 OR COALESCE(p_paid_leave, 0) THEN
     INSERT INTO tmpLeaveWorked SELECT i.EmployeeID, SUM(i.Seconds) FROM EmployeeLeaveUsedItem i JOIN EmployeeLeaveUsed u ON u.LeaveID = i.LeaveID
       JOIN LeaveType t ON t.TypeID = i.TypeID WHERE (t.Flags & 1) <> 0 AND (u.Status & 10) <> 0 AND i.Day BETWEEN v_start AND v_stop GROUP BY i.EmployeeID
@@ -773,8 +807,18 @@ BEGIN
            AS `Accumulated Units`,
          l.PPEStart AS `PPE Start`, l.PPEStop AS `PPE Stop`, l.StatusText AS `Status Text`,
          COALESCE(l.Effective, l.Start) AS Effective, fnInt(COALESCE(l.TypeID, l.TypeMask)) AS TypeID, l.PPE, l.ID AS LeaveID,
-         fnPeopleFullName(p.`First Name`, p.`Middle Name`, p.`Last Name`, p.Suffix) AS `Employee Full Name`
-    FROM tmpLeaveList l JOIN Person p ON p.PersonID = l.EmployeeID
+         fnPeopleFullName(p.`First Name`, p.`Middle Name`, p.`Last Name`, p.Suffix) AS `Employee Full Name`,
+         e.`Employee Number`, COALESCE(x.SSN, '') AS SSN, fnPersonListAs(e.ManagerID) AS Manager,
+         COALESCE((SELECT Department FROM Department d WHERE d.DepartmentID = e.DepartmentID), '') AS Department,
+         COALESCE((SELECT `List As` FROM Location o WHERE o.LocationID = e.LocationID), '') AS Location,
+         CONCAT(DATE_FORMAT(l.Start, '%b %e,%Y'), IF(l.Stop = l.Start, '', CONCAT(' to ', DATE_FORMAT(l.Stop, '%b %e,%Y')))) AS Period,
+         COALESCE((SELECT r.Reason FROM EmployeeLeaveUsed u JOIN Reason r ON r.ReasonID = u.ReasonID WHERE u.LeaveID = l.ID AND l.TypeID IS NULL), '') AS Reason,
+         fnLeaveUnits(l.Used, v_days) AS `Used Hrs`,
+         COALESCE((SELECT fnPersonListAs(u.AuthorizingEmployeeID) FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL AND (u.Flags & 65536) <> 0), '')
+           AS `Preapproved Employee`,
+         (SELECT u.Authorized FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL AND (u.Flags & 65536) <> 0) AS `Preapproved Date`
+    FROM tmpLeaveList l JOIN Person p ON p.PersonID = l.EmployeeID JOIN Employee e ON e.EmployeeID = l.EmployeeID
+    LEFT JOIN PersonX x ON x.PersonID = l.EmployeeID
    WHERE fnLeaveReadable(l.EmployeeID)
      AND (l.TypeMask & v_type_or) <> 0 AND (l.TypeMask & v_type_and) = v_type_and
      AND l.Stop >= v_start AND l.Start <= v_stop
@@ -968,14 +1012,15 @@ BEGIN
   SET p_employment_days = GREATEST(0, COALESCE(DATEDIFF(v_day, v_hired), 0));
   SET p_seconds_worked_status = fnInt(LEAST(p_employment_days, 365) / 7 * 144000);
   SET p_seconds_worked_time_cards = 0;
-  IF EXISTS (SELECT * FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'EmployeeTime') THEN
+  IF EXISTS (SELECT * FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'EmployeeTime') THEN BEGIN
+    DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN END;
     SET @leave_stats_employee = p_employee_id, @leave_stats_day = v_day, @leave_stats_seconds = 0;
     PREPARE stmt FROM 'SELECT COALESCE(SUM(Seconds), 0) INTO @leave_stats_seconds FROM EmployeeTime WHERE EmployeeID = @leave_stats_employee
       AND `In` >= @leave_stats_day - INTERVAL 12 MONTH AND `In` < @leave_stats_day';
     EXECUTE stmt;
     DEALLOCATE PREPARE stmt;
     SET p_seconds_worked_time_cards = LEAST(@leave_stats_seconds, 2147483647);
-  END IF;
+  END; END IF;
 END$$
 
 CREATE OR REPLACE PROCEDURE spFMLASummarize(IN p_employee_id INT, IN p_requested_day INT, OUT p_location_size INT, OUT p_employment_days INT,

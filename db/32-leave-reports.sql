@@ -181,16 +181,37 @@ BEGIN
    ORDER BY Employee;
 END$$
 
+-- The last three days the employee took leave of the type, up to the day ("May 5, Feb 4, Jan 3").
+CREATE OR REPLACE FUNCTION fnLeaveRecent(p_employee_id INT, p_type_id INT, p_day DATETIME) RETURNS VARCHAR(100) READS SQL DATA
+BEGIN
+  RETURN COALESCE((SELECT GROUP_CONCAT(DATE_FORMAT(d.Day, '%b %e') ORDER BY d.Day DESC SEPARATOR ', ') FROM (
+    SELECT i.Day FROM EmployeeLeaveUsedItem i JOIN EmployeeLeaveUsed u ON u.LeaveID = i.LeaveID
+     WHERE i.EmployeeID = p_employee_id AND i.TypeID = p_type_id AND (u.Status & 10) <> 0 AND i.Day <= p_day
+     ORDER BY i.Day DESC LIMIT 3) d), '');
+END$$
+
+-- The consolidated summary of one type for the batch's employees (columns as
+-- spLeaveSummaryListReportColumns lists them): the balance at the end of the period (Accumulated,
+-- Accumulated Hrs), less what is scheduled after it (Available Hrs), the annual accrual, the days
+-- recently taken, and what was used in the period, this and last calendar year and the rolling year.
 CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused3(IN p_batch_id INT, IN p_type_id INT, IN p_start INT, IN p_stop INT, IN p_days BOOL, OUT p_authorized BOOL)
 BEGIN
   DECLARE v_start DATETIME DEFAULT fnDayToDate(p_start);
-  DECLARE v_stop DATETIME DEFAULT fnDayToDate(p_stop);
+  DECLARE v_stop DATETIME DEFAULT LEAST(fnDayToDate(p_stop), '9000-01-01');
+  DECLARE v_year DATETIME DEFAULT MAKEDATE(YEAR(CURDATE()), 1);
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
   SELECT p.`List As` AS Employee, x.X AS EmployeeID,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_start - INTERVAL 1 DAY), p_days) AS `Starting Balance`,
-         fnLeaveUnits(fnLeaveEarned(x.X, p_type_id, v_start, v_stop), p_days) AS Earned,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), p_days) AS Used,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS `Ending Balance`
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS Accumulated,
+         fnLeaveUnits(COALESCE((SELECT r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0) FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID
+           WHERE r.RateID = fnLeaveRateID(x.X, p_type_id, LEAST(v_stop, CURDATE()))), 0), p_days) AS `Annualized Hrs`,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), p_days) AS `Available Hrs`,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS `Accumulated Hrs`,
+         fnLeaveRecent(x.X, p_type_id, LEAST(v_stop, CURDATE())) AS Recent,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() + INTERVAL 1 DAY, NULL, 2), p_days) AS `Scheduled Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), p_days) AS `Used Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year - INTERVAL 1 YEAR, v_year - INTERVAL 1 DAY, 10), p_days) AS `Used Last Year Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() - INTERVAL 1 YEAR + INTERVAL 1 DAY, CURDATE(), 10), p_days) AS `Used Rolling Year Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year, v_year + INTERVAL 1 YEAR - INTERVAL 1 DAY, 10), p_days) AS `Used This Year Hrs`
     FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) ORDER BY Employee;
 END$$
 

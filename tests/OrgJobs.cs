@@ -96,6 +96,9 @@ namespace InstantHR.Tests
                 try
                 {
                     PelreTia.ctlAnnualHolidays annual = new PelreTia.ctlAnnualHolidays();
+                    Form form = new Form();
+                    form.Controls.Add(annual);
+                    form.Show();
                     annual.Init(TestDatabase.ConnectionString);
                     annual.Requery(connection, planID);
                     annual.Table.Rows.Add(new object[] { DBNull.Value, "Independence Day", 7, 4m });
@@ -110,6 +113,7 @@ namespace InstantHR.Tests
                     Assert.Equal(7, recurring.Single().Month);
                     Assert.Equal(4, recurring.Single().Day);
                     Assert.Equal(recurring.Single().HolidayID, (int)annual.Table.Rows[0][0]);
+                    form.Close();
                 }
                 finally
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using WelleFen;
@@ -61,31 +62,29 @@ namespace ApexActivitiesCtls
 			TaskMerge[] tasks;
 			using (SqlConnection conn = m_oGlobal.OpenConnection())
 				tasks = Tasks.List(conn, m_oFilter);
-			lvItems.BeginUpdate();
-			lvItems.Items.Clear();
+			BeginRefreshingList(tasks.Length);
 			foreach (TaskMerge task in tasks)
 			{
-				ListViewItem item = lvItems.Items.Add(task.GetTextRO());
-				item.Tag = task.Task.TaskID;
-				if (task.GetUrgent())
-					item.ForeColor = System.Drawing.Color.Red;
+				ArrayList values = new ArrayList();
+				values.Add(task.GetTextRO());
 				if ((m_iColumns & TaskColumnEnum.Due) != 0)
-					item.SubItems.Add(task.GetDue().ToShortDateString(""));
+					values.Add(task.GetDue().ToShortDateString(""));
 				if ((m_iColumns & TaskColumnEnum.Completed) != 0)
-					item.SubItems.Add(task.GetCompleted().ToShortDateString(""));
+					values.Add(task.GetCompleted().ToShortDateString(""));
 				if ((m_iColumns & TaskColumnEnum.Owner) != 0)
-					item.SubItems.Add(task.GetOwnerInitials());
+					values.Add(task.GetOwnerInitials());
 				if ((m_iColumns & TaskColumnEnum.Regarding) != 0)
-					item.SubItems.Add(task.GetRegarding());
+					values.Add(task.GetRegarding());
 				if ((m_iColumns & TaskColumnEnum.EmployeeNumber) != 0)
-					item.SubItems.Add(task.GetEmployeeNumber());
+					values.Add(task.GetEmployeeNumber());
 				if ((m_iColumns & TaskColumnEnum.Creator) != 0)
-					item.SubItems.Add(task.GetCreator());
+					values.Add(task.GetCreator());
 				if ((m_iColumns & TaskColumnEnum.Created) != 0)
-					item.SubItems.Add(task.GetCreated().ToShortDateString(""));
+					values.Add(task.GetCreated().ToShortDateString(""));
+				ListViewItem item = AddItem(task, values, task.Task.TaskID);
+				// Urgent tasks stand out in red.
+				item.ForeColor = task.GetUrgent() ? System.Drawing.Color.Red : lvItems.ForeColor;
 			}
-			lvItems.EndUpdate();
-			EnableDisableButtons();
 			EndRefreshingList();
 		}
 

@@ -42,11 +42,9 @@ namespace ApexActivitiesCtls
 				StandardMsgs.Inform(this, "Select two different owners.", "Reassign Tasks");
 				return;
 			}
-			int count;
 			using (SqlConnection conn = m_oGlobal.OpenConnection())
-				count = Tasks.Reassign(conn, ctlOldOwner.SelectedInt, ctlNewOwner.SelectedInt);
+				Tasks.Reassign(conn, ctlOldOwner.SelectedInt, ctlNewOwner.SelectedInt);
 			m_oGlobal.Syncs.TasksSync.Requery();
-			StandardMsgs.Inform(this, count.ToString() + " task(s) reassigned.", "Reassign Tasks");
 			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}

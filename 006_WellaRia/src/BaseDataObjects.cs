@@ -170,6 +170,7 @@ namespace WellaRia
 	[Flags()]
 	public enum EmployeeTimeDayPerRowFlagEnum
 	{
+		None = 0,
 		ExcludeBlankRows = 0x01,
 		DontAdjustStartStop = 0x02
 	}
@@ -370,6 +371,7 @@ namespace WellaRia
 
     public enum FilterCriteriaEmployeeDescriptionOptionEnum
 	{
+		NameFirst = 0,
 		ReturnAllAsBlank = 1,
 		PrependSemiColon
     }
@@ -789,7 +791,8 @@ namespace WellaRia
 		Liability = 2,
 		Equity = 4,
 		Expense = 8,
-		Revenue = 16
+		Revenue = 16,
+		ALL = Asset | Liability | Equity | Expense | Revenue
     }
     
     public enum LedgerTransactionTypeEnum
@@ -1050,6 +1053,7 @@ namespace WellaRia
         // Leave Accrual Override End
         PIDCardNumber = 1060,
         HolidayPlan = 1062,
+        IsSupervisor = 1063,
         // Other names the callers use for the same fields.
         First = FirstName,
         Middle = MiddleName,
@@ -1343,6 +1347,7 @@ namespace WellaRia
     [Flags()]
     public enum PersonRoleEnum
     {
+        None = 0,
         Employee = 1, //Timecard, Leave, Expense
         Applicant = 2, //Succession: Succeeded 
         Recruiter = 4, //That owns Applicants
@@ -1490,6 +1495,9 @@ namespace WellaRia
         AllowUnspecified = Unspecified,
         Employee = Employees,
         AllEmployees = Employees,
+        Manager = 64,
+        AnyStatus = 128,
+        Broad = 256,
     }
     public enum ShiftFlagEnum
     {

@@ -262,7 +262,6 @@ namespace WellaRia {
     ExcludePendingPaidLeave = 1048576,
     PayrollDelay = 2097152,
     None = 0,
-    TotalHours = TotalTime,
     Paid = TotalPaid,
     ID = EmployeeID,
   }

@@ -107,6 +107,33 @@ namespace PelreTia
 			}
 		}
 
+		/// <summary>
+		/// Lists the importable fields and shows the saved mappings against the file's first line;
+		/// a mapping to a column the file does not have is left out.
+		/// </summary>
+		public void Requery(QuaroTo.Global global, string[] firstLine, PeopleFieldCollection mappings)
+		{
+			Requery(new SqlConnection(global.ConnectionString));
+			foreach (ListViewItem item in lvItems.Items)
+			{
+				IntInt field = (IntInt)item.Tag;
+				if (!mappings.Contains((PeopleFieldEnum)field.X))
+					continue;
+				int column = mappings[(PeopleFieldEnum)field.X].Index;
+				if (column >= firstLine.Length)
+					continue;
+				field.Y = column;
+				item.SubItems[1].Text = (column + 1).ToString();
+				item.SubItems[2].Text = firstLine[column];
+			}
+		}
+
+		/// <summary>The mapped fields with their file columns, as the importer and the saved settings take them.</summary>
+		public PeopleFieldCollection GetPeopleFieldCollection()
+		{
+			return new PeopleFieldCollection(GetColumnNumberKeyedByField());
+		}
+
 		private void lvItems_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			// Drag coordinates are in screen space, unlike mouse-down coordinates, so they are

@@ -23,6 +23,9 @@ namespace PelreTia
 		private System.Windows.Forms.RadioButton radDelete;
 		private System.Windows.Forms.Button btnBackup;
 		private SqlConnection m_oConnection;
+		private System.Windows.Forms.CheckBox chkTransaction;
+		private System.Windows.Forms.Label lblFailed;
+		private System.Windows.Forms.TextBox txtFailed;
 		private System.ComponentModel.Container components = null;
 
 		public ctlImportIntro()
@@ -37,6 +40,33 @@ namespace PelreTia
 		public void Init(SqlConnection closedConnection)
 		{
 			m_oConnection = closedConnection;
+		}
+
+		/// <summary>
+		/// Starts from the last import's choices. The backup runs on the company database.
+		/// </summary>
+		public void Init(QuaroTo.Global global, WellaRia.EmployeeImportSettings settings)
+		{
+			m_oConnection = new SqlConnection(global.ConnectionString);
+			this.txtFile.Text = settings.ImportFilePath;
+			this.chkTransaction.Checked = settings.Transaction;
+			this.txtFailed.Text = settings.WriteFailedLinesToFilePath;
+		}
+
+		/// <summary>
+		/// Whether the whole import is undone when one line fails.
+		/// </summary>
+		public bool Transaction
+		{
+			get { return this.chkTransaction.Checked; }
+		}
+
+		/// <summary>
+		/// The file the lines that fail are written to; empty writes none.
+		/// </summary>
+		public string PathFailed
+		{
+			get { return this.txtFailed.Text; }
 		}
 
 		protected override void Dispose( bool disposing )
@@ -60,6 +90,20 @@ namespace PelreTia
 			this.btnBrowse = new System.Windows.Forms.Button();
 			this.btnNext = new System.Windows.Forms.Button();
 			this.btnClose = new System.Windows.Forms.Button();
+			this.chkTransaction = new System.Windows.Forms.CheckBox();
+			this.lblFailed = new System.Windows.Forms.Label();
+			this.txtFailed = new System.Windows.Forms.TextBox();
+			this.chkTransaction.Location = new System.Drawing.Point(0, 228);
+			this.chkTransaction.Size = new System.Drawing.Size(424, 24);
+			this.chkTransaction.TabIndex = 7;
+			this.chkTransaction.Text = "Undo the whole import if any line fails";
+			this.lblFailed.Location = new System.Drawing.Point(0, 260);
+			this.lblFailed.Size = new System.Drawing.Size(96, 16);
+			this.lblFailed.Text = "Failed lines file:";
+			this.txtFailed.Location = new System.Drawing.Point(96, 256);
+			this.txtFailed.Size = new System.Drawing.Size(120, 20);
+			this.txtFailed.TabIndex = 8;
+			this.Controls.AddRange(new System.Windows.Forms.Control[] {this.chkTransaction, this.lblFailed, this.txtFailed});
 			this.groupBox1.SuspendLayout();
 			this.groupBox2.SuspendLayout();
 			this.SuspendLayout();

@@ -157,7 +157,7 @@ namespace TorvaTor
 					{
 						EmployeeTimeDayPerRowFlagEnum flags = EmployeeTimeDayPerRowFlagEnum.None;
 						if (m_fHideBlank)
-							flags |= EmployeeTimeDayPerRowFlagEnum.HideBlankDays;
+							flags |= EmployeeTimeDayPerRowFlagEnum.ExcludeBlankRows;
 
 						// Servers at 231 or above return every employee of the batch in one query,
 						// so progress never advances and the employee list is used only for Total.
@@ -191,7 +191,7 @@ namespace TorvaTor
 
 				// m_oTableG stays null if no employee was permitted or the list was empty, and
 				// Init receives it that way.
-				m_oReportG.Init(m_oTableG, m_dtStart, m_dtStop, (m_iFormat == TimecardFormatEnum.GridSummarizeCostCodes),
+				m_oReportG.Init(m_oTableG, m_dtStart, m_dtStop, (m_iFormat == TimecardFormatEnum.OneDayPerLineHMM),
 					m_fSignature, m_fPageBreak, m_iNonEmptyEmployeeTotal);
 			}
 			catch( Exception exc)
@@ -211,7 +211,7 @@ namespace TorvaTor
 			// Act first in case exception is raised
 			fullName = People.GetFullNameFromPersonID(openConnection, employeeID);
 			ReadWriteCreateDeleteEnum permission = Permissions.GetPermissionOnAttributeForCurrentUser( openConnection, 
-				PermissionAttributeRWCDEnum.TimecardsT, employeeID);
+				PermissionAttributeRWCDEnum.TimecardPending, employeeID);
 			// Any grant that includes the ReadOnly bit counts as read access.
 			fPermission = ((permission & ReadWriteCreateDeleteEnum.ReadOnly) != 0);
 			lock(this)
@@ -223,7 +223,7 @@ namespace TorvaTor
 			{
 				SqlParameter parameter;
 				using(IDataReader reader = EmployeeTimes.ListAsDataReader_DayPerRow(openConnection, employeeID, m_dtStart, m_dtStop,
-					(m_fHideBlank ? EmployeeTimeDayPerRowFlagEnum.HideBlankDays : EmployeeTimeDayPerRowFlagEnum.None), out parameter))
+					(m_fHideBlank ? EmployeeTimeDayPerRowFlagEnum.ExcludeBlankRows : EmployeeTimeDayPerRowFlagEnum.None), out parameter))
 				{
 					// Override the employee ID with the selected one, because ListAsDataReader_DayPerRow does not record the employee ID or employee name in the result set
 					Hashtable optionalConstants = new Hashtable();

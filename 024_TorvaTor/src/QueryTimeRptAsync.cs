@@ -186,7 +186,7 @@ namespace TorvaTor
 			timecardColumns	= (TimecardColumnEnum)0;
 			fullName = People.GetFullNameFromPersonID(openConnection, employeeID);
 			ReadWriteCreateDeleteEnum permission = Permissions.GetPermissionOnAttributeForCurrentUser( openConnection, 
-				PermissionAttributeRWCDEnum.TimecardsT, employeeID);
+				PermissionAttributeRWCDEnum.TimecardPending, employeeID);
 			fPermission = ((permission & ReadWriteCreateDeleteEnum.ReadOnly) != 0);
 			lock(this)
 			{

@@ -104,7 +104,7 @@ namespace TorvaTor
 		{
 			switch (format)
 			{
-				case ReportExportFormatEnum.OFFICE_BIFF:
+				case ReportExportFormatEnum.XLS:
 					return ".xls";
 
 				case ReportExportFormatEnum.HTML:
@@ -116,17 +116,17 @@ namespace TorvaTor
 				case ReportExportFormatEnum.RTF:
 					return ".rtf";
 
-				case ReportExportFormatEnum.TEXT:
+				case ReportExportFormatEnum.TAB:
 					return ".txt";
 
-				case ReportExportFormatEnum.DELIMITED:
+				case ReportExportFormatEnum.TXT:
 					return ".txt";
 
-				case ReportExportFormatEnum.EXCEL:
+				case ReportExportFormatEnum.CSV:
 					return ".csv";
 
 
-				case ReportExportFormatEnum.TIFF:
+				case ReportExportFormatEnum.TIF:
 					return ".tif";
 
 			
@@ -145,15 +145,15 @@ namespace TorvaTor
 			{
 				switch(format)
 				{
-					case ReportExportFormatEnum.TEXT:
+					case ReportExportFormatEnum.TAB:
 						ExportToTab(report, path);
 						break;
 
-					case ReportExportFormatEnum.EXCEL:
+					case ReportExportFormatEnum.CSV:
 						ExportToCSV(report, path);
 						break;
 
-					case ReportExportFormatEnum.OFFICE_BIFF:
+					case ReportExportFormatEnum.XLS:
 						DataDynamics.ActiveReports.Export.Xls.XlsExport xls = new DataDynamics.ActiveReports.Export.Xls.XlsExport();
 						xls.Export(report.Document, path);
 						break;
@@ -173,11 +173,11 @@ namespace TorvaTor
 						rtf.Export(report.Document, path);
 						break;
 
-					case ReportExportFormatEnum.DELIMITED:
+					case ReportExportFormatEnum.TXT:
 						ExportToText(report.Document, path);
 						break;
 
-					case ReportExportFormatEnum.TIFF:
+					case ReportExportFormatEnum.TIF:
 						DataDynamics.ActiveReports.Export.Tiff.TiffExport tiff = new DataDynamics.ActiveReports.Export.Tiff.TiffExport();
 						tiff.Export(report.Document, path);
 						break;
@@ -909,9 +909,9 @@ namespace TorvaTor
 			{
 				foreach (ReportColumnControls rcc in m_oReportColumnControlss)
 				{
-					if (((int)rcc.Options & (int)LayoutColumnFlagEnum.DONT_SHOW) != 0)
+					if (((int)rcc.Options & (int)LayoutColumnFlagEnum.LockWidth) != 0)
 					{
-						// Don't show this column on the report.
+						// A locked column keeps its width; its values are not measured.
 						continue;
 					}
 
@@ -1020,8 +1020,8 @@ namespace TorvaTor
 			line2.LineWeight= 2;
 
 			bool bPadWidths			= !(((int)flags& (int)LayoutColumnCollectionFlagEnum.PAD_WITH_WHITE_SPACE) == 0);
-			bool bInterScreenRule	= !(((int)flags& (int)LayoutColumnCollectionFlagEnum.SHOW_INTERSCREEN_RULE) == 0);
-			bool bGuarenteeColumns	= !(((int)flags& (int)LayoutColumnCollectionFlagEnum.LIMIT_6_COLUMN_REPORTS) == 0);
+			bool bInterScreenRule	= !(((int)flags& (int)LayoutColumnCollectionFlagEnum.Allow2Columns) == 0);
+			bool bGuarenteeColumns	= !(((int)flags& (int)LayoutColumnCollectionFlagEnum.AllowResizeOfReport) == 0);
 			if (bGuarenteeColumns)
 			{
 				// The header form is chosen only from the measured total width and whether the

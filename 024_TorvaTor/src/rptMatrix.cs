@@ -197,8 +197,8 @@ namespace TorvaTor
 
         public void Run(DataView view, string title, string subtitle)
 		{
-			// Default overload: every table column is laid out, with the large-amount option.
-			MyLayout(view, title, subtitle, LayoutColumnCollectionFlagEnum.LargeAmount, (LayoutMatrixDelegate)null, null, null, 0.0f);
+			// Default overload: every table column is laid out, and the report may resize to fit them.
+			MyLayout(view, title, subtitle, LayoutColumnCollectionFlagEnum.AllowResizeOfReport, (LayoutMatrixDelegate)null, null, null, 0.0f);
 			base.Run();
 		}
 		public void Run(DataView view, string title, string subtitle, LayoutColumnCollectionFlagEnum options, LayoutMatrixDelegate fnMatrixLayout, float leftMargin)
@@ -268,17 +268,17 @@ namespace TorvaTor
 				oReportColumns.GroupFooter = m_oGroupFooter;
 				oReportColumns.GroupHeader = m_oGroupHeader;
 				oReportColumns.SectionTopMarginInches = this.SectionTopMarginInches;
-				LayoutColumnFlagEnum colOptions = LayoutColumnFlagEnum.CanGrow;
+				LayoutColumnFlagEnum colOptions = LayoutColumnFlagEnum.WordWrapLabel;
 				// Converts report-level options into the per-column flags that are applied to
 				// every column added below.
 				if ((options & LayoutColumnCollectionFlagEnum.Totals) != 0) {
 					colOptions |= LayoutColumnFlagEnum.Totals;
 				}
-				if ((options & LayoutColumnCollectionFlagEnum.DontFitPageWidth) != 0) {
-					colOptions |= LayoutColumnFlagEnum.RepeatOnEachPage;
+				if ((options & LayoutColumnCollectionFlagEnum.SubtotalInGroupFooter) != 0) {
+					colOptions |= LayoutColumnFlagEnum.SubtotalInGroupFooter;
 				}
-				if ((options & LayoutColumnCollectionFlagEnum.OnlyTotalsAndSorts) != 0) {
-					colOptions |= LayoutColumnFlagEnum.AmountOnlyForTotal;
+				if ((options & LayoutColumnCollectionFlagEnum.SubtotalInGroupHeader) != 0) {
+					colOptions |= LayoutColumnFlagEnum.SubtotalInGroupHeader;
 				}
 
 				if (reportColumns != null) {

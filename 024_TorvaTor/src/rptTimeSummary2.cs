@@ -54,13 +54,13 @@ namespace TorvaTor {
 
 		ReportEnum IReportHyperLinkHandler.ReportID {
 			get {
-				return ReportEnum.TimeSummary;
+				return ReportEnum.TimecardSummary;
 			}
 		}
 		
 		string IReportHyperLinkHandler.Tip {
 			get {
-				return LocalizedStrings.GetString(ReportEnum.TimeSummary);
+				return LocalizedStrings.GetString(ReportEnum.TimecardSummary);
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace TorvaTor {
 					if ( (optionMask & TimecardSummaryFlagEnum.EmployeeNumber) == TimecardSummaryFlagEnum.EmployeeNumber ) {
 						oColumn = oTable.Columns["Employee Number"];
 						currentMethod="3";
-						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.Right);
+						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel);
 					}
 					if ( (optionMask & TimecardSummaryFlagEnum.SSN) == TimecardSummaryFlagEnum.SSN ) {
 						oColumn = oTable.Columns["SSN"];
@@ -216,55 +216,55 @@ namespace TorvaTor {
 					}
 					foreach(DataColumn column in timeColumns) {
 						currentMethod="6";
-						oLayoutInfo.Add(column, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont);
+						oLayoutInfo.Add(column, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
 					}
 					IEnumerator it;
 					if ( usedLeaveColumns != null && ((optionMask & TimecardSummaryFlagEnum.UsedLeave) == TimecardSummaryFlagEnum.UsedLeave) ) {
 						currentMethod="7";
 						it = usedLeaveColumns.GetEnumerator();
 						while(it.MoveNext()) {
-							oLayoutInfo.Add((DataColumn)it.Current, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont);
+							oLayoutInfo.Add((DataColumn)it.Current, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
 						}
 					}
 					if ( earnedLeaveColumns != null && ((optionMask & TimecardSummaryFlagEnum.EarnedLeave) == TimecardSummaryFlagEnum.EarnedLeave) ) {
 						currentMethod="8";
 						it = earnedLeaveColumns.GetEnumerator();
 						while(it.MoveNext()) {
-							oLayoutInfo.Add((DataColumn)it.Current, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont );
+							oLayoutInfo.Add((DataColumn)it.Current, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter );
 						}
 					}
 					oColumn = oTable.Columns["Mileage"];
 					// Mileage is shown whenever the table has it, with no option flag.
-					if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont);
+					if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
 					if ( (optionMask & TimecardSummaryFlagEnum.Paid) == TimecardSummaryFlagEnum.Paid ) {
 						oColumn = oTable.Columns["Total Unpaid Hrs"];
 						currentMethod="9";
-						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont);
+						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
 						oColumn = oTable.Columns["Total Paid Hrs"];
 						currentMethod="H";
-						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont);
+						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
 					}
-					if ( (optionMask & TimecardSummaryFlagEnum.TimeWorked) == TimecardSummaryFlagEnum.TimeWorked) {
+					if ( (optionMask & TimecardSummaryFlagEnum.TotalTime) == TimecardSummaryFlagEnum.TotalTime) {
 						oColumn = oTable.Columns["Time Worked Hrs"];
 						currentMethod = "G";
-						if (oColumn != null) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont);
+						if (oColumn != null) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
 					}
-					if ( (optionMask & TimecardSummaryFlagEnum.TotalHours) == TimecardSummaryFlagEnum.TotalHours ) {
+					if ( (optionMask & TimecardSummaryFlagEnum.Total) == TimecardSummaryFlagEnum.Total ) {
 						oColumn = oTable.Columns["Total Hrs"];
 						currentMethod="E";
-						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont);
+						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
 					}
 					if ( ((optionMask & TimecardSummaryFlagEnum.Salaried) == TimecardSummaryFlagEnum.Salaried) && oTable.Columns.Contains("Salaried") ) {
 						oColumn = oTable.Columns["Salaried"];
 						currentMethod="C";
-						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.Right );
+						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel );
 					}
-					// Money is tested as nonzero rather than equal, so any of its bits turns on
+					// The pay calculation bits are tested as nonzero rather than equal, so any of them turns on
 					// the Total Pay column.
-					if ( (optionMask & TimecardSummaryFlagEnum.Money) != 0 ) {
+					if ( (optionMask & (TimecardSummaryFlagEnum.TotalPayCalcAll | TimecardSummaryFlagEnum.TotalPayCalcHourly | TimecardSummaryFlagEnum.TotalPayCalcNone)) != 0 ) {
 						oColumn = oTable.Columns["Total Pay"];
 						currentMethod="A";
-						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.Right | LayoutColumnFlagEnum.LargeFont );
+						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter );
 					}
 					// Columns appear left to right in the order added above.
 					oLayoutInfo.LayoutColumns(oTable,layoutMask,0f);

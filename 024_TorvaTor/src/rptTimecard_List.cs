@@ -249,7 +249,7 @@ namespace TorvaTor
             // The project number column is added only when the mask asks for it and at least one
             // row has a value, as IsColumnFilled checks.
             if ((table.Columns.Contains("Project Number")) &&
-                ((columnMask & TimecardColumnEnum.ProjectNumber) != 0))
+                ((columnMask & TimecardColumnEnum.Projects) != 0))
             {
                 fAddProjectNumber = WelleFen.Data.IsColumnFilled(
                     table,
@@ -276,7 +276,7 @@ namespace TorvaTor
 
                 // In date-only mode the date column is as wide as lblTotal, so the total label
                 // placed left of the hours column sits under it.
-                if ((columnMask & TimecardColumnEnum.Date) != 0)
+                if ((columnMask & TimecardColumnEnum.DateHours) != 0)
                 {
                     column = table.Columns["In"];
                     column.Caption = "Date";
@@ -331,7 +331,7 @@ namespace TorvaTor
                     }
                 }
 
-                if ((columnMask & TimecardColumnEnum.ProjectNumber) != 0)
+                if ((columnMask & TimecardColumnEnum.Projects) != 0)
                 {
                     column = headers["Project Number"];
 
@@ -353,7 +353,7 @@ namespace TorvaTor
                     projectText = columns.Add(column).TextBox;
                 }
 
-                if ((columnMask & TimecardColumnEnum.ProjectType) != 0)
+                if ((columnMask & TimecardColumnEnum.Type) != 0)
                 {
                     columns.Add(headers["Type"]);
                 }
@@ -378,9 +378,9 @@ namespace TorvaTor
                     columns.Add(headers["Fixed Pay"]);
                 }
 
-                if ((columnMask & (TimecardColumnEnum.MileageGroup)) != 0)
+                if ((columnMask & (TimecardColumnEnum.Mileage)) != 0)
                 {
-                    if ((columnMask & TimecardColumnEnum.OdometerGroup) != 0)
+                    if ((columnMask & TimecardColumnEnum.OdometerStartStop) != 0)
                     {
                         columns.Add(headers["Odometer Start"]);
                         columns.Add(headers["Odometer Stop"]);
@@ -389,18 +389,18 @@ namespace TorvaTor
                     mileageText = columns.Add(headers["Mileage"]).TextBox;
                 }
 
-                if ((columnMask & TimecardColumnEnum.Notes) != 0)
+                if ((columnMask & TimecardColumnEnum.EmployeeComments) != 0)
                 {
                     columns.Add(headers["Employee Comment"]);
                 }
 
-                if ((columnMask & TimecardColumnEnum.StatusGroup) != 0)
+                if ((columnMask & TimecardColumnEnum.ManagerApproval) != 0)
                 {
                     columns.Add(headers["Status"]);
                     columns.Add(headers["Manager Comment"]);
                 }
 
-                if ((columnMask & TimecardColumnEnum.SourceGroup) != 0)
+                if ((columnMask & TimecardColumnEnum.Source) != 0)
                 {
                     column = headers["SourceIn"];
 
@@ -539,7 +539,7 @@ namespace TorvaTor
 
             // Count up the hours and milage
 
-            if (iStatus != EmployeeTimeStatusEnum.Rejected)
+            if (iStatus != EmployeeTimeStatusEnum.Denied)
             {
                 m_iWeekSeconds += iSeconds;
                 m_iWeekMileage += iMileage;

@@ -157,7 +157,7 @@ namespace TorvaTor {
 					fnTurnoverDetailLayout(oLayoutInfo,oTable.Columns);
 				}
 				// Uses the indent set above, so columns start inside the nested group headers.
-				oLayoutInfo.LayoutColumns(oTable,LayoutColumnCollectionFlagEnum.SubDataset,m_fIndent);
+				oLayoutInfo.LayoutColumns(oTable,LayoutColumnCollectionFlagEnum.PadColumnsToFitPage,m_fIndent);
 			}
 
 			// Right-align the page number in the footer

@@ -40,7 +40,7 @@ namespace SelriVel
 			oList = FilterCriteriaEmployees.List(oConnection);
 			
 			ePermission = Permissions.GetPermissionOnObjectForCurrentUser(
-				oConnection, PermissionObjectWCDEnum.PayrollEmployeeFilterSelect);
+				oConnection, PermissionObjectWCDEnum.Filters);
 			
 			oConnection.Close();
 

@@ -74,15 +74,15 @@ namespace SelriVel
 			if (unspecified)
 				comboBox1.Items.Add("<Unspecified>");
 			MyItem item = new MyItem();
-			item.FieldID = LeaveFieldEnum.Start;
+			item.FieldID = LeaveFieldEnum.Absent;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			// Start allows only date comparisons and ranges, not Is/IsNot.
+			// Absent allows only date comparisons and ranges, not Is/IsNot.
 			item.OperationMask = FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			comboBox1.Items.Add(item);
 			item = new MyItem();
-			item.FieldID = LeaveFieldEnum.ApprovalStatus;
+			item.FieldID = LeaveFieldEnum.ApprovalReason;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
 			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
@@ -110,10 +110,10 @@ namespace SelriVel
 
 
 			item = new MyItem();
-			item.FieldID = LeaveFieldEnum.Finish;
+			item.FieldID = LeaveFieldEnum.Requested;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
-			// Finish also allows Is/IsNot, which ShowIs pairs with a date picker because
+			// Requested also allows Is/IsNot, which ShowIs pairs with a date picker because
 			// ValueControl is DateTime.
 			item.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo;
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;

@@ -22,12 +22,12 @@ namespace SelriVel
         }
 
         /// <summary>
-        /// Reloads only when the notice is for FirstUserField and its reason has the Requery bit
+        /// Reloads only when the notice is for Division and its reason has the ItemsChanged bit
         /// set. All other fields and reasons are ignored.
         /// </summary>
         public void Requery(UserFieldEnum field, RequeryUserFieldReasonEnum reason)
         {
-            if (field == UserFieldEnum.FirstUserField && ((int)reason & (int)RequeryUserFieldReasonEnum.Requery) != 0)
+            if (field == UserFieldEnum.Division && ((int)reason & (int)RequeryUserFieldReasonEnum.ItemsChanged) != 0)
                 this.Requery();
         }
 

@@ -169,7 +169,7 @@ namespace SelriVel
 		/// </summary>
 		protected virtual ListItem[] List(SqlConnection openConnection, NullableID personID)
 		{
-			return Employees.List(openConnection, true, personID);
+			return (ListItem[])Employees.List(openConnection, TriState.True, personID);
 		}
 		public void Requery(SqlConnection openConnection, NullableID personID, string noneText, string anyText)
 		{

@@ -22,12 +22,12 @@ namespace SelriVel
         }
 
 		/// <summary>
-		/// Reloads only when the ChangeEmploymentStatus bit is set in the mask. Notices that carry
+		/// Reloads only when the EmploymentStatusChanged bit is set in the mask. Notices that carry
 		/// only other reasons leave the list untouched.
 		/// </summary>
 		public void Requery(RequeryPositionReasonEnum reasonMask)
 		{
-			if (0 != (int)(reasonMask & RequeryPositionReasonEnum.ChangeEmploymentStatus))
+			if (0 != (int)(reasonMask & RequeryPositionReasonEnum.EmploymentStatusChanged))
 			{
 				this.Requery();
 			}

@@ -62,7 +62,7 @@ namespace SelriVel
 		void QuaroTo.IRequeryPosition.Requery(RequeryPositionReasonEnum reason)
 		{
 			// Other requery reasons leave the list untouched; only a list change forces a reload.
-			if (reason == RequeryPositionReasonEnum.ListChanged)
+			if (reason == RequeryPositionReasonEnum.FLSAStatusChanged)
 				Requery(NullableInt.Null);
 		}
 	

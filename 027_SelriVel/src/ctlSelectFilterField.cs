@@ -244,7 +244,7 @@ namespace SelriVel
 			item.FillComboFn = new SqlConnectionReturnIListItemsDelegate(EmploymentStatuses.List);
 			list.Add(item);
 			item = new MyItemPerson();
-			item.FieldID = PeopleFieldEnum.IsEmployee;
+			item.FieldID = PeopleFieldEnum.Active;
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
@@ -265,7 +265,7 @@ namespace SelriVel
             item.OperationMask = FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 			list.Add(item);
 			item = new MyItemPerson();
-			item.FieldID = PeopleFieldEnum.LocationDescription;
+			item.FieldID = PeopleFieldEnum.Location;
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
@@ -364,7 +364,7 @@ namespace SelriVel
 			item.ValueControl = FilterFieldValueControlEnum.DateTime;
 			list.Add(item);
 			item = new MyItemPerson();
-			item.FieldID = PeopleFieldEnum.StatusPayType;
+			item.FieldID = PeopleFieldEnum.TrainingBegan;
 			item.Image = MyImageEnum.None;
 			item.Text = StringUtilities.FormatObjectName(item.FieldID.ToString());
 			item.SelectedText = item.Text;
@@ -548,7 +548,7 @@ namespace SelriVel
 				MyItemBenefit myItem;
 
 				myItem = new MyItemBenefit();
-				myItem.FieldID = InsuranceBenefitFieldEnum.Class;
+				myItem.FieldID = InsuranceBenefitFieldEnum.EligibilityAndEnrollment;
 				myItem.BenefitID = benefit.BenefitID;
 				myItem.Image = MyImageEnum.None;
 				myItem.Text = benefit.Benefit;
@@ -560,7 +560,7 @@ namespace SelriVel
 				this.comboBox1.Items.Add(myItem);
 
 				myItem = new MyItemBenefit();
-				myItem.FieldID = InsuranceBenefitFieldEnum.ProviderName;
+				myItem.FieldID = InsuranceBenefitFieldEnum.Provider;
 				myItem.BenefitID = benefit.BenefitID;
 				myItem.Image = MyImageEnum.Middle;
 				myItem.Text = "Provider";
@@ -570,7 +570,7 @@ namespace SelriVel
 				this.comboBox1.Items.Add(myItem);
 
                 myItem = new MyItemBenefit();
-                myItem.FieldID = InsuranceBenefitFieldEnum.PlanName;
+                myItem.FieldID = InsuranceBenefitFieldEnum.Plan;
                 myItem.BenefitID = benefit.BenefitID;
                 myItem.Image = MyImageEnum.Middle;
                 myItem.Text = "Plan";
@@ -580,7 +580,7 @@ namespace SelriVel
                 this.comboBox1.Items.Add(myItem);
 
                 myItem = new MyItemBenefit();
-                myItem.FieldID = InsuranceBenefitFieldEnum.CoverageLevel;
+                myItem.FieldID = InsuranceBenefitFieldEnum.Coverage;
                 myItem.BenefitID = benefit.BenefitID;
                 myItem.Image = MyImageEnum.Middle;
                 myItem.Text = "Coverage";
@@ -630,7 +630,7 @@ namespace SelriVel
 				this.comboBox1.Items.Add(myItem);
 
 				myItem = new MyItemBenefit();
-				myItem.FieldID = InsuranceBenefitFieldEnum.ExpirationDate;
+				myItem.FieldID = InsuranceBenefitFieldEnum.Expires;
 				myItem.BenefitID = benefit.BenefitID;
 				myItem.Image = MyImageEnum.Middle;
 				myItem.Text = "Expires";

@@ -76,7 +76,7 @@ namespace SelriVel
 			int index = 0;
 			// Read before Clear so the previous coverage stays selected after the reload.
 			NullableID oID = this.SelectedID;
-			ListItem[] coverages = EmployeeCOBRAs.ListHealthCoverages(openConnection);
+			IListItem[] coverages = EmployeeCOBRAs.ListHealthCoverages(openConnection);
 
 			this.Clear();
 
@@ -84,7 +84,7 @@ namespace SelriVel
 			// <Unspecified> is selected unless a matching coverage is found below.
 			this.SelectedIndex = 0;
 
-			foreach (ListItem coverage in coverages)
+			foreach (IListItem coverage in coverages)
 			{
 				// Stays equal to the item's position because <Unspecified> takes index 0, so the
 				// first coverage is at 1.

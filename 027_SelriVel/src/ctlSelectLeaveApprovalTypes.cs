@@ -58,9 +58,9 @@ namespace SelriVel
 
 		public void Requery(RequeryLeaveReasonEnum reasonMask)
 		{
-			// reasonMask is a flag set; the list reloads only when the leave types flag is
+			// reasonMask is a flag set; the list reloads only when the approval types flag is
 			// included, and other leave changes are ignored.
-			if ((reasonMask & RequeryLeaveReasonEnum.LeaveTypesListChanged) != 0)
+			if ((reasonMask & RequeryLeaveReasonEnum.ApprovalTypesChanged) != 0)
 				Requery();
 		}
 

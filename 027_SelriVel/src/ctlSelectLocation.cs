@@ -13,9 +13,9 @@ namespace SelriVel
 	public class ctlSelectLocation : ctlSelectListItems
 	{
 		private SqlConnection m_oConnection;
-		private TorreRix.RequerySync m_oLocationsSync;
+		private QuaroTo.RequerySync m_oLocationsSync;
 
-		public void Init(SqlConnection closedConnection, TorreRix.RequerySync locationsSync)
+		public void Init(SqlConnection closedConnection, QuaroTo.RequerySync locationsSync)
 		{
 			m_oConnection = closedConnection;
 			m_oLocationsSync = locationsSync;

@@ -74,7 +74,7 @@ namespace SelriVel
 		}
 		public void Requery(SqlConnection openConnection, NullableID eventID, string noneText)
 		{
-			ListItem[] al = QualifyingEvents.List(openConnection);
+			IListItem[] al = QualifyingEvents.List(openConnection);
 			// With no ID passed, the current choice is kept across the reload. It is read before
 			// Clear.
 			NullableID theEventID = eventID.IsNull ? this.SelectedID : eventID;
@@ -88,7 +88,7 @@ namespace SelriVel
 				this.AddItem(noneText);
 			}
 
-			foreach (ListItem item in al)
+			foreach (IListItem item in al)
 			{
 				this.AddItem(item.Text, item.Key);
 				if (!theEventID.IsNull && item.Key == theEventID.ID)

@@ -685,7 +685,7 @@ namespace ApexExpenseCtls
             using (frmExpenseAccounts frm = new frmExpenseAccounts())
             {
                 // The account dialog may change accounts. The control learns of this through the
-                // expense sync's AccountsChanged requery.
+                // expense sync's ExpenseAccountChanged requery.
                 frm.ShowDialog(this, this.m_oGlobal);
             }
         }

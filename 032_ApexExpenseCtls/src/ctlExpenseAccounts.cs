@@ -106,7 +106,7 @@ namespace ApexExpenseCtls
                 {
                     WellaRia.ExpenseAccounts.Delete(cn, this.SelectedInt);
                 }
-                // The list is not reloaded here. The Type broadcast updates every subscribed view,
+                // The list is not reloaded here. The account broadcast updates every subscribed view,
                 // including this one and any expense lists whose columns depend on account
                 // options.
                 m_oGlobal.Syncs.ExpenseSync.Requery(RequeryExpenseReasonEnum.ExpenseAccountChanged); 

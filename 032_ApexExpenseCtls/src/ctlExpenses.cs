@@ -94,7 +94,7 @@ namespace ApexExpenseCtls
                     {
                         // Is it my employee?
                         WellaRia.Permissions.GetPermissionOnAttributeForCurrentUser(
-                            cn, PermissionAttributeRWCDEnum.EmployeeMy, this.m_oFilter.Employees.EmployeeID.ID);
+                            cn, PermissionAttributeRWCDEnum.EmployeeExpensesApproved, this.m_oFilter.Employees.EmployeeID.ID);
                         this.lvItems.Columns.Remove(this.colEmployee); // filtered one employee
                     }
                     account = ExpenseAccounts.Select(cn, this.m_oFilter.AccountID.ID);
@@ -140,7 +140,7 @@ namespace ApexExpenseCtls
 
             using (SqlConnection cn = m_oGlobal.OpenConnection())
             {
-                expenses = m_oFilter.List(cn, ref hasAccum);
+                expenses = m_oFilter.List(cn, out hasAccum);
             }
 
             string sFormat = WelleFen.NullableDate.GetShortDateYYFormatString();
@@ -155,13 +155,13 @@ namespace ApexExpenseCtls
                 oItem.Tag = expense.ItemID;
               
                 // assign the font
-                if (expense.StatusID == EmployeeTimeStatusEnum.ExceptionByEmployee)
+                if (expense.StatusID == EmployeeTimeStatusEnum.Denied)
                 {
                     oItem.Font = new Font(oItem.Font.FontFamily,
                         oItem.Font.Size, 
                         FontStyle.Strikeout);
                 }
-                else if (expense.StatusID == EmployeeTimeStatusEnum.IgnoreByEmployee)
+                else if (expense.StatusID == EmployeeTimeStatusEnum.Pending)
                 {
                     oItem.Font = new Font(oItem.Font.FontFamily,
                         oItem.Font.Size, 

@@ -112,7 +112,6 @@ namespace ApexInjuryCtls
 			m_oInjury.PreinjuryActivity = txtActivity.Text;
 			m_oInjury.EmergencyRoom = chkEmergencyRoom.Checked;
 			m_oInjury.HospitalizedOvernight = chkHospitalized.Checked;
-			m_oInjury.Completed = DateTime.Now;
 			using (SqlConnection conn = m_oGlobal.OpenConnection())
 			{
 				if (m_iInjuryID.IsNull)
