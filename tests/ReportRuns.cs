@@ -53,7 +53,7 @@ namespace InstantHR.Tests
             string path = Path.Combine(Path.GetTempPath(), "ihr-report-" + Guid.NewGuid() + ".csv");
             try
             {
-                ReportColumns.SaveReport(report, path, ReportExportFormatEnum.EXCEL);
+                ReportColumns.SaveReport(report, path, ReportExportFormatEnum.CSV);
                 string[] lines = File.ReadAllLines(path);
                 Assert.Equal(3, lines.Length);
                 Assert.Equal("\"Action\",\"Created\",\"Object\",\"User\",\"Event\",\"Regarding\",\"Description\"", lines[0]);

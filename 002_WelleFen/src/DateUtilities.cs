@@ -7,6 +7,10 @@ namespace WelleFen
 {
 	public partial class DateUtilities
 	{
+        public const long ksecMinute = 60;
+        public const long ksecHour = 60 * ksecMinute;
+        public const long ksec12Hours = 12 * ksecHour;
+
         public static string GetStartMonthShortDateFromLocalCulture()
         {
             // Every day token in the culture's short date pattern becomes a literal 1, so

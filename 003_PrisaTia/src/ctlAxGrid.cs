@@ -512,8 +512,8 @@ namespace PrisaTia
 		#region Asynchronous Requery
 
 		/// <summary>
-		/// Shows the grid as refreshing while the thread fills it; OnRequeryCompleted runs once the
-		/// thread has ended.
+		/// Starts the thread unless the caller already has, and shows the grid as refreshing while
+		/// it fills; OnRequeryCompleted runs once the thread has ended.
 		/// </summary>
 		protected void BeginRequeryingList(System.Threading.Thread asynRequeryRunningThread)
 		{
@@ -523,6 +523,10 @@ namespace PrisaTia
 				m_oAsyncRequery.Abort();
 			}
 			m_oAsyncRequery = asynRequeryRunningThread;
+			if ((asynRequeryRunningThread.ThreadState & System.Threading.ThreadState.Unstarted) != 0)
+			{
+				asynRequeryRunningThread.Start();
+			}
 			dataGrid1.CaptionVisible = true;
 			dataGrid1.CaptionText = "Refreshing...";
 			tmrCheckRequery.Enabled = true;
@@ -544,9 +548,10 @@ namespace PrisaTia
 		}
 
 		/// <summary>
-		/// Ends the refreshing state; a failed requery shows its error in place of the rows.
+		/// Ends the refreshing state with the requery's completed flag; a failed requery shows its
+		/// error in place of the rows, and a finished one raises RefreshedList.
 		/// </summary>
-		public void EndRefreshingList(bool canceled, Exception exception)
+		public void EndRefreshingList(bool completed, Exception exception)
 		{
 			tmrCheckRequery.Enabled = false;
 			if (exception != null)
@@ -554,9 +559,15 @@ namespace PrisaTia
 				dataGrid1.CaptionText = "Error: " + exception.Message;
 				return;
 			}
-			dataGrid1.CaptionText = canceled ? "Canceled. Some rows are not shown." : "";
-			dataGrid1.CaptionVisible = canceled;
+			dataGrid1.CaptionText = completed ? "" : "Canceled. Some rows are not shown.";
+			dataGrid1.CaptionVisible = !completed;
+			if (RefreshedList != null)
+			{
+				RefreshedList(this, new EventArgs());
+			}
 		}
+
+		public event EventHandler RefreshedList;
 
 		#endregion
 

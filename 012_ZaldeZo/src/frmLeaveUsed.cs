@@ -238,7 +238,7 @@ namespace ZaldeZo
 			ctlLinks.AcceptChanges();
 			btnSave.Enabled = false;
 			btnDelete.Enabled = true;
-			m_oGlobal.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeaveEntryChanged);
+			m_oGlobal.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeaveEntryChanged | RequeryLeaveReasonEnum.OtherPeriodsEdit);
 			return true;
 		}
 
@@ -258,7 +258,7 @@ namespace ZaldeZo
 				return;
 			using (SqlConnection openConnection = m_oGlobal.OpenConnection())
 				UsedLeaves.Delete(openConnection, m_iLeaveID);
-			m_oGlobal.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeaveEntryChanged);
+			m_oGlobal.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeaveEntryChanged | RequeryLeaveReasonEnum.OtherPeriodsDelete);
 			btnSave.Enabled = false;
 			Close();
 		}

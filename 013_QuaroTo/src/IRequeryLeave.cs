@@ -22,7 +22,24 @@ namespace QuaroTo
 		/// </summary>
 		EmployeeLeavePlanChanged = 4,
 		TypesChanged = 8,
-		ApprovalTypesChanged = 16
+		ApprovalTypesChanged = 16,
+		/// <summary>
+		/// a leave entry's dates, or its periods or their earned amounts, changed or were deleted
+		/// </summary>
+		Date = 32,
+		OtherPeriodsDelete = 64,
+		OtherPeriodsEarnedChange = 128,
+		OtherPeriodsEdit = 256,
+		/// <summary>
+		/// an earned-leave adjustment was added or changed
+		/// </summary>
+		LeaveAdjustment = OtherPeriodsEarnedChange,
+		NewPerson = 512,
+		PersonUnarchived = 1024,
+		/// <summary>
+		/// every reason at once
+		/// </summary>
+		EverythingChanged = ~0
 	}
 
 	/// <summary>

@@ -44,7 +44,7 @@ namespace PrivaFen {
       RequeryLeaveReasonEnum mask = (
         RequeryLeaveReasonEnum.NewPerson |
         RequeryLeaveReasonEnum.PersonUnarchived |
-        RequeryLeaveReasonEnum.NewLeaveType
+        RequeryLeaveReasonEnum.TypesChanged
         );
 
       if ((reasonMask & mask) != 0) {

@@ -45,7 +45,7 @@ namespace PrivaFen {
       if (done.Exception == null && !done.Authorized)
         EndRefreshingList(false, new FriendlyException("You are not permitted to view the leave analysis."));
       else
-        EndRefreshingList(false, done.Exception);
+        EndRefreshingList(true, done.Exception);
     }
   }
 }
