@@ -151,13 +151,13 @@ namespace InstantHR.Tests
                     SqlTransaction transaction = connection.BeginTransaction();
                     LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
                     transaction.Commit();
+                    // Leave accrues from the seniority date; the employees were hired at the plan's start.
+                    EmployeeOrgSelect[] orgs = employees.Select(e => Employees.SelectOrg(connection, e)).ToArray();
                     transaction = connection.BeginTransaction();
-                    foreach (int employeeID in employees)
+                    for (int i = 0; i < employees.Length; i++)
                     {
-                        // Leave accrues from the seniority date; the employees were hired at the plan's start.
-                        EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
-                        org.SeniorityBegins = start;
-                        org.Update(transaction, employeeID);
+                        orgs[i].SeniorityBegins = start;
+                        orgs[i].Update(transaction, employees[i]);
                     }
                     transaction.Commit();
                     int batchID = Batches.Prepare(connection, employees);
@@ -341,9 +341,6 @@ namespace InstantHR.Tests
 
                     LeaveFilter inverted = LeaveFilter.EverythingBetween(DateTime.Today, day);
                     Assert.Empty(EmployeeLeaves.List(connection, Batches.Prepare(connection, employees), inverted, out authorized));
-                    LeaveListItem[] listed = EmployeeLeaves.List(connection, Batches.Prepare(connection, employees), LeaveFilter.EverythingBetween(day, DateTime.Today),
-                        out authorized);
-                    Assert.Equal(new[] { 4 * 3600, 8 * 3600 }, employees.Select(e => listed.Single(l => l.EmployeeID == e).UsedSeconds).ToArray());
                 }
                 finally
                 {

@@ -148,7 +148,7 @@ namespace PrisaTia
 		}
 		#endregion
 
-		public enum ListBoxFillOptionEnum {None=0, AutoFormatLabels=1, ExcludeBlankColumns=2};
+		public enum ListBoxFillOptionEnum {None=0, AutoFormatLabels=1, ExcludeBlankColumns=2, UseLongWidth=4};
 
 		protected const int m_iTooManyEntries=269;
 
@@ -690,6 +690,7 @@ namespace PrisaTia
 		{
 			bool hideEmptyColumns=(options & ListBoxFillOptionEnum.ExcludeBlankColumns)>0;
 			bool autoFormat=(options & ListBoxFillOptionEnum.AutoFormatLabels)>0;
+			bool longWidth=(options & ListBoxFillOptionEnum.UseLongWidth)>0;
 
 			// we have to make sure each property provided is actually a property or field before
 			//   we attempt to fill our list, or we might cause errors while filling.
@@ -834,8 +835,8 @@ namespace PrisaTia
 									}
 									w=(int)g.MeasureString(stringAdd, this.lvItems.Font).Width+16;
 									// Cell widths are capped at 400 pixels so a long value cannot
-									// make a column huge.
-									if(w>400)
+									// make a column huge, unless the caller asks for long widths.
+									if(w>400 && !longWidth)
 									{
 										w=400;
 									}

@@ -319,6 +319,36 @@ namespace PrisaTia
 			}
 		}
 
+		/// <summary>
+		/// Deletes the saved row under the cursor from the database now, as ctlAxDetail deletes an
+		/// item: records that still use it move to another item the user picks. A row not saved yet
+		/// is only dropped. Returns true when the row went.
+		/// </summary>
+		public bool DeleteCurrentRowFromDb(string objectName, int idColumn, int textColumn, string connectionString,
+			SqlConnectionIntReturnStringDelegate deleteTest, SqlConnectionIntNullableIntDelegate delete,
+			SqlConnectionReturnIListItemsDelegate list)
+		{
+			EndCurrentEdit();
+			DataRow row = CurrentRow;
+			if (row == null)
+			{
+				return false;
+			}
+			if (row.RowState == DataRowState.Added)
+			{
+				row.Delete();
+				return true;
+			}
+			IListItem item = new ListItem((string)row[textColumn, DataRowVersion.Original], (int)row[idColumn]);
+			if (!ctlAxDetail.DeleteWithReplacement(this, objectName, item, connectionString, deleteTest, delete, list, null))
+			{
+				return false;
+			}
+			row.Delete();
+			row.AcceptChanges();
+			return true;
+		}
+
 		#endregion
 
 		#region Appearance

@@ -172,7 +172,8 @@ namespace WellaRia
 	{
 		None = 0,
 		ExcludeBlankRows = 0x01,
-		DontAdjustStartStop = 0x02
+		DontAdjustStartStop = 0x02,
+		ShowColsAsNests = 0x04
 	}
     
 	/// <summary>
@@ -613,7 +614,8 @@ namespace WellaRia
         Name,
         LostHours,
         Incidents,
-        Bradford
+        Bradford,
+        EmployeeNumber
     }
     /// <summary>
     /// Manager is implicit and becomes 2. CurrentUser is 0, which is also this enum's default
@@ -683,7 +685,8 @@ namespace WellaRia
         LastCertified = 0x1000000,
         CertificationEnds = 0x2000000,
         AuthorizationBegins = 0x4000000,
-        AuthorizationEnds = 0x8000000
+        AuthorizationEnds = 0x8000000,
+        Start = 0x10000000
     }
     public enum LeaveImportContentEnum
     {
@@ -1242,7 +1245,8 @@ namespace WellaRia
     }
     public enum PermissionAttributeWCDEnum
     {
-        EmployeeLeaveDetailApproved = 10013
+        EmployeeLeaveDetailApproved = 10013,
+        CrossProfileSchedule = 10014
     }
     public enum PermissionAttributeWEnum
     {
@@ -1498,6 +1502,13 @@ namespace WellaRia
         Manager = 64,
         AnyStatus = 128,
         Broad = 256,
+        ReadsAndMe = 512,
+        ShowCostCenter = 1024,
+        ShowDepartment = 2048,
+        NoDepartment = 4096,
+        NoOutsideOrg = 8192,
+        RequireSelection = Default,
+        EmployeesWithManagers = Employees | Manager,
     }
     public enum ShiftFlagEnum
     {

@@ -263,7 +263,7 @@ namespace WellaRia
 			row.PersonID = reader.GetInt32(m_iPersonIDOrdinal);
 			row.ListAs = reader.GetString(m_iListAsOrdinal);
 			row.RoleMask = (PersonRoleEnum) reader.GetInt32(m_iRoleMaskOrdinal);
-			row.Terminated = reader.GetBoolean(m_iTerminatedOrdinal);
+			row.Terminated = !reader.IsDBNull(m_iTerminatedOrdinal);
 			row.WorkPermissionMask = (ReadWriteCreateDeleteEnum) reader.GetInt32(m_iWorkPermissionOrdinal);
 			row.HomePermissionMask = (ReadWriteCreateDeleteEnum) reader.GetInt32(m_iHomePermissionOrdinal);
 			row.ReviewPermissionMask = (ReadWriteCreateDeleteEnum) reader.GetInt32(m_iReviewPermissionOrdinal);

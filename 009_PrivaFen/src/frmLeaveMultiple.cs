@@ -99,7 +99,7 @@ namespace PrivaFen
 			try
 			{
                 iPermission = Permissions.GetPermissionOnAttributeForCurrentUser(
-					closedConnection, PermissionAttributeRWEnum.LeaveAccrualPlans, employeeID);
+					closedConnection, PermissionAttributeRWEnum.EmployeeLeaveAccrual, employeeID);
 
 				if (iPermission != ReadWriteEnum.Denied)
 				{

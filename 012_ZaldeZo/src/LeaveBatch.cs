@@ -4,9 +4,7 @@ using QuaroTo;
 using WelleFen;
 using WellaRia;
 using PrisaTia;
-using ApexActivitiesCtls;
 using PrivaFen;
-using ZenlaBex;
 
 namespace ZaldeZo
 {

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using WellaRia;
 using QuaroTo;
-using ApexHolidayCtls;
 using WelleFen;
 using PrisaTia;
 using SelriVel;

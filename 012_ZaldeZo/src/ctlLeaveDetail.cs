@@ -66,7 +66,7 @@ namespace ZaldeZo
 					case LeaveFieldEnum.Employee:
 						rc = ali.Employee.CompareTo(bli.Employee);
 						break;
-					case LeaveFieldEnum.Types:
+					case LeaveFieldEnum.TypeOfLeave:
 						rc = ali.Types.CompareTo(bli.Types);
 						break;
 					case LeaveFieldEnum.UsedSeconds:
@@ -128,7 +128,7 @@ namespace ZaldeZo
 			if (h == colEmployee)
 				return LeaveFieldEnum.Employee;
 			if (h == colTypes)
-				return LeaveFieldEnum.Types;
+				return LeaveFieldEnum.TypeOfLeave;
 			if (h == colUsed)
 				return LeaveFieldEnum.UsedSeconds;
 			if (h == colEarned)

@@ -159,7 +159,7 @@ namespace ZaldeZo
         public void Init(QuaroTo.Global global)
         {
             m_oGlobal = global;
-            m_oEmployeeIDColumnStyle.Init(global, SelectPersonOptionEnum.ActiveEmployees);
+            m_oEmployeeIDColumnStyle.Init(global, SelectPersonOptionEnum.Employees);
         }
         #endregion
 

@@ -327,7 +327,7 @@ namespace ZaldeZo
             this.m_oStatusIDColumn = this.Columns.Add(this.m_oStatusColumnStyle.MappingName, typeof(int));
             this.m_oStatusIDColumn.AllowDBNull = false;
             // RepaintColumns overwrites this according to EditStatus.
-            this.m_oStatusIDColumn.DefaultValue = EmployeeTimeStatusEnum.Unconfirmed;
+            this.m_oStatusIDColumn.DefaultValue = EmployeeTimeStatusEnum.Pending;
 
             this.m_oManagerCommentColumnStyle = new DataGridTextBoxColumnStyle("Manager Comment");
             this.m_oManagerCommentColumnStyle.BeganEdit += oEventHandler;
@@ -542,7 +542,7 @@ namespace ZaldeZo
             item.ItemID = offset;
             item.In = dt;
             item.Seconds = (offset + 1) * 3600;
-            item.StatusID = EmployeeTimeStatusEnum.Unconfirmed;
+            item.StatusID = EmployeeTimeStatusEnum.Pending;
 
             return item;
         }
@@ -689,7 +689,7 @@ namespace ZaldeZo
                     // Duration mode: In takes the Date value and Out is In plus Hours seconds. A
                     // date at midnight with Hours 27000 gives Out 07:30 that day. Hours 0 gives an
                     // open entry.
-                    if ((this.m_iColumns & TimecardColumnEnum.UseDuration) != 0)
+                    if ((this.m_iColumns & TimecardColumnEnum.DateHours) != 0)
                     {
                         // Calculate the new out datetime
                         int hours = (int) e.Row[this.m_oHoursColumn];
@@ -801,7 +801,7 @@ namespace ZaldeZo
             item.PPE = new NullableDate((System.DateTime) row[this.m_oPPEColumn, version]);
 
             item.In = ((System.DateTime) row[this.m_oInColumn, version]);
-            if ((this.m_iColumns & TimecardColumnEnum.UseDuration) != 0)
+            if ((this.m_iColumns & TimecardColumnEnum.DateHours) != 0)
             {
                 item.Seconds = (int) row[this.m_oHoursColumn, version];
             }
@@ -888,7 +888,7 @@ namespace ZaldeZo
                 ColumnStyles.Add(m_oPPEColumnStyle);
             }
 
-            if ((this.m_iColumns & TimecardColumnEnum.UseDuration) != 0)
+            if ((this.m_iColumns & TimecardColumnEnum.DateHours) != 0)
             {
                 // Display Duration and not In/Out
 
@@ -900,7 +900,7 @@ namespace ZaldeZo
                 // We display In/Out and not Duration
                 this.ColumnStyles.Add(this.m_oInColumnStyle);
                 this.ColumnStyles.Add(this.m_oOutColumnStyle);
-                if ((this.m_iColumns & TimecardColumnEnum.GMTOffset) != 0)
+                if ((this.m_iColumns & TimecardColumnEnum.GMTHours) != 0)
                 {
                     this.ColumnStyles.Add(this.m_oGMTColumnStyle);
                 }
@@ -953,12 +953,12 @@ namespace ZaldeZo
 
             // New rows start Unconfirmed only when the status is editable; otherwise they start
             // Approved.
-            if ((this.m_iColumns & TimecardColumnEnum.EditStatus) != 0)
+            if ((this.m_iColumns & TimecardColumnEnum.ManagerApproval) != 0)
             {
                 this.ColumnStyles.Add(this.m_oStatusColumnStyle);
                 this.ColumnStyles.Add(this.m_oManagerCommentColumnStyle);
 
-                m_oStatusIDColumn.DefaultValue = EmployeeTimeStatusEnum.Unconfirmed;
+                m_oStatusIDColumn.DefaultValue = EmployeeTimeStatusEnum.Pending;
             }
             else
             {
@@ -966,7 +966,7 @@ namespace ZaldeZo
                 m_oStatusIDColumn.DefaultValue = EmployeeTimeStatusEnum.Approved;
             }
 
-            if ((this.m_iColumns & TimecardColumnEnum.DisplayActualDates) != 0)
+            if ((this.m_iColumns & TimecardColumnEnum.Source) != 0)
             {
                 ColumnStyles.Add(this.m_oSourceInStyle);
                 ColumnStyles.Add(this.m_oSourceOutStyle);

@@ -38,7 +38,7 @@ namespace ZaldeZo
 				using( SqlConnection cn = m_oGlobal.OpenConnection() )
 				{
 					schemaID          = Employees.GetTimecardSchemaID( cn, employeeID );
-					permittedToChange = Permissions.GetPermissionOnAttributeForCurrentUser( cn, PermissionAttributeWEnum.TimecardOvertimeSchema, employeeID );
+					permittedToChange = Permissions.GetPermissionOnAttributeForCurrentUser( cn, PermissionAttributeWEnum.TimecardSchema, employeeID );
 				}
 
 				ctlTimecardFilter.FillOptionsForTimeCards( m_oGlobal );

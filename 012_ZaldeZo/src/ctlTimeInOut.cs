@@ -141,7 +141,7 @@ namespace ZaldeZo
 			column = AddColumnAndStyle(style, typeof(int), false, (int) EmployeeTimeStatusEnum.Approved);
 			style.AddItems(new IListItem[] {
 				new ListItem("A",  (int) EmployeeTimeStatusEnum.Approved),
-				new ListItem("Ac", (int) EmployeeTimeStatusEnum.ApprovedCustomer),
+				new ListItem("Ac", (int) EmployeeTimeStatusEnum.ApprovedWithChanges),
 				new ListItem("D",  (int) EmployeeTimeStatusEnum.Denied),
 				new ListItem("P",  (int) EmployeeTimeStatusEnum.Pending),
 			});
@@ -485,8 +485,8 @@ namespace ZaldeZo
 				// Figure out whether column style changed since last requery:
 				bool bColumnStylesChanged = false;
 				
-				bool HasStatus  = ((m_oAsync.TimeSchemaColumns & TimecardColumnEnum.HasStatus  )) != 0;
-				bool HasProject = ((m_oAsync.TimeSchemaColumns & TimecardColumnEnum.HasProject )) != 0;
+				bool HasStatus  = ((m_oAsync.TimeSchemaColumns & TimecardColumnEnum.ManagerApproval)) != 0;
+				bool HasProject = ((m_oAsync.TimeSchemaColumns & TimecardColumnEnum.Projects)) != 0;
 				
 				if ( HasStatus )
 				{ // we should include the column

@@ -8,8 +8,6 @@ using PrisaTia;
 using WelleFen;
 using QuaroTo;
 using WellaRia;
-using ZenlaBex;
-using ApexHolidayCtls;
 namespace ZaldeZo {
 	public class frmLeaveBatch : PrisaTia.FormDPI {
 		private System.Windows.Forms.Button btnSave;

@@ -103,7 +103,7 @@ namespace ZaldeZo {
             ctlUnused.Init(m_oGlobal, fnOpenPersonLeave);
             ctlUsed.Init(m_oGlobal, fnOpenPersonLeave);
             ctlType.Init(m_oGlobal.ConnectionString);
-            ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.LastPayrollOn);
+            ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.LastPayPeriod);
             DateTime start, stop;
             // Start and stop come from the last payroll period, and the connection is closed
             // before they are used.
@@ -685,9 +685,9 @@ namespace ZaldeZo {
                 bool fRelevent;
                 using(SqlConnection cn = m_oGlobal.OpenConnection()) {
                     int iBatch = m_oFilterCriteriaEmployees.Batch(cn);
-                    oData = EmployeeLeaves.SummarizeUsed(cn, start, stop, iBatch, LeaveSummaryReportEnum.SortByLeaveType, UsedLeaveReportFlagEnum.None, out fRelevent);
+                    oData = EmployeeLeaves.SummarizeUsed(cn, start, stop, iBatch, LeaveSummaryReportEnum.Employee, UsedLeaveReportFlagEnum.None, out fRelevent);
                 }
-                ZenlaBex.Reports.RunUsedLeaveSummary(mdi, m_oGlobal, oData, start, stop, LeaveSummaryReportEnum.SortByLeaveType, false, fRelevent);    
+                ZenlaBex.Reports.RunUsedLeaveSummary(mdi, m_oGlobal, oData, start, stop, LeaveSummaryReportEnum.Employee, false, fRelevent);    
             } else {
                 // Every tab needs a branch here and in the help handler, or the button throws.
                 throw new System.ApplicationException("Print is not handeled for selected tab " + tabControl1.SelectedIndex + ".");
@@ -705,13 +705,13 @@ namespace ZaldeZo {
         private void btnHelp_Click(object sender, System.EventArgs e) {
             TabPage tp = tabControl1.SelectedTab;
             if(tp == tpAvailable) {
-                m_oGlobal.Help.ShowHelp(HelpTopicEnum.Leave_AvailableLeaveTab);
+                m_oGlobal.Help.ShowHelp(HelpTopicEnum.LeaveAvailable);
             } else if(tp == tpUsed) {
-                m_oGlobal.Help.ShowHelp(HelpTopicEnum.Leave_UsedLeaveTab);
+                m_oGlobal.Help.ShowHelp(HelpTopicEnum.LeaveUsedVsEarned);
             } else if(tp == tpAnalysis) {
-                m_oGlobal.Help.ShowHelp(HelpTopicEnum.Leave_LeaveAnalysisTab);
+                m_oGlobal.Help.ShowHelp(HelpTopicEnum.LeaveAnalysis);
             } else if(tp == tpUsedSummary) {
-                m_oGlobal.Help.ShowHelp(HelpTopicEnum.Leave_UsedLeaveSummary);
+                m_oGlobal.Help.ShowHelp(HelpTopicEnum.LeaveUsedSummary);
 
             } else {
                 throw new System.ApplicationException("Help is not handeled for selected tab " + tabControl1.SelectedIndex + ".");

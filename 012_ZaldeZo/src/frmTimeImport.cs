@@ -136,15 +136,15 @@ namespace ZaldeZo
 
 			if( radImportEntry.Checked )
 			{
-				s.Content = LeaveImportContentEnum.CurrentEntry;
+				s.Content = LeaveImportContentEnum.Individual;
 			}
 			else if( radImportRolling.Checked )
 			{
-				s.Content = LeaveImportContentEnum.RollingTotal;
+				s.Content = LeaveImportContentEnum.Rolling12Months;
 			}
 			else
 			{
-				s.Content = LeaveImportContentEnum.YearToDateTotal;
+				s.Content = LeaveImportContentEnum.YearToDate;
 			}
 
             s.TimeTypeID = ctlTypeID.SelectedInt;
@@ -173,10 +173,10 @@ namespace ZaldeZo
 
 				switch( s.Content )
 				{
-					case LeaveImportContentEnum.CurrentEntry:
+					case LeaveImportContentEnum.Individual:
 						radImportEntry.Checked = true;
 						break;
-					case LeaveImportContentEnum.RollingTotal:
+					case LeaveImportContentEnum.Rolling12Months:
 						radImportRolling.Checked = true;
 						break;
 					default:

@@ -101,7 +101,7 @@ namespace PrivaFen
 			
 			// Any nonzero result of the flag test counts as set. It picks the " Days" or " Hrs"
 			// header suffix.
-			bool fShowDays = (m_oGlobal.Flags & Global.SystemFlags.UseDaysInsteadOfHours) > 0;
+			bool fShowDays = (m_oGlobal.Flags & CompanyFlagEnum.ShowLeaveSummariesInDays) > 0;
 			string tHoursDays = fShowDays?" Days":" Hrs";
 
 			this.AllowNew = false;
@@ -186,7 +186,7 @@ namespace PrivaFen
 			this.Caption = "Refreshing...";
 			if(m_oActiveAsyncRequery != null)
 				m_oActiveAsyncRequery.Cancel = true;
-			bool fShowDays = (m_oGlobal.Flags & Global.SystemFlags.UseDaysInsteadOfHours) > 0;
+			bool fShowDays = (m_oGlobal.Flags & CompanyFlagEnum.ShowLeaveSummariesInDays) > 0;
 			m_oActiveAsyncRequery = new AsyncRequery(m_oGlobal.ConnectionString, m_iEmployeeID, m_dtDate, fShowDays);
 			Thread requeryThread = new Thread(new ThreadStart(m_oActiveAsyncRequery.Work));
 			requeryThread.Start();

@@ -67,9 +67,9 @@ namespace PrivaFen {
 
       m_oLeave.Item.Effective   = ctlDate.Value.Date;
 
-      // Init must run first; the CalendarHourRounding flag picks how hours are turned into
+      // Init must run first; the company's rounding flag picks how hours are turned into
       // seconds.
-      m_oLeave.Item.CreditSeconds = NullableDate.ConvertHoursToSeconds(ctlHrs.Value.Decimal, ! ((m_oGlobal.Flags & QuaroTo.Global.LegacyFlags.CalendarHourRounding) == 0));
+      m_oLeave.Item.CreditSeconds = NullableDate.ConvertHoursToSeconds(ctlHrs.Value.Decimal, (m_oGlobal.Flags & CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes) == 0);
       // A balance with no leave ID has not been inserted yet, so it gets the standard note.
       if (m_oLeave.LeaveID.IsNull) {
         m_oLeave.Item.Note = "Initial balance";

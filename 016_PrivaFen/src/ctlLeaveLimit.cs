@@ -427,10 +427,10 @@ namespace PrivaFen
 						radAnnually.Checked = true;
 				}
 					break;
-				case LeavePeriodEnum.SeniorityAnniversary :
+				case LeavePeriodEnum.SeniorityStart :
 					radSeniority.Checked = true;
 					break;
-				case LeavePeriodEnum.SeniorityEveAnniversary:
+				case LeavePeriodEnum.SeniorityStop:
 					radSeniorityEve.Checked = true;
 					break;
 				case LeavePeriodEnum.Monthly:
@@ -507,9 +507,9 @@ namespace PrivaFen
 				else if (radConstantly.Checked)
 					period = LeavePeriodEnum.Constantly;
 				else if (radSeniority.Checked)
-					period = LeavePeriodEnum.SeniorityAnniversary;
+					period = LeavePeriodEnum.SeniorityStart;
 				else
-					period = LeavePeriodEnum.SeniorityEveAnniversary;
+					period = LeavePeriodEnum.SeniorityStop;
 			}
 		}
 	}

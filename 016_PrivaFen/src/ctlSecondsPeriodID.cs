@@ -32,7 +32,7 @@ namespace PrivaFen
 		public bool ApplyFTE = true;
 		public int LimitMonth = 1;
 		public int LimitDay = 1;
-		public LeavePeriodEnum LimitPeriod = LeavePeriodEnum.LeaveYear;
+		public LeavePeriodEnum LimitPeriod = LeavePeriodEnum.Annually;
 		/// <summary>
 		/// int.MaxValue here means no cap on the limit.
 		/// </summary>

@@ -38,7 +38,7 @@ namespace PrivaFen
 		public void Init(QuaroTo.Global global, NullableInt employeeID, DateTime firstDayOff, DateTime requested)
 		{
 			ctlEmployee.Init(global, true);
-			ctlEmployee.Requery(employeeID, SelectPersonOptionEnum.EmployeeOrTemp);
+			ctlEmployee.Requery(employeeID, SelectPersonOptionEnum.Employees);
 			dtpFirstDayOff.Value = new NullableDate(firstDayOff);
 			dtpRequested.Value = new NullableDate(requested);
 		}

@@ -201,7 +201,7 @@ namespace PrivaFen
 					{
 						int intBatch = m_oFilter.Batch(oConnection);
 						Table = EmployeeLeaves.SummarizeUsed(oConnection, m_dtStart, m_dtStop, 
-							intBatch, LeaveSummaryReportEnum.None, 
+							intBatch, LeaveSummaryReportEnum.Employee, 
 							UsedLeaveReportFlagEnum.None, out Authorized);
 					}
 				}

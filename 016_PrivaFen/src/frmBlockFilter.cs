@@ -162,7 +162,7 @@ namespace PrivaFen
 			// the untitled placeholder and enables the block controls and Apply.
 			if (m_fEmployeeUnspecified)
 			{
-				ctlDepartingEmployeeID.RemoveOption(SelectPersonOptionEnum.AddUntitled);
+				ctlDepartingEmployeeID.RemoveOption(SelectPersonOptionEnum.Unspecified);
 				pnlBlock.Enabled = true;
 				btnAdd.Enabled = true;
 			}
@@ -280,7 +280,7 @@ namespace PrivaFen
 
 				ctlDepartingEmployeeID.Requery(employeeID,
 					employeeID.IsNull
-					? SelectPersonOptionEnum.RequireSelection | SelectPersonOptionEnum.AddUntitled
+					? SelectPersonOptionEnum.RequireSelection | SelectPersonOptionEnum.Unspecified
 					: SelectPersonOptionEnum.RequireSelection);
 
 				ctlTypeID.Requery(oConnection, typeID, 
@@ -359,7 +359,7 @@ namespace PrivaFen
 			{
 
 				ListViewItem oItem = lvLastDays.Items.Add(oLeaveTypeX.Type);
-				oItem.SubItems.Add((oLeaveTypeX.Flags & LeaveTypes.HRLeaveFlagsEnum.SkipHolidays) == 0 ? "Yes" : "No");
+				oItem.SubItems.Add((oLeaveTypeX.Flags & LeaveTypeFlagEnum.HolidayConcurrent) == 0 ? "Yes" : "No");
 				oItem.Tag = oLeaveTypeX;
 				oItem.Checked = (typeMask & oLeaveTypeX.TypeID) != 0;
 
@@ -534,7 +534,7 @@ namespace PrivaFen
 		{
 			// The second argument is true only when the HolidaysUseShiftHours global flag is
 			// clear.
-			get { return NullableDate.ConvertHoursToSeconds(nudHoursPerDay.Value, (m_oGlobal.Flags & (Global.GlobalFlagEnum.HolidaysUseShiftHours)) == 0); }
+			get { return NullableDate.ConvertHoursToSeconds(nudHoursPerDay.Value, (m_oGlobal.Flags & (CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)) == 0); }
 		}
 
 		private decimal Hours
@@ -544,7 +544,7 @@ namespace PrivaFen
 
 		private int Seconds
 		{
-			get { return NullableDate.ConvertHoursToSeconds(nudHoursBlock.Value, (m_oGlobal.Flags & (Global.GlobalFlagEnum.HolidaysUseShiftHours)) == 0); }
+			get { return NullableDate.ConvertHoursToSeconds(nudHoursBlock.Value, (m_oGlobal.Flags & (CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)) == 0); }
 		}
 
 		/// <summary>

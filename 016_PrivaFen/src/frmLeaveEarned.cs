@@ -58,7 +58,7 @@ namespace PrivaFen
 				// If an employee ID is passed then check whether we have permissions to set this employee's leave
 				if (employeeID.IsNull == false)
 				{
-					WriteCreateDeleteEnum	permissions = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeWCDEnum.LEAVEAdjustment_WCD, employeeID.ID);
+					WriteCreateDeleteEnum	permissions = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeWCDEnum.EmployeeLeaveDetailApproved, employeeID.ID);
 					// New entries need Create rights on this employee. ShowDialogForUpdate asks
 					// for Write instead.
 					employeeWritable				 = (permissions & WriteCreateDeleteEnum.Create) != 0 ? true : false;
@@ -119,7 +119,7 @@ namespace PrivaFen
 				if (row == null)
 					throw new FriendlyException("The leave adjustment could not be found. Try clicking REFRESH to refresh the list of leave.");
 				ctlEmployeeID.Requery(NullableInt.Int(row.EmployeeID), SelectPersonOptionEnum.NoDepartment);
-				WriteCreateDeleteEnum	permissions	 = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeWCDEnum.LEAVEAdjustment_WCD, row.EmployeeID);
+				WriteCreateDeleteEnum	permissions	 = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeWCDEnum.EmployeeLeaveDetailApproved, row.EmployeeID);
 				employeeWritable	 = (permissions & WriteCreateDeleteEnum.Write) != 0 ? true : false;
 				if (!employeeWritable)
 					name =  People.GetFullNameFromPersonID(cn, row.EmployeeID);

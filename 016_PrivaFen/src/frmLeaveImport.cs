@@ -180,20 +180,20 @@ namespace PrivaFen
                 nudOld.Value = settings.CreateNewLOAIfOlderThanDays;
                 if (settings.ImportOption == LeaveImportOptionEnum.EarnedAdjustment)
                     radEarnedAdjustments.Checked = true;
-                else if (settings.ImportOption == LeaveImportOptionEnum.UsedLeaveOfAbesence)
+                else if (settings.ImportOption == LeaveImportOptionEnum.LOA)
                     radUsedLOA.Checked = true;
                 switch (settings.Content)
                 {
-                    case LeaveImportContentEnum.UsedYearToDate:
+                    case LeaveImportContentEnum.YearToDate:
                         radImportYTD.Checked = true;
                         break;
-                    case LeaveImportContentEnum.UsedRolling12Months:
+                    case LeaveImportContentEnum.Rolling12Months:
                         radImportRolling.Checked = true;
                         break;
-                    case LeaveImportContentEnum.UnusedAccrued:
+                    case LeaveImportContentEnum.TotalUnused:
                         radImportUnused.Checked = true;
                         break;
-                    case LeaveImportContentEnum.EarnedAccrued:
+                    case LeaveImportContentEnum.Earned:
                         radImportEarned.Checked = true;
                         break;
                     default:
@@ -534,7 +534,7 @@ namespace PrivaFen
 
             settings.ColumnEmployee = cboCol1.SelectedIndex;
             if (radUsedLOA.Checked)
-                settings.ImportOption = LeaveImportOptionEnum.UsedLeaveOfAbesence;
+                settings.ImportOption = LeaveImportOptionEnum.LOA;
             else
                 settings.ImportOption = LeaveImportOptionEnum.EarnedAdjustment;
             if (radHoursMany.Checked)
@@ -581,15 +581,15 @@ namespace PrivaFen
             else if (radNoteNo2.Checked)
                 settings.Note = txtNote.Text;
             if (radImportUsed.Checked)
-                settings.Content = LeaveImportContentEnum.Used;
+                settings.Content = LeaveImportContentEnum.Individual;
             else if (radImportEarned.Checked)
-                settings.Content = LeaveImportContentEnum.EarnedAccrued;
+                settings.Content = LeaveImportContentEnum.Earned;
             else if (radImportYTD.Checked)
-                settings.Content = LeaveImportContentEnum.UsedYearToDate;
+                settings.Content = LeaveImportContentEnum.YearToDate;
             else if (radImportUnused.Checked)
-                settings.Content = LeaveImportContentEnum.UnusedAccrued;
+                settings.Content = LeaveImportContentEnum.TotalUnused;
             else
-                settings.Content = LeaveImportContentEnum.UsedRolling12Months;
+                settings.Content = LeaveImportContentEnum.Rolling12Months;
             settings.CreateNewLOAIfOlderThanDays = Decimal.ToByte(nudOld.Value);
             if (pnlLOA.Enabled)
                 settings.AdvancedLeaveTypeMask = ctlAdvanced.GetMask();

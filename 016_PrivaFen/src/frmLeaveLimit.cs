@@ -93,7 +93,7 @@ namespace PrivaFen
         lim = new LeaveLimitSelect();
         lim.Description = "Unlimited";
         lim.MaxSeconds = new NullableInt();
-        lim.PeriodID = LeavePeriodEnum.Date;
+        lim.PeriodID = LeavePeriodEnum.Annually;
         lim.Day = 31;
         lim.Month = 12;
         lim.PlanID = planID;

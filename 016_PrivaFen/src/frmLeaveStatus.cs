@@ -124,20 +124,20 @@ namespace PrivaFen
 					if (authorizingEmployeeID.IsNull)
 					{
 						nCodeLocation = 14;
-						if (!oUserID.IsNull && m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee == LeaveApprovalEmployeeEnum.Logon)
+						if (!oUserID.IsNull && m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee == LeaveApprovalEmployeeEnum.CurrentUser)
 						{
 							nCodeLocation = 15;
 							oUserID.CopyTo(authorizingEmployeeID);
 						}
 						nCodeLocation = 16;
 						if (authorizingEmployeeID.IsNull || 
-							(!oManagerID.IsNull && m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee == LeaveApprovalEmployeeEnum.ManagerOfSelected))
+							(!oManagerID.IsNull && m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee == LeaveApprovalEmployeeEnum.Manager))
 						{
 							nCodeLocation = 19;
 							oManagerID.CopyTo(authorizingEmployeeID);
 						}
 						nCodeLocation = 18;
-						if (m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee == LeaveApprovalEmployeeEnum.PersonIndicated)
+						if (m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee == LeaveApprovalEmployeeEnum.HRContact)
 						{
 							nCodeLocation = 19;
 							m_oGlobal.UserSettings.DefaultLeaveApprovalEmployeeID.CopyTo(authorizingEmployeeID);
@@ -195,13 +195,13 @@ namespace PrivaFen
 						// manager or the current user, so later requests for other employees
 						// follow that rule.
 						if (oManagerID.Equals(oNewID))
-							m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee = LeaveApprovalEmployeeEnum.ManagerOfSelected;
+							m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee = LeaveApprovalEmployeeEnum.Manager;
 						else if (oUserID.Equals(oNewID))
-							m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee = LeaveApprovalEmployeeEnum.Logon;
+							m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee = LeaveApprovalEmployeeEnum.CurrentUser;
 						else
 						{
 							nCodeLocation = 37;
-							m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee = LeaveApprovalEmployeeEnum.PersonIndicated;
+							m_oGlobal.UserSettings.DefaultLeaveApprovalEmployee = LeaveApprovalEmployeeEnum.HRContact;
 							nCodeLocation = 38;
 							m_oGlobal.UserSettings.DefaultLeaveApprovalEmployeeID = oNewID;
 						}

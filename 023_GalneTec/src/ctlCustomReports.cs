@@ -341,11 +341,11 @@ namespace GalneTec
 			bool bEdit = IsExistingReportSelected();
 			if (bEdit)
 			{
-				btnEdit.Enabled = ((m_iPermission & Permission.Write) != 0);
+				btnEdit.Enabled = ((m_iPermission & ReadWriteCreateDeleteEnum.Write) != 0);
 			}
 			else if (! this.IsEmpty)
 			{
-				btnEdit.Enabled = ((m_iPermission & Permission.Create) != 0);
+				btnEdit.Enabled = ((m_iPermission & ReadWriteCreateDeleteEnum.Create) != 0);
 			}
 
 			if (bEdit)
@@ -353,8 +353,8 @@ namespace GalneTec
 				bEdit = ! IsDefaultSelected();
 			}
 
-			btnAdd.Enabled = bEdit && ((m_iPermission & Permission.Write) != 0);
-			btnDelete.Enabled = bEdit && ((m_iPermission & Permission.Delete) != 0);
+			btnAdd.Enabled = bEdit && ((m_iPermission & ReadWriteCreateDeleteEnum.Write) != 0);
+			btnDelete.Enabled = bEdit && ((m_iPermission & ReadWriteCreateDeleteEnum.Delete) != 0);
 		}
 
 		/// <summary>
@@ -366,11 +366,11 @@ namespace GalneTec
 			bool bEdit = IsExistingReportSelected();
 			if (bEdit)
 			{
-				mnuEdit.Enabled = ((m_iPermission & Permission.Write) != 0);
+				mnuEdit.Enabled = ((m_iPermission & ReadWriteCreateDeleteEnum.Write) != 0);
 			}
 			else if (! this.IsEmpty)
 			{
-				mnuEdit.Enabled = ((m_iPermission & Permission.Create) != 0);
+				mnuEdit.Enabled = ((m_iPermission & ReadWriteCreateDeleteEnum.Create) != 0);
 			}
 
 			if (bEdit)
@@ -378,8 +378,8 @@ namespace GalneTec
 				bEdit = ! IsDefaultSelected();
 			}
 
-			mnuAdd.Visible = bEdit && ((m_iPermission & Permission.Write) != 0);
-			mnuDelete.Visible = bEdit && ((m_iPermission & Permission.Delete) != 0);
+			mnuAdd.Visible = bEdit && ((m_iPermission & ReadWriteCreateDeleteEnum.Write) != 0);
+			mnuDelete.Visible = bEdit && ((m_iPermission & ReadWriteCreateDeleteEnum.Delete) != 0);
 		}
 		#endregion
 

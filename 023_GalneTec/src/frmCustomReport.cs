@@ -71,7 +71,7 @@ namespace GalneTec
 				// permission check here rather than dialog load
 				oPermission = Permissions.
 					GetPermissionOnObjectForCurrentUser(oConnection, 
-					PermissionObjectWCDEnum.CustomReports);
+					PermissionObjectWCDEnum.ReportsCustom);
 			}
 			// Permission is checked before any form state is set. On denial the form is never
 			// shown and m_oGlobal stays unset.
@@ -154,7 +154,7 @@ namespace GalneTec
 					customFields = CustomFields.List(oConnection);
 				}
 				oPermission = Permissions.GetPermissionOnObjectForCurrentUser(oConnection, 
-					PermissionObjectWCDEnum.CustomReports);
+					PermissionObjectWCDEnum.ReportsCustom);
 			}
 			// Checked only after the connection is closed. By then cbLoad may already be filled.
 			if (m_oReport == null)

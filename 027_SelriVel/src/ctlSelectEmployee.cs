@@ -176,7 +176,7 @@ namespace SelriVel
 			ListItem[] al = List(openConnection, personID);
 			// With no ID passed, the current choice is kept across the reload. It is read before
 			// Clear wipes it.
-			NullableID thePersonID = personID.IsNull ? this.SelectedID : personID;
+			NullableID thePersonID = personID.IsNull ? (NullableID)this.SelectedID : personID;
 			bool bFound = false;
 			
 			this.Clear();

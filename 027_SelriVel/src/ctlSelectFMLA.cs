@@ -81,7 +81,7 @@ namespace SelriVel
 			// when the employee changes.
 			ListItem[] al = FMLAs.ListAsListItem(openConnection, m_employeeID);
 			// With no ID passed, the current choice survives the reload. It is read before Clear.
-			NullableID theFMLAID = FMLAID.IsNull ? this.SelectedID : FMLAID;
+			NullableID theFMLAID = FMLAID.IsNull ? (NullableID)this.SelectedID : FMLAID;
 			bool bFound = false;
 			
 			this.Clear();

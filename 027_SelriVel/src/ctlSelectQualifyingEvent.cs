@@ -77,7 +77,7 @@ namespace SelriVel
 			IListItem[] al = QualifyingEvents.List(openConnection);
 			// With no ID passed, the current choice is kept across the reload. It is read before
 			// Clear.
-			NullableID theEventID = eventID.IsNull ? this.SelectedID : eventID;
+			NullableID theEventID = eventID.IsNull ? (NullableID)this.SelectedID : eventID;
 			bool bFound = false;
 			
 			this.Clear();
