@@ -129,6 +129,7 @@ namespace WellaRia
     [Flags()]
     public enum EmployeeProfileReportSectionEnum : long
     {
+        None = 0L,
         WorkInfo = 0x01L,
         HomeInfo = 0x02L,
         PersonalInfoAndImmigration = 0x04L,
@@ -372,7 +373,7 @@ namespace WellaRia
 
     public enum FilterCriteriaEmployeeDescriptionOptionEnum
 	{
-		NameFirst = 0,
+		None = 0,
 		ReturnAllAsBlank = 1,
 		PrependSemiColon
     }
@@ -1138,6 +1139,7 @@ namespace WellaRia
     [Flags()]
 	public enum PeriodOptionEnum
 	{
+		Empty = 0,
 		Today = 0x01,
 		Tomorrow = 0x02,
 		Yesterday = 0x04,
@@ -1343,7 +1345,8 @@ namespace WellaRia
 	    CreditTypes,
 	    EquipmentTypes,
 	    RTWItems,
-        VisaStatus
+        VisaStatus,
+        ProjectClasses = 68
     }
     /// <summary>
     /// Roles are bits, so one person can hold several; combine them, as ICustomField.RoleMask does.

@@ -285,6 +285,7 @@ namespace WellaRia {
   public enum UserFieldEnum {
     Division = 1,
     EEO4Fn = 2,
+    Company = 4,
   }
   [System.FlagsAttribute()]
   public enum ValidateLunchEnum {

@@ -4,7 +4,6 @@ using WelleFen;
 using PrisaTia;
 using WellaRia;
 using QuaroTo;
-using ZenlaBex;
 
 namespace ApexCourseCtls
 {

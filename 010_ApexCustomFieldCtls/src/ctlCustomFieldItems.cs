@@ -32,7 +32,7 @@ namespace ApexCustomFieldCtls
 		{
 			WriteCreateDeleteEnum iPermission;
 			using (SqlConnection openConnection = global.OpenConnection())
-				iPermission = Permissions.GetPermissionOnObjectForCurrentUser (openConnection, PermissionObjectWCDEnum.CustomFieldItems);
+				iPermission = Permissions.GetPermissionOnObjectForCurrentUser (openConnection, PermissionObjectWCDEnum.CustomFields);
 			SetPermission (iPermission);
 
 			// In insert mode the list starts empty because Clear returns no items, while new rows
@@ -53,7 +53,7 @@ namespace ApexCustomFieldCtls
 
 			WriteCreateDeleteEnum iPermission;
 			using (SqlConnection openConnection = global.OpenConnection())
-				iPermission = Permissions.GetPermissionOnObjectForCurrentUser (openConnection, PermissionObjectWCDEnum.CustomFieldItems);
+				iPermission = Permissions.GetPermissionOnObjectForCurrentUser (openConnection, PermissionObjectWCDEnum.CustomFields);
 			SetPermission (iPermission);
 
 			Init(global.ConnectionString, "", 

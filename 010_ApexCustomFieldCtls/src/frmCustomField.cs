@@ -219,7 +219,7 @@ namespace ApexCustomFieldCtls
 			}
 			field.Field				= txtField.Text;
 			field.Attributes		= attributes;
-			field.RoleMask			= PersonRoleEnum.Everybody;
+			field.RoleMask			= PersonRoleEnum.All;
 			field.TypeID			= m_iTypeID;
 
 			using (SqlConnection cn = m_oGlobal.OpenConnection())

@@ -174,7 +174,7 @@ namespace ObveMex
 
 		private void RequeryCombo(SqlConnection openConnection)
 		{
-			LedgerAccountTypeEnum eAccountType = LedgerAccountTypeEnum.Liabilities;
+			LedgerAccountTypeEnum eAccountType = LedgerAccountTypeEnum.Liability;
 			LedgerAccountX[] aoLedgerAccounts = LedgerAccounts.List(openConnection, eAccountType);
 			// The account combo is the first column style, since ItemID has a column but no style.
 			DataGridComboColumnStyle oComboStyle = (DataGridComboColumnStyle)ColumnStyles[0];

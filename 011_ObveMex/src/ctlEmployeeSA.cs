@@ -415,13 +415,13 @@ namespace ObveMex
 		{
 			if (field == UserFieldEnum.Division && m_oDivisionStyle != null)
 			{
-				if ((reason & RequeryUserFieldReasonEnum.CaptionChanged) != 0)
+				if ((reason & RequeryUserFieldReasonEnum.LabelChanged) != 0)
 				{
 					m_oDivisionStyle.HeaderText = m_oGlobal.CompanySettings.DivisionLabel;
 					Refresh();
 				}
 
-				if ((reason & RequeryUserFieldReasonEnum.ListChanged) != 0)
+				if ((reason & RequeryUserFieldReasonEnum.ItemsChanged) != 0)
 				{
 					RequeryDivisions();
 				}

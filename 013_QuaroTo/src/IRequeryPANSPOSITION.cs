@@ -30,7 +30,8 @@ namespace QuaroTo
 		PositionStatusChanged = 2,
         EmploymentStatusChanged = 4,
 		EmployeePositionChanged = 8,
-		FLSAStatusChanged = 16
+		FLSAStatusChanged = 16,
+		PayGrade = 32
 	}
 
 	public interface IRequeryPay

@@ -43,7 +43,7 @@ namespace ApexHolidayCtls
 			try
 			{
 				// One permission on holiday plans governs both grids.
-				enPermission = Permissions.GetPermissionOnObjectForCurrentUser(conn, PermissionObjectWCDEnum.HolidayPlans);
+				enPermission = Permissions.GetPermissionOnObjectForCurrentUser(conn, PermissionObjectWCDEnum.Holidays);
 				ctlCustomHolidays1.SetPermission(enPermission);
 				ctlAnnualHolidays1.SetPermission(enPermission);
 

@@ -88,7 +88,7 @@ namespace ApexOrgCtls
 			m_oGlobal = global;		
 			EncounteredErrorDuringSave = false;
 
-			m_oLeaveKeeperIDColumnStyle.Init(global, SelectPersonOptionEnum.Active);
+			m_oLeaveKeeperIDColumnStyle.Init(global, SelectPersonOptionEnum.Employees);
 
 			// get current users's permissions
 			WriteCreateDeleteEnum permission;
@@ -98,7 +98,7 @@ namespace ApexOrgCtls
 				permission = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.Departments);
 			}
 
-			m_oLeaveKeeperIDColumnStyle.Init(global, SelectPersonOptionEnum.Active);
+			m_oLeaveKeeperIDColumnStyle.Init(global, SelectPersonOptionEnum.Employees);
 			base.SetPermission(permission);
 
 			// fill in the data into the grid

@@ -90,7 +90,7 @@ namespace ApexOrgCtls
 			EncounteredErrorDuringSave = false;
 
 			// the Leave Keeper styles for the data grid
-			m_oLeaveKeeperIDColumnStyle.Init(global, SelectPersonOptionEnum.Active);
+			m_oLeaveKeeperIDColumnStyle.Init(global, SelectPersonOptionEnum.Employees);
 
 			// get current users's permissions
 			WriteCreateDeleteEnum permission;
@@ -100,7 +100,7 @@ namespace ApexOrgCtls
 				permission = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectWCDEnum.Divisions);
 			}
 
-			m_oLeaveKeeperIDColumnStyle.Init(global, SelectPersonOptionEnum.Active);
+			m_oLeaveKeeperIDColumnStyle.Init(global, SelectPersonOptionEnum.Employees);
 			base.SetPermission(permission);
 
 			// fill in the data into the grid

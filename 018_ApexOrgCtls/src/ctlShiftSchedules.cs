@@ -103,10 +103,10 @@ namespace ApexOrgCtls
             using (SqlConnection conn = m_oGlobal.OpenConnection())
             {
                 perm = Permissions.GetPermissionOnObjectForCurrentUser(conn,
-                    PermissionObjectWCDEnum.ShiftsPublic);
+                    PermissionObjectWCDEnum.Shifts);
             }
 
-            // Edit rights come from the user's permission on public shifts, but rows can never be
+            // Edit rights come from the user's permission on shifts, but rows can never be
             // added, deleted or sorted, so the grid always holds one row per day in order.
             SetPermission(perm);
             AllowDelete = false;

@@ -134,7 +134,7 @@ namespace ApexOrgCtls
 			WriteCreateDeleteEnum permission;
 			using (SqlConnection connection = global.OpenConnection())
 			{
-				permission = Permissions.GetPermissionOnObjectForCurrentUser(connection, WellaRia.PermissionObjectWCDEnum.ShiftsSettingWCD);
+				permission = Permissions.GetPermissionOnObjectForCurrentUser(connection, WellaRia.PermissionObjectWCDEnum.Shifts);
 			}
 			SetPermission(permission);
 			

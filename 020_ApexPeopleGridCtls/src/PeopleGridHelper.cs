@@ -201,7 +201,7 @@ namespace ApexPeopleGridCtls
         }
         private void OpenEmploymentTabForPerson(int personID)
         {
-            this.fnOpenPersonGotoTab(personID, PersonTabEnum.Employment);
+            this.fnOpenPersonGotoTab(personID, PersonTabEnum.Compensation);
         }
         private void OpenOtherTabForPerson(int personID)
         {

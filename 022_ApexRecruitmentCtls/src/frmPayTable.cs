@@ -63,6 +63,7 @@ namespace ApexRecruitmentCtls
 			ctlPayGrades1.AcceptChanges();
 			ctlPaySteps1.AcceptChanges();
 			m_oGlobal.Syncs.PaySync.Requery(QuaroTo.RequeryPayReasonEnum.TableChanged | QuaroTo.RequeryPayReasonEnum.GradeChanged | QuaroTo.RequeryPayReasonEnum.StepChanged);
+			m_oGlobal.Syncs.PositionsSync2.Requery(QuaroTo.RequeryPositionReasonEnum.PayGrade);
 			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}

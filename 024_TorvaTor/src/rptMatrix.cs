@@ -201,6 +201,14 @@ namespace TorvaTor
 			MyLayout(view, title, subtitle, LayoutColumnCollectionFlagEnum.AllowResizeOfReport, (LayoutMatrixDelegate)null, null, null, 0.0f);
 			base.Run();
 		}
+		public void Run(DataView view, string title, string subtitle, LayoutColumnCollectionFlagEnum options, LayoutMatrixDelegate fnMatrixLayout)
+		{
+			Run(view, title, subtitle, options, fnMatrixLayout, 0f);
+		}
+		public void Run(DataView view, string title, string subtitle, LayoutColumnCollectionFlagEnum options, ReportColumnCollection reportColumns, ReportColumnSelections selections)
+		{
+			Run(view, title, subtitle, options, reportColumns, selections, 0f);
+		}
 		public void Run(DataView view, string title, string subtitle, LayoutColumnCollectionFlagEnum options, LayoutMatrixDelegate fnMatrixLayout, float leftMargin)
 		{
 			MyLayout(view, title, subtitle, options, fnMatrixLayout, null, null, leftMargin);	

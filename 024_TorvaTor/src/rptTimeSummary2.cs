@@ -195,7 +195,7 @@ namespace TorvaTor {
 					if ( (optionMask & TimecardSummaryFlagEnum.EmployeeNumber) == TimecardSummaryFlagEnum.EmployeeNumber ) {
 						oColumn = oTable.Columns["Employee Number"];
 						currentMethod="3";
-						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel);
+						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.None);
 					}
 					if ( (optionMask & TimecardSummaryFlagEnum.SSN) == TimecardSummaryFlagEnum.SSN ) {
 						oColumn = oTable.Columns["SSN"];
@@ -216,55 +216,55 @@ namespace TorvaTor {
 					}
 					foreach(DataColumn column in timeColumns) {
 						currentMethod="6";
-						oLayoutInfo.Add(column, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
+						oLayoutInfo.Add(column, LayoutColumnFlagEnum.TotalInReportFooter);
 					}
 					IEnumerator it;
 					if ( usedLeaveColumns != null && ((optionMask & TimecardSummaryFlagEnum.UsedLeave) == TimecardSummaryFlagEnum.UsedLeave) ) {
 						currentMethod="7";
 						it = usedLeaveColumns.GetEnumerator();
 						while(it.MoveNext()) {
-							oLayoutInfo.Add((DataColumn)it.Current, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
+							oLayoutInfo.Add((DataColumn)it.Current, LayoutColumnFlagEnum.TotalInReportFooter);
 						}
 					}
 					if ( earnedLeaveColumns != null && ((optionMask & TimecardSummaryFlagEnum.EarnedLeave) == TimecardSummaryFlagEnum.EarnedLeave) ) {
 						currentMethod="8";
 						it = earnedLeaveColumns.GetEnumerator();
 						while(it.MoveNext()) {
-							oLayoutInfo.Add((DataColumn)it.Current, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter );
+							oLayoutInfo.Add((DataColumn)it.Current, LayoutColumnFlagEnum.TotalInReportFooter );
 						}
 					}
 					oColumn = oTable.Columns["Mileage"];
 					// Mileage is shown whenever the table has it, with no option flag.
-					if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
+					if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.TotalInReportFooter);
 					if ( (optionMask & TimecardSummaryFlagEnum.Paid) == TimecardSummaryFlagEnum.Paid ) {
 						oColumn = oTable.Columns["Total Unpaid Hrs"];
 						currentMethod="9";
-						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
+						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.TotalInReportFooter);
 						oColumn = oTable.Columns["Total Paid Hrs"];
 						currentMethod="H";
-						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
+						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.TotalInReportFooter);
 					}
 					if ( (optionMask & TimecardSummaryFlagEnum.TotalTime) == TimecardSummaryFlagEnum.TotalTime) {
 						oColumn = oTable.Columns["Time Worked Hrs"];
 						currentMethod = "G";
-						if (oColumn != null) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
+						if (oColumn != null) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.TotalInReportFooter);
 					}
 					if ( (optionMask & TimecardSummaryFlagEnum.Total) == TimecardSummaryFlagEnum.Total ) {
 						oColumn = oTable.Columns["Total Hrs"];
 						currentMethod="E";
-						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter);
+						if ( oColumn != null ) oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.TotalInReportFooter);
 					}
 					if ( ((optionMask & TimecardSummaryFlagEnum.Salaried) == TimecardSummaryFlagEnum.Salaried) && oTable.Columns.Contains("Salaried") ) {
 						oColumn = oTable.Columns["Salaried"];
 						currentMethod="C";
-						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel );
+						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.None );
 					}
 					// The pay calculation bits are tested as nonzero rather than equal, so any of them turns on
 					// the Total Pay column.
 					if ( (optionMask & (TimecardSummaryFlagEnum.TotalPayCalcAll | TimecardSummaryFlagEnum.TotalPayCalcHourly | TimecardSummaryFlagEnum.TotalPayCalcNone)) != 0 ) {
 						oColumn = oTable.Columns["Total Pay"];
 						currentMethod="A";
-						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.WordWrapLabel | LayoutColumnFlagEnum.TotalInReportFooter );
+						oLayoutInfo.Add(oColumn, LayoutColumnFlagEnum.TotalInReportFooter );
 					}
 					// Columns appear left to right in the order added above.
 					oLayoutInfo.LayoutColumns(oTable,layoutMask,0f);

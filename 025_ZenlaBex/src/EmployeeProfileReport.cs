@@ -95,20 +95,20 @@ namespace ZenlaBex
             {
                 // Custom field definitions are loaded only when Custom1 is set. ReportStart
                 // iterates m_oCFields under the same test, so both checks must stay in step.
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Custom1) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.CustomFields) > 0)
                 {
                     m_oCFields = CustomFields.List(oCon);
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.WorkInfo) != EmployeeProfileReportSectionEnum.None
                     || (m_iSectionMask & EmployeeProfileReportSectionEnum.HomeInfo) != EmployeeProfileReportSectionEnum.None
-                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.PersonalInfo) != EmployeeProfileReportSectionEnum.None
+                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.PersonalInfoAndImmigration) != EmployeeProfileReportSectionEnum.None
                     || (m_iSectionMask & EmployeeProfileReportSectionEnum.OrganizationalInfo) != EmployeeProfileReportSectionEnum.None
                     || (m_iSectionMask & EmployeeProfileReportSectionEnum.SecurityInfo) != EmployeeProfileReportSectionEnum.None
-                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.EmploymentInfo) != EmployeeProfileReportSectionEnum.None
-                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.CompensationInfo) != EmployeeProfileReportSectionEnum.None
-                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.TerminationInfo) != EmployeeProfileReportSectionEnum.None
-                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.ScheduledReviews) != EmployeeProfileReportSectionEnum.None
-                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.Custom1) != EmployeeProfileReportSectionEnum.None
+                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.Employment) != EmployeeProfileReportSectionEnum.None
+                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.CompensationAndPayroll) != EmployeeProfileReportSectionEnum.None
+                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.Termination) != EmployeeProfileReportSectionEnum.None
+                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.ScheduleReviews) != EmployeeProfileReportSectionEnum.None
+                    || (m_iSectionMask & EmployeeProfileReportSectionEnum.CustomFields) != EmployeeProfileReportSectionEnum.None
                     )
                 {
                     IDataReader oReader = People.SelectAsReader(oCon, m_iPersonID);
@@ -157,7 +157,7 @@ namespace ZenlaBex
                     bIsContentCheckFailed = true;
                 }
 
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Education) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.EducationHistory) > 0)
                 {
                     IDataReader oEduReader = PersonXEducations.ListAsDataReader(oCon, m_iPersonID);
                     try
@@ -181,7 +181,7 @@ namespace ZenlaBex
                     m_oContinuingEducationTable = PersonXEducationContinuings.ListAsTable(oCon, m_iPersonID, false, m_oStartDate, m_oStopDate, out bNoReview);
                     bIsContentCheckFailed = bIsContentCheckFailed || m_oContinuingEducationTable.Rows.Count > 0;
                 }
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Certification) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Certifications) > 0)
                 {
                     IDataReader oReader = PersonXCertifications.ListAsDataReader(oCon, m_iPersonID);
                     try
@@ -197,7 +197,7 @@ namespace ZenlaBex
                     }
                     bIsContentCheckFailed = bIsContentCheckFailed || m_oCertificationsTable.Rows.Count > 0;
                 }
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.License) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Licenses) > 0)
                 {
                     IDataReader oReader = PersonXLicenses.ListAsDataReader(oCon, m_iPersonID);
                     try
@@ -229,7 +229,7 @@ namespace ZenlaBex
                     }
                     bIsContentCheckFailed = bIsContentCheckFailed || m_oTestResultsTable.Rows.Count > 0;
                 }
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Training) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.TrainingHistory) > 0)
                 {
                     IDataReader oReader = PersonXTrainings.ListAsDataReader(oCon, m_iPersonID);
                     try
@@ -245,7 +245,7 @@ namespace ZenlaBex
                     }
                     bIsContentCheckFailed = bIsContentCheckFailed || m_oTrainingTable.Rows.Count > 0;
                 }
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Union) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Unions) > 0)
                 {
                     IDataReader oReader = PersonXUnions.ListAsDataReader(oCon, m_iPersonID);
                     try
@@ -277,7 +277,7 @@ namespace ZenlaBex
                     }
                     bIsContentCheckFailed = bIsContentCheckFailed || m_oSkillsTable.Rows.Count > 0;
                 }
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Succession) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.SuccessionPlanning) > 0)
                 {
                     IDataReader oReader = EmployeeSuccessors.ListSuccessorsForEmployeeAsDataReader(oCon, m_iPersonID);
                     try
@@ -325,7 +325,7 @@ namespace ZenlaBex
                     }
                     bIsContentCheckFailed = bIsContentCheckFailed || m_oNewHireChecklistTable.Rows.Count > 0;
                 }
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Communications) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Notes) > 0)
                 {
                     IDataReader oReader = EmployeeCommunications.ListAsDataReader(oCon, m_iPersonID, m_oStartDate, m_oStopDate);
                     try
@@ -341,7 +341,7 @@ namespace ZenlaBex
                     }
                     bIsContentCheckFailed = bIsContentCheckFailed || m_oCommunicationTable.Rows.Count > 0;
                 }
-                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Reviews) > 0)
+                if ((m_iSectionMask & EmployeeProfileReportSectionEnum.PerformanceReviews) > 0)
                 {
                     IDataReader oReader = EmployeeReviews.ListAsDataReader(oCon, m_iPersonID, m_oStartDate, m_oStopDate);
                     try
@@ -431,7 +431,7 @@ namespace ZenlaBex
 						oColumns.AddRange(new String[] { "__Home Info", "Home Phone", "Home Fax", "Home E-mail", "Home Address"
 													   , "Home Address (cont.)", "Home City", "Home State", "Home Zip", "Home Country" });
 					}
-					if((m_iSectionMask & EmployeeProfileReportSectionEnum.PersonalInfo) != 0)
+					if((m_iSectionMask & EmployeeProfileReportSectionEnum.PersonalInfoAndImmigration) != 0)
 					{
 						oColumns.AddRange(new String[] { "__Personal Info", "Race", "SSN", "DOB"
 													   , "Driver License", "Driver License State", "Driver License Expires"
@@ -448,25 +448,25 @@ namespace ZenlaBex
 					{
 						oColumns.AddRange(new String[] { "__Security Info", "Account" });
 					}
-					if((m_iSectionMask & EmployeeProfileReportSectionEnum.EmploymentInfo) != 0)
+					if((m_iSectionMask & EmployeeProfileReportSectionEnum.Employment) != 0)
 					{
 						oColumns.AddRange(new String[] { "__Employment", "Employee Number", "DOH", "Seniority Begins", "Job Title", "Position Status", "Employment Status" });
 					}
-					if((m_iSectionMask & EmployeeProfileReportSectionEnum.CompensationInfo) != 0)
+					if((m_iSectionMask & EmployeeProfileReportSectionEnum.CompensationAndPayroll) != 0)
 					{
 						oColumns.AddRange(new String[] { "__Compensation and Payroll", "Annualized Pay", "Hourly Pay", "Salaried", "Filing Status"
 													   , "Direct Deposit Account Number", "FIT Exemptions" });
 					}
-					if((m_iSectionMask & EmployeeProfileReportSectionEnum.TerminationInfo) != 0)
+					if((m_iSectionMask & EmployeeProfileReportSectionEnum.Termination) != 0)
 					{
 						oColumns.AddRange(new String[] { "__Termination", "Terminated", "Reason for Termination", "Reason Code|Reason", "Rehire" });
 					}
-					if((m_iSectionMask & EmployeeProfileReportSectionEnum.ScheduledReviews) != 0)
+					if((m_iSectionMask & EmployeeProfileReportSectionEnum.ScheduleReviews) != 0)
 					{
 						oColumns.AddRange(new String[] { "__Scheduled Reviews", "Next Performance Review", "Last Performance Review" });
 					}
 
-					if((m_iSectionMask & EmployeeProfileReportSectionEnum.Custom1) != 0)
+					if((m_iSectionMask & EmployeeProfileReportSectionEnum.CustomFields) != 0)
 					{
 						oColumns.Add("__Other");
 						foreach (CustomFieldSelect oField in this.m_oCFields)

@@ -28,10 +28,10 @@ namespace ZenlaBex
 			engine.Add(columns["Date of Injury"]);
 			engine.Add(columns["Place of Injury"]);
 			engine.Add(columns["Description of Injury"]);
-			engine.Add(columns["OSHA Result"], LayoutColumnFlagEnum.Leading).Label.Text = "Result";
+			engine.Add(columns["OSHA Result"], LayoutColumnFlagEnum.None).Label.Text = "Result";
 			engine.Add(columns["Days Off Work"]);
 			engine.Add(columns["Days Modified Duty"]);
-			engine.Add(columns["OSHA Type"], LayoutColumnFlagEnum.Leading).Label.Text = "Type";
+			engine.Add(columns["OSHA Type"], LayoutColumnFlagEnum.None).Label.Text = "Type";
 		}
 
 		public static bool RunOSHA300Report(Global global, Form mdiParent)
@@ -59,7 +59,7 @@ namespace ZenlaBex
 			string sCaption = "OSHA 300", sLabel = "";
 
 			var rpt = new rptMatrix();
-			rpt.Run(table.DefaultView, sCaption, sLabel, LayoutColumnCollectionFlagEnum.XL, MyLayoutOSHA300, 0);
+			rpt.Run(table.DefaultView, sCaption, sLabel, LayoutColumnCollectionFlagEnum.AllowResizeOfReport, MyLayoutOSHA300, 0);
 
 			var o = new frmReportViewer();
 			o.Show(mdiParent, global, rpt);
@@ -94,7 +94,7 @@ namespace ZenlaBex
 				if (filter.Employees.Items.Length > 0)
 				{
 					label += filter.Employees.GetDescriptions(connection,
-						global.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.Verbose);
+						global.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 				}
 
 				if (!filter.TypeID.IsNull)
@@ -171,7 +171,7 @@ namespace ZenlaBex
 
 			var report = new rptMatrix();
 			report.Run(table.DefaultView, title, "",
-				LayoutColumnCollectionFlagEnum.Assets | LayoutColumnCollectionFlagEnum.Deductions, reportColumns,
+				LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals | LayoutColumnCollectionFlagEnum.PadColumnsToFitPage, reportColumns,
 				selections, 0);
 			var form = new frmReportViewer();
 			var mdiParent = WindowUtilities.GetMDIParent(owner);
@@ -200,7 +200,7 @@ namespace ZenlaBex
 				//put the TDRPs in a datatable
 				using (var reader = EmployeeTDRPs.ListAsDataReader(connection, employeeID))
 				{
-					tableTDRPs = reader.ConvertDataReaderToDataTable();
+					tableTDRPs = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 				}
 
 				//get the cobra data.
@@ -254,7 +254,7 @@ namespace ZenlaBex
 				// are returned.
 				using (var reader = UsedLeaveItems.ListAsReader(connection, leaveID, DateTime.MinValue, DateTime.MaxValue, false))
 				{
-					tableItems = reader.ConvertDataReaderToDataTable();
+					tableItems = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 				}
 			}
 
@@ -273,7 +273,7 @@ namespace ZenlaBex
 			using (var connection = global.OpenConnection())
 			using (var reader = InvoiceDetails.ListAsReader(connection, batchID))
 			{
-				table = reader.ConvertDataReaderToDataTable();
+				table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 			}
 
 			// Zero rows is taken to mean the batch's invoice no longer exists.
@@ -370,7 +370,7 @@ namespace ZenlaBex
 					using (var connection = m_oGlobal.OpenConnection())
 					using (var reader = Statements.ListAsReader(connection, m_iBatchID, m_dtDueAsOf, m_oFilter))
 					{
-						table = reader.ConvertDataReaderToDataTable();
+						table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 					}
 
 					if (table.Rows.Count == 0)
@@ -410,7 +410,7 @@ namespace ZenlaBex
 
 				using (var reader = EmployeeTDRPs.ListForTDRPAsDataReader(connection, tdrpID, excludeInactive))
 				{
-					table = reader.ConvertDataReaderToDataTable();
+					table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 				}
 			}
 
@@ -528,7 +528,7 @@ namespace ZenlaBex
 
 			using (var connection = global.OpenConnection())
 			using (var reader = EmployeeCompensations.GroupByDepartmentAsReader(connection, out pkDescrimination))
-				table = reader.ConvertDataReaderToDataTable();
+				table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 
 			// SqlClient fills output parameters only after the reader is closed. That is why this
 			// value is read after the using block and not inside it.
@@ -566,7 +566,7 @@ namespace ZenlaBex
 			using (var connection = global.OpenConnection())
 			using (var reader = COBRAs.ListTrackedAsDataReader(connection))
 			{
-				table = reader.ConvertDataReaderToDataTable();
+				table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 			}
 
 			if (table.Rows.Count == 0)
@@ -589,7 +589,7 @@ namespace ZenlaBex
 			using (var connection = global.OpenConnection())
 			using (var reader = PersonXCertifications.ListExpiredCertificationAsDataReader(connection))
 			{
-				table = reader.ConvertDataReaderToDataTable();
+				table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 			}
 
 			if (table.Rows.Count == 0)
@@ -648,7 +648,7 @@ namespace ZenlaBex
 			using (var connection = global.OpenConnection())
 			using (var reader = PersonXLicenses.ListExpiredLicenseAsDataReader(connection))
 			{
-				table = reader.ConvertDataReaderToDataTable();
+				table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 			}
 
 			if (table.Rows.Count == 0)
@@ -691,7 +691,7 @@ namespace ZenlaBex
 			}
 
 			var rpt = new rptMatrix();
-			rpt.Run(table.DefaultView, "Invoices", "", LayoutColumnCollectionFlagEnum.X, MyLayoutColumns, 0);
+			rpt.Run(table.DefaultView, "Invoices", "", LayoutColumnCollectionFlagEnum.SubtotalInGroupFooter, MyLayoutColumns, 0);
 
 			var form = new frmReportViewer();
 			form.Show(mdiParent, global, rpt);
@@ -699,14 +699,14 @@ namespace ZenlaBex
 
 		static void MyLayoutColumns(ReportColumns engine, DataColumnCollection columns)
 		{
-			engine.Add(columns["InvoiceID"], LayoutColumnFlagEnum.Leading);
-			engine.Add(columns["Status"], LayoutColumnFlagEnum.Leading);
-			engine.Add(columns["Employee"], LayoutColumnFlagEnum.Leading);
-			engine.Add(columns["Due"], LayoutColumnFlagEnum.Leading);
+			engine.Add(columns["InvoiceID"], LayoutColumnFlagEnum.None);
+			engine.Add(columns["Status"], LayoutColumnFlagEnum.None);
+			engine.Add(columns["Employee"], LayoutColumnFlagEnum.None);
+			engine.Add(columns["Due"], LayoutColumnFlagEnum.None);
 			// Total and Balance are marked GroupOnly, while every other column is Leading.
-			engine.Add(columns["Total"], LayoutColumnFlagEnum.GroupOnly);
-			engine.Add(columns["Balance"], LayoutColumnFlagEnum.GroupOnly);
-			engine.Add(columns["Payment Transactions"], LayoutColumnFlagEnum.Leading);
+			engine.Add(columns["Total"], LayoutColumnFlagEnum.SubtotalInGroupFooter);
+			engine.Add(columns["Balance"], LayoutColumnFlagEnum.SubtotalInGroupFooter);
+			engine.Add(columns["Payment Transactions"], LayoutColumnFlagEnum.None);
 		}
 
 		#endregion

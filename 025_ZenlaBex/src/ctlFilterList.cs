@@ -57,13 +57,13 @@ namespace ZenlaBex
 				// has a default if the user switches to it.
 				if (poe == PeriodOptionEnum.Empty)
 				{
-					ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.Year_Latest);
+					ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.ThisYear);
 					this.SelectedRadio = PeriodRadioEnum.All;
 				}
 				else
 				{
 					ctlPeriod.FillOptionsForLeave(m_oGlobal, poe);
-					this.SelectedRadio = PeriodRadioEnum.Standard;
+					this.SelectedRadio = PeriodRadioEnum.StandardRange;
 				}
 			}
 			else if (selectedPeriod is SelectedPeriodCustom)
@@ -73,22 +73,22 @@ namespace ZenlaBex
 				// custom selection of that span is shown as All.
 				if (spc.Start == DateTime.MinValue && spc.Stop == DateTime.MaxValue)
 				{
-					ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.Year_Latest);
+					ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.ThisYear);
 					SelectedRadio = PeriodRadioEnum.All;
 				}
 				else
 				{
-					ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.Year_Latest);
-					// Filling the options first and then setting the period keeps the Year_Latest
+					ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.ThisYear);
+					// Filling the options first and then setting the period keeps the ThisYear
 					// list loaded behind the custom dates.
 					ctlPeriod.SetPeriod(spc.Start, spc.Stop);
 
-					SelectedRadio = PeriodRadioEnum.OverrideDateRange;
+					SelectedRadio = PeriodRadioEnum.CustomPeriod;
 				}
 			}
 			else
 			{
-				ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.Year_Latest);
+				ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.ThisYear);
 				// Any other SelectedPeriod only carries its radio choice, so the payroll option
 				// comes back with today's date in the picker.
 				this.SelectedRadio = selectedPeriod.SelectedRadio;
@@ -111,11 +111,11 @@ namespace ZenlaBex
 				
 				switch (selectedRadio)
 				{
-					case PeriodRadioEnum.Standard:
+					case PeriodRadioEnum.StandardRange:
                         ret = new SelectedPeriodStandard(this.ctlPeriod.SelectedPeriod.Option);
                         break;
                     
-                    case PeriodRadioEnum.OverrideDateRange:
+                    case PeriodRadioEnum.CustomPeriod:
                         ret = new SelectedPeriodCustom(this.ctlRange.Start.Date, this.ctlRange.Stop.Date);
                         break;
 
@@ -147,7 +147,7 @@ namespace ZenlaBex
 				}
 				else if (radioDatePeriod.Checked)
 				{
-					ret = PeriodRadioEnum.Standard;
+					ret = PeriodRadioEnum.StandardRange;
 				}
 
                 else if (radDatePayroll.Checked)
@@ -157,7 +157,7 @@ namespace ZenlaBex
 
 				else
 				{
-					ret = PeriodRadioEnum.OverrideDateRange;
+					ret = PeriodRadioEnum.CustomPeriod;
 				}
 
 				return ret;
@@ -170,7 +170,7 @@ namespace ZenlaBex
 					radioDateAll.Checked = true;
 				}
 
-				else if (value == PeriodRadioEnum.Standard)
+				else if (value == PeriodRadioEnum.StandardRange)
 				{
 					radioDatePeriod.Checked = true;
 				}
@@ -182,7 +182,7 @@ namespace ZenlaBex
 
 				else
 				{
-					// OverrideDateRange and any other value check the standard-period radio.
+					// CustomPeriod and any other value check the standard-period radio.
 					radioDatePeriod.Checked = true;
 				}
 			}

@@ -197,7 +197,7 @@ namespace ZenlaBex
                     date,
                     batch,
                     out incomplete);
-                description = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.IncludeNullLabels);
+                description = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
             }
 
             // let the screen refresh

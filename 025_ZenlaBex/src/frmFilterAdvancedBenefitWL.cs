@@ -77,7 +77,7 @@ namespace ZenlaBex
                 using (SqlConnection cn = m_oGlobal.OpenConnection())
                 {
                     table = BenefitFilter.ListAsTable(cn, batch, out incomplete);
-                    description = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.IncludeNullLabels);
+                    description = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
                 }
 
                 // compose heading

@@ -67,7 +67,7 @@ namespace ZenlaBex
                 System.Int32 batch = m_oCriteria.Batch(cn);
 
                 // The description is taken on the same connection, right after the batch is built.
-                description = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.IncludeNullLabels);
+                description = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 
                 table = Certifications.ListEmployeesWithoutCertificationAsTable(
                     cn,
@@ -80,7 +80,7 @@ namespace ZenlaBex
 			if (table.Rows.Count > 0)
 			{
                 rptMatrix report = new rptMatrix();
-                report.Run(table.DefaultView, "Employees without " + certification, description, LayoutColumnCollectionFlagEnum.GenerateBorders, new LayoutMatrixDelegate(LayoutColumns));
+                report.Run(table.DefaultView, "Employees without " + certification, description, LayoutColumnCollectionFlagEnum.None, new LayoutMatrixDelegate(LayoutColumns));
 
                 // Resolved from this dialog itself rather than from Owner, and before Close.
                 Form owner = WindowUtilities.GetMDIParent((Control)this);
@@ -124,8 +124,8 @@ namespace ZenlaBex
 		/// </summary>
 		private void LayoutColumns(ReportColumns engine, DataColumnCollection columns)
 		{
-            engine.Add(columns["Employee"],         LayoutColumnFlagEnum.GenerateBorders);
-            engine.Add(columns["Certifications"],   LayoutColumnFlagEnum.GenerateBorders);
+            engine.Add(columns["Employee"],         LayoutColumnFlagEnum.None);
+            engine.Add(columns["Certifications"],   LayoutColumnFlagEnum.None);
 		}
 
 		/// <summary>

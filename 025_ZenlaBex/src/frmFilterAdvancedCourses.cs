@@ -215,9 +215,9 @@ namespace ZenlaBex
 				else
 					strPeopleDescription += this.ctlTrainings.SelectedText;
 
-				tList = tFilter.ListAsTable(conn, ref fAllReadable);
+				tList = tFilter.ListAsTable(conn, out fAllReadable);
 
-				strFiltersDescription = m_oCriteria.GetDescriptions(conn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.HyphenateSecondaryProject);
+				strFiltersDescription = m_oCriteria.GetDescriptions(conn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 			}
 
 			// Filter descriptions are joined to the completion text with ";", for example

@@ -120,7 +120,7 @@ namespace ZenlaBex
                 // The employee selection is resolved to a batch number on the same connection that
                 // the list query then uses. This keeps both steps inside one using block.
                 int Batch = m_oCriteria.Batch(cn);
-			    dt = EmergencyContacts.ListAsTable(cn, dt, Batch, ref bRestricted);
+			    dt = EmergencyContacts.ListAsTable(cn, dt, Batch, out bRestricted);
             }
             if (dt.Rows.Count == 0)
             {

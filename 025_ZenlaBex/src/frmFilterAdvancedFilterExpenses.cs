@@ -81,7 +81,7 @@ namespace ZenlaBex {
 				int batchID = m_oCriteria.Batch(conn);
 				// showAll is set by the summary to tell whether every employee entry could be
 				// read.
-				Expenses.SummarizeAsTable(conn, dt, batchID, ctlAccountID.SelectedID, start, stop, ref showAll);
+				Expenses.SummarizeAsTable(conn, dt, batchID, ctlAccountID.SelectedID, start, stop, out showAll);
 				if (!ctlAccountID.SelectedID.IsNull) {
 					if (title2.Length > 0) {
 						title2 += "; ";

@@ -51,7 +51,7 @@ namespace ZenlaBex
 
                 // The checkbox defaults to checked, so employees with the language as a secondary
                 // language are included unless the user clears it.
-                dt = PeopleExtended.ListWhoSpeakAsTable(cn, Batch, langID, this.chkSecondary.Checked, ref bRestricted);
+                dt = PeopleExtended.ListWhoSpeakAsTable(cn, Batch, langID, this.chkSecondary.Checked, out bRestricted);
             }
             // Pumps pending window messages after the query and before any message box or viewer
             // appears.

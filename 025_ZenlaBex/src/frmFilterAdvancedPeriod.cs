@@ -24,6 +24,10 @@ namespace ZenlaBex {
 			base.ShowDialog(owner, global, criteria);
 		}
 
+		protected SelectedPeriod SelectedPeriod {
+			get { return ctlPeriod.SelectedPeriod; }
+		}
+
 		protected void GetPeriod(out DateTime start, out DateTime stop) {
 			ctlPeriod.GetPeriod(out start, out stop);
 		}

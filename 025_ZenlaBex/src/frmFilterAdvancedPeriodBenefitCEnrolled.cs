@@ -142,7 +142,7 @@ namespace ZenlaBex
 				dt = BenefitFilter.ListAsTable(cn, batchIDEnrolled, out readPermissionOnAll);
 
 				criteriaDescription = filterce.GetDescriptions(cn,
-					m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.Report);
+					m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 			}
 
 			string period = ctlPeriod.GetPeriodText(true);

@@ -245,7 +245,7 @@ namespace ZenlaBex
 				oReportTable = WellaRia.BenefitFilter.ListAsTable( oConnection, eResultFlags, out bMorePermission );
 				// The description is built from oCriteria, so the report header lists the
 				// exclusions too.
-				sDescription = oCriteria.GetDescriptions( oConnection, this.m_oGlobal.LabelHash, WellaRia.FilterCriteriaEmployeeDescriptionOptionEnum.ShowGroup );
+				sDescription = oCriteria.GetDescriptions( oConnection, this.m_oGlobal.LabelHash, WellaRia.FilterCriteriaEmployeeDescriptionOptionEnum.None );
 			}
 			string sPeriodText = this.ctlPeriod.GetPeriodText( true );
 			if( sPeriodText.Length > 0 ) {

@@ -78,7 +78,7 @@ namespace ZenlaBex
 			{
 				// Returns the batch id used by the later list call. Each match is counted into
 				// iFilters, which is checked for zero below.
-				nBatch = cFilter.Batch(cnTmp, ref iFilters);
+				nBatch = cFilter.Batch(cnTmp, out iFilters);
 
 				if (this.radEnrolledNo.Checked)
 				{
@@ -89,7 +89,7 @@ namespace ZenlaBex
 					cFilter.EnrolledStop = DateTime.MaxValue;
 					// Reuses nBatch so both passes land in the same batch; its count is added to
 					// the total.
-					cFilter.Batch(cnTmp, nBatch, ref iNotEnrolMode);
+					cFilter.Batch(cnTmp, nBatch, out iNotEnrolMode);
 					iFilters += iNotEnrolMode;
 				}
 			}
@@ -125,9 +125,9 @@ namespace ZenlaBex
 			using (SqlConnection cnTmp = m_oGlobal.OpenConnection())
 			{
 				// bReadDenied is passed by ref and may be set here; it drives the warning below.
-				dtTable = BenefitFilter.ListAsTable(cnTmp, nBatch, ref bReadDenied);
+				dtTable = BenefitFilter.ListAsTable(cnTmp, nBatch, out bReadDenied);
 				strCriteria = m_oCriteria.GetDescriptions(cnTmp, m_oGlobal.LabelHash
-					,FilterCriteriaEmployeeDescriptionOptionEnum.OrgLevelEmployees);
+					,FilterCriteriaEmployeeDescriptionOptionEnum.None);
 			}
 			string strPeriod = ctlPeriod.GetPeriodText(true);
 			if (strPeriod.Length>0)

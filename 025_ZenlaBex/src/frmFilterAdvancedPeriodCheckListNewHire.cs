@@ -148,7 +148,7 @@ namespace ZenlaBex
 			{
 				int iBatch = m_oCriteria.Batch(cnTmp);
 				EmployeeChecklistNewHires.ListForReportV91(cnTmp, table, iBatch, NullableInt.Null,
-					settings.Completed, opens, closes, settings.SortBy, ref bReadDenied);
+					settings.Completed, opens, closes, settings.SortBy, out bReadDenied);
 			}
 
 			// bReadDenied tells missing permission apart from a genuinely empty result.
@@ -170,8 +170,8 @@ namespace ZenlaBex
 
 			rptMatrix report = new rptMatrix();
 			report.Run(table.DefaultView, strTitle, strCriteria
-				, LayoutColumnCollectionFlagEnum.ShowLevel0
-					| LayoutColumnCollectionFlagEnum.ShowLevel1
+				, LayoutColumnCollectionFlagEnum.SubtotalInGroupHeader
+					| LayoutColumnCollectionFlagEnum.SubtotalInGroupFooter
 				, null					// No options.
 				, 0
 				);

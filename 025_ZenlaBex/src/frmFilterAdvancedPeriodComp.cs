@@ -124,7 +124,7 @@ namespace ZenlaBex
 				int batch = m_oCriteria.Batch(cn);
 				int batchWhere = WellaRia.Batches.Prepare(cn, accountIDs);
 				WellaRia.EmployeeCompensations.ListForReportV91(cn, t, batchWhere, batch,
-					dateFrom, dateTo, periodID, ref bIncomplete);
+					dateFrom, dateTo, periodID, out bIncomplete);
 			}
 
 			WelleFen.Data.RemoveEmptyColumns(t);
@@ -155,7 +155,7 @@ namespace ZenlaBex
 
 			rpt.Layout(t.DefaultView,
 				kCaption, header,
-				WellaRia.LayoutColumnCollectionFlagEnum.AutoAdjustCellHeights,
+				WellaRia.LayoutColumnCollectionFlagEnum.None,
 				del, sortBy);
 
 			// This runs after Layout, once LayoutColumns has set the pay column's final width, so
@@ -188,10 +188,10 @@ namespace ZenlaBex
 				if(i == 2) // Pay Detail
 				{
 					m_oPayDetailTextBox = engine.Add(columns[i],
-						WellaRia.LayoutColumnFlagEnum.SuppressZeros, 0.8f).TextBox;
+						WellaRia.LayoutColumnFlagEnum.None, 0.8f).TextBox;
 				}
 				else
-					engine.Add(columns[i], WellaRia.LayoutColumnFlagEnum.SuppressZeros, 0);
+					engine.Add(columns[i], WellaRia.LayoutColumnFlagEnum.None, 0);
 			}
 
 			m_oFooterSummaryTextBox = new DataDynamics.ActiveReports.TextBox();

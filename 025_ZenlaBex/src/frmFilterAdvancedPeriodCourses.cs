@@ -101,7 +101,7 @@ namespace ZenlaBex
 				}
 				else
 				{
-					ReportColumnControls c=engine.Add(column, LayoutColumnFlagEnum.RightAlign);
+					ReportColumnControls c=engine.Add(column, LayoutColumnFlagEnum.None);
 					c.TextBox.MultiLine=true;
 					c.TextBox.WordWrap=true;
 					c.TextBox.Border.BottomColor=Color.Gray;

@@ -50,7 +50,7 @@ namespace ZenlaBex
 				positions=Employees.ListPositions(openConnection, filter.EmployeeBatchID.ID, false); // list matching employee job titles
 
 				hashByCourseEmployee=filter.HashByCourseEmployee(openConnection);
-				description=m_oCriteria.GetDescriptions(openConnection, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.Simple);
+				description=m_oCriteria.GetDescriptions(openConnection, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 			}
 
             DateTime asOf;
@@ -81,7 +81,7 @@ namespace ZenlaBex
 				}
                     
 				rptMatrix rpt=new rptMatrix();
-				rpt.Run(report.DefaultView, title, description, LayoutColumnCollectionFlagEnum.Default|LayoutColumnCollectionFlagEnum.DoNotSaveSizeOrOrder, new LayoutMatrixDelegate(OurLayoutMatrix), 0);
+				rpt.Run(report.DefaultView, title, description, LayoutColumnCollectionFlagEnum.Default|LayoutColumnCollectionFlagEnum.None, new LayoutMatrixDelegate(OurLayoutMatrix), 0);
 
 				// The filter form closes before the viewer opens. The viewer is parented to the
 				// MDI parent of this form's owner, so it outlives this dialog.

@@ -50,7 +50,7 @@ namespace ZenlaBex {
 				courses = SetCoursesFilterAndListCourses(conn, filter);
 				hashByCourseEmployee = filter.HashByCourseEmployee(conn);
 				// Prepare subtitle
-				title = m_oCriteria.GetDescriptions(conn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.e1);
+				title = m_oCriteria.GetDescriptions(conn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 			}
 
 			string title2;
@@ -103,7 +103,7 @@ namespace ZenlaBex {
 
 				// Preview
 				rptMatrix report = new rptMatrix();
-				report.Run(dt.DefaultView, title2, title, LayoutColumnCollectionFlagEnum.EmployeeLockRow, new LayoutMatrixDelegate(this.OurLayoutMatrix), 0f);
+				report.Run(dt.DefaultView, title2, title, LayoutColumnCollectionFlagEnum.None, new LayoutMatrixDelegate(this.OurLayoutMatrix), 0f);
 				// The dialog closes before the viewer is shown under the owner's MDI parent.
 				Close();
 				Form parent = WindowUtilities.GetMDIParent(this.Owner);

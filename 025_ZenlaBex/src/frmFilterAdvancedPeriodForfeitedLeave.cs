@@ -34,7 +34,7 @@ namespace ZenlaBex {
 			GetPeriod(out start, out stop);
 			using (SqlConnection conn = m_oGlobal.OpenConnection()) {
 				int batchID = m_oCriteria.Batch(conn);
-				dt = EmployeeLeaves.SummarizeForfeitedAsTable(conn, batchID, start, stop, null, ref notNull);
+				dt = EmployeeLeaves.SummarizeForfeitedAsTable(conn, batchID, start, stop, null, out notNull);
 			}
 			if (dt.Rows.Count == 0) {
 				// An empty result with notNull false is reported as a lack of permission, not as

@@ -64,15 +64,15 @@ namespace ZenlaBex {
 					// The description is only built when the filter is not simple or Active is
 					// set.
 					if (!this.m_oCriteria.IsSimple() || !this.m_oCriteria.Active.IsNull()) {
-						description = this.m_oCriteria.GetDescriptions(cn, this.m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.DifferentFromDefault);
+						description = this.m_oCriteria.GetDescriptions(cn, this.m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.ReturnAllAsBlank);
 					}
 
 					int batch = this.m_oCriteria.Batch(cn);
 
 					if (this.m_fHires) {
-						dt = EmployeeCompensations.ListTurnoverDetailHiredAsTable(cn, batch, start, stop, ref hasFullPermission);
+						dt = EmployeeCompensations.ListTurnoverDetailHiredAsTable(cn, batch, start, stop, out hasFullPermission);
 					}	else {
-						dt = EmployeeCompensations.ListTurnoverDetailSeparatedAsTable(cn, batch, start, stop, ref hasFullPermission);
+						dt = EmployeeCompensations.ListTurnoverDetailSeparatedAsTable(cn, batch, start, stop, out hasFullPermission);
 					}
 				}
 

@@ -60,12 +60,12 @@ namespace ZenlaBex
                 // allowed is set by reference. When it is false, some entries were withheld, so an
                 // empty table gets the permission message and a non-empty one gets the incomplete
                 // warning.
-                present = WellaRia.EmployeeTimes.ListByProjectAsTable(cn, batch, startPeriod, endPeriod, this.chkDetail.Checked, ref allowed);
+                present = WellaRia.EmployeeTimes.ListByProjectAsTable(cn, batch, startPeriod, endPeriod, this.chkDetail.Checked, out allowed);
                 // Employee descriptions join the header only when the criteria hold at least one
                 // item.
                 if (((WellaRia.FilterCriteria)this.m_oCriteria).Items.Length > 0)
                 {
-                    header += this.m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, WellaRia.FilterCriteriaEmployeeDescriptionOptionEnum.Inclusive);
+                    header += this.m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, WellaRia.FilterCriteriaEmployeeDescriptionOptionEnum.None);
                 }
             }
 
@@ -113,11 +113,11 @@ namespace ZenlaBex
             {
                 // In detail mode, rows are grouped under a RowText header.
                 report.AddGroupHeader("RowText", "RowText");
-                report.Run(present.DefaultView, title, header, WellaRia.LayoutColumnCollectionFlagEnum.TextWidthCommitted | WellaRia.LayoutColumnCollectionFlagEnum.BalanceLine, null, 0.125f);
+                report.Run(present.DefaultView, title, header, WellaRia.LayoutColumnCollectionFlagEnum.DontCompressColumnWidths | WellaRia.LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals, null, 0.125f);
             }
             else
             {
-                report.Run(present.DefaultView, title, header, WellaRia.LayoutColumnCollectionFlagEnum.BalanceLine, null, 0);
+                report.Run(present.DefaultView, title, header, WellaRia.LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals, null, 0);
             }
 
             // The viewer is parented to the owner's MDI parent rather than to this dialog, which

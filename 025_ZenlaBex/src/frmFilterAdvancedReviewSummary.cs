@@ -134,7 +134,7 @@ namespace ZenlaBex
 			using (SqlConnection connection = m_oGlobal.OpenConnection())
 			{
 				int batch = m_oCriteria.Batch(connection);
-				data = criteria.SummarizeAsTable(connection, batch, ref incomplete);
+				data = criteria.SummarizeAsTable(connection, batch, out incomplete);
 			}
 			Application.DoEvents();
 			if (data.Rows.Count > 0)

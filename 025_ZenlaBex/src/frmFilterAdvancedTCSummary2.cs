@@ -60,7 +60,7 @@ namespace ZenlaBex
 			TimecardSummaryFlagEnum flags = global.UserSettings.TimecardSummaryFlags;
 			// The box is checked exactly when KeepOneCol is absent; OpenReport writes it back the
 			// same way.
-			this.chkTwoColumns.Checked = ((global.UserSettings.TimecardSummaryLayoutFlags & LayoutColumnCollectionFlagEnum.KeepOneCol) == LayoutColumnCollectionFlagEnum.None);
+			this.chkTwoColumns.Checked = ((global.UserSettings.TimecardSummaryLayoutFlags & LayoutColumnCollectionFlagEnum.Allow2Columns) != LayoutColumnCollectionFlagEnum.None);
 
 			// Every control on this page must be a CheckBox whose Tag holds its flag value as an
 			// integer. Any other control breaks the cast or the int.Parse.
@@ -181,9 +181,9 @@ namespace ZenlaBex
 			}
 
 			LayoutColumnCollectionFlagEnum layout =
-				(this.chkTwoColumns.Checked ? LayoutColumnCollectionFlagEnum.None : LayoutColumnCollectionFlagEnum.KeepOneCol)
-				| LayoutColumnCollectionFlagEnum.CatchOverflow 
-				| LayoutColumnCollectionFlagEnum.InLast4Cols;
+				(this.chkTwoColumns.Checked ? LayoutColumnCollectionFlagEnum.Allow2Columns : LayoutColumnCollectionFlagEnum.None)
+				| LayoutColumnCollectionFlagEnum.AllowResizeOfReport 
+				| LayoutColumnCollectionFlagEnum.PadColumnsToFitPage;
 			if (this.chkTotalRow.Checked) layout = layout | LayoutColumnCollectionFlagEnum.AddTotalRow;
 
 			m_oGlobal.UserSettings.TimecardSummarySort = this.cboSort.SelectedIndex;

@@ -90,7 +90,7 @@ namespace ZenlaBex
 
 		protected override void OpenReport()
 		{
-			const LayoutColumnCollectionFlagEnum layoutFlags = LayoutColumnCollectionFlagEnum.Banding | LayoutColumnCollectionFlagEnum.Footers;
+			const LayoutColumnCollectionFlagEnum layoutFlags = LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals;
 			TimeSummaryPayrollFilterSettings settings = this.m_oGlobal.UserSettings.TimeSummaryPayrollFilterSettings;
 			// The pending flags have the opposite sense from the check boxes: a set PendingTime or
 			// PendingPaidLeave bit means that pending category is excluded. ShowDialog reads them
@@ -685,7 +685,7 @@ namespace ZenlaBex
 						title = title + ", " + NullableDate.FormatDateRange(m_dtStart, m_dtStop, DateFormat.DisplayDateTime);
 					}
 					TorvaTor.NewGroupHF newGroup = Report.AddGroupHeader("EmployeeID", "Employee");
-					Report.Layout(dv, title, m_tSubtitle, LayoutColumnCollectionFlagEnum.Summary | LayoutColumnCollectionFlagEnum.Banding, new LayoutMatrixDelegate(this.MyLayoutColumns), 0f);
+					Report.Layout(dv, title, m_tSubtitle, LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals | LayoutColumnCollectionFlagEnum.None, new LayoutMatrixDelegate(this.MyLayoutColumns), 0f);
 					// Each employee group footer forces a new page. The report header controls are
 					// moved to the page header so they repeat on every page.
 					if (m_fOnePagePerEmployee)
@@ -717,7 +717,7 @@ namespace ZenlaBex
 				if ((this.m_iOptions & TimecardSummaryFlagEnum.EmployeeNumber) != 0)
 				{
 					column = columns["Employee Number"];
-					engine.Add(column, LayoutColumnFlagEnum.Center);
+					engine.Add(column, LayoutColumnFlagEnum.None);
 				}
 				if ((this.m_iOptions & TimecardSummaryFlagEnum.SSN) != 0)
 				{
@@ -799,7 +799,7 @@ namespace ZenlaBex
 					if (columns.Contains("Salaried"))
 					{
 						column = columns["Salaried"];
-						engine.Add(column, LayoutColumnFlagEnum.Center);
+						engine.Add(column, LayoutColumnFlagEnum.None);
 					}
 				}
 				// Either pay flag adds the Total Pay column.

@@ -271,7 +271,7 @@ namespace ZenlaBex
 
                 // fSecurity comes back false when some rows were withheld for lack of read
                 // permission.
-                dt = filter.ListAsTable(cn, ref fSecurity);
+                dt = filter.ListAsTable(cn, out fSecurity);
                 criteriaDescriptions = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
             }
 

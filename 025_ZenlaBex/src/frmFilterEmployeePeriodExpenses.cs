@@ -76,7 +76,7 @@ namespace ZenlaBex
             columns.Add("Reimbursed Date", typeof(DateTime)).Caption = "Remibursed";
             columns.Add("Unreimbursed", typeof(decimal)).Caption = "Total Unreimbursed";
             using (SqlConnection connection = m_oGlobal.OpenConnection())
-                f.ListAsTable(connection, t, ref authorized);
+                f.ListAsTable(connection, t, out authorized);
             WelleFen.Data.RemoveEmptyColumns(t);
             // With no Credit column, the sign marker is dropped and the caption is just the
             // currency.

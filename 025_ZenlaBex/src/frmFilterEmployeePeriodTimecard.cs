@@ -137,8 +137,8 @@ namespace ZenlaBex
             // Lets pending UI messages run before the long work starts.
             Application.DoEvents();
 
-            LayoutColumnCollectionFlagEnum flags = LayoutColumnCollectionFlagEnum.UNCHECKED;
-            flags |= this.chkAllowTwoColumns.Checked ? LayoutColumnCollectionFlagEnum.CHECKED : 0;
+            LayoutColumnCollectionFlagEnum flags = LayoutColumnCollectionFlagEnum.None;
+            flags |= this.chkAllowTwoColumns.Checked ? LayoutColumnCollectionFlagEnum.Allow2Columns : 0;
 
             ArrayList list = new ArrayList();
             foreach (IntInt employee in employees)

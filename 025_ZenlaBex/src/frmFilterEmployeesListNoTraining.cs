@@ -240,7 +240,7 @@ namespace ZenlaBex
                     rpt.Run (dt.DefaultView,
                         title,
                         subtitle,
-                        LayoutColumnCollectionFlagEnum.IncludeData & LayoutColumnCollectionFlagEnum.IncludeSubTotal,
+                        LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals & LayoutColumnCollectionFlagEnum.IncludeSubTotal,
                         new TorvaTor.LayoutMatrixDelegate(MyLayoutColumns));
                     
                     // The viewer is shown before Close, and the permission warning is owned by the
@@ -290,17 +290,17 @@ namespace ZenlaBex
             if (availableColumns.Contains ("Person"))
             {
                 selectedColumns.Add (availableColumns["Person"],
-                    LayoutColumnFlagEnum.IncludeAll);
+                    LayoutColumnFlagEnum.None);
             }
             if (availableColumns.Contains ("Hours"))
             {
                 selectedColumns.Add (availableColumns["Hours"],
-                    LayoutColumnFlagEnum.IncludeAll);
+                    LayoutColumnFlagEnum.None);
             }
             if (availableColumns.Contains ("Courses"))
             {
                 selectedColumns.Add (availableColumns["Courses"],
-                    LayoutColumnFlagEnum.IncludeAll);
+                    LayoutColumnFlagEnum.None);
             }
         }
 

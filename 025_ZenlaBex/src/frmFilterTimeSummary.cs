@@ -469,7 +469,7 @@ namespace ZenlaBex
                 table.DefaultView, 
                 "Timecard Summary for Each " + settings.GroupBy.ToString(), 
                 subtitle, 
-                WellaRia.LayoutColumnCollectionFlagEnum.DataColumns | WellaRia.LayoutColumnCollectionFlagEnum.Totals,
+                WellaRia.LayoutColumnCollectionFlagEnum.PadColumnsToFitPage | WellaRia.LayoutColumnCollectionFlagEnum.Totals,
                 LayoutColumns, 
                 0);
 
@@ -615,7 +615,7 @@ namespace ZenlaBex
                         oSettings.LeaveTypeMask,
                         oSettings.TimeTypeMask,
                         oSettings.IncludePendingTime,
-                        ref m_fAuthorized);
+                        out m_fAuthorized);
 
                 // The summary call may move the date through its ref parameter, and the captions
                 // are later built from Selection.Date, so the moved date is written back.

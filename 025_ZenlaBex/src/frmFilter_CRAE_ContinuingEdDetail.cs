@@ -190,7 +190,7 @@ namespace ZenlaBex
                     "Last Name");
 
                 rptMatrix report = new rptMatrix();
-                report.Run(dt.DefaultView, title, "", LayoutColumnCollectionFlagEnum.Page, m_oReportColumns, m_oSelections);
+                report.Run(dt.DefaultView, title, "", LayoutColumnCollectionFlagEnum.PadColumnsToFitPage, m_oReportColumns, m_oSelections);
                 return report;
             }
         }

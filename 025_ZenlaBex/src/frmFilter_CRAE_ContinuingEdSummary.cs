@@ -33,7 +33,7 @@ namespace ZenlaBex
 					// The batch and the summary query share one connection, so the batch id is
 					// used while that connection is still open.
 					int batch = report.Filter.Batch(conn);
-					table = WellaRia.PersonXEducationContinuings.SummarizeAsTable(conn, batch, Start, Stop, Min, Max, true, ref m_fAuthorized);
+					table = WellaRia.PersonXEducationContinuings.SummarizeAsTable(conn, batch, Start, Stop, Min, Max, true, out m_fAuthorized);
 				}
 
 				// The credit label gets a leading comma only when a period text came before it,
@@ -61,8 +61,8 @@ namespace ZenlaBex
 				TorvaTor.rptMatrix rpt = new TorvaTor.rptMatrix();
 				rpt.Run(table.DefaultView, title, "", 
 					WellaRia.LayoutColumnCollectionFlagEnum.None | 
-					WellaRia.LayoutColumnCollectionFlagEnum.AutoSize | 
-					WellaRia.LayoutColumnCollectionFlagEnum.Summarize  , 
+					WellaRia.LayoutColumnCollectionFlagEnum.AllowResizeOfReport | 
+					WellaRia.LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals  , 
 					m_oReportColumns, m_oSelections);
 
 				return rpt;

@@ -65,17 +65,17 @@ namespace ZenlaBex
 				m_oSelections.InsureSelection("Employee", m_oReportColumns, new string[0] {});
 				TorvaTor.rptMatrix rpt = new TorvaTor.rptMatrix();
 				{
-					WellaRia.LayoutColumnCollectionFlagEnum rptFlags = WellaRia.LayoutColumnCollectionFlagEnum.AutoSize;
+					WellaRia.LayoutColumnCollectionFlagEnum rptFlags = WellaRia.LayoutColumnCollectionFlagEnum.AllowResizeOfReport;
 					// With a single row there is nothing to total or group, so only auto-sizing
 					// applies.
 					if (dtResults.Rows.Count > 1)
 					{
-						rptFlags |= WellaRia.LayoutColumnCollectionFlagEnum.Summarize;
+						rptFlags |= WellaRia.LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals;
 						// Grouping by employee is added only when the filter's own EmployeeID is
 						// set; the title uses report.Filter.EmployeeID instead.
 						if (!filter.EmployeeID.IsNull)
 						{
-							rptFlags |= WellaRia.LayoutColumnCollectionFlagEnum.SecondSort;
+							rptFlags |= WellaRia.LayoutColumnCollectionFlagEnum.None;
 							rpt.AddGroupHeader("EmployeeID", "Employee");
 						}
 					}

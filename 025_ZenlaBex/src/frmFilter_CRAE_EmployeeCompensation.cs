@@ -319,7 +319,7 @@ namespace ZenlaBex
 				this.m_oSelections.InsureSelection("List As", m_oReportColumns, "Initials", "Last Name", "Full Name" );
 
 				rptMatrix report = new rptMatrix();
-				report.Run(dt.DefaultView, tReportTitle, "", LayoutColumnCollectionFlagEnum.DependsOnGrouping, m_oReportColumns, m_oSelections, 0);
+				report.Run(dt.DefaultView, tReportTitle, "", LayoutColumnCollectionFlagEnum.SubtotalInGroupFooter, m_oReportColumns, m_oSelections, 0);
 				return (ActiveReport)report;
 			}
 		}

@@ -113,7 +113,7 @@ namespace ZenlaBex
 				{
 					// The query can update m_fAuthorized through the ref parameter, so the base
 					// class may see a changed authorization result.
-					dt = f2.ListAsTableV129(connection, ref this.m_fAuthorized);
+					dt = f2.ListAsTableV129(connection, out this.m_fAuthorized);
 					// The subtitle is built from the period, then the type, then the employee,
 					// each part separated by ";". For example "Jan 2020;Type=Late;Employee=Jane
 					// Doe".
@@ -138,7 +138,7 @@ namespace ZenlaBex
 				this.m_oSelections.InsureSelection("List As", m_oReportColumns, "Exceptions" );
 
 				rptMatrix report = new rptMatrix();
-				report.Run(dt.DefaultView, tReportTitle, tPeriodTitle, LayoutColumnCollectionFlagEnum.WithScheduled, m_oReportColumns, m_oSelections, 0);
+				report.Run(dt.DefaultView, tReportTitle, tPeriodTitle, LayoutColumnCollectionFlagEnum.None, m_oReportColumns, m_oSelections, 0);
 				return (ActiveReport)report;
 			}
 		}

@@ -347,7 +347,7 @@ namespace ZenlaBex
 						iBatch, m_dtStart, m_dtStop,
 						fBatch,
 						~rptSet.TimeTypeExcludeMask, 
-						rptSet.RoundingDecimals, ref m_fAuthorized)
+						rptSet.RoundingDecimals, out m_fAuthorized)
 						;
 				}
 
@@ -362,7 +362,7 @@ namespace ZenlaBex
 				m_oView = tbl.DefaultView;
 
 				rMatrix.Run(m_oView, tTitle, m_tSubtitle, 
-					WellaRia.LayoutColumnCollectionFlagEnum.IncludeEmployeeColumns,
+					WellaRia.LayoutColumnCollectionFlagEnum.None,
 					new TorvaTor.LayoutMatrixDelegate(this.MyLayoutColumns),
 					0);
 

@@ -293,7 +293,7 @@ namespace ZenlaBex
 
 				TorvaTor.rptMatrix rMatrix = new TorvaTor.rptMatrix();
 				rMatrix.Run( tbl.DefaultView, tTitle, this.PeriodTitle,
-					WellaRia.LayoutColumnCollectionFlagEnum.IncludeSelectedColumns,
+					WellaRia.LayoutColumnCollectionFlagEnum.None,
 					m_oReportColumns, m_oSelections, 0);
 				
 				return rMatrix;

@@ -259,7 +259,7 @@ namespace ZenlaBex
 					m_oReportColumns, "Exceptions");
 					
 				rpt.Run(dt.DefaultView, tReportName, "",
-					LayoutColumnCollectionFlagEnum.List,
+					LayoutColumnCollectionFlagEnum.None,
 					m_oReportColumns,
 					m_oSelections,
 					0);

@@ -298,7 +298,7 @@ namespace ZenlaBex {
 					dt = WellaRia.PersonXTrainings.SummarizeAsTable(oConnection, nBatch,
 						Start, Stop, Min, Max, 
 						ExcludeIncomplete, ExcludeExpired,
-						true, ref m_fAuthorized);
+						true, out m_fAuthorized);
 				}
 	
 				if (dt.Rows.Count == 0)
@@ -353,8 +353,8 @@ namespace ZenlaBex {
 					"Full Name", "First Name", "Last Name");
 					
 				rpt.Run(dt.DefaultView, tReportName, tReportDesc,
-					WellaRia.LayoutColumnCollectionFlagEnum.Summarize |
-					WellaRia.LayoutColumnCollectionFlagEnum.ListEntities,
+					WellaRia.LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals |
+					WellaRia.LayoutColumnCollectionFlagEnum.None,
 					m_oReportColumns,
 					m_oSelections,
 					0);

@@ -140,7 +140,7 @@ namespace ZenlaBex
 					table = Employees.ListAdvancePayAsTableV95(oSql, batch, TriState.True);
 
 					sFilter = report.Filter.GetDescriptions(oSql, m_oGlobal.LabelHash,
-						FilterCriteriaEmployeeDescriptionOptionEnum.PretendPaged);
+						FilterCriteriaEmployeeDescriptionOptionEnum.None);
 				}
 
 				// An empty table yields no report instead of an empty matrix.
@@ -156,7 +156,7 @@ namespace ZenlaBex
 
 				rptMatrix rpt = new rptMatrix();
 				rpt.Run(table.DefaultView, this.m_oReport.Name, sFilter,
-					LayoutColumnCollectionFlagEnum.OutLims9, this.m_oReportColumns,
+					LayoutColumnCollectionFlagEnum.AllowResizeOfReport, this.m_oReportColumns,
 					this.m_oSelections, 0); //V1
 
 				return rpt;

@@ -350,7 +350,7 @@ namespace ZenlaBex
 						m_dtStart, m_dtStop, m_oType.TypeID, m_iFlags, out overlap, out prorated);
 
 					chosenBy = report.Filter.GetDescriptions(oSql, m_oGlobal.LabelHash,
-						FilterCriteriaEmployeeDescriptionOptionEnum.PretendPaged);
+						FilterCriteriaEmployeeDescriptionOptionEnum.None);
 				}
 
 				// An empty table yields no report; with SkipAllZero this includes the case where
@@ -374,7 +374,7 @@ namespace ZenlaBex
 
 				rptMatrix rpt = new rptMatrix();
 				rpt.Run(table.DefaultView, sName, chosenBy,
-					LayoutColumnCollectionFlagEnum.OutLims9, this.m_oReportColumns,
+					LayoutColumnCollectionFlagEnum.AllowResizeOfReport, this.m_oReportColumns,
 					m_oSelections, 0); //V1
 
 				return rpt;

@@ -304,7 +304,7 @@ namespace ZenlaBex
                 {
                     m_oInvoiceFilter.BatchID.ID = report.Filter.Batch(cn);
                     dtbl = m_oInvoiceFilter.ListAsTable(cn);
-                    sFilterList = report.Filter.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.Full);
+                    sFilterList = report.Filter.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
                 }
 
                 // dump the report
@@ -341,7 +341,7 @@ namespace ZenlaBex
                         rpt.AddGroupHeader("Aging", "Aging");
                     }
 
-                    rpt.Run(dtbl.DefaultView, report.Name, sFilter, LayoutColumnCollectionFlagEnum.AlignLeftStyle | LayoutColumnCollectionFlagEnum.AlignRightData | LayoutColumnCollectionFlagEnum.BoldStyle, m_oReportColumns, m_oSelections, 0.0F);
+                    rpt.Run(dtbl.DefaultView, report.Name, sFilter, LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.None, m_oReportColumns, m_oSelections, 0.0F);
 
                     return rpt;
                 }

@@ -172,7 +172,7 @@ namespace ZenlaBex
 
 					rptMatrix rpt = new rptMatrix();
 
-					rpt.Run(dtbl.DefaultView, sFilterDescription, "", LayoutColumnCollectionFlagEnum.AlignLeftStyle | LayoutColumnCollectionFlagEnum.AlignRightData, m_oReportColumns, m_oSelections, 0.0F);
+					rpt.Run(dtbl.DefaultView, sFilterDescription, "", LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.None, m_oReportColumns, m_oSelections, 0.0F);
 
 					return rpt;
 				}

@@ -140,7 +140,7 @@ namespace ZenlaBex
 					// TriState.True is passed on every run; it is not taken from the saved
 					// settings.
 					dtbl = Employees.ListNSFAsTableV95(cn, iBatchId, TriState.True);
-					sFilterDescription = report.Filter.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.Full);
+					sFilterDescription = report.Filter.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 				}
 
 				// Null stands for no matching records, so no empty report is built.
@@ -157,7 +157,7 @@ namespace ZenlaBex
 
 				// The report title comes from the saved report name, and the header shows the full
 				// description of the people filter.
-				rpt.Run(dtbl.DefaultView, ((ReportTemplate3)m_oReport).Name, sFilterDescription, LayoutColumnCollectionFlagEnum.AlignLeftStyle | LayoutColumnCollectionFlagEnum.AlignRightData, m_oReportColumns, m_oSelections, 0.0F);
+				rpt.Run(dtbl.DefaultView, ((ReportTemplate3)m_oReport).Name, sFilterDescription, LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.None, m_oReportColumns, m_oSelections, 0.0F);
 
 				return rpt;
 			}

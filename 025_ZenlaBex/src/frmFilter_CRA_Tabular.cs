@@ -140,7 +140,7 @@ namespace ZenlaBex
 					// The connection stays open for both the list and the filter description, and
 					// it is closed before the report is laid out.
 					dtbl = People.ListAsTable(cn, iBatchId);
-					sFilterDescription = report.Filter.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.Full);
+					sFilterDescription = report.Filter.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 				}
 
 				// Null stands for no matching people, so no empty report is built.
@@ -157,7 +157,7 @@ namespace ZenlaBex
 
 				// The title is the saved report name and the header is the people filter
 				// description.
-				rpt.Run(dtbl.DefaultView, ((ReportTemplate3)m_oReport).Name, sFilterDescription, LayoutColumnCollectionFlagEnum.AlignLeftStyle | LayoutColumnCollectionFlagEnum.AlignRightData, m_oReportColumns, m_oSelections, 0.0F);
+				rpt.Run(dtbl.DefaultView, ((ReportTemplate3)m_oReport).Name, sFilterDescription, LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.None, m_oReportColumns, m_oSelections, 0.0F);
 
 				return rpt;
 			}

@@ -204,7 +204,7 @@ namespace ZenlaBex {
 				// Called before Run, with an empty default for "List As".
 				m_oSelections.InsureSelection("List As",m_oReportColumns,new string[0]);
 				rptMatrix report = new rptMatrix();
-				report.Run(dataList.DefaultView,m_oReport.Name,"",LayoutColumnCollectionFlagEnum.Grouping|LayoutColumnCollectionFlagEnum.FilterCrp,m_oReportColumns,m_oSelections,0);
+				report.Run(dataList.DefaultView,m_oReport.Name,"",LayoutColumnCollectionFlagEnum.SubtotalInGroupFooter|LayoutColumnCollectionFlagEnum.None,m_oReportColumns,m_oSelections,0);
 				return report;
 			}
 		}

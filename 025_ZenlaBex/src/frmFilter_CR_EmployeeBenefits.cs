@@ -168,7 +168,7 @@ namespace ZenlaBex
                 // The matrix uses the table's default view, the report's ToString as one caption
                 // and the filter title as the other. The Suppress and IncludeSubTotal flags are
                 // combined.
-                oReport.Run(oData.DefaultView, this.m_oReport.ToString(), title, LayoutColumnCollectionFlagEnum.Suppress | LayoutColumnCollectionFlagEnum.IncludeSubTotal, this.m_oReportColumns, this.m_oSelections, 0);
+                oReport.Run(oData.DefaultView, this.m_oReport.ToString(), title, LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.IncludeSubTotal, this.m_oReportColumns, this.m_oSelections, 0);
                 return oReport;
             }
         }

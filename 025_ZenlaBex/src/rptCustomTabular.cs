@@ -391,7 +391,7 @@ namespace ZenlaBex
                     line = 1084;
 					// Column layout runs after the table is filled and Sex is removed, so the data
 					// decides alignment and the final column set.
-					oCol.LayoutColumns(m_oTable, LayoutColumnCollectionFlagEnum.AlignColumns);
+					oCol.LayoutColumns(m_oTable, LayoutColumnCollectionFlagEnum.None);
 					
                     line = 1086;
 					m_oVisibleColumns=oCol.VisibleColumns;

@@ -199,7 +199,7 @@ namespace ZenlaBex
 				}
 				// Layout runs once, after every column is added, so widths are worked out over the
 				// full set.
-				cs.LayoutColumns(table, LayoutColumnCollectionFlagEnum.AdjustForWidth);
+				cs.LayoutColumns(table, LayoutColumnCollectionFlagEnum.AllowResizeOfReport);
 
 				// Pins the page total to the right edge of the printable width and puts the "Page
 				// n of" label just left of it, e.g. PrintWidth 7.5 and width 0.5 give Left 7.0.

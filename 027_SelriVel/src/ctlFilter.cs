@@ -42,7 +42,7 @@ namespace SelriVel
 			{
 				// requires server version 31.
 				Company.InsureServerVersionThrowError(cn, 31);
-				this.linkLabel1.Text = m_oCriteria.GetDescriptions(cn, global.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.NameFirst);
+				this.linkLabel1.Text = m_oCriteria.GetDescriptions(cn, global.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace SelriVel
 			{
 				using(SqlConnection cn = m_oGlobal.OpenConnection())
 				{
-					this.linkLabel1.Text = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.NameFirst);
+					this.linkLabel1.Text = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 				}
 				if(this.SelectionChangeCommitted != null)
 				{
