@@ -199,6 +199,13 @@ BEGIN
   RETURN (SELECT ClassID FROM Project WHERE ProjectID = p_project_id);
 END$$
 
+-- The end of a day the program sends as a day number (the start of the next day).
+CREATE OR REPLACE FUNCTION fnTimeDayEnd(p_day INT) RETURNS DATETIME DETERMINISTIC
+BEGIN
+  DECLARE v_day DATETIME DEFAULT fnDayToDate(p_day);
+  RETURN IF(v_day >= '9999-12-31', '9999-12-31 23:59:59', v_day + INTERVAL 1 DAY);
+END$$
+
 -- Whether the shift cycle (days on, off, on again, off again from the start day) works on the day.
 CREATE OR REPLACE FUNCTION fnIsShiftOnDay(p_day INT, p_shift_id INT, p_start_day INT, p_dayson INT, p_daysoff INT, p_dayson2 INT, p_daysoff2 INT)
   RETURNS BOOL DETERMINISTIC

@@ -101,7 +101,7 @@ CREATE TABLE IF NOT EXISTS Position (
   `Position Number` VARCHAR(50) NOT NULL DEFAULT '',
   CONSTRAINT IX_Position_JobTitle UNIQUE (`Job Title`, `Position Number`),
   CONSTRAINT CK_Position_BlankJobTitle CHECK (`Job Title` <> ''),
-  CONSTRAINT CK_Position_FTE CHECK (FTE > 0 AND FTE <= 1),
+  CONSTRAINT CK_Position_FTE CHECK (FTE BETWEEN 0.01 AND 2),
   CONSTRAINT FK_Position_JobCategory FOREIGN KEY (CategoryID) REFERENCES JobCategory (CategoryID),
   CONSTRAINT FK_Position_PositionStatus FOREIGN KEY (StatusID) REFERENCES PositionStatus (StatusID),
   CONSTRAINT FK_Position_PayGrade FOREIGN KEY (PayGradeID) REFERENCES PayGrade (PayGradeID),
@@ -255,12 +255,13 @@ BEGIN
   RETURN CONCAT(FORMAT(v_min * p_seconds_per_week * 52 / 3600, 0), ' - ', FORMAT(v_max * p_seconds_per_week * 52 / 3600, 0));
 END$$
 
--- db/20's placeholders, now over the compensation history.
+-- db/20's placeholders, now over the compensation history (@what as db/20 names it, any case;
+-- pay: 'annualized', 'hourly...' or 'daily...').
 CREATE OR REPLACE FUNCTION fnPeopleCompensationText(p_employee_id INT, p_what VARCHAR(20)) RETURNS VARCHAR(100) READS SQL DATA
 BEGIN
   DECLARE v_id INT DEFAULT fnCompensationOn(p_employee_id, NOW());
   IF v_id IS NULL THEN RETURN ''; END IF;
-  RETURN COALESCE((SELECT CASE p_what WHEN 'position' THEN p.`Job Title` WHEN 'job title' THEN p.`Job Title`
+  RETURN COALESCE((SELECT CASE p_what WHEN 'position' THEN p.`Job Title` WHEN 'last position' THEN p.`Job Title` WHEN 'job title' THEN p.`Job Title`
                             WHEN 'pay grade' THEN g.`Pay Grade` WHEN 'pay step' THEN s.`Pay Step` WHEN 'position status' THEN ps.Status END
                      FROM EmployeeCompensation c JOIN Position p ON p.PositionID = c.PositionID
                      JOIN PayGrade g ON g.PayGradeID = p.PayGradeID JOIN PayStep s ON s.PayStepID = c.PayStepID
@@ -269,7 +270,7 @@ END$$
 
 CREATE OR REPLACE FUNCTION fnPeopleCompensationPay(p_employee_id INT, p_what VARCHAR(20)) RETURNS DECIMAL(19,4) READS SQL DATA
 BEGIN
-  RETURN fnCompensationPay(fnCompensationOn(p_employee_id, NOW()), IF(p_what = 'hourly', 512, IF(p_what = 'daily', 256, 2)));
+  RETURN fnCompensationPay(fnCompensationOn(p_employee_id, NOW()), IF(p_what LIKE 'hourly%', 512, IF(p_what LIKE 'daily%', 256, 2)));
 END$$
 
 CREATE OR REPLACE FUNCTION fnPeopleLastPositionID(p_employee_id INT) RETURNS INT READS SQL DATA
@@ -663,8 +664,10 @@ END$$
 
 -- ---------------------------------------------------------------- position history
 
+-- Stop is read as a day number since 1900 (NULL: still held).
+
 CREATE OR REPLACE VIEW vwEmployeePosition AS
-SELECT ep.ItemID, ep.PositionID, ep.Start, ep.Stop, ep.EmployeeID, pe.Period AS `Pay Range Period`,
+SELECT ep.ItemID, ep.PositionID, ep.Start, fnInt(fnDateToDay(ep.Stop)) AS Stop, ep.EmployeeID, pe.Period AS `Pay Range Period`,
        (SELECT MIN(y.Rate) FROM Pay y WHERE y.PayGradeID = p.PayGradeID AND y.Rate > 0) AS `Pay Range Minimum`,
        (SELECT MAX(y.Rate) FROM Pay y WHERE y.PayGradeID = p.PayGradeID AND y.Rate > 0) AS `Pay Range Maximum`,
        p.`Job Title`, g.`Pay Grade`, fnPersonListAs(ep.EmployeeID) AS Employee
@@ -704,7 +707,7 @@ CREATE OR REPLACE PROCEDURE spEmployeePositionList(IN p_employee_id INT, IN p_st
 BEGIN
   SELECT * FROM vwEmployeePosition
    WHERE (p_employee_id IS NULL OR p_employee_id = -1 OR EmployeeID = p_employee_id)
-     AND (p_stop_date IS NULL OR Start <= p_stop_date) AND (p_start_date IS NULL OR Stop IS NULL OR Stop >= p_start_date)
+     AND (p_stop_date IS NULL OR Start <= p_stop_date) AND (p_start_date IS NULL OR Stop IS NULL OR Stop >= fnDateToDay(p_start_date))
    ORDER BY Employee, Start DESC;
 END$$
 

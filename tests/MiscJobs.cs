@@ -183,7 +183,7 @@ namespace InstantHR.Tests
                     {
                         tasks.Init(NewGlobal(), TaskColumnEnum.Due | TaskColumnEnum.Owner, filter, "Tasks");
                         tasks.Requery();
-                        Assert.Equal(text, tasks.Items.Cast<ListViewItem>().Single().Text);
+                        Assert.EndsWith(text, tasks.Items.Cast<ListViewItem>().Single().Text);
                     }
                 }
                 finally

@@ -124,6 +124,13 @@ namespace PrisaTia
 			return column;
 		}
 
+		public DataColumn AddColumnButNotStyle(DataGridColumnStyle style, Type type, bool allowDBNull)
+		{
+			DataColumn column = m_oTable.Columns.Add(style.MappingName, type);
+			column.AllowDBNull = allowDBNull;
+			return column;
+		}
+
 		/// <summary>
 		/// Drops every row, column and style, so the subclass can lay the grid out again.
 		/// </summary>

@@ -212,6 +212,8 @@ namespace TalriRex
 				}
 
 				EmployeeBenefit item = EmployeeBenefits.Select(openConnection, employeeID.ID, (int)benefitID);
+				if (item == null)
+					item = frmEmployeeBenefit.NewEnrollment(employeeID.ID, (int)benefitID);
 				if (settings.VolumeColumn >= 0) item.Volume = new NullableDecimal(Cell(row, settings.VolumeColumn));
 				if (settings.ProviderColumn >= 0) item.Provider = Cell(row, settings.ProviderColumn);
 				if (settings.PlanColumn >= 0) item.Plan = Cell(row, settings.PlanColumn);

@@ -48,6 +48,14 @@ namespace TalriRex
 
 		public void ShowDialogForInsert(IWin32Window owner, Global global, int employeeID, int benefitID, string benefit, NullableDate seniority)
 		{
+			MyShowDialog(owner, global, NewEnrollment(employeeID, benefitID), benefit, seniority);
+		}
+
+		/// <summary>
+		/// An enrollment not yet stored: no dates, premiums or text.
+		/// </summary>
+		internal static EmployeeBenefit NewEnrollment(int employeeID, int benefitID)
+		{
 			EmployeeBenefit item = new EmployeeBenefit();
 			item.EmployeeID = employeeID;
 			item.BenefitID = benefitID;
@@ -57,7 +65,9 @@ namespace TalriRex
 			item.FirstEnrolled = NullableDate.Null;
 			item.LastEnrolled = NullableDate.Null;
 			item.Declined = NullableDate.Null;
-			MyShowDialog(owner, global, item, benefit, seniority);
+			item.Provider = item.Plan = item.Coverage = "";
+			item.IndividualPolicyNumber = item.GroupPolicyNumber = item.Note = "";
+			return item;
 		}
 
 		public void ShowDialogForUpdate(IWin32Window owner, Global global, int employeeID, int benefitID, NullableDate seniority)
@@ -224,6 +234,7 @@ namespace TalriRex
 			// 
 			// btnSave
 			// 
+			this.btnSave.Enabled = false;
 			this.btnSave.Location = new System.Drawing.Point(224, 300);
 			this.btnSave.Size = new System.Drawing.Size(88, 24);
 			this.btnSave.TabIndex = 9;

@@ -191,6 +191,7 @@ namespace TalriRex
 			// 
 			// btnSave
 			// 
+			this.btnSave.Enabled = false;
 			this.btnSave.Location = new System.Drawing.Point(224, 276);
 			this.btnSave.Size = new System.Drawing.Size(88, 24);
 			this.btnSave.TabIndex = 8;

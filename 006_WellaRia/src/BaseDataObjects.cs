@@ -153,7 +153,10 @@ namespace WellaRia
         CustomFields = 0x400000L,
         Notes = 0x2000000L,
         PerformanceReviews = 0x4000000L,
-        EducationHistory = 0x8000000L
+        EducationHistory = 0x8000000L,
+        All = WorkInfo | HomeInfo | PersonalInfoAndImmigration | OrganizationalInfo | SecurityInfo | Employment | CompensationAndPayroll
+            | Termination | ScheduleReviews | Portrait | ContinuingEducation | Certifications | Licenses | TestResults | TrainingHistory
+            | Unions | Skills | SuccessionPlanning | NewHireChecklist | ExitChecklist | CustomFields | Notes | PerformanceReviews | EducationHistory
     }
 
 	public enum EmployeeProjectFlagEnum
@@ -350,6 +353,7 @@ namespace WellaRia
     /// </summary>
     public enum FeatureXtraEnum: long
     {
+		None = 0x00000L,
 		VacationLeave = 0x00001L,
 		PTOLeave =      0x00002L,
 		SickLeave =     0x00004L,
@@ -416,6 +420,7 @@ namespace WellaRia
     
 	public enum GroupByFieldEnum
 	{
+		None = 0,
 		Manager = (int)1,
 		Department,
 		Division,
@@ -631,6 +636,7 @@ namespace WellaRia
     [Flags()]
 	public enum LeaveCalendarOptionEnum
 	{
+		None = 0,
 		Initials = 0x1,
 		Type = 0x2,
 		Reason = 0x4,
@@ -746,6 +752,7 @@ namespace WellaRia
     [Flags()]
 	public enum LeaveSummaryOptionEnum
 	{
+		None = 0,
 		ExcludeEmployeesWithNoUsedLeave = 0x01
 	}
     
@@ -782,7 +789,11 @@ namespace WellaRia
         HolidayConcurrent = 32,
         SuspendPaidLeave = 64,
         CompEligible = 128,
-        Occurrence = 256
+        Occurrence = 256,
+        DEFAULT_SUI = 512,
+        DEFAULT_VACATION = 1024,
+        UNITS_USER = 2048,
+        DEFAULT_DEPEND = 4096
     }
 
     public enum LeaveTypeROEnum
@@ -843,6 +854,7 @@ namespace WellaRia
 	[Flags()]
 	public enum ListEmployeesEvenWhenInactiveEnum
     {
+		WithoutPending = 0,
 		AllManagers = 0x04,
 		AllSuccessors = 0x08
     }
@@ -1510,6 +1522,8 @@ namespace WellaRia
         ShowDepartment = 2048,
         NoDepartment = 4096,
         NoOutsideOrg = 8192,
+        IncludeHidden = 16384,
+        IncludeTerminated = 32768,
         RequireSelection = Default,
         EmployeesWithManagers = Employees | Manager,
     }

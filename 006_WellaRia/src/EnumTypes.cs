@@ -35,6 +35,7 @@ namespace WellaRia {
   }
   [System.FlagsAttribute()]
   public enum TaskColumnEnum {
+    Default = 0,
     Due = 1,
     Regarding = 2,
     Text = 4,
@@ -43,6 +44,7 @@ namespace WellaRia {
     Created = 32,
     Owner = 64,
     EmployeeNumber = 128,
+    Priority = 256,
   }
   public enum TaskFilterStatusEnum {
     IncompleteDueToday = 0,
@@ -111,6 +113,7 @@ namespace WellaRia {
     All = 7,
   }
   public enum TimeByProjectColumnEnum {
+    None = 0,
     Billing = 1,
     Pay = 2,
     Detail = 4,
@@ -292,6 +295,7 @@ namespace WellaRia {
     ExcludeFLSAExempt = 1,
   }
   public enum XEmployeesReportOptionEnum {
+    None = 0,
     GroupByRehire = 1,
     GroupByReasonID = 2,
     UseFilter = 4,

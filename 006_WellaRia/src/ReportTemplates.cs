@@ -8,7 +8,7 @@ namespace WellaRia
 	/// Holds the template name, flags and optional filter IDs. These are passed as procedure
 	/// parameters by FillParameters.
 	/// </summary>
-	class ReportTemplate
+	public class ReportTemplate
 		{
 		public string Template = "";
 

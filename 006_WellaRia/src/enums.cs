@@ -105,6 +105,7 @@ namespace WellaRia
 	[Flags]
 	public enum CompReportFlagsEnum
 	{
+		None = 0,
 		IncludeEmployerPremiums = 0x1,
 		IncludeRecurringBonusesAndAdjustments = 0x2,
 		IncludeOneTimeBonusesAndAdjustments = 0x4,

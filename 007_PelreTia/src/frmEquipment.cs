@@ -148,7 +148,7 @@ namespace PelreTia
         serverColumns = Equipments.ListEquipmentFields(Company.GetServerVersion(oConn));
         permissions 
           = Permissions.GetPermissionOnObjectForCurrentUser(
-          oConn,PermissionObjectRWCDEnum._Equipment);
+          oConn,PermissionObjectRWCDEnum.Equipment);
         this.ctlEquipment1.Init(global);
         if(typeID.IsNull) {
           typeID.ID = EquipmentTypes.GetFirstTypeID(oConn);
@@ -217,7 +217,7 @@ namespace PelreTia
       {
         permissions 
           = Permissions.GetPermissionOnObjectForCurrentUser(
-          oConn,PermissionObjectRWCDEnum._Equipment);
+          oConn,PermissionObjectRWCDEnum.Equipment);
       }
       // Only a user with no rights at all is stopped; the read bit alone decides whether the
       // control is editable.

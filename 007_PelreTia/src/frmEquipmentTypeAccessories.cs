@@ -34,7 +34,7 @@ namespace PelreTia
 			// connections from the connection string.
 			using (SqlConnection openConnection = global.OpenConnection())
 			{
-				permissions = Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.EQUIPMENT_TYPE_ACCESSORY);
+				permissions = Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.EquipmentTypes);
 			}
 			base.ShowDialog(owner, global.ConnectionString, MyList, EquipmentTypeAccessories.Delete, MyUpdate, MyInsert, Color.LavenderBlush, "", permissions);
 			// Counts only current rows, so rows deleted in the grid are left out and added rows

@@ -39,7 +39,7 @@ namespace PelreTia
 		{
 			ReadWriteCreateDeleteEnum permission;
 			using (SqlConnection cn = global.OpenConnection())
-				permission = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectRWCDEnum._Equipment);
+				permission = Permissions.GetPermissionOnObjectForCurrentUser(cn, PermissionObjectRWCDEnum.Equipment);
 			ctlEquipments1.SetPermission(permission);
 			ctlEquipments1.Init(global);
 			ctlStatus.SelectedStatus = EquipmentAvailabilityEnum.All;

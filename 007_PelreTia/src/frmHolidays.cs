@@ -39,7 +39,7 @@ namespace PelreTia
 			{
 				// Permission is set on both grids before they load, and both load on this one
 				// connection.
-				oPermission = Permissions.GetPermissionOnObjectForCurrentUser(oConnection, PermissionObjectWCDEnum.AllowEditHolidays);
+				oPermission = Permissions.GetPermissionOnObjectForCurrentUser(oConnection, PermissionObjectWCDEnum.Holidays);
 
 				ctlCustomHolidays1.SetPermission(oPermission);
 				ctlAnnualHolidays1.SetPermission(oPermission);

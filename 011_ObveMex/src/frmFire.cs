@@ -109,9 +109,9 @@ namespace ObveMex
 			ctlReasonID.Requery();
 
 			ctlManager.Init(global);
-			ctlManager.Requery(NullableInt.Null, SelectPersonOptionEnum.ExcludeHimself);
+			ctlManager.Requery(NullableInt.Null, SelectPersonOptionEnum.Manager);
 			ctlTaskOwner.Init(global);
-			ctlTaskOwner.Requery(NullableInt.Null, SelectPersonOptionEnum.SortaActive);
+			ctlTaskOwner.Requery(NullableInt.Null, SelectPersonOptionEnum.Employees);
 			
 			// The button handlers read these fields, so they must be set before the modal
 			// ShowDialog below.

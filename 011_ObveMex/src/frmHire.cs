@@ -184,7 +184,7 @@ namespace ObveMex
 		}
 		private void btnHelp_Click(object sender, System.EventArgs e)
 		{
-			m_oGlobal.Help.ShowHelp(HelpTopicEnum.Employee);
+			m_oGlobal.Help.ShowHelp(HelpTopicEnum.HireWizard);
 		}
 		private void lnkTipSecurity_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
 			string	sTip = "Security accounts are used to identify a user when he logs in to "

@@ -144,7 +144,7 @@ namespace ObveMex
     public void Requery(RequeryLeaveReasonEnum reasonMask)
     {
       // Only plan (LAP) changes matter here. Other leave requery reasons are ignored.
-      if ((RequeryLeaveReasonEnum.LAP & reasonMask) != 0) RequeryPlans();
+      if ((RequeryLeaveReasonEnum.LeavePlanChanged & reasonMask) != 0) RequeryPlans();
     }
     private void RequeryPlans()
     {

@@ -93,7 +93,7 @@ namespace ZaldeZo
 			// The connection is open only while the period list initialises.
 			using (m_oGlobal.OpenConnection())
 			{
-				ctlPeriod.Init(m_oGlobal, new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.RangeMTD));
+				ctlPeriod.Init(m_oGlobal, new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.ThisMonth));
 			}
 
 			// The credit must be set before PreferredHeight is read. The panel then shrinks to end

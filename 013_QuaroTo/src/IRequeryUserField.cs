@@ -9,6 +9,7 @@ namespace QuaroTo
 	[Flags()]
 	public enum RequeryUserFieldReasonEnum
 	{
+		None = 0,
 		/// <summary>
 		/// requery UserField changed, this will refresh the list of items
 		/// </summary>

@@ -65,7 +65,7 @@ namespace GarriTia
 
 		public void Requery (SqlConnection openConnection, int personID)
 		{
-			if ((m_iPermission & Global.iPERMISSION_READ) > 0)
+			if ((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Read) > 0)
 			{
 				RequeryCombo (openConnection);
 				

@@ -1636,7 +1636,7 @@ namespace ApexPeopleGridCtls
             ColumnStyleHashedByPeopleField[PeopleFieldEnum.Manager] = StyleManager;
             // The picker is initialised with the ManagementGroup option, so the choices for
             // manager come from that selection rather than from all people.
-            StyleManager.Init(m_oGlobal, SelectPersonOptionEnum.ManagementGroup);
+            StyleManager.Init(m_oGlobal, SelectPersonOptionEnum.Manager);
             StyleManager.EnableCells(
                 PersonIDsInGridLockedByPersonForm, PersonIDsLockedByGrid, LockedWarning);
             StyleManager.AddToListOnChange = EditedCells;

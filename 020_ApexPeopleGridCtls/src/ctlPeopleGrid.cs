@@ -448,8 +448,8 @@ namespace ApexPeopleGridCtls {
             tExtension=str;
             tPhone="";
           }
-          WellaRia.People.PersonUpdateField(oTransaction,oCell.RowID,WellaRia.PeopleFieldEnum.InOutStatusPhone,tExtension);
-          WellaRia.People.PersonUpdateField(oTransaction,oCell.RowID,WellaRia.PeopleFieldEnum.InOutNotes,tPhone);
+          WellaRia.People.PersonUpdateField(oTransaction,oCell.RowID,WellaRia.PeopleFieldEnum.WorkPhoneExtension,tExtension);
+          WellaRia.People.PersonUpdateField(oTransaction,oCell.RowID,WellaRia.PeopleFieldEnum.InOutComment,tPhone);
         } else {
           WellaRia.People.PersonUpdateField(oTransaction,oCell.RowID,(WellaRia.PeopleFieldEnum)oCell.ColumnID,oCell.CastedValue);
         }

@@ -53,6 +53,14 @@ namespace TorvaTor
         /// margins and print width depend on orientation. Any failure is rethrown with the last
         /// step reached, recorded in pos.
         /// </summary>
+        public static void InitReportHeaders(DataDynamics.ActiveReports.ActiveReport report)
+        {
+            InitReportHeaders(report, null, false);
+        }
+        public static void InitReportHeaders(DataDynamics.ActiveReports.ActiveReport report, DataDynamics.ActiveReports.Label dateLabel)
+        {
+            InitReportHeaders(report, dateLabel, false);
+        }
         public static void InitReportHeaders(DataDynamics.ActiveReports.ActiveReport report, DataDynamics.ActiveReports.Label dateLabel, bool landscape)
         {
             int pos = 1;
@@ -193,6 +201,22 @@ namespace TorvaTor
             m_oGroupFooter = ngHF.Footer;
             m_oGroupHeader = ngHF.Header;
             return ngHF;
+        }
+
+        /// <summary>
+        /// For reports that are given only a DataSource table, as subreports are: every column of
+        /// the table is laid out when the run starts.
+        /// </summary>
+        protected void LayoutOnStart(string title)
+        {
+            this.ReportStart += delegate
+            {
+                DataTable table = this.DataSource as DataTable;
+                if (table != null)
+                {
+                    MyLayout(table.DefaultView, title, "", LayoutColumnCollectionFlagEnum.None, (LayoutMatrixDelegate)null, null, null, 0.0f);
+                }
+            };
         }
 
         public void Run(DataView view, string title, string subtitle)

@@ -201,7 +201,7 @@ namespace ZenlaBex
 				txtInsert.CanShrink = true;
 				txtInsert.MultiLine = false;
 				// Only these two fields may wrap; every other field stays on one line.
-				if ((e == PeopleFieldEnum.NeedsContract) || (e == PeopleFieldEnum.IsContractStudent))
+				if ((e == PeopleFieldEnum.Note) || (e == PeopleFieldEnum.ExtendedWorkAddress))
 				{
 					txtInsert.MultiLine = true;
 				}

@@ -6,8 +6,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using PrisaTia;
 using WelleFen;
-using WelleFen.ApexControls;
-using WelleFen.ApexData;
 using SelriVel;
 using WellaRia;
 

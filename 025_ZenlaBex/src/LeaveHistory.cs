@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using ApexWeb.Business.HumanResources;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 

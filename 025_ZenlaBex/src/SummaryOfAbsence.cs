@@ -3,7 +3,6 @@ using System.Data;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using WellaRia;
-using WellaRia.Cache;
 using TorvaTor;
 
 namespace ZenlaBex

@@ -243,7 +243,7 @@ namespace ZenlaBex
                 this.txtCol13.DataField = "Day12";
                 this.txtCol14.DataField = "Day13";
             }
-            else if (ReportType == WellaRia.TimecardReportColumnGroupByEnum.Workweek)
+            else if (ReportType == WellaRia.TimecardReportColumnGroupByEnum.Week)
             {
                 // dt1 drives the date labels and wk drives the week numbers. Both start at
                 // startDate, and the columns are 7 days apart.

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using QuaroTo;
 using WellaRia;
 using WelleFen;
-using WelleFen.BusinessLogic.Objects;
-using WelleFen.Database;
 using SelriVel;
 using System.Data.SqlClient;
 

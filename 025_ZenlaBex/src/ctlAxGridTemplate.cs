@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using WelleFen;
-using WelleFen.BusinessLogic.Objects;
-using WelleFen.Database;
 using PrisaTia;
 using WellaRia;
 using QuaroTo;
@@ -50,7 +48,7 @@ namespace ZenlaBex {
       m_oGlobal = global;
       this.m_fnOpenGrid = fnOpenGrid;
       using(SqlConnection conn = m_oGlobal.OpenConnection()) {
-        this.SetPermission (Permissions.GetPermissionOnObjectForCurrentUser(conn, PermissionObjectWCDEnum.CustomViewTemplates));
+        this.SetPermission (Permissions.GetPermissionOnObjectForCurrentUser(conn, PermissionObjectWCDEnum.ReportsCustom));
       }
     }
 

@@ -69,7 +69,7 @@ namespace ZenlaBex
                     this.rdoPayroll.Checked = true;
                     break;
 
-                case TimecardReportColumnRadioEnum.WorkWeek:
+                case TimecardReportColumnRadioEnum.Week:
                     this.cmbWorkWeek.SelectedIndex = 0;
                     // Out-of-range week numbers fall back to week 1; valid weeks run from 1 to 54.
                     if (selection.WorkWeek > 0 && selection.WorkWeek - 1 < this.cmbWorkWeek.Items.Count)
@@ -82,7 +82,7 @@ namespace ZenlaBex
                     this.rdoWeek.Checked = true;
                     break;
 
-                case TimecardReportColumnRadioEnum.Day2:
+                case TimecardReportColumnRadioEnum.DayPayroll:
                     this.dtpDay2.Value = selection.Date;
                     this.rdoDay2.Checked = true;
                     break;
@@ -126,15 +126,15 @@ namespace ZenlaBex
 
             if (this.rdoDay.Checked)
             {
-                ret.GroupBy = TimecardReportColumnRadioEnum.Day;
+                ret.GroupBy = TimecardReportColumnRadioEnum.DayWeek;
             }
             else if (this.rdoDay2.Checked)
             {
-                ret.GroupBy = TimecardReportColumnRadioEnum.Day2;
+                ret.GroupBy = TimecardReportColumnRadioEnum.DayPayroll;
             }
             else if (this.rdoWeek.Checked)
             {
-                ret.GroupBy = TimecardReportColumnRadioEnum.WorkWeek;
+                ret.GroupBy = TimecardReportColumnRadioEnum.Week;
             }
             else if (this.rdoPayroll.Checked)
             {

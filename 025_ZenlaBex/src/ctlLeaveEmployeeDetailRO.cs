@@ -51,9 +51,9 @@ namespace ZenlaBex
 			string dt;
 			foreach(LeaveListItem item in items)
 			{
-				// A non-business-day item shows its start date only; any other item shows its
+				// A tardiness item shows its start date only; any other item shows its
 				// start to stop range.
-				if((item.Attributes & LeaveSearchAttribute.NonBusinessDay) > 0)
+				if((item.Attributes & EmployeeAbsenceAttributes.Tardiness) > 0)
 				{
 					dt = item.Start.ToString("yyyy-MM-dd");
 				}
@@ -63,13 +63,13 @@ namespace ZenlaBex
 				}
 				ListViewItem listItem = lvItems.Items.Add(dt);
 				Font fntLbl;
-				// Recorded takes precedence over Unapproved when choosing the font; colour is set
+				// Excused takes precedence over Pending when choosing the font; colour is set
 				// separately, so a row can be both struck out and red.
-				if((item.Attributes & LeaveSearchAttribute.Recorded) != 0)
+				if((item.Attributes & EmployeeAbsenceAttributes.Excused) != 0)
 				{
 					fntLbl = new Font(listItem.Font.FontFamily, listItem.Font.Size, FontStyle.Strikeout);
 				}
-				else if((item.Attributes & LeaveSearchAttribute.Unapproved) != 0)
+				else if((item.Attributes & EmployeeAbsenceAttributes.Pending) != 0)
 				{
 					fntLbl = new Font(listItem.Font.FontFamily, listItem.Font.Size, FontStyle.Italic);
 				}
@@ -83,11 +83,11 @@ namespace ZenlaBex
                 // not the other columns.
                 listItem.UseItemStyleForSubItems = false;
 			
-				if((item.Attributes & LeaveSearchAttribute.Denied)>0)
+				if((item.Attributes & EmployeeAbsenceAttributes.Denied)>0)
 				{
 					listItem.ForeColor = Color.Red;
 				}
-				else if((item.Attributes & LeaveSearchAttribute.Withdrawn)>0)
+				else if((item.Attributes & EmployeeAbsenceAttributes.AdjustmentNotLOA)>0)
 				{
 					listItem.ForeColor = Color.Gray;
 				}
@@ -99,9 +99,9 @@ namespace ZenlaBex
 				listItem.SubItems.Add(NullableDate.ConvertSecondsToHoursText(item.EarnedSeconds, WelleFen.HoursDaysFormat.Hours));
 				listItem.SubItems.Add(WelleFen.StringUtilities.CleanNote(item.Note));
                 listItem.Tag = item;
-                if ((item.Attributes & LeaveSearchAttribute.ActualProjection) > 0)
+                if ((item.Attributes & EmployeeAbsenceAttributes.Calculated) > 0)
 				{
-					// Hashtable.Add throws if two ActualProjection items share an ID.
+					// Hashtable.Add throws if two Calculated items share an ID.
 					this.m_oListItemsKeysByLeaveID.Add(item.ID, listItem);
 				}
 			}

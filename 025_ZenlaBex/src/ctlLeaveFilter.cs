@@ -127,7 +127,7 @@ namespace ZenlaBex
 
 			// Settings defaults carry no date periods, so all five date tabs start at the payroll
 			// period. One instance is shared by all five controls.
-			WellaRia.SelectedPeriodStandard def = new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.PeriodPAYROLL);
+			WellaRia.SelectedPeriodStandard def = new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.ThisPayPeriod);
 
 			this.ctlCreated.Init(global, def);
 			this.ctlAbsent.Init(global, def);
@@ -179,11 +179,11 @@ namespace ZenlaBex
 			// Don't care adds no flag. After is tested before Before, so at most one timing flag
 			// is set even if both were somehow checked.
 			if (this.radAfter.Checked)
-				filter.Flags |= WellaRia.LeaveListFlagEnum.LOAFilterAfter;
+				filter.Flags |= WellaRia.LeaveListFlagEnum.AuthorizedPreceedsFirstDayOff;
 			else if (this.radBefore.Checked)
-				filter.Flags |= WellaRia.LeaveListFlagEnum.LOAFilterBefore;
+				filter.Flags |= WellaRia.LeaveListFlagEnum.FirstDayOffPreceedsAuthorized;
 			if (this.chkOnlyListLast.Checked)
-				filter.Flags |= WellaRia.LeaveListFlagEnum.LOAFilterRecentOnly;
+				filter.Flags |= WellaRia.LeaveListFlagEnum.OnlyListLast;
 
 			// Reset before OR-ing the status bits. With no status box checked the mask stays 0.
 			filter.StatusOrMask = 0;			

@@ -28,8 +28,8 @@ namespace ZenlaBex
 			m_oFilter=filter;
 			// The two checkboxes map to separate bits of StatementFlags; other bits are kept as
 			// they were.
-			chkIgnore.Checked=((filter.StatementFlags & StatementFlagEnum.IgnoreBalanceAmount)!=0);
-			chk30.Checked=((filter.StatementFlags & StatementFlagEnum.IgnoreThirtyDaySingleInvoice)!=0);
+			chkIgnore.Checked=((filter.StatementFlags & StatementFlagEnum.IgnoreSmallStatements)!=0);
+			chk30.Checked=((filter.StatementFlags & StatementFlagEnum.IgnoreSingleInvoicesLessThan30)!=0);
 			// StatementInvoiceBalance holds three states: true for open invoices, false for
 			// closed, null for all.
 			if (filter.StatementInvoiceBalance.IsTrue())
@@ -54,8 +54,8 @@ namespace ZenlaBex
 			// The flags are read and rewritten through an int so only the two bits shown here
 			// change and any other bits survive.
 			int flags=(int)m_oFilter.StatementFlags;
-			MathUtilities.SetFlag(ref flags,(int)StatementFlagEnum.IgnoreBalanceAmount,chkIgnore.Checked);
-			MathUtilities.SetFlag(ref flags,(int)StatementFlagEnum.IgnoreThirtyDaySingleInvoice,
+			MathUtilities.SetFlag(ref flags,(int)StatementFlagEnum.IgnoreSmallStatements,chkIgnore.Checked);
+			MathUtilities.SetFlag(ref flags,(int)StatementFlagEnum.IgnoreSingleInvoicesLessThan30,
 				chk30.Checked);
 			m_oFilter.StatementFlags=(StatementFlagEnum)flags;
 		}

@@ -376,7 +376,7 @@ namespace ZenlaBex
 
 			// Fill the completion periods
 
-			this.ctlComplete.FillOptions(this.m_oGlobal, PeriodOptionEnum.ThisMonth | PeriodOptionEnum.ThisYear | PeriodOptionEnum.LastYear | PeriodOptionEnum.PreviousYears,
+			this.ctlComplete.FillOptions(this.m_oGlobal, PeriodOptionEnum.ThisMonth | PeriodOptionEnum.ThisYear | PeriodOptionEnum.LastYear | PeriodOptionEnum.AllPrevious,
 				PeriodOptionEnum.ThisMonth);
 
 			// Do toggles

@@ -35,10 +35,10 @@ namespace ZenlaBex
 
 			// Each checkbox reflects one bit of the saved flags; OpenReport writes them back in
 			// the same way.
-			chkBonuses.Checked = (global.UserSettings.CompReportFlags & CompReportFlagsEnum.Bonuses) > 0;
-			chkOneTime.Checked = (global.UserSettings.CompReportFlags & CompReportFlagsEnum.OneTime) > 0;
-			chkPremiums.Checked = (global.UserSettings.CompReportFlags & CompReportFlagsEnum.Premiums) > 0;
-			chkRound.Checked = (global.UserSettings.CompReportFlags & CompReportFlagsEnum.RoundAmounts) > 0;
+			chkBonuses.Checked = (global.UserSettings.CompReportFlags & CompReportFlagsEnum.IncludeRecurringBonusesAndAdjustments) > 0;
+			chkOneTime.Checked = (global.UserSettings.CompReportFlags & CompReportFlagsEnum.IncludeOneTimeBonusesAndAdjustments) > 0;
+			chkPremiums.Checked = (global.UserSettings.CompReportFlags & CompReportFlagsEnum.IncludeEmployerPremiums) > 0;
+			chkRound.Checked = (global.UserSettings.CompReportFlags & CompReportFlagsEnum.Round) > 0;
 			// Text is appended on each call, so this must run once per dialog instance.
 			chkRound.Text += " (" + global.CompanySettings.Currency + ")";
 			
@@ -58,10 +58,10 @@ namespace ZenlaBex
 			
 			CompReportFlagsEnum iFlags = CompReportFlagsEnum.None;
 
-			if (chkBonuses.Checked) iFlags |= CompReportFlagsEnum.Bonuses;
-			if (chkOneTime.Checked) iFlags |= CompReportFlagsEnum.OneTime;
-			if (chkPremiums.Checked) iFlags |= CompReportFlagsEnum.Premiums;
-			if (chkRound.Checked) iFlags |= CompReportFlagsEnum.RoundAmounts;
+			if (chkBonuses.Checked) iFlags |= CompReportFlagsEnum.IncludeRecurringBonusesAndAdjustments;
+			if (chkOneTime.Checked) iFlags |= CompReportFlagsEnum.IncludeOneTimeBonusesAndAdjustments;
+			if (chkPremiums.Checked) iFlags |= CompReportFlagsEnum.IncludeEmployerPremiums;
+			if (chkRound.Checked) iFlags |= CompReportFlagsEnum.Round;
 
 			m_oGlobal.UserSettings.CompReportFlags = iFlags;
 			

@@ -81,7 +81,7 @@ namespace ZenlaBex
 			{
                 ctlFilter1.Init(m_oGlobal, m_oCriteria);
 				ctlFilterList1.Init(m_oGlobal, selectedPeriod);
-				ctlSelectPerson1.Requery(personID, SelectPersonOptionEnum.ActiveOnly);
+				ctlSelectPerson1.Requery(personID, SelectPersonOptionEnum.Default);
 				ctlType.Requery(openConnection, typeID, SelectLeaveTypeOptionEnum.IncludePersonDefault);
 			}
             
@@ -634,7 +634,7 @@ namespace ZenlaBex
                             EmployeeAbsenceAttributes attributes = (EmployeeAbsenceAttributes)row[attributesColumn];
                             // Only absences flagged HasDetail get their used-leave items, keyed by
                             // absence ID in itemized.
-                            if ((EmployeeAbsenceAttributes.HasDetail & attributes) > 0)
+                            if ((EmployeeAbsenceAttributes.UsedLeave & attributes) > 0)
                             {
                                 itemized[id] = UsedLeaveItems.ListAsTable(openConnection, id, m_dtStart, m_dtStop, true);
                             }

@@ -100,7 +100,7 @@ namespace ZenlaBex
 			ctlEmployeeID.Init(global);
 			// A non-null employee ID preselects that person and switches the filter to the
 			// single-employee option.
-			ctlEmployeeID.Requery(employeeID, SelectPersonOptionEnum.Both);
+			ctlEmployeeID.Requery(employeeID, SelectPersonOptionEnum.Employees | SelectPersonOptionEnum.Applicants);
 			if (!employeeID.IsNull)
 				radEmployee.Checked = true;
 

@@ -60,7 +60,7 @@ namespace ZenlaBex
 			FilterCriterionPerson criterion = new FilterCriterionPerson();
 			criterion.And = false;
 			criterion.FieldID = PeopleFieldEnum.TerminationDate;
-			criterion.Operation = FilterCriterionOperationEnum.BetweenInclusive;
+			criterion.Operation = FilterCriterionOperationEnum.Between;
 			criterion.Value = filter.EnrolledStart;
 			criterion.Limit = filter.EnrolledStop;
 			oCriteria.Add(criterion);

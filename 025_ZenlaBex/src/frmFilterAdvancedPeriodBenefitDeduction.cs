@@ -191,7 +191,7 @@ namespace ZenlaBex
 				WellaRia.FilterCriterionPerson oPersonEnrolled = new WellaRia.FilterCriterionPerson();
 				oPersonEnrolled.And = true;
 				oPersonEnrolled.FieldID = WellaRia.PeopleFieldEnum.EnrolledCOBRADate;
-				oPersonEnrolled.Operation = WellaRia.FilterCriterionOperationEnum.IsEmpty;
+				oPersonEnrolled.Operation = WellaRia.FilterCriterionOperationEnum.IsFalse;
 				// The COBRA test is bounded by the same enrolled period as the benefit filter.
 				oPersonEnrolled.Value = oBenefitFilter.EnrolledStart;
 				oPersonEnrolled.Limit = oBenefitFilter.EnrolledStop;
@@ -201,14 +201,14 @@ namespace ZenlaBex
 				WellaRia.FilterCriterionPerson oPersonBilled = new WellaRia.FilterCriterionPerson();
 				oPersonBilled.And = true;
 				oPersonBilled.FieldID = WellaRia.PeopleFieldEnum.BilledDate;
-				oPersonBilled.Operation = WellaRia.FilterCriterionOperationEnum.IsNotEmpty;
+				oPersonBilled.Operation = WellaRia.FilterCriterionOperationEnum.IsTrue;
 				aoFilters.Add( oPersonBilled );
 			}
 			if( this.chkExcludePayrollAdvance.Checked ) {
 				WellaRia.FilterCriterionPerson oPersonAdvanced = new WellaRia.FilterCriterionPerson();
 				oPersonAdvanced.And = true;
 				oPersonAdvanced.FieldID = WellaRia.PeopleFieldEnum.AdvancedDate;
-				oPersonAdvanced.Operation = WellaRia.FilterCriterionOperationEnum.IsNotEmpty;
+				oPersonAdvanced.Operation = WellaRia.FilterCriterionOperationEnum.IsTrue;
 				aoFilters.Add( oPersonAdvanced );
 			}
 			// The exclusion filters go first and the user's criteria follow. The first user
@@ -220,7 +220,7 @@ namespace ZenlaBex
 
 			// Run report
 			oBenefitFilter.FilterEmployees = oCriteria;
-			WellaRia.BenefitFilterResultFlagEnum eResultFlags;
+			int eResultFlags;
 			using( System.Data.SqlClient.SqlConnection oConnection = this.m_oGlobal.OpenConnection() ) {
 				// The result flags from Batch select the rows that ListAsTable returns below.
 				eResultFlags = oBenefitFilter.Batch( oConnection, out iResultLen );

@@ -68,7 +68,7 @@ namespace ZenlaBex
                 filter.CourseBatchID.ID=Batches.Prepare(openConnection, chkCourses.GetCourseIDs());
                 CourseFilter cf=new CourseFilter();
                 cf.CoursesBatchID.ID=filter.CourseBatchID.ID;
-                cf.Flags=CourseFilterFlagEnum.IncludeOnlyCoursesInBatch;
+                cf.Flags=CourseFilterFlagEnum.None;
                 courses=cf.List(openConnection);
             }
             else

@@ -35,9 +35,9 @@ namespace ZenlaBex {
 			// With a single employee chosen the LR flag is set; otherwise the filter asks for
 			// Required courses across the batch.
 			if (!m_oCriteria.EmployeeID.IsNull) {
-				filter.Flags |= EmployeeCourseFilterFlagEnum.LR;
+				filter.Flags |= EmployeeCourseFilterFlagEnum.ExcludeEntriesThatMetRequirements;
 			} else {
-				filter.Flags |= EmployeeCourseFilterFlagEnum.Required;
+				filter.Flags |= EmployeeCourseFilterFlagEnum.ExcludeEmployeesWhoMetAllRequirements;
 			}
 
 			// Prepare data
@@ -86,7 +86,7 @@ namespace ZenlaBex {
 				DataTable dt;
 				if (m_oCriteria.EmployeeID.IsNull) {
 					title2 = "Employees without Required Training";
-					dt = EmployeeCourses.Pivot(courses, positions, hashByCourseEmployee, au, ECPivotOptionEnum.Required | ECPivotOptionEnum.NoCompletedActive);
+					dt = EmployeeCourses.Pivot(courses, positions, hashByCourseEmployee, au, ECPivotOptionEnum.RemovePositionsIfSame | ECPivotOptionEnum.HideRowIfEmpty);
 				} else {
 					title2 = "Required Training, Expired or Incomplete";
 					dt = EmployeeCourses.Pivot(courses, m_oCriteria.EmployeeID.ID, hashByCourseEmployee, au, false);

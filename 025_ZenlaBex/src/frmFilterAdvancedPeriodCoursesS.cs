@@ -34,7 +34,7 @@ namespace ZenlaBex {
 			// For a single employee, expiry is measured at the picked date; for a batch the EC
 			// flag is set instead.
 			if (m_oCriteria.EmployeeID.IsNull) {
-				filter.Flags |= EmployeeCourseFilterFlagEnum.EC;
+				filter.Flags |= EmployeeCourseFilterFlagEnum.ListCreditsInOtherRecordset;
 			} else {
 				filter.NotExpiredAsOf.Date = dtpExpired.Value;
 			}
@@ -108,7 +108,7 @@ namespace ZenlaBex {
 				}
 				// Only the employees kept above get positions, so the pivot rows are limited to
 				// them.
-				dt = EmployeeCourses.Pivot(courses, positions, hashByCourseEmployee, au, ECPivotOptionEnum.NoCompletedActive);
+				dt = EmployeeCourses.Pivot(courses, positions, hashByCourseEmployee, au, ECPivotOptionEnum.HideRowIfEmpty);
 			} else {
 				title2 = "Incomplete or Expired Training";
 				dt = EmployeeCourses.Pivot(courses, m_oCriteria.EmployeeID.ID, hashByCourseEmployee, au, true);

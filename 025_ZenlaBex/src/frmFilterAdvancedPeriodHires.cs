@@ -49,7 +49,7 @@ namespace ZenlaBex {
 				// Always start on the first grouping. OpenReport indexes an array with
 				// SelectedIndex, and -1 would throw; this also holds when the combo is disabled.
 				this.cboGroup.SelectedIndex = 0;
-				this.ShowDialog(owner, global, criteria, new SelectedPeriodStandard(PeriodOptionEnum.Current));
+				this.ShowDialog(owner, global, criteria, new SelectedPeriodStandard(PeriodOptionEnum.ThisYear));
 			}
 
 			override protected void OpenReport() {
@@ -95,10 +95,10 @@ namespace ZenlaBex {
 				// This array is indexed by cboGroup.SelectedIndex, so its order and length must
 				// match the five combo items exactly.
 				TurnoverDetailGroupByEnum[] reportGroup = {
-					TurnoverDetailGroupByEnum.YearLocation,
+					TurnoverDetailGroupByEnum.Year | TurnoverDetailGroupByEnum.Location,
 					TurnoverDetailGroupByEnum.YearMonthLocation,
 					TurnoverDetailGroupByEnum.Age,
-					TurnoverDetailGroupByEnum.Position,
+					TurnoverDetailGroupByEnum.LastPostion,
 					TurnoverDetailGroupByEnum.MonthsOfService};
 				rptTurnoverDetail report = new rptTurnoverDetail();
 				report.Run(dt, this.Text, description, reportGroup[this.cboGroup.SelectedIndex], new LayoutMatrixDelegate(this.LayoutColumns));

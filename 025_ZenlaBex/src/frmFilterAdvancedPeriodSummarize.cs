@@ -54,7 +54,7 @@ namespace ZenlaBex
           public void ShowDialog(IWin32Window owner, Global global, FilterCriteriaEmployees criteria)
           {
                // With no period given, the dialog opens on the all-dates leave option.
-               ShowDialog(owner, global, criteria, new SelectedPeriodStandard(PeriodOptionEnum.LeaveAll));
+               ShowDialog(owner, global, criteria, new SelectedPeriodStandard(PeriodOptionEnum.Everything));
           }
 
           protected override void OpenReport()

@@ -90,9 +90,9 @@ namespace ZenlaBex
 			foreach (TimeTypeX timeType in rsTimeTypes) this.clbCategories.Items.Add(timeType, ((fs.TimeTypeExcludeMask & timeType.TypeID) == 0));
 			// A pending entry is checked when its flag bit is clear. This mirrors how OpenReport
 			// sets the bit for an unchecked entry.
-			this.clbCategories.Items.Add("Pending Time", ((flags & TimecardSummaryFlagEnum.IncludePendingTime) == 0));
+			this.clbCategories.Items.Add("Pending Time", ((flags & TimecardSummaryFlagEnum.ExcludePendingTime) == 0));
 			foreach (LeaveTypeX leave in rsLeaveTypes) this.clbCategories.Items.Add(leave, ((fs.LeaveTypeExcludeMask & leave.TypeID) == 0));
-			this.clbCategories.Items.Add("Pending Paid Leave", ((flags & TimecardSummaryFlagEnum.IncludePendingLeave) == 0));
+			this.clbCategories.Items.Add("Pending Paid Leave", ((flags & TimecardSummaryFlagEnum.ExcludePendingPaidLeave) == 0));
 			// Opening on the types tab shows the user at once that some types are filtered out.
 			if (this.clbCategories.CheckedItems.Count != this.clbCategories.Items.Count) this.tabControl1.SelectedTab = this.tpTypeFilter;
 			ShowDialog(owner, global, global.UserSettings.TimecardSummaryFilter, global.UserSettings.TimecardSummaryFilterPeriod);
@@ -146,8 +146,8 @@ namespace ZenlaBex
 					// An unchecked pending item sets its IncludePending flag. ShowDialog reads
 					// that same bit back as "unchecked", and Work passes "bit clear" downstream,
 					// so these three places must stay in step.
-					if (pending != null && pending == "Pending Time") flags = flags | TimecardSummaryFlagEnum.IncludePendingTime;
-					else if (pending != null) flags = flags | TimecardSummaryFlagEnum.IncludePendingLeave;
+					if (pending != null && pending == "Pending Time") flags = flags | TimecardSummaryFlagEnum.ExcludePendingTime;
+					else if (pending != null) flags = flags | TimecardSummaryFlagEnum.ExcludePendingPaidLeave;
 					not += ',' + item.ToString();
 				}
 			}
@@ -173,9 +173,9 @@ namespace ZenlaBex
 				TimecardSummaryFlagEnum value = (TimecardSummaryFlagEnum) int.Parse(control.Tag.ToString());
 				if (control.Checked) flags = flags | value;
 			}
-			// Total pay relies on hourly rates. Any HoursForSalaried or HoursForAll bit without a
-			// RatesCalc bit is rejected.
-			if ((flags & TimecardSummaryFlagEnum.RatesCalc) ==  TimecardSummaryFlagEnum.None && (flags & (TimecardSummaryFlagEnum.HoursForSalaried | TimecardSummaryFlagEnum.HoursForAll)) != TimecardSummaryFlagEnum.None)
+			// Total pay relies on hourly rates. Any pay calculation bit without the
+			// HourlyRate bit is rejected.
+			if ((flags & TimecardSummaryFlagEnum.HourlyRate) ==  TimecardSummaryFlagEnum.None && (flags & (TimecardSummaryFlagEnum.TotalPayCalcHourly | TimecardSummaryFlagEnum.TotalPayCalcAll)) != TimecardSummaryFlagEnum.None)
 			{
 				throw new ApplicationException("Total pay cannot be selected unless hourly rates are selected too. Select hourly rates and try again.");
 			}
@@ -202,7 +202,7 @@ namespace ZenlaBex
 			bool payrollCalcChosen = false;
 			DateTime start; DateTime stop;
 			GetPeriod(out start, out stop);
-			if (((flags & TimecardSummaryFlagEnum.PayrollMath) != TimecardSummaryFlagEnum.None))
+			if (((flags & TimecardSummaryFlagEnum.TotalPayCalcHourly) != TimecardSummaryFlagEnum.None))
 			{
 				DateTime payrollStart; DateTime payrollStop;
 				using (System.Data.SqlClient.SqlConnection cn = m_oGlobal.OpenConnection())
@@ -750,11 +750,11 @@ namespace ZenlaBex
 					using (System.Data.SqlClient.SqlConnection cn = m_oGlobal.OpenConnection())
 					{
 						int batch = m_oCriteria.Batch(cn);
-						tbl = WellaRia.EmployeeTimes.SummarizeAsDataTable2(cn, batch, m_dtStart, m_dtStop, m_iOptions, 
+						tbl = WellaRia.EmployeeTimes.SummarizeAsDataTable2(cn, batch, m_dtStart, m_dtStop, (TimeTotalOptionEnum)m_iOptions, 
 							WelleFen.NullableInt.Null, WelleFen.TriState.Null, 
-							m_oTimeColumns, m_oUsedLeaveColumns, m_oEarnedLeaveColumns, ref Authorized, 
-							m_iTimeTypeMask, m_iLeaveTypeMask, ((m_iOptions & TimecardSummaryFlagEnum.IncludePendingLeave) == 0), 
-							((m_iOptions	 & TimecardSummaryFlagEnum.IncludePendingTime) == 0), false);
+							m_oTimeColumns, m_oUsedLeaveColumns, m_oEarnedLeaveColumns, out Authorized, 
+							m_iTimeTypeMask, m_iLeaveTypeMask, ((m_iOptions & TimecardSummaryFlagEnum.ExcludePendingPaidLeave) == 0), 
+							((m_iOptions	 & TimecardSummaryFlagEnum.ExcludePendingTime) == 0), false);
 					}
 					// An empty table leaves Report null instead of laying out an empty report.
 					if (tbl.Rows.Count == 0) this.Report = null;

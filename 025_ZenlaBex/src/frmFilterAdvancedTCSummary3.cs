@@ -72,12 +72,12 @@ namespace ZenlaBex
 			{
 				this.clbCategories.Items.Add(timeType, (settings.TimeTypeExcludeMask & timeType.TypeID) == 0);
 			}
-			this.clbCategories.Items.Add("Pending Time", (flags & TimecardSummaryFlagEnum.PendingTime) == 0);
+			this.clbCategories.Items.Add("Pending Time", (flags & TimecardSummaryFlagEnum.ExcludePendingTime) == 0);
 			foreach (LeaveTypeX leaveType in leaveTypes)
 			{
 				this.clbCategories.Items.Add(leaveType, (settings.LeaveTypeExcludeMask & leaveType.TypeID) == 0);
 			}
-			this.clbCategories.Items.Add("Pending Paid Leave", (flags & TimecardSummaryFlagEnum.PendingPaidLeave) == 0);
+			this.clbCategories.Items.Add("Pending Paid Leave", (flags & TimecardSummaryFlagEnum.ExcludePendingPaidLeave) == 0);
 			// When any type is unchecked, the dialog opens on the filter tab so the restriction is
 			// visible.
 			if (this.clbCategories.CheckedItems.Count != this.clbCategories.Items.Count)
@@ -142,11 +142,11 @@ namespace ZenlaBex
 					}
 					if (label != null && label == "Pending Time")
 					{
-						flags |= TimecardSummaryFlagEnum.PendingTime;
+						flags |= TimecardSummaryFlagEnum.ExcludePendingTime;
 					}
 					else if (label != null) // Pending Paid Leave
 					{
-						flags |= TimecardSummaryFlagEnum.PendingPaidLeave;
+						flags |= TimecardSummaryFlagEnum.ExcludePendingPaidLeave;
 					}
 					excludedTypes += ',' + item.ToString();
 				}
@@ -196,10 +196,10 @@ namespace ZenlaBex
 					flags |= flag;
 				}
 			}
-			// Total Pay, whether as FrontPay or PayExtended, requires the Pay bit. This check runs
+			// Total Pay, whether calculated for all or for hourly employees, requires the HourlyRate bit. This check runs
 			// before any settings are saved, so a rejected choice is never stored.
-			if ((flags & TimecardSummaryFlagEnum.Pay) == 0
-				&& (flags & (TimecardSummaryFlagEnum.FrontPay | TimecardSummaryFlagEnum.PayExtended)) != 0)
+			if ((flags & TimecardSummaryFlagEnum.HourlyRate) == 0
+				&& (flags & (TimecardSummaryFlagEnum.TotalPayCalcAll | TimecardSummaryFlagEnum.TotalPayCalcHourly)) != 0)
 			{
 				throw new ApplicationException("Total pay cannot be selected unless hourly rates are selected too. Select hourly rates and try again.");
 			}
@@ -227,7 +227,7 @@ namespace ZenlaBex
 			this.GetPeriod(out minimum, out maximum);
 			// Total Pay shows salary for one payroll period. The warning is raised when the chosen
 			// range does not match the payroll period that contains its start date.
-			if ((flags & TimecardSummaryFlagEnum.PayExtended) != 0)
+			if ((flags & TimecardSummaryFlagEnum.TotalPayCalcHourly) != 0)
 			{
 				DateTime payrollStart;
 				DateTime payrollStop;
@@ -651,17 +651,17 @@ namespace ZenlaBex
 							, batch
 							, m_dtStart
 							, m_dtStop
-							, m_iOptions
+							, (TimeTotalOptionEnum)m_iOptions
 							, NullableInt.Null
 							, TriState.Null
 							, m_oTimeColumns
 							, m_oUsedLeaveColumns
 							, m_oEarnedLeaveColumns
-							, ref Authorized
+							, out Authorized
 							, this.m_iTimeTypeMask
 							, this.m_iLeaveTypeMask
-							, (int)(this.m_iOptions & TimecardSummaryFlagEnum.PendingPaidLeave) == 0
-							, (int)(this.m_iOptions & TimecardSummaryFlagEnum.PendingTime) == 0);
+							, (int)(this.m_iOptions & TimecardSummaryFlagEnum.ExcludePendingPaidLeave) == 0
+							, (int)(this.m_iOptions & TimecardSummaryFlagEnum.ExcludePendingTime) == 0);
 					}
 					// With no rows, Report stays null and no report object is built.
 					if (dtReport.Rows.Count == 0)
@@ -765,7 +765,7 @@ namespace ZenlaBex
 					engine.Add(column, LayoutColumnFlagEnum.Total);
 				}
 				// The PaidHours flag shows both the unpaid and the paid hour totals.
-				if ((this.m_iOptions & TimecardSummaryFlagEnum.PaidHours) != 0)
+				if ((this.m_iOptions & TimecardSummaryFlagEnum.TotalPaid) != 0)
 				{
 					column = columns["Total Unpaid Hrs"];
 					if (column != null)
@@ -778,7 +778,7 @@ namespace ZenlaBex
 						engine.Add(column, LayoutColumnFlagEnum.Total);
 					}
 				}
-				if ((this.m_iOptions & TimecardSummaryFlagEnum.TimeWorked) != 0)
+				if ((this.m_iOptions & TimecardSummaryFlagEnum.TotalTime) != 0)
 				{
 					column = columns["Time Worked Hrs"];
 					if (column != null)
@@ -803,7 +803,7 @@ namespace ZenlaBex
 					}
 				}
 				// Either pay flag adds the Total Pay column.
-				if ((this.m_iOptions & (TimecardSummaryFlagEnum.FrontPay | TimecardSummaryFlagEnum.PayExtended)) != 0)
+				if ((this.m_iOptions & (TimecardSummaryFlagEnum.TotalPayCalcAll | TimecardSummaryFlagEnum.TotalPayCalcHourly)) != 0)
 				{
 					column = columns["Total Pay"];
 					engine.Add(column, LayoutColumnFlagEnum.Total);

@@ -66,7 +66,7 @@ namespace ZenlaBex
 				return (false);
 			}
 			// The dialog's Initials choice selects the name option for the report.
-			LeaveCalendarOptionEnum	enOption	= (Initials ? LeaveCalendarOptionEnum.InitialsForemployeeNames : LeaveCalendarOptionEnum.EmployeeNames);
+			LeaveCalendarOptionEnum	enOption	= (Initials ? LeaveCalendarOptionEnum.Initials : LeaveCalendarOptionEnum.None);
 
 			rptCalendar	oRpt	= new rptCalendar();
 			Form frmMDIParent	= WindowUtilities.GetMDIParent(this);

@@ -38,11 +38,11 @@ namespace ZenlaBex
 			//
 			m_oGlobal = global;
 			WellaRia.LeaveCalendarOptionEnum mask2 = m_oGlobal.UserSettings.LeaveCalendarOptionMask;
-			radInitials.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.ShowInitialsOnCalendars) != 0);
-			chkCovering.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.ShowCoveringEmployee) != 0);
-			chkType.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.ShowType) != 0);
-			chkDuration.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.ShowDuration) != 0);
-			chkReason.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.ShowReason) != 0);
+			radInitials.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.Initials) != 0);
+			chkCovering.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.Covering) != 0);
+			chkType.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.Type) != 0);
+			chkDuration.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.Hours) != 0);
+			chkReason.Checked = ((mask2 & WellaRia.LeaveCalendarOptionEnum.Reason) != 0);
 			
 			//
 			// Override with old settings
@@ -83,7 +83,7 @@ namespace ZenlaBex
 				int iBatch = m_oFilter.Batch(oConnection);
 				// All columns are fetched every time; the checked options are applied later
 				// through the mask passed to the report.
-				using (IDataReader oReader = WellaRia.EmployeeLeaves.ListCalendarEntriesAsReader(oConnection, iBatch, FirstDay, LastDay, WellaRia.LeaveCalendarOptionMaskEnum.All, int.MaxValue)) {
+				using (IDataReader oReader = WellaRia.EmployeeLeaves.ListCalendarEntriesAsReader(oConnection, iBatch, FirstDay, LastDay, WellaRia.LeaveCalendarOptionMaskEnum.IncludePendingIfReadAllowed, int.MaxValue)) {
 					oTable = Data.ConvertDataReaderToDataTable(oReader);
 				}
 				oTypes = WellaRia.LeaveTypes.List(oConnection, TriState.Null);
@@ -101,19 +101,19 @@ namespace ZenlaBex
 
 			WellaRia.LeaveCalendarOptionEnum iMask = 0;
 			if (radInitials.Checked) {
-				iMask |= WellaRia.LeaveCalendarOptionEnum.ShowInitialsOnCalendars;
+				iMask |= WellaRia.LeaveCalendarOptionEnum.Initials;
 			}
 			if (chkCovering.Checked) {
-				iMask |= WellaRia.LeaveCalendarOptionEnum.ShowCoveringEmployee;
+				iMask |= WellaRia.LeaveCalendarOptionEnum.Covering;
 			}
 			if (chkReason.Checked) {
-				iMask |= WellaRia.LeaveCalendarOptionEnum.ShowReason;
+				iMask |= WellaRia.LeaveCalendarOptionEnum.Reason;
 			}
 			if (chkDuration.Checked) {
-				iMask |= WellaRia.LeaveCalendarOptionEnum.ShowDuration;
+				iMask |= WellaRia.LeaveCalendarOptionEnum.Hours;
 			}
 			if (chkType.Checked) {
-				iMask |= WellaRia.LeaveCalendarOptionEnum.ShowType;
+				iMask |= WellaRia.LeaveCalendarOptionEnum.Type;
 			}
 			rptCalendar report = new rptCalendar();
 			Form oParentForm = WindowUtilities.GetMDIParent(this);

@@ -45,7 +45,7 @@ namespace ZenlaBex
             using (SqlConnection conn = global.OpenConnection())
             {
                 Company.InsureServerVersionThrowError(conn, 86);
-                hasPermissionToListEmailLog = Permissions.GetPermissionOnObjectForCurrentUser(conn, PermissionObjectREnum.EmailLog);
+                hasPermissionToListEmailLog = Permissions.GetPermissionOnObjectForCurrentUser(conn, PermissionObjectREnum.ReminderEmailLog);
             }
             if (!hasPermissionToListEmailLog) {
                 throw new FriendlyException("You lack read permission on the log of reminder e-mails.");
@@ -85,7 +85,7 @@ namespace ZenlaBex
             radRecipientsLike.Checked = (recip.Length > 0);
 
             // The period always starts at all time and is not restored from the saved settings.
-            ctlPeriod.Init(global, new SelectedPeriodStandard(PeriodOptionEnum.AllTime));
+            ctlPeriod.Init(global, new SelectedPeriodStandard(PeriodOptionEnum.Everything));
 
             // Show this form.
             ShowDialog(owner);

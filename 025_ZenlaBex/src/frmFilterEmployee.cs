@@ -38,7 +38,7 @@ namespace ZenlaBex
         {
             m_oGlobal = global;
             ctlEmployeeID.Init(global, true);
-            ctlEmployeeID.Requery(employeeID, SelectPersonOptionEnum.ExcludeIfTerminated);
+            ctlEmployeeID.Requery(employeeID, SelectPersonOptionEnum.Default);
 
             // Show this form.
             base.ShowDialog(owner);

@@ -37,11 +37,11 @@ namespace ZenlaBex
 
 			cboSort.Items.Clear();
 			foreach ( SortColumn oColumn in new SortColumn[] {
-							new SortColumn( EmployeeCompensationFieldEnum.AnnualizedTotalCompensation, "Annualized Pay", "Annualized Base" ),
+							new SortColumn( EmployeeCompensationFieldEnum.AnnualizedPay, "Annualized Pay", "Annualized Base" ),
 
 							new SortColumn( EmployeeCompensationFieldEnum.EmploymentStatus, "Employment Status", "Employment Status" ),
 							new SortColumn( EmployeeCompensationFieldEnum.FLSAStatus, "FLSA Status", "FLSA Status" ),
-							new SortColumn( EmployeeCompensationFieldEnum.JobTitle, "Job Title", "Job Title" ),
+							new SortColumn( EmployeeCompensationFieldEnum.Position, "Job Title", "Job Title" ),
 							new SortColumn( EmployeeCompensationFieldEnum.Note, "Note", "Note" ),
 							new SortColumn( EmployeeCompensationFieldEnum.OtherCompensation, "Other Compensation", "Other Compensation" ),
 							new SortColumn( EmployeeCompensationFieldEnum.PositionStatus, "Position Status", "Position Status" ),

@@ -65,7 +65,7 @@ namespace ZenlaBex
             this.chkSignature.Checked = (global.Flags & CompanyFlagEnum.TimecardSignatures) != 0;
             this.chkPageBreak.Checked = !global.UserSettings.TimecardsPageBreakNot;
             this.ctlFormat.SelectedInt = (int) global.TimecardFormat;
-            this.chkHideBlank.Enabled = (global.TimecardFormat != TimecardFormatEnum.OneEntry);
+            this.chkHideBlank.Enabled = (global.TimecardFormat != TimecardFormatEnum.OneEntryPerLine);
 
             this.m_oCriteria = FilterCriteriaEmployees.Active2;
             this.ctlManyFilter.Init(global, this.m_oCriteria);
@@ -146,7 +146,7 @@ namespace ZenlaBex
 
             //generate the report
             IAsyncProgressTRpt asyncListQuery;
-            if (format == TimecardFormatEnum.OneEntry)
+            if (format == TimecardFormatEnum.OneEntryPerLine)
             {
                 rptTimecard report = new rptTimecard();
                 QueryTimeRptAsync worker = new QueryTimeRptAsync(this.m_oGlobal.ConnectionString,

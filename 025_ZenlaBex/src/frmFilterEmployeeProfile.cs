@@ -68,9 +68,9 @@ namespace ZenlaBex
 				iLine = 4;
 				ctlEmployeeID.Init(global);
 				iLine = 5;
-				ctlEmployeeID.Requery(employeeID, SelectPersonOptionEnum.NoUser);
+				ctlEmployeeID.Requery(employeeID, SelectPersonOptionEnum.Default);
 				iLine = 6;
-				ctlPeriod.FillOptionsAll(m_oGlobal, PeriodOptionEnum.Custom);
+				ctlPeriod.FillOptionsAll(m_oGlobal, PeriodOptionEnum.Everything);
 				iLine = 7;
 				clbFields.Items.Clear();
 				iLine = 8;

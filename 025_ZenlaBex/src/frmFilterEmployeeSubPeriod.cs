@@ -66,7 +66,7 @@ namespace ZenlaBex
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.ctlFilterList1 = new PrisaTia.ctlFilterList();
+			this.ctlFilterList1 = new ctlFilterList();
 			this.SuspendLayout();
 			// 
 			// btnClose

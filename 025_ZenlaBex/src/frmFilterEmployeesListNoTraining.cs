@@ -184,7 +184,17 @@ namespace ZenlaBex
             // Always opens with the all-dates period option.
             base.ShowDialog (owner, 
                 global,
-                new SelectedPeriodStandard(PeriodOptionEnum.OptionAll));
+                new SelectedPeriodStandard(PeriodOptionEnum.Everything));
+        }
+
+        /// <summary>
+        /// Rolls back the transaction, when there is one, and shows the error.
+        /// </summary>
+        private void DataError(SqlTransaction transaction, Exception e)
+        {
+            if (transaction != null)
+                transaction.Rollback();
+            StandardMsgs.Err(this, e.Message, "Report Error");
         }
 
         protected override void OpenReport()

@@ -50,7 +50,7 @@ namespace ZenlaBex
                 // int.MaxValue is passed as the last argument of the calendar entry query.
                 using (IDataReader dr = EmployeeLeaves.ListCalendarEntriesAsReader (cn, 
                           iBatch, dateStart, dateStop,
-                          LeaveCalendarOptionMaskEnum.IncludeIncompleteLeave,
+                          LeaveCalendarOptionMaskEnum.IncludePendingIfReadAllowed,
                           int.MaxValue))
                 {
                     dt = Data.ConvertDataReaderToDataTable (dr);

@@ -110,10 +110,10 @@ namespace ZenlaBex
 					return LeaveSummaryReportEnum.Shift;
 
 				if (this.radWeekday.Checked)
-					return LeaveSummaryReportEnum.DayOfWeek;
+					return LeaveSummaryReportEnum.Day;
 
 				if (this.radReason.Checked)
-					return LeaveSummaryReportEnum.ReasonsForLeave;
+					return LeaveSummaryReportEnum.Reason;
 
 				return LeaveSummaryReportEnum.Division;
 			}
@@ -129,9 +129,9 @@ namespace ZenlaBex
 					this.radManager.Checked = true;
 				else if (value == LeaveSummaryReportEnum.Shift)
 					this.radShift.Checked = true;
-				else if (value == LeaveSummaryReportEnum.DayOfWeek)
+				else if (value == LeaveSummaryReportEnum.Day)
 					this.radWeekday.Checked = true;
-				else if (value == LeaveSummaryReportEnum.ReasonsForLeave)
+				else if (value == LeaveSummaryReportEnum.Reason)
 					this.radReason.Checked = true;
 				else
 					this.radDivision.Checked = true;

@@ -73,7 +73,7 @@ namespace ZenlaBex
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.ctlFilter = new PrisaTia.ctlInsuranceFilter();
+			this.ctlFilter = new ctlInsuranceFilter();
 			this.btnPrint = new System.Windows.Forms.Button();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.SuspendLayout();

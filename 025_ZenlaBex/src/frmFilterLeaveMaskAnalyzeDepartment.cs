@@ -47,7 +47,7 @@ namespace ZenlaBex
 				// The sort is always Department here. The selected department limits the analysis
 				// to that one department.
 				oTable = EmployeeLeaves.AnalyzeGroupByDepartmentAsTable(
-					cn, LeaveAnalysisSortBy.Department, TriState.RaiseIfTrueS(chkOngoing.Checked),
+					cn, LeaveAnalysisSortBy.Name, TriState.RaiseIfTrueS(chkOngoing.Checked),
 					iTypeMask, ctlDepartment.SelectedID, out bMissingAccessMask);
 			}
 			// Lets pending window messages run after the query and before the report is built.

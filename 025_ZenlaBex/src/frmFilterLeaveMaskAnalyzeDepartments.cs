@@ -139,7 +139,7 @@ namespace ZenlaBex
 			this.ctlSort.NameLabel = "Department";
 			this.ctlSort.Size = new System.Drawing.Size(144, 128);
 			this.ctlSort.TabIndex = 20;
-			this.ctlSort.Value = WellaRia.LeaveAnalysisSortBy.Department;
+			this.ctlSort.Value = WellaRia.LeaveAnalysisSortBy.Name;
 			// 
 			// frmFilterLeaveMaskAnalyzeDepartments
 			// 

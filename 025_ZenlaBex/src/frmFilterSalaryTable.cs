@@ -43,14 +43,14 @@ namespace ZenlaBex
 
 		public static void ShowDialog(IWin32Window owner, Global global)
 		{
-			if (!global.InsureServerVersionShowMessage(owner, WellaRia.FunctionalityComponentIntegralVersionEnum.PayTable))
+			if (!global.InsureServerVersionShowMessage(owner, 103))
 				return;
 
 			ReadWriteCreateDeleteEnum permission;
 			// The connection is released before the dialog is shown, not held while it is open.
 			using (SqlConnection cnn = global.OpenConnection())
 				permission = Permissions.GetPermissionOnObjectForCurrentUser(cnn,
-					PermissionObjectRWCDEnum.PayTable);
+					PermissionObjectRWCDEnum.PayGrades);
 			// Zero means no rights at all; any granted right, read or higher, lets the dialog
 			// open.
 			if (permission == 0)
@@ -68,7 +68,7 @@ namespace ZenlaBex
 			m_oGlobal = global;
 
 			this.chkRound.Text = "Round pay rates to the nearest " + global.CompanySettings.Currency;
-			chkRound.Checked = ((int)global.Flags & (int)WellaRia.CompanyFlagEnum.RoundPayTablesSalaryRateEach) != 0;
+			chkRound.Checked = ((int)global.Flags & (int)WellaRia.CompanyFlagEnum.OnReportsRoundPayToDollar) != 0;
 
 			ctlPeriod.Init(global);
 			ctlTable.Init(global, "");
@@ -120,7 +120,7 @@ namespace ZenlaBex
 
 			// The rounding choice is saved only after a report is shown; Cancel leaves the company
 			// flag unchanged.
-			m_oGlobal.SetFlag(WellaRia.CompanyFlagEnum.RoundPayTablesSalaryRateEach, chkRound.Checked);
+			m_oGlobal.SetFlag(WellaRia.CompanyFlagEnum.OnReportsRoundPayToDollar, chkRound.Checked);
 
 		}
 

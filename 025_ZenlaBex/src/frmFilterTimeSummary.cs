@@ -139,7 +139,7 @@ namespace ZenlaBex
             string category;
 
             // If a single pay period, expand to the days of that period.
-            if (loSettings.Selection.GroupBy == TimecardReportColumnRadioEnum.PayPeriod)
+            if (loSettings.Selection.GroupBy == TimecardReportColumnRadioEnum.Payroll)
             {
                 DateTime startDate, endDate;
                 using (SqlConnection connection = m_oGlobal.OpenConnection())
@@ -282,7 +282,7 @@ namespace ZenlaBex
             switch (settings.Selection.GroupBy)
             {
                 #region Monthly
-                case TimecardReportColumnRadioEnum.Monthly:
+                case TimecardReportColumnRadioEnum.Month:
 
                     m_tCaptions = new string[]
                     {
@@ -310,7 +310,7 @@ namespace ZenlaBex
                 #endregion
 
                 #region Pay Periods
-                case TimecardReportColumnRadioEnum.PayPeriods:
+                case TimecardReportColumnRadioEnum.Payroll:
 
                     DateTime[] oStartPayPeriods;
                     // The captions below read starts 0 to 15, so this call must return at least 16
@@ -349,7 +349,7 @@ namespace ZenlaBex
                 #endregion
 
                 #region Weeks
-                case TimecardReportColumnRadioEnum.Weeks:
+                case TimecardReportColumnRadioEnum.Week:
 
                     int WorkWeek = settings.Selection.WorkWeek;
                     DateTime WWDate = date;
@@ -404,7 +404,7 @@ namespace ZenlaBex
                 #endregion
 
                 #region Days
-                case TimecardReportColumnRadioEnum.Days:
+                case TimecardReportColumnRadioEnum.DayWeek:
                     m_tCaptions = new string[]
                     {
                         settings.GroupBy.ToString(), 
@@ -583,7 +583,7 @@ namespace ZenlaBex
 
                 // These server-version limits are checked before any data is read; the grouping
                 // options in the dialog are not limited by version.
-                if (version <= 92 && oSettings.Selection.GroupBy2 == TimecardReportColumnGroupByEnum.Weeks)
+                if (version <= 92 && oSettings.Selection.GroupBy2 == TimecardReportColumnGroupByEnum.Week)
                     throw new FriendlyException("To total hours by week you must update the database to v93 or newer.");
                 else if (version < 95 && oSettings.GroupBy != TimecardReportRowGroupByEnum.Employee)
                     throw new FriendlyException("To group totals by anything other than employee you must update the database to v95 or newer.");

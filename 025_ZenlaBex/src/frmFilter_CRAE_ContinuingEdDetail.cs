@@ -81,7 +81,7 @@ namespace ZenlaBex
             ctlSelectPerson1.Init(global);
             this.ctlSelectPerson1.Requery(
                 personID,
-                SelectPersonOptionEnum.AllActiveTrackEmployees);
+                SelectPersonOptionEnum.All);
 
             base.OurShowDialog(owner, global, report);
         }

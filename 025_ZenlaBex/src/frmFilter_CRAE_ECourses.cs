@@ -37,9 +37,9 @@ namespace ZenlaBex
 				filter.CompletedStop = m_dtStop;
 				filter.ExpiredReference = report.ExpiresAsOf;
 				filter.Flags = 
-					WellaRia.EmployeeCourseFilterFlagEnum.AsyncApex |
-					WellaRia.EmployeeCourseFilterFlagEnum.AsyncOther | 
-					WellaRia.EmployeeCourseFilterFlagEnum.Scorm;
+					WellaRia.EmployeeCourseFilterFlagEnum.ListExtendedPersonColumnsInOtherRecordset |
+					WellaRia.EmployeeCourseFilterFlagEnum.None | 
+					WellaRia.EmployeeCourseFilterFlagEnum.None;
 				string extraTitle = m_tPeriodTitle;
 				using (System.Data.SqlClient.SqlConnection conn = m_oGlobal.OpenConnection())
 				{

@@ -332,7 +332,7 @@ namespace ZenlaBex
 				// Zero means no batch options unless pending time is excluded.
 				WellaRia.TimeTotalBatchOptionEnum fBatch = 0;
 				if(rptSet.ExcludePendingTime)
-					fBatch |= WellaRia.TimeTotalBatchOptionEnum.ExcludePending;
+					fBatch |= WellaRia.TimeTotalBatchOptionEnum.ExcludePendingTime;
 
 				DataTable tbl;
 

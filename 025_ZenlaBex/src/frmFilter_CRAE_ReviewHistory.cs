@@ -263,7 +263,7 @@ namespace ZenlaBex
 
 					// A single person gets a batch of their own, and the title becomes "<full
 					// name> <report name>".
-					if( PersonID.IsNotNull )
+					if( !PersonID.IsNull )
 					{
 						iBatch = WellaRia.Batches.Prepare(conn, PersonID.ID);
 						tTitle = WellaRia.People.GetFullNameFromPersonID(conn, PersonID.ID) + " " + tTitle;
@@ -276,8 +276,8 @@ namespace ZenlaBex
 
 					tbl = WellaRia.EmployeeReviews.ListAsTable(conn, iBatch, 
 						Start, Stop,
-						WellaRia.EmployeeReviewListFlagEnum.IncludePeopleInfo,
-						ref m_fAuthorized);
+						WellaRia.EmployeeReviewListFlagEnum.Extended,
+						out m_fAuthorized);
 				}
 
 				// No rows yields no report.

@@ -334,7 +334,7 @@ namespace ZenlaBex {
 						if (ExcludeIncomplete)
 							tReportDesc += "and ";
 						tReportDesc += "Expired as of " + 
-							ExcludeExpired.ToShortDateString();
+							ExcludeExpired.ToShortDateString("");
 					}
 				}
 

@@ -183,7 +183,7 @@ namespace ZenlaBex
 
 				if (report.ExcludePendingTime)
 				{
-					opts |= TimeTotalBatchOptionEnum.ExcludePending;
+					opts |= TimeTotalBatchOptionEnum.ExcludePendingTime;
 				}
 
 				using (SqlConnection cn = m_oGlobal.OpenConnection())
@@ -210,7 +210,7 @@ namespace ZenlaBex
 				// Assigned before Run because MyLayoutColumns sets the sort on this view.
 				this.m_oView = table.DefaultView;
 
-				rpt.Run(this.m_oView, title, m_tSubtitle, LayoutColumnsFlagEnum.ShowTotals,  new TorvaTor.LayoutMatrixDelegate(MyLayoutColumns), 0);
+				rpt.Run(this.m_oView, title, m_tSubtitle, LayoutColumnsFlagEnum.AddReportFooterWithTotals,  new TorvaTor.LayoutMatrixDelegate(MyLayoutColumns), 0);
 	         
 				return rpt;
 			}

@@ -124,7 +124,7 @@ namespace ZenlaBex
 				
 				// The layout comes from the column collection and selections, with no custom
 				// delegate and no subtitle.
-				rpt.Run(table.DefaultView, title, "", LayoutColumnsFlagEnum.ShowTotals,  m_oReportColumns,  m_oSelections, 0);
+				rpt.Run(table.DefaultView, title, "", LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals,  m_oReportColumns,  m_oSelections, 0);
 
 				return rpt;
 			}

@@ -60,7 +60,7 @@ namespace ZenlaBex
 				// Payroll start dates are loaded once here and reused by OpenReport and
 				// UpdateReportSettings to map between a date and a period option.
 				m_oPayrollStartingDates = Company.SelectPayrollRanges(oConn, DateTime.Today,
-					PayrollHorizonsEnum.OneLastAndNext, PayrollFutureRangesEnum.Normal).ToStartArray();
+					1, 1).ToStartArray();
 			}
 			// Exactly one panel is visible, and OpenReport and UpdateReportSettings decide which
 			// inputs to read by checking pnlOld.Visible.
@@ -70,12 +70,12 @@ namespace ZenlaBex
 			SelectedPeriodStandard p = report.Period as SelectedPeriodStandard;
 			// A saved period of another kind, or none, falls back to this month.
 			if (p == null)
-				p = new SelectedPeriodStandard(PeriodOptionEnum.ThisMonthWhere);
+				p = new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth);
 			
 			// On the old panel the stored period is shown as its start date.
 			dtAsOf.Value = Periods.GetPeriodFromOption(m_oPayrollStartingDates,
 				p.SelectedStandardOption, global.CompanySettings.FirstWeekDay).Start;//V1
-			chkExcludeNoUsed.Checked = (report.FlagsLeave & LeaveSummaryOptionEnum.SkipAllZero) != 0;
+			chkExcludeNoUsed.Checked = (report.FlagsLeave & LeaveSummaryOptionEnum.ExcludeEmployeesWithNoUsedLeave) != 0;
 			this.ctlPeriod.Init(global, p);
 			ctlTypeID.Init(global.ConnectionString);
 			// The type list is requeried before the dialog opens so SelectedType is filled when
@@ -90,8 +90,8 @@ namespace ZenlaBex
 		{
 			WellaRia.CLeaveReportSettings pReport = (WellaRia.CLeaveReportSettings)m_oReport;
 			LeaveSummaryOptionEnum flags = (chkExcludeNoUsed.Checked)
-				? LeaveSummaryOptionEnum.SkipAllZero
-				: LeaveSummaryOptionEnum.No;//V1
+				? LeaveSummaryOptionEnum.ExcludeEmployeesWithNoUsedLeave
+				: LeaveSummaryOptionEnum.None;//V1
 			DateTime start, stop;
 			if (this.pnlOld.Visible)
 			{
@@ -124,7 +124,7 @@ namespace ZenlaBex
 				// contains that date, or this month if none fits.
 				PeriodOptionEnum options = Periods.GetPeriodOptionEnumFromDate(
 					this.m_oPayrollStartingDates, this.dtAsOf.Value,
-					m_oGlobal.CompanySettings.FirstWeekDay, PeriodOptionEnum.ThisMonthWhere);//V1
+					m_oGlobal.CompanySettings.FirstWeekDay, PeriodOptionEnum.ThisMonth);//V1
 				report.Period = new SelectedPeriodStandard(options);
 			}
 			else
@@ -132,8 +132,8 @@ namespace ZenlaBex
 
 			report.TypeID = ctlTypeID.SelectedType.TypeID;
 			report.FlagsLeave = (chkExcludeNoUsed.Checked)
-				? LeaveSummaryOptionEnum.SkipAllZero
-				: LeaveSummaryOptionEnum.No;//V1
+				? LeaveSummaryOptionEnum.ExcludeEmployeesWithNoUsedLeave
+				: LeaveSummaryOptionEnum.None;//V1
 
 			// The base call comes last so the settings saved here are in place before the base
 			// class finishes its own update.
@@ -338,16 +338,16 @@ namespace ZenlaBex
 				String chosenBy = "";
 				WellaRia.CLeaveReportSettings report = (WellaRia.CLeaveReportSettings)m_oReport;
 
-				bool overlap, prorated;
+				bool overlap;
 				using(SqlConnection oSql = this.m_oGlobal.OpenConnection())
 				{
 					//Do this because things can get a bit slow
 					int batch = report.Filter.Batch(oSql);
 
 					// Totals used leave of one type for the batch between the two dates; the
-					// overlap and prorated outputs are never read here.
+					// authorization output is never read here.
 					table = WellaRia.EmployeeLeaves.SummarizeLeaveForBatchAsTableV29(oSql, batch,
-						m_dtStart, m_dtStop, m_oType.TypeID, m_iFlags, out overlap, out prorated);
+						m_dtStart, m_dtStop, m_oType.TypeID, m_iFlags, out overlap);
 
 					chosenBy = report.Filter.GetDescriptions(oSql, m_oGlobal.LabelHash,
 						FilterCriteriaEmployeeDescriptionOptionEnum.None);

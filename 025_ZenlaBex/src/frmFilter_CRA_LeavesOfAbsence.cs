@@ -149,7 +149,7 @@ namespace ZenlaBex
 
 					// The flag is added with OR so any flags the filter control already set are
 					// kept; every run is limited to free leaves only.
-					m_oFilter.Flags |= LeaveListFlagEnum.FreeLeavesOnly;
+					m_oFilter.Flags |= LeaveListFlagEnum.IncludeReportFields;
 
 					// m_fAuthorized is set here by the listing call as an out value, and it is
 					// filled in while the connection is still open.

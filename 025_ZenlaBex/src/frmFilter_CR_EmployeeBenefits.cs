@@ -20,7 +20,7 @@ namespace ZenlaBex
     /// </summary>
     public class frmFilter_CR_EmployeeBenefits : frmFilter_CR
     {
-        private SelriVel.ctlInsuranceFilter ctlFilter;
+        private ctlInsuranceFilter ctlFilter;
         /// <summary>
         /// Required designer variable.
         /// </summary>
@@ -56,7 +56,7 @@ namespace ZenlaBex
         /// </summary>
         private void InitializeComponent()
         {
-            this.ctlFilter = new SelriVel.ctlInsuranceFilter();
+            this.ctlFilter = new ctlInsuranceFilter();
             this.SuspendLayout();
             // 
             // btnCancel

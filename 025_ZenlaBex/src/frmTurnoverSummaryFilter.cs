@@ -50,7 +50,7 @@ namespace ZenlaBex
 			using(System.Data.SqlClient.SqlConnection m_oConnection = m_oGlobal.OpenConnection())
 			{
 				m_fPermission = WellaRia.Permissions.GetPermissionOnObjectForCurrentUser(m_oConnection, 
-					WellaRia.PermissionObjectREnum.EmploymentSummaryReport);
+					WellaRia.PermissionObjectREnum.EmploymentSymmaryReports);
 			}
 			if( m_fPermission == false )
 			{

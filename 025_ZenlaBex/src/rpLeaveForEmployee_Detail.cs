@@ -215,7 +215,7 @@ namespace ZenlaBex
                     }
                 }
                 System.Drawing.Color c;
-                if ((attributes & EmployeeAbsenceAttributes.UnOfficial) != 0)
+                if ((attributes & EmployeeAbsenceAttributes.Pending) != 0)
                 {
                     c = Color.Gray;
                 }
@@ -224,13 +224,13 @@ namespace ZenlaBex
                     c = Color.Black;
                 }
                 Font f;
-                if ( (attributes & EmployeeAbsenceAttributes.ExcusedLeave) != 0 )
+                if ( (attributes & EmployeeAbsenceAttributes.Excused) != 0 )
                 {
                     // Excused leave is struck out and holiday-based leave is italic. Excused wins
                     // when both flags are set.
                     f = new Font( this.txtDate.Font.FontFamily, this.txtDate.Font.Size, System.Drawing.FontStyle.Strikeout );
                 }
-                else if ( (attributes & EmployeeAbsenceAttributes.HolidayBased) != 0 )
+                else if ( (attributes & EmployeeAbsenceAttributes.Calculated) != 0 )
                 {
                     f = new Font( this.txtDate.Font.FontFamily, this.txtDate.Font.Size, System.Drawing.FontStyle.Italic );
                 }
@@ -260,7 +260,7 @@ namespace ZenlaBex
                 // Hidden by default on every row, so a day breakdown from an earlier row never
                 // carries over.
                 this.SubReport.Visible = false;
-                if ( ( attributes & EmployeeAbsenceAttributes.IsIncident ) != 0 )
+                if ( ( attributes & EmployeeAbsenceAttributes.Leave ) != 0 )
                 {
                     // Leave days are to be printed under the row
                     DataTable days = (DataTable)m_oDaysHashedByLeaveID[iLeaveID];

@@ -66,7 +66,7 @@ namespace ZenlaBex
 
 				bool showCovering = (optionMask & LeaveCalendarOptionEnum.Covering) != 0;
 				bool showInitials = (optionMask & LeaveCalendarOptionEnum.Initials) != 0;
-				bool showTypes = (optionMask & LeaveCalendarOptionEnum.Types) != 0;
+				bool showTypes = (optionMask & LeaveCalendarOptionEnum.Type) != 0;
 				bool showReason = (optionMask & LeaveCalendarOptionEnum.Reason) != 0;
 				bool showHours = (optionMask & LeaveCalendarOptionEnum.Hours) != 0;
 
@@ -74,7 +74,7 @@ namespace ZenlaBex
 				m_oDaySourceColumn = source.Columns["Day"];
 				// Birthdays repeat each year, so the year column is dropped and a row matches its
 				// month and day in any year.
-				if ((optionMask & LeaveCalendarOptionEnum.Birthday) != 0)
+				if ((optionMask & LeaveCalendarOptionEnum.IgnoreYear) != 0)
 					m_oYearSourceColumn = null;
 				else
 					m_oYearSourceColumn = source.Columns["Year"];
@@ -378,7 +378,7 @@ namespace ZenlaBex
 		{
 			m_tMonthFormat = "MMMM";
 			DateTime start = new DateTime(year, month, 1);
-			LeaveCalendarOptionEnum optionMask = LeaveCalendarOptionEnum.Birthday;
+			LeaveCalendarOptionEnum optionMask = LeaveCalendarOptionEnum.IgnoreYear;
 			if (initials)
 				optionMask = optionMask | LeaveCalendarOptionEnum.Initials;
 			m_oData = new CalendarData(title, oDataTable, optionMask, start, start.AddMonths(1).AddDays(-1), null);

@@ -112,7 +112,7 @@ namespace ZenlaBex
                     line = 1013;
 					sDiscription=template.Filter.GetDescriptions(cn
 						, global.LabelHash
-						, WellaRia.FilterCriteriaEmployeeDescriptionOptionEnum.ForReports);
+						, WellaRia.FilterCriteriaEmployeeDescriptionOptionEnum.None);
 
                     line = 1014;
 					Hashtable htReportColumnToLabel=new Hashtable();
@@ -140,8 +140,8 @@ namespace ZenlaBex
 							WellaRia.PeopleFieldEnum oPeopleField=(PeopleFieldEnum)oField.FieldID;
 
                             line = 1022;
-							if(oPeopleField==PeopleFieldEnum.EntityID
-								|| oPeopleField==PeopleFieldEnum.ExternalID)
+							if(oPeopleField==PeopleFieldEnum.PersonID
+								|| oPeopleField==PeopleFieldEnum.EmployeeNumber)
 							{
                                 line = 1023;
 								bAddListAs=false;

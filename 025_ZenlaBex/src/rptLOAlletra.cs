@@ -110,25 +110,25 @@ namespace ZenlaBex
 					Debug.AssertIfNull(col, "Requested");
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.Period) != 0)
+				if ((columnMask & LeaveFieldEnum.PPE) != 0)
 				{
 					col = table.Columns["Period"];
 					Debug.AssertIfNull(col, "Period");
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.FirstDateUsed) != 0)
+				if ((columnMask & LeaveFieldEnum.FirstDayOff) != 0)
 				{
 					col = table.Columns["First Date Used"];
 					Debug.AssertIfNull(col, "First Date Used");
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.LastDateUsed) != 0)
+				if ((columnMask & LeaveFieldEnum.LastDayOff) != 0)
 				{
 					col = table.Columns["Last Date Used"];
 					Debug.AssertIfNull(col, "Last Date Used");
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.ExpectedDeparture) != 0)
+				if ((columnMask & LeaveFieldEnum.AuthorizationBegins) != 0)
 				{
 					col = table.Columns["Expected Departure"];
 					Debug.AssertIfNull(col, "Expected Departure");
@@ -137,7 +137,7 @@ namespace ZenlaBex
 					col.Caption = "Authorization Begins";
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.AuthExpires) != 0)
+				if ((columnMask & LeaveFieldEnum.AuthorizationEnds) != 0)
 				{
 					col = table.Columns["Authorization Expires"];
 					Debug.AssertIfNull(col, "Authorization Expires");
@@ -155,13 +155,13 @@ namespace ZenlaBex
 					Debug.AssertIfNull(col, "Last Certified");
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.CertificationExpires) != 0)
+				if ((columnMask & LeaveFieldEnum.CertificationEnds) != 0)
 				{
 					col = table.Columns["Certification Expires"];
 					Debug.AssertIfNull(col, "Certification Expires");
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.Types) != 0)
+				if ((columnMask & LeaveFieldEnum.TypeOfLeave) != 0)
 				{
 					col = table.Columns["Types"];
 					Debug.AssertIfNull(col, "Types");
@@ -173,7 +173,7 @@ namespace ZenlaBex
 					Debug.AssertIfNull(col, "Reason");
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.Hours) != 0)
+				if ((columnMask & LeaveFieldEnum.UsedSeconds) != 0)
 				{
 					col = table.Columns["Used Hrs"];
 					Debug.AssertIfNull(col, "Used Hrs");
@@ -181,7 +181,7 @@ namespace ZenlaBex
 				}
 				// Needs both the flag and the column; with the flag set but the column absent,
 				// neither preapproval column is added.
-				if ((columnMask & LeaveFieldEnum.PreapprovedEmployee) != 0)
+				if ((columnMask & LeaveFieldEnum.Preapproval) != 0)
 					if(table.Columns.Contains("Preapproved Employee"))
 					{
 						col = table.Columns["Preapproved Employee"];

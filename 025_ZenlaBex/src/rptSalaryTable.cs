@@ -116,6 +116,56 @@ namespace ZenlaBex
 			}
 		}
 
+		/// <summary>
+		/// Sizes the grade column and each step column to its widest text, heading included, and
+		/// places them left to right 0.064 in apart. A table wider than the page widens the print
+		/// width.
+		/// </summary>
+		private void LayoutColumns(string format, System.Data.DataTable table,
+			WellaRia.PayStepSelect[] steps, WellaRia.PayGradeSelect[] grades)
+		{
+			DataDynamics.ActiveReports.Document.Page page = new DataDynamics.ActiveReports.Document.Page();
+			page.Font = new Font("Arial", 10.0f, System.Drawing.FontStyle.Bold);
+			float[] widths = new float[steps.Length + 1];
+			widths[0] = page.MeasureText(lblPosLabel.Text).Width;
+			foreach (WellaRia.PayGradeSelect grade in grades)
+			{
+				widths[0] = Math.Max(widths[0], page.MeasureText(grade.ToString()).Width);
+			}
+			for (int i = 0; i < steps.Length; i++)
+			{
+				widths[i + 1] = page.MeasureText(steps[i].Step).Width;
+				foreach (System.Data.DataRow row in table.Rows)
+				{
+					object value = row[steps[i].Step];
+					string text = value is decimal ? ((decimal)value).ToString(format) : value.ToString();
+					widths[i + 1] = Math.Max(widths[i + 1], page.MeasureText(text).Width);
+				}
+			}
+			float total = SumWidths(widths) + txtGrade.Left;
+			if (total > this.PrintWidth)
+			{
+				this.PrintWidth = total;
+				this.Line1.Width = total;
+			}
+
+			// The step controls are the last ones InitColumn added to each section.
+			int firstLabel = this.PageHeader.Controls.Count - steps.Length;
+			int firstBox = this.Detail.Controls.Count - steps.Length;
+			float left = txtGrade.Left;
+			txtGrade.Width = widths[0];
+			lblPosLabel.Left = left;
+			lblPosLabel.Width = widths[0];
+			for (int i = 0; i < steps.Length; i++)
+			{
+				left += widths[i] + .064f;
+				ARControl label = (ARControl)this.PageHeader.Controls[firstLabel + i];
+				ARControl box = (ARControl)this.Detail.Controls[firstBox + i];
+				label.Left = box.Left = left;
+				label.Width = box.Width = widths[i + 1];
+			}
+		}
+
 		private void PageFooter_Format(object sender, System.EventArgs eArgs)
 		{
 			lblPage.Text = "Page " + this.PageNumber + " of";

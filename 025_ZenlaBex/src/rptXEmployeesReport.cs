@@ -4,7 +4,6 @@ using System.Data;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using WellaRia;
-using WellaRia.Cache;
 using TorvaTor;
 
 namespace ZenlaBex
@@ -80,11 +79,11 @@ namespace ZenlaBex
 		/// </summary>
 		public void Run(DataTable table, string title,  XEmployeesReportOptionEnum optionMask)
 		{
-			if (((long) optionMask & (long)XEmployeesReportOptionEnum.ShowRehire) == 0)
+			if (((long) optionMask & (long)XEmployeesReportOptionEnum.GroupByRehire) == 0)
 				grpRehire.Visible = false;
 			else
 				m_oRehireColumn = table.Columns["Rehire"];
-			if (((long) optionMask & (long)XEmployeesReportOptionEnum.ShowReasonID) == 0)
+			if (((long) optionMask & (long)XEmployeesReportOptionEnum.GroupByReasonID) == 0)
 				grpReasonID.Visible = false;
 			else
 				m_oReasonIDColumn = table.Columns["ReasonID"];

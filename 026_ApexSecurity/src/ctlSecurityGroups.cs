@@ -845,7 +845,7 @@ namespace ApexSecurity
 
         private void btnHelp_Click(object sender, System.EventArgs e)
         {
-            m_oGlobal.Help.ShowHelp(QuaroTo.HelpTopicEnum.SecurityHelp);
+            m_oGlobal.Help.ShowHelp(QuaroTo.HelpTopicEnum.SecurityMain);
         }
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -101,7 +101,7 @@ namespace ApexSecurity
 
 		private void btnHelp_Click(object sender, System.EventArgs e)
 		{
-			m_oGlobal.Help.ShowHelp(HelpTopicEnum.PermAccount);
+			m_oGlobal.Help.ShowHelp(HelpTopicEnum.SecurityWindowsAccount);
 		}
 		
 		private void Save()

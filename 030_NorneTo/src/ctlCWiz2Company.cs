@@ -133,9 +133,9 @@ namespace NorneTo
 		private void btnTour_Click(object sender, System.EventArgs e)
 		{
 			// The shift option in the tour-of-duty dialog is enabled only when the payroll period
-			// selected on this page maps to PeriodEnum._15.
+			// selected on this page maps to PeriodEnum.Semimonthly.
 			PeriodEnum payrollPeriodEnum = Periods.GetPeriodEnumFromPayrollPeriodID(this.ctlCom1.PayrollPeriodID);
-			bool fShiftOptionEnabled = (payrollPeriodEnum == PeriodEnum._15);
+			bool fShiftOptionEnabled = (payrollPeriodEnum == PeriodEnum.Semimonthly);
 			frmTODOption.ShowDialog(this,
 				this.m_oGlobal.ConnectionString,
 				fShiftOptionEnabled,
@@ -225,7 +225,7 @@ namespace NorneTo
 				// A new division label must reach the label table and the people field lists, or
 				// they keep showing the old text.
 				m_oGlobal.LabelHash[PeopleFieldEnum.DivisionId] = m_oGlobal.CompanySettings.DivisionLabel;
-				m_oGlobal.Syncs.UserFieldsSync.Requery(UserFieldEnum.People, RequeryUserFieldReasonEnum.FieldTextChange);
+				m_oGlobal.Syncs.UserFieldsSync.Requery(UserFieldEnum.Division, RequeryUserFieldReasonEnum.LabelChanged);
 			}
 
 		}

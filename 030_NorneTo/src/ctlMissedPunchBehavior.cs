@@ -43,14 +43,14 @@ namespace NorneTo
 
 			switch (behavior)
 			{
-				case PunchBehaviorEnum.ClockOutNow:
+				case PunchBehaviorEnum.ClockOutAtEndOfShift:
 					this.radClockOut.Checked = true;
 					break;
 				case PunchBehaviorEnum.DoNothing:
 					this.radNothing.Checked = true;
 					break;
 
-				case PunchBehaviorEnum.ZeroOutLastEntry:
+				case PunchBehaviorEnum.ZeroOutTime:
 					this.radZero.Checked = true;
 					break;
 
@@ -65,7 +65,7 @@ namespace NorneTo
 		}
 
 		/// <summary>
-		/// ClockOutNow is the fallback whenever neither of the other two buttons is checked.
+		/// ClockOutAtEndOfShift is the fallback whenever neither of the other two buttons is checked.
 		/// </summary>
 		public void GetSettings(out WellaRia.PunchBehaviorEnum behavior, out int missedPunchSeconds)
 		{
@@ -75,11 +75,11 @@ namespace NorneTo
 			}
 			else if (radZero.Checked)
 			{
-				behavior = PunchBehaviorEnum.ZeroOutLastEntry;
+				behavior = PunchBehaviorEnum.ZeroOutTime;
 			}
 			else
 			{
-				behavior = PunchBehaviorEnum.ClockOutNow;
+				behavior = PunchBehaviorEnum.ClockOutAtEndOfShift;
 			}
 
 			missedPunchSeconds = NullableDate.ConvertHoursToSeconds(this.ctlAxNUD1.Value.Decimal, true);

@@ -252,7 +252,7 @@ namespace NorneTo
 					// rebuilds the leave types.
 					if (!ctlS4.Requeried)
 						{
-						bool bTypeOfLeaveRequired = ((eExtras & FeatureXtraEnum.TypeOfLeaveFML) != 0);
+						bool bTypeOfLeaveRequired = ((eExtras & FeatureXtraEnum.StateFMLA) != 0);
 						ctlS4.Requery(bTypeOfLeaveRequired, true);
 						}
 					break;
@@ -417,7 +417,7 @@ namespace NorneTo
 							bRetval = false;
 							goto case StepEnum.S7LeaveEnrollment;
 							}
-						bool bRequired = ((eExtras & FeatureXtraEnum.TypeOfLeaveFML) != 0);
+						bool bRequired = ((eExtras & FeatureXtraEnum.StateFMLA) != 0);
 						bool bPreload = (this.ctlS0.Selection == CWizIntroSelectionEnum.NewCompany);
 						ctlS4.Requery(bRequired, bPreload);
 						}
@@ -596,27 +596,27 @@ namespace NorneTo
 			try
 				{
 				bool bAddedPaidLeave = false;
-				if ((extras & FeatureXtraEnum.TypeOfLeaveVacation) == FeatureXtraEnum.TypeOfLeaveVacation)
+				if ((extras & FeatureXtraEnum.VacationLeave) == FeatureXtraEnum.VacationLeave)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "Vacation", "VAC", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeavePTO) == FeatureXtraEnum.TypeOfLeavePTO)
+				if ((extras & FeatureXtraEnum.PTOLeave) == FeatureXtraEnum.PTOLeave)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "PTO", "PTO", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeaveAnnual) == FeatureXtraEnum.TypeOfLeaveAnnual)
+				if ((extras & FeatureXtraEnum.AnnualLeave) == FeatureXtraEnum.AnnualLeave)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "Annual", "ANN", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeaveSick) == FeatureXtraEnum.TypeOfLeaveSick)
+				if ((extras & FeatureXtraEnum.SickLeave) == FeatureXtraEnum.SickLeave)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "Sick Leave", "SIC", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeavePersonal) == FeatureXtraEnum.TypeOfLeavePersonal)
+				if ((extras & FeatureXtraEnum.PersonalLeave) == FeatureXtraEnum.PersonalLeave)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "Personal Leave", "PERS", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
@@ -626,28 +626,28 @@ namespace NorneTo
 				string sOtherNameToUse = (bAddedPaidLeave) ? "Other Paid Leave" : "Paid Leave";
 				WellaRia.LeaveTypes.Insert(oTransaction, sOtherNameToUse, "PAID", LeaveTypeFlagEnum.DEFAULT_SUI, NullableInt.Null, NullableInt.Null);
 				WellaRia.LeaveTypes.Insert(oTransaction, "Unpaid Leave", "UNPD", LeaveTypeFlagEnum.DEFAULT_SUI, NullableInt.Null, NullableInt.Null);
-				if ((extras & FeatureXtraEnum.TypeOfLeaveSTD) == FeatureXtraEnum.TypeOfLeaveSTD)
+				if ((extras & FeatureXtraEnum.STD) == FeatureXtraEnum.STD)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "STD", "STD", LeaveTypeFlagEnum.DEFAULT_DEPEND, NullableInt.Null, NullableInt.Null);
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeaveLTD) == FeatureXtraEnum.TypeOfLeaveLTD)
+				if ((extras & FeatureXtraEnum.LTD) == FeatureXtraEnum.LTD)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "LTD", "LTD", LeaveTypeFlagEnum.DEFAULT_DEPEND, NullableInt.Null, NullableInt.Null);
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeaveWorksComp) == FeatureXtraEnum.TypeOfLeaveWorksComp)
+				if ((extras & FeatureXtraEnum.WorkComp) == FeatureXtraEnum.WorkComp)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "Work Comp", "WKCP", LeaveTypeFlagEnum.DEFAULT_DEPEND, NullableInt.Null, NullableInt.Null);
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeaveProfessional) == FeatureXtraEnum.TypeOfLeaveProfessional)
+				if ((extras & FeatureXtraEnum.ProfessionalLeave) == FeatureXtraEnum.ProfessionalLeave)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "Professional", "PROF", LeaveTypeFlagEnum.DEFAULT_SUI, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeaveFMLA) == FeatureXtraEnum.TypeOfLeaveFMLA)
+				if ((extras & FeatureXtraEnum.FederalFMLA) == FeatureXtraEnum.FederalFMLA)
 					{
 					WellaRia.LeaveTypes.Insert(oTransaction, "FMLA", "FMLA", LeaveTypeFlagEnum.UNITS_USER|LeaveTypeFlagEnum.DEFAULT_DEPEND, NullableInt.Int(0x9802), NullableInt.Int(0x1A5E00));
 					}
-				if ((extras & FeatureXtraEnum.TypeOfLeaveFML) == FeatureXtraEnum.TypeOfLeaveFML)
+				if ((extras & FeatureXtraEnum.StateFMLA) == FeatureXtraEnum.StateFMLA)
 					{
 					WellaRia.LeaveTypes.InsertStateFML(oTransaction, stateID);
 					}

@@ -124,17 +124,17 @@ namespace NorneTo
             chkAutoUpdate.Checked = m_oGlobal.UserSettings2.AutoUpdate;
             chkAutoUpdate.CheckedChanged += new System.EventHandler(this.chkAutoUpdate_CheckedChanged);
 
-            // The box is the inverse of the flag: it is checked when TimecardDontInterpolate is
+            // The box is the inverse of the flag: it is checked when DontRoundThirdsOfHoursToTensOfMinutes is
             // clear. Save inverts it again.
-            ctlInterpolate.Checked = ( (int)m_oGlobal.Flags & (int)CompanyFlagEnum.TimecardDontInterpolate ) == 0;
+            ctlInterpolate.Checked = ( (int)m_oGlobal.Flags & (int)CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes ) == 0;
 
-            // When neither bit is set, behaviorEnum stays 0. If both bits are set, PairPunches
-            // wins because it is tested first.
+            // When neither bit is set, behaviorEnum stays 0 (ZeroOutTime). If both bits are set,
+            // DoNothing wins because it is tested first.
             PunchBehaviorEnum behaviorEnum = 0;
-            if ( ( (int)m_oGlobal.Flags & (int)CompanyFlagEnum.TimecardPairPunches ) != 0 )
-                behaviorEnum = PunchBehaviorEnum.PairPunches;
-            else if ( ( (int)m_oGlobal.Flags & (int)CompanyFlagEnum.TimecardIntersperseActualWith0OutTimes ) != 0 )
-                behaviorEnum = PunchBehaviorEnum.Intersperse0Out;
+            if ( ( (int)m_oGlobal.Flags & (int)CompanyFlagEnum.MissedPunchDoNothing ) != 0 )
+                behaviorEnum = PunchBehaviorEnum.DoNothing;
+            else if ( ( (int)m_oGlobal.Flags & (int)CompanyFlagEnum.MissedPunchEndShift ) != 0 )
+                behaviorEnum = PunchBehaviorEnum.ClockOutAtEndOfShift;
 
             ctlPunches.LoadSettings(behaviorEnum, m_oGlobal.CompanySettings.MaxShiftSeconds);
 
@@ -213,7 +213,7 @@ namespace NorneTo
             ctlCom1.Init( m_oGlobal);
             txtProjectLabel.Text = m_oGlobal.CompanySettings.ProjectLabel;
             txtProjectLabel.TextChanged += new EventHandler(EnableSave);
-            chkPPE.Checked = ( (int)m_oGlobal.Flags & (int)WellaRia.CompanyFlagEnum.PPEOnDateRanges ) != 0;
+            chkPPE.Checked = ( (int)m_oGlobal.Flags & (int)WellaRia.CompanyFlagEnum.LeavePPE ) != 0;
             chkPPE.CheckedChanged += new EventHandler(EnableSave);
             ctlCompIDs1.DUNS = ids.DUNS;
             ctlCompIDs1.EEOCompany = ids.EEOCompany;
@@ -356,7 +356,7 @@ namespace NorneTo
                     // The interpolation bit is touched only when its control reports a change.
                     // Otherwise the flag read from m_oGlobal.Flags is kept as is.
                     if ( ctlInterpolate.Dirty )
-                        newFlags = MathUtilities.SetFlag(newFlags, (int)CompanyFlagEnum.TimecardDontInterpolate, !ctlInterpolate.Checked);
+                        newFlags = MathUtilities.SetFlag(newFlags, (int)CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes, !ctlInterpolate.Checked);
 
                     //---- Company Settings
                     if (m_fDirtyCompany)
@@ -388,23 +388,23 @@ namespace NorneTo
                         newCompanySettings.ExpenseKM = chkExpenseKM.Checked;
                         newCompanySettings.ExpenseMileageReimbursement = nudMiReimburse.Value;
                         newCompanySettings.Timecard24Limit = chk24.Checked;
-                        newFlags = MathUtilities.SetFlag(newFlags, (int)CompanyFlagEnum.PPEOnDateRanges, this.chkPPE.Checked);
+                        newFlags = MathUtilities.SetFlag(newFlags, (int)CompanyFlagEnum.LeavePPE, this.chkPPE.Checked);
 
                         PunchBehaviorEnum behaviorEnum;
                         ctlPunches.GetSettings(out behaviorEnum, out newCompanySettings.MaxShiftSeconds);
 
                         // Both punch bits are cleared before at most one is set again, so the two
                         // bits never coexist. The int.MaxValue mask also clears bit 31.
-                        newFlags &= int.MaxValue & ~( (int)CompanyFlagEnum.TimecardPairPunches |
-                            (int)CompanyFlagEnum.TimecardIntersperseActualWith0OutTimes);
+                        newFlags &= int.MaxValue & ~( (int)CompanyFlagEnum.MissedPunchDoNothing |
+                            (int)CompanyFlagEnum.MissedPunchEndShift);
 
                         switch (behaviorEnum)
                         {
-                            case PunchBehaviorEnum.PairPunches:
-                                newFlags |= (int)CompanyFlagEnum.TimecardPairPunches;
+                            case PunchBehaviorEnum.DoNothing:
+                                newFlags |= (int)CompanyFlagEnum.MissedPunchDoNothing;
                                 break;
-                            case PunchBehaviorEnum.Intersperse0Out:
-                                newFlags |= (int)CompanyFlagEnum.TimecardIntersperseActualWith0OutTimes;
+                            case PunchBehaviorEnum.ClockOutAtEndOfShift:
+                                newFlags |= (int)CompanyFlagEnum.MissedPunchEndShift;
                                 break;
                         }
 
@@ -539,9 +539,9 @@ namespace NorneTo
                     m_fDirtyCompany = false;
                     if (div)
                     {
-                        m_oGlobal.LabelHash[PeopleFieldEnum.DivisionLabelNonNull] = m_oGlobal.CompanySettings.DivisionLabel;
-                        m_oGlobal.Syncs.UserFieldsSync.Requery(UserFieldEnum.Employee,
-                            RequeryUserFieldReasonEnum.ChangeUserFieldFlag);
+                        m_oGlobal.LabelHash[PeopleFieldEnum.Division] = m_oGlobal.CompanySettings.DivisionLabel;
+                        m_oGlobal.Syncs.UserFieldsSync.Requery(UserFieldEnum.Division,
+                            RequeryUserFieldReasonEnum.LabelChanged);
                     }
                     if (proj)
                         m_oGlobal.Syncs.ProjectLabelSync.Requery();
@@ -1242,7 +1242,7 @@ namespace NorneTo
         private void btnTour_Click(object sender, System.EventArgs e)
         {
             PeriodEnum payPeriodEnum = Periods.GetPeriodEnumFromPayrollPeriodID(this.ctlCom1.PayrollPeriodID);
-            bool twiceMonthly = payPeriodEnum == PeriodEnum.SemiMonthly;
+            bool twiceMonthly = payPeriodEnum == PeriodEnum.Semimonthly;
             bool changed = frmTODOption.ShowDialog(this, m_oGlobal.ConnectionString, twiceMonthly, ref this.TODOption);
             if (changed)
             {

@@ -173,6 +173,7 @@ namespace ApexExpenseCtls
 			// 
 			// btnSave, btnClose
 			// 
+			this.btnSave.Enabled = false;
 			this.btnSave.Location = new System.Drawing.Point(160, 160);
 			this.btnSave.Size = new System.Drawing.Size(88, 24);
 			this.btnSave.TabIndex = 6;

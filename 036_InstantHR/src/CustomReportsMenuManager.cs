@@ -225,7 +225,7 @@ namespace InstantHR
 							}
 						}
 					break;
-				case CustomReportBasisEnum.Occurrences:
+				case CustomReportBasisEnum.OccurrenceDetail:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 						{
 							OccurrencesReportSettings settings = OccurrencesReportSettings.Select(cnn, oReport.ReportID);
@@ -235,7 +235,7 @@ namespace InstantHR
 							}
 						}
 					break;
-				case CustomReportBasisEnum.TExceptions:
+				case CustomReportBasisEnum.TimecardExceptions:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 					{
 						TExceptionsReportSettings settings = TExceptionsReportSettings.Select(cnn, oReport.ReportID);
@@ -246,7 +246,7 @@ namespace InstantHR
 					}
 					break;
 					
-				case CustomReportBasisEnum.Person:
+				case CustomReportBasisEnum.EmploymentHistory:
 				{
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 					{
@@ -258,7 +258,7 @@ namespace InstantHR
 					}
 					break;
 				}
-				case CustomReportBasisEnum.Employee:
+				case CustomReportBasisEnum.EmploymentHistoryForEmployee:
 				{
 					// Only this basis is tied to a person, taken from the current form.
 					NullableInt iPersonID = m_oGlobal.FnGetPersonIDFromForm();
@@ -272,7 +272,7 @@ namespace InstantHR
 					}
 					break;
 				}
-				case CustomReportBasisEnum.Tabular:
+				case CustomReportBasisEnum.TabularEmployeeReport:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 					{
 						TabularReportSettings settings = TabularReportSettings.Select(cnn, oReport.ReportID);
@@ -282,7 +282,7 @@ namespace InstantHR
 						}
 					}
 					break;
-				case CustomReportBasisEnum.Benefit:
+				case CustomReportBasisEnum.InsuranceEnrollment:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 					{
 						BenefitReportSettings settings = BenefitReportSettings.Select(cnn, oReport.ReportID);
@@ -292,7 +292,7 @@ namespace InstantHR
 						}
 					}
 					break;
-				case CustomReportBasisEnum.Payments:
+				case CustomReportBasisEnum.PaymentSummary:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 					{
 						PaymentsReportSettings settings = PaymentsReportSettings.Select(cnn, oReport.ReportID);
@@ -302,7 +302,7 @@ namespace InstantHR
 						}
 					}
 					break;
-				case CustomReportBasisEnum.Invoices:
+				case CustomReportBasisEnum.InvoiceSummary:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 						{
 							InvoicesReportSettings settings = InvoicesReportSettings.Select(cnn, oReport.ReportID);
@@ -312,7 +312,7 @@ namespace InstantHR
 							}
 						}
 					break;
-				case CustomReportBasisEnum.NSF:
+				case CustomReportBasisEnum.EmployeesWithInsufficientFunds:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 						{
 							NSFReportSettings settings = NSFReportSettings.Select(cnn, oReport.ReportID);
@@ -322,7 +322,7 @@ namespace InstantHR
 							}
 						}
 					break;
-				case CustomReportBasisEnum.AdvancePay:
+				case CustomReportBasisEnum.AdvancePayEmployees:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 						{
 							AdvancePayReportSettings settings = AdvancePayReportSettings.Select(cnn, oReport.ReportID);
@@ -332,7 +332,7 @@ namespace InstantHR
 							}
 						}
 					break;
-				case CustomReportBasisEnum.CLeave:
+				case CustomReportBasisEnum.ConsolidatedSummaryForOneTypeOfLeave:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 						{
 							CLeaveReportSettings settings = CLeaveReportSettings.Select(cnn, oReport.ReportID);
@@ -362,7 +362,7 @@ namespace InstantHR
 							}
 						}
 					break;
-				case CustomReportBasisEnum.ContinuingEdSummary:
+				case CustomReportBasisEnum.ContinuingEducationSummary:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 						{
 							// This basis needs server version 152 or later, and the check throws
@@ -375,7 +375,7 @@ namespace InstantHR
 							}
 						}
 					break;
-				case CustomReportBasisEnum.ContinuingEdDetail:
+				case CustomReportBasisEnum.ContinuingEducationDetail:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 						{
 							ContinuingEdDetailReportSettings settings = ContinuingEdDetailReportSettings.Select(cnn, oReport.ReportID);
@@ -385,7 +385,7 @@ namespace InstantHR
 							}
 						}
 					break;
-				case CustomReportBasisEnum.ECourses:
+				case CustomReportBasisEnum.TrainingDetail:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 					{
 						EmployeeCourseReportSettings settings = EmployeeCourseReportSettings.Select(cnn, oReport.ReportID);
@@ -395,7 +395,7 @@ namespace InstantHR
 						}
 					}
 					break;
-				case CustomReportBasisEnum.ReviewHistory:
+				case CustomReportBasisEnum.PerformanceReviewHistory:
 					using(SqlConnection cnn = m_oGlobal.OpenConnection())
 					{
 						ReviewHistoryReportSettings settings = ReviewHistoryReportSettings.Select(cnn, oReport.ReportID);

@@ -300,7 +300,7 @@ namespace InstantHR
 			using (SqlConnection oConn = m_oGlobal.OpenConnection())
 			{
 				sName = People.GetFullNameFromPersonID(oConn, personID);
-				eCreateDelete = Permissions.GetPermissionOnObjectForCurrentUser(oConn, PermissionObjectCDEnum.People);
+				eCreateDelete = Permissions.GetPermissionOnObjectForCurrentUser(oConn, PermissionObjectCDEnum.Employees);
 			}
 
 			// CreateDeleteEnum is a flag set, so only the Delete bit is tested. The name is read
@@ -883,7 +883,7 @@ namespace InstantHR
 							case PeopleViewEnum.LeaveStatus:
 								ArrayList categories = new ArrayList();
 								LeaveStatusFilter filter = LeaveStatusFilter.Returning;
-								UsedLeaveSelect[] oLeaves = filter.List(oConn, LeaveStatusOrderByEnum.ByStart);
+								UsedLeaveSelect[] oLeaves = filter.List(oConn, LeaveStatusOrderByEnum.StartMonthName);
 								// Each break leaves the switch early. Items may then stay null,
 								// and AddNodes treats a null list as empty.
 								if (Cancel) break;
@@ -895,13 +895,13 @@ namespace InstantHR
 								CategorizeLeave(categories, oLeaves, false);
 								if (Cancel) break;
 								filter = LeaveStatusFilter.Departing;
-								oLeaves = filter.List(oConn, LeaveStatusOrderByEnum.ByStop);
+								oLeaves = filter.List(oConn, LeaveStatusOrderByEnum.StopMonthName);
 								if (Cancel) break;
 								categories.Add(new ListItem("Departing", categories.Count));
 								CategorizeLeave(categories, oLeaves, true);
 								if (Cancel) break;
 								filter = LeaveStatusFilter.NotReconciled;
-								oLeaves = filter.List(oConn, LeaveStatusOrderByEnum.ByPerson);
+								oLeaves = filter.List(oConn, LeaveStatusOrderByEnum.Name);
 								if (Cancel) break;
 								// The Unreconciled folder is added only when there is at least one
 								// unreconciled record.
@@ -1056,13 +1056,13 @@ namespace InstantHR
 		
 		public void Requery(UserFieldEnum field, RequeryUserFieldReasonEnum reason)
 		{
-			if (field == UserFieldEnum.DivisionID)
+			if (field == UserFieldEnum.Division)
 			{
-				if ((reason & RequeryUserFieldReasonEnum.Caption) != 0)
+				if ((reason & RequeryUserFieldReasonEnum.LabelChanged) != 0)
 				{
 					ctlSelectPersonView1.SetDivisionLabel(m_oGlobal.CompanySettings.DivisionLabel);
 				}
-				if ((reason & RequeryUserFieldReasonEnum.Visible) != 0)
+				if ((reason & RequeryUserFieldReasonEnum.ItemsChanged) != 0)
 				{
 					RequeryIfDivisionView();
 				}
@@ -1113,7 +1113,7 @@ namespace InstantHR
 
 		private void mnuInsurance_Click(object sender, System.EventArgs e)
 		{
-			OpenSelection(PersonTabEnum.Insurance);
+			OpenSelection(PersonTabEnum.Benefits);
 		}
 
 		private void menuItem3_Click(object sender, System.EventArgs e)
@@ -1219,17 +1219,17 @@ namespace InstantHR
 
 		private void mnuCommunications_Click(object sender, System.EventArgs e)
 		{
-			OpenSelection(PersonTabEnum.Correspondence);
+			OpenSelection(PersonTabEnum.Reviews);
 		}
 		
 		private void mnuReviews_Click(object sender, System.EventArgs e)
 		{
-			OpenSelection(PersonTabEnum.Correspondence);
+			OpenSelection(PersonTabEnum.Reviews);
 		}
 
 		private void mnuPreviousEmployers_Click(object sender, System.EventArgs e)
 		{
-			OpenSelection(PersonTabEnum.History);
+			OpenSelection(PersonTabEnum.General);
 		}
 		
 		private void mnuSuccession_Click(object sender, System.EventArgs e)
@@ -1238,7 +1238,7 @@ namespace InstantHR
 
 		private void mnuOther_Click(object sender, System.EventArgs e)
 		{
-			OpenSelection(PersonTabEnum.Notes);
+			OpenSelection(PersonTabEnum.Other);
 		}
 		
 		private void OpenSelection(PersonTabEnum tab)

@@ -11,7 +11,6 @@ using ObveMex;
 using ApexExpenseCtls;
 using ApexNoteCtls;
 using TalriRex;
-using TalriRex.BO;
 using PelreTia;
 using QuaroTo;
 using ObteMex;
@@ -25,7 +24,6 @@ using ApexProjectCtls;
 using SelriVel;
 using SolnoVio;
 using NorneTo;
-using InstantHRWizards;
 using ZenlaBex;
 using ApexCourseCtls;
 using ApexHolidayCtls;
@@ -149,23 +147,23 @@ namespace InstantHR
 
             // Maps each report category to the menu that should list its custom reports.
             Hashtable oHash = new Hashtable();
-            oHash[CustomReportMenuEnum.Benefit] = mnuBenefitReports;
-            oHash[CustomReportMenuEnum.Certification] = mnuReportsCertifications;
-            oHash[CustomReportMenuEnum.Position] = mnuReportsPositions;
-            oHash[CustomReportMenuEnum.ContinuingEd] = mnuReportContinuingEd;
+            oHash[CustomReportMenuEnum.Benefits] = mnuBenefitReports;
+            oHash[CustomReportMenuEnum.Certifications] = mnuReportsCertifications;
+            oHash[CustomReportMenuEnum.EmploymentDetail] = mnuReportsPositions;
+            oHash[CustomReportMenuEnum.ContinuingEducation] = mnuReportContinuingEd;
             oHash[CustomReportMenuEnum.Employment] = mnuReportsEmployment;
             oHash[CustomReportMenuEnum.Compensation] = mnuEmployeeDetailCompensationHistory;
-            oHash[CustomReportMenuEnum.EmployeeRoster] = mnuLeaveReports;
-            oHash[CustomReportMenuEnum.LeaveSummary] = mnuLeaveReports2;
+            oHash[CustomReportMenuEnum.LeaveListsAndCalendars] = mnuLeaveReports;
+            oHash[CustomReportMenuEnum.LeaveSummaries] = mnuLeaveReports2;
             oHash[CustomReportMenuEnum.Licensing] = mnuReportsLicensing;
-            oHash[CustomReportMenuEnum.LostTime] = mnuReportLostTimeAnalysis;
-            oHash[CustomReportMenuEnum.Occurrence] = mnuOccurrences;
-            oHash[CustomReportMenuEnum.Review] = mnuReportsReviews;
-            oHash[CustomReportMenuEnum.Receivable] = mnuReportReceivables;
-            oHash[CustomReportMenuEnum.Seniority] = mnuSeniorityAnniversaries;
-            oHash[CustomReportMenuEnum.Reminders] = mnuTasksReminders;
-            oHash[CustomReportMenuEnum.TrainingSessions] = mnuReportsTraining;
-            oHash[CustomReportMenuEnum.Timesheet] = mnuReportsTimecards;
+            oHash[CustomReportMenuEnum.LostTimeAnalysis] = mnuReportLostTimeAnalysis;
+            oHash[CustomReportMenuEnum.Occurrences] = mnuOccurrences;
+            oHash[CustomReportMenuEnum.PerformanceReviews] = mnuReportsReviews;
+            oHash[CustomReportMenuEnum.Receivables] = mnuReportReceivables;
+            oHash[CustomReportMenuEnum.SeniorityAnniversaries] = mnuSeniorityAnniversaries;
+            oHash[CustomReportMenuEnum.TasksAndReminders] = mnuTasksReminders;
+            oHash[CustomReportMenuEnum.Training] = mnuReportsTraining;
+            oHash[CustomReportMenuEnum.TimeCards] = mnuReportsTimecards;
 
             m_oCustomReportsMenuManager = new CustomReportsMenuManager(
                 m_oGlobal, this,
@@ -243,7 +241,7 @@ namespace InstantHR
 
 		public void OpenFindPersonForm(object sender, EventArgs e)
 		{
-			OpenFindPersonForm(false,PersonTabEnum.Default);
+			OpenFindPersonForm(false,PersonTabEnum.General);
 		}
 
         public void OpenFindPersonForm(bool forceDefaultTab, PersonTabEnum tab)

@@ -167,7 +167,7 @@ namespace InstantHR
 
         private void OpenPersonTimecards(int personID)
         {
-            OpenPerson(personID, WellaRia.PersonTabEnum.Schedule);
+            OpenPerson(personID, WellaRia.PersonTabEnum.Timecards);
         }
 
         private void MyOpenPerson(int personID, PersonTabEnum tab)
@@ -550,7 +550,7 @@ namespace InstantHR
 
         private void mnuReportsDetailContinuingEd_Click(object sender, System.EventArgs e)
         {
-            AskEmployee(EmployeeProfileReportSectionEnum.ContinuingEducationList, "Education");
+            AskEmployee(EmployeeProfileReportSectionEnum.ContinuingEducation, "Education");
         }
         private void ListEquipment(object sender, System.EventArgs e)
         {
@@ -599,7 +599,7 @@ namespace InstantHR
             // Features are adjusted only when the settings were saved and the company changed.
             // Both bits must be set.
             if ((OpenCompanySettingsReturnEnum.Saved & eReturn) != 0 &&
-                ((OpenCompanySettingsReturnEnum.CompanyChanged & eReturn) != 0))
+                ((OpenCompanySettingsReturnEnum.FeaturesChanged & eReturn) != 0))
             {
                 int iServerVersion;
                 int iFlagValue;
@@ -866,8 +866,8 @@ namespace InstantHR
             // The leave batch window is restored only for the Desktop and IIS products, unless the
             // settings are new.
             if (bIsNewUISettings || (m_oGlobal.UserSettings.LeaveBatch.Visible &&
-                (m_oGlobal.License.ProductID == WellaRia.ProductEnum.Desktop ||
-                m_oGlobal.License.ProductID == WellaRia.ProductEnum.IIS)))
+                (m_oGlobal.License.ProductID == WellaRia.ProductEnum.InstantHR ||
+                m_oGlobal.License.ProductID == WellaRia.ProductEnum.InstantLeave)))
             {
                 ZaldeZo.frmLeaveBatch frm = ZaldeZo.frmLeaveBatch.ShowInOut(this, m_oGlobal);
                 m_oGlobal.UserSettings.LeaveBatch.SizeWindow(frm);
@@ -957,7 +957,7 @@ namespace InstantHR
             // Servers at version 183 or later use a stored review history settings record and its
             // own filter form for review lists. All other sections and older servers use the
             // generic filter.
-            if (sectionMask == EmployeeProfileReportSectionEnum.EmployeeReviewList && m_oGlobal.GetServerVersion() >= 183)
+            if (sectionMask == EmployeeProfileReportSectionEnum.PerformanceReviews && m_oGlobal.GetServerVersion() >= 183)
             {
                 // Get or create ReviewHistoryReportSettings record. 
                 ReviewHistoryReportSettings oReviewHistorySettings;
@@ -993,7 +993,7 @@ namespace InstantHR
 
         private void mnuEmployeeDetailCommunication_Click(object sender, System.EventArgs e)
         {
-            AskEmployeeDate(EmployeeProfileReportSectionEnum.NoteList, "Notes");
+            AskEmployeeDate(EmployeeProfileReportSectionEnum.Notes, "Notes");
         }
 
         private void mnuEmployeeDetailCompensationHistory_Click(object sender, System.EventArgs e)
@@ -1015,27 +1015,27 @@ namespace InstantHR
         }
         private void mnuEmployeeDetailEducationCertification_Click(object sender, System.EventArgs e)
         {
-            AskEmployee(EmployeeProfileReportSectionEnum.EmployeeCertificationList, "Education");
+            AskEmployee(EmployeeProfileReportSectionEnum.Certifications, "Education");
         }
 
         private void mnuEmployeeDetailImmigration_Click(object sender, System.EventArgs e)
         {
-            AskEmployee(EmployeeProfileReportSectionEnum.EmployeeImmigrationList, "Immigration");
+            AskEmployee(EmployeeProfileReportSectionEnum.PersonalInfoAndImmigration, "Immigration");
         }
 
         private void mnuEmployeeDetailSkills_Click(object sender, System.EventArgs e)
         {
-            AskEmployee(EmployeeProfileReportSectionEnum.EmployeeSkillList, "Skills");
+            AskEmployee(EmployeeProfileReportSectionEnum.Skills, "Skills");
         }
 
         private void mnuEmployeeDetailSuccessionPlanning_Click(object sender, System.EventArgs e)
         {
-            AskEmployee(EmployeeProfileReportSectionEnum.EmployeeSuccessionList, "Succession Planning");
+            AskEmployee(EmployeeProfileReportSectionEnum.SuccessionPlanning, "Succession Planning");
         }
 
         private void mnuEmployeeDetailTest_Click(object sender, System.EventArgs e)
         {
-            AskEmployee(EmployeeProfileReportSectionEnum.EmployeeTestList, "Tests");
+            AskEmployee(EmployeeProfileReportSectionEnum.TestResults, "Tests");
         }
 
         private void mnuEmployeeDetailTimecardSummary_Click(object sender, System.EventArgs e)

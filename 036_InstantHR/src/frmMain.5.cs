@@ -48,7 +48,7 @@ namespace InstantHR
 			}
 			if (version < 152)
 			{
-				AskEmployee(WellaRia.EmployeeProfileReportSectionEnum.Training, "Training");
+				AskEmployee(WellaRia.EmployeeProfileReportSectionEnum.TrainingHistory, "Training");
 			}
 			else
 			{
@@ -62,7 +62,7 @@ namespace InstantHR
 
 		private void mnuEmployeeDetailUnion_Click(object sender, System.EventArgs e)
 		{
-			AskEmployee(WellaRia.EmployeeProfileReportSectionEnum.Union, "Union Membership");
+			AskEmployee(WellaRia.EmployeeProfileReportSectionEnum.Unions, "Union Membership");
 		}
 
 		/// <summary>
@@ -94,7 +94,7 @@ namespace InstantHR
             }
 			else if (e.Button == this.tbFindPerson)
 			{
-				OpenFindPersonForm(false, WellaRia.PersonTabEnum.None);
+				OpenFindPersonForm(false, WellaRia.PersonTabEnum.General);
 			}
 			else if (e.Button == this.tbAddEmployee)
 			{
@@ -350,10 +350,10 @@ namespace InstantHR
 					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.EmployeeNumber),
 					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.FamilyName),
 					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.FirstName),
-					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.PersonResponsible),
+					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.Manager),
 					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.LocationName),
-					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.BusinessTitle),
-					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.CountryID),
+					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.Title),
+					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.WorkCountry),
 					new WellaRia.ReportTemplateField(WellaRia.PeopleFieldEnum.Status)
 				};
 
@@ -503,7 +503,7 @@ namespace InstantHR
 			using (ZenlaBex.frmFilterEmployeesPeriodTopAbsent frm = new ZenlaBex.frmFilterEmployeesPeriodTopAbsent())
 			{
 				// Defaults to a past month rather than LastMonth, unlike the other leave reports.
-				frm.ShowDialog(this, this.m_oGlobal, new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.MonthInPast));
+				frm.ShowDialog(this, this.m_oGlobal, new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.LastMonth));
 			}
 		}
 
@@ -619,7 +619,7 @@ namespace InstantHR
 		{
 			using (ZenlaBex.frmFilterEmployeesPeriodLeaveSummary frm = new ZenlaBex.frmFilterEmployeesPeriodLeaveSummary())
 			{
-				frm.ShowDialog(this, this.m_oGlobal, new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.LastMonth), WellaRia.LeaveSummaryReportEnum.Weekday);
+				frm.ShowDialog(this, this.m_oGlobal, new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.LastMonth), WellaRia.LeaveSummaryReportEnum.Day);
 			}
 		}
 

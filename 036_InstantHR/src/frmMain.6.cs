@@ -172,7 +172,7 @@ namespace InstantHR
 
 		private void menuItem12_Click(object sender, System.EventArgs e)
 		{
-			AskEmployee(EmployeeProfileReportSectionEnum.NewHire,"New Hire Checklist");
+			AskEmployee(EmployeeProfileReportSectionEnum.NewHireChecklist,"New Hire Checklist");
 		}
 
 		private void mnuPositionStatusChoices_Click(object sender, System.EventArgs e)
@@ -246,7 +246,7 @@ namespace InstantHR
 		private void mnuReportsLeaveOngoingList_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterEmployeesPeriodRecert frmFilter=new frmFilterEmployeesPeriodRecert())
-				frmFilter.ShowDialog(this,m_oGlobal,new SelectedPeriodStandard(PeriodOptionEnum.CurrentMonth));
+				frmFilter.ShowDialog(this,m_oGlobal,new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth));
 		}
 
 		private void mnuStandardTasks_Click(object sender, System.EventArgs e)
@@ -296,7 +296,7 @@ namespace InstantHR
 		private void mnuReportsLeaveForfeited_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterAdvancedPeriodForfeitedLeave frmFilter=new frmFilterAdvancedPeriodForfeitedLeave())
-				frmFilter.ShowDialog(this,m_oGlobal,null,new SelectedPeriodStandard(PeriodOptionEnum.PreviousMonth));
+				frmFilter.ShowDialog(this,m_oGlobal,null,new SelectedPeriodStandard(PeriodOptionEnum.LastMonth));
 		}
 
 		private void mnuReportsLanguagesBilingual_Click(object sender, System.EventArgs e)
@@ -452,7 +452,7 @@ namespace InstantHR
 		private void mnuReportsTimePerProject_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterAdvancedPeriodTimeByProject frmFilter=new frmFilterAdvancedPeriodTimeByProject())
-				frmFilter.ShowDialog(this,m_oGlobal,FilterCriteriaEmployees.All,new SelectedPeriodStandard(PeriodOptionEnum.CurrentMonth));
+				frmFilter.ShowDialog(this,m_oGlobal,FilterCriteriaEmployees.All,new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth));
 		}
 
 		private void mnuReportOccurrencesSummary_Click(object sender, System.EventArgs e)
@@ -473,7 +473,7 @@ namespace InstantHR
 			if (version<129)
 			{
 				using (frmFilterAdvancedPeriodOccurrences frmFilter=new frmFilterAdvancedPeriodOccurrences())
-					frmFilter.ShowDialog(this,m_oGlobal,FilterCriteriaEmployees.Active2,new SelectedPeriodStandard(PeriodOptionEnum.CurrentMonth));
+					frmFilter.ShowDialog(this,m_oGlobal,FilterCriteriaEmployees.Active2,new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth));
 			}
 			else
 			{
@@ -505,13 +505,13 @@ namespace InstantHR
 		private void mnuReportsExpenseSummary_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterAdvancedFilterExpenses frmFilter=new frmFilterAdvancedFilterExpenses())
-				frmFilter.ShowDialog(this,m_oGlobal,FilterCriteriaEmployees.Active2,new SelectedPeriodStandard(PeriodOptionEnum.CurrentMonth));
+				frmFilter.ShowDialog(this,m_oGlobal,FilterCriteriaEmployees.Active2,new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth));
 		}
 
 		private void mnuReportsExpenseDetail_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterEmployeePeriodExpenses frmFilter=new frmFilterEmployeePeriodExpenses())
-				frmFilter.ShowDialog(this,m_oGlobal,GetPersonIDFromForm(),new SelectedPeriodStandard(PeriodOptionEnum.CurrentMonth) );
+				frmFilter.ShowDialog(this,m_oGlobal,GetPersonIDFromForm(),new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth) );
 		}
 
 		private void mnuEmpoyeeCustomFields_Click(object sender, System.EventArgs e)
@@ -566,7 +566,7 @@ namespace InstantHR
 		{
 			// If the invoices window is already open, it is brought forward instead of opening a
 			// second copy.
-			if (WindowUtilities.SetFocusToFormIfAlreadyOpen(this,typeof(ObteMex.frmInvoices))==null) ObteMex.frmInvoices.Show(this,m_oGlobal,InvoiceStandardFilterEnum.Any);
+			if (WindowUtilities.SetFocusToFormIfAlreadyOpen(this,typeof(ObteMex.frmInvoices))==null) ObteMex.frmInvoices.Show(this,m_oGlobal,InvoiceStandardFilterEnum.AllInvoices);
 		}
 
 		private void mnuBenefitsPayments_Click(object sender, System.EventArgs e)
@@ -590,7 +590,7 @@ namespace InstantHR
 		private void mnuReportsEmploymentEEODetail_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterPeriodEEODetail frmFilter=new frmFilterPeriodEEODetail())
-				frmFilter.ShowDialog(this,m_oGlobal,new SelectedPeriodStandard(PeriodOptionEnum.PreviousAnnual));
+				frmFilter.ShowDialog(this,m_oGlobal,new SelectedPeriodStandard(PeriodOptionEnum.LastYear));
 		}
 		#endregion
 		#region New Hire

@@ -402,7 +402,7 @@ namespace InstantHR
 				// The dialog opens preset to the Active2 employee filter and the current time
 				// period, with no person preselected (NullableInt.Null).
 				frm.ShowDialog(this,m_oGlobal
-					,WellaRia.FilterCriteriaEmployees.Active2,new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.CurrentTimeFilter),
+					,WellaRia.FilterCriteriaEmployees.Active2,new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.ThisPayPeriod),
 					WelleFen.NullableInt.Null);
 			}
 		}
@@ -414,7 +414,7 @@ namespace InstantHR
 				// Same presets as the matrix report: Active2 employees, current time period, no
 				// person.
 				frm.ShowDialog(this,m_oGlobal
-					,WellaRia.FilterCriteriaEmployees.Active2,new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.CurrentTimeFilter),
+					,WellaRia.FilterCriteriaEmployees.Active2,new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.ThisPayPeriod),
 					WelleFen.NullableInt.Null);
 			}
 		}
@@ -439,7 +439,7 @@ namespace InstantHR
 				// Same presets as the other course reports: Active2 employees, current time
 				// period, no person.
 				frm.ShowDialog(this,m_oGlobal
-					,WellaRia.FilterCriteriaEmployees.Active2,new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.CurrentTimeFilter),
+					,WellaRia.FilterCriteriaEmployees.Active2,new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.ThisPayPeriod),
 					WelleFen.NullableInt.Null);
 			}
 		}

@@ -476,7 +476,7 @@ namespace InstantHR
 				return;
 			}
 
-			ctlTimeCard.Init(m_oGlobal, SelectPersonOptionEnum.PayrollManager, 
+			ctlTimeCard.Init(m_oGlobal, SelectPersonOptionEnum.Manager, 
 				NullableInt.Int(m_iPersonID));
 			ctlBenefits1.Init(m_oGlobal, new ReturnDateTimeDelegate(this.GetSeniority));
 			ctlTDRPs1.Init(m_oGlobal, new ReturnDateTimeDelegate(this.GetSeniority));
@@ -570,13 +570,13 @@ namespace InstantHR
 			
 				// Termination details are read only when the user may read security permissions.
 				// Otherwise termination stays null and no termination window is prepared.
-				securityPermission = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeRWEnum.SecurityPermissions, m_iPersonID);
+				securityPermission = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeRWEnum.SecurityAccount, m_iPersonID);
 				if((securityPermission & ReadWriteEnum.ReadAllowed) != 0)
 				{
 					termination = Employees.SelectTermination(cn,m_iPersonID);
 				}
 
-				bool canDelete = (Permissions.GetPermissionOnObjectForCurrentUser(cn,PermissionObjectCDEnum.SecurityEmployee) & ReadWriteCreateDeleteEnum.DeleteAllowed) > 0;
+				bool canDelete = (Permissions.GetPermissionOnObjectForCurrentUser(cn,PermissionObjectCDEnum.Employees) & ReadWriteCreateDeleteEnum.DeleteAllowed) > 0;
 				if(canDelete)
 				{
 					btnDelete.Enabled = true;
@@ -585,7 +585,7 @@ namespace InstantHR
 				{
 					// Without delete rights on employees, deletion can still be allowed by a
 					// permission on this particular person.
-					btnDelete.Enabled = Permissions.GetPermissionOnAttributeForCurrentUser(cn,PermissionAttributeDEnum.PeopleObject,m_iPersonID);
+					btnDelete.Enabled = Permissions.GetPermissionOnAttributeForCurrentUser(cn,PermissionAttributeDEnum.DeleteEmployee,m_iPersonID);
 				}
 			}
 
@@ -612,7 +612,7 @@ namespace InstantHR
 			
 			// The task list is limited to incomplete tasks.
 			m_oTaskFilter.Complete.Lower();
-			ctlTasks1.Init(m_oGlobal, TaskColumnEnum.Default | TaskColumnEnum.Priority | TaskColumnEnum.DueDate, m_oTaskFilter, "Incomplete Tasks regarding " + personName);
+			ctlTasks1.Init(m_oGlobal, TaskColumnEnum.Default | TaskColumnEnum.Priority | TaskColumnEnum.Due, m_oTaskFilter, "Incomplete Tasks regarding " + personName);
 
 			NoteFilter regarding = new NoteFilter();
 			regarding.PersonID.ID = m_iPersonID;
@@ -624,7 +624,7 @@ namespace InstantHR
             ctlNotes1.Visible = m_fNotesVisible;
             ctlCommunications.Visible = !m_fNotesVisible;
 			if(m_fNotesVisible)
-				ctlNotes1.Init(m_oGlobal, NoteFieldEnum.Contact | NoteFieldEnum.User, NoteRegardingFormatEnum.None, regarding);
+				ctlNotes1.Init(m_oGlobal, NoteFieldEnum.Class | NoteFieldEnum.Subject | NoteFieldEnum.Note, NoteRegardingFormatEnum.NotesForOneEmployee, regarding);
             else
                 ctlCommunications.Init(m_oGlobal.ConnectionString);
 
@@ -840,10 +840,10 @@ namespace InstantHR
 			using(SqlConnection cn = m_oGlobal.OpenConnection())
 			{
 				//Requery Work Ctls
-				personalInfoPermission = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeRWEnum.PeopleRecord, m_iPersonID);
+				personalInfoPermission = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeRWEnum.Work, m_iPersonID);
 
 				//Requery Extranneous Stuff if the person is an employee
-				Permissions.GetPermissionOnAttributeForCurrentUser(cn,PermissionAttributeRWEnum.EmployeeRecord,m_iPersonID);
+				Permissions.GetPermissionOnAttributeForCurrentUser(cn,PermissionAttributeRWEnum.Organizational,m_iPersonID);
 
 				//Get True RoleMask
 				if( personalInfoPermission == ReadWriteEnum.NoPermission )
@@ -867,7 +867,7 @@ namespace InstantHR
 					m_iRoleMask = oPersonSelect.RoleMask;	//must not be null
 				}
 
-				homePermission = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeRWEnum.PeopleHome, m_iPersonID);
+				homePermission = Permissions.GetPermissionOnAttributeForCurrentUser(cn, PermissionAttributeRWEnum.Home, m_iPersonID);
 			
 				if( homePermission != ReadWriteEnum.NoPermission )
 				{
@@ -1210,10 +1210,10 @@ namespace InstantHR
 			ctlEmployeeDeductions1.SetPermission(e.EmployeeBenefitsPermission);
 
 			ctlEquipment.SetPermission(e.EquipmentPermission);
-			lblCheckedOutEquipment.Enabled = (e.EquipmentPermission & ReadWriteEnum.ReadAllowed) != 0;
+			lblCheckedOutEquipment.Enabled = (e.EquipmentPermission & ReadWriteCreateDeleteEnum.Read) != 0;
 			ctlEquipmentOut.SetPermission(e.EquipmentPermission);
 
-			m_fEnableCompensationTip = (e.CompensationPermission & ReadWriteEnum.WriteAllowed) != 0;
+			m_fEnableCompensationTip = (e.CompensationPermission & ReadWriteCreateDeleteEnum.WriteAllowed) != 0;
 			ctlCompensations.SetPermission(e.CompensationPermission);
 
 			ctlBenefits1.SetPermission(e.EmployeeBenefitsPermission, e.BenefitsPermission);
@@ -2251,35 +2251,35 @@ namespace InstantHR
 			TabPage selectedPage = this.tabControl1.SelectedTab;
 			if(selectedPage == this.tpPersonal)
 			{
-				topic = HelpTopicEnum.Personnel_PersonalInformation;
+				topic = HelpTopicEnum.PersonGeneral;
 			}
 			else if(selectedPage == this.tpBenefits)
 			{
-				topic = HelpTopicEnum.Personnel_Benefits;
+				topic = HelpTopicEnum.PersonBenefits;
 			}
 			else if(selectedPage == this.tpReviews)
 			{
-				topic = HelpTopicEnum.Personnel_Appraisals;
+				topic = HelpTopicEnum.PersonReviews;
 			}
 			else if(selectedPage == this.tpEquipment)
 			{
-				topic = HelpTopicEnum.Personnel_Equipment;
+				topic = HelpTopicEnum.PersonEquipment;
 			}
 			else if(selectedPage == this.tpContact)
 			{
-				topic = HelpTopicEnum.Personnel_Contact;
+				topic = HelpTopicEnum.PersonContact;
 			}
 			else if(selectedPage == this.tpOther)
 			{
-				topic = HelpTopicEnum.Personnel_Other;
+				topic = HelpTopicEnum.PersonOther;
 			}
 			else if(selectedPage == this.tpLeave)
 			{
-				topic = HelpTopicEnum.Personnel_Leave;
+				topic = HelpTopicEnum.PersonLeave;
 			}
 			else
 			{
-				topic = HelpTopicEnum.Personnel_Unknown;
+				topic = HelpTopicEnum.PersonGeneral;
 			}
 			m_oGlobal.Help.ShowHelp(topic);
 		}
@@ -2304,7 +2304,7 @@ namespace InstantHR
 			TabPage selectedTab = this.tabControl1.SelectedTab;
 			if(selectedTab == this.tpGeneral)
 			{
-				sections = EmployeeProfileReportSectionEnum.General;
+				sections = EmployeeProfileReportSectionEnum.WorkInfo | EmployeeProfileReportSectionEnum.HomeInfo | EmployeeProfileReportSectionEnum.OrganizationalInfo;
 				using(ZenlaBex.frmFilterEmployeeProfile frm = new ZenlaBex.frmFilterEmployeeProfile())
 				{
 					frm.ShowDialog(this, this, m_oGlobal, false, sections, new NullableInt(m_iPersonID));
@@ -2329,7 +2329,7 @@ namespace InstantHR
 			}
 			else if(selectedTab == this.tpPersonal)
 			{
-				sections = EmployeeProfileReportSectionEnum.Personal;
+				sections = EmployeeProfileReportSectionEnum.PersonalInfoAndImmigration;
 				using(ZenlaBex.frmFilterEmployeeProfile frm = new ZenlaBex.frmFilterEmployeeProfile())
 				{
 					frm.ShowDialog(this, this, m_oGlobal, false, sections, new NullableInt(m_iPersonID));
@@ -2354,7 +2354,7 @@ namespace InstantHR
 				{
 					defaults = EmployeeCompensationReportSettings.SelectDefaultForEmployee(cn,NullableInt.Int(m_iPersonID));
 				}
-				sections = EmployeeProfileReportSectionEnum.Compensation;
+				sections = EmployeeProfileReportSectionEnum.CompensationAndPayroll;
 				using(ZenlaBex.frmFilter_CRAE_EmployeeCompensation frm = new ZenlaBex.frmFilter_CRAE_EmployeeCompensation())
 				{
 					frm.ShowDialog(this, m_oGlobal, defaults, false);
@@ -2362,7 +2362,7 @@ namespace InstantHR
 			}
 			else if(selectedTab == this.tpReviews)
 			{
-				sections = EmployeeProfileReportSectionEnum.Appraisal;
+				sections = EmployeeProfileReportSectionEnum.PerformanceReviews | EmployeeProfileReportSectionEnum.ScheduleReviews;
 				using(ZenlaBex.frmFilterEmployeeProfile frm = new ZenlaBex.frmFilterEmployeeProfile())
 				{
 					frm.ShowDialog(this, this, m_oGlobal, false, sections, NullableInt.Int(m_iPersonID));
@@ -2386,7 +2386,7 @@ namespace InstantHR
 			{
 				using(ZenlaBex.frmFilterEmployeePeriodExpenses frm = new ZenlaBex.frmFilterEmployeePeriodExpenses())
 				{
-					frm.ShowDialog(this,m_oGlobal,NullableInt.Int(m_iPersonID),new SelectedPeriodStandard(PeriodOptionEnum.DateHandled));
+					frm.ShowDialog(this,m_oGlobal,NullableInt.Int(m_iPersonID),new SelectedPeriodStandard(PeriodOptionEnum.Everything));
 				}
 			}
 			else

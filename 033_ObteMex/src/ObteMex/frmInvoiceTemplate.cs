@@ -149,6 +149,7 @@ namespace ObteMex
 			// 
 			// btnSave
 			// 
+			this.btnSave.Enabled = false;
 			this.btnSave.Location = new System.Drawing.Point(224, 256);
 			this.btnSave.Size = new System.Drawing.Size(88, 24);
 			this.btnSave.TabIndex = 4;

@@ -363,7 +363,7 @@ namespace InstantHR
 		{
 			// reason is a set of flags. Only a label change for the Division field refreshes the
 			// menu texts, and every other field or reason is ignored.
-			if (field == UserFieldEnum.Division && (reason & RequeryUserFieldReasonEnum.UserFieldLabel) != RequeryUserFieldReasonEnum.None)
+			if (field == UserFieldEnum.Division && (reason & RequeryUserFieldReasonEnum.LabelChanged) != RequeryUserFieldReasonEnum.None)
 				this.RefreshDivisionLabels();
 		}
 
@@ -577,7 +577,7 @@ namespace InstantHR
 		private void mnuReportListReviews_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterEmployeesPeriodReviews form = new frmFilterEmployeesPeriodReviews())
-				form.ShowDialog(this, m_oGlobal, new SelectedPeriodStandard(PeriodOptionEnum.Custom));
+				form.ShowDialog(this, m_oGlobal, new SelectedPeriodStandard(PeriodOptionEnum.Empty));
 		}
 
 		private void mnuBackup_Click(object sender, System.EventArgs e)
@@ -633,7 +633,7 @@ namespace InstantHR
 
 		private void mnuHelpManual_Click(object sender, System.EventArgs e)
 		{
-			m_oGlobal.Help.ShowHelp(HelpTopicEnum.Main);
+			m_oGlobal.Help.ShowHelp(HelpTopicEnum.TOC);
 		}
 
 		private void mnuLeaveAdjust_Click(object sender, System.EventArgs e)
@@ -761,7 +761,7 @@ namespace InstantHR
 		private void mnuReportLeavePayroll_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterEmployeesPeriodLeavePayrollSummary form = new frmFilterEmployeesPeriodLeavePayrollSummary())
-				form.ShowDialog(this, m_oGlobal, new SelectedPeriodStandard(PeriodOptionEnum.PayPeriodPresent));
+				form.ShowDialog(this, m_oGlobal, new SelectedPeriodStandard(PeriodOptionEnum.ThisPayPeriod));
 		}
 
 		private void mnuTasksListStandard_Click(object sender, System.EventArgs e)
@@ -802,7 +802,7 @@ namespace InstantHR
 		private void mnuTerminatedEmployees_Click(object sender, System.EventArgs e)
 		{
 			using (frmFilterEmployeesTerminated form = new frmFilterEmployeesTerminated())
-				form.ShowDialog(this, m_oGlobal, new SelectedPeriodStandard(PeriodOptionEnum.Custom));
+				form.ShowDialog(this, m_oGlobal, new SelectedPeriodStandard(PeriodOptionEnum.Empty));
 		}
 
 		private void mnuReportSalaryTable_Click(object sender, System.EventArgs e)

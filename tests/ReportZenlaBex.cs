@@ -1,0 +1,59 @@
+using System;
+using System.Data;
+using System.Linq;
+using DataDynamics.ActiveReports.Document;
+using ZenlaBex;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // ZenlaBex reports that lay themselves out from their rows, run the way their filter dialogs run them.
+    public class ReportZenlaBex
+    {
+        static string[] Texts(DataDynamics.ActiveReports.ActiveReport report)
+        {
+            return report.Document.Pages.Cast<Page>().SelectMany(p => p.Items.Cast<Page.Item>())
+                .Where(i => i.Text != null).Select(i => i.Text).ToArray();
+        }
+
+        [Fact]
+        public void AReportGivenOnlyItsRowsListsEveryColumn()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Position");
+            table.Columns.Add("Minimum", typeof(decimal));
+            table.Rows.Add("Clerk", 21000m);
+            table.Rows.Add("Nurse", 48000.5m);
+
+            // As Positions > Pay Ranges runs it: DataSource, then Run.
+            PayRangesReport report = new PayRangesReport();
+            report.DataSource = table;
+            report.Run();
+
+            string[] texts = Texts(report);
+            foreach (string value in new[] { "Pay Ranges", "Position", "Minimum", "Clerk", "Nurse", "48000.50" })
+                Assert.Contains(value, texts);
+        }
+
+        [Fact]
+        public void LostTimeByDepartmentHeadsEachGroupAndSubtotalsIt()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Department");
+            table.Columns.Add("Employee");
+            table.Columns.Add("Lost Hours", typeof(decimal));
+            table.Rows.Add("Sales", "Ann", 4m);
+            table.Rows.Add("Admin", "Bo", 2m);
+            table.Rows.Add("Sales", "Cy", 6m);
+
+            rptLeaveAnalysis report = new rptLeaveAnalysis();
+            report.Run(table, "All Leave", "Department", "Department");
+
+            // The rows come by department, and each department's hours are subtotalled under it.
+            string[] texts = Texts(report);
+            Assert.True(Array.IndexOf(texts, "Bo") < Array.IndexOf(texts, "Ann"));
+            Assert.Contains("10.00", texts);
+            Assert.Equal(2, texts.Count(t => t == "2.00"));
+        }
+    }
+}
