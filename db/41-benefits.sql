@@ -1071,10 +1071,12 @@ END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeDeductionList(IN p_employee_id INT)
 BEGIN
-  SELECT ed.EmployeeID, ed.DeductionID, ed.Amount, ed.Comment, p.`List As`, d.Deduction, e.`Employee Number`, d.`Deduction Code`
-    FROM EmployeeDeduction ed JOIN Deduction d ON d.DeductionID = ed.DeductionID JOIN Employee e ON e.EmployeeID = ed.EmployeeID
-    JOIN Person p ON p.PersonID = ed.EmployeeID
-   WHERE ed.EmployeeID = p_employee_id AND fnBenefitCanRead(ed.EmployeeID) ORDER BY d.Deduction;
+  -- Every deduction, with this employee's amount and comment where the employee has one.
+  SELECT e.EmployeeID, d.DeductionID, COALESCE(ed.Amount, 0) AS Amount, COALESCE(ed.Comment, '') AS Comment, p.`List As`, d.Deduction,
+         e.`Employee Number`, d.`Deduction Code`
+    FROM Deduction d JOIN Employee e ON e.EmployeeID = p_employee_id JOIN Person p ON p.PersonID = e.EmployeeID
+    LEFT JOIN EmployeeDeduction ed ON ed.DeductionID = d.DeductionID AND ed.EmployeeID = e.EmployeeID
+   WHERE fnBenefitCanRead(e.EmployeeID) ORDER BY d.Deduction;
 END$$
 
 -- The deductions of the batches' employees; @flags 1 lists every pair, ordered or not.

@@ -518,6 +518,7 @@ END$$
 
 -- Injuries (one, a batch's injured employees', or all) from the first to the last day of injury, that
 -- the user may read the injured employee's work record of; @authorized tells whether none was left out.
+-- The batch is used up unless InjuryFilterFlagEnum 2 (do not clear the batch) is set.
 CREATE OR REPLACE PROCEDURE spEmployeeInjuryList(IN p_injury_id INT, IN p_flags INT, IN p_batch_id INT, IN p_doi_start INT, IN p_doi_stop INT,
   OUT p_authorized BOOL)
 BEGIN
@@ -554,6 +555,9 @@ BEGIN
    WHERE fnPeopleCanRead(j.InjuredEmployeeID, 2)
    ORDER BY j.DOI DESC, p.`List As`;
   DROP TEMPORARY TABLE tmpInjury;
+  IF (COALESCE(p_flags, 0) & 2) = 0 THEN
+    DELETE FROM TempX WHERE BatchID = p_batch_id;
+  END IF;
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeInjuryListYears()

@@ -125,6 +125,13 @@ BEGIN
   RETURN p_date BETWEEN COALESCE(fnDayToDate(p_min), '1753-01-01') AND COALESCE(fnDayToDate(p_max), '9999-12-31');
 END$$
 
+-- A person's records hang on its personal record (PersonX), which a person added by another way
+-- may still lack.
+CREATE OR REPLACE PROCEDURE spQualEnsurePersonX(IN p_person_id INT)
+BEGIN
+  INSERT IGNORE INTO PersonX (PersonID) SELECT PersonID FROM Person WHERE PersonID = p_person_id;
+END$$
+
 -- Lookups: certifications, licences, trainings and tests
 
 CREATE OR REPLACE PROCEDURE spCertificationInsert(IN p_certification VARCHAR(50), OUT p_certification_id INT)
@@ -241,6 +248,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spPersonXCertificationInsert(IN p_person_id INT, IN p_certification_id INT, IN p_completed_day_past_1900 INT,
   IN p_verified BOOL, IN p_comments VARCHAR(50), IN p_renewed_day_past_1900 INT, IN p_expires_day_past_1900 INT, OUT p_person_certification_id INT)
 BEGIN
+  CALL spQualEnsurePersonX(p_person_id);
   INSERT INTO PersonXCertification (PersonID, CertificationID, Completed, Verified, Comments, Renewed, Expires)
   VALUES (p_person_id, p_certification_id, fnPeopleDay(p_completed_day_past_1900), COALESCE(p_verified, 0), COALESCE(p_comments, ''),
           fnPeopleDay(p_renewed_day_past_1900), fnPeopleDay(p_expires_day_past_1900));
@@ -299,6 +307,7 @@ CREATE OR REPLACE PROCEDURE spPersonXLicenseInsert(IN p_person_id INT, IN p_lice
   IN p_comments VARCHAR(50), IN p_jurisdiction VARCHAR(50), IN p_renewed_day_past_1900 INT, IN p_expires_day_past_1900 INT,
   OUT p_person_license_id INT)
 BEGIN
+  CALL spQualEnsurePersonX(p_person_id);
   INSERT INTO PersonXLicense (PersonID, LicenseID, Completed, Verified, Comments, Jurisdiction, Renewed, Expires)
   VALUES (p_person_id, p_license_id, fnPeopleDay(p_completed_day_past_1900), COALESCE(p_verified, 0), COALESCE(p_comments, ''),
           COALESCE(p_jurisdiction, ''), fnPeopleDay(p_renewed_day_past_1900), fnPeopleDay(p_expires_day_past_1900));
@@ -340,6 +349,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spPersonXTrainingInsert(IN p_person_id INT, IN p_training_id INT, IN p_began_day_past_1900 INT,
   IN p_completed_day_past_1900 INT, IN p_expires_day_past_1900 INT, IN p_hours DECIMAL(9,2), IN p_comments VARCHAR(50), OUT p_item_id INT)
 BEGIN
+  CALL spQualEnsurePersonX(p_person_id);
   INSERT INTO PersonXTraining (PersonID, TrainingID, Began, Completed, Expires, Hours, Comments)
   VALUES (p_person_id, p_training_id, fnPeopleDay(p_began_day_past_1900), fnPeopleDay(p_completed_day_past_1900),
           fnPeopleDay(p_expires_day_past_1900), COALESCE(p_hours, 0), COALESCE(p_comments, ''));
@@ -379,6 +389,7 @@ END$$
 
 CREATE OR REPLACE PROCEDURE spPersonXTestInsert(IN p_person_id INT, IN p_test_id INT, IN p_taken INT, IN p_score VARCHAR(50), OUT p_item_id INT)
 BEGIN
+  CALL spQualEnsurePersonX(p_person_id);
   INSERT INTO PersonXTest (PersonID, TestID, Taken, Score) VALUES (p_person_id, p_test_id, fnPeopleDay(p_taken), COALESCE(p_score, ''));
   SET p_item_id = LAST_INSERT_ID();
 END$$
@@ -413,6 +424,7 @@ CREATE OR REPLACE PROCEDURE spPersonXEducationInsert(IN p_person_id INT, IN p_ye
   IN p_location VARCHAR(50), IN p_degree VARCHAR(50), IN p_university VARCHAR(50), IN p_major_gpa DECIMAL(9,4), IN p_gpa DECIMAL(9,4),
   IN p_scale DECIMAL(9,4), IN p_comment VARCHAR(50), IN p_verified BOOL, OUT p_education_id INT)
 BEGIN
+  CALL spQualEnsurePersonX(p_person_id);
   INSERT INTO PersonXEducation (PersonID, Years, Completed, Location, Degree, University, `Major GPA`, GPA, Scale, Comment, Verified)
   VALUES (p_person_id, COALESCE(p_years, 0), fnPeopleDay(COALESCE(p_completed_day_past_1900, p_completed)), COALESCE(p_location, ''),
           COALESCE(p_degree, ''), COALESCE(p_university, ''), p_major_gpa, p_gpa, COALESCE(p_scale, 0), COALESCE(p_comment, ''),
@@ -470,6 +482,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spPersonXEducationContinuingInsert(IN p_person_id INT, IN p_credits DECIMAL(9,4), IN p_completed INT,
   IN p_location VARCHAR(50), IN p_course VARCHAR(50), IN p_grade VARCHAR(50), IN p_comment VARCHAR(50), IN p_verified BOOL, OUT p_continuing_id INT)
 BEGIN
+  CALL spQualEnsurePersonX(p_person_id);
   INSERT INTO PersonXEducationContinuing (PersonID, Credits, Completed, Location, Course, Grade, Comment, Verified)
   VALUES (p_person_id, COALESCE(p_credits, 0), fnPeopleDay(p_completed), COALESCE(p_location, ''), TRIM(COALESCE(p_course, '')),
           COALESCE(p_grade, ''), COALESCE(p_comment, ''), COALESCE(p_verified, 0));
@@ -499,14 +512,16 @@ BEGIN
   SELECT * FROM vwPersonXEducationContinuing WHERE ContinuingID = p_continuing_id;
 END$$
 
--- A person's (or a batch's) continuing education completed in the period; @extend adds the person
--- columns the reports show. @authorized: whether the user may read all of them (attribute 10000).
+-- A person's (or a batch's) continuing education completed in the period, with the person columns
+-- the reports show (@extend asks for them). @authorized: whether the user may read all of them
+-- (attribute 10000).
 CREATE OR REPLACE PROCEDURE spPersonXEducationContinuingList(IN p_person_id INT, IN p_extend BOOL, IN p_start INT, IN p_stop INT,
   IN p_batch_id INT, OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = NOT EXISTS (SELECT * FROM TempX t WHERE p_batch_id IS NOT NULL AND t.BatchID = p_batch_id AND NOT fnPeopleCanRead(t.X, 10000))
                      AND (p_person_id IS NULL OR fnPeopleCanRead(p_person_id, 10000));
-  SELECT x.*, p.`Full Name`, p.`Employee Number`, p.Department, p.Division, p.Location AS `Work Location`
+  SELECT x.*, x.`List As` AS Person, p.`Full Name`, p.`First Name`, p.`Last Name`, p.`Employee Number`, p.`Job Title`, p.Department,
+         p.Division, p.Location AS `Work Location`
     FROM vwPersonXEducationContinuing x JOIN vwPersonAll p ON p.PersonID = x.PersonID
    WHERE (p_person_id IS NULL OR x.PersonID = p_person_id)
      AND (p_batch_id IS NULL OR x.PersonID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id))

@@ -3,6 +3,73 @@
 -- rows (db/12). @authorized tells whether the user may read every person of the batch (the
 -- attribute of the record kind); rows of people the user may not read are left out.
 
+-- The columns the custom reports on these queries can show (spReportColumnList, db/12).
+INSERT IGNORE INTO ReportColumn (Report, colID, Name, Caption, Example, `Group`) VALUES
+  ('spPersonXTrainingSummaryReportColumns', 1, 'Person', 'Person', 'Doe, John', 'Name'),
+  ('spPersonXTrainingSummaryReportColumns', 2, 'Full Name', 'Full Name', 'John Doe', 'Name'),
+  ('spPersonXTrainingSummaryReportColumns', 3, 'First Name', 'First Name', 'John', 'Name'),
+  ('spPersonXTrainingSummaryReportColumns', 4, 'Last Name', 'Last Name', 'Doe', 'Name'),
+  ('spPersonXTrainingSummaryReportColumns', 5, 'Hours', 'Hours', '12.50', 'Training'),
+  ('spPersonXTrainingSummaryReportColumns', 6, 'Trainings', 'Trainings', '3', 'Training'),
+  ('spPersonXTrainingSummaryReportColumns', 7, 'Employee Number', 'Employee Number', 'A1245', 'Employment'),
+  ('spPersonXTrainingSummaryReportColumns', 8, 'Job Title', 'Job Title', 'Welder', 'Employment'),
+  ('spPersonXTrainingSummaryReportColumns', 9, 'Department', 'Department', '', 'Employment'),
+  ('spPersonXTrainingSummaryReportColumns', 10, 'Division', 'Division', '', 'Employment'),
+  ('spPersonXTrainingSummaryReportColumns', 11, 'Location', 'Location', '', 'Employment'),
+  ('spPersonXContinuingEdSummaryReportColumns', 1, 'Person', 'Person', 'Doe, John', 'Name'),
+  ('spPersonXContinuingEdSummaryReportColumns', 2, 'Full Name', 'Full Name', 'John Doe', 'Name'),
+  ('spPersonXContinuingEdSummaryReportColumns', 3, 'First Name', 'First Name', 'John', 'Name'),
+  ('spPersonXContinuingEdSummaryReportColumns', 4, 'Last Name', 'Last Name', 'Doe', 'Name'),
+  ('spPersonXContinuingEdSummaryReportColumns', 5, 'Credits', 'Credits', '4.5', 'Education'),
+  ('spPersonXContinuingEdSummaryReportColumns', 6, 'Courses', 'Courses', '2', 'Education'),
+  ('spPersonXContinuingEdSummaryReportColumns', 7, 'Employee Number', 'Employee Number', 'A1245', 'Employment'),
+  ('spPersonXContinuingEdSummaryReportColumns', 8, 'Job Title', 'Job Title', 'Nurse', 'Employment'),
+  ('spPersonXContinuingEdSummaryReportColumns', 9, 'Department', 'Department', '', 'Employment'),
+  ('spPersonXContinuingEdSummaryReportColumns', 10, 'Division', 'Division', '', 'Employment'),
+  ('spPersonXContinuingEdSummaryReportColumns', 11, 'Location', 'Location', '', 'Employment'),
+  ('spPersonXEducationContinuingReportColumns', 1, 'Person', 'Person', 'Doe, John', 'Name'),
+  ('spPersonXEducationContinuingReportColumns', 2, 'Full Name', 'Full Name', 'John Doe', 'Name'),
+  ('spPersonXEducationContinuingReportColumns', 3, 'First Name', 'First Name', 'John', 'Name'),
+  ('spPersonXEducationContinuingReportColumns', 4, 'Last Name', 'Last Name', 'Doe', 'Name'),
+  ('spPersonXEducationContinuingReportColumns', 5, 'Completed', 'Completed', 'Feb 3,2000', 'Education'),
+  ('spPersonXEducationContinuingReportColumns', 6, 'Course', 'Course', 'Ethics', 'Education'),
+  ('spPersonXEducationContinuingReportColumns', 7, 'Credits', 'Credits', '1.5', 'Education'),
+  ('spPersonXEducationContinuingReportColumns', 8, 'Grade', 'Grade', 'A', 'Education'),
+  ('spPersonXEducationContinuingReportColumns', 9, 'Location', 'Location', 'Online', 'Education'),
+  ('spPersonXEducationContinuingReportColumns', 10, 'Comment', 'Comment', '', 'Education'),
+  ('spPersonXEducationContinuingReportColumns', 11, 'Verified', 'Verified', 'Yes', 'Education'),
+  ('spPersonXEducationContinuingReportColumns', 12, 'Employee Number', 'Employee Number', 'A1245', 'Employment'),
+  ('spPersonXEducationContinuingReportColumns', 13, 'Job Title', 'Job Title', 'Nurse', 'Employment'),
+  ('spPersonXEducationContinuingReportColumns', 14, 'Department', 'Department', '', 'Employment'),
+  ('spPersonXEducationContinuingReportColumns', 15, 'Work Location', 'Work Location', '', 'Employment'),
+  ('spEmployeeReviewListReportColumns', 1, 'Employee Name', 'Employee', 'Doe, John', 'Name'),
+  ('spEmployeeReviewListReportColumns', 2, 'Full Name', 'Full Name', 'John Doe', 'Name'),
+  ('spEmployeeReviewListReportColumns', 3, 'Day past 1900', 'Reviewed', 'Feb 3,2000', 'Review'),
+  ('spEmployeeReviewListReportColumns', 4, 'Type', 'Type', 'Annual', 'Review'),
+  ('spEmployeeReviewListReportColumns', 5, 'Rating', 'Rating', 'Exceeds', 'Review'),
+  ('spEmployeeReviewListReportColumns', 6, 'Reviewed By', 'Reviewed By', 'Jones, Mary', 'Review'),
+  ('spEmployeeReviewListReportColumns', 7, 'Changed Salary', 'Changed Salary', 'Yes', 'Review'),
+  ('spEmployeeReviewListReportColumns', 8, 'Comment', 'Comment', '', 'Review'),
+  ('spEmployeeReviewListReportColumns', 9, 'Employee Number', 'Employee Number', 'A1245', 'Employment'),
+  ('spEmployeeReviewListReportColumns', 10, 'Job Title', 'Job Title', '', 'Employment'),
+  ('spEmployeeReviewListReportColumns', 11, 'Department', 'Department', '', 'Employment'),
+  ('spEmployeeReviewListReportColumns', 12, 'Division', 'Division', '', 'Employment'),
+  ('spEmployeeReviewListReportColumns', 13, 'Location', 'Location', '', 'Employment'),
+  ('spEmployeeReviewListReportColumns', 14, 'Manager', 'Manager', 'Jones, Mary', 'Employment'),
+  ('spEmployeeCourseReportColumns', 1, 'Employee', 'Employee', 'Doe, John', 'Name'),
+  ('spEmployeeCourseReportColumns', 2, 'Full Name', 'Full Name', 'John Doe', 'Name'),
+  ('spEmployeeCourseReportColumns', 3, 'Course', 'Course', 'First Aid', 'Course'),
+  ('spEmployeeCourseReportColumns', 4, 'Abbreviated Name', 'Abbreviation', 'FA', 'Course'),
+  ('spEmployeeCourseReportColumns', 5, 'Type', 'Type', 'Safety', 'Course'),
+  ('spEmployeeCourseReportColumns', 6, 'Last Completed', 'Last Completed', 'Feb 3,2000', 'Course'),
+  ('spEmployeeCourseReportColumns', 7, 'Expires', 'Expires', 'Feb 3,2001', 'Course'),
+  ('spEmployeeCourseReportColumns', 8, 'Employee Number', 'Employee Number', 'A1245', 'Employment'),
+  ('spEmployeeCourseReportColumns', 9, 'Job Title', 'Job Title', '', 'Employment'),
+  ('spEmployeeCourseReportColumns', 10, 'Department', 'Department', '', 'Employment'),
+  ('spEmployeeCourseReportColumns', 11, 'Division', 'Division', '', 'Employment'),
+  ('spEmployeeCourseReportColumns', 12, 'Location', 'Location', '', 'Employment'),
+  ('spEmployeeCourseReportColumns', 13, 'Manager', 'Manager', 'Jones, Mary', 'Employment');
+
 DELIMITER $$
 
 -- Whether the user may read the records of a whole batch (NULL batch: everyone's).
@@ -181,8 +248,8 @@ CREATE OR REPLACE PROCEDURE spPersonXTrainingSummary(IN p_batch_id INT, IN p_exc
   IN p_extend BOOL, IN p_exclude_expired INT, IN p_hours_min DECIMAL(9,2), IN p_hours_max DECIMAL(9,2), OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = fnQualBatchReadable(p_batch_id, 4096);
-  SELECT s.PersonID, v.`List As` AS Person, CAST(s.Hours AS DECIMAL(19,4)) AS Hours, fnInt(s.Trainings) AS Trainings,
-         v.`Job Title`, v.Department, v.Location AS `Work Location`
+  SELECT s.PersonID, v.`List As` AS Person, v.`Full Name`, v.`First Name`, v.`Last Name`, CAST(s.Hours AS DECIMAL(19,4)) AS Hours,
+         fnInt(s.Trainings) AS Trainings, v.`Employee Number`, v.`Job Title`, v.Department, v.Division, v.Location
     FROM (SELECT t.PersonID, SUM(t.Hours) AS Hours, COUNT(*) AS Trainings FROM PersonXTraining t
            WHERE (p_batch_id IS NULL OR t.PersonID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id))
              AND fnTrainingCounts(t.Completed, t.Expires, p_exclude_incomplete, p_exclude_expired)
@@ -198,34 +265,28 @@ CREATE OR REPLACE PROCEDURE spPersonXEducationContinuingSummary(IN p_batch_id IN
   IN p_credits_min DECIMAL(9,4), IN p_credits_max DECIMAL(9,4), OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = fnQualBatchReadable(p_batch_id, 10000);
-  SELECT s.PersonID, v.`List As`, CAST(s.Credits AS DECIMAL(19,4)) AS Credits, fnInt(s.Courses) AS Courses, v.`Full Name`, v.`Job Title`,
-         v.Department, v.Location AS `Work Location`
+  SELECT s.PersonID, v.`List As` AS Person, v.`Full Name`, v.`First Name`, v.`Last Name`, CAST(s.Credits AS DECIMAL(19,4)) AS Credits,
+         fnInt(s.Courses) AS Courses, v.`Employee Number`, v.`Job Title`, v.Department, v.Division, v.Location
     FROM (SELECT x.PersonID, SUM(x.Credits) AS Credits, COUNT(*) AS Courses FROM PersonXEducationContinuing x
            WHERE (p_batch_id IS NULL OR x.PersonID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id)) AND fnQualInDays(x.Completed, p_start, p_stop)
            GROUP BY x.PersonID) s
     JOIN vwPersonAll v ON v.PersonID = s.PersonID
    WHERE s.Credits BETWEEN COALESCE(p_credits_min, -99999.9999) AND COALESCE(p_credits_max, 99999.9999) AND fnPeopleCanRead(s.PersonID, 10000)
-   ORDER BY v.`List As`;
+   ORDER BY Person;
 END$$
 
 -- Reviews (attribute 16384)
 
--- The batch's reviews in the period; @flags 1 (Extended) adds the employee's organisation.
+-- The batch's reviews in the period, with the employee's organisation (@flags 1, Extended, asks
+-- for it; the columns are always there for the report's column choice).
 CREATE OR REPLACE PROCEDURE spEmployeeReviewList2(IN p_batch_id INT, IN p_start_day INT, IN p_stop_day INT, IN p_flags INT, OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = fnQualBatchReadable(p_batch_id, 16384);
-  IF (COALESCE(p_flags, 0) & 1) <> 0 THEN
-    SELECT r.*, v.`Job Title`, v.Department, v.Division, v.Location, v.Manager
-      FROM vwEmployeeReview r JOIN vwPersonAll v ON v.PersonID = r.EmployeeID
-     WHERE r.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id) AND fnQualInDays(r.`Day past 1900`, p_start_day, p_stop_day)
-       AND fnPeopleCanRead(r.EmployeeID, 16384)
-     ORDER BY r.`Employee Name`, r.`Day past 1900`;
-  ELSE
-    SELECT r.* FROM vwEmployeeReview r
-     WHERE r.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id) AND fnQualInDays(r.`Day past 1900`, p_start_day, p_stop_day)
-       AND fnPeopleCanRead(r.EmployeeID, 16384)
-     ORDER BY r.`Employee Name`, r.`Day past 1900`;
-  END IF;
+  SELECT r.*, v.`Full Name`, v.`Employee Number`, v.`Job Title`, v.Department, v.Division, v.Location, v.Manager
+    FROM vwEmployeeReview r JOIN vwPersonAll v ON v.PersonID = r.EmployeeID
+   WHERE r.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id) AND fnQualInDays(r.`Day past 1900`, p_start_day, p_stop_day)
+     AND fnPeopleCanRead(r.EmployeeID, 16384)
+   ORDER BY r.`Employee Name`, r.`Day past 1900`;
 END$$
 
 -- One row per employee of the batch: the next review date and the latest review, filtered by the

@@ -174,6 +174,7 @@ namespace InstantHR.Tests
             using (SqlConnection connection = TestDatabase.Open())
             {
                 EmployeeDeductionSelect saved = EmployeeDeductions.List(connection, employeeID).Single(d => d.DeductionID == deductionID);
+                new EmployeeDeduction { EmployeeID = employeeID, DeductionID = deductionID, Amount = 0, Comment = "" }.Update(connection);
                 Deductions.Delete(connection, deductionID);
                 Assert.Equal(12.5m, saved.Amount);
                 Assert.Equal("monthly", saved.Comment);
