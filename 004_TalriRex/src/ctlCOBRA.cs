@@ -108,7 +108,11 @@ namespace TalriRex
 		private void SetDirty(object sender, EventArgs e)
 		{
 			m_fDirty = true;
+			if (DirtyRaised != null)
+				DirtyRaised(this, EventArgs.Empty);
 		}
+
+		public event EventHandler DirtyRaised;
 
 		protected override void Dispose(bool disposing)
 		{

@@ -576,7 +576,7 @@ namespace InstantHR
 					termination = Employees.SelectTermination(cn,m_iPersonID);
 				}
 
-				bool canDelete = (Permissions.GetPermissionOnObjectForCurrentUser(cn,PermissionObjectCDEnum.Employees) & ReadWriteCreateDeleteEnum.DeleteAllowed) > 0;
+				bool canDelete = (Permissions.GetPermissionOnObjectForCurrentUser(cn,PermissionObjectCDEnum.Employees) & CreateDeleteEnum.Delete) > 0;
 				if(canDelete)
 				{
 					btnDelete.Enabled = true;
