@@ -92,6 +92,16 @@ namespace InstantHR.Tests
                 Console.WriteLine("TASKS: " + string.Join("|", Texts(main)));
                 int trainingID = Trainings.Insert(connection, TestDatabase.Unique("Induction"));
                 PersonXTrainings.Insert(connection, new PersonXTraining { TrainingID = trainingID, Began = DateTime.Today, Completed = new NullableDate(DateTime.Today), Hours = 2 }, owner);
+                bool auth; var tbl = PersonXTrainings.ListPeopleWithTrainingAsTable(connection, trainingID, true, out auth);
+                Console.WriteLine("TRAINROWS " + tbl.Rows.Count + " " + auth + " " + string.Join(",", tbl.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName)));
+                try { var r = new ZenlaBex.rptTrainingPeople(); r.Run(tbl, "x"); } catch (Exception e) { Console.WriteLine("TRAINEX " + e); }
+                using (var form = new ZenlaBex.frmFilterAdvancedMMBday())
+                {
+                    form.Shown += delegate { Preview(form); };
+                    form.ShowDialog(main, NewGlobal(), null);
+                }
+                Console.WriteLine("BDAY: " + string.Join("|", Texts(main)));
+                if (auth) return;
                 using (var form = new ZenlaBex.frmFilterTrainingListEmployees())
                 {
                     form.Shown += delegate { Find<SelriVel.ctlSelectTraining>(form).SelectedInt = trainingID; Preview(form); };

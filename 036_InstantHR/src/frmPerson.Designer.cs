@@ -1000,7 +1000,7 @@ namespace InstantHR
 			this.dtpNextReview.Name = "dtpNextReview";
 			this.dtpNextReview.Size = new System.Drawing.Size(120, 20);
 			this.dtpNextReview.TabIndex = 1;
-			this.dtpNextReview.ShowCheckBox = true;
+			this.dtpNextReview.ShowCheckbox = true;
 			this.dtpNextReview.ValueChanged += new System.EventHandler(this.HandleDirtyNextReview);
 			// 
 			// pnlNoPermissionReview

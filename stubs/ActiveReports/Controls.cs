@@ -89,8 +89,10 @@ namespace DataDynamics.ActiveReports
 	public class TextBox : ARControl
 	{
 		object m_oValue;
-		public string Text { get { return Format(m_oValue, OutputFormat); } set { m_oValue = value; } }
-		public object Value { get { return m_oValue; } set { m_oValue = value; } }
+		string m_tText;
+		/// <summary>The value formatted with OutputFormat, until code sets its own text; setting Value or binding a record drops that text.</summary>
+		public string Text { get { return m_tText ?? Format(m_oValue, OutputFormat); } set { m_tText = value; } }
+		public object Value { get { return m_oValue; } set { m_oValue = value; m_tText = null; } }
 		public string OutputFormat = "";
 		public Font Font = new Font("Arial", 10f);
 		public Color ForeColor = Color.Black, BackColor = Color.Transparent;
@@ -103,7 +105,7 @@ namespace DataDynamics.ActiveReports
 		public SummaryFunc SummaryFunc;
 		public SummaryRunning SummaryRunning;
 		public string SummaryGroup = "";
-		internal override void Bind(object value) { m_oValue = value; }
+		internal override void Bind(object value) { Value = value; }
 		internal override float Lay(Page.ItemList items, float x, float y)
 		{
 			RectangleF r = Bounds(x, y);
