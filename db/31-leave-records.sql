@@ -859,6 +859,7 @@ BEGIN
   SELECT i.EmployeeID, p.`List As` AS Person,
          CONCAT(LEFT(p.`First Name`, 1), LEFT(p.`Middle Name`, 1), LEFT(p.`Last Name`, 1)) AS Initials,
          COALESCE(fnPersonListAs(u.CoveringEmployeeID), '') AS Covering, fnInt(i.TypeID | i.AdvancedTypeMask) AS `Type Mask`, i.Day AS Date,
+         fnInt(YEAR(i.Day)) AS Year, fnInt(MONTH(i.Day)) AS Month, fnInt(DAYOFMONTH(i.Day)) AS Day,
          fnLeaveUnits(i.Seconds, 0) AS Hours, COALESCE(r.Reason, '') AS Reason, t.Type, i.LeaveID, fnInt(u.Status) AS Status,
          fnInt(fnPermissionOnPerson(i.EmployeeID, 10001)) AS `Pending Permission Mask`,
          fnInt(fnPermissionOnPerson(i.EmployeeID, 10013)) AS `Approved Permission Mask`, u.`Calendar Comment`, e.`Seniority Begins`

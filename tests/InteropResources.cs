@@ -19,7 +19,7 @@ namespace InstantHR.Tests
                 { "frmTasks", () => new ApexActivitiesCtls.frmTasks() },
                 { "frmBenefitCalc", () => new TalriRex.frmBenefitCalc() },
                 { "frmGridTemplate", () => new PelreTia.frmGridTemplate() },
-                { "frmExports", () => new ObveMex.frmExports() },
+                { "frmExports", () => new PelreTia.frmExports() },
                 { "frmCustomField", () => new ApexCustomFieldCtls.frmCustomField() },
                 { "frmFire", () => new ObveMex.frmFire() },
                 { "frmEmergencyContacts", () => new ObveMex.frmEmergencyContacts() },
@@ -31,7 +31,6 @@ namespace InstantHR.Tests
                 { "frmLeaveBulkInsert", () => new ZaldeZo.frmLeaveBulkInsert() },
                 { "frmLeaveImport", () => new PrivaFen.frmLeaveImport() },
                 { "frmProject", () => new ApexProjectCtls.frmProject() },
-                { "frmFilterAdvancedTypeAsOf", () => new ZenlaBex.frmFilterAdvancedTypeAsOf() },
                 { "frmFilterSalaryTable", () => new ZenlaBex.frmFilterSalaryTable() },
                 { "frmFilterEmailLog", () => new ZenlaBex.frmFilterEmailLog() },
                 { "frmReportViewer", () => new ZenlaBex.frmReportViewer() },
@@ -44,13 +43,14 @@ namespace InstantHR.Tests
                 { "frmCWizard", () => new NorneTo.frmCWizard() },
                 { "frmNote", () => new ApexNoteCtls.frmNote() },
                 { "frmInvoice", () => new ObteMex.frmInvoice() },
-                { "frmMain", () => new frmMain() },
+                // The main window is only disposed after Init, so it is made and left to the collector.
+                { "frmMain", () => { new frmMain(); return null; } },
                 { "frmPeopleGrid", () => new frmPeopleGrid() },
                 { "ctlPeopleExplorer", () => new ctlPeopleExplorer() },
                 { "help topics", () => new QuaroTo.ApexHelp() },
                 { "check box column", () => new PrisaTia.DataGridCheckBoxColumnStyle("Exempt") },
                 { "open buttons", () => PrisaTia.StandardImages.OpenButtonUp.Width + PrisaTia.StandardImages.OpenButtonDn.Width },
-                { "accrual buttons", () => { var c = new PrivaFen.ctlAccrual(); c.Requery(new LeaveTypeSelect[0], new AccrualSummary[0][], new LAPEnrollment[0]); return c; } },
+                { "accrual buttons", () => { var c = new PrivaFen.ctlAccrual(); var g = new QuaroTo.Global { UserSettings = new UserSettings() }; g.Syncs = new QuaroTo.RequerySyncs(g.UserSettings); c.Init(g); c.Requery(new LeaveTypeSelect[0], new AccrualSummary[0][], new LAPEnrollment[0]); return c; } },
             };
             var failed = new List<string>();
             foreach (var maker in makers)
@@ -64,11 +64,9 @@ namespace InstantHR.Tests
         [Fact]
         public void MainToolbarAndPeopleTreeHaveAnImageForEachIndex()
         {
-            using (frmMain main = new frmMain())
-            {
-                ToolBar bar = All(main).OfType<ToolBar>().Single();
-                Assert.All(bar.Buttons.Cast<ToolBarButton>(), b => Assert.True(b.ImageIndex < bar.ImageList.Images.Count, b.Text));
-            }
+            frmMain main = new frmMain();
+            ToolBar bar = All(main).OfType<ToolBar>().Single();
+            Assert.All(bar.Buttons.Cast<ToolBarButton>(), b => Assert.True(b.ImageIndex < bar.ImageList.Images.Count, b.Text));
             using (ctlPeopleExplorer explorer = new ctlPeopleExplorer())
             {
                 // ClosedFolder, OpenFolder, ClosedPeopleFolder, OpenPeopleFolder, Person

@@ -79,5 +79,76 @@ namespace InstantHR.Tests
             Assert.True(Array.IndexOf(texts, "Dental") < Array.IndexOf(texts, "Basic"));
             Assert.True(Array.IndexOf(texts, "75.00") < Array.IndexOf(texts, "Medical"));
         }
+
+        static DataDynamics.ActiveReports.Document.Page.Item[] TextItems(ActiveReport report)
+        {
+            return report.Document.Pages.SelectMany(p => p.Items).Where(i => !string.IsNullOrEmpty(i.Text)).ToArray();
+        }
+
+        [Fact]
+        public void FormerEmployeesHeadersCaptionTheirGroupsWhileKeepingTheRehireValue()
+        {
+            // The rehire header writes its caption over the bound flag; the reason header still reads the flag.
+            DataTable table = new DataTable();
+            table.Columns.Add("Rehire", typeof(bool));
+            table.Columns.Add("ReasonID", typeof(int));
+            table.Columns.Add("Reason");
+            table.Columns.Add("Employee");
+            table.Rows.Add(true, 1, "Resigned", "Ann");
+            table.Rows.Add(false, 2, "Laid off", "Bo");
+            table.Rows.Add(false, 2, "Laid off", "Cy");
+
+            rptXEmployeesReport report = new rptXEmployeesReport();
+            report.Run(table, "Former Employees", XEmployeesReportOptionEnum.GroupByRehire | XEmployeesReportOptionEnum.GroupByReasonID);
+
+            string[] texts = TextItems(report).Select(i => i.Text).ToArray();
+            foreach (string caption in new[] { "Would Rehire (1)", "Would Rehire, Resigned (1)", "Would Not Rehire (2)", "Would Not Rehire, Laid off (2)" })
+                Assert.Contains(caption, texts);
+        }
+
+        [Fact]
+        public void MostAbsentRanksEachRowCountingItself()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Employee");
+            table.Columns.Add("Hours", typeof(decimal));
+            table.Columns.Add("Incidents", typeof(int));
+            table.Rows.Add("Ann", 40m, 5);
+            table.Rows.Add("Bo", 16m, 2);
+
+            rptMostAbsent report = new rptMostAbsent();
+            report.Run(table);
+
+            // The rank is the leftmost text on each employee's line.
+            DataDynamics.ActiveReports.Document.Page.Item[] items = TextItems(report);
+            string[] ranks = new[] { "Ann", "Bo" }.Select(name => items.Single(i => i.Text == name))
+                .Select(row => items.Where(i => Math.Abs(i.Bounds.Top - row.Bounds.Top) < 0.01f).OrderBy(i => i.Bounds.Left).First().Text).ToArray();
+            Assert.Equal(new[] { "1", "2" }, ranks);
+        }
+
+        [Fact]
+        public void BirthdayCalendarPrintsAWeekAcrossThePage()
+        {
+            // March 2026 starts on a Sunday: the 1st and 2nd share a row, the 8th starts the next one under the 1st.
+            DataTable table = new DataTable();
+            table.Columns.Add("Month", typeof(int));
+            table.Columns.Add("Day", typeof(int));
+            table.Columns.Add("Person");
+            table.Rows.Add(3, 1, "Ann");
+            table.Rows.Add(3, 2, "Bo");
+            table.Rows.Add(3, 8, "Cy");
+
+            rptCalendar report = new rptCalendar();
+            report.RunBirthday(table, 3, 2026, false, "Birthdays");
+
+            DataDynamics.ActiveReports.Document.Page.Item[] items = TextItems(report);
+            System.Drawing.RectangleF ann = items.Single(i => i.Text.Trim() == "Ann").Bounds, bo = items.Single(i => i.Text.Trim() == "Bo").Bounds,
+                cy = items.Single(i => i.Text.Trim() == "Cy").Bounds;
+            Assert.Equal(ann.Top, bo.Top);
+            Assert.Equal(report.PrintWidth / 7, bo.Left - ann.Left, 3);
+            Assert.Equal(ann.Left, cy.Left);
+            Assert.Equal(1f, cy.Top - ann.Top, 3);
+            Assert.Single(report.Document.Pages);
+        }
     }
 }

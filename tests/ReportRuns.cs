@@ -1,11 +1,14 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using DataDynamics.ActiveReports.Document;
 using TorvaTor;
 using WellaRia;
+using WelleFen;
+using ZenlaBex;
 using Xunit;
 
 namespace InstantHR.Tests
@@ -62,6 +65,46 @@ namespace InstantHR.Tests
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void LeaveHistoryHeadsEachMonthOfTheLeaveTheCalendarQueryReturns()
+        {
+            // As Leave > Leave History runs it: the calendar entries of a batch of employees, then the report.
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                LeaveType type = new LeaveType { Type = TestDatabase.Unique("Vacation"), Abbreviation = "VAC", Flags = LeaveTypeFlagEnum.Paid };
+                int typeID = type.Insert(connection);
+                int employeeID = Employees.Insert(connection, "", "Ann", "", TestDatabase.Unique("History"), "", "");
+                UsedLeave leave = new UsedLeave { DepartingEmployeeID = employeeID, Status = LOAStatusEnum.Approved, Requested = DateTime.Today };
+                SqlTransaction transaction = connection.BeginTransaction();
+                int leaveID = leave.Insert(transaction);
+                foreach (DateTime day in new[] { new DateTime(2025, 3, 31), new DateTime(2025, 4, 1) })
+                    new UsedLeaveItem { Date = day, Seconds = 8 * 3600, TypeID = typeID }.Insert(transaction, leaveID);
+                transaction.Commit();
+                try
+                {
+                    DataTable table;
+                    using (IDataReader reader = EmployeeLeaves.ListCalendarEntriesAsReader(connection, Batches.Prepare(connection, new[] { employeeID }),
+                        new DateTime(2025, 3, 1), new DateTime(2025, 4, 30), LeaveCalendarOptionMaskEnum.IncludePendingIfReadAllowed, int.MaxValue))
+                        table = Data.ConvertDataReaderToDataTable(reader);
+
+                    rptLeaveHistory report = new rptLeaveHistory();
+                    report.Run(table, false);
+
+                    string[] texts = report.Document.Pages.SelectMany(p => p.Items).Where(i => !string.IsNullOrEmpty(i.Text)).Select(i => i.Text).ToArray();
+                    string march = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(3);
+                    string april = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(4);
+                    Assert.Contains("2025", texts);
+                    Assert.True(Array.IndexOf(texts, march) < Array.IndexOf(texts, "31") && Array.IndexOf(texts, "31") < Array.IndexOf(texts, april));
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, leaveID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
             }
         }
     }

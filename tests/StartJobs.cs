@@ -44,6 +44,7 @@ namespace InstantHR.Tests
             using (SqlConnection connection = TestDatabase.Open())
                 employeeID = Employees.Insert(connection, "", "Sam", "", last, "", "");
             bool listed = false, loggedOn = false;
+            Exception error = null;
             DateTime giveUp = DateTime.Now.AddSeconds(60);
             try
             {
@@ -51,27 +52,37 @@ namespace InstantHR.Tests
                 {
                     timer.Tick += delegate
                     {
-                        frmLogon logon = Application.OpenForms.OfType<frmLogon>().FirstOrDefault();
-                        if (logon != null && !loggedOn)
+                        try
                         {
-                            loggedOn = true;
-                            logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
-                            ((Button)logon.AcceptButton).PerformClick();
-                            return;
+                            frmLogon logon = Application.OpenForms.OfType<frmLogon>().FirstOrDefault();
+                            if (logon != null && !loggedOn)
+                            {
+                                loggedOn = true;
+                                logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                                ((Button)logon.AcceptButton).PerformClick();
+                                return;
+                            }
+                            frmMain main = Application.OpenForms.OfType<frmMain>().FirstOrDefault();
+                            if (main != null)
+                                listed = Lists(Find<TreeView>(Find<ctlPeopleExplorer>(main)).Nodes, last);
                         }
-                        frmMain main = Application.OpenForms.OfType<frmMain>().FirstOrDefault();
-                        if (main == null) return;
-                        TreeView explorer = Find<TreeView>(Find<ctlPeopleExplorer>(main));
-                        listed = Lists(explorer.Nodes, last);
-                        if (listed || DateTime.Now > giveUp)
+                        catch (Exception e)
+                        {
+                            error = e;
+                        }
+                        if (listed || error != null || DateTime.Now > giveUp)
                         {
                             timer.Stop();
-                            main.Close();
+                            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                                form.Close();
+                            if (DateTime.Now > giveUp)
+                                Application.Exit();
                         }
                     };
                     timer.Start();
                     typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
                 }
+                Assert.Null(error);
                 Assert.True(loggedOn);
                 Assert.True(listed, "the people explorer did not list the new employee");
             }

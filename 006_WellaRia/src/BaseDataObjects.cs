@@ -1079,7 +1079,7 @@ namespace WellaRia
         TitleID = Title,
         SuffixID = Suffix,
         BirthDate = DOB,
-        Hired = DOH,
+        Hired = SeniorityBegins,
         StartDate = DOH,
         SeniorityDate = SeniorityBegins,
         TerminationDate = Terminated,

@@ -479,7 +479,6 @@ namespace InstantHR
 			this.chkActiveEmployee.Size = new System.Drawing.Size(96, 20);
 			this.chkActiveEmployee.TabIndex = 7;
 			this.chkActiveEmployee.Text = "Active";
-			this.chkActiveEmployee.CheckedChanged += new System.EventHandler(this.HandleDirtyActiveEmployee);
 			// 
 			// btnTerminationInfo
 			// 

@@ -1,6 +1,7 @@
 // Stand-in for the report engine's run (DataDynamics.ActiveReports): walks the records, prints group
-// headers/footers where GroupHeader.DataField changes, keeps Sum/Count summaries, and places each printed
-// section on the pages (page header at the top, page footer at the bottom) or, for a subreport, in one band.
+// headers/footers where GroupHeader.DataField changes, keeps Sum/Count summaries (one in Detail includes its
+// own record), and places each printed section on the pages (page header at the top, page footer at the
+// bottom; a Detail of ColumnCount columns across, then down) or, for a subreport, in one band.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,6 +24,7 @@ namespace DataDynamics.ActiveReports
 		Page m_oPage;
 		float m_fY, m_fLeft, m_fLimit, m_fPageWidth, m_fPageHeight;
 		bool m_fBreakPending;
+		Hashtable m_oRecord;
 
 		internal Runner(ActiveReport report, Page.ItemList band, float x, float y)
 		{
@@ -97,8 +99,9 @@ namespace DataDynamics.ActiveReports
 					if (s.Value >= level && s.Key.SummaryType != SummaryType.GrandTotal && s.Key.SummaryRunning != SummaryRunning.All)
 						m_oSums[s.Key][0] = m_oSums[s.Key][1] = 0;
 				for (int k = level; k < keys.Length; k++) Print(m_aHeaders[k]);
+				m_oRecord = record;
 				Print(m_oDetail);
-				Accumulate(record);
+				foreach (KeyValuePair<TextBox, double[]> s in m_oSums) Add(s.Key, record, s.Value);
 				lastKeys = keys;
 				first = false;
 			}
@@ -129,19 +132,17 @@ namespace DataDynamics.ActiveReports
 				}
 		}
 
-		void Accumulate(Hashtable record)
+		/// <summary>Adds the record to a summary's sum and count (a box without DataField counts every record).</summary>
+		static void Add(TextBox box, Hashtable record, double[] sum)
 		{
-			foreach (KeyValuePair<TextBox, double[]> s in m_oSums)
+			object value = record != null && box.DataField != "" && record.ContainsKey(box.DataField) ? record[box.DataField] : null;
+			if (value == null || value is DBNull)
 			{
-				object value = record != null && s.Key.DataField != "" && record.ContainsKey(s.Key.DataField) ? record[s.Key.DataField] : null;
-				if (value == null || value is DBNull)
-				{
-					if (s.Key.DataField == "") s.Value[1]++;
-					continue;
-				}
-				s.Value[1]++;
-				if (!(value is string) && value is IConvertible) s.Value[0] += Convert.ToDouble(value);
+				if (box.DataField == "") sum[1]++;
+				return;
 			}
+			sum[1]++;
+			if (!(value is string) && value is IConvertible) sum[0] += Convert.ToDouble(value);
 		}
 
 		void PrintFooter(int level)
@@ -165,6 +166,13 @@ namespace DataDynamics.ActiveReports
 			Page.ItemList items = Lay(section);
 			if (items == null) return;
 			float height = items.Count == 0 ? section.Height : m_fHeight;
+			Detail detail = section as Detail;
+			if (detail != null && detail.ColumnCount > 1)
+			{
+				PrintColumn(detail, items, height);
+				return;
+			}
+			m_iColumn = 0;
 			if (m_oBand != null)
 			{
 				Move(items, m_oBand, m_fY);
@@ -203,6 +211,37 @@ namespace DataDynamics.ActiveReports
 			m_fY = offset + height;
 		}
 
+		int m_iColumn;
+		float m_fRowTop, m_fRowHeight;
+
+		/// <summary>A Detail of several columns fills them across the page, then starts the next row below.</summary>
+		void PrintColumn(Detail detail, Page.ItemList items, float height)
+		{
+			if (m_iColumn == 0)
+			{
+				m_fRowTop = m_fY;
+				m_fRowHeight = 0f;
+			}
+			if (m_oBand == null && m_fRowTop + height > m_fLimit && m_fRowTop > PageTop)
+			{
+				EndPage();
+				if (!NewPage(true)) return;
+				m_fRowTop = m_fY;
+				m_fRowHeight = 0f;
+			}
+			float dx = m_iColumn * (ColumnWidth(detail) + detail.ColumnSpacing);
+			foreach (Page.Item item in items) item.Bounds.X += dx;
+			Move(items, m_oBand ?? m_oPage.Items, m_fRowTop);
+			m_fRowHeight = Math.Max(m_fRowHeight, height);
+			m_fY = m_fRowTop + m_fRowHeight;
+			m_iColumn = (m_iColumn + 1) % detail.ColumnCount;
+		}
+
+		float ColumnWidth(Detail detail)
+		{
+			return (m_oReport.PrintWidth - (detail.ColumnCount - 1) * detail.ColumnSpacing) / detail.ColumnCount;
+		}
+
 		float m_fHeight;
 		Page.ItemList Lay(Section section)
 		{
@@ -211,14 +250,22 @@ namespace DataDynamics.ActiveReports
 				TextBox box = c as TextBox;
 				if (box == null) continue;
 				double[] sum;
-				if (m_oSums.TryGetValue(box, out sum)) box.Value = box.SummaryFunc == SummaryFunc.Count ? (object)(int)sum[1] : sum[0];
+				if (m_oSums.TryGetValue(box, out sum) && section == m_oDetail)
+				{
+					// A summary in Detail includes the record it prints with.
+					sum = (double[])sum.Clone();
+					Add(box, m_oRecord, sum);
+				}
+				if (sum != null) box.Value = box.SummaryFunc == SummaryFunc.Count ? (object)(int)sum[1] : sum[0];
 				else if (box.SummaryType == SummaryType.PageCount) box.Value = PageCountMark;
 				else if (box.SummaryType == SummaryType.PageNumber) box.Value = m_oReport.PageNumber;
 			}
 			section.OnFormat();
 			if (!section.Visible) return null;
 			Page.ItemList items = new Page.ItemList();
-			m_fHeight = section.Lay(items, m_oBand != null ? m_fBandX : m_fLeft, 0f, m_oReport.PrintWidth);
+			Detail detail = section as Detail;
+			float width = detail != null && detail.ColumnCount > 1 ? ColumnWidth(detail) : m_oReport.PrintWidth;
+			m_fHeight = section.Lay(items, m_oBand != null ? m_fBandX : m_fLeft, 0f, width);
 			return items;
 		}
 

@@ -52,6 +52,7 @@ namespace DataDynamics.ActiveReports
 	public class ReportFooter : Section { }
 	public class PageHeader : Section { }
 	public class PageFooter : Section { }
+	/// <summary>With ColumnCount above 1 the records print side by side in columns, across then down.</summary>
 	public class Detail : Section { public int ColumnCount = 1; public float ColumnSpacing; }
 	/// <summary>A new group starts whenever the value of DataField changes from one record to the next.</summary>
 	public class GroupHeader : Section { public string DataField = ""; public NewPage NewPage; }
