@@ -26,34 +26,25 @@ namespace InstantHR.Tests
             using (SqlConnection connection = TestDatabase.Open())
                 employeeID = Employees.Insert(connection, "", "Robin", "", last, "", "");
             frmPerson person = null;
-            bool opened = false, named = false;
+            bool named = false;
             DateTime giveUp = DateTime.Now.AddSeconds(60);
             try
             {
                 frmMain main = new frmMain();
                 main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
-                using (Timer timer = new Timer { Interval = 250 })
+                main.Show();
+                main.OpenPerson(employeeID);
+                for (; !named && DateTime.Now < giveUp; System.Threading.Thread.Sleep(100))
                 {
-                    timer.Tick += delegate
-                    {
-                        if (!opened)
-                        {
-                            opened = true;
-                            main.OpenPerson(employeeID);
-                        }
-                        person = main.MdiChildren.OfType<frmPerson>().FirstOrDefault();
-                        // The window is loaded once its title is the person's name.
-                        named = person != null && person.Text == "Robin " + last && Shows(person, last);
-                        if (named || DateTime.Now > giveUp)
-                        {
-                            timer.Stop();
-                            if (person != null) person.Close();
-                            main.Close();
-                        }
-                    };
-                    timer.Start();
-                    Application.Run(main);
+                    Application.DoEvents();
+                    person = main.MdiChildren.OfType<frmPerson>().FirstOrDefault();
+                    // The window is loaded once its title is the person's name.
+                    named = person != null && person.Text == "Robin " + last && Shows(person, last);
                 }
+                if (person != null) person.Close();
+                main.Close();
+                main.Dispose();
+                Application.DoEvents();
                 Assert.True(named, "the person window did not show the employee's name");
             }
             finally

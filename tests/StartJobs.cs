@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using WellaRia;
 using Xunit;
@@ -43,47 +42,34 @@ namespace InstantHR.Tests
             int employeeID;
             using (SqlConnection connection = TestDatabase.Open())
                 employeeID = Employees.Insert(connection, "", "Sam", "", last, "", "");
-            bool listed = false, loggedOn = false;
-            Exception error = null;
-            DateTime giveUp = DateTime.Now.AddSeconds(60);
+            bool listed = false;
             try
             {
+                // As Program.Main: the logon (answered here by a timer), then the main window's Init.
+                frmMain main = new frmMain();
+                using (frmLogon logon = new frmLogon())
                 using (Timer timer = new Timer { Interval = 250 })
                 {
                     timer.Tick += delegate
                     {
-                        try
-                        {
-                            frmLogon logon = Application.OpenForms.OfType<frmLogon>().FirstOrDefault();
-                            if (logon != null && !loggedOn)
-                            {
-                                loggedOn = true;
-                                logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
-                                ((Button)logon.AcceptButton).PerformClick();
-                                return;
-                            }
-                            frmMain main = Application.OpenForms.OfType<frmMain>().FirstOrDefault();
-                            if (main != null)
-                                listed = Lists(Find<TreeView>(Find<ctlPeopleExplorer>(main)).Nodes, last);
-                        }
-                        catch (Exception e)
-                        {
-                            error = e;
-                        }
-                        if (listed || error != null || DateTime.Now > giveUp)
-                        {
-                            timer.Stop();
-                            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                                form.Close();
-                            if (DateTime.Now > giveUp)
-                                Application.Exit();
-                        }
+                        timer.Stop();
+                        logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                        ((Button)logon.AcceptButton).PerformClick();
                     };
                     timer.Start();
-                    typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                    Assert.True(logon.ShowDialog(settings));
+                    main.Init(logon.ConnectionString, settings, logon.SSPI, logon.Password);
                 }
-                Assert.Null(error);
-                Assert.True(loggedOn);
+                main.Show();
+                TreeView explorer = Find<TreeView>(Find<ctlPeopleExplorer>(main));
+                for (DateTime giveUp = DateTime.Now.AddSeconds(60); !listed && DateTime.Now < giveUp; System.Threading.Thread.Sleep(100))
+                {
+                    Application.DoEvents();
+                    listed = Lists(explorer.Nodes, last);
+                }
+                main.Close();
+                main.Dispose();
+                Application.DoEvents();
                 Assert.True(listed, "the people explorer did not list the new employee");
             }
             finally

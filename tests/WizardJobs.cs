@@ -27,6 +27,7 @@ namespace InstantHR.Tests
             string name = TestDatabase.Unique("Acme");
             OpenCompanySettingsReturnEnum result;
             Exception failure = null;
+            int seen = 0;
             try
             {
                 // The window is made inside the static ShowDialog, so the test acts once it is open.
@@ -35,7 +36,8 @@ namespace InstantHR.Tests
                     timer.Tick += delegate
                     {
                         Form shown = Application.OpenForms.OfType<NorneTo.frmCompany>().SingleOrDefault();
-                        if (shown == null)
+                        // The window fills its pages while it loads, so the test acts once it has been up a tick.
+                        if (shown == null || !shown.Visible || seen++ < 3)
                             return;
                         timer.Stop();
                         try
