@@ -12,21 +12,12 @@ namespace InstantHR.Tests
     public class InteropShortcut
     {
         // The SQL Server stand-in on this machine, as scripts/db-start starts it.
-        private static string ConnectionString
-        {
-            get
-            {
-                return "Data Source=localhost," + (Environment.GetEnvironmentVariable("IHR_PORT") ?? "1433") + ";Initial Catalog=IHR;User ID="
-                    + (Environment.GetEnvironmentVariable("IHR_DB_USER") ?? "ihr") + ";Password=" + (Environment.GetEnvironmentVariable("IHR_DB_PASSWORD") ?? "ihr");
-            }
-        }
-
         [Fact]
         public void PersonFolderGetsAShortcutFileToIt()
         {
             string root = Path.Combine(Path.GetTempPath(), "ihr-lnk-" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(root);
-            using (SqlConnection cn = Data.OpenConnection(ConnectionString))
+            using (SqlConnection cn = Data.OpenConnection(TestDatabase.ConnectionString))
             {
                 string oldPath = CompanyFolder.Select(cn).RootPath;
                 using (SqlTransaction t = cn.BeginTransaction()) { CompanyFolder.Update(t, root); t.Commit(); }
