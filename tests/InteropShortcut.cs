@@ -11,7 +11,6 @@ namespace InstantHR.Tests
     // Opening a person's HR folder first makes the folder and a shortcut to it in the HR root.
     public class InteropShortcut
     {
-        // The SQL Server stand-in on this machine, as scripts/db-start starts it.
         [Fact]
         public void PersonFolderGetsAShortcutFileToIt()
         {
