@@ -15,17 +15,6 @@ namespace InstantHR.Tests
     // 028, 031), against the SQL Server stand-in and db/.
     public class MiscJobs
     {
-        static Global NewGlobal()
-        {
-            Global global = new Global();
-            global.SetConnectionString(TestDatabase.ConnectionString, "");
-            using (SqlConnection connection = global.OpenConnection())
-                global.Reconnect(connection);
-            global.UserSettings = new UserSettings();
-            global.Syncs = new RequerySyncs(global.UserSettings);
-            return global;
-        }
-
         // The first control of the type (and text, when given) anywhere inside parent.
         static T Find<T>(Control parent, string text = null) where T : Control
         {
@@ -63,7 +52,7 @@ namespace InstantHR.Tests
                     Find<PrisaTia.ctlAxGridXList>(form).Table.Rows.Add(new object[] { DBNull.Value, name });
                     Click(form, "OK");
                 };
-                form.ShowDialog(null, NewGlobal());
+                form.ShowDialog(null, TestDatabase.NewGlobal());
                 Assert.True(form.Changed);
             }
             using (SqlConnection connection = TestDatabase.Open())
@@ -76,7 +65,7 @@ namespace InstantHR.Tests
         [Fact]
         public void APayTableRenamedInItsSetUpDialogIsSavedAndThePaySyncTold()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             using (SqlConnection connection = TestDatabase.Open())
             {
                 int tableID = PayTables.Insert(connection, TestDatabase.Unique("Hourly"));
@@ -112,7 +101,7 @@ namespace InstantHR.Tests
                     Find<ApexProjectCtls.ctlProjectClasses>(form).Table.Rows.Add(new object[] { DBNull.Value, name });
                     Click(form, "OK");
                 };
-                Assert.True(form.ShowDialog(null, NewGlobal()));
+                Assert.True(form.ShowDialog(null, TestDatabase.NewGlobal()));
             }
             using (SqlConnection connection = TestDatabase.Open())
             {
@@ -132,7 +121,7 @@ namespace InstantHR.Tests
                     Find<ApexNoteCtls.ctlNoteClasses>(form).Table.Rows.Add(new object[] { DBNull.Value, name });
                     Click(form, "OK");
                 };
-                form.ShowDialog(null, NewGlobal());
+                form.ShowDialog(null, TestDatabase.NewGlobal());
             }
             using (SqlConnection connection = TestDatabase.Open())
             {
@@ -144,7 +133,7 @@ namespace InstantHR.Tests
         [Fact]
         public void AStandardTaskEnteredInTheDialogIsListedAndTheSyncTold()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             bool requeried = false;
             global.Syncs.StandardTasksSync.Subscribe(new VoidDelegate(() => requeried = true));
             string text = TestDatabase.Unique("Collect the badge");
@@ -181,7 +170,7 @@ namespace InstantHR.Tests
                     filter.OwnerID = NullableInt.Int(owner);
                     using (ApexActivitiesCtls.ctlTasks tasks = new ApexActivitiesCtls.ctlTasks())
                     {
-                        tasks.Init(NewGlobal(), TaskColumnEnum.Due | TaskColumnEnum.Owner, filter, "Tasks");
+                        tasks.Init(TestDatabase.NewGlobal(), TaskColumnEnum.Due | TaskColumnEnum.Owner, filter, "Tasks");
                         tasks.Requery();
                         Assert.EndsWith(text, tasks.Items.Cast<ListViewItem>().Single().Text);
                     }
@@ -216,7 +205,7 @@ namespace InstantHR.Tests
                         Click(shown, "OK");
                     };
                     timer.Start();
-                    SolnoVio.frmTerminals.ShowDialog(null, NewGlobal());
+                    SolnoVio.frmTerminals.ShowDialog(null, TestDatabase.NewGlobal());
                 }
                 using (SqlConnection connection = TestDatabase.Open())
                     Assert.Equal(!before, TerminalSettingsRO.Select(connection).Enable);
@@ -249,7 +238,7 @@ namespace InstantHR.Tests
                             form.Controls.OfType<TextBox>().First(t => t.Name == "txtCourse").Text = name;
                             Click(form, "OK");
                         };
-                        Assert.True(form.ShowDialogForInsert(null, NewGlobal()));
+                        Assert.True(form.ShowDialogForInsert(null, TestDatabase.NewGlobal()));
                     }
                     CourseSelect saved = Courses.ListAll(connection).Single(c => c.CourseText == name);
                     Courses.Delete(connection, saved.CourseID);
@@ -285,7 +274,7 @@ namespace InstantHR.Tests
                             employees.SetItemChecked(employees.Items.Cast<IListItem>().ToList().FindIndex(i => i.Key == employee), true);
                             Click(form, "Record");
                         };
-                        form.ShowDialog(null, NewGlobal());
+                        form.ShowDialog(null, TestDatabase.NewGlobal());
                     }
                     EmployeeCourseSelect recorded = EmployeeCourses.Select(connection, employee, courseID);
                     Assert.NotNull(recorded);
@@ -312,7 +301,7 @@ namespace InstantHR.Tests
                 int occurrenceID = new Occurrence { EmployeeID = employee, TypeID = typeID, Date = DateTime.Today, Expires = NullableDate.Null, Weight = 0.5M, Note = "Bus" }.Insert(connection);
                 try
                 {
-                    ListView list = ShowListWindow(parent => ApexOccurrenceCtls.frmOccurrences.Show(parent, NewGlobal(), NullableInt.Int(employee)), main);
+                    ListView list = ShowListWindow(parent => ApexOccurrenceCtls.frmOccurrences.Show(parent, TestDatabase.NewGlobal(), NullableInt.Int(employee)), main);
                     ListViewItem item = list.Items.Cast<ListViewItem>().Single();
                     Assert.Equal(occurrenceID, (int)item.Tag);
                     Assert.Equal("0.50", item.SubItems[3].Text);
@@ -337,7 +326,7 @@ namespace InstantHR.Tests
                 int injuryID = new Injury { InjuredEmployeeID = employee, CreatorEmployeeID = employee, TypeID = typeID, DaysOffWork = 3 }.Insert(connection);
                 try
                 {
-                    ListView list = ShowListWindow(parent => ApexInjuryCtls.frmInjuries.Show(parent, NewGlobal()), main);
+                    ListView list = ShowListWindow(parent => ApexInjuryCtls.frmInjuries.Show(parent, TestDatabase.NewGlobal()), main);
                     ListViewItem item = list.Items.Cast<ListViewItem>().Single(i => (int)i.Tag == injuryID);
                     Assert.Equal("3", item.SubItems[4].Text);
                 }

@@ -16,28 +16,6 @@ namespace InstantHR.Tests
     // against the SQL Server stand-in and db/.
     public class MoneyJobs
     {
-        static Global NewGlobal()
-        {
-            Global global = new Global();
-            global.SetConnectionString(TestDatabase.ConnectionString, "");
-            using (SqlConnection connection = global.OpenConnection())
-                global.Reconnect(connection);
-            global.UserSettings = new UserSettings();
-            global.Syncs = new RequerySyncs(global.UserSettings);
-            return global;
-        }
-
-        static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = control as T ?? Find<T>(control);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         static void Click(Form form, string text)
         {
             form.Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
@@ -53,7 +31,7 @@ namespace InstantHR.Tests
         [Fact]
         public void ARetirementPlanAddedFromTheBenefitsMenuIsSavedAndTheListsTold()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             bool told = false;
             global.Syncs.TDRPsSync.Subscribe(new VoidDelegate(() => told = true));
             string name = TestDatabase.Unique("401k");
@@ -82,7 +60,7 @@ namespace InstantHR.Tests
         [Fact]
         public void AQualifyingEventEnteredInTheCOBRADialogIsSavedWhenItCloses()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             bool told = false;
             global.Syncs.COBRAQESync.Subscribe(new VoidDelegate(() => told = true));
             string name = TestDatabase.Unique("Divorce");
@@ -90,7 +68,7 @@ namespace InstantHR.Tests
             {
                 form.Shown += delegate
                 {
-                    Find<TalriRex.ctlCOBRAQEs>(form).Table.Rows.Add(new object[] { DBNull.Value, name, 36, false });
+                    TestDatabase.Find<TalriRex.ctlCOBRAQEs>(form).Table.Rows.Add(new object[] { DBNull.Value, name, 36, false });
                     Click(form, "OK");
                 };
                 form.ShowDialog(null, global);
@@ -147,7 +125,7 @@ namespace InstantHR.Tests
         [Fact]
         public void ADeductionAmountEditedOnThePersonWindowIsSavedInItsTransaction()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             int employeeID, deductionID;
             using (SqlConnection connection = TestDatabase.Open())
             {
@@ -185,7 +163,7 @@ namespace InstantHR.Tests
         [Fact]
         public void AnInvoiceTemplateAddedInItsDialogIsSaved()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             string name = TestDatabase.Unique("Monthly");
             using (ObteMex.frmInvoiceTemplate form = new ObteMex.frmInvoiceTemplate())
             {
@@ -211,7 +189,7 @@ namespace InstantHR.Tests
         [Fact]
         public void APaymentRecordedInThePaymentWindowIsSavedAndTheListsTold()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             bool told = false;
             global.Syncs.PaymentsSync.Subscribe(new VoidDelegate(() => told = true));
             int employeeID;
@@ -225,8 +203,8 @@ namespace InstantHR.Tests
                 main.Show();
                 ObteMex.frmPayment form = new ObteMex.frmPayment();
                 form.ShowForInsert(main, global, new NullableInt(employeeID));
-                Find<SelriVel.ctlSelectPaymentType>(form).SelectedIndex = 0;
-                Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(75m);
+                TestDatabase.Find<SelriVel.ctlSelectPaymentType>(form).SelectedIndex = 0;
+                TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(75m);
                 form.Controls.OfType<TextBox>().First().Text = "1001";
                 Click(form, "&Save");
                 form.Close();
@@ -244,7 +222,7 @@ namespace InstantHR.Tests
         [Fact]
         public void AnExpenseAccountAddedInItsDialogIsSavedAndTheExpenseScreensTold()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             ExpenseListener listener = new ExpenseListener();
             global.Syncs.ExpenseSync.Subscribe(false, listener);
             string name = TestDatabase.Unique("Mileage");

@@ -16,22 +16,10 @@ namespace InstantHR.Tests
     // Server stand-in and db/.
     public class OrgJobs
     {
-        // A Global filled the way frmMain.Init fills it.
-        static Global NewGlobal()
-        {
-            Global global = new Global();
-            global.SetConnectionString(TestDatabase.ConnectionString, "");
-            using (SqlConnection connection = global.OpenConnection())
-                global.Reconnect(connection);
-            global.UserSettings = new UserSettings();
-            global.Syncs = new RequerySyncs(global.UserSettings);
-            return global;
-        }
-
         [Fact]
         public void TwoDepartmentsAddedInTheDepartmentsWindowAreSavedWhenItCloses()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             bool requeried = false;
             global.Syncs.DepartmentsSync.Subscribe(new VoidDelegate(() => requeried = true));
             string first = TestDatabase.Unique("Shipping");
@@ -60,7 +48,7 @@ namespace InstantHR.Tests
         [Fact]
         public void ALocationEnteredInTheLocationDialogIsSavedAndTheListsRequeried()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             bool requeried = false;
             global.Syncs.LocationsSync.Subscribe(new VoidDelegate(() => requeried = true));
             string name = TestDatabase.Unique("Depot");

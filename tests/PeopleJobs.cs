@@ -15,29 +15,6 @@ namespace InstantHR.Tests
     // SQL Server stand-in and db/.
     public class PeopleJobs
     {
-        static Global NewGlobal()
-        {
-            Global global = new Global();
-            global.SetConnectionString(TestDatabase.ConnectionString, "");
-            using (SqlConnection connection = global.OpenConnection())
-                global.Reconnect(connection);
-            global.UserSettings = new UserSettings();
-            global.Syncs = new RequerySyncs(global.UserSettings);
-            return global;
-        }
-
-        // The first control of the type anywhere inside parent.
-        static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = control as T ?? Find<T>(control);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         static void Click(Form form, string text)
         {
             form.Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
@@ -46,7 +23,7 @@ namespace InstantHR.Tests
         [Fact]
         public void ACertificationAddedInTheChoicesDialogIsSavedAndOtherListsTold()
         {
-            Global global = NewGlobal();
+            Global global = TestDatabase.NewGlobal();
             bool told = false;
             global.Syncs.CertificationSync.Subscribe(delegate { told = true; });
             string name = TestDatabase.Unique("First Aid");
@@ -54,7 +31,7 @@ namespace InstantHR.Tests
             {
                 form.Shown += delegate
                 {
-                    Find<PrisaTia.ctlAxGridXList>(form).Table.Rows.Add(new object[] { DBNull.Value, name });
+                    TestDatabase.Find<PrisaTia.ctlAxGridXList>(form).Table.Rows.Add(new object[] { DBNull.Value, name });
                     Click(form, "OK");
                 };
                 form.ShowDialog(null, global);
@@ -75,7 +52,7 @@ namespace InstantHR.Tests
             {
                 form.Shown += delegate
                 {
-                    Find<ObveMex.ctlChecklistNewHire>(form).Table.Rows.Add(new object[] { DBNull.Value, check });
+                    TestDatabase.Find<ObveMex.ctlChecklistNewHire>(form).Table.Rows.Add(new object[] { DBNull.Value, check });
                     Click(form, "&OK");
                 };
                 form.ShowDialog(null, TestDatabase.ConnectionString);
@@ -105,13 +82,13 @@ namespace InstantHR.Tests
                     {
                         form.Shown += delegate
                         {
-                            ApexSecurity.ctlSQLRoleNew page = Find<ApexSecurity.ctlSQLRoleNew>(form);
+                            ApexSecurity.ctlSQLRoleNew page = TestDatabase.Find<ApexSecurity.ctlSQLRoleNew>(form);
                             page.Controls.OfType<TextBox>().Single().Text = role;
-                            CheckedListBox members = Find<CheckedListBox>(page);
+                            CheckedListBox members = TestDatabase.Find<CheckedListBox>(page);
                             members.SetItemChecked(members.Items.IndexOf(user), true);
                             Click(form, "&Save");
                         };
-                        form.ShowDialog(null, NewGlobal());
+                        form.ShowDialog(null, TestDatabase.NewGlobal());
                         Assert.True(form.Added);
                     }
                     SQLUserDB saved = Permissions.ListRoles(connection).Single(r => r.Name == role);
@@ -143,7 +120,7 @@ namespace InstantHR.Tests
                     string[] before = Permissions.ListEnrolledRoles(connection, uid).Where(r => r.IsMember).Select(r => r.Name).ToArray();
                     using (ApexSecurity.ctlMembership membership = new ApexSecurity.ctlMembership())
                     {
-                        CheckedListBox roles = Find<CheckedListBox>(membership);
+                        CheckedListBox roles = TestDatabase.Find<CheckedListBox>(membership);
                         membership.Requery(connection, uid);
                         roles.SetItemChecked(roles.Items.IndexOf(role), true);
                         Assert.True(membership.Dirty);

@@ -14,28 +14,6 @@ namespace InstantHR.Tests
     // Report filter dialogs the main window opens, run through their own Preview against the stand-in and db/.
     public class ReportFilters
     {
-        static Global NewGlobal()
-        {
-            Global global = new Global();
-            global.SetConnectionString(TestDatabase.ConnectionString, "");
-            using (SqlConnection connection = global.OpenConnection())
-                global.Reconnect(connection);
-            global.UserSettings = new UserSettings();
-            global.Syncs = new RequerySyncs(global.UserSettings);
-            return global;
-        }
-
-        static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = control as T ?? Find<T>(control);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         [Fact]
         public void TheOccurrencesSummaryShowsEachEmployeesBalanceInTheMainWindow()
         {
@@ -53,13 +31,13 @@ namespace InstantHR.Tests
                     {
                         form.Shown += delegate
                         {
-                            Find<SelriVel.ctlSelectOccurrenceType>(form).SelectedInt = typeID;
+                            TestDatabase.Find<SelriVel.ctlSelectOccurrenceType>(form).SelectedInt = typeID;
                             form.Controls.OfType<Button>().Single(b => b.Text == "Preview...").PerformClick();
                         };
-                        form.ShowDialog(main, NewGlobal(), FilterCriteriaEmployees.Active2);
+                        form.ShowDialog(main, TestDatabase.NewGlobal(), FilterCriteriaEmployees.Active2);
                     }
                     Form viewer = main.MdiChildren.Single();
-                    string[] texts = Find<DataDynamics.ActiveReports.Viewer.Viewer>(viewer).Document.Pages.Cast<Page>()
+                    string[] texts = TestDatabase.Find<DataDynamics.ActiveReports.Viewer.Viewer>(viewer).Document.Pages.Cast<Page>()
                         .SelectMany(p => p.Items.Cast<Page.Item>()).Where(i => i.Text != null).Select(i => i.Text).ToArray();
                     Assert.Contains("Occurrences Summary", texts);
                     Assert.Contains(texts, t => t.Contains(last));

@@ -10,17 +10,6 @@ namespace InstantHR.Tests
     // Job 1: the program starts, logs on through frmLogon and opens the main window with the people explorer.
     public class StartJobs
     {
-        static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T) return (T)child;
-                T inner = Find<T>(child);
-                if (inner != null) return inner;
-            }
-            return null;
-        }
-
         static bool Lists(TreeNodeCollection nodes, string text)
         {
             foreach (TreeNode node in nodes)
@@ -61,7 +50,7 @@ namespace InstantHR.Tests
                     main.Init(logon.ConnectionString, settings, logon.SSPI, logon.Password);
                 }
                 main.Show();
-                TreeView explorer = Find<TreeView>(Find<ctlPeopleExplorer>(main));
+                TreeView explorer = TestDatabase.Find<TreeView>(TestDatabase.Find<ctlPeopleExplorer>(main));
                 for (DateTime giveUp = DateTime.Now.AddSeconds(60); !listed && DateTime.Now < giveUp; System.Threading.Thread.Sleep(100))
                 {
                     Application.DoEvents();

@@ -1,5 +1,8 @@
 using System;
 using System.Data.SqlClient;
+using System.Windows.Forms;
+using QuaroTo;
+using WellaRia;
 using Xunit;
 
 // The tests share one database, so they run one at a time.
@@ -25,6 +28,30 @@ namespace InstantHR.Tests
             SqlConnection connection = new SqlConnection(ConnectionString);
             connection.Open();
             return connection;
+        }
+
+        // A Global as the main window's Init leaves it: connected, with user settings and syncs.
+        internal static Global NewGlobal()
+        {
+            Global global = new Global();
+            global.SetConnectionString(ConnectionString, "");
+            using (SqlConnection connection = global.OpenConnection())
+                global.Reconnect(connection);
+            global.UserSettings = new UserSettings();
+            global.Syncs = new RequerySyncs(global.UserSettings);
+            return global;
+        }
+
+        // The first control of type T anywhere inside parent.
+        internal static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control control in parent.Controls)
+            {
+                T found = control as T ?? Find<T>(control);
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
         internal static string Unique(string name)

@@ -42,7 +42,7 @@ namespace InstantHR.Tests
                         timer.Stop();
                         try
                         {
-                            PelreTia.ctlCom company = Find<PelreTia.ctlCom>(shown);
+                            PelreTia.ctlCom company = TestDatabase.Find<PelreTia.ctlCom>(shown);
                             company.Controls.OfType<TextBox>().First().Text = name;
                             shown.Controls.OfType<Button>().Single(b => b.Text == "&Apply").PerformClick();
                         }
@@ -72,16 +72,5 @@ namespace InstantHR.Tests
             }
         }
 
-        // The first control of the type anywhere inside parent.
-        static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control control in parent.Controls)
-            {
-                T found = control as T ?? Find<T>(control);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
     }
 }
