@@ -137,7 +137,7 @@ namespace InstantHR.Tests
                 int plainID = plain.Insert(connection);
                 try
                 {
-                    picker.Requery(connection, NullableInt.Null, SelectLeaveTypeOptionEnum.All | SelectLeaveTypeOptionEnum.BankingOnly);
+                    picker.Requery(connection, NullableInt.Null, SelectLeaveTypeOptionEnum.BankingOnly);
                     Assert.True(picker.IsAllSelected());
                     Assert.Equal(int.MaxValue, picker.TypeID);
                     string[] listed = picker.Items.OfType<LeaveTypeX>().Select(t => t.Type).ToArray();

@@ -39,7 +39,16 @@ namespace WelleFen
 
 		public static void BringWindowToFront( IntPtr hFgWindow, string bgWindowCaption )
 		{
-			IntPtr hBgWindow = WindowUtilities.FindWindow( IntPtr.Zero, bgWindowCaption );
+			IntPtr hBgWindow;
+			try
+			{
+				hBgWindow = WindowUtilities.FindWindow( IntPtr.Zero, bgWindowCaption );
+			}
+			catch( EntryPointNotFoundException )
+			{
+				// Mono on Linux has no user32 window lookup; the window stays where it is.
+				return;
+			}
 			if ( !IntPtr.Zero.Equals( hBgWindow ) )
 			{
 				BringWindowToFront( hFgWindow, hBgWindow );

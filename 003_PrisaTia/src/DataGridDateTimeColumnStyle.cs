@@ -315,8 +315,9 @@ namespace PrisaTia
 						m_oTextBox.Text = theDate.ToString(tLongDatePattern);
 					}
 
-					DataRowView orv = (DataRowView)source.Current;
-					if(orv.Row.RowState == DataRowState.Added)
+					// Mono's grid edits its add-new row before adding it to the list.
+					DataRowView orv = rowNum < source.Count ? (DataRowView)source.Current : null;
+					if(orv == null || orv.Row.RowState == DataRowState.Added)
 					{
 						// A new row's picker hides itself on leave unless a change has already
 						// removed this handler.

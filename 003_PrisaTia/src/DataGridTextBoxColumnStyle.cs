@@ -265,11 +265,12 @@ namespace PrisaTia
 					}
 
                     // Assumes the source binds DataRowView items. Any other type makes this cast
-                    // throw.
-                    DataRowView drvBindObj = (DataRowView)source.Current;
+                    // throw. Mono's grid edits its add-new row before adding it to the list, so that
+                    // row has no list item yet.
+                    DataRowView drvBindObj = rowNum < source.Count ? (DataRowView)source.Current : null;
                     // For new rows, the box hides itself on Leave, unless typing has already
                     // started (TextBoxTextChanged removes this handler).
-                    if (drvBindObj.Row.RowState == DataRowState.Added)
+                    if (drvBindObj == null || drvBindObj.Row.RowState == DataRowState.Added)
                     {
                         m_oControl.Leave += new EventHandler(HideControlOnLeave);
                     }

@@ -39,6 +39,19 @@ namespace PrisaTia
 			base.OnKeyUp (e);
 		}
 
+		// Mono's DataGrid ends the list's edit on leaving without checking that a list is bound, so
+		// an empty grid (before its first requery) threw when the focus moved on.
+		protected override void OnLeave(EventArgs e)
+		{
+			try
+			{
+				base.OnLeave(e);
+			}
+			catch (NullReferenceException) when (ListManager == null)
+			{
+			}
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown (e);

@@ -29,7 +29,8 @@ namespace ZaldeZo
 		DataGridComboColumnStyle m_oTypeColumnStyle;
 		DataGridHoursColumnStyle m_oAdjustmentColumnStyle;
 		DataGridPersonColumnStyle m_oEmployeeColumnStyle;
-		FilterCriteriaEmployees m_oEmployeeFilter;
+		// Active employees until the first requery, so crediting earned leave into a new batch has a filter.
+		FilterCriteriaEmployees m_oEmployeeFilter = FilterCriteriaEmployees.Active2;
 		DataColumn m_oEmployeeColumn;
 		DataColumn m_oDateColumn;
 		DataColumn m_oEarnedColumn;

@@ -87,8 +87,10 @@ namespace SelriVel
 			this.Clear();
 			if (Has(SelectLeaveTypeOptionEnum.None))
 				this.AddItem("<None>");
+			// The leave matrix lists banked types under an entry for all leave, which it titles "Leave".
 			if (Has(SelectLeaveTypeOptionEnum.All | SelectLeaveTypeOptionEnum.LeaveAll | SelectLeaveTypeOptionEnum.TardinessAll
-				| SelectLeaveTypeOptionEnum.LeaveAndOptionalFMLA | SelectLeaveTypeOptionEnum.IncludePersonDefault))
+				| SelectLeaveTypeOptionEnum.LeaveAndOptionalFMLA | SelectLeaveTypeOptionEnum.IncludePersonDefault
+				| SelectLeaveTypeOptionEnum.BankingOnly))
 			{
 				this.AddItem(Pseudo("<All>", int.MaxValue));
 				if (typeID.IsNull)

@@ -28,6 +28,8 @@ namespace InstantHR
 			}
 			frmMain main = new frmMain();
 			main.Init(connectionString, settings2, sspi, password);
+			// frmMain.Show restores the saved windows; Application.Run alone would call the base Show.
+			main.Show();
 			Application.Run(main);
 		}
 	}

@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using WellaRia;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Each job's window opens from the main window's menus. The main window is opened as Program.Main
+    // opens it; a click runs the menu item's own handler, and a timer closes every window the click
+    // shows (answering No to questions such as "Save changes?") and records what it was.
+    public class MainMenuJobs
+    {
+        static string Describe(Form form)
+        {
+            if (form.GetType().Name != "MessageBoxForm")
+                return form.GetType().FullName;
+            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return "message box \"" + (text == null ? form.Text : text.GetValue(form)) + "\"";
+        }
+
+        static void Pump(double seconds)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        static MenuItem Item(Menu menu, string path)
+        {
+            foreach (string text in path.Split('>').Select(t => t.Trim()))
+                menu = menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == text);
+            return (MenuItem)menu;
+        }
+
+        // The windows a click on the menu item opened, modal or not, and what it threw.
+        static List<string> Opens(frmMain main, string path)
+        {
+            MenuItem item = Item(main.Menu, path);
+            HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            List<string> seen = new List<string>();
+            HashSet<Form> answered = new HashSet<Form>();
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                // The answer is posted rather than given in the tick, so a question that closing
+                // asks is answered by a later tick.
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (before.Contains(form) || !form.Modal || !form.Visible || !answered.Add(form))
+                            continue;
+                        seen.Add(Describe(form));
+                        form.BeginInvoke((MethodInvoker)delegate
+                        {
+                            form.DialogResult = form.GetType().Name == "MessageBoxForm" ? DialogResult.No : DialogResult.Cancel;
+                        });
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    item.PerformClick();
+                }
+                catch (Exception e)
+                {
+                    seen.Add("threw " + e.GetType().Name + ": " + e.Message);
+                }
+                Pump(0.5);
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (before.Contains(form) || form.Modal)
+                        continue;
+                    seen.Add(Describe(form));
+                    form.Close();
+                    Pump(0.3);
+                    form.Dispose();
+                }
+                timer.Stop();
+            }
+            return seen;
+        }
+
+        // Clicks each menu item and checks that the window given beside it opened and nothing threw.
+        static void Check(params string[] pathsAndWindows)
+        {
+            frmMain main = new frmMain();
+            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
+            main.Show();
+            foreach (Form form in main.MdiChildren)
+                form.Close();
+            Pump(0.3);
+            List<string> faults = new List<string>();
+            try
+            {
+                for (int i = 0; i < pathsAndWindows.Length; i += 2)
+                {
+                    List<string> seen = Opens(main, pathsAndWindows[i]);
+                    if (!seen.Contains(pathsAndWindows[i + 1]) || seen.Any(s => s.StartsWith("threw")))
+                        faults.Add(pathsAndWindows[i] + " opened " + (seen.Count == 0 ? "nothing" : string.Join(", ", seen)));
+                }
+            }
+            finally
+            {
+                main.Close();
+                main.Dispose();
+                Pump(0.3);
+            }
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        [Fact]
+        public void CompanySetupAndOrganisationWindowsOpen()
+        {
+            Check(
+                "Company > Set Up Company...", "NorneTo.frmCWizard",
+                "Company > Settings...", "NorneTo.frmCompany",
+                "Tasks > Enable / Disable Automatic Reminders...", "NorneTo.frmCompany",
+                "Company > User Preferences...", "PelreTia.frmPreferences",
+                "Company > Locations...", "ApexOrgCtls.frmLocations",
+                "Company > Divisions...", "ApexOrgCtls.frmDivisions",
+                "Company > Departments...", "ApexOrgCtls.frmDepartments",
+                "Company > Shifts...", "ApexOrgCtls.frmShifts",
+                "Company > Holidays...", "ApexHolidayCtls.frmHolidays",
+                "Company > Equipment...", "PelreTia.frmEquipments",
+                "Company > Export > Customize Export Interfaces...", "PelreTia.frmExports",
+                "Company > Back Up Database...", "PelreTia.frmBackup",
+                "Employees > Add Employee...", "PelreTia.frmEmployeAdd",
+                "Employees > Custom Fields...", "ApexCustomFieldCtls.frmCustomFields",
+                "Employees > Spreadsheets > List / Edit Spreadsheets...", "PelreTia.frmGridTemplate");
+        }
+
+        [Fact]
+        public void FiltersWindowOpens()
+        {
+            Check("Company > Filters...", "SelriVel.frmFilters");
+        }
+
+        [Fact]
+        public void EmployeeChoiceGroupAndSecurityWindowsOpen()
+        {
+            Check(
+                "Employees > Search for Person...", "InstantHR.frmPersonFind",
+                "Employees > Record Group Training...", "GarriTia.frmGroupTraining",
+                "Employees > Record Group Pay Change...", "GarriTia.frmGroupRaise",
+                "Employees > Change Manager for Group...", "GarriTia.frmGroupManager",
+                "Company > Choices > Certification Choices...", "GarriTia.frmCertifications",
+                "Company > Choices > License Choices...", "GarriTia.frmLicenses",
+                "Company > Choices > Skill Choices...", "GarriTia.frmSkills",
+                "Company > Choices > Test Choices...", "GarriTia.frmTests",
+                "Company > Choices > Training Courses...", "GarriTia.frmTrainings",
+                "Company > Choices > Unions...", "GarriTia.frmUnions",
+                "Company > Choices > Visa Status Choices...", "GarriTia.frmVisaStatuses",
+                "Company > Choices > Employee Review Rating Choices...", "ObveMex.frmEmployeeReviewRatings",
+                "Company > Choices > Employee Review Types...", "ObveMex.frmEmployeeReviewTypes",
+                "Company > Choices > Employee Succession Stages...", "ObveMex.frmEmployeeSuccessorStages",
+                "Company > Choices > Employment Status Choices...", "ObveMex.frmEmploymentStatuses",
+                "Company > Choices > New Hire Checklist...", "ObveMex.frmChecklistNewHire",
+                "Positions > Employment Transition Start Events...", "ObveMex.frmEmployeeCompensationEventStarts",
+                "Positions > Employment Transition Stop Events...", "ObveMex.frmEmployeeCompensationEventStops",
+                "Company > Security...", "ApexSecurity.frmSecurityGroups",
+                "Company > Execute SQL...", "ApexSecurity.frmSQL");
+        }
+
+        [Fact]
+        public void LeaveAndTimecardWindowsOpen()
+        {
+            Check(
+                "Leave > Set Up Leave...", "PrivaFen.frmLeaveSetup",
+                "Leave > Schedule Leave...", "ZaldeZo.frmLeaveUsed",
+                "Leave > Enter Adjustment...", "PrivaFen.frmLeaveEarned",
+                "Leave > Credit Hourly Earned Leave...", "ZaldeZo.frmLeaveBulkInsert",
+                "Leave > Enter Timecards or Leave for Many Employees...", "ZaldeZo.frmLeaveBatch",
+                "Leave > Leave Matrix...", "ZaldeZo.frmLeaveMonster",
+                "Leave > Choices > Reasons for Leave...", "PrivaFen.frmReasons",
+                "Leave > Choices > Reasons for Denial...", "PrivaFen.frmDenialReasons",
+                "Leave > Choices > Types of Leave Approval...", "PrivaFen.frmLeaveApprovalTypes",
+                "Leave > Choices > Leave Notes per Jurisdiction...", "PrivaFen.frmLeaveNotes",
+                "Leave > Choices > RTW Items...", "PrivaFen.frmRTWItems",
+                "Leave > Import Leave from CSV File...", "PrivaFen.frmLeaveImport",
+                "Timecards > Credit Holiday...", "ZaldeZo.frmTimeBulkInsert",
+                "Timecards > In / Out Timecards for Week / Payroll...", "ZaldeZo.frmLeaveBatch",
+                "Timecards > Schemas...", "ZaldeZo.frmTimeSchemas",
+                "Timecards > Types of Time...", "PrivaFen.frmTimeTypes",
+                "Timecards > In / Out Status Choices...", "ZaldeZo.frmInOutStatuses",
+                "Timecards > Import Time from CSV File...", "ZaldeZo.frmTimeImport");
+        }
+
+        [Fact]
+        public void BenefitAndReceivableWindowsOpen()
+        {
+            Check(
+                "Benefits > Insurance Enrollment Matrix...", "TalriRex.frmInsuranceMatrix",
+                "Benefits > TDRP Enrollment Matrix...", "TalriRex.frmTDRPEnrollment",
+                "Benefits > COBRA Qualifying Events...", "TalriRex.frmCOBRAQEs",
+                "Benefits > List / Edit Benefits...", "TalriRex.frmBenefits",
+                "Benefits > List / Edit Other Payroll Deductions...", "TalriRex.frmDeductions",
+                "Benefits > Add Insurance Benefit...", "TalriRex.frmBenefit",
+                "Benefits > Add Tax-Deferred Retirement Plan...", "TalriRex.frmTDRP",
+                "Benefits > Import Employee Benefits from CSV File...", "TalriRex.frmBenefitImport",
+                "Receivables > List / Edit Invoices...", "ObteMex.frmInvoices",
+                "Receivables > List / Edit Invoice Templates...", "ObteMex.frmInvoiceTemplates",
+                "Receivables > Open Invoice #...", "ObteMex.frmInvoiceNumber",
+                "Receivables > Create Invoice...", "ObteMex.frmInvoice",
+                "Receivables > Create Batch of Invoices...", "ObteMex.frmInvoicesBatch",
+                "Receivables > List / Edit Payments...", "ObteMex.frmPayments",
+                "Receivables > Record Payment...", "ObteMex.frmPayment",
+                "Reports > Expenses and Liabilities > Expenses and Liabilities Detail...", "ZenlaBex.frmFilterEmployeePeriodExpenses");
+        }
+
+        // One report of each family: its filter form opens from the Reports menu.
+        [Fact]
+        public void ReportFilterWindowsOpen()
+        {
+            Check(
+                "Reports > Modified Reports > Tabular Employee Report...", "ZenlaBex.frmFilter_CRA_Tabular",
+                "Reports > Spreadsheets > Add Spreadsheet...", "GalneTec.frmCustomReport",
+                "Reports > Benefits > Benefit Enrollment for One Employee...", "ZenlaBex.frmFilterEmployeeBenefitEnrollment",
+                "Reports > Compensation > Actual Pay Ranges for Each Position...", "ZenlaBex.frmFilterPositionsPayRanges",
+                "Reports > Employment > Turnover Summary...", "ZenlaBex.frmTurnoverSummaryFilter",
+                "Reports > Employee Profile...", "ZenlaBex.frmFilterEmployeeProfile",
+                "Reports > Leave Lists and Calendars > Leave Itemization and Summary for One Employee...", "ZenlaBex.frmFilterAdvancedLeaveForOne",
+                "Reports > Leave Summaries > Accumulated Leave Summary...", "ZenlaBex.frmFilterEmployeesAccumulatedLeaveSummary",
+                "Reports > Lost Time Analysis > Lost Time Analysis for Each Employee...", "ZenlaBex.frmFilterAdvancedAnalyzeLeaveEmployees",
+                "Reports > Occurrences > Occurrences Detail...", "ZenlaBex.frmFilter_CRAE_OccurrenceD",
+                "Reports > Timecards > Hours per Project...", "ZenlaBex.frmFilterAdvancedPeriodTimeByProject",
+                "Reports > Performance Reviews > Performance Review History...", "ZenlaBex.frmFilter_CRAE_ReviewHistory",
+                "Reports > Receivables > Advance Pay Employees...", "ZenlaBex.frmFilter_CRA_AdvancePay",
+                "Reports > Licensing > Licensing History for One Employee...", "ZenlaBex.frmFilterEmployeeSub",
+                "Reports > Training > Training History for One Employee...", "ZenlaBex.frmFilterAdvancedTrainingV95",
+                "Reports > Birthdays > Birthday Calendar, One Month...", "ZenlaBex.frmFilterCalendarIYBirthday",
+                "Reports > Tasks and Reminders > Tasks and Reminders...", "ZenlaBex.frmTaskFilter",
+                "Reports > Audit Log...", "ZenlaBex.frmFilterAdvancedPeriodAuditLog");
+        }
+
+        [Fact]
+        public void TaskCoursePositionProjectTerminalInjuryAndOccurrenceWindowsOpen()
+        {
+            Check(
+                "Tasks > List / Edit Tasks...", "ApexActivitiesCtls.frmTasks",
+                "Tasks > Standard Tasks...", "ApexActivitiesCtls.frmStandardTasks",
+                "Tasks > Reassign Tasks to New Owner...", "ApexActivitiesCtls.frmTaskReassign",
+                "Training > Course Types...", "ApexCourseCtls.frmCourseTypes",
+                "Training > Courses...", "ApexCourseCtls.frmCourses",
+                "Training > Record Group Training...", "ApexCourseCtls.frmGroupTraining2",
+                "Training > Training Matrix...", "ApexCourseCtls.frmCourseMatrix",
+                "Projects > List / Edit Projects...", "ApexProjectCtls.frmProjects",
+                "Projects > Add Project...", "ApexProjectCtls.frmProject",
+                "Projects > Project Classes...", "ApexProjectCtls.frmProjectClasses",
+                "Positions > List / Edit Positions...", "ApexRecruitmentCtls.frmPositions",
+                "Positions > Add Position...", "ApexRecruitmentCtls.frmPosition",
+                "Positions > Pay Tables...", "ApexRecruitmentCtls.frmPayTables",
+                "Positions > Position Status Choices...", "ApexRecruitmentCtls.frmPositionStatuses",
+                "Company > Choices > EEOC Job Category Choices...", "ApexRecruitmentCtls.frmJobCategories",
+                "Company > Choices > EEOC Ethnicity Choices...", "ApexRecruitmentCtls.frmRaces",
+                "Company > Choices > FLSA Status Choices...", "ApexRecruitmentCtls.frmFLSAStatuses",
+                "Company > Choices > Form I-9 Status Choices...", "ApexRecruitmentCtls.frmI9Statuses",
+                "Company > Choices > Marital Status Choices...", "ApexRecruitmentCtls.frmMaritalStatuses",
+                "Timecards > Terminals...", "SolnoVio.frmTerminals",
+                "Injuries > Record Injury...", "ApexInjuryCtls.frmInjury",
+                "Injuries > List / Edit Injuries...", "ApexInjuryCtls.frmInjuries",
+                "Leave > Record Occurrence...", "ApexOccurrenceCtls.frmOccurrence",
+                "Leave > List Occurrences...", "ApexOccurrenceCtls.frmOccurrences");
+        }
+    }
+}
