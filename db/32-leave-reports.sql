@@ -364,8 +364,11 @@ BEGIN
   INSERT INTO tmpLeaveAnalysisRow (EmployeeID, LeaveID, Seconds, K, N)
     SELECT x.X, NULL, 0, x.X, fnPersonListAs(x.X) FROM TempX x WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X)
        AND (p_ongoing IS NULL OR EXISTS (SELECT * FROM Employee e WHERE e.EmployeeID = x.X AND e.`Ongoing Condition` = p_ongoing));
+  -- @total adds a row for all of them to the row for each.
   IF COALESCE(p_total, 0) THEN
-    UPDATE tmpLeaveAnalysisRow SET K = 0, N = 'Total';
+    CREATE OR REPLACE TEMPORARY TABLE tmpLeaveAnalysisTotal AS SELECT EmployeeID, LeaveID, Seconds FROM tmpLeaveAnalysisRow;
+    INSERT INTO tmpLeaveAnalysisRow (EmployeeID, LeaveID, Seconds, K, N) SELECT EmployeeID, LeaveID, Seconds, 0, 'Total' FROM tmpLeaveAnalysisTotal;
+    DROP TEMPORARY TABLE tmpLeaveAnalysisTotal;
   END IF;
   CALL spLeaveAnalysis('EmployeeID', 'Employee', p_ongoing, p_type_or_mask, p_sort);
 END$$

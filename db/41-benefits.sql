@@ -305,7 +305,11 @@ INSERT IGNORE INTO FilterField (Kind, FieldID, Source) VALUES
   ('B', 99, 'SELECT EmployeeID AS PersonID, fnBenefitEnrollment(Eligible, `First Enrolled`, `Last Enrolled`, Declined, Expires, `Wait List Queue`) AS Value FROM EmployeeBenefit WHERE BenefitID = @filter_benefit_id'),
   ('B', 10001, 'SELECT EmployeeID AS PersonID, fnBenefitEnrollment(Eligible, `First Enrolled`, `Last Enrolled`, Declined, Expires, `Wait List Queue`) = ''Enrolled'' AS Value FROM EmployeeBenefit WHERE BenefitID = @filter_benefit_id'),
   ('B', 10003, 'SELECT EmployeeID AS PersonID, `Group Policy Number` AS Value FROM EmployeeBenefit WHERE BenefitID = @filter_benefit_id'),
-  ('B', 10004, 'SELECT EmployeeID AS PersonID, `Individual Policy Number` AS Value FROM EmployeeBenefit WHERE BenefitID = @filter_benefit_id');
+  ('B', 10004, 'SELECT EmployeeID AS PersonID, `Individual Policy Number` AS Value FROM EmployeeBenefit WHERE BenefitID = @filter_benefit_id'),
+-- The people fields the payroll deduction report excludes by: batch invoice creation, advance pay, COBRA enrolment.
+  ('P', 1037, 'SELECT EmployeeID AS PersonID, BatchCreateInvoice AS Value FROM Employee'),
+  ('P', 1040, 'SELECT EmployeeID AS PersonID, `Advance Pay` AS Value FROM Employee'),
+  ('P', 1041, 'SELECT EmployeeID AS PersonID, fnBenefitEnrollment(`COBRA Eligible`, `COBRA First Enrolled`, `COBRA Last Enrolled`, `COBRA Declined`, `COBRA Expires`, NULL) = ''Enrolled'' AS Value FROM Employee');
 
 DELIMITER $$
 

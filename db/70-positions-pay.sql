@@ -1138,11 +1138,16 @@ CREATE OR REPLACE PROCEDURE spTurnoverDetail(IN p_separated BOOL, IN p_batch_id 
 BEGIN
   DECLARE v_start DATETIME DEFAULT COALESCE(fnPeopleDay(p_start_day), '1753-01-01');
   DECLARE v_stop DATETIME DEFAULT COALESCE(fnDayToDate(p_stop_day), '9999-12-31');
+  -- rptTurnoverDetail groups by YYYY, MMMM, Location and Position, and sorts by Age or Months.
   SELECT p.`List As` AS Employee, e.DOH AS Hired, e.`Terminated`, COALESCE(tr.Reason, '') AS Reason,
          CAST(fnPeopleCompensationText(e.EmployeeID, 'job title') AS CHAR(100)) AS `Job Title`, COALESCE(d.Department, '') AS Department,
-         e.EmployeeID
+         e.EmployeeID, YEAR(IF(p_separated, e.`Terminated`, e.DOH)) AS YYYY, MONTHNAME(IF(p_separated, e.`Terminated`, e.DOH)) AS MMMM,
+         COALESCE(l.`List As`, '') AS Location, CAST(fnPeopleCompensationText(e.EmployeeID, 'position') AS CHAR(100)) AS Position,
+         TIMESTAMPDIFF(YEAR, x.DOB, IF(p_separated, e.`Terminated`, e.DOH)) AS Age,
+         TIMESTAMPDIFF(MONTH, e.DOH, COALESCE(e.`Terminated`, NOW())) AS Months
     FROM TempX t JOIN Employee e ON e.EmployeeID = t.X JOIN Person p ON p.PersonID = e.EmployeeID
     LEFT JOIN Department d ON d.DepartmentID = e.DepartmentID LEFT JOIN TerminationReason tr ON tr.ReasonID = e.TerminationReasonID
+    LEFT JOIN Location l ON l.LocationID = e.LocationID LEFT JOIN PersonX x ON x.PersonID = e.EmployeeID
    WHERE t.BatchID = p_batch_id AND IF(p_separated, e.`Terminated`, e.DOH) BETWEEN v_start AND v_stop
    ORDER BY IF(p_separated, e.`Terminated`, e.DOH), p.`List As`;
 END$$

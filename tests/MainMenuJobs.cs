@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using WellaRia;
+using WelleFen;
 using Xunit;
 
 namespace InstantHR.Tests
@@ -34,13 +36,26 @@ namespace InstantHR.Tests
             return (MenuItem)menu;
         }
 
-        // The windows a click on the menu item opened, modal or not, and what it threw.
-        static List<string> Opens(frmMain main, string path)
+        static Button Preview(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                Button found = control is Button && control.Text.Replace("&", "").StartsWith("Preview") ? (Button)control : Preview(control);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        // The windows a click on the menu item opened, modal or not, and what it threw. With preview,
+        // a dialog's Preview... button is clicked once it is enabled, and the dialog is left to act.
+        static List<string> Opens(frmMain main, string path, bool preview)
         {
             MenuItem item = Item(main.Menu, path);
             HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             List<string> seen = new List<string>();
             HashSet<Form> answered = new HashSet<Form>();
+            Dictionary<Form, int> previewed = new Dictionary<Form, int>();
             using (Timer timer = new Timer { Interval = 100 })
             {
                 // The answer is posted rather than given in the tick, so a question that closing
@@ -49,9 +64,30 @@ namespace InstantHR.Tests
                 {
                     foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                     {
-                        if (before.Contains(form) || !form.Modal || !form.Visible || !answered.Add(form))
+                        // A busy message closes itself when its work is done.
+                        if (before.Contains(form) || !form.Modal || !form.Visible || form.GetType().Name.StartsWith("frmBusyMessage"))
                             continue;
-                        seen.Add(Describe(form));
+                        Button button = preview ? Preview(form) : null;
+                        int ticks = 0;
+                        if (button != null && !previewed.TryGetValue(form, out ticks))
+                        {
+                            if (!button.Enabled)
+                                continue;
+                            seen.Add(Describe(form));
+                            previewed[form] = 0;
+                            form.BeginInvoke((MethodInvoker)delegate
+                            {
+                                try { button.PerformClick(); }
+                                catch (Exception e) { seen.Add("threw " + e.GetType().Name + ": " + e.Message); }
+                            });
+                            continue;
+                        }
+                        if (button != null && (previewed[form] = ticks + 1) < 20)
+                            continue;
+                        if (!answered.Add(form))
+                            continue;
+                        if (button == null)
+                            seen.Add(Describe(form));
                         form.BeginInvoke((MethodInvoker)delegate
                         {
                             form.DialogResult = form.GetType().Name == "MessageBoxForm" ? DialogResult.No : DialogResult.Cancel;
@@ -67,7 +103,7 @@ namespace InstantHR.Tests
                 {
                     seen.Add("threw " + e.GetType().Name + ": " + e.Message);
                 }
-                Pump(0.5);
+                Pump(preview ? 2 : 0.5);
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
                     if (before.Contains(form) || form.Modal)
@@ -82,8 +118,13 @@ namespace InstantHR.Tests
             return seen;
         }
 
-        // Clicks each menu item and checks that the window given beside it opened and nothing threw.
         static void Check(params string[] pathsAndWindows)
+        {
+            Check(false, pathsAndWindows);
+        }
+
+        // Clicks each menu item and checks that the window given beside it opened and nothing threw.
+        static void Check(bool preview, params string[] pathsAndWindows)
         {
             frmMain main = new frmMain();
             main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
@@ -96,8 +137,9 @@ namespace InstantHR.Tests
             {
                 for (int i = 0; i < pathsAndWindows.Length; i += 2)
                 {
-                    List<string> seen = Opens(main, pathsAndWindows[i]);
-                    if (!seen.Contains(pathsAndWindows[i + 1]) || seen.Any(s => s.StartsWith("threw")))
+                    List<string> seen = Opens(main, pathsAndWindows[i], preview);
+                    // The tests log on as the database owner, who may read everything.
+                    if (!seen.Contains(pathsAndWindows[i + 1]) || seen.Any(s => s.StartsWith("threw") || s.Contains("lack read permission")))
                         faults.Add(pathsAndWindows[i] + " opened " + (seen.Count == 0 ? "nothing" : string.Join(", ", seen)));
                 }
             }
@@ -232,6 +274,49 @@ namespace InstantHR.Tests
                 "Reports > Birthdays > Birthday Calendar, One Month...", "ZenlaBex.frmFilterCalendarIYBirthday",
                 "Reports > Tasks and Reminders > Tasks and Reminders...", "ZenlaBex.frmTaskFilter",
                 "Reports > Audit Log...", "ZenlaBex.frmFilterAdvancedPeriodAuditLog");
+        }
+
+        // One report of each family runs from its menu through its filter dialog's Preview... into the
+        // report viewer, over an employee with leave taken last month.
+        [Fact]
+        public void AReportOfEachFamilyPreviewsInTheViewer()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = new LeaveType { Type = TestDatabase.Unique("Preview"), Abbreviation = "PV", Flags = LeaveTypeFlagEnum.Paid }.Insert(connection);
+                int employeeID = Employees.Insert(connection, "", "Pat", "", TestDatabase.Unique("Previewed"), "", "");
+                UsedLeave leave = new UsedLeave { DepartingEmployeeID = employeeID, Status = LOAStatusEnum.Approved, Requested = DateTime.Today };
+                SqlTransaction transaction = connection.BeginTransaction();
+                int leaveID = leave.Insert(transaction);
+                new UsedLeaveItem { Date = DateTime.Today.AddMonths(-1), Seconds = 4 * 3600, TypeID = typeID }.Insert(transaction, leaveID);
+                transaction.Commit();
+                const string viewer = "ZenlaBex.frmReportViewer";
+                try
+                {
+                    Check(true,
+                        "Reports > Modified Reports > Tabular Employee Report...", viewer,
+                        "Reports > Benefits > Insurance Enrollment Matrix...", viewer,
+                        "Reports > Compensation > Salary Table...", viewer,
+                        "Reports > Employment > Turnover Summary...", viewer,
+                        "Reports > Employment > Turnover Detail, Hires...", viewer,
+                        "Reports > Employee Profile...", viewer,
+                        "Reports > Leave Lists and Calendars > Scheduled Leave...", viewer,
+                        "Reports > Leave Summaries > Used Leave Summary...", viewer,
+                        "Reports > Lost Time Analysis > Lost Time Analysis for Each Employee...", viewer,
+                        "Reports > Timecards > Timecard Summary...", viewer,
+                        "Reports > Performance Reviews > Performance Review Summary for Each Employee...", viewer,
+                        "Reports > Receivables > Statements...", viewer,
+                        "Reports > Certifications\\Immunizations > List People without Selected Certification\\Immunization...", viewer,
+                        "Reports > Training > List People without Selected Training...", viewer,
+                        "Reports > Expenses and Liabilities > Expenses and Liabilities Summary...", viewer);
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, leaveID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
         }
 
         [Fact]

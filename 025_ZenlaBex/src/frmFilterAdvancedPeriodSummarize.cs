@@ -90,6 +90,7 @@ namespace ZenlaBex
                     // returned table replaces dtbl, so the row count below is taken from the
                     // result.
                     dtbl = EmployeeLeaves.SummarizeForType(oConn, dtbl, nBatch, oLeaveType.TypeID, dFrom, dThru, chkDays.Checked, out bPermDenied);
+                    bPermDenied = !bPermDenied; // the query reports whether every row could be read
                }
                // Lets pending window messages run after the query and before the report is built.
                Application.DoEvents();

@@ -39,6 +39,7 @@ namespace ZenlaBex
                     // The batch is resolved on the same open connection that runs the premium
                     // query.
                     dtbl = InsuranceBenefits.ListPremiumsPerEmployeeAsTable(oConn, nBatch, out bPermDenied);           
+                    bPermDenied = !bPermDenied; // the query reports whether every row could be read
                }
                Application.DoEvents();
 

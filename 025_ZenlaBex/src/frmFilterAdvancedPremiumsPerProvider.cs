@@ -40,6 +40,7 @@ namespace ZenlaBex
                     // The batch is resolved on the same open connection that runs the provider and
                     // plan query.
                     dtbl = InsuranceBenefits.ListPremiumsPerProviderPlanAsTable(oConn, nBatch, out bPermDenied);           
+                    bPermDenied = !bPermDenied; // the query reports whether every row could be read
                }
                Application.DoEvents();
 

@@ -226,6 +226,7 @@ namespace ZenlaBex
                         this.radNeverTrained.Checked,
                         dateStart, dateStop, measureAgainst,
                         out permDeniedOnSomeRows);
+                    permDeniedOnSomeRows = !permDeniedOnSomeRows; // the query reports whether every row could be read
                 }
                 Application.DoEvents();       // Give the Label Text a Chance to Update
 

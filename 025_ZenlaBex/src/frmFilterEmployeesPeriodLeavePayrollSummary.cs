@@ -60,6 +60,7 @@ namespace ZenlaBex
                     iBatch,
                     chkDays.Checked,
                     out blPermissionDeniedAlert);
+                    blPermissionDeniedAlert = !blPermissionDeniedAlert; // the query reports whether every row could be read
             }
             Application.DoEvents();       // Give the Label Text a Chance to Update
 

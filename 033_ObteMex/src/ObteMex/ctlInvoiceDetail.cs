@@ -145,6 +145,7 @@ namespace ObteMex
 				// denied is set when the user lacks read permission, in which case no rows are
 				// added.
 				items = BenefitFilter.Employee(employeeID).List(cn, out denied);
+				denied = !denied; // the query reports whether every row could be read
 			} // end using cn
 
 			if (denied)
