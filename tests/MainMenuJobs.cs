@@ -47,11 +47,10 @@ namespace InstantHR.Tests
             return null;
         }
 
-        // The windows a click on the menu item opened, modal or not, and what it threw. With preview,
+        // The windows a click opened, modal or not, and what it threw. With preview,
         // a dialog's Preview... button is clicked once it is enabled, and the dialog is left to act.
-        static List<string> Opens(frmMain main, string path, bool preview)
+        static List<string> Opens(Action click, bool preview)
         {
-            MenuItem item = Item(main.Menu, path);
             HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             List<string> seen = new List<string>();
             HashSet<Form> answered = new HashSet<Form>();
@@ -97,7 +96,7 @@ namespace InstantHR.Tests
                 timer.Start();
                 try
                 {
-                    item.PerformClick();
+                    click();
                 }
                 catch (Exception e)
                 {
@@ -137,7 +136,8 @@ namespace InstantHR.Tests
             {
                 for (int i = 0; i < pathsAndWindows.Length; i += 2)
                 {
-                    List<string> seen = Opens(main, pathsAndWindows[i], preview);
+                    MenuItem item = Item(main.Menu, pathsAndWindows[i]);
+                    List<string> seen = Opens(item.PerformClick, preview);
                     // The tests log on as the database owner, who may read everything.
                     if (!seen.Contains(pathsAndWindows[i + 1]) || seen.Any(s => s.StartsWith("threw") || s.Contains("lack read permission")))
                         faults.Add(pathsAndWindows[i] + " opened " + (seen.Count == 0 ? "nothing" : string.Join(", ", seen)));
@@ -171,6 +171,53 @@ namespace InstantHR.Tests
                 "Employees > Add Employee...", "PelreTia.frmEmployeAdd",
                 "Employees > Custom Fields...", "ApexCustomFieldCtls.frmCustomFields",
                 "Employees > Spreadsheets > List / Edit Spreadsheets...", "PelreTia.frmGridTemplate");
+        }
+
+        // The person window's General tab opens the employee's history and background dialogs.
+        [Fact]
+        public void ThePersonWindowsButtonsOpenTheirDialogs()
+        {
+            string last = TestDatabase.Unique("Buttons");
+            int employeeID;
+            using (SqlConnection connection = TestDatabase.Open())
+                employeeID = Employees.Insert(connection, "", "Kim", "", last, "", "");
+            frmMain main = new frmMain();
+            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
+            main.Show();
+            List<string> faults = new List<string>();
+            try
+            {
+                main.OpenPerson(employeeID);
+                frmPerson person = null;
+                for (DateTime giveUp = DateTime.Now.AddSeconds(60); (person == null || person.Text != "Kim " + last) && DateTime.Now < giveUp; Pump(0.1))
+                    person = main.MdiChildren.OfType<frmPerson>().FirstOrDefault();
+                string[] buttonsAndDialogs = {
+                    "btnDegrees", "InstantHR.frmEducation", "btnEducationContinuing", "InstantHR.frmEducationContinuing",
+                    "btnCertifications", "GarriTia.frmPersonCertifications", "btnTraining", "GarriTia.frmPersonTrainings",
+                    "btnTestResults", "GarriTia.frmPersonTests", "btnLicensing", "GarriTia.frmPersonLicenses",
+                    "btnPreviousEmployers", "InstantHR.frmPreviousEmployers", "btnEmergencyContacts", "ObveMex.frmEmergencyContacts",
+                    "btnSkills", "GarriTia.frmPersonSkills", "btnUnions", "GarriTia.frmPersonUnions",
+                    "btnLanguages", "GarriTia.frmPersonXLanguages", "btnSuccession", "ObveMex.frmSuccession",
+                    "btnTardiness", "ApexOccurrenceCtls.frmOccurrences", "btnExitChecklist", "ObveMex.frmExitChecklists",
+                    "btnTerminationInfo", "ObveMex.frmTerminated" };
+                for (int i = 0; i < buttonsAndDialogs.Length; i += 2)
+                {
+                    Button button = (Button)person.Controls.Find(buttonsAndDialogs[i], true).Single();
+                    List<string> seen = Opens(button.PerformClick, false);
+                    if (!seen.Contains(buttonsAndDialogs[i + 1]) || seen.Any(s => s.StartsWith("threw")))
+                        faults.Add(buttonsAndDialogs[i] + " opened " + (seen.Count == 0 ? "nothing" : string.Join(", ", seen)));
+                }
+                person.Close();
+            }
+            finally
+            {
+                main.Close();
+                main.Dispose();
+                Pump(0.3);
+                using (SqlConnection connection = TestDatabase.Open())
+                    Employees.Delete(connection, employeeID);
+            }
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
         }
 
         [Fact]
@@ -277,7 +324,7 @@ namespace InstantHR.Tests
         }
 
         // One report of each family runs from its menu through its filter dialog's Preview... into the
-        // report viewer, over an employee with leave taken last month.
+        // report viewer, over an employee with leave taken last month and one hired a year ago with a task due.
         [Fact]
         public void AReportOfEachFamilyPreviewsInTheViewer()
         {
@@ -290,6 +337,14 @@ namespace InstantHR.Tests
                 int leaveID = leave.Insert(transaction);
                 new UsedLeaveItem { Date = DateTime.Today.AddMonths(-1), Seconds = 4 * 3600, TypeID = typeID }.Insert(transaction, leaveID);
                 transaction.Commit();
+                int veteranID = Employees.Insert(connection, "", "Val", "", TestDatabase.Unique("Veteran"), "", "");
+                using (transaction = connection.BeginTransaction())
+                {
+                    Employees.Hire(transaction, veteranID, DateTime.Today.AddYears(-1));
+                    transaction.Commit();
+                }
+                int taskID = new Task { OwnerID = veteranID, RegardingID = NullableInt.Int(employeeID), Text = "Return the badge" }.Insert(connection);
+                new TaskOccurrence { Due = DateTime.Today }.Insert(connection, taskID);
                 const string viewer = "ZenlaBex.frmReportViewer";
                 try
                 {
@@ -308,10 +363,14 @@ namespace InstantHR.Tests
                         "Reports > Receivables > Statements...", viewer,
                         "Reports > Certifications\\Immunizations > List People without Selected Certification\\Immunization...", viewer,
                         "Reports > Training > List People without Selected Training...", viewer,
-                        "Reports > Expenses and Liabilities > Expenses and Liabilities Summary...", viewer);
+                        "Reports > Expenses and Liabilities > Expenses and Liabilities Summary...", viewer,
+                        "Reports > Seniority Anniversaries > Seniority Anniversary Calendar, One Month...", viewer,
+                        "Reports > Tasks and Reminders > Tasks and Reminders...", viewer);
                 }
                 finally
                 {
+                    Tasks.Delete(connection, taskID);
+                    Employees.Delete(connection, veteranID);
                     UsedLeaves.Delete(connection, leaveID);
                     Employees.Delete(connection, employeeID);
                     LeaveTypes.Delete(connection, typeID, NullableInt.Null);

@@ -41,12 +41,14 @@ namespace InstantHR.Tests
                 {
                     timer.Tick += delegate
                     {
+                        if (!logon.Visible)
+                            return;
                         timer.Stop();
                         logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
                         ((Button)logon.AcceptButton).PerformClick();
                     };
                     timer.Start();
-                    Assert.True(logon.ShowDialog(settings));
+                    Assert.True(logon.ShowDialog(settings), "the logon closed with " + logon.DialogResult);
                     main.Init(logon.ConnectionString, settings, logon.SSPI, logon.Password);
                 }
                 main.Show();
