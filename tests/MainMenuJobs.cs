@@ -324,7 +324,8 @@ namespace InstantHR.Tests
         }
 
         // One report of each family runs from its menu through its filter dialog's Preview... into the
-        // report viewer, over an employee with leave taken last month and one hired a year ago with a task due.
+        // report viewer, over an employee with leave taken last month and an invoice, and one hired a year ago
+        // with a task due. Benefit and expense reports run with their data in ReportLayouts.
         [Fact]
         public void AReportOfEachFamilyPreviewsInTheViewer()
         {
@@ -345,12 +346,13 @@ namespace InstantHR.Tests
                 }
                 int taskID = new Task { OwnerID = veteranID, RegardingID = NullableInt.Int(employeeID), Text = "Return the badge" }.Insert(connection);
                 new TaskOccurrence { Due = DateTime.Today }.Insert(connection, taskID);
+                int invoiceID = new Invoice { EmployeeID = employeeID, TemplateID = InvoiceTemplates.List(connection)[0].TemplateID, Due = DateTime.Today }.Insert(connection);
+                new InvoiceDetail { Text = "Premium", Units = 1, UnitRate = 25, Order = 0 }.Insert(connection, invoiceID);
                 const string viewer = "ZenlaBex.frmReportViewer";
                 try
                 {
                     Check(true,
                         "Reports > Modified Reports > Tabular Employee Report...", viewer,
-                        "Reports > Benefits > Insurance Enrollment Matrix...", viewer,
                         "Reports > Compensation > Salary Table...", viewer,
                         "Reports > Employment > Turnover Summary...", viewer,
                         "Reports > Employment > Turnover Detail, Hires...", viewer,
@@ -363,12 +365,12 @@ namespace InstantHR.Tests
                         "Reports > Receivables > Statements...", viewer,
                         "Reports > Certifications\\Immunizations > List People without Selected Certification\\Immunization...", viewer,
                         "Reports > Training > List People without Selected Training...", viewer,
-                        "Reports > Expenses and Liabilities > Expenses and Liabilities Summary...", viewer,
                         "Reports > Seniority Anniversaries > Seniority Anniversary Calendar, One Month...", viewer,
                         "Reports > Tasks and Reminders > Tasks and Reminders...", viewer);
                 }
                 finally
                 {
+                    Invoices.Delete(connection, invoiceID);
                     Tasks.Delete(connection, taskID);
                     Employees.Delete(connection, veteranID);
                     UsedLeaves.Delete(connection, leaveID);
