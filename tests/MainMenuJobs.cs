@@ -117,6 +117,18 @@ namespace InstantHR.Tests
             return seen;
         }
 
+        // The main window as Program.Main opens it, with the windows it restores closed.
+        static frmMain OpenMain()
+        {
+            frmMain main = new frmMain();
+            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
+            main.Show();
+            foreach (Form form in main.MdiChildren)
+                form.Close();
+            Pump(0.3);
+            return main;
+        }
+
         static void Check(params string[] pathsAndWindows)
         {
             Check(false, pathsAndWindows);
@@ -125,12 +137,7 @@ namespace InstantHR.Tests
         // Clicks each menu item and checks that the window given beside it opened and nothing threw.
         static void Check(bool preview, params string[] pathsAndWindows)
         {
-            frmMain main = new frmMain();
-            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
-            main.Show();
-            foreach (Form form in main.MdiChildren)
-                form.Close();
-            Pump(0.3);
+            frmMain main = OpenMain();
             List<string> faults = new List<string>();
             try
             {
@@ -181,9 +188,7 @@ namespace InstantHR.Tests
             int employeeID;
             using (SqlConnection connection = TestDatabase.Open())
                 employeeID = Employees.Insert(connection, "", "Kim", "", last, "", "");
-            frmMain main = new frmMain();
-            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
-            main.Show();
+            frmMain main = OpenMain();
             List<string> faults = new List<string>();
             try
             {
