@@ -35,6 +35,9 @@ namespace InstantHR.Tests
             try
             {
                 // As Program.Main: the logon (answered here by a timer), then the main window's Init.
+                // A main window an earlier test closed has called Application.Exit; its quit message
+                // is taken off the queue here, or it would end the logon's modal loop.
+                Application.DoEvents();
                 frmMain main = new frmMain();
                 using (frmLogon logon = new frmLogon())
                 using (Timer timer = new Timer { Interval = 250 })
