@@ -86,7 +86,8 @@ namespace QuaroTo
         /// </summary>
         public void Requery(RequeryPeopleDelegate exception, RequeryPeopleReasonEnum reason, ListItem person)
         {
-            foreach (RequeryPeopleDelegate fnRequery in m_oSync)
+            // The list is copied before looping, as a subscriber may subscribe while it is called.
+            foreach (RequeryPeopleDelegate fnRequery in m_oSync.ToArray())
             {
                 if (fnRequery != exception)
                     fnRequery(reason, person);

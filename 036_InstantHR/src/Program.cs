@@ -14,6 +14,11 @@ namespace InstantHR
 		static void Main()
 		{
 			Application.EnableVisualStyles();
+			// Errors the program leaves to the framework show as its own error message; the program goes on.
+			Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
+			{
+				PrisaTia.StandardMsgs.Err(TALLETRAUtilities.GetErrorMessage(e.Exception));
+			};
 			UserSettings2 settings2 = UserSettings2.Load();
 			string connectionString;
 			bool sspi;
