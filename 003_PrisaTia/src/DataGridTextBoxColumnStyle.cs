@@ -165,7 +165,14 @@ namespace PrisaTia
 				}
 				else
 				{
-					this.SetColumnValueAtRow(source, rowNum, m_oControl.Text);   
+					// Mono's grid edits its add-new row before adding it to the list: add it now
+					// (the grid then edits the added row, which reloads the box).
+					string tText = m_oControl.Text;
+					if (rowNum >= source.Count)
+					{
+						source.AddNew();
+					}
+					this.SetColumnValueAtRow(source, rowNum, tText);   
 				}
 			}
 

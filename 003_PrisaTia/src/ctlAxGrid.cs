@@ -269,8 +269,9 @@ namespace PrisaTia
 				return;
 			}
 			EndCurrentEdit();
-			cm.AddNew();
+			// Focus first: the grid then edits the new row, and the focus stays in its cell.
 			dataGrid1.Focus();
+			cm.AddNew();
 		}
 
 		/// <summary>
