@@ -285,7 +285,7 @@ namespace PrisaTia
 			
 			this.m_fEditing = true;
 			// Tells the grid the row is being edited, so the grid later calls Commit.
-			this.ColumnStartedEditing(this.m_oControl);
+			ctlOverridenDataGrid.StartedEditing(this, this.m_oControl);
 			if (m_oBeganEdit != null)
 				{
 				m_oBeganEdit(this, new EventArgs());
@@ -544,7 +544,7 @@ namespace PrisaTia
 						m_oGrid.BindingContext[m_oGrid.DataSource];
 					// ColumnStartedEditing needs a control; a new TextBox marks the row as edited
 					// before the value is written.
-					ColumnStartedEditing(new TextBox());
+					ctlOverridenDataGrid.StartedEditing(this, new TextBox());
 					SetColumnValueAtRow(cm, row, (bool)val == true ? false : true);
 				}
 			Invalidate();

@@ -688,7 +688,7 @@ namespace PrisaTia
 				}
 				m_fEditing = true;
 				fContinueEditing = true;
-				ColumnStartedEditing(m_oControl);
+				ctlOverridenDataGrid.StartedEditing(this, m_oControl);
 				if (BeganEdit != null)
 				{
 					BeganEdit(this, new EventArgs());

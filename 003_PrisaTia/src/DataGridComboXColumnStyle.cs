@@ -254,7 +254,7 @@ namespace PrisaTia
 			else
 			{
 				m_fEditing = true;
-				ColumnStartedEditing(m_oControl);
+				ctlOverridenDataGrid.StartedEditing(this, m_oControl);
 				if (BeganEdit != null)
 				{
 					BeganEdit(this, new EventArgs());

@@ -538,7 +538,7 @@ namespace PrisaTia
 				}
 				m_fEditing = true;
 				// Tells the grid the cell is being edited, so it later calls Commit.
-				base.ColumnStartedEditing(m_oControl);
+				ctlOverridenDataGrid.StartedEditing(this, m_oControl);
 				if (BeganEdit != null)
 				{
 					BeganEdit(this,new EventArgs());

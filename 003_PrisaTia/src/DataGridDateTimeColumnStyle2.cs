@@ -238,7 +238,7 @@ namespace PrisaTia
 			// attaches it again for the next cell.
 			m_oControl.TextChanged -= m_oControlChanged;
 			m_fEditing = true;
-			base.ColumnStartedEditing(m_oControl);
+			ctlOverridenDataGrid.StartedEditing(this, m_oControl);
 			if (BeganEdit != null)
 			{
 				BeganEdit(this,new EventArgs());

@@ -440,7 +440,7 @@ namespace PrisaTia {
 						// repeat the checks or raise BeganEdit again. Edit reattaches it.
 						m_oControl.TextChanged -= m_oControlChanged;
 						m_fEditing = true;
-						this.ColumnStartedEditing(m_oControl);
+						ctlOverridenDataGrid.StartedEditing(this, m_oControl);
 						if (BeganEdit != null) {
 							BeganEdit(this, new EventArgs());
 						}

@@ -440,7 +440,7 @@ namespace PrisaTia
             m_oControl.TextChanged -= m_oControlChanged; 
 			m_fEditing = true;
 
-			base.ColumnStartedEditing(m_oControl);
+			ctlOverridenDataGrid.StartedEditing(this, m_oControl);
 
             if (ae != null)
             {

@@ -52,6 +52,23 @@ namespace PrisaTia
 			}
 		}
 
+		// Mono's DataGridColumnStyle.ColumnStartedEditing does not tell the grid, as the framework's does,
+		// so the grid took no edit for begun: a typed new row was not added to its rows (Tab from it then
+		// threw) nor kept when the cursor left it. The columns call this in its place.
+		internal static void StartedEditing(DataGridColumnStyle column, Control editingControl)
+		{
+			ctlOverridenDataGrid grid = column.DataGridTableStyle == null ? null : column.DataGridTableStyle.DataGrid as ctlOverridenDataGrid;
+			if (grid != null)
+			{
+				grid.ColumnStartedEditing(editingControl);
+				System.Reflection.MethodInfo editRowChanged = typeof(DataGrid).GetMethod("EditRowChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				if (editRowChanged != null)
+				{
+					editRowChanged.Invoke(grid, new object[] { column });
+				}
+			}
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown (e);
