@@ -16,5 +16,27 @@ namespace PrisaTia
 				base.WndProc (ref m);
 			}
 		}
+
+		// Mono's picker raises no ValueChanged when a click or Space ticks its check box, as the
+		// framework's does, so the grid column took no edit and the date was not saved.
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			bool fChecked = Checked;
+			base.OnMouseDown(e);
+			if (fChecked != Checked)
+			{
+				OnValueChanged(System.EventArgs.Empty);
+			}
+		}
+
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			bool fChecked = Checked;
+			base.OnKeyPress(e);
+			if (fChecked != Checked)
+			{
+				OnValueChanged(System.EventArgs.Empty);
+			}
+		}
 	}
 }
