@@ -146,10 +146,19 @@ namespace PrisaTia
 			nudValue.Enabled = !m_fShowCheckBox || chkValue.Checked;
 		}
 
-		protected override void OnResize(EventArgs e)
+		// On layout rather than resize: a form's scaling sizes the box after its resize, and a box
+		// wider than this control hid its right-aligned number.
+		protected override void OnLayout(LayoutEventArgs e)
 		{
-			base.OnResize(e);
+			base.OnLayout(e);
 			LayoutBoxes();
+		}
+
+		// Mono keeps the focus on this control itself, so keys went nowhere: hand it to the box.
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			(nudValue.Enabled ? (Control)nudValue : chkValue).Focus();
 		}
 
 		private void chkValue_CheckedChanged(object sender, EventArgs e)
@@ -200,7 +209,7 @@ namespace PrisaTia
 			this.nudValue.Name = "nudValue";
 			this.nudValue.Size = new System.Drawing.Size(96, 20);
 			this.nudValue.TabIndex = 1;
-			this.nudValue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			// Left-aligned: Mono right-aligns under the spin buttons, which hid the number's last digits.
 			this.nudValue.TextChanged += new System.EventHandler(this.nudValue_TextChanged);
 			this.nudValue.Leave += new System.EventHandler(this.nudValue_Leave);
 			// 
