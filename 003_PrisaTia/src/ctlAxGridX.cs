@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 using WelleFen;
 
@@ -14,9 +15,43 @@ namespace PrisaTia
 		protected System.Windows.Forms.Button btnAdd;
 		protected System.Windows.Forms.Button btnDelete;
 
+		// Mono's ResumeLayout(false) takes the grid's bounds as they stand for its anchors, so a designer
+		// that resized this control left the grid at its old size (the invoice grids were not drawn):
+		// the grid keeps its gaps to the edges through each resize here, as the framework's anchors do.
+		private Size m_oLastSize;
+		private bool m_fScaling;
+
 		public ctlAxGridX()
 		{
 			InitializeComponent();
+			m_oLastSize = Size;
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			if (!m_oLastSize.IsEmpty)
+			{
+				if (!m_fScaling && pnlHost.Anchor == (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right))
+				{
+					pnlHost.Size = new Size(pnlHost.Width + Width - m_oLastSize.Width, pnlHost.Height + Height - m_oLastSize.Height);
+				}
+				m_oLastSize = Size;
+			}
+			base.OnResize(e);
+		}
+
+		protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+		{
+			m_fScaling = true;
+			base.ScaleControl(factor, specified);
+			m_fScaling = false;
+		}
+
+		protected override void ScaleCore(float dx, float dy)
+		{
+			m_fScaling = true;
+			base.ScaleCore(dx, dy);
+			m_fScaling = false;
 		}
 
 		public override void SetPermission(ReadWriteCreateDeleteEnum permission)
