@@ -172,7 +172,17 @@ namespace PrisaTia
 					{
 						source.AddNew();
 					}
-					this.SetColumnValueAtRow(source, rowNum, tText);   
+					try
+					{
+						this.SetColumnValueAtRow(source, rowNum, tText);   
+					}
+					catch (ArgumentException)
+					{
+						// A value the column can't hold (letters for a number) is refused, as the
+						// framework's own text column refuses it, and the cell keeps its value.
+						m_oControl.Visible = false;
+						return false;
+					}
 				}
 			}
 
