@@ -35,7 +35,22 @@ namespace InstantHR
 			main.Init(connectionString, settings2, sspi, password);
 			// frmMain.Show restores the saved windows; Application.Run alone would call the base Show.
 			main.Show();
-			Application.Run(main);
+			// Under Mono an error raised while a key is handled leaves Application.Run instead of
+			// reaching the handler: show it the same way and run on while the main window is open.
+			for (;;)
+			{
+				try
+				{
+					Application.Run(main);
+					break;
+				}
+				catch (Exception e)
+				{
+					if (main.IsDisposed)
+						throw;
+					PrisaTia.StandardMsgs.Err(TALLETRAUtilities.GetErrorMessage(e));
+				}
+			}
 		}
 	}
 }
