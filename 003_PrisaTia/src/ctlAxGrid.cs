@@ -183,7 +183,12 @@ namespace PrisaTia
 		public void EndCurrentEdit()
 		{
 			CurrencyManager cm = this.CurrencyManager;
-			if (cm != null)
+			if (cm != null && dataGrid1.OnUntouchedNewRow)
+			{
+				// A new row the cursor only entered is dropped, as the framework never adds it.
+				cm.CancelCurrentEdit();
+			}
+			else if (cm != null)
 			{
 				cm.EndCurrentEdit();
 			}

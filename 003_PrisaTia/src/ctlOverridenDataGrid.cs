@@ -69,6 +69,19 @@ namespace PrisaTia
 			}
 		}
 
+		// Mono's grid adds its new row to the list as soon as the cursor enters it, where the framework's
+		// adds it once a cell is edited: true while the cursor stands on such a row with nothing typed in.
+		internal bool OnUntouchedNewRow
+		{
+			get { return Flag("cursor_in_add_row") && !Flag("commit_row_changes"); }
+		}
+
+		private bool Flag(string name)
+		{
+			System.Reflection.FieldInfo field = typeof(DataGrid).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			return field != null && (bool)field.GetValue(this);
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown (e);

@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PrisaTia;
+using WellaRia;
+using WelleFen;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // The errors the program shows, and the shared grids and number box the screens are built on, as a
+    // user meets them under Mono: typing into a grid's new row, Tab, a date's check box, a number, a
+    // value the column can't hold, and the invoice grids.
+    public class GridJobs
+    {
+        static void Pump(double seconds)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
+        }
+
+        // A window message, as a click reaches a control: through the message loop's own error handling.
+        static void Send(Control control, int message, int wParam, int x, int y)
+        {
+            Assembly forms = typeof(Control).Assembly;
+            Type msg = forms.GetType("System.Windows.Forms.Msg");
+            forms.GetType("System.Windows.Forms.XplatUI").GetMethod("SendMessage", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static,
+                null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, message), (IntPtr)wParam, (IntPtr)((y << 16) | x) });
+        }
+
+        // Shows a dialog as its job does and, once it is up, does what the user does in it.
+        static void WhileShown(Action show, Action<Form> act)
+        {
+            HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            Exception error = null;
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible);
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    try { act(form); }
+                    catch (Exception e) { error = e; form.DialogResult = DialogResult.Cancel; }
+                };
+                timer.Start();
+                show();
+            }
+            if (error != null)
+                throw new Exception("the dialog's job threw", error);
+        }
+
+        // Types into a grid cell as the user does: the cell's edit box takes the text.
+        static void Type(DataGrid grid, int row, int column, string text)
+        {
+            grid.CurrentCell = new DataGridCell(row, column);
+            Rectangle cell = grid.GetCellBounds(row, column);
+            grid.Controls.Cast<Control>().First(c => c.Visible && c.Bounds.IntersectsWith(cell)).Text = text;
+        }
+
+        static int NewEmployee(string first)
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+                return Employees.Insert(connection, "", first, "", TestDatabase.Unique("Grid"), "", "");
+        }
+
+        // Item 1: an error a handler raises shows as the program's own error message; the program goes on.
+        [Fact]
+        public void AnErrorShowsAsTheProgramsMessageAndTheProgramGoesOn()
+        {
+            UserSettings2 settings = UserSettings2.Load();
+            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
+            settings.Database = "IHR";
+            settings.LogonUser = "sa";
+            settings.LogonSQL = true;
+            settings.TrySALogonOnStartUp = false;
+            settings.Save();
+            string shown = null;
+            bool clicked = false, goesOn = false;
+            Application.DoEvents();
+            using (Timer timer = new Timer { Interval = 250 })
+            {
+                timer.Tick += delegate
+                {
+                    Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                    frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
+                    Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    frmMain main = forms.OfType<frmMain>().FirstOrDefault();
+                    if (logon != null)
+                    {
+                        logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                        ((Button)logon.AcceptButton).PerformClick();
+                    }
+                    else if (box != null)
+                    {
+                        string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                        shown = shown ?? text;
+                        box.DialogResult = text == shown ? DialogResult.OK : DialogResult.No;
+                    }
+                    else if (main != null && !clicked)
+                    {
+                        // The windows the main window restores are closed, as MainMenuJobs opens it.
+                        foreach (Form child in main.MdiChildren)
+                            child.Close();
+                        // Clicked after this tick, as the message shows in a loop of its own.
+                        clicked = true;
+                        Button button = new Button { Text = "Fails" };
+                        button.Click += delegate { throw new ApplicationException("The save failed."); };
+                        main.Controls.Add(button);
+                        main.BeginInvoke((MethodInvoker)delegate
+                        {
+                            Send(button, 0x201, 1, 5, 5);
+                            Send(button, 0x202, 0, 5, 5);
+                        });
+                    }
+                    else if (main != null && shown != null)
+                    {
+                        timer.Stop();
+                        goesOn = main.Visible;
+                        main.Close();
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                }
+                finally
+                {
+                    // The handler Program.Main set stays with the test run otherwise.
+                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                }
+            }
+            Assert.Equal("The save failed.", shown);
+            Assert.True(goesOn, "the main window went with the error");
+        }
+
+        // Item 2: Employees > Add Employee... saves the person and opens the person's window.
+        [Fact]
+        public void AddEmployeeSavesThePersonAndOpensTheirWindow()
+        {
+            string last = TestDatabase.Unique("Added");
+            frmMain main = new frmMain();
+            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
+            main.Show();
+            try
+            {
+                MenuItem add = main.Menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == "Employees")
+                    .MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == "Add Employee...");
+                WhileShown(add.PerformClick, delegate(Form form)
+                {
+                    TextBox[] boxes = form.Controls.OfType<TextBox>().OrderBy(t => t.TabIndex).ToArray();
+                    boxes[1].Text = "Lee";
+                    boxes[3].Text = last;
+                    form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                });
+                frmPerson person = null;
+                for (DateTime giveUp = DateTime.Now.AddSeconds(30); person == null && DateTime.Now < giveUp; Pump(0.1))
+                    person = main.MdiChildren.OfType<frmPerson>().FirstOrDefault(p => p.Text == "Lee " + last);
+                Assert.NotNull(person);
+            }
+            finally
+            {
+                // Closed first, so that later tests' main windows do not restore it.
+                foreach (Form child in main.MdiChildren)
+                    child.Close();
+                main.Close();
+                main.Dispose();
+                Pump(0.3);
+            }
+        }
+
+        // Item 3: a degree typed into an empty grid's new row is added when the focus leaves the grid.
+        [Fact]
+        public void TextTypedIntoAnEmptyGridsNewRowIsAddedOnLeavingTheGrid()
+        {
+            int employeeID = NewEmployee("Dana");
+            using (frmEducation form = new frmEducation())
+                WhileShown(() => form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID), delegate
+                {
+                    // The focus enters the grid, the degree is typed, and the focus goes to OK.
+                    DataGrid grid = TestDatabase.Find<DataGrid>(form);
+                    Call(grid, "OnEnter", EventArgs.Empty);
+                    grid.Controls.Cast<Control>().First(c => c.Visible).Text = "BSc";
+                    Call(grid, "OnLeave", EventArgs.Empty);
+                    form.Controls.OfType<Button>().Single().PerformClick();
+                });
+            using (SqlConnection connection = TestDatabase.Open())
+                Assert.Equal(new[] { "BSc" }, PersonXEducations.List(connection, employeeID).Select(e => e.Degree).ToArray());
+        }
+
+        // Item 4: Tab from the last column of a grid's new row keeps the row and moves to the next.
+        [Fact]
+        public void TabFromTheLastColumnOfANewRowKeepsItAndMovesOn()
+        {
+            int employeeID = NewEmployee("Eli");
+            using (frmEducation form = new frmEducation())
+                WhileShown(() => form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID), delegate
+                {
+                    DataGrid grid = TestDatabase.Find<DataGrid>(form);
+                    Type(grid, 0, 9, "Honours");
+                    Call(grid, "ProcessDialogKey", Keys.Tab);
+                    Assert.Equal(new DataGridCell(1, 0), grid.CurrentCell);
+                    form.Controls.OfType<Button>().Single().PerformClick();
+                });
+            using (SqlConnection connection = TestDatabase.Open())
+                Assert.Equal(new[] { "Honours" }, PersonXEducations.List(connection, employeeID).Select(e => e.Comment).ToArray());
+        }
+
+        // Item 5: ticking a checklist item's Completed box saves its date.
+        [Fact]
+        public void TickingACompletedDateSavesIt()
+        {
+            int employeeID = NewEmployee("Fay");
+            using (ObveMex.frmNewHireChecklists form = new ObveMex.frmNewHireChecklists())
+                WhileShown(() => form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID), delegate
+                {
+                    ctlAxGridX checks = TestDatabase.Find<ctlAxGridX>(form);
+                    DataGrid grid = checks.DataGrid;
+                    int row = checks.Table.Rows.Count;
+                    Type(grid, row, 0, "Badge");
+                    grid.CurrentCell = new DataGridCell(row, 1);
+                    DateTimePicker picker = grid.Controls.OfType<DateTimePicker>().Single(p => p.Visible);
+                    Call(picker, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 8, picker.ClientSize.Height / 2, 0));
+                    Call(grid, "OnLeave", EventArgs.Empty);
+                    form.Controls.OfType<Button>().Single().PerformClick();
+                });
+            using (SqlConnection connection = TestDatabase.Open())
+            using (SqlCommand command = new SqlCommand("SELECT Completed FROM EmployeeChecklistNewHire WHERE EmployeeID = @e AND [Check] = 'Badge'", connection))
+            {
+                command.Parameters.AddWithValue("@e", employeeID);
+                Assert.Equal(DateTime.Today, command.ExecuteScalar());
+            }
+        }
+
+        // Item 6: a number cell takes the keys at the first click, and the box shows its whole number.
+        [Fact]
+        public void ANumberCellTakesTheKeysAndShowsItsNumber()
+        {
+            Form form = new Form { AutoScaleBaseSize = new Size(5, 13) };
+            ctlAxGridX grid = new ctlAxGridX();
+            form.Controls.Add(grid);
+            grid.Columns.Add("ID", typeof(int));
+            grid.AddColumnAndStyle(new DataGridTextBoxColumnStyle("Plan"), typeof(string), false, "");
+            grid.AddColumnAndStyle(new DataGridNUDColumnStyle("Premium"), typeof(decimal), false, 0m);
+            grid.SetPermission(WriteCreateDeleteEnum.Write | WriteCreateDeleteEnum.Create | WriteCreateDeleteEnum.Delete);
+            grid.Unbind();
+            grid.Table.Rows.Add(new object[] { 1, "Dental", 10m });
+            grid.Bind();
+            form.Show();
+            try
+            {
+                grid.DataGrid.Focus();
+                Pump(0.2);
+                grid.DataGrid.CurrentCell = new DataGridCell(0, 1);
+                ctlAxNUD box = TestDatabase.Find<ctlAxNUD>(grid.DataGrid);
+                NumericUpDown number = TestDatabase.Find<NumericUpDown>(box);
+                Assert.True(number.Focused, "the keys stay with " + form.ActiveControl);
+                Assert.True(number.Right <= box.ClientSize.Width && number.TextAlign == HorizontalAlignment.Left, "the number lies under the box's edge");
+                number.Text = "25.50";
+                grid.DataGrid.CurrentCell = new DataGridCell(0, 0);
+                Assert.Equal(25.5m, grid.Table.Rows[0][2]);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        // Item 7: the invoice's lines and credits grids are drawn at the size the invoice gives them.
+        [Fact]
+        public void TheInvoiceGridsAreDrawn()
+        {
+            Form form = new Form { ClientSize = new Size(640, 480) };
+            ObteMex.ctlInvoiceDetail2 invoice = new ObteMex.ctlInvoiceDetail2();
+            form.Controls.Add(invoice);
+            form.Show();
+            try
+            {
+                foreach (ctlAxGridX grid in invoice.Controls.OfType<ctlAxGridX>())
+                {
+                    Rectangle drawn = grid.RectangleToClient(grid.DataGrid.RectangleToScreen(grid.DataGrid.ClientRectangle));
+                    Assert.True(drawn.Height >= grid.Height - 24 && drawn.Right > grid.Width - 110, grid.Name + " draws its rows in " + drawn + " of " + grid.Size);
+                }
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        // Issue 29 item 9: letters typed into a number column are refused and the program goes on.
+        [Fact]
+        public void LettersInANumberColumnAreRefused()
+        {
+            int employeeID = NewEmployee("Gus");
+            using (frmEducation form = new frmEducation())
+                WhileShown(() => form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID), delegate
+                {
+                    DataGrid grid = TestDatabase.Find<DataGrid>(form);
+                    Type(grid, 0, 0, "MSc");
+                    Type(grid, 0, 4, "abc");
+                    grid.CurrentCell = new DataGridCell(0, 1);
+                    form.Controls.OfType<Button>().Single().PerformClick();
+                });
+            using (SqlConnection connection = TestDatabase.Open())
+                Assert.Equal(0, PersonXEducations.List(connection, employeeID).Single().Years);
+        }
+    }
+}
