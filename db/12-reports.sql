@@ -775,7 +775,8 @@ END$$
 
 -- With @flags 1 the people found go into a new batch returned in @batch_id; otherwise they are listed.
 CREATE OR REPLACE PROCEDURE spPersonFind(IN p_first_name VARCHAR(50), IN p_last_name VARCHAR(50), IN p_ssn VARCHAR(50),
-  IN p_employee_number VARCHAR(50), IN p_dob INT, IN p_role_mask INT, IN p_flags INT, OUT p_batch_id INT)
+  IN p_employee_number VARCHAR(50), IN p_dob INT, IN p_role_mask INT, IN p_home_address VARCHAR(50), IN p_home_address2 VARCHAR(50),
+  IN p_home_city VARCHAR(50), IN p_home_state VARCHAR(50), IN p_home_zip VARCHAR(50), IN p_home_country VARCHAR(50), IN p_flags INT, OUT p_batch_id INT)
 BEGIN
   CREATE OR REPLACE TEMPORARY TABLE tmpPersonFind AS
   SELECT v.* FROM vwPersonListItem v
@@ -784,7 +785,13 @@ BEGIN
      AND (COALESCE(p_ssn, '') = '' OR REPLACE(v.SSN, '-', '') LIKE CONCAT('%', REPLACE(p_ssn, '-', ''), '%'))
      AND (COALESCE(p_employee_number, '') = '' OR v.`Employee Number` = p_employee_number)
      AND (p_dob IS NULL OR p_dob <= -2147483647 OR p_dob >= 2147483647 OR v.DOB = fnDayToDate(p_dob))
-     AND (COALESCE(p_role_mask, 0) = 0 OR (v.`Role Mask` & p_role_mask) <> 0);
+     AND (COALESCE(p_role_mask, 0) = 0 OR (v.`Role Mask` & p_role_mask) <> 0)
+     AND (COALESCE(p_home_address, '') = '' OR v.`Home Address` LIKE CONCAT(p_home_address, '%'))
+     AND (COALESCE(p_home_address2, '') = '' OR v.`Home Address (cont.)` LIKE CONCAT(p_home_address2, '%'))
+     AND (COALESCE(p_home_city, '') = '' OR v.`Home City` LIKE CONCAT(p_home_city, '%'))
+     AND (COALESCE(p_home_state, '') = '' OR v.`Home State` LIKE CONCAT(p_home_state, '%'))
+     AND (COALESCE(p_home_zip, '') = '' OR v.`Home ZIP` LIKE CONCAT(p_home_zip, '%'))
+     AND (COALESCE(p_home_country, '') = '' OR v.`Home Country` LIKE CONCAT(p_home_country, '%'));
   IF COALESCE(p_flags, 0) & 1 THEN
     CALL spAdminGetNextRandom(p_batch_id);
     INSERT IGNORE INTO TempX (BatchID, X) SELECT p_batch_id, PersonID FROM tmpPersonFind;
