@@ -73,7 +73,10 @@ BEGIN
          fnPermissionOnPerson(v.PersonID, 32) AS `Account Permission`, fnPermissionOnPerson(v.PersonID, 16777216) AS `Termination Permission`,
          fnPermissionOnPerson(v.PersonID, 1024) AS `Compensation Permission`, fnPermissionOnPerson(v.PersonID, 10007) AS `Language Permission`,
          fnPermissionOnPerson(v.PersonID, 50) AS `InOut Permission`, fnPermissionOnPerson(v.PersonID, 9) AS `Delegated Manager Permission`,
-         fnPermissionOnPerson(v.PersonID, 10) AS `Terminal Permission`, fnPermissionOnPerson(v.PersonID, 4194304) AS `Custom Fields Permission`
+         fnPermissionOnPerson(v.PersonID, 10) AS `Terminal Permission`, fnPermissionOnPerson(v.PersonID, 4194304) AS `Custom Fields Permission`,
+         fnPermissionOnPerson(v.PersonID, 524288) AS `Successor Permission`, fnPermissionOnPerson(v.PersonID, 67108864) AS `Succeeds Permission`,
+         fnSuccessionNames(v.PersonID, 0, 0) AS `Successors Names`, fnSuccessionNames(v.PersonID, 0, 1) AS `Successors Initials`,
+         fnSuccessionNames(v.PersonID, 1, 0) AS `Succeeds Names`, fnSuccessionNames(v.PersonID, 1, 1) AS `Succeeds Initials`
     FROM vwPersonAll v JOIN tmpPeopleRows t ON t.PersonID = v.PersonID
    ORDER BY v.`List As`;
   IF COALESCE(p_include_custom_fields, 0) THEN

@@ -192,6 +192,12 @@ namespace WellaRia
 		int m_iDelegatedManagerPermissionOrdinal;
 		int m_iTerminalPermissionOrdinal;
 		int m_iCustomFieldsPermissionOrdinal;
+		int m_iSuccessorPermissionOrdinal;
+		int m_iSucceedsPermissionOrdinal;
+		int m_iSuccessorNamesOrdinal;
+		int m_iSuccessorInitialsOrdinal;
+		int m_iSucceedsNamesOrdinal;
+		int m_iSucceedsInitialsOrdinal;
 		int m_iInOutStatusIDOrdinal;
 		int m_iInOutReturnOrdinal;
 		int m_iInOutCommentOrdinal;
@@ -230,6 +236,12 @@ namespace WellaRia
 			m_iDelegatedManagerPermissionOrdinal = reader.GetOrdinal("Delegated Manager Permission");
 			m_iTerminalPermissionOrdinal = reader.GetOrdinal("Terminal Permission");
 			m_iCustomFieldsPermissionOrdinal = reader.GetOrdinal("Custom Fields Permission");
+			m_iSuccessorPermissionOrdinal = reader.GetOrdinal("Successor Permission");
+			m_iSucceedsPermissionOrdinal = reader.GetOrdinal("Succeeds Permission");
+			m_iSuccessorNamesOrdinal = reader.GetOrdinal("Successors Names");
+			m_iSuccessorInitialsOrdinal = reader.GetOrdinal("Successors Initials");
+			m_iSucceedsNamesOrdinal = reader.GetOrdinal("Succeeds Names");
+			m_iSucceedsInitialsOrdinal = reader.GetOrdinal("Succeeds Initials");
 			m_iInOutStatusIDOrdinal = reader.GetOrdinal("InOutStatusID");
 			m_iInOutReturnOrdinal = reader.GetOrdinal("InOutReturn");
 			m_iInOutCommentOrdinal = reader.GetOrdinal("InOutComment");
@@ -278,6 +290,14 @@ namespace WellaRia
 			row.DelegatedManagerMask = (ReadWriteEnum) reader.GetInt32(m_iDelegatedManagerPermissionOrdinal);
 			row.TerminalPermissionMask = (ReadWriteEnum) reader.GetInt32(m_iTerminalPermissionOrdinal);
 			row.CustomFieldsPermissionMask = (ReadWriteEnum) reader.GetInt32(m_iCustomFieldsPermissionOrdinal);
+			row.SuccessorPermissionMask = (ReadWriteCreateDeleteEnum) reader.GetInt32(m_iSuccessorPermissionOrdinal);
+			row.SucceedsPermissionMask = (ReadWriteCreateDeleteEnum) reader.GetInt32(m_iSucceedsPermissionOrdinal);
+			// The grid reads the successor texts of every row; unreadable ones stay null.
+			bool canReadSuccessors = CanRead((int) row.SuccessorPermissionMask), canReadSucceeds = CanRead((int) row.SucceedsPermissionMask);
+			row.SuccessorNames = canReadSuccessors ? new NullableString(reader, m_iSuccessorNamesOrdinal) : NullableString.Null;
+			row.SuccessorInitials = canReadSuccessors ? new NullableString(reader, m_iSuccessorInitialsOrdinal) : NullableString.Null;
+			row.SucceedsNames = canReadSucceeds ? new NullableString(reader, m_iSucceedsNamesOrdinal) : NullableString.Null;
+			row.SucceedsInitials = canReadSucceeds ? new NullableString(reader, m_iSucceedsInitialsOrdinal) : NullableString.Null;
 
 			if (CanRead((int) row.WorkPermissionMask))
 			{
