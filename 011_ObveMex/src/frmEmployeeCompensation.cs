@@ -55,6 +55,9 @@ namespace ObveMex
 		{
 			m_iEmployeeID = employeeID;
 			CompensationID = 0;
+			// The dialog has no pay step choice: a new entry takes the first pay step, as imported employees do.
+			using (SqlConnection connection = global.OpenConnection())
+				m_iPayStepID = PaySteps.GetFirstPayStepIDv26(connection).ID;
 			Init(global, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null);
 			dtStart.Value = start.IsNull ? new NullableDate(DateTime.Today) : start;
 			dtStop.Value = NullableDate.Null;
