@@ -16,7 +16,7 @@ namespace GarriTia
 	{
 		private SelriVel.ctlEmployeesList ctlEmployees;
 		private System.Windows.Forms.Label lblManager;
-		private SelriVel.ctlSelectManager ctlManager;
+		private SelriVel.ctlSelectEmployee ctlManager;
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
 		private System.ComponentModel.Container components = null;
@@ -31,8 +31,9 @@ namespace GarriTia
 		{
 			m_oGlobal = global;
 			ctlEmployees.Init(global);
-			ctlManager.Init(global);
-			ctlManager.Requery("<No Manager>");
+			// Any active employee can become the group's manager, as in the person window.
+			using (SqlConnection connection = global.OpenConnection())
+				ctlManager.Requery(connection, "<No Manager>");
 			ShowDialog(owner);
 		}
 
@@ -92,7 +93,7 @@ namespace GarriTia
 		{
 			this.ctlEmployees = new SelriVel.ctlEmployeesList();
 			this.lblManager = new System.Windows.Forms.Label();
-			this.ctlManager = new SelriVel.ctlSelectManager();
+			this.ctlManager = new SelriVel.ctlSelectEmployee();
 			this.btnOK = new System.Windows.Forms.Button();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.SuspendLayout();
