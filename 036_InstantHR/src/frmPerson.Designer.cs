@@ -300,6 +300,7 @@ namespace InstantHR
 			this.tpGeneral.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlName1, this.ctlSeniority1, this.ctlOrganization1, this.pnlSecurity, this.ctlNumber, this.pnlGender, this.ctlDOH1, this.chkActiveEmployee, this.btnTerminationInfo, this.ctlStatusButtons1, this.btnPicture, this.gbTraining, this.pnlXtraButtons, this.ctlStatusButtons2, this.ctlTerminalLink});
 			this.tpGeneral.Name = "tpGeneral";
+			this.tpGeneral.Size = new System.Drawing.Size(808, 494);
 			this.tpGeneral.TabIndex = 0;
 			this.tpGeneral.Text = "General";
 			// 
@@ -308,6 +309,7 @@ namespace InstantHR
 			this.tpContact.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.panel12, this.panel13});
 			this.tpContact.Name = "tpContact";
+			this.tpContact.Size = new System.Drawing.Size(808, 494);
 			this.tpContact.TabIndex = 1;
 			this.tpContact.Text = "Contact";
 			// 
@@ -316,6 +318,7 @@ namespace InstantHR
 			this.tpPersonal.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlPersonalInfo1, this.btnLanguages2});
 			this.tpPersonal.Name = "tpPersonal";
+			this.tpPersonal.Size = new System.Drawing.Size(808, 494);
 			this.tpPersonal.TabIndex = 2;
 			this.tpPersonal.Text = "Personal";
 			// 
@@ -324,6 +327,7 @@ namespace InstantHR
 			this.tpCompensation.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlCompensations, this.panel14});
 			this.tpCompensation.Name = "tpCompensation";
+			this.tpCompensation.Size = new System.Drawing.Size(808, 494);
 			this.tpCompensation.TabIndex = 3;
 			this.tpCompensation.Text = "Compensation";
 			// 
@@ -332,6 +336,7 @@ namespace InstantHR
 			this.tpBenefits.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.tabBenefitInvoices});
 			this.tpBenefits.Name = "tpBenefits";
+			this.tpBenefits.Size = new System.Drawing.Size(808, 494);
 			this.tpBenefits.TabIndex = 4;
 			this.tpBenefits.Text = "Benefits";
 			// 
@@ -340,6 +345,7 @@ namespace InstantHR
 			this.tpLeave.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlLeaveEmployee1});
 			this.tpLeave.Name = "tpLeave";
+			this.tpLeave.Size = new System.Drawing.Size(808, 494);
 			this.tpLeave.TabIndex = 5;
 			this.tpLeave.Text = "Leave";
 			this.tpLeave.VisibleChanged += new System.EventHandler(this.tpLeave_VisibleChanged);
@@ -349,6 +355,7 @@ namespace InstantHR
 			this.tpTimecards.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlTimeCard, this.ctlProjects});
 			this.tpTimecards.Name = "tpTimecards";
+			this.tpTimecards.Size = new System.Drawing.Size(808, 494);
 			this.tpTimecards.TabIndex = 6;
 			this.tpTimecards.Text = "Timecards";
 			// 
@@ -357,6 +364,7 @@ namespace InstantHR
 			this.tpEquipment.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.lblCheckedOutEquipment, this.ctlEquipment, this.label13, this.ctlEquipmentOut});
 			this.tpEquipment.Name = "tpEquipment";
+			this.tpEquipment.Size = new System.Drawing.Size(808, 494);
 			this.tpEquipment.TabIndex = 7;
 			this.tpEquipment.Text = "Equipment";
 			// 
@@ -365,6 +373,7 @@ namespace InstantHR
 			this.tpReviews.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.lblNextReview, this.dtpNextReview, this.pnlNoPermissionReview, this.ctlReviews, this.ctlCommunications});
 			this.tpReviews.Name = "tpReviews";
+			this.tpReviews.Size = new System.Drawing.Size(808, 494);
 			this.tpReviews.TabIndex = 8;
 			this.tpReviews.Text = "Reviews";
 			// 
@@ -373,6 +382,7 @@ namespace InstantHR
 			this.tpExpenses.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlExpenses});
 			this.tpExpenses.Name = "tpExpenses";
+			this.tpExpenses.Size = new System.Drawing.Size(808, 494);
 			this.tpExpenses.TabIndex = 9;
 			this.tpExpenses.Text = "Expenses";
 			this.tpExpenses.VisibleChanged += new System.EventHandler(this.tpExpenses_VisibleChanged);
@@ -382,6 +392,7 @@ namespace InstantHR
 			this.tpOther.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.panel15, this.tabControl2});
 			this.tpOther.Name = "tpOther";
+			this.tpOther.Size = new System.Drawing.Size(808, 494);
 			this.tpOther.TabIndex = 10;
 			this.tpOther.Text = "Other";
 			this.tpOther.VisibleChanged += new System.EventHandler(this.tpOther_VisibleChanged);
@@ -652,6 +663,8 @@ namespace InstantHR
 			this.ctlStatusButtons2.ClickedTerminationInfo += new System.EventHandler(this.ctlStatusButtons2_ClickedTerminationInfo);
 			this.ctlStatusButtons2.ClickedExitChecklist += new System.EventHandler(this.ctlStatusButtons2_ClickedExitChecklist);
 			this.ctlStatusButtons2.ClickedNewHireChecklist += new System.EventHandler(this.ctlStatusButtons2_ClickedNewHireChecklist);
+			this.ctlStatusButtons2.ClickedFire += new System.EventHandler(this.ctlStatusButtons1_ClickedFire);
+			this.ctlStatusButtons2.ClickedHire += new System.EventHandler(this.ctlStatusButtons1_ClickedHire);
 			// 
 			// ctlTerminalLink
 			// 
@@ -787,6 +800,7 @@ namespace InstantHR
 			this.tpElections.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlBenefits1, this.ctlCOBRA1});
 			this.tpElections.Name = "tpElections";
+			this.tpElections.Size = new System.Drawing.Size(800, 468);
 			this.tpElections.TabIndex = 0;
 			this.tpElections.Text = "Elections";
 			// 
@@ -795,6 +809,7 @@ namespace InstantHR
 			this.tpDeductions.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlEmployeeDeductions1, this.label2, this.ctlTDRPs1});
 			this.tpDeductions.Name = "tpDeductions";
+			this.tpDeductions.Size = new System.Drawing.Size(800, 468);
 			this.tpDeductions.TabIndex = 1;
 			this.tpDeductions.Text = "Deductions";
 			// 
@@ -803,6 +818,7 @@ namespace InstantHR
 			this.tpBenefitInvoices.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.chkInvoiceBenefits, this.chkAdvancePay, this.lblInvoicesPermissionDenied, this.ctlBenefitInvoices});
 			this.tpBenefitInvoices.Name = "tpBenefitInvoices";
+			this.tpBenefitInvoices.Size = new System.Drawing.Size(800, 468);
 			this.tpBenefitInvoices.TabIndex = 2;
 			this.tpBenefitInvoices.Text = "Invoices";
 			// 
@@ -811,6 +827,7 @@ namespace InstantHR
 			this.tpBenefitPayments.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.chkNSF, this.lblPaymentsPermissionDenied, this.ctlBenefitPayments});
 			this.tpBenefitPayments.Name = "tpBenefitPayments";
+			this.tpBenefitPayments.Size = new System.Drawing.Size(800, 468);
 			this.tpBenefitPayments.TabIndex = 3;
 			this.tpBenefitPayments.Text = "Payments";
 			// 
@@ -1101,6 +1118,7 @@ namespace InstantHR
 			this.tabPage1.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlNotes1});
 			this.tabPage1.Name = "tabPage1";
+			this.tabPage1.Size = new System.Drawing.Size(408, 470);
 			this.tabPage1.TabIndex = 0;
 			this.tabPage1.Text = "Notes";
 			// 
@@ -1109,6 +1127,7 @@ namespace InstantHR
 			this.tabPage2.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.ctlTasks1});
 			this.tabPage2.Name = "tabPage2";
+			this.tabPage2.Size = new System.Drawing.Size(408, 470);
 			this.tabPage2.TabIndex = 1;
 			this.tabPage2.Text = "Tasks";
 			// 

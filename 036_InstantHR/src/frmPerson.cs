@@ -2748,6 +2748,10 @@ namespace InstantHR
 
 		private void frmPerson_Load(object sender, EventArgs e)
 		{
+			// Fits the main window's client area, which a form scaled to a wider screen font can outgrow.
+			if (Parent != null && Right > Parent.ClientSize.Width)
+				Width = Parent.ClientSize.Width - Left;
+
 			tabControl1.Visible = true;
 
 			tabBenefitInvoices.Visible = true;
