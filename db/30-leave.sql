@@ -38,7 +38,10 @@ CREATE TABLE IF NOT EXISTS LeavePlan (
   CONSTRAINT CK_LeavePlan_Required CHECK (Plan <> '')
 );
 
--- The periods a rate accrues over (PeriodEnum values of the Period table), in groups.
+-- The periods a rate accrues over, in groups. A PeriodID holds the PeriodEnum value of the Period table in its
+-- low 11 bits and the day the period starts from in the bits above (Periods.GetPeriodEnumFromPayrollPeriodID):
+-- the IDs the program names are the plan grid's 22530 (once a year from the seniority date) and the plan
+-- interview's 129040, 139280, 40962, 43010 and 281088 (ctlLeavePlanInterview.PeriodID); see fnLeaveRateBase.
 CREATE TABLE IF NOT EXISTS LeaveRatePeriodGroup (
   GroupID INT PRIMARY KEY,
   `Group` VARCHAR(50) NOT NULL,
@@ -52,9 +55,11 @@ CREATE TABLE IF NOT EXISTS LeaveRatePeriod (
   CONSTRAINT FK_LeaveRatePeriod_Group FOREIGN KEY (GroupID) REFERENCES LeaveRatePeriodGroup (GroupID)
 );
 INSERT IGNORE INTO LeaveRatePeriod VALUES
-  (2, 1, 'once a year on the seniority date'), (4, 1, 'every six months'), (1024, 1, 'every three months'),
-  (16, 2, 'once a month'), (8, 2, 'every other month'), (32, 3, 'twice a month'), (64, 3, 'every other week'),
-  (128, 3, 'every week'), (256, 3, 'every day'), (512, 4, 'for each hour worked');
+  (22530, 1, 'once a year on the seniority date'), (40962, 1, 'at the start of the operational year'),
+  (43010, 1, 'at the start of the administrative year'), (4, 1, 'every six months'), (1024, 1, 'every three months'),
+  (139280, 2, 'once a month from the seniority date'), (129040, 2, 'on the first of each calendar month'),
+  (8, 2, 'every other month'), (32, 3, 'twice a month'), (64, 3, 'every other week'),
+  (128, 3, 'every week'), (256, 3, 'every day'), (281088, 4, 'for each hour worked');
 
 -- Accrual rates: Seconds per period while the seniority in months is from Start Month up to Stop Month.
 CREATE TABLE IF NOT EXISTS LeaveRate (
@@ -184,6 +189,8 @@ CREATE TABLE IF NOT EXISTS OccurrenceType (
   UNIQUE KEY IX_OccurrenceType_Abbreviation (Abbreviation),
   CONSTRAINT CK_OccurrenceTypeBlank CHECK (Type <> '' AND Abbreviation <> '')
 );
+-- No screen makes an occurrence type: the one Record Tardiness records ships with the database.
+INSERT IGNORE INTO OccurrenceType (TypeID, Type, Abbreviation) VALUES (1, 'Tardiness', 'TARDY');
 -- Points an employee gets for an occurrence; they count toward the balance until they expire.
 CREATE TABLE IF NOT EXISTS Occurrence (
   OccurrenceID INT AUTO_INCREMENT PRIMARY KEY,
@@ -626,7 +633,7 @@ END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveRateGetPeriod(IN p_plan_id INT, IN p_type_id INT, OUT p_period VARCHAR(50))
 BEGIN
-  SET p_period = COALESCE((SELECT p.Period FROM LeaveRate r JOIN Period p ON p.PeriodID = r.PeriodID
+  SET p_period = COALESCE((SELECT p.Period FROM LeaveRate r JOIN Period p ON p.PeriodID = r.PeriodID & 2047
     WHERE r.PlanID = p_plan_id AND r.TypeID = p_type_id ORDER BY r.`Start Month` LIMIT 1), '');
 END$$
 
@@ -661,7 +668,7 @@ END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveRatePeriodList(IN p_group_id INT, IN p_payroll BOOL)
 BEGIN
-  SELECT r.PeriodID, r.GroupID, p.Period, r.Example FROM LeaveRatePeriod r JOIN Period p ON p.PeriodID = r.PeriodID
+  SELECT r.PeriodID, r.GroupID, p.Period, r.Example FROM LeaveRatePeriod r JOIN Period p ON p.PeriodID = r.PeriodID & 2047
     JOIN LeaveRatePeriodGroup g ON g.GroupID = r.GroupID
    WHERE (p_group_id IS NULL OR r.GroupID = p_group_id) AND (p_payroll IS NULL OR p_payroll OR NOT g.Payroll)
    ORDER BY p.Seconds DESC;

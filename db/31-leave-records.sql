@@ -207,6 +207,21 @@ BEGIN
     WHEN 64 THEN 14 WHEN 128 THEN 7 ELSE 1 END;
 END$$
 
+-- The day a rate's periods are counted from (db/30's LeaveRatePeriod): the seniority date, or for the calendar
+-- month (63 * 2048 + 16) the first of its month, for the operational (20) and administrative (21) years the
+-- last start of that year on or before it.
+CREATE OR REPLACE FUNCTION fnLeaveRateBase(p_period_id INT, p_seniority DATETIME) RETURNS DATETIME READS SQL DATA
+BEGIN
+  DECLARE v_month, v_day INT;
+  DECLARE v_base DATETIME;
+  IF p_period_id DIV 2048 = 63 THEN RETURN p_seniority - INTERVAL (DAY(p_seniority) - 1) DAY; END IF;
+  IF p_period_id DIV 2048 NOT IN (20, 21) THEN RETURN p_seniority; END IF;
+  SELECT IF(p_period_id DIV 2048 = 20, `Operational Year Start Month`, `Administrative Year Start Month`),
+         IF(p_period_id DIV 2048 = 20, `Operational Year Start Day`, `Administrative Year Start Day`) INTO v_month, v_day FROM Constant LIMIT 1;
+  SET v_base = MAKEDATE(YEAR(p_seniority), 1) + INTERVAL (v_month - 1) MONTH + INTERVAL (v_day - 1) DAY;
+  RETURN IF(v_base > p_seniority, v_base - INTERVAL 1 YEAR, v_base);
+END$$
+
 -- Writes the employee's accruals (of one type, or all) from @start on: for each plan the employee is
 -- on and each rate of it, the rate's seconds at the end of each period counted from the seniority
 -- date while the seniority in months is within the rate, times the FTE and the employee's multiplier,
@@ -221,7 +236,7 @@ BEGIN
     SELECT ep.Start, ep.Stop, ep.FTE, r.TypeID, r.Seconds, r.PeriodID, r.Flags, r.`Start Month`, r.`Stop Month`, r.`Ineligible Months`, l.`Max Seconds`
       FROM EmployeeLeavePlan ep JOIN LeaveRate r ON r.PlanID = ep.PlanID
       LEFT JOIN LeaveLimit l ON l.PlanID = ep.PlanID AND l.TypeID = r.TypeID AND l.PeriodID = 0
-     WHERE ep.EmployeeID = p_employee_id AND (p_type_id IS NULL OR r.TypeID = p_type_id) AND r.PeriodID <> 512
+     WHERE ep.EmployeeID = p_employee_id AND (p_type_id IS NULL OR r.TypeID = p_type_id) AND r.PeriodID & 2047 <> 512
      ORDER BY ep.Start, r.TypeID, r.`Start Month`;
   DECLARE CONTINUE HANDLER FOR NOT FOUND SET v_done = 1;
   SET p_start = COALESCE(p_start, '1753-01-01');
@@ -232,14 +247,14 @@ BEGIN
   rates: LOOP
     FETCH v_cur INTO v_plan_start, v_plan_stop, v_fte, v_type, v_seconds, v_period, v_flags, v_start_month, v_stop_month, v_ineligible, v_max;
     IF v_done THEN LEAVE rates; END IF;
-    SET v_base = COALESCE(v_seniority, v_plan_start);
+    SET v_base = fnLeaveRateBase(v_period, COALESCE(v_seniority, v_plan_start)), v_period = v_period & 2047;
     SET v_from = GREATEST(v_plan_start, p_start), v_to = LEAST(COALESCE(v_plan_stop, CURDATE()), CURDATE());
     SET v_k = GREATEST(1, DATEDIFF(v_from, v_base) DIV fnLeavePeriodMaxDays(v_period) - 1);
     periods: LOOP
       SET v_d = fnLeavePeriodEnd(v_base, v_period, v_k);
       IF v_d IS NULL OR v_d > v_to THEN LEAVE periods; END IF;
       IF v_d >= v_from THEN
-        SET v_months = TIMESTAMPDIFF(MONTH, v_base, v_d);
+        SET v_months = TIMESTAMPDIFF(MONTH, COALESCE(v_seniority, v_plan_start), v_d);
         IF v_months >= v_start_month AND v_months < v_stop_month AND v_months >= v_ineligible THEN
           SET v_grant = ROUND(v_seconds * IF(v_flags & 8, 1, v_fte) * v_multiplier);
           IF v_max IS NOT NULL THEN
@@ -404,9 +419,10 @@ BEGIN
   CREATE OR REPLACE TEMPORARY TABLE tmpLeaveWorked (EmployeeID INT PRIMARY KEY, Seconds BIGINT NOT NULL);
   IF EXISTS (SELECT * FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'EmployeeTime') THEN BEGIN
     DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN END;
-    SET @leave_hourly_start = v_start, @leave_hourly_stop = v_stop + INTERVAL 1 DAY;
-    PREPARE stmt FROM 'INSERT INTO tmpLeaveWorked SELECT EmployeeID, SUM(Seconds) FROM EmployeeTime
-      WHERE `In` >= @leave_hourly_start AND `In` < @leave_hourly_stop GROUP BY EmployeeID';
+    SET @leave_hourly_start = v_start, @leave_hourly_stop = IF(v_stop >= '9999-12-31', v_stop, v_stop + INTERVAL 1 DAY),
+      @leave_hourly_holidays = (COALESCE(p_flags, 0) & 2) <> 0;
+    PREPARE stmt FROM 'INSERT INTO tmpLeaveWorked SELECT w.EmployeeID, SUM(w.Seconds) FROM EmployeeTime w JOIN TimeType t ON t.TypeID = w.TypeID
+      WHERE w.`In` >= @leave_hourly_start AND w.`In` < @leave_hourly_stop AND (@leave_hourly_holidays OR (t.Flags & 16) = 0) GROUP BY w.EmployeeID';
     EXECUTE stmt;
     DEALLOCATE PREPARE stmt;
   END; END IF;
@@ -415,12 +431,12 @@ BEGIN
       JOIN LeaveType t ON t.TypeID = i.TypeID WHERE (t.Flags & 1) <> 0 AND (u.Status & 10) <> 0 AND i.Day BETWEEN v_start AND v_stop GROUP BY i.EmployeeID
       ON DUPLICATE KEY UPDATE Seconds = tmpLeaveWorked.Seconds + VALUES(Seconds);
   END IF;
-  SELECT v_stop AS Effective, '' AS Note, r.TypeID, fnInt(LEAST(COALESCE(p_max_credit, 2147483647),
+  SELECT IF(v_stop >= '9999-12-31', CURDATE(), v_stop) AS Effective, '' AS Note, r.TypeID, fnInt(LEAST(COALESCE(p_max_credit, 2147483647),
            ROUND(LEAST(w.Seconds, COALESCE(p_max_seconds, 2147483647)) / 3600 * r.Seconds * IF(r.Flags & 8, 1, ep.FTE)))) AS Seconds,
          w.EmployeeID, NULL AS PPE
     FROM tmpLeaveWorked w
     JOIN EmployeeLeavePlan ep ON ep.EmployeeID = w.EmployeeID AND ep.Start <= v_stop AND (ep.Stop IS NULL OR ep.Stop >= v_stop)
-    JOIN LeaveRate r ON r.PlanID = ep.PlanID AND r.PeriodID = 512
+    JOIN LeaveRate r ON r.PlanID = ep.PlanID AND r.PeriodID & 2047 = 512
    ORDER BY w.EmployeeID, r.TypeID;
   DROP TEMPORARY TABLE tmpLeaveWorked;
 END$$
@@ -882,7 +898,7 @@ BEGIN
            ' hours ', LOWER(pe.Period), ' of ', t.Type) ORDER BY t.`Order` SEPARATOR ', ')), 400), '')
     INTO p_description
     FROM EmployeeLeavePlan ep JOIN LeavePlan l ON l.PlanID = ep.PlanID JOIN LeaveRate r ON r.PlanID = ep.PlanID
-    JOIN LeaveType t ON t.TypeID = r.TypeID JOIN Period pe ON pe.PeriodID = r.PeriodID
+    JOIN LeaveType t ON t.TypeID = r.TypeID JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
    WHERE ep.EmployeeID = p_employee_id AND ep.Start <= CURDATE() AND (ep.Stop IS NULL OR ep.Stop >= CURDATE())
      AND TIMESTAMPDIFF(MONTH, v_seniority, CURDATE()) >= r.`Start Month` AND TIMESTAMPDIFF(MONTH, v_seniority, CURDATE()) < r.`Stop Month`
    GROUP BY l.PlanID, l.Plan;

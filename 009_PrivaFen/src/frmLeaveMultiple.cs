@@ -98,8 +98,8 @@ namespace PrivaFen
 			m_oConnection.Open();
 			try
 			{
-                iPermission = Permissions.GetPermissionOnAttributeForCurrentUser(
-					closedConnection, PermissionAttributeRWEnum.EmployeeLeaveAccrual, employeeID);
+                iPermission = (ReadWriteEnum)Permissions.GetPermissionOnAttributeForCurrentUser(
+					closedConnection, (int)PermissionAttributeRWEnum.EmployeeLeaveAccrual, employeeID);
 
 				if (iPermission != ReadWriteEnum.Denied)
 				{

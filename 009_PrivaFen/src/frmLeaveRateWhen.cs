@@ -297,15 +297,18 @@ namespace PrivaFen
             // Only OK or a double-click sets Changed, and ShowDialog resets it, so Cancel always
             // reports false.
             Changed = (SelectedPeriod.PeriodID != m_iOldPeriodID);
-            Hide();
+            DialogResult = DialogResult.OK;
         }
 
         private void frmLeaveRateWhen_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // Closing is cancelled and the form hidden, so the instance and the periods loaded by
-            // Init survive for the next ShowDialog call.
-            e.Cancel = true;
-            Hide();
+            // A dialog is only hidden when it closes, so the instance and the periods loaded by Init
+            // survive for the next ShowDialog call. Hiding a dialog instead (Mono) leaves its owner disabled.
+            if (!Modal)
+            {
+                e.Cancel = true;
+                Hide();
+            }
         }
 
         #endregion Private Methods

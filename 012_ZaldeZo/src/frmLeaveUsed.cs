@@ -155,8 +155,19 @@ namespace ZaldeZo
 		{
 			using (frmLeaveStatus frm = new frmLeaveStatus())
 			{
-				frm.ShowDialog(this, m_oGlobal, m_oLeave.Status, m_oLeave.AuthorizingEmployeeID, ctlPerson.EmployeeID,
-					m_oLeave.Authorized, m_oLeave.DenialReasonID, m_oLeave.ApprovalTypeID);
+				try
+				{
+					frm.ShowDialog(this, m_oGlobal, m_oLeave.Status, m_oLeave.AuthorizingEmployeeID, ctlPerson.EmployeeID,
+						m_oLeave.Authorized, m_oLeave.DenialReasonID, m_oLeave.ApprovalTypeID);
+				}
+				catch (ApplicationException ex)
+				{
+					// frmLeaveStatus wraps its FriendlyException (no approval types) for the caller to show.
+					if (!(ex.InnerException is FriendlyException))
+						throw;
+					StandardMsgs.Inform(this, ex.InnerException.Message, "Leave Status");
+					return;
+				}
 				if (frm.DialogResult != DialogResult.OK)
 					return;
 				m_oLeave.Status = frm.Status;
@@ -335,6 +346,7 @@ namespace ZaldeZo
 			// cboReason
 			// 
 			this.cboReason.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cboReason.DisplayMember = "TextX";
 			this.cboReason.Location = new System.Drawing.Point(152, 72);
 			this.cboReason.Name = "cboReason";
 			this.cboReason.Size = new System.Drawing.Size(240, 21);

@@ -65,7 +65,7 @@ namespace ApexOccurrenceCtls
 		{
 			m_oGlobal = global;
 			ctlEmployee.Init(global);
-			ctlEmployee.Requery(employeeID, SelectPersonOptionEnum.Employees);
+			ctlEmployee.Requery(employeeID, SelectPersonOptionEnum.Employees | SelectPersonOptionEnum.Unspecified);
 			ctlType.Init(global);
 			ctlType.Requery(typeID);
 			dtpDate.Value = occurrence.Date;
