@@ -794,7 +794,7 @@ BEGIN
          AND (u.Status & COALESCE(p_status_or_mask, 2147483647)) <> 0
          AND (p_approval_or_mask IS NULL OR p_approval_or_mask = 2147483647 OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
          AND (p_all_used_after_leave_id IS NULL OR p_all_used_after_leave_id = 2147483647 OR u.LeaveID > p_all_used_after_leave_id)
-         AND (u.Authorized IS NULL AND p_authorized_start IS NULL
+         AND (u.Authorized IS NULL AND COALESCE(p_authorized_start, -2147483648) = -2147483648
               OR u.Authorized BETWEEN fnDayToDate(COALESCE(p_authorized_start, -2147483648)) AND fnDayToDate(COALESCE(p_authorized_stop, 2147483647)));
   END IF;
   SELECT fnInt(l.Earned - l.Used) AS Seconds, fnInt(l.Earned) AS `Earned Seconds`, fnInt(l.Used) AS `Used Seconds`, l.Stop, l.Requested,
@@ -816,7 +816,10 @@ BEGIN
          fnLeaveUnits(l.Used, v_days) AS `Used Hrs`,
          COALESCE((SELECT fnPersonListAs(u.AuthorizingEmployeeID) FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL AND (u.Flags & 65536) <> 0), '')
            AS `Preapproved Employee`,
-         (SELECT u.Authorized FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL AND (u.Flags & 65536) <> 0) AS `Preapproved Date`
+         (SELECT u.Authorized FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL AND (u.Flags & 65536) <> 0) AS `Preapproved Date`,
+         fnLeaveUnits(IF(l.TypeID IS NULL, (SELECT SUM(i.Seconds) FROM EmployeeLeaveUsedItem i WHERE i.LeaveID = l.ID AND i.Day BETWEEN v_start AND v_stop),
+           l.Used), v_days) AS `Used Period Days`,
+         (SELECT u.`Expected Return` FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL) AS `Expected Return`
     FROM tmpLeaveList l JOIN Person p ON p.PersonID = l.EmployeeID JOIN Employee e ON e.EmployeeID = l.EmployeeID
     LEFT JOIN PersonX x ON x.PersonID = l.EmployeeID
    WHERE fnLeaveReadable(l.EmployeeID)

@@ -373,6 +373,14 @@ BEGIN
   CALL spLeaveAnalysis('EmployeeID', 'Employee', p_ongoing, p_type_or_mask, p_sort);
 END$$
 
+-- Adds a row for all the groups to the row for each (key -1, as 0 is the group of none).
+CREATE OR REPLACE PROCEDURE spLeaveAnalysisTotal()
+BEGIN
+  CREATE OR REPLACE TEMPORARY TABLE tmpLeaveAnalysisTotal AS SELECT EmployeeID, LeaveID, Seconds FROM tmpLeaveAnalysisRow;
+  INSERT INTO tmpLeaveAnalysisRow (EmployeeID, LeaveID, Seconds, K, N) SELECT EmployeeID, LeaveID, Seconds, -1, 'Total' FROM tmpLeaveAnalysisTotal;
+  DROP TEMPORARY TABLE tmpLeaveAnalysisTotal;
+END$$
+
 CREATE OR REPLACE PROCEDURE spLeaveAnalysisByDepartment(IN p_department_id INT, IN p_ongoing BOOL, IN p_sort TINYINT, IN p_type_or_mask INT,
   OUT p_authorized BOOL)
 BEGIN
@@ -381,6 +389,7 @@ BEGIN
   DELETE FROM tmpLeaveAnalysisRow WHERE p_department_id IS NOT NULL AND NOT (DepartmentID <=> p_department_id);
   UPDATE tmpLeaveAnalysisRow SET K = COALESCE(DepartmentID, 0),
     N = COALESCE((SELECT Department FROM Department d WHERE d.DepartmentID = tmpLeaveAnalysisRow.DepartmentID), '(none)');
+  CALL spLeaveAnalysisTotal();
   CALL spLeaveAnalysis('DepartmentID', 'Department', p_ongoing, p_type_or_mask, p_sort);
 END$$
 
@@ -390,6 +399,7 @@ BEGIN
   CALL spLeaveAnalysisRows(p_ongoing, p_type_or_mask);
   DELETE FROM tmpLeaveAnalysisRow WHERE p_manager_id IS NOT NULL AND NOT (ManagerID <=> p_manager_id);
   UPDATE tmpLeaveAnalysisRow SET K = COALESCE(ManagerID, 0), N = IF(ManagerID IS NULL, '(none)', fnPersonListAs(ManagerID));
+  CALL spLeaveAnalysisTotal();
   CALL spLeaveAnalysis('ManagerID', 'Manager', p_ongoing, p_type_or_mask, p_sort);
 END$$
 

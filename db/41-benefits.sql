@@ -612,7 +612,9 @@ BEGIN
          fnBenefitCanWrite(eb.EmployeeID) AS `Write Permission`, p.`Home ZIP` AS ZIP, x.DOB,
          eb.`Group Policy Number`, eb.`Individual Policy Number`, eb.Provider, eb.Plan, eb.Coverage, eb.CoverageID,
          eb.`Employee Premium`, eb.`Employer Premium`, eb.`Employee Contribution`, eb.Eligible, eb.Notified, eb.`First Enrolled`,
-         eb.`Last Enrolled`, eb.Declined, eb.Expires, eb.Note, eb.`Wait List Queue`, eb.`Wait List Date`, eb.Volume
+         eb.`Last Enrolled`, eb.Declined, eb.Expires, eb.Note, eb.`Wait List Queue`, eb.`Wait List Date`, eb.Volume,
+         COALESCE(x.SSN, '') AS SSN, fnInt(COALESCE(x.Dependents, 0)) AS Dependents, p.`Home Address`, p.`Home Address (cont.)`, p.`Home City`,
+         p.`Home State`, p.`Home ZIP`
     FROM tmpEmployeeBenefit t JOIN EmployeeBenefit eb ON eb.EmployeeBenefitID = t.ID
     JOIN Benefit b ON b.BenefitID = eb.BenefitID JOIN Person p ON p.PersonID = eb.EmployeeID
     LEFT JOIN PersonX x ON x.PersonID = eb.EmployeeID
@@ -863,7 +865,8 @@ BEGIN
   SELECT p.`List As` AS Employee, e.EmployeeID, e.`First Payment Due`, e.`Next Payment Due`, e.`COBRA Eligible`, e.`COBRA Notified`,
          e.`COBRA First Enrolled`, e.`COBRA Last Enrolled`, e.`COBRA Declined`, e.`COBRA Expires`,
          fnBenefitEnrollment(e.`COBRA Eligible`, e.`COBRA First Enrolled`, e.`COBRA Last Enrolled`, e.`COBRA Declined`, e.`COBRA Expires`, NULL) AS Enrollment,
-         COALESCE((SELECT q.Event FROM COBRAQE q WHERE q.EventID = e.COBRALastQualifyingEventID), '') AS `Qualifying Event`,
+         COALESCE((SELECT q.Event FROM COBRAQE q WHERE q.EventID = COALESCE(e.COBRALastQualifyingEventID, e.COBRAFirstQualifyingEventID)), '')
+           AS `Qualifying Event`,
          CAST(COALESCE((SELECT SUM(eb.`Employee Premium` + eb.`Employer Premium`) FROM EmployeeBenefit eb JOIN BenefitStandard s ON s.BenefitID = eb.BenefitID
                          WHERE eb.EmployeeID = e.EmployeeID AND (s.`COBRA Health` OR s.`COBRA Dental`)), 0) AS DECIMAL(19,4)) AS Premium,
          COALESCE(p.`Home Phone`, '') AS `Home Phone`

@@ -1053,20 +1053,25 @@ BEGIN
   DECLARE v_day DATETIME DEFAULT COALESCE(fnPeopleDay(p_effective_day), NOW());
   SELECT c.EmployeeID, c.Employee, c.`Employee Full Name`, c.`Job Title`, c.Department, c.`Employment Status`, c.Start,
          c.`Base Pay`, c.Period, fnPayConvert(c.`Seconds per Week` / 144000, c.`Base Pay`, c.PeriodID, p_period_id) AS Pay,
-         c.`Other Compensation`, c.CompensationID
+         c.`Other Compensation`, c.CompensationID,
+         CAST(COALESCE((SELECT SUM(fnPayConvert(1, eb.`Employer Premium`, s.PremiumPeriodID, p_period_id)) FROM EmployeeBenefit eb
+                         JOIN BenefitStandard s ON s.BenefitID = eb.BenefitID
+                        WHERE eb.EmployeeID = c.EmployeeID AND fnBenefitInForce(eb.`First Enrolled`, eb.`Last Enrolled`, eb.Declined, eb.Expires, v_day)), 0)
+              AS DECIMAL(19,4)) AS `Employer Premiums`
     FROM TempX t JOIN vwEmployeeCompensation c ON c.CompensationID = fnCompensationOn(t.X, v_day)
    WHERE t.BatchID = p_batch_id AND c.Start <= v_day AND (c.Stop IS NULL OR c.Stop >= DATE(v_day)) AND fnCompensationReadable(c.EmployeeID)
    ORDER BY c.Employee;
 END$$
 
--- Employees' compensation per department today, and whether every active employee's could be read.
+-- The FTE and annualized pay of each department's employees today, and whether every active employee's could be read.
 CREATE OR REPLACE PROCEDURE spEmployeeCompensationGroupByDepartment(OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = NOT EXISTS (SELECT * FROM Employee WHERE Active AND NOT fnCompensationReadable(EmployeeID));
-  SELECT c.Department, c.Employee, c.`Job Title`, c.FTE, c.`Annualized Pay`, c.`Hourly Pay`, c.`Employment Status`, c.DepartmentID
+  SELECT c.Department, CAST(SUM(c.FTE) AS DECIMAL(19,4)) AS FTE, CAST(SUM(c.`Annualized Pay`) AS DECIMAL(19,4)) AS `Annualized Pay`, c.DepartmentID
     FROM Employee e JOIN vwEmployeeCompensation c ON c.CompensationID = fnCompensationOn(e.EmployeeID, NOW())
    WHERE e.Active AND (c.Stop IS NULL OR c.Stop >= CURDATE()) AND fnCompensationReadable(e.EmployeeID)
-   ORDER BY c.Department, c.Employee;
+   GROUP BY c.DepartmentID, c.Department
+   ORDER BY c.Department;
 END$$
 
 -- The pay range of each position (of a status) and the lowest, average and highest pay of the

@@ -81,7 +81,7 @@ namespace ApexActivitiesCtls
 					values.Add(task.GetCreator());
 				if ((m_iColumns & TaskColumnEnum.Created) != 0)
 					values.Add(task.GetCreated().ToShortDateString(""));
-				ListViewItem item = AddItem(task, values, task.Task.TaskID);
+				ListViewItem item = task.Task == null ? AddItem(task, values) : AddItem(task, values, task.Task.TaskID);
 				// Urgent tasks stand out in red.
 				item.ForeColor = task.GetUrgent() ? System.Drawing.Color.Red : lvItems.ForeColor;
 			}

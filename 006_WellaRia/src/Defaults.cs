@@ -529,7 +529,7 @@ namespace WellaRia
 		public int LeaveTypesMask = int.MaxValue;
 		public int ApprovalTypesMask = int.MaxValue;
 		public LeaveFieldEnum
-			LeaveFieldMask = LeaveFieldEnum.Absent | LeaveFieldEnum.Requested | LeaveFieldEnum.TypeOfLeave | LeaveFieldEnum.UsedSeconds | LeaveFieldEnum.Note;
+			LeaveFieldMask = LeaveFieldEnum.Absent | LeaveFieldEnum.Requested | LeaveFieldEnum.TypeOfLeave | LeaveFieldEnum.UsedSeconds | LeaveFieldEnum.Status;
 		public bool
 			OnlyListLast = false;
 	}

@@ -281,7 +281,7 @@ namespace ZenlaBex {
 			this.checkBox7.Name = "checkBox7";
 			this.checkBox7.Size = new Size(136, 24);
 			this.checkBox7.TabIndex = 50;
-			this.checkBox7.Tag = "2048";
+			this.checkBox7.Tag = "1048576";
 			this.checkBox7.Text = "Status";
 			this.checkBox6.FlatStyle = FlatStyle.System;
 			this.checkBox6.Location = new Point(432, 24);

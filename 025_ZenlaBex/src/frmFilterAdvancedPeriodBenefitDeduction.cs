@@ -201,14 +201,14 @@ namespace ZenlaBex
 				WellaRia.FilterCriterionPerson oPersonBilled = new WellaRia.FilterCriterionPerson();
 				oPersonBilled.And = true;
 				oPersonBilled.FieldID = WellaRia.PeopleFieldEnum.BilledDate;
-				oPersonBilled.Operation = WellaRia.FilterCriterionOperationEnum.IsTrue;
+				oPersonBilled.Operation = WellaRia.FilterCriterionOperationEnum.IsFalse;
 				aoFilters.Add( oPersonBilled );
 			}
 			if( this.chkExcludePayrollAdvance.Checked ) {
 				WellaRia.FilterCriterionPerson oPersonAdvanced = new WellaRia.FilterCriterionPerson();
 				oPersonAdvanced.And = true;
 				oPersonAdvanced.FieldID = WellaRia.PeopleFieldEnum.AdvancedDate;
-				oPersonAdvanced.Operation = WellaRia.FilterCriterionOperationEnum.IsTrue;
+				oPersonAdvanced.Operation = WellaRia.FilterCriterionOperationEnum.IsFalse;
 				aoFilters.Add( oPersonAdvanced );
 			}
 			// The exclusion filters go first and the user's criteria follow. The first user

@@ -73,6 +73,8 @@ namespace ZenlaBex
 
 			ctlSelectPerson1.Init(global);
 			ctlSelectPerson1.Requery(personID, WellaRia.SelectPersonOptionEnum.AllPeople);
+			// Opens for one employee: the people filter of the many-employees mode stays hidden until the link is clicked.
+			lblSelectPeople.Visible = ctlPeople.Visible = false;
 
 			base.OurShowDialog( owner, global, report);
 		}

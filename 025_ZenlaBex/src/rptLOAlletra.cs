@@ -110,7 +110,7 @@ namespace ZenlaBex
 					Debug.AssertIfNull(col, "Requested");
 					cs.Add(col);
 				}
-				if ((columnMask & LeaveFieldEnum.PPE) != 0)
+				if ((columnMask & LeaveFieldEnum.Absent) != 0)
 				{
 					col = table.Columns["Period"];
 					Debug.AssertIfNull(col, "Period");

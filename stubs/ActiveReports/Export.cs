@@ -101,7 +101,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 namespace DataDynamics.ActiveReports.Export.Pdf
 {
-	/// <summary>A PDF with one page per report page: its text in Helvetica at the items' positions, and its lines.</summary>
+	/// <summary>A PDF with one page per report page: its text in Helvetica at the items' positions and alignments, and its lines.</summary>
 	public class PdfExport
 	{
 		public void Export(ReportDocument document, string path)
@@ -125,7 +125,9 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 						float y = page.Height * 72 - r.Top * 72 - size;
 						foreach (string line in item.Text.Replace("\r", "").Split('\n'))
 						{
-							content.AppendFormat(CultureInfo.InvariantCulture, "BT /F1 {0:0.##} Tf {1:0.##} {2:0.##} Td ({3}) Tj ET\n", size, r.Left * 72, y, Escape(line));
+							float x = (item.Alignment != TextAlignment.Right && item.Alignment != TextAlignment.Center) || item.Font == null ? r.Left : r.Right - Page.Measure(line, item.Font, 0f).Width;
+							if (item.Alignment == TextAlignment.Center) x = (r.Left + x) / 2;
+							content.AppendFormat(CultureInfo.InvariantCulture, "BT /F1 {0:0.##} Tf {1:0.##} {2:0.##} Td ({3}) Tj ET\n", size, x * 72, y, Escape(line));
 							y -= size * 1.2f;
 						}
 					}

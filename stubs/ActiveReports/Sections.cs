@@ -25,19 +25,19 @@ namespace DataDynamics.ActiveReports
 		internal float Lay(Page.ItemList items, float x, float y, float width)
 		{
 			Page.Item back = BackColor.A == 0 ? null : items.AddBox(new RectangleF(x, y, width, Height), BackColor, Color.Transparent);
-			// A control that grows or shrinks moves the controls that start below it by as much.
+			// A control that grows or shrinks moves the controls that start below it (not beside it) by as much.
 			List<ARControl> visible = new List<ARControl>();
 			foreach (ARControl c in Controls) if (c.Visible) visible.Add(c);
-			List<KeyValuePair<float, float>> moves = new List<KeyValuePair<float, float>>();
+			List<float[]> moves = new List<float[]>();
 			float bottom = y, moved = 0f;
 			foreach (ARControl c in visible.OrderBy(c => c.Top))
 			{
-				float shift = moves.Where(m => m.Key <= c.Top + 0.001f).Sum(m => m.Value);
+				float shift = moves.Where(m => m[0] < c.Top - 0.001f && m[1] <= c.Top + 0.001f).Sum(m => m[2]);
 				float end = c.Lay(items, x, y + shift);
 				float growth = end - (y + shift + c.Top + Math.Max(0f, c.Height));
 				if (Math.Abs(growth) > 0.001f && (c is TextBox || c is SubReport))
 				{
-					moves.Add(new KeyValuePair<float, float>(c.Top + c.Height, growth));
+					moves.Add(new float[] { c.Top, c.Top + c.Height, growth });
 					moved += growth;
 				}
 				bottom = Math.Max(bottom, end);
