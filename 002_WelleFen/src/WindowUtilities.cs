@@ -122,8 +122,17 @@ namespace WelleFen
 		}
 		public static void BringWindowToFront( IntPtr hFgWindow, IntPtr hBgWindow )
 		{
-			IntPtr bgThread = WindowUtilities.GetWindowThreadProcessId( hBgWindow, IntPtr.Zero );	
-			IntPtr foreThread = WindowUtilities.GetWindowThreadProcessId( hFgWindow, IntPtr.Zero );	
+			IntPtr bgThread, foreThread;
+			try
+			{
+				bgThread = WindowUtilities.GetWindowThreadProcessId( hBgWindow, IntPtr.Zero );	
+				foreThread = WindowUtilities.GetWindowThreadProcessId( hFgWindow, IntPtr.Zero );	
+			}
+			catch( EntryPointNotFoundException )
+			{
+				// Mono on Linux has no user32 window lookup; the window stays where it is.
+				return;
+			}
 			if ( !IntPtr.Zero.Equals( foreThread ) && 
 				!IntPtr.Zero.Equals( bgThread) )
 			{

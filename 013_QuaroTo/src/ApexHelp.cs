@@ -83,7 +83,7 @@ namespace QuaroTo
 		private string GetHelpURL(HelpTopicEnum topic, out string path)
 		{
 			string tURL;
-			path = Application.StartupPath + @"\Help\help.htm";
+			path = Path.Combine(Path.Combine(Application.StartupPath, "Help"), "help.htm");
 			tURL = path;
 			string anchor = (string)m_oLinkKeyedByTopic[topic];
 			// An empty link attribute falls back to the table of contents anchor.

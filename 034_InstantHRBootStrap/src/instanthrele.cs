@@ -110,9 +110,10 @@ namespace InstantHRBootStrap
 
         public static void WriteResults(String results)
         {
-            String tPathResultFile = Environment.GetEnvironmentVariable("APPDATA") + "\\Sample Vendor\\010result.txt";
+            String tPathResultFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Sample Vendor\\010result.txt";
             if (File.Exists(tPathResultFile))
                 File.Delete(tPathResultFile);
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Sample Vendor");
 
             using (StreamWriter outfile = new StreamWriter(tPathResultFile))
             {
@@ -123,7 +124,7 @@ namespace InstantHRBootStrap
         public static String GetResults()
         {
             String results;
-            String tPathResultFile = Environment.GetEnvironmentVariable("APPDATA") + "\\Sample Vendor\\010result.txt";
+            String tPathResultFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Sample Vendor\\010result.txt";
             if (!File.Exists(tPathResultFile))
                 return null;
 

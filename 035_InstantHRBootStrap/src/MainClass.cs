@@ -150,7 +150,7 @@ namespace InstantHRBootStrap
 		{
 			get
 			{
-				return Application.StartupPath + @"\InstantHRMain.exe";
+				return Path.Combine(Application.StartupPath, "InstantHRMain.exe");
 			}
 		}
 

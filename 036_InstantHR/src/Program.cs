@@ -36,6 +36,13 @@ namespace InstantHR
 			// frmMain.Show restores the saved windows; Application.Run alone would call the base Show.
 			main.Show();
 			Application.Run(main);
+			// Force Client Update: the bootstrap (InstantHR.exe) checks for an update at its next start
+			// once its last check is long past.
+			if (main.ForceUpdate)
+			{
+				settings2.AutoUpdate = true;
+				settings2.Save();
+			}
 		}
 	}
 }

@@ -748,9 +748,8 @@ namespace InstantHR
 
 		private void mnuExit_Click(object sender, System.EventArgs e)
 		{
-			// Closes the main window only when TryClosingChildren returns true.
-			if (TryClosingChildren())
-				this.Close();
+			// Close's WM_CLOSE runs TryClosingChildren, which records the open windows and closes them.
+			this.Close();
 		}
 
 		private void mnuReportRoster_Click(object sender, System.EventArgs e)
