@@ -98,8 +98,8 @@ ALTER TABLE Constant
   ADD COLUMN IF NOT EXISTS `Parent Company Country` VARCHAR(50) NOT NULL DEFAULT '',
   ADD CONSTRAINT IF NOT EXISTS CK_Constant_FiscalDateInvalid CHECK (`Fiscal Year Start Month` BETWEEN 1 AND 12 AND `Fiscal Year Start Day` BETWEEN 1 AND 31
     AND `Administrative Year Start Month` BETWEEN 1 AND 12 AND `Administrative Year Start Day` BETWEEN 1 AND 31),
-  ADD CONSTRAINT IF NOT EXISTS CK_Constant_DUNSNumberInvalid CHECK (DUNS = '' OR DUNS RLIKE '^[0-9]{2}-[0-9]{3}-[0-9]{4}$'),
-  ADD CONSTRAINT IF NOT EXISTS CK_Constant_EEOCompanyNumberInvalid CHECK (EEOCompany = '' OR EEOCompany RLIKE '^[0-9]{6}-[0-9]$'),
+  ADD CONSTRAINT IF NOT EXISTS CK_Constant_DUNSNumberInvalid CHECK (DUNS = '' OR DUNS RLIKE '^([0-9]{9}|[0-9]{2}-[0-9]{3}-[0-9]{4})$'),
+  ADD CONSTRAINT IF NOT EXISTS CK_Constant_EEOCompanyNumberInvalid CHECK (EEOCompany NOT RLIKE '[^0-9A-Za-z -]'),
   ADD CONSTRAINT IF NOT EXISTS CK_Constant_InvalidCarryover CHECK ((CarryoverSourceLeaveTypeID IS NULL) = (CarryoverTargetLeaveTypeID IS NULL)
     AND (CarryoverSourceLeaveTypeID IS NULL OR CarryoverSourceLeaveTypeID <> CarryoverTargetLeaveTypeID));
 
@@ -173,12 +173,14 @@ BEGIN
   DECLARE v_done INT DEFAULT 0;
   DECLARE v_table VARCHAR(64);
   DECLARE v_cols TEXT;
+  DECLARE v_names TEXT;
   DECLARE v_cur CURSOR FOR
     SELECT t.TABLE_NAME,
-           GROUP_CONCAT(CONCAT('QUOTE(`', c.COLUMN_NAME, '`)') ORDER BY c.ORDINAL_POSITION SEPARATOR ', '','', ')
+           GROUP_CONCAT(CONCAT('QUOTE(`', c.COLUMN_NAME, '`)') ORDER BY c.ORDINAL_POSITION SEPARATOR ', '','', '),
+           GROUP_CONCAT(CONCAT('`', c.COLUMN_NAME, '`') ORDER BY c.ORDINAL_POSITION SEPARATOR ', ')
       FROM information_schema.TABLES t
       JOIN information_schema.COLUMNS c ON c.TABLE_SCHEMA = t.TABLE_SCHEMA AND c.TABLE_NAME = t.TABLE_NAME
-     WHERE t.TABLE_SCHEMA = DATABASE() AND t.TABLE_TYPE = 'BASE TABLE'
+     WHERE t.TABLE_SCHEMA = DATABASE() AND t.TABLE_TYPE = 'BASE TABLE' AND c.IS_GENERATED = 'NEVER'
      GROUP BY t.TABLE_NAME ORDER BY t.TABLE_NAME;
   DECLARE CONTINUE HANDLER FOR NOT FOUND SET v_done = 1;
   -- The server could not write the file (no such folder, or no right to write there).
@@ -186,9 +188,10 @@ BEGIN
     RESIGNAL SET MYSQL_ERRNO = 3201, MESSAGE_TEXT = 'Cannot open backup device. Operating system error.';
   SET SESSION group_concat_max_len = 1073741824;
   SET @backup_text = CONCAT('-- backup of ', DATABASE(), ' ', NOW(), '\nSET FOREIGN_KEY_CHECKS=0;\n');
+  SET @backup_inserts = '';
   OPEN v_cur;
   read_loop: LOOP
-    FETCH v_cur INTO v_table, v_cols;
+    FETCH v_cur INTO v_table, v_cols, v_names;
     IF v_done THEN LEAVE read_loop; END IF;
     SET @backup_rows = NULL;
     SET @backup_sql = CONCAT('SELECT GROUP_CONCAT(CONCAT(''('', ', REPLACE(v_cols, 'QUOTE(', 'COALESCE(QUOTE('), ', '')'') SEPARATOR '',\n'') INTO @backup_rows FROM `', v_table, '`');
@@ -197,16 +200,19 @@ BEGIN
     PREPARE stmt FROM @backup_sql;
     EXECUTE stmt;
     DEALLOCATE PREPARE stmt;
-    SET @backup_text = CONCAT(@backup_text, 'DELETE FROM `', v_table, '`;\n',
-        IF(@backup_rows IS NULL, '', CONCAT('INSERT INTO `', v_table, '` VALUES\n', @backup_rows, ';\n')));
+    -- Every table is emptied before any is filled, so no delete trigger takes restored rows; REPLACE
+    -- overwrites the rows an insert trigger made. Generated columns are left out and computed again.
+    SET @backup_text = CONCAT(@backup_text, 'DELETE FROM `', v_table, '`;\n');
+    SET @backup_inserts = CONCAT(@backup_inserts, IF(@backup_rows IS NULL, '', CONCAT('REPLACE INTO `', v_table, '` (',
+        v_names, ') VALUES\n', @backup_rows, ';\n')));
   END LOOP;
   CLOSE v_cur;
-  SET @backup_text = CONCAT(@backup_text, 'SET FOREIGN_KEY_CHECKS=1;\n');
+  SET @backup_text = CONCAT(@backup_text, @backup_inserts, 'SET FOREIGN_KEY_CHECKS=1;\n');
   SET @backup_sql = CONCAT('SELECT @backup_text INTO DUMPFILE ', QUOTE(p_file));
   PREPARE stmt FROM @backup_sql;
   EXECUTE stmt;
   DEALLOCATE PREPARE stmt;
-  SET @backup_text = NULL;
+  SET @backup_text = NULL, @backup_inserts = NULL;
 END$$
 
 CREATE OR REPLACE PROCEDURE spCompanyGetCarryover(OUT p_source_type_id INT, OUT p_target_type_id INT)
@@ -409,6 +415,7 @@ CREATE OR REPLACE PROCEDURE spDepartmentInsert(IN p_department VARCHAR(50), IN p
 BEGIN
   INSERT INTO Department (Department, LeaveKeeperID) VALUES (p_department, p_leave_keeper_id);
   SET p_department_id = LAST_INSERT_ID();
+  CALL spAuditWrite(1, 4, 'Department added', NULL, p_department);
 END$$
 
 -- @flags 1: @leave_keeper_id is sent and updated too.
@@ -417,6 +424,7 @@ BEGIN
   UPDATE Department SET Department = p_department,
     LeaveKeeperID = IF(COALESCE(p_flags, 0) & 1, p_leave_keeper_id, LeaveKeeperID)
    WHERE DepartmentID = p_department_id;
+  CALL spAuditWrite(1, 2, 'Department changed', NULL, p_department);
 END$$
 
 -- Employees of the department move to @assign_orphans_to_department_id when it is given.
@@ -426,6 +434,7 @@ BEGIN
   IF p_assign_orphans_to_department_id IS NOT NULL THEN
     UPDATE Employee SET DepartmentID = p_assign_orphans_to_department_id WHERE DepartmentID = p_department_id;
   END IF;
+  CALL spAuditWrite(1, 8, 'Department deleted', NULL, (SELECT Department FROM Department WHERE DepartmentID = p_department_id));
   DELETE FROM Department WHERE DepartmentID = p_department_id;
 END$$
 
@@ -465,11 +474,13 @@ CREATE OR REPLACE PROCEDURE spDivisionInsert(IN p_division VARCHAR(50), IN p_lea
 BEGIN
   INSERT INTO Division (Division, LeaveKeeperID) VALUES (p_division, p_leave_keeper_id);
   SET p_division_id = LAST_INSERT_ID();
+  CALL spAuditWrite(2, 4, 'Division added', NULL, p_division);
 END$$
 
 CREATE OR REPLACE PROCEDURE spDivisionUpdate(IN p_division_id INT, IN p_division VARCHAR(50), IN p_leave_keeper_id INT)
 BEGIN
   UPDATE Division SET Division = p_division, LeaveKeeperID = p_leave_keeper_id WHERE DivisionID = p_division_id;
+  CALL spAuditWrite(2, 2, 'Division changed', NULL, p_division);
 END$$
 
 CREATE OR REPLACE PROCEDURE spDivisionDelete(IN p_division_id INT, IN p_assign_orphans_to_division_id INT)
@@ -477,6 +488,7 @@ BEGIN
   IF p_assign_orphans_to_division_id IS NOT NULL THEN
     UPDATE Employee SET DivisionID = p_assign_orphans_to_division_id WHERE DivisionID = p_division_id;
   END IF;
+  CALL spAuditWrite(2, 8, 'Division deleted', NULL, (SELECT Division FROM Division WHERE DivisionID = p_division_id));
   DELETE FROM Division WHERE DivisionID = p_division_id;
 END$$
 
@@ -521,6 +533,7 @@ BEGIN
     COALESCE(p_county, ''), COALESCE(p_state, ''), COALESCE(p_zip, ''), COALESCE(p_country, ''), COALESCE(p_eeo_unit, ''),
     COALESCE(p_description, ''), COALESCE(p_list_as, p_city));
   SET p_location_id = LAST_INSERT_ID();
+  CALL spAuditWrite(6, 4, 'Location added', NULL, COALESCE(p_list_as, p_city));
 END$$
 
 CREATE OR REPLACE PROCEDURE spLocationUpdate(IN p_location_id INT, IN p_assistant VARCHAR(50), IN p_phone VARCHAR(50), IN p_address VARCHAR(50),
@@ -532,6 +545,7 @@ BEGIN
     State = COALESCE(p_state, ''), ZIP = COALESCE(p_zip, ''), Country = COALESCE(p_country, ''), `EEO Unit` = COALESCE(p_eeo_unit, ''),
     Description = COALESCE(p_description, ''), `List As` = COALESCE(p_list_as, `List As`)
    WHERE LocationID = p_location_id;
+  CALL spAuditWrite(6, 2, 'Location changed', NULL, (SELECT `List As` FROM Location WHERE LocationID = p_location_id));
 END$$
 
 CREATE OR REPLACE PROCEDURE spLocationDelete(IN p_location_id INT, IN p_assign_orphans_to_location_id INT)
@@ -539,6 +553,7 @@ BEGIN
   IF p_assign_orphans_to_location_id IS NOT NULL THEN
     UPDATE Employee SET LocationID = p_assign_orphans_to_location_id WHERE LocationID = p_location_id;
   END IF;
+  CALL spAuditWrite(6, 8, 'Location deleted', NULL, (SELECT `List As` FROM Location WHERE LocationID = p_location_id));
   DELETE FROM Location WHERE LocationID = p_location_id;
 END$$
 

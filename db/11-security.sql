@@ -495,12 +495,27 @@ END$$
 
 CREATE OR REPLACE PROCEDURE spAuditSettingList()
 BEGIN
-  SELECT ObjectID, Object, `Audit Event Mask`, fnInt(15) AS `Possible Event Mask` FROM PermissionObject ORDER BY Object;
+  SELECT ObjectID, Object, `Audit Event Mask`, `Permission Possible Mask` AS `Possible Event Mask` FROM PermissionObject ORDER BY Object;
 END$$
 
 CREATE OR REPLACE PROCEDURE spAuditSettingUpdate(IN p_object_id INT, IN p_audit_event_mask INT)
 BEGIN
   UPDATE PermissionObject SET `Audit Event Mask` = COALESCE(p_audit_event_mask, 0) WHERE ObjectID = p_object_id;
+  CALL spAuditWrite(67, 2, 'Audit setting changed', NULL,
+    (SELECT CONCAT(Object, ': ', COALESCE(p_audit_event_mask, 0)) FROM PermissionObject WHERE ObjectID = p_object_id));
+END$$
+
+-- The procedures of an audited object call this with the action done (ReadWriteCreateDeleteEnum: 1 read,
+-- 2 write, 4 create, 8 delete); the event is kept when the object's `Audit Event Mask` holds that action.
+-- Events older than the company's `Audit Purge Days` (0: kept for ever) go at the same time.
+CREATE OR REPLACE PROCEDURE spAuditWrite(IN p_object_id INT, IN p_event_mask INT, IN p_event VARCHAR(50),
+  IN p_regarding_person_id INT, IN p_description VARCHAR(4000))
+BEGIN
+  INSERT INTO AuditTrail (`User`, ObjectID, EventMask, Event, RegardingPersonID, Description)
+    SELECT SUBSTRING_INDEX(USER(), '@', 1), ObjectID, p_event_mask, p_event, p_regarding_person_id, COALESCE(p_description, '')
+      FROM PermissionObject WHERE ObjectID = p_object_id AND (`Audit Event Mask` & p_event_mask) <> 0;
+  DELETE a FROM AuditTrail a JOIN Constant c ON c.`Audit Purge Days` > 0
+   WHERE a.Occurred < NOW() - INTERVAL c.`Audit Purge Days` DAY;
 END$$
 
 CREATE OR REPLACE PROCEDURE spAuditTrailList(IN p_user VARCHAR(128), IN p_regarding_person_id INT, IN p_person_batch_id INT,
@@ -519,6 +534,7 @@ BEGIN
      AND (p_start_day IS NULL OR a.Occurred >= fnDayToDate(p_start_day))
      AND (p_stop_day IS NULL OR p_stop_day >= 2147483647 OR a.Occurred < DATE_ADD(fnDayToDate(p_stop_day), INTERVAL 1 DAY))
    ORDER BY a.Occurred;
+  CALL spAuditWrite(49, 1, 'Audit log read', NULL, '');
 END$$
 
 -- Licence: the key the program calculates is kept on the constant row, where spLicense returns

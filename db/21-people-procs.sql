@@ -31,6 +31,7 @@ BEGIN
          (SELECT MIN(DivisionID) FROM Division), (SELECT MIN(DepartmentID) FROM Department), CURDATE(), CURDATE()
     FROM DUAL WHERE NOT EXISTS (SELECT * FROM Employee WHERE EmployeeID = p_person_id);
   UPDATE Person SET `Role Mask` = `Role Mask` | 1 WHERE PersonID = p_person_id;
+  CALL spAuditWrite(22, 4, 'Employee added', p_person_id, fnPersonListAs(p_person_id));
 END$$
 
 -- Names
@@ -546,6 +547,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spEmployeeDelete(IN p_employee_id INT)
 BEGIN
   UPDATE Employee SET DelegatedManagerID = NULL WHERE DelegatedManagerID = p_employee_id;
+  CALL spAuditWrite(22, 8, 'Employee deleted', p_employee_id, fnPersonListAs(p_employee_id));
   -- its emergency contacts and dependents that are nothing else go too
   DELETE FROM Person
    WHERE PersonID IN (SELECT PersonID FROM EmployeeEmergencyContact WHERE EmployeeID = p_employee_id

@@ -826,7 +826,7 @@ CREATE OR REPLACE PROCEDURE spPeopleCustomFieldRows(IN p_field_id INT)
 BEGIN
   SELECT f.FieldID, f.Field, f.`Role Mask`, f.TypeID, f.Attributes, f.CopyFieldID, f.`Order`, t.PersonID, c.Value,
          (SELECT i.ItemID FROM CustomFieldItem i WHERE i.FieldID = COALESCE(f.CopyFieldID, f.FieldID) AND CAST(i.Value AS CHAR) = c.Value LIMIT 1) AS ItemID,
-         fnPersonListAs(t.PersonID) AS `Person Name`, CAST(fnPeopleCustomFieldText(f.FieldID, c.Value) AS CHAR(4000)) AS Text,
+         fnPersonListAs(t.PersonID) AS `Person Name`, CAST(COALESCE(fnPeopleCustomFieldText(f.FieldID, c.Value), '') AS CHAR(4000)) AS Text,
          fnPermissionOnPerson(t.PersonID, 4194304) AS `Permissions Mask`
     FROM tmpPeopleCustom t JOIN vwPersonAll v ON v.PersonID = t.PersonID
     JOIN CustomField f ON (p_field_id IS NULL AND (f.`Role Mask` & v.`Role Mask`) <> 0) OR f.FieldID = p_field_id

@@ -865,16 +865,19 @@ BEGIN
   INSERT INTO Holiday (PlanID, Holiday, Month, Day, Year, Length)
     VALUES (COALESCE(p_plan_id, 1), p_holiday, p_month, p_day, p_year, COALESCE(p_length, 1));
   SET p_holiday_id = LAST_INSERT_ID();
+  CALL spAuditWrite(27, 4, 'Holiday added', NULL, p_holiday);
 END$$
 
 CREATE OR REPLACE PROCEDURE spHolidayUpdate(IN p_holiday_id INT, IN p_holiday VARCHAR(50), IN p_month INT, IN p_day INT, IN p_year INT, IN p_length INT)
 BEGIN
   UPDATE Holiday SET Holiday = p_holiday, Month = p_month, Day = p_day, Year = p_year, Length = COALESCE(p_length, Length)
    WHERE HolidayID = p_holiday_id;
+  CALL spAuditWrite(27, 2, 'Holiday changed', NULL, p_holiday);
 END$$
 
 CREATE OR REPLACE PROCEDURE spHolidayDelete(IN p_holiday_id INT)
 BEGIN
+  CALL spAuditWrite(27, 8, 'Holiday deleted', NULL, (SELECT Holiday FROM Holiday WHERE HolidayID = p_holiday_id));
   DELETE FROM Holiday WHERE HolidayID = p_holiday_id;
 END$$
 

@@ -486,6 +486,7 @@ BEGIN
           COALESCE(p_start_seconds, 0), COALESCE(p_dayson2, 0), COALESCE(p_daysoff2, 0), COALESCE(p_flags, 0), COALESCE(p_grace_seconds, 0),
           COALESCE(p_lunch_start, 0), COALESCE(p_lunch_seconds, 0), p_stop_seconds);
   SET p_shift_id = LAST_INSERT_ID();
+  CALL spAuditWrite(21, 4, 'Shift added', NULL, p_shift);
 END$$
 
 -- ShiftUpdateFlagEnum in @flags2: 1 keeps the day schedules, which otherwise follow the shift's times.
@@ -499,6 +500,7 @@ BEGIN
          `Grace Seconds` = COALESCE(p_grace_seconds, `Grace Seconds`), `Lunch Start` = COALESCE(p_lunch_start, `Lunch Start`),
          `Lunch Seconds` = COALESCE(p_lunch_seconds, `Lunch Seconds`), `Stop Seconds` = p_stop_seconds
    WHERE ShiftID = p_shift_id;
+  CALL spAuditWrite(21, 2, 'Shift changed', NULL, p_shift);
   IF (COALESCE(p_flags2, 0) & 1) = 0 THEN
     UPDATE ShiftSchedule SET `Start Seconds` = COALESCE(p_start_seconds, `Start Seconds`),
            `Stop Seconds` = COALESCE(p_stop_seconds, COALESCE(p_start_seconds, 0) + p_seconds_per_day + COALESCE(p_lunch_seconds, 0)),
@@ -511,6 +513,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spShiftDelete(IN p_shift_id INT, IN p_assign_orphans_to_shift_id INT)
 BEGIN
   UPDATE Employee SET ShiftID = p_assign_orphans_to_shift_id WHERE ShiftID = p_shift_id;
+  CALL spAuditWrite(21, 8, 'Shift deleted', NULL, (SELECT Shift FROM Shift WHERE ShiftID = p_shift_id));
   DELETE FROM Shift WHERE ShiftID = p_shift_id;
 END$$
 

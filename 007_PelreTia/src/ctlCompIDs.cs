@@ -12,6 +12,8 @@ namespace PelreTia
 		private TextBox[] m_oBoxes;
 		private bool m_fLoading;
 		private static readonly string[] s_sLabels = {"Employer ID:", "DUNS:", "EEO company:", "NAICS:", "SIC:"};
+		// The lengths CompanyIDs.Update sends; a longer entry would be cut without a word.
+		private static readonly int[] s_iLengths = {9, 11, 8, 6, 4};
 
 		public event EventHandler ValueChanged;
 
@@ -51,7 +53,7 @@ namespace PelreTia
 				label.Text = s_sLabels[i];
 				m_oBoxes[i] = new TextBox();
 				m_oBoxes[i].Location = new System.Drawing.Point(104, 24 * i);
-				m_oBoxes[i].MaxLength = 50;
+				m_oBoxes[i].MaxLength = s_iLengths[i];
 				m_oBoxes[i].Size = new System.Drawing.Size(200, 20);
 				m_oBoxes[i].TabIndex = i;
 				m_oBoxes[i].TextChanged += new EventHandler(this.Box_TextChanged);

@@ -122,7 +122,6 @@ namespace ApexOrgCtls {
 			this.ctlDepartments1.ColumnHeadersVisible = true;
 			this.ctlDepartments1.CurrentRow = null;
 			this.ctlDepartments1.CurrentRowIndex = -1;
-			this.ctlDepartments1.InterceptDeleteKey = null;
 			this.ctlDepartments1.Location = new System.Drawing.Point(8, 8);
 			this.ctlDepartments1.Name = "ctlDepartments1";
 			this.ctlDepartments1.PermissionDenied = false;

@@ -94,6 +94,12 @@ namespace ApexOrgCtls
 				StandardMsgs.Warn(this, "Enter a name for the location.", "Location");
 				return;
 			}
+			// CK_Location_CityStateZipCountryRequired: the database takes no location without these four.
+			if (location.City.Length == 0 || location.State.Length == 0 || location.Zip.Length == 0 || location.Country.Length == 0)
+			{
+				StandardMsgs.Warn(this, "City, State\\Region, Zip\\Postal Code and Country are all required.", "Location");
+				return;
+			}
 			using (SqlConnection cn = m_oGlobal.OpenConnection())
 			{
 				if (m_oLocationID.IsNull)

@@ -8,8 +8,8 @@ using WellaRia;
 namespace ApexSecurity
 {
 	/// <summary>
-	/// The actions audited on each object of the program, one row an object with its name as the
-	/// row header. Any subset of the object's possible actions can be chosen. Save writes the
+	/// The actions audited on each object of the program, one row an object with its name in the
+	/// first column. Any subset of the object's possible actions can be chosen. Save writes the
 	/// changed rows; clearing Dirty takes them as saved.
 	/// </summary>
 	public class ctlAuditSettings : PrisaTia.ctlAxGrid
@@ -23,11 +23,14 @@ namespace ApexSecurity
 			InitializeComponent();
 
 			this.Columns.Add("ObjectID", typeof(int));
-			this.Columns.Add("Object", typeof(string));
 			this.AllowDelete = false;
 			this.AllowNew = false;
-			// Column 1, the object's name, is shown as the row header.
-			this.RowHeaderColumnIndex = 1;
+			// The object's name is a column of its own, as on the permissions grid.
+			this.RowHeadersVisible = false;
+			PrisaTia.DataGridTextBoxColumnStyle colObject = new PrisaTia.DataGridTextBoxColumnStyle("Object");
+			colObject.ReadOnly = true;
+			colObject.Width = 180;
+			this.AddColumnAndStyle(colObject, typeof(string));
 
 			DataGridPermissionColumnStyle colAudit = new DataGridPermissionColumnStyle("Audit", "Audited Actions", HorizontalAlignment.Left, 100);
 			colAudit.BeganEdit += new EventHandler(this.MaybeRaiseDirty);

@@ -261,10 +261,15 @@ namespace InstantHR
 			
 		private void mnuCompanyPreferences_Click(object sender, System.EventArgs e)
 		{
+			// The dialog starts from the window as it is, and what it keeps is shown through the View menu's own setters.
+			m_oGlobal.UserSettings.ShowPeopleExplorer=this.mnuViewPeopleExplorer.Checked;
+			m_oGlobal.UserSettings.ToolbarVisible=this.toolBar1.Visible;
 			using(PelreTia.frmPreferences frm=new PelreTia.frmPreferences())
 			{
 				frm.ShowDialog(this,m_oGlobal);
 			}
+			ViewEmployeesExplorer(m_oGlobal.UserSettings.ShowPeopleExplorer);
+			SetToolBarVisible(m_oGlobal.UserSettings.ToolbarVisible);
 		}
 
 		private void mnuTimecardsCreditHoliday_Click(object sender, System.EventArgs e)
