@@ -685,6 +685,11 @@ BEGIN
   DECLARE v_de DATETIME DEFAULT fnBenefitDayBound(p_dob_stop);
   DECLARE v_ts DATETIME DEFAULT fnBenefitDayBound(p_terminated_start);
   DECLARE v_te DATETIME DEFAULT fnBenefitDayBound(p_terminated_stop);
+  -- An employee has an enrolment row for every insurance benefit, so each plan is listed for the employee.
+  IF p_employee_id IS NOT NULL THEN
+    INSERT IGNORE INTO EmployeeBenefit (EmployeeID, BenefitID)
+    SELECT p_employee_id, BenefitID FROM Benefit WHERE BenefitID NOT IN (SELECT BenefitID FROM BenefitTDRP);
+  END IF;
   INSERT IGNORE INTO TempX (BatchID, X)
   SELECT p_eb_batch_id, eb.EmployeeBenefitID
     FROM EmployeeBenefit eb JOIN Employee e ON e.EmployeeID = eb.EmployeeID JOIN Person p ON p.PersonID = e.EmployeeID

@@ -10,6 +10,8 @@ CREATE TABLE IF NOT EXISTS ExpenseAccount (
   Flags INT NOT NULL DEFAULT 0,
   CONSTRAINT IX_ExpenseAccount_Account UNIQUE (Account)
 );
+-- The account an expense starts on, as recording one needs an account.
+INSERT IGNORE INTO ExpenseAccount (AccountID, Account, Flags) VALUES (1, 'Expenses', 1);
 
 -- Expenses refer to projects, which the projects area (db/71) creates later: the key waits for its table.
 SET SESSION foreign_key_checks = 0;
@@ -233,13 +235,25 @@ END$$
 -- Totals by employee and account in the period.
 CREATE OR REPLACE PROCEDURE spEmployeeExpenseSummarize(IN p_batch_id INT, IN p_account_id INT, IN p_start INT, IN p_stop INT, OUT p_authorized BOOL)
 BEGIN
+  -- Per employee: balances before and to the end of the period, the period's credits (positive
+  -- amounts) and debits, and the reimbursed and unreimbursed debits of reimbursable accounts.
+  DECLARE v_s DATETIME DEFAULT fnBenefitDayBound(p_start);
+  DECLARE v_e DATETIME DEFAULT fnBenefitDayBound(p_stop);
   SET p_authorized = fnExpenseBatchReadable(p_batch_id);
-  CALL spEmployeeExpenseReportRows(p_batch_id, NULL, NULL, p_start, p_stop);
-  SELECT Employee, Account, CAST(SUM(Amount) AS DECIMAL(19,4)) AS Sum,
-         CAST(SUM(IF(Reimbursed IS NULL, Amount, 0)) AS DECIMAL(19,4)) AS Unreimbursed,
-         CAST(SUM(IF(StatusID = 8, Amount, 0)) AS DECIMAL(19,4)) AS Pending, fnInt(COUNT(*)) AS Expenses, EmployeeID, AccountID
-    FROM tmpExpenseReport WHERE StatusID <> 2 AND (p_account_id IS NULL OR AccountID = p_account_id)
-   GROUP BY EmployeeID, Employee, AccountID, Account ORDER BY Employee, Account;
+  CALL spEmployeeExpenseReportRows(p_batch_id, NULL, NULL, NULL, p_stop);
+  SELECT Employee, CAST(SUM(IF(Day < v_s, Amount, 0)) AS DECIMAL(19,4)) AS `Balance Previous`,
+         CAST(SUM(IF(v_s IS NULL OR Day >= v_s, GREATEST(Amount, 0), 0)) AS DECIMAL(19,4)) AS Credits,
+         CAST(SUM(IF(v_s IS NULL OR Day >= v_s, -LEAST(Amount, 0), 0)) AS DECIMAL(19,4)) AS Debits,
+         CAST(SUM(Amount) AS DECIMAL(19,4)) AS Balance,
+         CAST(SUM(IF(r AND Reimbursed < v_s, d, 0)) AS DECIMAL(19,4)) AS `Reimbursed Previous`,
+         CAST(SUM(IF(r AND (v_s IS NULL OR Reimbursed >= v_s) AND (v_e IS NULL OR Reimbursed <= v_e), d, 0)) AS DECIMAL(19,4)) AS `Reimbursed Period`,
+         CAST(SUM(IF(r AND (v_e IS NULL OR Reimbursed <= v_e), d, 0)) AS DECIMAL(19,4)) AS Reimbursed,
+         CAST(SUM(IF(r AND Day < v_s AND (Reimbursed IS NULL OR Reimbursed >= v_s), d, 0)) AS DECIMAL(19,4)) AS `Unreimbursed Previous`,
+         CAST(SUM(IF(r AND (v_s IS NULL OR Day >= v_s) AND (Reimbursed IS NULL OR Reimbursed > v_e), d, 0)) AS DECIMAL(19,4)) AS `Unreimbursed Period`,
+         CAST(SUM(IF(r AND (Reimbursed IS NULL OR Reimbursed > v_e), d, 0)) AS DECIMAL(19,4)) AS Unreimbursed, EmployeeID
+    FROM (SELECT *, (AccountFlags & 1) <> 0 AS r, -LEAST(Amount, 0) AS d FROM tmpExpenseReport
+           WHERE StatusID <> 2 AND (p_account_id IS NULL OR AccountID = p_account_id)) x
+   GROUP BY EmployeeID, Employee ORDER BY Employee;
   DROP TEMPORARY TABLE tmpExpenseReport;
 END$$
 

@@ -19,6 +19,7 @@ namespace TalriRex
 		public bool Saved = false;
 		private Global m_oGlobal;
 		private EmployeeBenefit m_oItem;
+		private BenefitPremiumX[] m_oPremiums;
 
 		private ctlEnrollment3 ctlEnrollment1;
 		private System.Windows.Forms.Label label1;
@@ -90,6 +91,7 @@ namespace TalriRex
 				cboProvider.Requery(connection);
 				cboPlan.Requery(connection);
 				cboCoverage.Requery(connection, new NullableInt(item.BenefitID));
+				m_oPremiums = BenefitPremiums.List(connection, item.BenefitID);
 			}
 
 			ctlEnrollment1.Init(seniority.ToDateTime(DateTime.Today), global);
@@ -117,6 +119,8 @@ namespace TalriRex
 				c.Enabled = write;
 				c.TextChanged += enable;
 			}
+			foreach (Control c in new Control[] { cboProvider, cboPlan, cboCoverage })
+				c.TextChanged += new EventHandler(FillPremiums);
 			btnSave.Enabled = false;
 			ShowDialog(owner);
 		}
@@ -124,6 +128,19 @@ namespace TalriRex
 		private void EnableSave(object sender, EventArgs e)
 		{
 			btnSave.Enabled = true;
+		}
+
+		/// <summary>The premiums of the chosen provider, plan and coverage, where the benefit lists them.</summary>
+		private void FillPremiums(object sender, EventArgs e)
+		{
+			foreach (BenefitPremiumX premium in m_oPremiums)
+			{
+				if (premium.Provider == cboProvider.Text && premium.Plan == cboPlan.Text && premium.Coverage == cboCoverage.Text)
+				{
+					nudEmployeePremium.Value = new NullableDecimal(premium.EmployeePremium);
+					nudEmployerPremium.Value = new NullableDecimal(premium.EmployerPremium);
+				}
+			}
 		}
 
 		private void Save()

@@ -87,21 +87,24 @@ namespace PelreTia
 				string[] items = column == EquipmentPropertyEnum.Issuer ? issuers : null;
 				foreach (TypeValueLabelMethod field in equipment.GetValuesForPropertyGroup(column, false, items))
 				{
+					// Two columns, so that every field fits on the screen.
+					int x = (m_oEditors.Count % 2) * 336;
 					Label label = new Label();
-					label.Location = new System.Drawing.Point(0, y + 3);
+					label.Location = new System.Drawing.Point(x, y + 3);
 					label.Size = new System.Drawing.Size(128, 16);
 					label.Text = field.L + ":";
 					Control editor = CreateEditor(field);
-					editor.Location = new System.Drawing.Point(128, y);
-					editor.Size = new System.Drawing.Size(240, 20);
+					editor.Location = new System.Drawing.Point(x + 128, y);
+					editor.Size = new System.Drawing.Size(200, 20);
 					editor.Tag = field.M;
 					pnlFields.Controls.Add(label);
 					pnlFields.Controls.Add(editor);
 					m_oEditors.Add(editor);
-					y += RowHeight;
+					if (m_oEditors.Count % 2 == 0)
+						y += RowHeight;
 				}
 			}
-			pnlFields.Height = y;
+			pnlFields.Height = y + (m_oEditors.Count % 2) * RowHeight;
 
 			m_oAccessories = accessories;
 			m_fAccessoriesChecked = new bool[accessories.Length];
@@ -145,8 +148,8 @@ namespace PelreTia
 				box = new TextBox();
 			}
 			box.Text = field.V == null ? "" : field.V.ToString();
-			if (field.T == typeof(NullableDecimal) && !((NullableDecimal)field.V).IsNull)
-				box.Text = ((NullableDecimal)field.V).Decimal.ToString("0.00");
+			if (field.T == typeof(NullableDecimal))
+				box.Text = ((NullableDecimal)field.V).IsNull ? "" : ((NullableDecimal)field.V).Decimal.ToString("0.00");
 			if (field.T == typeof(NullableInt))
 				box.Text = ((NullableInt)field.V).IsNull ? "" : ((NullableInt)field.V).ID.ToString();
 			box.TextChanged += new EventHandler(Value_Changed);
@@ -286,7 +289,7 @@ namespace PelreTia
 			this.cboEmployee.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.cboEmployee.SelectedIndexChanged += new EventHandler(this.Value_Changed);
 			this.pnlFields.Location = new System.Drawing.Point(8, 8 + RowHeight * editors.Length);
-			this.pnlFields.Size = new System.Drawing.Size(376, 0);
+			this.pnlFields.Size = new System.Drawing.Size(666, 0);
 			this.pnlFields.TabIndex = 10;
 			this.lstAccessories.CheckOnClick = true;
 			this.lstAccessories.Location = new System.Drawing.Point(136, 8 + RowHeight * editors.Length);

@@ -107,6 +107,7 @@ namespace ApexRecruitmentCtls
 			this.ctlPayGrades1.Name = "ctlPayGrades1";
 			this.ctlPayGrades1.Size = new System.Drawing.Size(352, 256);
 			this.ctlPayGrades1.TabIndex = 1;
+			this.ctlPayGrades1.Caption = "Pay Grades";
 			// 
 			// ctlPaySteps1
 			// 

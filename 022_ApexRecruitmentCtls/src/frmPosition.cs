@@ -31,6 +31,9 @@ namespace ApexRecruitmentCtls
 		{
 			Init(global);
 			m_oPosition = new Position();
+			// A new position starts with the first FLSA status, as an imported one does.
+			using (SqlConnection oConnection = m_oGlobal.OpenConnection())
+				m_oPosition.FLSAID = FLSAStatuses.GetFirstFLSAStatusID(oConnection, TriState.Null).ID;
 			SetValues();
 			this.Text = "Add Position";
 			return ShowDialog(owner) == DialogResult.OK;
@@ -61,6 +64,8 @@ namespace ApexRecruitmentCtls
 			ctlPosition1.FTE = m_oPosition.FTE;
 			ctlPosition1.Active = m_oPosition.Active;
 			ctlPosition1.Note = m_oPosition.Note;
+			if (m_oPosition is PositionSelect)
+				ctlPosition1.PayGrade = ((PositionSelect)m_oPosition).PayGrade;
 			ctlPosition1.Dirty = false;
 		}
 
@@ -79,6 +84,18 @@ namespace ApexRecruitmentCtls
 			m_oPosition.Note = ctlPosition1.Note;
 			using (SqlConnection oConnection = m_oGlobal.OpenConnection())
 			{
+				// The typed pay grade, or the first one when none is typed; a position needs one.
+				string tPayGrade = ctlPosition1.PayGrade.Trim();
+				NullableInt iPayGradeID = tPayGrade.Length == 0 ? PayGrades.GetFirstPayGradeIDv25(oConnection) : NullableInt.Null;
+				foreach (PayGradeSelect grade in PayGrades.List(oConnection, NullableInt.Null))
+					if (iPayGradeID.IsNull && String.Compare(grade.Grade, tPayGrade, true) == 0)
+						iPayGradeID = NullableInt.Int(grade.GradeID);
+				if (iPayGradeID.IsNull)
+				{
+					StandardMsgs.Inform(this, "Enter a pay grade of a pay table (Positions > Pay Tables...).", "Pay Grade");
+					return;
+				}
+				m_oPosition.PayGradeID = iPayGradeID.ID;
 				if (m_iPositionID.IsNull)
 					m_iPositionID.ID = m_oPosition.Insert(oConnection);
 				else
