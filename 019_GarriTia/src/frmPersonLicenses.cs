@@ -93,14 +93,14 @@ namespace GarriTia
 
 		private void frmPersonLicenses_Closing(object sender, CancelEventArgs e)
 		{
-			ctlLicenses.EndCurrentEdit();
-			if (ctlLicenses.GetChanges(DataViewRowState.Deleted | DataViewRowState.ModifiedCurrent | DataViewRowState.Added).Length == 0)
-				return;
 			try
 			{
+				ctlLicenses.EndCurrentEdit();
+				if (ctlLicenses.GetChanges(DataViewRowState.Deleted | DataViewRowState.ModifiedCurrent | DataViewRowState.Added).Length == 0)
+					return;
 				Save();
 			}
-			catch (SqlException ex)
+			catch (Exception ex)
 			{
 				StandardMsgs.Err(this, ex.Message, "Save Failed");
 				e.Cancel = true;

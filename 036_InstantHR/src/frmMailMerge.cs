@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -59,7 +60,8 @@ namespace InstantHR
 			m_tFolder = folder;
 			m_tConnectionString = connectionString;
 			m_oCriteria = criteria;
-			lblWho.Text = "Employees: " + criteria.ToString();
+			using (SqlConnection connection = global.OpenConnection())
+				lblWho.Text = "Employees: " + criteria.GetDescriptions(connection, global.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
 			ShowDialog(owner);
 		}
 
@@ -99,6 +101,10 @@ namespace InstantHR
 				PrisaTia.StandardMsgs.Err(this, TALLETRAUtilities.GetErrorMessage(merge.Exception), "Mail Merge");
 				return;
 			}
+			// The merged document is saved beside the main one, under its name and " Merged".
+			string saveAs = Path.Combine(Path.GetDirectoryName(txtDocument.Text), Path.GetFileNameWithoutExtension(txtDocument.Text) + " Merged.doc");
+			if (merge.SaveAsClean(ref saveAs))
+				merge.SaveAs(saveAs);
 			merge.CopyPathToClipboard(m_oGlobal.UserSettings, this);
 			DialogResult = DialogResult.OK;
 		}

@@ -1,11 +1,18 @@
 // Stand-in for Microsoft Word's automation library (namespace Word). Word can't run here: the stand-in
-// keeps the documents it is given (their file, text, form fields and protection), the mail merge's data
-// source and the documents a merge makes, so the caller's steps run through. Documents.Open,
-// MailMerge.OpenDataSource and Document.SaveAs are found by reflection and keep those names.
+// keeps the documents it is given (their file, text, form fields and protection) and does the mail merge.
+// A document is a plain text file whose merge fields stand as Word shows their codes, { MERGEFIELD Last_Name };
+// a merge reads the data source (the .odc connection file's table, or a tab-separated .txt), fills one copy
+// of the main document per row, page breaks between, and SaveAs writes a document's text to its file.
+// Documents.Open, MailMerge.OpenDataSource and Document.SaveAs are found by reflection and keep those names.
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using System.IO;
+using System.Net;
 using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Word
 {
@@ -48,13 +55,22 @@ namespace Word
 			return Show(new Document(m_oApp, "Document" + (Count + 1), ""));
 		}
 
-		/// <summary>Keeps the file; a .doc's contents are not read, so it starts with no text.</summary>
+		/// <summary>Reads the file's text and its merge fields.</summary>
 		public Document Open(object FileName)
 		{
-			string path = (string)FileName;
+			string path = ((string)FileName).Replace("\\\\", "\\");
 			if (!File.Exists(path)) {throw new COMException("The file could not be found. (" + path + ")");}
-			Document doc = Show(new Document(m_oApp, Path.GetFileName(path), ""));
+			Document doc = Show(new Document(m_oApp, Path.GetFileName(path), File.ReadAllText(path)));
 			doc.FullName = path;
+			foreach (Match field in MailMerge.FieldCode.Matches(doc.Text))
+			{
+				MailMergeField f = new MailMergeField();
+				f.Code.Document = doc;
+				f.Code.Start = field.Index;
+				f.Code.Length = field.Length;
+				f.Code.Text = field.Groups[1].Value.Trim();
+				doc.MailMerge.Fields.Add(f);
+			}
 			return doc;
 		}
 
@@ -99,11 +115,12 @@ namespace Word
 		public void Protect(WdProtectionType Type, ref object NoReset, ref object Password) { ProtectionType = Type; }
 		public void Unprotect(ref object Password) { ProtectionType = WdProtectionType.wdNoProtection; }
 
-		/// <summary>Keeps the name it was saved under; there is no Word file format to write.</summary>
+		/// <summary>Writes the document's text to the file.</summary>
 		public void SaveAs(object FileName)
 		{
 			FullName = (string)FileName;
 			Name = Path.GetFileName(FullName);
+			File.WriteAllText(FullName, Text);
 			Saved = true;
 		}
 
@@ -185,6 +202,8 @@ namespace Word
 		public string DataSourceName;
 		public string DataSource;
 		public Document Result;
+		/// <summary>A merge field as Word shows its code: { MERGEFIELD First_Name \@ "MMM d,yyyy" }.</summary>
+		internal static readonly Regex FieldCode = new Regex(@"\{\s*(MERGEFIELD[^}]*)\}");
 
 		internal MailMerge(Document doc) { m_oDoc = doc; }
 
@@ -194,12 +213,57 @@ namespace Word
 			DataSource = File.ReadAllText(DataSourceName);
 		}
 
-		/// <summary>Merging to a new document opens it with the main document's text and makes it active.</summary>
+		/// <summary>Merging to a new document fills a copy of the main document for each row of the data
+		/// source, page breaks between, and opens it as the active document.</summary>
 		public void Execute(ref object Pause)
 		{
 			if (DataSource == null) {throw new COMException("This document is not a mail merge main document with a data source.");}
+			DataTable rows = ReadDataSource();
+			StringBuilder merged = new StringBuilder();
+			foreach (DataRow row in rows.Rows)
+			{
+				if (merged.Length > 0) {merged.Append('\f');}
+				int field = 0;
+				merged.Append(FieldCode.Replace(m_oDoc.Text, delegate(Match m) { return FieldValue(row, Fields[field++].Code.Text); }));
+			}
 			Application app = m_oDoc.Application;
-			Result = app.Documents.Show(new Document(app, "Form Letters" + (app.Documents.Count + 1), m_oDoc.Text));
+			Result = app.Documents.Show(new Document(app, "Form Letters" + (app.Documents.Count + 1), merged.ToString()));
+		}
+
+		/// <summary>An .odc file names a connection and a table; any other source is tab-separated text with a header line.</summary>
+		private DataTable ReadDataSource()
+		{
+			DataTable table = new DataTable();
+			Match odc = Regex.Match(DataSource, "<odc:ConnectionString>Provider=[^;]*;(.*?)</odc:ConnectionString>[\\s\\S]*<odc:CommandText>(.*?)</odc:CommandText>");
+			if (odc.Success)
+			{
+				string[] names = WebUtility.HtmlDecode(odc.Groups[2].Value).Split('.');
+				using (SqlConnection connection = new SqlConnection(odc.Groups[1].Value))
+				using (SqlDataAdapter adapter = new SqlDataAdapter("SELECT * FROM [" + names[names.Length - 1].Trim('"') + "]", connection))
+				{
+					adapter.Fill(table);
+				}
+				return table;
+			}
+			string[] lines = DataSource.Replace("\r", "").Split('\n');
+			foreach (string name in lines[0].Split('\t')) {table.Columns.Add(name);}
+			for (int i = 1; i < lines.Length; i++)
+			{
+				if (lines[i].Length > 0) {table.Rows.Add(lines[i].Split('\t'));}
+			}
+			return table;
+		}
+
+		/// <summary>The column a field names (spaces written as _), in the date picture a \@ switch gives.</summary>
+		private static string FieldValue(DataRow row, string code)
+		{
+			string[] words = code.Split(' ');
+			string name = words.Length > 1 ? words[1].Replace("_", " ") : "";
+			if (!row.Table.Columns.Contains(name)) {return "";}
+			object value = row[name];
+			Match picture = Regex.Match(code, "\\\\@ \"([^\"]*)\"");
+			if (picture.Success && value is DateTime) {return ((DateTime)value).ToString(picture.Groups[1].Value);}
+			return Convert.ToString(value);
 		}
 	}
 

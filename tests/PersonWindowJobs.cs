@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuaroTo;
+using WellaRia;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Jobs of the person window and the dialogs it opens, run as a user runs them from the main window.
+    public class PersonWindowJobs
+    {
+        static void Pump(double seconds)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        // Runs start while a timer hands each modal window that opens to answer, which closes it or
+        // acts in it; returns the windows' types, and what start threw.
+        static List<string> WhileModal(Action start, Action<Form> answer)
+        {
+            List<string> seen = new List<string>();
+            HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                        if (!before.Contains(form) && form.Modal && form.Visible)
+                        {
+                            before.Add(form);
+                            seen.Add(form.GetType().FullName);
+                            form.BeginInvoke((MethodInvoker)delegate { answer(form); });
+                        }
+                };
+                timer.Start();
+                try { start(); }
+                catch (Exception e) { seen.Add("threw " + e.Message); }
+                Pump(1);
+            }
+            return seen;
+        }
+
+        // Opens a new employee in the person window of a fresh main window, and runs job in it.
+        static void WithPersonWindow(Action<frmMain, frmPerson> job)
+        {
+            string last = TestDatabase.Unique("Window");
+            int employeeID;
+            using (SqlConnection connection = TestDatabase.Open())
+                employeeID = Employees.Insert(connection, "", "Lee", "", last, "", "");
+            frmMain main = new frmMain();
+            try
+            {
+                main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
+                main.Show();
+                main.OpenPerson(employeeID);
+                frmPerson person = null;
+                for (DateTime giveUp = DateTime.Now.AddSeconds(60); (person == null || person.Text != "Lee " + last) && DateTime.Now < giveUp; Pump(0.1))
+                    person = main.MdiChildren.OfType<frmPerson>().FirstOrDefault();
+                job(main, person);
+                person.Close();
+            }
+            finally
+            {
+                main.Close();
+                main.Dispose();
+                Pump(0.3);
+                using (SqlConnection connection = TestDatabase.Open())
+                    Employees.Delete(connection, employeeID);
+            }
+        }
+
+        [Fact]
+        public void TheLowerTerminateButtonOpensTheTerminationWindow()
+        {
+            WithPersonWindow(delegate(frmMain main, frmPerson person)
+            {
+                Control lower = person.Controls.Find("ctlStatusButtons2", true).Single();
+                Button terminate = lower.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Terminate...");
+                List<string> seen = WhileModal(delegate { terminate.PerformClick(); Pump(1); }, form => form.Close());
+                Assert.Contains("ObveMex.frmFire", seen);
+            });
+        }
+
+        [Fact]
+        public void TheNotesButtonsLieInsideTheMainWindow()
+        {
+            WithPersonWindow(delegate(frmMain main, frmPerson person)
+            {
+                TabControl tabs = (TabControl)person.Controls.Find("tabControl1", true).Single();
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Other");
+                Pump(1);
+                Button add = person.Controls.Find("btnAdd", true).OfType<Button>().Single(b => b.Text == "&Add Note...");
+                // The person window's parent is the main window's client area.
+                Rectangle area = person.Parent.RectangleToScreen(person.Parent.ClientRectangle);
+                Rectangle button = add.RectangleToScreen(add.ClientRectangle);
+                Assert.True(button.Left >= area.Left && button.Right <= area.Right,
+                    "Add Note... lies at " + button + ", the main window's client area at " + area);
+            });
+        }
+
+        [Fact]
+        public void LicensingRefusesALicenceNotPickedAndStaysOpen()
+        {
+            string last = TestDatabase.Unique("Licence");
+            int employeeID;
+            using (SqlConnection connection = TestDatabase.Open())
+                employeeID = Employees.Insert(connection, "", "Ada", "", last, "", "");
+            bool stayedOpen = false;
+            List<string> messages = new List<string>();
+            try
+            {
+                using (GarriTia.frmPersonLicenses licenses = new GarriTia.frmPersonLicenses())
+                {
+                    List<string> seen = WhileModal(delegate { licenses.ShowDialog(null, TestDatabase.NewGlobal(), employeeID); }, delegate(Form form)
+                    {
+                        if (form != licenses)
+                        {
+                            messages.Add(form.Text);
+                            form.Close();
+                            return;
+                        }
+                        // Add a row and leave its licence unpicked, then OK.
+                        form.Controls.Find("btnAdd", true).OfType<Button>().Single().PerformClick();
+                        Pump(0.5);
+                        ((Button)form.AcceptButton).PerformClick();
+                        Pump(1.5);
+                        stayedOpen = form.Visible;
+                        form.Controls.Find("btnDelete", true).OfType<Button>().Single().PerformClick();
+                        ((PrisaTia.ctlAxGrid)form.Controls.Find("ctlLicenses", true).Single()).RejectChanges();
+                        form.Close();
+                    });
+                    Assert.DoesNotContain(seen, s => s.StartsWith("threw"));
+                }
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                    Employees.Delete(connection, employeeID);
+            }
+            Assert.True(stayedOpen, "the dialog closed on a licence that was not picked");
+            Assert.Equal(new[] { "Save Failed" }, messages);
+        }
+
+        [Fact]
+        public void MailMergeFillsTheDocumentWithEachEmployee()
+        {
+            string[] lasts = { TestDatabase.Unique("Merged"), TestDatabase.Unique("Merged") };
+            List<int> ids = new List<int>();
+            string folder = Path.Combine(Path.GetTempPath(), TestDatabase.Unique("merge").Replace(" ", ""));
+            Directory.CreateDirectory(folder);
+            string document = Path.Combine(folder, "Letter.doc"), merged = Path.Combine(folder, "Letter Merged.doc");
+            File.WriteAllText(document, "Dear { MERGEFIELD First_Name } { MERGEFIELD Last_Name },\nWelcome.\n");
+            try
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                    foreach (string last in lasts)
+                        ids.Add(Employees.Insert(connection, "", "Pat", "", last, "", ""));
+                FilterCriteriaEmployees criteria = new FilterCriteriaEmployees();
+                criteria.Employees = ids.ToArray();
+                AsyncMailMergeRoster merge = new AsyncMailMergeRoster(document, TestDatabase.ConnectionString, criteria);
+                merge.Work();
+                Assert.Null(merge.Exception);
+                merge.SaveAs(merged);
+                string text = File.ReadAllText(merged);
+                foreach (string last in lasts)
+                    Assert.Contains("Dear Pat " + last + ",", text);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+                using (SqlConnection connection = TestDatabase.Open())
+                    foreach (int id in ids)
+                        Employees.Delete(connection, id);
+            }
+        }
+    }
+}
