@@ -205,7 +205,7 @@ INSERT INTO PermissionAttribute (AttributeID, Attribute, `Permission Possible Ma
   (1048577, 'New Hire Checklist', 3, 0),
   (4194304, 'Custom', 3, 0),
   (536870912, 'Employee Benefits', 3, 0),
-  (128, 'Employee Leave Accrual', 3, 0),
+  (128, 'Employee Leave Accrual', 7, 0),  -- read, write and create: the leave plan dialog tests create
   (9, 'Delegated Manager', 3, 0),
   (10, 'Terminal Sync Settings', 3, 0),
   (10013, 'Employee Leave Detail Approved', 14, 0),

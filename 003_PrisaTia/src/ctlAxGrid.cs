@@ -434,7 +434,12 @@ namespace PrisaTia
 		public int RowHeaderWidth
 		{
 			get { return m_oTableStyle.RowHeaderWidth; }
-			set { m_oTableStyle.RowHeaderWidth = value; }
+			set
+			{
+				m_oTableStyle.RowHeaderWidth = value;
+				// Mono lays the row headers out at the grid's width, not the table style's.
+				dataGrid1.RowHeaderWidth = value;
+			}
 		}
 
 		/// <summary>
@@ -504,7 +509,7 @@ namespace PrisaTia
 				{
 					continue;
 				}
-				Rectangle header = new Rectangle(cell.X - m_oTableStyle.RowHeaderWidth + 12, cell.Y + 2, m_oTableStyle.RowHeaderWidth - 14, cell.Height - 2);
+				Rectangle header = new Rectangle(cell.X - dataGrid1.RowHeaderWidth + 12, cell.Y + 2, dataGrid1.RowHeaderWidth - 14, cell.Height - 2);
 				if (header.Width > 0)
 				{
 					string text = byColumn ? Convert.ToString(m_oView[i][m_iRowHeaderColumnIndex]) : (m_iRowHeaderBase + i).ToString();

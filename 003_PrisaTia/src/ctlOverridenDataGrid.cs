@@ -52,6 +52,17 @@ namespace PrisaTia
 			}
 		}
 
+		// The owner draws on the grid once it has painted (ctlAxGrid's row header text). Mono's DataGrid
+		// paints without raising Control.Paint, so the grid raises its own.
+		public new event PaintEventHandler Paint;
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (Paint != null)
+				Paint(this, e);
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown (e);

@@ -65,6 +65,8 @@ namespace PrivaFen{
 		public ctlAccumulated(){
 			InitializeComponent();
 			this.RowHeaderColumnIndex=1;
+			this.RowHeaderWidth=180;
+			this.AllowNew=false;
 		}
 
 		public void Init(Global global, IntDelegate fnOpenPersonLeave){
