@@ -89,9 +89,9 @@ namespace ZenlaBex
 			ctlPeriod.GetPeriod(out oFetchAndRun.Start, out oFetchAndRun.Stop); // this will throw an exception if bad
 			oFetchAndRun.PeriodTitle = ctlPeriod.GetPeriodText( true );
 
-			// In many-employee mode PersonID stays Null, so WorkSafe takes the batch from the
+			// In many-employee mode, or with <All> picked, PersonID stays Null, so WorkSafe takes the batch from the
 			// people filter.
-			if( !m_fReportMany )
+			if( !m_fReportMany && !ctlSelectPerson1.IsAnySelected )
 			{
 				if( ctlSelectPerson1.IsUnspecified )
 					throw new FriendlyException("Select an employee and try again.");
