@@ -1,0 +1,183 @@
+using System;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using WellaRia;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Start, exit, updates and help, as a user runs them: the main window's menus, Program.Main, and the
+    // bootstrap and update applier from the build folder.
+    public class StartExitJobs
+    {
+        // bin/Debug at the root, where the three programs are built.
+        static readonly string BuildFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../bin/Debug"));
+
+        static void Pump(double seconds)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        static MenuItem Item(Menu menu, string path)
+        {
+            foreach (string text in path.Split('>').Select(t => t.Trim()))
+                menu = menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == text);
+            return (MenuItem)menu;
+        }
+
+        static frmMain OpenMain()
+        {
+            Application.DoEvents();
+            frmMain main = new frmMain();
+            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
+            main.Show();
+            return main;
+        }
+
+        // The bootstrap checks for an update once its last check is over 60 days old; today means no check.
+        static void LastUpdateCheckToday()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Apex\HR"))
+            {
+                key.SetValue("AutoUpdateLast", (int)(DateTime.Today - new DateTime(1900, 1, 1)).TotalDays);
+                key.Flush();
+            }
+        }
+
+        static Process Run(string exe, string arguments)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(BuildFolder, exe) + "\" " + arguments) { UseShellExecute = false };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            Process process = Process.Start(start);
+            Assert.True(process.WaitForExit(60000), exe + " did not end");
+            return process;
+        }
+
+        [Fact]
+        public void CompanyExitReopensTheOpenWindowsAtTheNextStart()
+        {
+            string last = TestDatabase.Unique("Exit");
+            int employeeID;
+            using (SqlConnection connection = TestDatabase.Open())
+                employeeID = Employees.Insert(connection, "", "Ada", "", last, "", "");
+            try
+            {
+                frmMain main = OpenMain();
+                main.OpenPerson(employeeID);
+                for (DateTime giveUp = DateTime.Now.AddSeconds(60); !main.MdiChildren.OfType<frmPerson>().Any(p => p.Text == "Ada " + last) && DateTime.Now < giveUp; )
+                    Pump(0.1);
+                Item(main.Menu, "Company > Exit").PerformClick();
+                Pump(0.3);
+                main.Dispose();
+                frmMain next = OpenMain();
+                bool reopened = next.MdiChildren.OfType<frmPerson>().Any(p => p.PersonID == employeeID);
+                next.Close();
+                next.Dispose();
+                Pump(0.3);
+                Assert.True(reopened, "the person window open at Company > Exit did not reopen");
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                    Employees.Delete(connection, employeeID);
+            }
+        }
+
+        [Fact]
+        public void ForceClientUpdateMakesTheBootstrapCheckAtTheNextStart()
+        {
+            UserSettings2 settings = UserSettings2.Load();
+            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
+            settings.Database = "IHR";
+            settings.LogonUser = "sa";
+            settings.LogonSQL = true;
+            settings.TrySALogonOnStartUp = false;
+            settings.Save();
+            LastUpdateCheckToday();
+            Assert.False(UserSettings2.Load().AutoUpdate);
+            Application.DoEvents();
+            using (Timer timer = new Timer { Interval = 250 })
+            {
+                // The logon is answered, then the main window's windows are closed and the update forced.
+                timer.Tick += delegate
+                {
+                    frmLogon logon = Application.OpenForms.OfType<frmLogon>().FirstOrDefault(f => f.Visible);
+                    frmMain main = Application.OpenForms.OfType<frmMain>().FirstOrDefault(f => f.Visible);
+                    if (logon != null)
+                    {
+                        logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                        ((Button)logon.AcceptButton).PerformClick();
+                    }
+                    else if (main != null)
+                    {
+                        timer.Stop();
+                        foreach (Form form in main.MdiChildren)
+                            form.Close();
+                        Item(main.Menu, "Company > Updates > Force Client Update...").PerformClick();
+                    }
+                };
+                timer.Start();
+                typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            }
+            Assert.True(UserSettings2.Load().AutoUpdate, "the bootstrap's next start would not check for an update");
+        }
+
+        [Fact]
+        public void TheBootstrapInTheBuildFolderStartsTheProgramBesideIt()
+        {
+            LastUpdateCheckToday();
+            string program = Path.Combine(BuildFolder, "InstantHRMain.exe");
+            Run("InstantHR.exe", "");
+            // The program it started, found by its command line.
+            int started = 0;
+            for (DateTime giveUp = DateTime.Now.AddSeconds(10); started == 0 && DateTime.Now < giveUp; System.Threading.Thread.Sleep(200))
+                foreach (string proc in Directory.GetDirectories("/proc"))
+                {
+                    int pid;
+                    string commandLine;
+                    try { commandLine = File.ReadAllText(Path.Combine(proc, "cmdline")); }
+                    catch (Exception) { continue; }
+                    if (int.TryParse(Path.GetFileName(proc), out pid) && commandLine.Split('\0').Contains(program))
+                        started = pid;
+                }
+            if (started != 0)
+                Process.GetProcessById(started).Kill();
+            Assert.True(started != 0, "InstantHR.exe did not start " + program);
+        }
+
+        [Fact]
+        public void TheUpdateApplierWritesItsResultForTheBootstrap()
+        {
+            string results = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Sample Vendor", "010result.txt");
+            File.Delete(results);
+            Run("InstantHRElevated.exe", "-x /nonexistent/updateSE2.exe");
+            Assert.True(File.Exists(results), "no result at " + results);
+            Assert.Contains("/nonexistent/updateSE2.exe", File.ReadAllText(results));
+        }
+
+        [Fact]
+        public void HelpUsersGuideHandsTheHelpFileToTheBrowserAndTheProgramGoesOn()
+        {
+            frmMain main = OpenMain();
+            try
+            {
+                Item(main.Menu, "Help > User's Guide...").PerformClick();
+                object global = typeof(frmMain).GetField("m_oGlobal", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                object browser = typeof(QuaroTo.ApexHelp).GetField("m_oIE", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(((QuaroTo.Global)global).Help);
+                Assert.Equal(Path.Combine(Application.StartupPath, "Help", "help.htm") + "#TableOfContents", ((SHDocVw.InternetExplorer)browser).LocationURL);
+            }
+            finally
+            {
+                main.Close();
+                main.Dispose();
+                Pump(0.3);
+            }
+        }
+    }
+}
