@@ -167,7 +167,7 @@ BEGIN
   END IF;
 END$$
 
--- Writes the data of every table to @file as INSERT statements, to be loaded into a schema made from db/.
+-- Writes the data of every table to @file as SQL statements, to be loaded into a schema made from db/.
 CREATE OR REPLACE PROCEDURE spBackup(IN p_file VARCHAR(128))
 BEGIN
   DECLARE v_done INT DEFAULT 0;
@@ -176,7 +176,9 @@ BEGIN
   DECLARE v_names TEXT;
   DECLARE v_cur CURSOR FOR
     SELECT t.TABLE_NAME,
-           GROUP_CONCAT(CONCAT('QUOTE(`', c.COLUMN_NAME, '`)') ORDER BY c.ORDINAL_POSITION SEPARATOR ', '','', '),
+           GROUP_CONCAT(IF(c.DATA_TYPE LIKE '%blob' OR c.DATA_TYPE LIKE '%binary',
+             CONCAT('IF(`', c.COLUMN_NAME, '` IS NULL, ''NULL'', CONCAT(''X'''''', HEX(`', c.COLUMN_NAME, '`), ''''''''))'),
+             CONCAT('COALESCE(QUOTE(`', c.COLUMN_NAME, '`), ''NULL'')')) ORDER BY c.ORDINAL_POSITION SEPARATOR ', '','', '),
            GROUP_CONCAT(CONCAT('`', c.COLUMN_NAME, '`') ORDER BY c.ORDINAL_POSITION SEPARATOR ', ')
       FROM information_schema.TABLES t
       JOIN information_schema.COLUMNS c ON c.TABLE_SCHEMA = t.TABLE_SCHEMA AND c.TABLE_NAME = t.TABLE_NAME
@@ -194,14 +196,13 @@ BEGIN
     FETCH v_cur INTO v_table, v_cols, v_names;
     IF v_done THEN LEAVE read_loop; END IF;
     SET @backup_rows = NULL;
-    SET @backup_sql = CONCAT('SELECT GROUP_CONCAT(CONCAT(''('', ', REPLACE(v_cols, 'QUOTE(', 'COALESCE(QUOTE('), ', '')'') SEPARATOR '',\n'') INTO @backup_rows FROM `', v_table, '`');
-    SET @backup_sql = REPLACE(@backup_sql, '`), '',''', '`), ''NULL''), '',''');
-    SET @backup_sql = REPLACE(@backup_sql, '`), '')''', '`), ''NULL''), '')''');
+    SET @backup_sql = CONCAT('SELECT GROUP_CONCAT(CONCAT(''('', ', v_cols, ', '')'') SEPARATOR '',\n'') INTO @backup_rows FROM `', v_table, '`');
     PREPARE stmt FROM @backup_sql;
     EXECUTE stmt;
     DEALLOCATE PREPARE stmt;
     -- Every table is emptied before any is filled, so no delete trigger takes restored rows; REPLACE
-    -- overwrites the rows an insert trigger made. Generated columns are left out and computed again.
+    -- overwrites the rows an insert trigger made. Generated columns are left out and computed again;
+    -- binary values are written in hex.
     SET @backup_text = CONCAT(@backup_text, 'DELETE FROM `', v_table, '`;\n');
     SET @backup_inserts = CONCAT(@backup_inserts, IF(@backup_rows IS NULL, '', CONCAT('REPLACE INTO `', v_table, '` (',
         v_names, ') VALUES\n', @backup_rows, ';\n')));

@@ -1,0 +1,240 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using QuaroTo;
+using WellaRia;
+using WelleFen;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Company setup and administration (Company > Settings, Departments, Locations, Back Up Database,
+    // User Preferences, auditing) and the people grid's custom fields, through the forms, controls and
+    // business objects the main window uses, against the SQL Server stand-in and db/.
+    public class CompanyJobs
+    {
+        // Runs show while a timer answers every message box it raises; returns their texts.
+        static List<string> Answering(DialogResult answer, Action show)
+        {
+            List<string> texts = new List<string>();
+            HashSet<Form> answered = new HashSet<Form>();
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToArray())
+                    {
+                        if (!answered.Add(form))
+                            continue;
+                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        texts.Add(text == null ? form.Text : (string)text.GetValue(form));
+                        form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = answer; });
+                    }
+                };
+                timer.Start();
+                show();
+            }
+            return texts;
+        }
+
+        static Button Button(Control parent, string text)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                Button found = control is Button && control.Text.Replace("&", "") == text ? (Button)control : Button(control, text);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void ADunsNumberAnEeoCompanyAndANineDigitEmployerIDAreSavedAsEntered()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                CompanyIDs before = CompanyIDs.Select(connection);
+                CompanyIDs ids = new CompanyIDs { EmployerID = "123456789", DUNS = "987654321", EEOCompany = "ACME EEO", NAICS = "541511", SIC = "7372" };
+                try
+                {
+                    ids.Update(connection);
+                    CompanyIDs saved = CompanyIDs.Select(connection);
+                    Assert.Equal(new[] { "123456789", "987654321", "ACME EEO" }, new[] { saved.EmployerID, saved.DUNS, saved.EEOCompany });
+                }
+                finally
+                {
+                    before.Update(connection);
+                }
+            }
+        }
+
+        [Fact]
+        public void DeleteInTheDepartmentsWindowAsksAndRemovesTheDepartment()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string name = TestDatabase.Unique("Closing");
+            using (SqlConnection connection = TestDatabase.Open())
+                new Department { DepartmentText = name }.Insert(connection);
+            List<string> questions = null;
+            using (ApexOrgCtls.frmDepartments form = new ApexOrgCtls.frmDepartments())
+            {
+                form.Shown += delegate
+                {
+                    ApexOrgCtls.ctlDepartments grid = form.Controls.OfType<ApexOrgCtls.ctlDepartments>().Single();
+                    grid.CurrentRow = grid.Table.Rows.Cast<DataRow>().Single(r => (string)r[1] == name);
+                    questions = Answering(DialogResult.Yes, () => Button(grid, "Delete").PerformClick());
+                    Button(form, "OK").PerformClick();
+                };
+                form.ShowDialog(null, global);
+            }
+            using (SqlConnection connection = TestDatabase.Open())
+                Assert.DoesNotContain(Departments.List(connection), d => d.DepartmentText == name);
+            Assert.Single(questions);
+        }
+
+        [Fact]
+        public void TheLocationDialogAsksForCityStateZipAndCountryBeforeSaving()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string name = TestDatabase.Unique("Annex");
+            List<string> messages = null;
+            using (ApexOrgCtls.frmLocation form = new ApexOrgCtls.frmLocation())
+            {
+                form.Shown += delegate
+                {
+                    TextBox[] boxes = form.Controls.OfType<TextBox>().ToArray();
+                    boxes[0].Text = name;
+                    boxes[5].Text = "Duluth";
+                    messages = Answering(DialogResult.OK, () => Button(form, "Save").PerformClick());
+                    form.Close();
+                };
+                form.ShowDialog(null, global);
+            }
+            using (SqlConnection connection = TestDatabase.Open())
+                Assert.DoesNotContain(Locations.List(connection), l => l.ListAs == name);
+            Assert.Equal(new[] { "City, State\\Region, Zip\\Postal Code and Country are all required." }, messages);
+        }
+
+        [Fact]
+        public void ThePeopleGridLoadsACustomFieldThatAPersonHasNoValueFor()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int fieldID = CustomFields.Insert(connection, new CustomField { Field = TestDatabase.Unique("Shirt"), RoleMask = PersonRoleEnum.Employee, TypeID = CustomFieldType.Text });
+                int personID = Employees.Insert(connection, "", "Ann", "", TestDatabase.Unique("Grid"), "", "");
+                try
+                {
+                    ApexPeopleGridCtls.AsyncQueryDataForPeopleGrid loader = new ApexPeopleGridCtls.AsyncQueryDataForPeopleGrid(TestDatabase.ConnectionString, Batches.Prepare(connection, new int[] { personID }));
+                    loader.Work();
+                    Assert.Null(loader.Exception);
+                    Assert.Equal(new object[] { "" }, loader.CustomFieldValues[Array.FindIndex(loader.CustomFields, f => f.FieldID == fieldID)]);
+                }
+                finally
+                {
+                    Employees.Delete(connection, personID);
+                    CustomFields.Delete(connection, fieldID);
+                }
+            }
+        }
+
+        [Fact]
+        public void ABackupRestoresTheDatabaseItWasMadeFrom()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ihr-" + Guid.NewGuid().ToString("N") + ".sql");
+            string name = TestDatabase.Unique("Founders");
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int holidayID = Holidays.Insert(connection, new Holiday { HolidayText = name, Month = 6, Day = 15, Year = new NullableInt(2031) }, 1);
+                try
+                {
+                    TALLETRAUtilities.Backup(connection, path);
+                    Holidays.Delete(connection, holidayID);
+                    // As osql would: the file is run by the database's own command-line client.
+                    ProcessStartInfo restore = new ProcessStartInfo("mariadb", "--no-defaults -h 127.0.0.1 -P "
+                        + (Environment.GetEnvironmentVariable("IHR_MARIADB_PORT") ?? "3406") + " -u sa -pihr IHR")
+                        { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };
+                    using (Process client = Process.Start(restore))
+                    {
+                        client.StandardInput.Write(File.ReadAllText(path));
+                        client.StandardInput.Close();
+                        string errors = client.StandardError.ReadToEnd();
+                        client.WaitForExit();
+                        Assert.True(client.ExitCode == 0, errors);
+                    }
+                    Assert.Equal(name, Holidays.Select(connection, holidayID).HolidayText);
+                }
+                finally
+                {
+                    Holidays.Delete(connection, holidayID);
+                    File.Delete(path);
+                }
+            }
+        }
+
+        [Fact]
+        public void UntickingTheToolbarInUserPreferencesHidesIt()
+        {
+            frmMain main = new frmMain();
+            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
+            main.Show();
+            ToolBar toolbar = TestDatabase.Find<ToolBar>(main);
+            MenuItem company = main.Menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == "Company");
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    PelreTia.frmPreferences form = Application.OpenForms.OfType<PelreTia.frmPreferences>().FirstOrDefault(f => f.Visible);
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    TestDatabase.Find<CheckedListBox>(form).SetItemChecked(1, false);
+                    Button(form, "OK").PerformClick();
+                };
+                timer.Start();
+                company.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == "User Preferences...").PerformClick();
+            }
+            bool visible = toolbar.Visible;
+            UserSettings settings = main.Global.UserSettings;
+            main.Close();
+            main.Dispose();
+            settings.ToolbarVisible = true;
+            settings.Save();
+            Assert.False(visible);
+        }
+
+        static void Audit(SqlConnection connection, ReadWriteCreateDeleteEnum actions)
+        {
+            using (SqlTransaction transaction = connection.BeginTransaction())
+            {
+                new AuditSettingX { ObjectID = (int)PermissionObjectWCDEnum.Departments, ActionMask = actions }.Update(transaction);
+                transaction.Commit();
+            }
+        }
+
+        [Fact]
+        public void AnAuditedObjectsChangesAreWrittenToTheAuditLog()
+        {
+            string name = TestDatabase.Unique("Audited");
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                Audit(connection, ReadWriteCreateDeleteEnum.Create | ReadWriteCreateDeleteEnum.Delete);
+                try
+                {
+                    Departments.Delete(connection, new Department { DepartmentText = name }.Insert(connection), NullableInt.Null);
+                    DataTable log = AuditLog.ListAsTable(connection, 0, "", name, DateTime.Today, DateTime.Today, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null);
+                    Assert.Equal(new[] { "Create Departments", "Delete Departments" }, log.Rows.Cast<DataRow>().Select(r => r["Action"] + " " + r["Object"]));
+                }
+                finally
+                {
+                    Audit(connection, ReadWriteCreateDeleteEnum.None);
+                }
+            }
+        }
+    }
+}
