@@ -232,11 +232,11 @@ BEGIN
   RETURN NOT EXISTS (SELECT * FROM TempX WHERE BatchID = p_batch_id AND NOT fnExpenseCanRead(X));
 END$$
 
--- Totals by employee and account in the period.
+-- Totals by employee in the period.
 CREATE OR REPLACE PROCEDURE spEmployeeExpenseSummarize(IN p_batch_id INT, IN p_account_id INT, IN p_start INT, IN p_stop INT, OUT p_authorized BOOL)
 BEGIN
-  -- Per employee: balances before and to the end of the period, the period's credits (positive
-  -- amounts) and debits, and the reimbursed and unreimbursed debits of reimbursable accounts.
+  -- Per employee: the balance before and at the end of the period, the period's credits (positive
+  -- amounts) and debits, and what was reimbursed and is left unreimbursed before, in and by the end.
   DECLARE v_s DATETIME DEFAULT fnBenefitDayBound(p_start);
   DECLARE v_e DATETIME DEFAULT fnBenefitDayBound(p_stop);
   SET p_authorized = fnExpenseBatchReadable(p_batch_id);
@@ -245,14 +245,13 @@ BEGIN
          CAST(SUM(IF(v_s IS NULL OR Day >= v_s, GREATEST(Amount, 0), 0)) AS DECIMAL(19,4)) AS Credits,
          CAST(SUM(IF(v_s IS NULL OR Day >= v_s, -LEAST(Amount, 0), 0)) AS DECIMAL(19,4)) AS Debits,
          CAST(SUM(Amount) AS DECIMAL(19,4)) AS Balance,
-         CAST(SUM(IF(r AND Reimbursed < v_s, d, 0)) AS DECIMAL(19,4)) AS `Reimbursed Previous`,
-         CAST(SUM(IF(r AND (v_s IS NULL OR Reimbursed >= v_s) AND (v_e IS NULL OR Reimbursed <= v_e), d, 0)) AS DECIMAL(19,4)) AS `Reimbursed Period`,
-         CAST(SUM(IF(r AND (v_e IS NULL OR Reimbursed <= v_e), d, 0)) AS DECIMAL(19,4)) AS Reimbursed,
-         CAST(SUM(IF(r AND Day < v_s AND (Reimbursed IS NULL OR Reimbursed >= v_s), d, 0)) AS DECIMAL(19,4)) AS `Unreimbursed Previous`,
-         CAST(SUM(IF(r AND (v_s IS NULL OR Day >= v_s) AND (Reimbursed IS NULL OR Reimbursed > v_e), d, 0)) AS DECIMAL(19,4)) AS `Unreimbursed Period`,
-         CAST(SUM(IF(r AND (Reimbursed IS NULL OR Reimbursed > v_e), d, 0)) AS DECIMAL(19,4)) AS Unreimbursed, EmployeeID
-    FROM (SELECT *, (AccountFlags & 1) <> 0 AS r, -LEAST(Amount, 0) AS d FROM tmpExpenseReport
-           WHERE StatusID <> 2 AND (p_account_id IS NULL OR AccountID = p_account_id)) x
+         CAST(SUM(IF(Reimbursed < v_s, Amount, 0)) AS DECIMAL(19,4)) AS `Reimbursed Previous`,
+         CAST(SUM(IF(Reimbursed >= COALESCE(v_s, Reimbursed) AND Reimbursed <= COALESCE(v_e, Reimbursed), Amount, 0)) AS DECIMAL(19,4)) AS `Reimbursed Period`,
+         CAST(SUM(IF(Reimbursed <= COALESCE(v_e, Reimbursed), Amount, 0)) AS DECIMAL(19,4)) AS Reimbursed,
+         CAST(SUM(IF(Day < v_s AND (Reimbursed IS NULL OR Reimbursed >= v_s), Amount, 0)) AS DECIMAL(19,4)) AS `Unreimbursed Previous`,
+         CAST(SUM(IF((v_s IS NULL OR Day >= v_s) AND (Reimbursed IS NULL OR Reimbursed > v_e), Amount, 0)) AS DECIMAL(19,4)) AS `Unreimbursed Period`,
+         CAST(SUM(IF(Reimbursed IS NULL OR Reimbursed > v_e, Amount, 0)) AS DECIMAL(19,4)) AS Unreimbursed, EmployeeID
+    FROM tmpExpenseReport WHERE StatusID <> 2 AND (p_account_id IS NULL OR AccountID = p_account_id)
    GROUP BY EmployeeID, Employee ORDER BY Employee;
   DROP TEMPORARY TABLE tmpExpenseReport;
 END$$

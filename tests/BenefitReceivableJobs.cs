@@ -1,0 +1,206 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Windows.Forms;
+using DataDynamics.ActiveReports.Document;
+using QuaroTo;
+using Global = QuaroTo.Global;
+using WellaRia;
+using WelleFen;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Benefits, positions, equipment and expenses as a user runs them: the dialogs the main window
+    // and the person window open, with their Global, against the SQL Server stand-in and db/.
+    public class BenefitReceivableJobs
+    {
+        static void Click(Control root, string text)
+        {
+            foreach (Control control in root.Controls)
+            {
+                if (control is Button && control.Text == text)
+                {
+                    ((Button)control).PerformClick();
+                    return;
+                }
+                Click(control, text);
+            }
+        }
+
+        static object Scalar(SqlConnection connection, string sql, object value)
+        {
+            SqlCommand command = new SqlCommand(sql, connection);
+            command.Parameters.AddWithValue("@p", value);
+            return command.ExecuteScalar();
+        }
+
+        // Positions > Add Position...: the position is saved with the pay grade typed.
+        [Fact]
+        public void APositionAddedFromThePositionsMenuIsSavedWithItsPayGrade()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string title = TestDatabase.Unique("Clerk");
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int tableID = PayTables.Insert(connection, TestDatabase.Unique("Table"));
+                int gradeID = new PayGrade { Grade = "G7" }.Insert(connection, tableID);
+                using (ApexRecruitmentCtls.frmPosition form = new ApexRecruitmentCtls.frmPosition())
+                {
+                    form.Shown += delegate
+                    {
+                        ApexRecruitmentCtls.ctlPosition position = TestDatabase.Find<ApexRecruitmentCtls.ctlPosition>(form);
+                        position.JobTitle = title;
+                        position.PayGrade = "g7";
+                        Click(form, "OK");
+                    };
+                    Assert.True(form.ShowDialogForInsert(null, global));
+                }
+                PositionSelect saved = Positions.List(connection).Single(p => p.JobTitle == title);
+                Positions.Delete(connection, saved.PositionID, NullableInt.Null);
+                PayTables.Delete(connection, tableID);
+                Assert.Equal(gradeID, saved.PayGradeID);
+            }
+        }
+
+        // Company > Equipment... > Add: equipment checked out to an employee is saved.
+        [Fact]
+        public void EquipmentAddedAndCheckedOutIsSaved()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string description = TestDatabase.Unique("Laptop");
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = Employees.Insert(connection, "", "Eve", "", TestDatabase.Unique("Gear"), "", "");
+                using (PelreTia.frmEquipment form = new PelreTia.frmEquipment())
+                {
+                    form.Shown += delegate
+                    {
+                        PelreTia.ctlEquipment equipment = TestDatabase.Find<PelreTia.ctlEquipment>(form);
+                        Assert.True(form.Height < 1000);
+                        TestDatabase.Find<TextBox>(equipment).Text = description;
+                        ComboBox employee = TestDatabase.Find<ComboBox>(equipment);
+                        employee.SelectedItem = employee.Items.OfType<IListItem>().Single(i => i.Key == employeeID);
+                        TestDatabase.Find<DateTimePicker>(equipment).Checked = true;
+                        Click(form, "Save");
+                    };
+                    form.ShowDialogForInsert(null, global, NullableInt.Null);
+                }
+                object holder = Scalar(connection, "SELECT EmployeeID FROM Equipment WHERE Description = @p", description);
+                object checkedOut = Scalar(connection, "SELECT [Checked Out Date] FROM Equipment WHERE Description = @p", description);
+                Employees.Delete(connection, employeeID);
+                Assert.Equal(employeeID, holder);
+                Assert.Equal(DateTime.Today, checkedOut);
+            }
+        }
+
+        // Person window, Expenses > Add...: on the account a new database holds, the expense is saved.
+        [Fact]
+        public void AnExpenseIsRecordedOnTheAccountANewDatabaseHolds()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = Employees.Insert(connection, "", "Sam", "", TestDatabase.Unique("Spend"), "", "");
+                using (ApexExpenseCtls.frmExpense form = new ApexExpenseCtls.frmExpense())
+                {
+                    form.Shown += delegate
+                    {
+                        TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(42m);
+                        Click(form, "&Save");
+                    };
+                    form.ShowDialogForInsert(null, global, new NullableInt(employeeID), new NullableInt(1));
+                }
+                object account = Scalar(connection, "SELECT a.Account FROM EmployeeExpense x JOIN ExpenseAccount a ON a.AccountID = x.AccountID WHERE x.EmployeeID = @p", employeeID);
+                Employees.Delete(connection, employeeID);
+                Assert.Equal("Expenses", account);
+            }
+        }
+
+        // Reports > Expenses and Liabilities > Summary: each employee's debits and balance are shown.
+        [Fact]
+        public void TheExpenseSummaryShowsAnEmployeesDebitsAndBalance()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                string last = TestDatabase.Unique("Owed");
+                int employeeID = Employees.Insert(connection, "", "Al", "", last, "", "");
+                int accountID = new ExpenseAccount { Account = TestDatabase.Unique("Travel"), Flags = ExpenseAccountFlagEnum.Reimbursable }.Insert(connection);
+                new Expense { EmployeeID = employeeID, AccountID = accountID, Date = DateTime.Today, Amount = -125.5m, StatusID = EmployeeTimeStatusEnum.Approved }
+                    .Insert(connection, NullableInt.Null);
+                try
+                {
+                    using (ZenlaBex.frmFilterAdvancedFilterExpenses form = new ZenlaBex.frmFilterAdvancedFilterExpenses())
+                    {
+                        form.Shown += delegate { Click(form, "Preview..."); };
+                        form.ShowDialog(main, TestDatabase.NewGlobal(), FilterCriteriaEmployees.Employee(employeeID), new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth));
+                    }
+                    string[] texts = TestDatabase.Find<DataDynamics.ActiveReports.Viewer.Viewer>(main.MdiChildren.Single()).Document.Pages.Cast<Page>()
+                        .SelectMany(p => p.Items.Cast<Page.Item>()).Where(i => i.Text != null).Select(i => i.Text).ToArray();
+                    Assert.Contains("Debits", texts);
+                    Assert.Contains("125.50", texts);
+                    Assert.Contains("-125.50", texts);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    ExpenseAccounts.Delete(connection, accountID);
+                }
+            }
+        }
+
+        // Person window, Benefits tab: a plan made through the Benefits menu is listed for every employee.
+        [Fact]
+        public void AnEmployeesBenefitsListEveryInsurancePlan()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string benefit = TestDatabase.Unique("Vision");
+                int benefitID = new InsuranceBenefit { Benefit = benefit, Note = "", DeductionCode = "" }.Insert(connection);
+                int employeeID = Employees.Insert(connection, "", "Bea", "", TestDatabase.Unique("Plans"), "", "");
+                using (TalriRex.ctlEmployeeBenefits elections = new TalriRex.ctlEmployeeBenefits())
+                {
+                    elections.Init(global, null);
+                    elections.Requery(employeeID);
+                    ListViewItem listed = TestDatabase.Find<ListView>(elections).Items.Cast<ListViewItem>().Single(i => i.Text == benefit);
+                    Assert.Equal("Not Eligible", listed.SubItems[1].Text);
+                }
+                InsuranceBenefits.Delete(connection, benefitID);
+                Employees.Delete(connection, employeeID);
+            }
+        }
+
+        // Person window, Benefits tab, a plan: choosing its provider, plan and coverage fills their premiums.
+        [Fact]
+        public void ChoosingAPlansOptionFillsAndSavesItsPremiums()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string benefit = TestDatabase.Unique("Medical");
+                int benefitID = new InsuranceBenefit { Benefit = benefit, Note = "", DeductionCode = "" }.Insert(connection);
+                BenefitPremiums.Insert(connection, new BenefitPremium { Provider = "Acme", Plan = "PPO", Coverage = "Single", HomeZIP = "", EmployeePremium = 50m, EmployerPremium = 150m }, benefitID);
+                int employeeID = Employees.Insert(connection, "", "Cal", "", TestDatabase.Unique("Elect"), "", "");
+                using (TalriRex.frmEmployeeBenefit form = new TalriRex.frmEmployeeBenefit())
+                {
+                    form.Shown += delegate
+                    {
+                        TestDatabase.Find<SelriVel.ctlComboProvider>(form).Text = "Acme";
+                        TestDatabase.Find<SelriVel.ctlComboPlan>(form).Text = "PPO";
+                        TestDatabase.Find<SelriVel.ctlComboCoverage>(form).Text = "Single";
+                        Click(form, "&Save");
+                    };
+                    form.ShowDialogForInsert(null, global, employeeID, benefitID, benefit, NullableDate.Null);
+                }
+                EmployeeBenefitSelect elected = EmployeeBenefits.Select(connection, employeeID, benefitID);
+                InsuranceBenefits.Delete(connection, benefitID);
+                Employees.Delete(connection, employeeID);
+                Assert.Equal(50m, elected.EmployeePremium);
+                Assert.Equal(150m, elected.EmployerPremium);
+            }
+        }
+    }
+}
