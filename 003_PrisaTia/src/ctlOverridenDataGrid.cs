@@ -50,6 +50,25 @@ namespace PrisaTia
 			catch (NullReferenceException) when (ListManager == null)
 			{
 			}
+			// It also ends the edit of a new row the user left untouched, which the framework
+			// cancels: a row that refuses to be added with only its defaults is dropped.
+			catch (Exception) when (IsUntouchedNewRow())
+			{
+				ListManager.CancelCurrentEdit();
+			}
+		}
+
+		private bool IsUntouchedNewRow()
+		{
+			System.Data.DataRowView view = ListManager == null || ListManager.Position < 0 ? null : ListManager.Current as System.Data.DataRowView;
+			if (view == null || !view.IsNew)
+				return false;
+			foreach (System.Data.DataColumn column in view.Row.Table.Columns)
+			{
+				if (!Equals(view.Row[column], column.DefaultValue))
+					return false;
+			}
+			return true;
 		}
 
 		// The owner draws on the grid once it has painted (ctlAxGrid's row header text). Mono's DataGrid

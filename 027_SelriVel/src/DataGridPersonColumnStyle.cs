@@ -154,6 +154,11 @@ namespace SelriVel
 			}
 			else
 			{
+				// Mono's grid edits its add-new row before adding it to the list: add it now.
+				if (rowNum >= source.Count)
+				{
+					source.AddNew();
+				}
 				SetColumnValueAtRow(source, rowNum, oValue);
 			}
 		}
@@ -187,7 +192,8 @@ namespace SelriVel
 
 		protected override void Edit(System.Windows.Forms.CurrencyManager source, int rowNum, Rectangle bounds, bool readOnly, string instantText, bool cellIsVisible)
 		{
-			object oValue = this.GetColumnValueAtRow(source, rowNum);
+			// Mono's grid edits its add-new row before the row is in the list; it has no value yet.
+			object oValue = rowNum < source.Count ? this.GetColumnValueAtRow(source, rowNum) : WelleFen.NullableInt.Null;
 
 			//If m_fExpectPossibleReadOnlyCells, then oValue will hold a PossibleReadOnlyCell
 			//     Otherwise, to a NullableInt
