@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using WellaRia;
+using WelleFen;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Leave, occurrences and timecards as the Leave menu and the person window's Leave tab run them:
+    // the leave plan's rate periods, a plan for an employee, leave and its status, the leave matrix,
+    // hourly credits, occurrences and the timecard/leave adjustment grids (009, 012, 016, 022).
+    public class LeaveJobs
+    {
+        static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        static void Pump(double seconds)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        // Runs act while each message box it shows is answered OK, and hands back their texts.
+        static List<string> Messages(Action act)
+        {
+            List<string> texts = new List<string>();
+            HashSet<Form> answered = new HashSet<Form>();
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToArray())
+                    {
+                        if (!answered.Add(form))
+                            continue;
+                        texts.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                        form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = DialogResult.OK; });
+                    }
+                };
+                timer.Start();
+                act();
+                Pump(0.5);
+                timer.Stop();
+            }
+            return texts;
+        }
+
+        static int AddType(SqlConnection connection, string name)
+        {
+            return new LeaveType { Type = TestDatabase.Unique(name), Abbreviation = Guid.NewGuid().ToString("N").Substring(0, 4), Flags = LeaveTypeFlagEnum.Paid }.Insert(connection);
+        }
+
+        static int AddEmployee(SqlConnection connection, string first)
+        {
+            return Employees.Insert(connection, "", first, "", TestDatabase.Unique("Leave"), "", "");
+        }
+
+        // A plan with one rate of the type, and the employee on it from start.
+        static int AddPlan(SqlConnection connection, int typeID, int seconds, int periodID, int employeeID, DateTime start)
+        {
+            int planID = new LeavePlan { Plan = TestDatabase.Unique("Plan"), Description = "", FTE = 1 }.Insert(connection);
+            SqlTransaction transaction = connection.BeginTransaction();
+            LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, seconds, periodID, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+            transaction.Commit();
+            new EmployeeLeavePlan { PlanID = planID, Start = start }.Insert(connection, employeeID);
+            return planID;
+        }
+
+        [Fact]
+        public void ARateOnThePlanGridsNewCellPeriodIsNamedAndAccruesEachYearOfService()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (PrivaFen.frmLeaveRateWhen when = new PrivaFen.frmLeaveRateWhen())
+            {
+                when.Init(connection, true);
+                Assert.Equal("Annually", when.Period(22530));
+                int typeID = AddType(connection, "Vacation");
+                int employeeID = AddEmployee(connection, "Ada");
+                DateTime hired = DateTime.Today.AddYears(-2).AddDays(-10);
+                SqlTransaction transaction = connection.BeginTransaction();
+                Employees.Hire(transaction, employeeID, hired);
+                transaction.Commit();
+                int planID = AddPlan(connection, typeID, 40 * 3600, 22530, employeeID, hired);
+                try
+                {
+                    Assert.Equal(80 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, DateTime.Today));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheOwnerCanChooseAPlanInTheEmployeesAccrualDialog()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = AddEmployee(connection, "Ben");
+                try
+                {
+                    bool planEnabled = false, advancedEnabled = false;
+                    using (PrivaFen.frmLeaveMultiple form = new PrivaFen.frmLeaveMultiple())
+                    {
+                        form.Shown += delegate
+                        {
+                            planEnabled = Find<Panel>(form, "pnlSimple").Enabled;
+                            advancedEnabled = Find<Button>(form, "btnAdvanced").Enabled;
+                            form.DialogResult = DialogResult.Cancel;
+                        };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID);
+                    }
+                    Assert.True(planEnabled);
+                    Assert.True(advancedEnabled);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        // Schedule Leave... for an employee, as the Leave menu opens it.
+        static void WithNewLeave(Action<ZaldeZo.frmLeaveUsed> act)
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form owner = new Form())
+            {
+                int employeeID = AddEmployee(connection, "Cy");
+                int reasonID = new Reason { Text = TestDatabase.Unique("Move house"), FMLA = false }.Insert(connection);
+                ZaldeZo.frmLeaveUsed form = new ZaldeZo.frmLeaveUsed();
+                try
+                {
+                    owner.Show();
+                    form.ShowForInsert(owner, TestDatabase.NewGlobal(), NullableInt.Int(employeeID), false);
+                    Pump(0.5);
+                    act(form);
+                }
+                finally
+                {
+                    form.Dispose();
+                    Reasons.Delete(connection, reasonID);
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        [Fact]
+        public void StatusWithNoTypesOfApprovalSaysSoInsteadOfFailing()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+                Assert.Empty(LeaveApprovalTypes.List(connection));
+            WithNewLeave(form =>
+            {
+                List<string> shown = Messages(() => Find<Button>(form, "btnStatus").PerformClick());
+                Assert.Equal(new[] { "You must enter at least one type of approval. Click Leave > Choices > Types of Leave Approval." }, shown);
+            });
+        }
+
+        [Fact]
+        public void TheReasonListShowsTheReasonsText()
+        {
+            WithNewLeave(form =>
+            {
+                ComboBox reasons = Find<ComboBox>(form, "cboReason");
+                string[] texts = reasons.Items.Cast<object>().Select(i => reasons.GetItemText(i)).ToArray();
+                Assert.Contains(texts, t => t.StartsWith("Move house "));
+                Assert.DoesNotContain(texts, t => t.StartsWith("WellaRia."));
+            });
+        }
+
+        [Fact]
+        public void TheLeaveMatrixNamesEachEmployeeInItsRowHeader()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form form = new Form { Size = new Size(800, 600) })
+            {
+                string last = TestDatabase.Unique("Matrix");
+                int employeeID = Employees.Insert(connection, "", "Di", "", last, "", "");
+                try
+                {
+                    PrivaFen.ctlAccumulated matrix = new PrivaFen.ctlAccumulated { Dock = DockStyle.Fill };
+                    form.Controls.Add(matrix);
+                    form.Show();
+                    matrix.Init(TestDatabase.NewGlobal(), null);
+                    matrix.Requery(DateTime.Today, new FilterCriteriaEmployees());
+                    for (DateTime until = DateTime.Now.AddSeconds(10); matrix.Table.Rows.Count == 0 && DateTime.Now < until; )
+                        Pump(0.2);
+                    int row = matrix.Table.Rows.Cast<System.Data.DataRow>().ToList().FindIndex(r => ((string)r[1]).StartsWith(last));
+                    DataGrid grid = matrix.DataGrid;
+                    grid.CurrentRowIndex = row == 0 ? 1 : 0;
+                    Pump(0.3);
+                    Rectangle cell = grid.GetCellBounds(row, 0);
+                    using (Bitmap picture = new Bitmap(grid.Width, grid.Height))
+                    {
+                        grid.DrawToBitmap(picture, new Rectangle(Point.Empty, grid.Size));
+                        int dark = 0;
+                        for (int x = 14; x < grid.RowHeaderWidth - 2; x++)
+                            for (int y = cell.Top + 2; y < cell.Bottom - 1; y++)
+                                dark += picture.GetPixel(x, y).GetBrightness() < 0.3 ? 1 : 0;
+                        Assert.True(dark > 20, "no name drawn in the row header");
+                    }
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        [Fact]
+        public void HourlyCreditLeavesOutHolidayTimeUnlessAskedAndCountsAllDates()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Earned");
+                int employeeID = AddEmployee(connection, "Eve");
+                int planID = AddPlan(connection, typeID, 360, 281088, employeeID, DateTime.Today.AddYears(-1));
+                DateTime monday = DateTime.Today.AddDays(-14);
+                int[] times = { new EmployeeTime { EmployeeID = employeeID, In = monday.AddHours(8), Seconds = 8 * 3600, TypeID = 1 }.Insert(connection),
+                                new EmployeeTime { EmployeeID = employeeID, In = monday.AddDays(1).AddHours(8), Seconds = 8 * 3600, TypeID = 4 }.Insert(connection) };
+                try
+                {
+                    Func<DateTime, DateTime, bool, int> credit = (start, stop, holidays) => EmployeeLeaves.CalcHourlyCredit(connection, start, stop, false, holidays, int.MaxValue, int.MaxValue)
+                        .Where(c => c.EmployeeID == employeeID).Sum(c => c.CreditSeconds);
+                    Assert.Equal(8 * 360, credit(monday, monday.AddDays(6), false));
+                    Assert.Equal(16 * 360, credit(monday, monday.AddDays(6), true));
+                    Assert.Equal(8 * 360, credit(DateTime.MinValue, DateTime.MaxValue, false));
+                }
+                finally
+                {
+                    foreach (int itemID in times)
+                        EmployeeTimes.Delete(connection, itemID);
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
+        public void RecordTardinessOffersTheShippedTypeAndAsksForTheEmployee()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                OccurrenceTypeX tardiness = OccurrenceTypes.List(connection).Single(t => t.Type == "Tardiness");
+                List<string> shown = null;
+                using (ApexOccurrenceCtls.frmOccurrence form = new ApexOccurrenceCtls.frmOccurrence())
+                {
+                    form.Shown += delegate
+                    {
+                        Pump(2);
+                        shown = Messages(() => Find<Button>(form, "btnOK").PerformClick());
+                        form.DialogResult = DialogResult.Cancel;
+                    };
+                    form.ShowDialogForInsert(null, TestDatabase.NewGlobal(), NullableInt.Null, NullableInt.Int(tardiness.TypeID));
+                }
+                Assert.Equal(new[] { "Select the employee and the type of occurrence." }, shown);
+            }
+        }
+
+        [Fact]
+        public void LeavingAnUntouchedNewAdjustmentRowDropsIt()
+        {
+            using (Form form = new Form())
+            {
+                ZaldeZo.ctlLeaveBatch adjustments = new ZaldeZo.ctlLeaveBatch { Dock = DockStyle.Top };
+                TextBox other = new TextBox { Dock = DockStyle.Bottom };
+                form.Controls.Add(adjustments);
+                form.Controls.Add(other);
+                form.Show();
+                adjustments.Init(TestDatabase.NewGlobal(), SelectPersonOptionEnum.All | SelectPersonOptionEnum.ShowCostCenter);
+                adjustments.Requery(new FilterCriteriaEmployees(), LeaveFilter.GetELEarnedManual());
+                Pump(3);
+                int rows = adjustments.Table.Rows.Count;
+                Find<Button>(adjustments, "btnAdd").PerformClick();
+                Pump(0.3);
+                other.Focus();
+                Pump(0.3);
+                Assert.Equal(rows, adjustments.Table.Rows.Count);
+            }
+        }
+    }
+}
