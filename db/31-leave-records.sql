@@ -792,7 +792,7 @@ BEGIN
                      MIN(PPE) PPEStart, MAX(PPE) PPEStop FROM EmployeeLeaveUsedItem GROUP BY LeaveID) s ON s.LeaveID = u.LeaveID
        WHERE u.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id)
          AND (u.Status & COALESCE(p_status_or_mask, 2147483647)) <> 0
-         AND (p_approval_or_mask IS NULL OR p_approval_or_mask = 2147483647 OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
+         AND (p_approval_or_mask IS NULL OR p_approval_or_mask IN (0, 2147483647) OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
          AND (p_all_used_after_leave_id IS NULL OR p_all_used_after_leave_id = 2147483647 OR u.LeaveID > p_all_used_after_leave_id)
          AND (u.Authorized IS NULL AND COALESCE(p_authorized_start, -2147483648) = -2147483648
               OR u.Authorized BETWEEN fnDayToDate(COALESCE(p_authorized_start, -2147483648)) AND fnDayToDate(COALESCE(p_authorized_stop, 2147483647)));

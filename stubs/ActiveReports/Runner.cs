@@ -84,6 +84,7 @@ namespace DataDynamics.ActiveReports
 				else
 					eof = !first && !m_oReport.HasFetchData;
 				if (m_oReport.Fetch(eof)) break;
+				if (record is ActiveReport.Record) ((ActiveReport.Record)record).Read();
 
 				object[] keys = new object[m_aHeaders.Count];
 				for (int k = 0; k < keys.Length; k++)

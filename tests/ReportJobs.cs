@@ -1,0 +1,337 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DataDynamics.ActiveReports;
+using WellaRia;
+using WelleFen;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // Each report family from its Reports menu item through its filter dialog's Preview into the viewer,
+    // over employees the test seeds; the rows are read off the pages the viewer shows.
+    public class ReportJobs
+    {
+        static void Pump(double seconds)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        static frmMain OpenMain()
+        {
+            frmMain main = new frmMain();
+            main.Init(TestDatabase.ConnectionString, UserSettings2.Load(), false, "ihr");
+            main.Show();
+            foreach (Form form in main.MdiChildren)
+                form.Close();
+            Pump(0.3);
+            return main;
+        }
+
+        static Button PreviewButton(Control parent)
+        {
+            return parent.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "").StartsWith("Preview"))
+                ?? parent.Controls.Cast<Control>().Select(PreviewButton).FirstOrDefault(b => b != null);
+        }
+
+        // Clicks the menu item: its dialog is set up by prepare and previewed, message boxes are answered and kept
+        // as "shown ...". Returns what was shown and the text of the pages of the report the viewer opened.
+        static List<string> Preview(string path, Action<Form> prepare, out ActiveReport report)
+        {
+            frmMain main = OpenMain();
+            HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            List<string> seen = new List<string>();
+            HashSet<Form> handled = new HashSet<Form>();
+            report = null;
+            try
+            {
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += delegate
+                    {
+                        foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                        {
+                            if (before.Contains(form) || !form.Modal || !form.Visible || form.GetType().Name.StartsWith("frmBusyMessage") || !handled.Add(form))
+                                continue;
+                            Button preview = PreviewButton(form);
+                            if (preview == null)
+                            {
+                                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                                seen.Add("shown " + (text == null ? form.GetType().Name : text.GetValue(form)));
+                                form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = DialogResult.Cancel; });
+                                continue;
+                            }
+                            // Some dialogs enable Preview once their columns are loaded.
+                            if (!preview.Enabled)
+                            {
+                                handled.Remove(form);
+                                continue;
+                            }
+                            if (prepare != null)
+                                prepare(form);
+                            form.BeginInvoke((MethodInvoker)delegate
+                            {
+                                try { preview.PerformClick(); }
+                                catch (Exception e) { seen.Add("threw " + e.GetBaseException().Message); }
+                                // A report that runs on a worker closes the dialog when it is shown.
+                                for (DateTime until = DateTime.Now.AddSeconds(5); !form.IsDisposed && form.Visible && DateTime.Now < until; )
+                                    Pump(0.1);
+                                if (!form.IsDisposed && form.Visible)
+                                    form.DialogResult = DialogResult.Cancel;
+                            });
+                        }
+                    };
+                    timer.Start();
+                    string[] steps = path.Split('>').Select(t => t.Trim()).ToArray();
+                    Menu menu = main.Menu;
+                    foreach (string step in steps)
+                        menu = menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == step);
+                    try { ((MenuItem)menu).PerformClick(); }
+                    catch (Exception e) { seen.Add("threw " + e.GetBaseException().Message); }
+                    Pump(1.5);
+                    timer.Stop();
+                }
+                foreach (Form viewer in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f) && f is ZenlaBex.frmReportViewer).ToArray())
+                {
+                    report = (ActiveReport)typeof(ZenlaBex.frmReportViewer).GetField("m_oReport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer);
+                    seen.AddRange(report.Document.Pages.SelectMany(p => p.Items).Where(i => !string.IsNullOrEmpty(i.Text)).Select(i => i.Text));
+                    viewer.Close();
+                }
+            }
+            finally
+            {
+                main.Close();
+                main.Dispose();
+                Pump(0.3);
+            }
+            return seen;
+        }
+
+        static List<string> Preview(string path, Action<Form> prepare)
+        {
+            ActiveReport report;
+            return Preview(path, prepare, out report);
+        }
+
+        // Every date choice of the dialog set to "regardless", and every type of leave ticked.
+        static void Regardless(Form form)
+        {
+            foreach (RadioButton choice in Controls(form).OfType<RadioButton>().Where(r => r.Text.Contains("regardless")))
+                choice.Checked = true;
+            CheckedListBox types = TestDatabase.Find<CheckedListBox>(TestDatabase.Find<SelriVel.ctlLeaveCategoryMask>(form));
+            for (int i = 0; i < types.Items.Count; i++)
+                types.SetItemChecked(i, true);
+        }
+
+        static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+        }
+
+        static int AddEmployee(SqlConnection connection, string first, string last, int departmentID)
+        {
+            int employeeID = Employees.Insert(connection, "", first, "", last, "", "");
+            using (SqlTransaction transaction = connection.BeginTransaction())
+            {
+                Employees.Hire(transaction, employeeID, DateTime.Today.AddYears(-2));
+                EmployeeOrgSelect org = Employees.SelectOrg(transaction, employeeID);
+                org.DepartmentID = departmentID;
+                Employees.Update(transaction, org, employeeID);
+                transaction.Commit();
+            }
+            return employeeID;
+        }
+
+        static int AddLeave(SqlConnection connection, int employeeID, LOAStatusEnum status, int typeID, DateTime day, NullableDate expectedReturn)
+        {
+            UsedLeave leave = new UsedLeave { DepartingEmployeeID = employeeID, Status = status, Requested = day.AddDays(-7), Note = "Trip",
+                ExpectedReturn = expectedReturn, Authorized = status == LOAStatusEnum.Approved ? new NullableDate(day.AddDays(-5)) : NullableDate.Null };
+            using (SqlTransaction transaction = connection.BeginTransaction())
+            {
+                int leaveID = leave.Insert(transaction);
+                new UsedLeaveItem { Date = day, Seconds = 8 * 3600, TypeID = typeID }.Insert(transaction, leaveID);
+                new UsedLeaveItem { Date = day.AddDays(1), Seconds = 4 * 3600, TypeID = typeID }.Insert(transaction, leaveID);
+                transaction.Commit();
+                return leaveID;
+            }
+        }
+
+        [Fact]
+        public void LeaveReportsListItemizedPendingApprovedAndLostTimeRows()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string last = TestDatabase.Unique("Leave");
+                Department department = new Department { DepartmentText = TestDatabase.Unique("Leave Dept") };
+                int departmentID = department.Insert(connection);
+                int typeID = new LeaveType { Type = TestDatabase.Unique("Report"), Abbreviation = "RP", Flags = LeaveTypeFlagEnum.Paid }.Insert(connection);
+                int away = AddEmployee(connection, "Ada", last, departmentID);
+                int asking = AddEmployee(connection, "Abe", last, departmentID);
+                DateTime day = DateTime.Today.AddDays(-20);
+                int approved = AddLeave(connection, away, LOAStatusEnum.Approved, typeID, day, new NullableDate(day.AddDays(3)));
+                int pending = AddLeave(connection, asking, LOAStatusEnum.Pending, typeID, DateTime.Today.AddDays(20), NullableDate.Null);
+                try
+                {
+                    List<string> itemized = Preview("Reports > Leave Lists and Calendars > Leave Itemization and Summary for One Employee...",
+                        form => TestDatabase.Find<SelriVel.ctlSelectPerson>(form).SelectedInt = away);
+                    Assert.True(itemized.Contains("Expected return " + new NullableDate(day.AddDays(3)).ToShortDateYYString("") + ". Trip"), string.Join("|", itemized));
+                    Assert.Contains("12.00", itemized);
+
+                    List<string> asked = Preview("Reports > Leave Lists and Calendars > Pending Leave Requests...", Regardless);
+                    Assert.Contains(last + ", Abe", asked);
+                    Assert.DoesNotContain(last + ", Ada", asked);
+
+                    List<string> granted = Preview("Reports > Leave Lists and Calendars > Approved Leave Requests...", Regardless);
+                    int row = granted.IndexOf(last + ", Ada");
+                    Assert.True(row >= 0, string.Join("|", granted));
+                    Assert.Contains("Period", granted);
+                    Assert.Contains("Approved", granted.Skip(row));
+                    Assert.Contains(day.ToString("MMM d,yyyy", CultureInfo.InvariantCulture) + " to " + day.AddDays(1).ToString("MMM d,yyyy", CultureInfo.InvariantCulture), granted);
+
+                    List<string> lost = Preview("Reports > Lost Time Analysis > Lost Time Analysis for One Department...",
+                        form => TestDatabase.Find<SelriVel.ctlSelectDepartment>(form).SelectedInt = departmentID);
+                    Assert.Contains(department.DepartmentText, lost);
+                    Assert.Contains("Total", lost);
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, approved);
+                    UsedLeaves.Delete(connection, pending);
+                    Employees.Delete(connection, away);
+                    Employees.Delete(connection, asking);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                    Departments.Delete(connection, departmentID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
+        public void CompensationReportsShowEmployerPremiumsAndDepartmentTotalsAndExportAligned()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string last = TestDatabase.Unique("Paid");
+                Department department = new Department { DepartmentText = TestDatabase.Unique("Pay Dept") };
+                int departmentID = department.Insert(connection);
+                Position position = new Position
+                {
+                    JobTitle = TestDatabase.Unique("Aide"), PositionNumber = "",
+                    CategoryID = JobCategories.GetFirstCategoryIDv25(connection).ID, StatusID = PositionStatuses.GetFirstStatusIDv25(connection).ID,
+                    PayGradeID = PayGrades.GetFirstPayGradeIDv25(connection).ID, FLSAID = FLSAStatuses.GetFirstFLSAStatusID(connection, TriState.False).ID,
+                };
+                int positionID = position.Insert(connection);
+                int[] employees = { AddEmployee(connection, "Pia", last, departmentID), AddEmployee(connection, "Pat", last, departmentID) };
+                foreach (int employeeID in employees)
+                    new EmployeeCompensation
+                    {
+                        PeriodID = (int)PeriodEnum.Annually, Start = DateTime.Today.AddYears(-1), BasePay = 30000M, PositionID = positionID, PayStepID = 1,
+                        StartEventID = 1, EmploymentStatusID = EmploymentStatuses.GetFullTimeV25(connection).ID,
+                    }.Insert(connection, employeeID);
+                try
+                {
+                    ActiveReport report;
+                    List<string> paid = Preview("Reports > Compensation > Compensation for Each Employee...", null, out report);
+                    Assert.Contains("Employer Premiums", paid);
+                    Assert.Contains(last + ", Pia", paid);
+                    // The footer's page count, and each total of the total row, stand on the page, on the Total line.
+                    DataDynamics.ActiveReports.Document.Page page = report.Document.Pages[0];
+                    Assert.All(page.Items, i => Assert.True(i.Bounds.Right <= page.Width + 0.01f, i.Text));
+                    float total = page.Items.Single(i => i.Text == "Total").Bounds.Top;
+                    Assert.Equal(3, page.Items.Count(i => Math.Abs(i.Bounds.Top - total) < 0.01f && i.Text != null && Regex.IsMatch(i.Text, "^[0-9]+$")));
+
+                    List<string> departments = Preview("Reports > Compensation > Total FTE and Compensation for Each Department...", null, out report);
+                    Assert.Equal(1, departments.Count(t => t == department.DepartmentText));
+                    int row = departments.IndexOf(department.DepartmentText);
+                    Assert.Equal(new[] { "2.00", "60,000.00" }, departments.Skip(row + 1).Take(2).OrderBy(t => t.Length));
+
+                    // Saved as PDF from the viewer, a right-aligned column keeps its right edge: the value starts right of its longer heading.
+                    string pdf = Path.Combine(Path.GetTempPath(), TestDatabase.Unique("report") + ".pdf");
+                    TorvaTor.ReportColumns.SaveReport(report, pdf, ReportExportFormatEnum.PDF);
+                    string content = File.ReadAllText(pdf);
+                    File.Delete(pdf);
+                    Func<string, double> x = text => double.Parse(Regex.Match(content, @"([0-9.]+) [0-9.]+ Td \(" + Regex.Escape(text) + @"\) Tj").Groups[1].Value, CultureInfo.InvariantCulture);
+                    Assert.True(x("60,000.00") > x("Annualized Pay"));
+                }
+                finally
+                {
+                    foreach (int employeeID in employees)
+                        Employees.Delete(connection, employeeID);
+                    Positions.Delete(connection, positionID, NullableInt.Null);
+                    Departments.Delete(connection, departmentID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
+        public void ReviewHistoryOpensForOneEmployeeAndItsAllChoiceListsEveryonesReviews()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = EmployeeReviewTypes.Insert(connection, TestDatabase.Unique("Yearly"));
+                int ratingID = EmployeeReviewRatings.Insert(connection, TestDatabase.Unique("Fine"));
+                string comment = TestDatabase.Unique("Kept the books");
+                int employeeID = AddEmployee(connection, "Rae", TestDatabase.Unique("Reviewed"), 0);
+                EmployeeReviews.Insert(connection, new EmployeeReview { DayPast1900 = DateTime.Today, TypeID = typeID, RatingID = ratingID,
+                    ReviewedByEmployeeID = employeeID, Comment = comment }, employeeID);
+                try
+                {
+                    bool peopleFilterShown = true;
+                    List<string> reviews = Preview("Reports > Performance Reviews > Performance Review History...",
+                        form => peopleFilterShown = TestDatabase.Find<SelriVel.ctlFilter>(form).Visible);
+                    Assert.False(peopleFilterShown);
+                    Assert.Contains(comment, reviews);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    EmployeeReviewTypes.Delete(connection, typeID);
+                    EmployeeReviewRatings.Delete(connection, ratingID);
+                }
+            }
+        }
+
+        [Fact]
+        public void PayrollDeductionListShowsTheEnrolledLeavingOutTheExcluded()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string last = TestDatabase.Unique("Deducted");
+                int benefitID = new InsuranceBenefit { Benefit = TestDatabase.Unique("Dental"), Note = "", DeductionCode = "" }.Insert(connection);
+                int[] employees = { AddEmployee(connection, "Dee", last, 0), AddEmployee(connection, "Dan", last, 0) };
+                foreach (int employeeID in employees)
+                    new EmployeeBenefit
+                    {
+                        EmployeeID = employeeID, BenefitID = benefitID, Provider = "Blue", Plan = "PPO", Coverage = "Family", EmployeePremium = 20M,
+                        EmployerPremium = 30M, IndividualPolicyNumber = "", GroupPolicyNumber = "G1", Note = "", Eligible = NullableDate.Null,
+                        FirstEnrolled = new NullableDate(new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(-1)),
+                        LastEnrolled = NullableDate.Null, Notified = NullableDate.Null, Declined = NullableDate.Null, Expires = NullableDate.Null
+                    }.Update(connection);
+                using (SqlTransaction transaction = connection.BeginTransaction())
+                {
+                    new EmployeeBINV { AdvancePay = true }.Update(transaction, employees[1]);
+                    transaction.Commit();
+                }
+                try
+                {
+                    List<string> listed = Preview("Reports > Benefits > List of Employees Scheduled for Payroll Deduction...", null);
+                    Assert.Contains(last + ", Dee", listed);
+                    Assert.DoesNotContain(last + ", Dan", listed);
+                    Assert.Contains("30.00", listed);
+                }
+                finally
+                {
+                    foreach (int employeeID in employees)
+                        Employees.Delete(connection, employeeID);
+                    Benefits.Delete(connection, benefitID);
+                }
+            }
+        }
+    }
+}
