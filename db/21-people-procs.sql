@@ -31,6 +31,7 @@ BEGIN
          (SELECT MIN(DivisionID) FROM Division), (SELECT MIN(DepartmentID) FROM Department), CURDATE(), CURDATE()
     FROM DUAL WHERE NOT EXISTS (SELECT * FROM Employee WHERE EmployeeID = p_person_id);
   UPDATE Person SET `Role Mask` = `Role Mask` | 1 WHERE PersonID = p_person_id;
+  CALL spAuditWrite(22, 4, 'Employee added', p_person_id, fnPersonListAs(p_person_id));
 END$$
 
 -- Names
@@ -73,7 +74,10 @@ BEGIN
          fnPermissionOnPerson(v.PersonID, 32) AS `Account Permission`, fnPermissionOnPerson(v.PersonID, 16777216) AS `Termination Permission`,
          fnPermissionOnPerson(v.PersonID, 1024) AS `Compensation Permission`, fnPermissionOnPerson(v.PersonID, 10007) AS `Language Permission`,
          fnPermissionOnPerson(v.PersonID, 50) AS `InOut Permission`, fnPermissionOnPerson(v.PersonID, 9) AS `Delegated Manager Permission`,
-         fnPermissionOnPerson(v.PersonID, 10) AS `Terminal Permission`, fnPermissionOnPerson(v.PersonID, 4194304) AS `Custom Fields Permission`
+         fnPermissionOnPerson(v.PersonID, 10) AS `Terminal Permission`, fnPermissionOnPerson(v.PersonID, 4194304) AS `Custom Fields Permission`,
+         fnPermissionOnPerson(v.PersonID, 524288) AS `Successor Permission`, fnPermissionOnPerson(v.PersonID, 67108864) AS `Succeeds Permission`,
+         fnSuccessionNames(v.PersonID, 0, 0) AS `Successors Names`, fnSuccessionNames(v.PersonID, 0, 1) AS `Successors Initials`,
+         fnSuccessionNames(v.PersonID, 1, 0) AS `Succeeds Names`, fnSuccessionNames(v.PersonID, 1, 1) AS `Succeeds Initials`
     FROM vwPersonAll v JOIN tmpPeopleRows t ON t.PersonID = v.PersonID
    ORDER BY v.`List As`;
   IF COALESCE(p_include_custom_fields, 0) THEN
@@ -546,6 +550,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spEmployeeDelete(IN p_employee_id INT)
 BEGIN
   UPDATE Employee SET DelegatedManagerID = NULL WHERE DelegatedManagerID = p_employee_id;
+  CALL spAuditWrite(22, 8, 'Employee deleted', p_employee_id, fnPersonListAs(p_employee_id));
   -- its emergency contacts and dependents that are nothing else go too
   DELETE FROM Person
    WHERE PersonID IN (SELECT PersonID FROM EmployeeEmergencyContact WHERE EmployeeID = p_employee_id

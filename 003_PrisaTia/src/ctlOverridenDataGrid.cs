@@ -52,6 +52,34 @@ namespace PrisaTia
 			}
 		}
 
+		// Mono's DataGridColumnStyle.ColumnStartedEditing does not tell the grid, as the framework's does,
+		// so the grid took no edit for begun: a typed new row was not added to its rows (Tab from it then
+		// threw) nor kept when the cursor left it. The columns call this in its place.
+		internal static void StartedEditing(DataGridColumnStyle column, Control editingControl)
+		{
+			ctlOverridenDataGrid grid = column.DataGridTableStyle == null ? null : column.DataGridTableStyle.DataGrid as ctlOverridenDataGrid;
+			if (grid != null)
+			{
+				grid.ColumnStartedEditing(editingControl);
+				System.Reflection.MethodInfo editRowChanged = typeof(DataGrid).GetMethod("EditRowChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				if (editRowChanged != null)
+				{
+					editRowChanged.Invoke(grid, new object[] { column });
+				}
+			}
+		}
+
+		// The owner draws on the grid once it has painted (ctlAxGrid's row header text). Mono's DataGrid
+		// paints without raising Control.Paint, so the grid raises its own.
+		public new event PaintEventHandler Paint;
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (Paint != null)
+				Paint(this, e);
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown (e);
