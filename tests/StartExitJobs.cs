@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.DirectoryServices;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -12,7 +13,8 @@ using Xunit;
 namespace InstantHR.Tests
 {
     // Start, exit, updates and help, as a user runs them: the main window's menus, Program.Main, and the
-    // bootstrap and update applier from the build folder.
+    // bootstrap and update applier from the build folder; and the LDAP sync service's engine against the
+    // directory server tests/App.config names (tests/ldap/start).
     public class StartExitJobs
     {
         // bin/Debug at the root, where the three programs are built.
@@ -177,6 +179,54 @@ namespace InstantHR.Tests
                 main.Close();
                 main.Dispose();
                 Pump(0.3);
+            }
+        }
+        // Two people on each side, matched by account: the directory's phone comes into the database, the
+        // database's e-mail goes out to the directory.
+        [Fact]
+        public void TheLDAPSyncMatchesPeopleByAccountAndUpdatesBothSides()
+        {
+            string[] accounts = { "ann", "bob" }, phones = { "555-0101", "555-0102" };
+            string[] mails = accounts.Select(a => TestDatabase.Unique(a).Replace(" ", ".") + "@example.com").ToArray();
+            int[] ids = new int[2];
+            using (SqlConnection connection = TestDatabase.Open())
+                for (int i = 0; i < 2; i++)
+                {
+                    ids[i] = Employees.Insert(connection, "", accounts[i], "", TestDatabase.Unique("Synced"), "", "");
+                    using (SqlTransaction transaction = connection.BeginTransaction())
+                    {
+                        new EmployeeAccount { Account = accounts[i] }.Update(transaction, ids[i]);
+                        People.UpdateValue(transaction, "Work Email", mails[i], ids[i]);
+                        transaction.Commit();
+                    }
+                }
+            string settings = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(settings, "<config><connectionString value='" + TestDatabase.ConnectionString.Replace("\"", "&quot;") + "'/>"
+                    + "<syncLDAP keyApexField='Account' keyLDAPField='sAMAccountName' LDAPQuery='(&amp;(objectCategory=person)(objectClass=user))'>"
+                    + "<LDAPtoIntrinsicApexFieldMaps><fieldMap targetApexField='Work Phone' sourceLDAPField='telephoneNumber'/></LDAPtoIntrinsicApexFieldMaps>"
+                    + "<intrinsicApexFieldToLDAPMaps><fieldMap sourceApexField='Work Email' targetLDAPField='mail'/></intrinsicApexFieldToLDAPMaps>"
+                    + "<runTimes><runTime value='03:00'/></runTimes></syncLDAP></config>");
+                QuaroTo.LDAPSyncService sync = new QuaroTo.LDAPSyncService("InstantHRLDAPSync") { UseEventLog = false };
+                sync.GetSettings(settings);
+                sync.SyncLDAP();
+                using (SqlConnection connection = TestDatabase.Open())
+                    for (int i = 0; i < 2; i++)
+                    {
+                        SqlCommand command = new SqlCommand("SELECT [Work Phone] FROM dbo.vwEmployeeAll WHERE PersonID=@id", connection);
+                        command.Parameters.AddWithValue("@id", ids[i]);
+                        Assert.Equal(phones[i], command.ExecuteScalar());
+                        SearchResult entry = new DirectorySearcher(new DirectoryEntry(), "(sAMAccountName=" + accounts[i] + ")").FindOne();
+                        Assert.Equal(mails[i], entry.Properties["mail"][0]);
+                    }
+            }
+            finally
+            {
+                File.Delete(settings);
+                using (SqlConnection connection = TestDatabase.Open())
+                    foreach (int id in ids)
+                        Employees.Delete(connection, id);
             }
         }
     }

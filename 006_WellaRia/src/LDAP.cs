@@ -43,13 +43,10 @@ namespace WellaRia
 
 		/// <param name="root">This is the LDAP root</param>
 		public static Guid GetGuidForProperty(string property, string val, out string root) {
-			DirectoryEntry rootEntry = new DirectoryEntry("LDAP://RootDSE");
-			// Reads the domain's default naming context from RootDSE so the search starts at the
-			// top of the current domain.
-			root = "LDAP://" + (string)rootEntry.Properties["defaultNamingContext"][0];
-		
-
-			DirectoryEntry entry = new DirectoryEntry(root);
+			// An entry with no path is the default naming context of the directory server the
+			// settings name, so the search starts at the top of the current domain.
+			DirectoryEntry entry = new DirectoryEntry();
+			root = entry.Path;
 			// The value is escaped but the attribute name is inserted as given, so property must
 			// be a plain attribute name.
 			DirectorySearcher directorySearcher = new System.DirectoryServices.DirectorySearcher(entry, "(&(objectCategory=person)(objectClass=user)(" + property + "=" + EscapeFilterValue(val) + "))");
@@ -62,9 +59,25 @@ namespace WellaRia
 				return new Guid();
 			}
 
-			// objectGUID comes back as a 16-byte array, which is the form the Guid byte
-			// constructor takes.
-			return new Guid((byte[]) srLDAP.Properties["objectguid"][0]);
+			return ToGuid(srLDAP.Properties["objectguid"][0]);
+
+		}
+
+		/// <summary>
+		/// objectGUID comes back as a 16-byte array from a directory that keeps it binary, or as its
+		/// text where the directory keeps it as text.
+		/// </summary>
+		public static Guid ToGuid(object objectGuid) {
+			return objectGuid is byte[] ? new Guid((byte[]) objectGuid) : new Guid((string) objectGuid);
+		}
+
+		/// <summary>
+		/// The entry whose objectGUID is ldapGuid, found under the default naming context; a directory
+		/// that binds no &lt;GUID=...&gt; path finds it this way too.
+		/// </summary>
+		private static DirectoryEntry BindGuid(Guid ldapGuid) {
+			SearchResult found = new DirectorySearcher(new DirectoryEntry(), "(objectGUID=" + ldapGuid.ToString() + ")").FindOne();
+			return found == null ? null : found.GetDirectoryEntry();
 
 		}
 
@@ -111,15 +124,9 @@ namespace WellaRia
 			DirectoryEntry rootEntry;
 
 			if (container == null || container == "") {
-				rootEntry = new DirectoryEntry("LDAP://RootDSE");
-				// RootDSE needs a readable default naming context; an anonymous or unprivileged
-				// bind fails here, hence the detailed message below.
-				Debug.AssertIfNull(rootEntry, "oRoot (LDAP://RootDSE)");
-				try {
-					container = "LDAP://" + (string)rootEntry.Properties["defaultNamingContext"][0];
-				} catch (Exception ex) {
-					throw new ApplicationException("LDAP: Could not find defaultNamingContext for RootDSE. You are likely connecting as an anonymous user that has no permissions to read ldap entries. Is this user account a domain user account? Does this user account have permissions to read LDAP? (PropertyCount=" + (rootEntry.Properties == null ? "0": rootEntry.Properties.Count.ToString()) + ")", ex);
-				}
+				// An entry with no path is the default naming context of the directory server the
+				// settings name.
+				container = "";
 			}
 
 			try {
@@ -164,8 +171,7 @@ namespace WellaRia
 
 
 			try {
-				string m_sLDAPPath = @"LDAP://<GUID=" + ldapGuid.ToString() + ">";
-				DirectoryEntry ldapEntry = new DirectoryEntry(m_sLDAPPath);
+				DirectoryEntry ldapEntry = BindGuid(ldapGuid);
 
 				
 
@@ -374,8 +380,7 @@ namespace WellaRia
 
 
 			try {
-				string m_sLDAPPath = @"LDAP://<GUID=" + ldapGuid.ToString() + ">";
-				DirectoryEntry ldapEntry = new DirectoryEntry(m_sLDAPPath);
+				DirectoryEntry ldapEntry = BindGuid(ldapGuid);
 
 				if (ldapEntry == null) {
 					throw new ApplicationException("LDAP entry not found.");

@@ -510,7 +510,7 @@ namespace QuaroTo
 				// everything else depense on the mapping and what is set on the ldap
 
 				//For the user to be inserted or updated, we need to check ObjectGuid
-				Guid oLDAPUserGuid = new Guid((byte[]) oProperties["objectguid"][0]);
+				Guid oLDAPUserGuid = WellaRia.LDAP.ToGuid(oProperties["objectguid"][0]);
 				// Used to insert the Key Value or Key guid
 				Object oLDAPKeyValue;
 				if (this.KeyLDAPField.ToLower() == "objectguid"){
