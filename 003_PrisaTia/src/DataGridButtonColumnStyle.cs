@@ -33,7 +33,7 @@ namespace PrisaTia
 		{
 		}
 
-		public DataGridButtonColumnStyle(string headerText, string mappingName)
+		public DataGridButtonColumnStyle(string mappingName, string headerText)
 		{
 			this.MappingName = mappingName;
 			this.HeaderText = headerText;

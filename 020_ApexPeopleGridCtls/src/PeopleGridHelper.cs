@@ -1198,11 +1198,11 @@ namespace ApexPeopleGridCtls
             int index = 0;
             foreach (CustomFieldSelect custField in customFields)
             {
-                // The header is a generated placeholder built from the position, for example
-                // "__C___0", "__C___1". The field name is passed as the column name instead.
+                // The column is named by position, "__C___0", "__C___1", so a field named like
+                // another column can't clash; the header shows the field's name.
                 DataGridButtonColumnStyle style = new DataGridButtonColumnStyle(
-                    "__C___" + index.ToString(), //HeaderText
-                    custField.Field); //columnName
+                    "__C___" + index.ToString(), //columnName
+                    custField.Field); //HeaderText
 
                 this.StylesCustomFieldArray[index] = style;
                 this.ColumnStyleHashedByCustomField[custField.FieldID] = style;
