@@ -687,11 +687,10 @@ BEGIN
   DECLARE v_de DATETIME DEFAULT fnBenefitDayBound(p_dob_stop);
   DECLARE v_ts DATETIME DEFAULT fnBenefitDayBound(p_terminated_start);
   DECLARE v_te DATETIME DEFAULT fnBenefitDayBound(p_terminated_stop);
-  -- An employee has an enrolment row for every insurance benefit, so each plan is listed for the employee.
-  IF p_employee_id IS NOT NULL THEN
-    INSERT IGNORE INTO EmployeeBenefit (EmployeeID, BenefitID)
-    SELECT p_employee_id, BenefitID FROM Benefit WHERE BenefitID NOT IN (SELECT BenefitID FROM BenefitTDRP);
-  END IF;
+  -- Every employee has an enrolment row for every insurance benefit, so each plan is listed for each employee.
+  INSERT IGNORE INTO EmployeeBenefit (EmployeeID, BenefitID)
+  SELECT e.EmployeeID, b.BenefitID FROM Employee e JOIN Benefit b
+   WHERE b.BenefitID NOT IN (SELECT BenefitID FROM BenefitTDRP) AND (p_employee_id IS NULL OR e.EmployeeID = p_employee_id);
   INSERT IGNORE INTO TempX (BatchID, X)
   SELECT p_eb_batch_id, eb.EmployeeBenefitID
     FROM EmployeeBenefit eb JOIN Employee e ON e.EmployeeID = eb.EmployeeID JOIN Person p ON p.PersonID = e.EmployeeID

@@ -101,8 +101,7 @@ namespace InstantHR.Tests
                 bool authorized;
                 EmployeeBenefitSelect[] enrolments = BenefitFilter.Employee(employee).List(connection, out authorized);
                 Assert.True(authorized);
-                Assert.Equal(new[] { health, dental }.OrderBy(i => i), enrolments.Select(e => e.BenefitID).OrderBy(i => i));
-                Assert.All(enrolments, e => Assert.Equal("Enrolled", e.Enrollment));
+                Assert.Equal(new[] { health, dental }.OrderBy(i => i), enrolments.Where(e => e.Enrollment == "Enrolled").Select(e => e.BenefitID).OrderBy(i => i));
                 SqlTransaction transaction = connection.BeginTransaction();
                 Assert.Equal(1, new BenefitPremium { Provider = "Blue", Plan = "PPO", Coverage = "Family", HomeZIP = "", EmployeePremium = 95, EmployerPremium = 320 }
                     .Push(transaction, health));
