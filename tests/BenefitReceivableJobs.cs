@@ -202,5 +202,28 @@ namespace InstantHR.Tests
                 Assert.Equal(150m, elected.EmployerPremium);
             }
         }
+
+        // Receivables > Record Payment...: a payment applied to an invoice brings its balance down.
+        [Fact]
+        public void APaymentAppliedToAnInvoiceBringsItsBalanceDown()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                int employeeID = Employees.Insert(connection, "", "Pat", "", TestDatabase.Unique("Owes"), "", "");
+                int invoiceID = new Invoice { EmployeeID = employeeID, TemplateID = InvoiceTemplates.List(connection)[0].TemplateID, Due = DateTime.Today }.Insert(connection);
+                new InvoiceDetail { Text = "Premium", Units = 1, UnitRate = 50m }.Insert(connection, invoiceID);
+                main.Show();
+                ObteMex.frmPayment form = new ObteMex.frmPayment();
+                form.ShowForInsert(main, global, new NullableInt(employeeID));
+                TestDatabase.Find<SelriVel.ctlSelectPaymentType>(form).SelectedIndex = 0;
+                TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(30m);
+                TestDatabase.Find<NorleFen.ctlPaymentDetail>(form).Table.Rows.Add(null, invoiceID.ToString(), 30m, "");
+                Click(form, "&Save");
+                form.Close();
+                Assert.Equal(20m, Invoices.Select(connection, invoiceID).Balance);
+            }
+        }
     }
 }
