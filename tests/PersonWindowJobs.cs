@@ -87,20 +87,25 @@ namespace InstantHR.Tests
             });
         }
 
+        // The Other tab's Add Note... and the Equipment tab's Check Out... lie in the main window.
         [Fact]
-        public void TheNotesButtonsLieInsideTheMainWindow()
+        public void TheNotesAndEquipmentButtonsLieInsideTheMainWindow()
         {
             WithPersonWindow(delegate(frmMain main, frmPerson person)
             {
                 TabControl tabs = (TabControl)person.Controls.Find("tabControl1", true).Single();
-                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Other");
-                Pump(1);
-                Button add = person.Controls.Find("btnAdd", true).OfType<Button>().Single(b => b.Text == "&Add Note...");
                 // The person window's parent is the main window's client area.
                 Rectangle area = person.Parent.RectangleToScreen(person.Parent.ClientRectangle);
-                Rectangle button = add.RectangleToScreen(add.ClientRectangle);
-                Assert.True(button.Left >= area.Left && button.Right <= area.Right,
-                    "Add Note... lies at " + button + ", the main window's client area at " + area);
+                foreach (string[] tabAndButton in new[] { new[] { "Other", "&Add Note..." }, new[] { "Equipment", "&Check Out..." } })
+                {
+                    tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == tabAndButton[0]);
+                    Pump(1);
+                    Button add = tabs.SelectedTab.Controls.Find("btnEdit", true).Concat(tabs.SelectedTab.Controls.Find("btnAdd", true))
+                        .OfType<Button>().Single(b => b.Text == tabAndButton[1] && b.Visible);
+                    Rectangle button = add.RectangleToScreen(add.ClientRectangle);
+                    Assert.True(button.Left >= area.Left && button.Right <= area.Right,
+                        tabAndButton[1] + " lies at " + button + ", the main window's client area at " + area);
+                }
             });
         }
 

@@ -95,6 +95,13 @@ namespace PelreTia
 			btnDelete.Visible = EmployeeID.IsNull;
 		}
 
+		// The person window sets EmployeeID once the list shows, after requerying it, so the buttons follow then.
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			EnableDisableButtons();
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && m_oGlobal != null)
