@@ -59,6 +59,11 @@ namespace SelriVel
 			m_oControl.Init(global, false);
 			m_oControl.Visible = false;
 			m_oControl.RequeriedEmployees += new EventHandler(MyRequeriedEmployees);
+			// A grid that took the column before Init (ctlLeaveBatch) gets the control here.
+			if (m_oGrid != null)
+			{
+				m_oGrid.Controls.Add(m_oControl);
+			}
 
 			// Loads the list with no initial selection; names shown by Paint come from this
 			// control, so Init must run before the grid paints.
