@@ -125,9 +125,10 @@ namespace InstantHR.Tests
         {
             foreach (RadioButton choice in Controls(form).OfType<RadioButton>().Where(r => r.Text.Contains("regardless")))
                 choice.Checked = true;
-            CheckedListBox types = TestDatabase.Find<CheckedListBox>(TestDatabase.Find<SelriVel.ctlLeaveCategoryMask>(form));
-            for (int i = 0; i < types.Items.Count; i++)
-                types.SetItemChecked(i, true);
+            SelriVel.ctlLeaveCategoryMask types = TestDatabase.Find<SelriVel.ctlLeaveCategoryMask>(form);
+            CheckedListBox list = types == null ? new CheckedListBox() : TestDatabase.Find<CheckedListBox>(types);
+            for (int i = 0; i < list.Items.Count; i++)
+                list.SetItemChecked(i, true);
         }
 
         static IEnumerable<Control> Controls(Control parent)
@@ -293,6 +294,49 @@ namespace InstantHR.Tests
                     Employees.Delete(connection, employeeID);
                     EmployeeReviewTypes.Delete(connection, typeID);
                     EmployeeReviewRatings.Delete(connection, ratingID);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheTaskListAndTheTaskReportShowAManagersAnniversaryReminder()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string last = TestDatabase.Unique("Remind");
+                int managerID = AddEmployee(connection, "Mo", last, 0);
+                int employeeID = Employees.Insert(connection, "", "Em", "", last, "", "");
+                using (SqlTransaction transaction = connection.BeginTransaction())
+                {
+                    Employees.Hire(transaction, employeeID, DateTime.Today.AddYears(-1).AddDays(3));
+                    transaction.Commit();
+                }
+                Employees.UpdateManager(connection, employeeID, NullableInt.Int(managerID));
+                string reminder = "Anniversary of Hire: " + last + ", Em";
+                try
+                {
+                    frmMain main = OpenMain();
+                    List<string> listed;
+                    try
+                    {
+                        main.Menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == "Tasks").MenuItems.Cast<MenuItem>()
+                            .Single(i => i.Text.Replace("&", "") == "List / Edit Tasks...").PerformClick();
+                        Pump(1);
+                        listed = TestDatabase.Find<ListView>(main.MdiChildren.OfType<ApexActivitiesCtls.frmTasks>().Single()).Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+                    }
+                    finally
+                    {
+                        main.Close();
+                        main.Dispose();
+                        Pump(0.3);
+                    }
+                    Assert.Contains(reminder, listed);
+                    Assert.Contains(reminder, Preview("Reports > Tasks and Reminders > Tasks and Reminders...", Regardless));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    Employees.Delete(connection, managerID);
                 }
             }
         }
