@@ -250,7 +250,7 @@ namespace InstantHR.Tests
                     List<string> departments = Preview("Reports > Compensation > Total FTE and Compensation for Each Department...", null, out report);
                     Assert.Equal(1, departments.Count(t => t == department.DepartmentText));
                     int row = departments.IndexOf(department.DepartmentText);
-                    Assert.Equal(new[] { "2.00", "60,000.00" }, departments.Skip(row + 1).Take(2).OrderBy(t => t.Length));
+                    Assert.Equal(new[] { "2.00", department.DepartmentText, "60,000.00" }, departments.Skip(row - 1).Take(3));
 
                     // Saved as PDF from the viewer, a right-aligned column keeps its right edge: the value starts right of its longer heading.
                     string pdf = Path.Combine(Path.GetTempPath(), TestDatabase.Unique("report") + ".pdf");
