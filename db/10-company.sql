@@ -435,8 +435,9 @@ BEGIN
   IF p_assign_orphans_to_department_id IS NOT NULL THEN
     UPDATE Employee SET DepartmentID = p_assign_orphans_to_department_id WHERE DepartmentID = p_department_id;
   END IF;
-  CALL spAuditWrite(1, 8, 'Department deleted', NULL, (SELECT Department FROM Department WHERE DepartmentID = p_department_id));
+  SET @audit_text = (SELECT Department FROM Department WHERE DepartmentID = p_department_id);
   DELETE FROM Department WHERE DepartmentID = p_department_id;
+  CALL spAuditWrite(1, 8, 'Department deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spDepartmentGetDepartmentFromDepartmentID(IN p_department_id INT, OUT p_department VARCHAR(50))
@@ -489,8 +490,9 @@ BEGIN
   IF p_assign_orphans_to_division_id IS NOT NULL THEN
     UPDATE Employee SET DivisionID = p_assign_orphans_to_division_id WHERE DivisionID = p_division_id;
   END IF;
-  CALL spAuditWrite(2, 8, 'Division deleted', NULL, (SELECT Division FROM Division WHERE DivisionID = p_division_id));
+  SET @audit_text = (SELECT Division FROM Division WHERE DivisionID = p_division_id);
   DELETE FROM Division WHERE DivisionID = p_division_id;
+  CALL spAuditWrite(2, 8, 'Division deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spDivisionGetDivisionFromDivisionID(IN p_division_id INT, OUT p_division VARCHAR(50))
@@ -554,8 +556,9 @@ BEGIN
   IF p_assign_orphans_to_location_id IS NOT NULL THEN
     UPDATE Employee SET LocationID = p_assign_orphans_to_location_id WHERE LocationID = p_location_id;
   END IF;
-  CALL spAuditWrite(6, 8, 'Location deleted', NULL, (SELECT `List As` FROM Location WHERE LocationID = p_location_id));
+  SET @audit_text = (SELECT `List As` FROM Location WHERE LocationID = p_location_id);
   DELETE FROM Location WHERE LocationID = p_location_id;
+  CALL spAuditWrite(6, 8, 'Location deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLocationCount(OUT p_count INT)

@@ -493,16 +493,20 @@ CREATE OR REPLACE PROCEDURE spFilterInsert(IN p_type_id INT, IN p_filter VARCHAR
 BEGIN
   INSERT INTO Filter (TypeID, Filter, Active, Stream) VALUES (p_type_id, p_filter, p_active, p_stream);
   SET p_filter_id = LAST_INSERT_ID();
+  CALL spAuditWrite(42, 4, 'Filter added', NULL, p_filter);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFilterUpdate(IN p_filter_id INT, IN p_filter VARCHAR(50), IN p_active BOOL, IN p_stream LONGBLOB)
 BEGIN
   UPDATE Filter SET Filter = p_filter, Active = p_active, Stream = p_stream WHERE FilterID = p_filter_id;
+  CALL spAuditWrite(42, 2, 'Filter changed', NULL, p_filter);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFilterDelete(IN p_filter_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Filter` FROM `Filter` WHERE `FilterID` = p_filter_id);
   DELETE FROM Filter WHERE FilterID = p_filter_id;
+  CALL spAuditWrite(42, 8, 'Filter deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFilterList(IN p_type_id INT)

@@ -550,7 +550,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spEmployeeDelete(IN p_employee_id INT)
 BEGIN
   UPDATE Employee SET DelegatedManagerID = NULL WHERE DelegatedManagerID = p_employee_id;
-  CALL spAuditWrite(22, 8, 'Employee deleted', p_employee_id, fnPersonListAs(p_employee_id));
+  SET @audit_text = fnPersonListAs(p_employee_id);
   -- its emergency contacts and dependents that are nothing else go too
   DELETE FROM Person
    WHERE PersonID IN (SELECT PersonID FROM EmployeeEmergencyContact WHERE EmployeeID = p_employee_id
@@ -559,6 +559,7 @@ BEGIN
      AND NOT EXISTS (SELECT * FROM EmployeeEmergencyContact c WHERE c.PersonID = Person.PersonID AND c.EmployeeID <> p_employee_id)
      AND NOT EXISTS (SELECT * FROM EmployeeDependent d WHERE d.PersonID = Person.PersonID AND d.EmployeeID <> p_employee_id);
   DELETE FROM Person WHERE PersonID = p_employee_id AND EXISTS (SELECT * FROM Employee WHERE EmployeeID = p_employee_id);
+  CALL spAuditWrite(22, 8, 'Employee deleted', p_employee_id, @audit_text);
 END$$
 
 -- The same for a user who may delete only the employees it may delete (attribute 12, Delete Employee).

@@ -11,16 +11,20 @@ CREATE OR REPLACE PROCEDURE spRaceInsert(IN p_race VARCHAR(50), IN p_report_colu
 BEGIN
   INSERT INTO Race (Race, `Report Column`) VALUES (TRIM(COALESCE(p_race, '')), COALESCE(p_report_column, 0));
   SET p_race_id = LAST_INSERT_ID();
+  CALL spAuditWrite(17, 4, 'Race added', NULL, p_race);
 END$$
 
 CREATE OR REPLACE PROCEDURE spRaceUpdate(IN p_race VARCHAR(50), IN p_report_column INT, IN p_race_id INT)
 BEGIN
   UPDATE Race SET Race = TRIM(COALESCE(p_race, '')), `Report Column` = COALESCE(p_report_column, `Report Column`) WHERE RaceID = p_race_id;
+  CALL spAuditWrite(17, 2, 'Race changed', NULL, p_race);
 END$$
 
 CREATE OR REPLACE PROCEDURE spRaceDelete(IN p_race_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Race` FROM `Race` WHERE `RaceID` = p_race_id);
   DELETE FROM Race WHERE RaceID = p_race_id;
+  CALL spAuditWrite(17, 8, 'Race deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spRaceGetRaceFromRaceID(IN p_race_id INT, OUT p_race VARCHAR(50))
@@ -39,16 +43,20 @@ CREATE OR REPLACE PROCEDURE spI9StatusInsert(IN p_status VARCHAR(50), IN p_natur
 BEGIN
   INSERT INTO I9Status (Status, `Natural`) VALUES (TRIM(COALESCE(p_status, '')), COALESCE(p_natural, 0));
   SET p_status_id = LAST_INSERT_ID();
+  CALL spAuditWrite(15, 4, 'I9 status added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spI9StatusUpdate(IN p_status_id INT, IN p_status VARCHAR(50), IN p_natural BOOL)
 BEGIN
   UPDATE I9Status SET Status = TRIM(COALESCE(p_status, '')), `Natural` = COALESCE(p_natural, 0) WHERE StatusID = p_status_id;
+  CALL spAuditWrite(15, 2, 'I9 status changed', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spI9StatusDelete(IN p_status_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Status` FROM `I9Status` WHERE `StatusID` = p_status_id);
   DELETE FROM I9Status WHERE StatusID = p_status_id;
+  CALL spAuditWrite(15, 8, 'I9 status deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spI9StatusSelect(IN p_status_id INT)
@@ -89,16 +97,20 @@ CREATE OR REPLACE PROCEDURE spVisaStatusInsert(IN p_status VARCHAR(50), OUT p_st
 BEGIN
   INSERT INTO VisaStatus (Status) VALUES (TRIM(COALESCE(p_status, '')));
   SET p_status_id = LAST_INSERT_ID();
+  CALL spAuditWrite(66, 4, 'Visa status added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spVisaStatusUpdate(IN p_status_id INT, IN p_status VARCHAR(50))
 BEGIN
   UPDATE VisaStatus SET Status = TRIM(COALESCE(p_status, '')) WHERE StatusID = p_status_id;
+  CALL spAuditWrite(66, 2, 'Visa status changed', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spVisaStatusDelete(IN p_status_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Status` FROM `VisaStatus` WHERE `StatusID` = p_status_id);
   DELETE FROM VisaStatus WHERE StatusID = p_status_id;
+  CALL spAuditWrite(66, 8, 'Visa status deleted', NULL, @audit_text);
 END$$
 
 -- All visa statuses, or the one @status_id.
@@ -113,16 +125,20 @@ CREATE OR REPLACE PROCEDURE spMaritalStatusInsert(IN p_status VARCHAR(50), OUT p
 BEGIN
   INSERT INTO MaritalStatus (Status) VALUES (TRIM(COALESCE(p_status, '')));
   SET p_status_id = LAST_INSERT_ID();
+  CALL spAuditWrite(16, 4, 'Marital status added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spMaritalStatusUpdate(IN p_status_id INT, IN p_status VARCHAR(50))
 BEGIN
   UPDATE MaritalStatus SET Status = TRIM(COALESCE(p_status, '')) WHERE StatusID = p_status_id;
+  CALL spAuditWrite(16, 2, 'Marital status changed', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spMaritalStatusDelete(IN p_status_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Status` FROM `MaritalStatus` WHERE `StatusID` = p_status_id);
   DELETE FROM MaritalStatus WHERE StatusID = p_status_id;
+  CALL spAuditWrite(16, 8, 'Marital status deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spMaritalStatusSelect(IN p_status_id INT)
@@ -146,16 +162,20 @@ CREATE OR REPLACE PROCEDURE spTerminationReasonInsert(IN p_reason VARCHAR(50), O
 BEGIN
   INSERT INTO TerminationReason (Reason) VALUES (TRIM(COALESCE(p_reason, '')));
   SET p_reason_id = LAST_INSERT_ID();
+  CALL spAuditWrite(55, 4, 'Termination reason added', NULL, p_reason);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTerminationReasonUpdate(IN p_reason_id INT, IN p_reason VARCHAR(50))
 BEGIN
   UPDATE TerminationReason SET Reason = TRIM(COALESCE(p_reason, '')) WHERE ReasonID = p_reason_id;
+  CALL spAuditWrite(55, 2, 'Termination reason changed', NULL, p_reason);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTerminationReasonDelete(IN p_reason_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Reason` FROM `TerminationReason` WHERE `ReasonID` = p_reason_id);
   DELETE FROM TerminationReason WHERE ReasonID = p_reason_id;
+  CALL spAuditWrite(55, 8, 'Termination reason deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTerminationReasonSelect(IN p_reason_id INT)
@@ -179,16 +199,20 @@ CREATE OR REPLACE PROCEDURE spLanguageInsert(IN p_language VARCHAR(50), OUT p_la
 BEGIN
   INSERT INTO Language (Language) VALUES (TRIM(COALESCE(p_language, '')));
   SET p_language_id = LAST_INSERT_ID();
+  CALL spAuditWrite(41, 4, 'Language added', NULL, p_language);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLanguageUpdate(IN p_language_id INT, IN p_language VARCHAR(50))
 BEGIN
   UPDATE Language SET Language = TRIM(COALESCE(p_language, '')) WHERE LanguageID = p_language_id;
+  CALL spAuditWrite(41, 2, 'Language changed', NULL, p_language);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLanguageDelete(IN p_language_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Language` FROM `Language` WHERE `LanguageID` = p_language_id);
   DELETE FROM Language WHERE LanguageID = p_language_id;
+  CALL spAuditWrite(41, 8, 'Language deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLanguageGetLanguageFromLanguageID(IN p_language_id INT, OUT p_language VARCHAR(50))
@@ -236,16 +260,20 @@ CREATE OR REPLACE PROCEDURE spSkillInsert(IN p_skill VARCHAR(50), OUT p_skill_id
 BEGIN
   INSERT INTO Skill (Skill) VALUES (TRIM(COALESCE(p_skill, '')));
   SET p_skill_id = LAST_INSERT_ID();
+  CALL spAuditWrite(20, 4, 'Skill added', NULL, p_skill);
 END$$
 
 CREATE OR REPLACE PROCEDURE spSkillUpdate(IN p_skill_id INT, IN p_skill VARCHAR(50))
 BEGIN
   UPDATE Skill SET Skill = TRIM(COALESCE(p_skill, '')) WHERE SkillID = p_skill_id;
+  CALL spAuditWrite(20, 2, 'Skill changed', NULL, p_skill);
 END$$
 
 CREATE OR REPLACE PROCEDURE spSkillDelete(IN p_skill_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Skill` FROM `Skill` WHERE `SkillID` = p_skill_id);
   DELETE FROM Skill WHERE SkillID = p_skill_id;
+  CALL spAuditWrite(20, 8, 'Skill deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spSkillSelect(IN p_skill_id INT, OUT p_skill VARCHAR(50))
@@ -294,16 +322,20 @@ CREATE OR REPLACE PROCEDURE spUnionInsert(IN p_bu VARCHAR(5), IN p_union VARCHAR
 BEGIN
   INSERT INTO `Union` (`Union`, BU) VALUES (TRIM(COALESCE(p_union, '')), COALESCE(p_bu, ''));
   SET p_union_id = LAST_INSERT_ID();
+  CALL spAuditWrite(5, 4, 'Union added', NULL, p_bu);
 END$$
 
 CREATE OR REPLACE PROCEDURE spUnionUpdate(IN p_union_id INT, IN p_bu VARCHAR(5), IN p_union VARCHAR(50))
 BEGIN
   UPDATE `Union` SET `Union` = TRIM(COALESCE(p_union, '')), BU = COALESCE(p_bu, BU) WHERE UnionID = p_union_id;
+  CALL spAuditWrite(5, 2, 'Union changed', NULL, p_bu);
 END$$
 
 CREATE OR REPLACE PROCEDURE spUnionDelete(IN p_union_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Union` FROM `Union` WHERE `UnionID` = p_union_id);
   DELETE FROM `Union` WHERE UnionID = p_union_id;
+  CALL spAuditWrite(5, 8, 'Union deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spUnionList()
@@ -748,6 +780,7 @@ BEGIN
   SELECT TRIM(COALESCE(p_field, '')), COALESCE(p_role_mask, 1), COALESCE(p_type_id, 167), COALESCE(p_attributes, 0), p_copy_field_id,
          COALESCE(MAX(`Order`), 0) + 1 FROM CustomField;
   SET p_field_id = LAST_INSERT_ID();
+  CALL spAuditWrite(14, 4, 'Custom field added', NULL, p_field);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCustomFieldUpdate(IN p_field VARCHAR(50), IN p_role_mask INT, IN p_type_id INT, IN p_attributes INT,
@@ -756,13 +789,16 @@ BEGIN
   UPDATE CustomField SET Field = TRIM(COALESCE(p_field, '')), `Role Mask` = COALESCE(p_role_mask, `Role Mask`), TypeID = COALESCE(p_type_id, TypeID),
          Attributes = COALESCE(p_attributes, Attributes), CopyFieldID = p_copy_field_id
    WHERE FieldID = p_field_id;
+  CALL spAuditWrite(14, 2, 'Custom field changed', NULL, p_field);
 END$$
 
 -- A field goes with its values; one that copies its item list from it is refused.
 CREATE OR REPLACE PROCEDURE spCustomFieldDelete(IN p_field_id INT)
 BEGIN
   DELETE FROM PersonCustomField WHERE FieldID = p_field_id;
+  SET @audit_text = (SELECT Field FROM CustomField WHERE FieldID = p_field_id);
   DELETE FROM CustomField WHERE FieldID = p_field_id;
+  CALL spAuditWrite(14, 8, 'Custom field deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPeopleCustomFieldMove(IN p_field_id INT, IN p_up BOOL)

@@ -338,6 +338,7 @@ BEGIN
       | IF(COALESCE(p_bank, 0) <> 0, 16, 0) | IF(COALESCE(p_holiday_concurrent, 0), 32, 0),
       COALESCE((SELECT MAX(`Order`) + 1 FROM LeaveType t), 0), p_initial_period_id, p_initial_seconds);
   SET p_type_id = v_bit;
+  CALL spAuditWrite(35, 4, 'Leave type added', NULL, p_type);
 END$$
 
 -- A parameter the caller does not send keeps the stored value (UpdateBasic sends type and paid only).
@@ -355,6 +356,7 @@ BEGIN
     CarryoverTargetLeaveTypeID = IF(p_carryover_multiplier IS NULL, CarryoverTargetLeaveTypeID, p_carryover_target_leave_type_id),
     `Carryover Multiplier` = COALESCE(p_carryover_multiplier, `Carryover Multiplier`)
    WHERE TypeID = p_type_id;
+  CALL spAuditWrite(35, 2, 'Leave type changed', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveTypeCount(IN p_advanced BOOL, OUT p_count INT)
@@ -462,7 +464,9 @@ BEGIN
   IF p_new_type_id IS NOT NULL AND p_new_type_id <> p_type_id THEN
     CALL spLeaveTypeMerge(p_type_id, p_new_type_id);
   ELSE
+    SET @audit_text = (SELECT `Type` FROM `LeaveType` WHERE `TypeID` = p_type_id);
     DELETE FROM LeaveType WHERE TypeID = p_type_id;
+    CALL spAuditWrite(35, 8, 'Leave type deleted', NULL, @audit_text);
   END IF;
 END$$
 
@@ -511,16 +515,20 @@ CREATE OR REPLACE PROCEDURE spLeavePlanInsert(IN p_plan VARCHAR(50), IN p_descri
 BEGIN
   INSERT INTO LeavePlan (Plan, Description, FTE) VALUES (p_plan, COALESCE(p_description, ''), COALESCE(NULLIF(p_fte, 0), 1));
   SET p_plan_id = LAST_INSERT_ID();
+  CALL spAuditWrite(26, 4, 'Leave plan added', NULL, p_plan);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeavePlanUpdate(IN p_plan_id INT, IN p_plan VARCHAR(50), IN p_description VARCHAR(4000), IN p_fte DECIMAL(9,4))
 BEGIN
   UPDATE LeavePlan SET Plan = p_plan, Description = COALESCE(p_description, ''), FTE = COALESCE(NULLIF(p_fte, 0), 1) WHERE PlanID = p_plan_id;
+  CALL spAuditWrite(26, 2, 'Leave plan changed', NULL, p_plan);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeavePlanDelete(IN p_plan_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Plan` FROM `LeavePlan` WHERE `PlanID` = p_plan_id);
   DELETE FROM LeavePlan WHERE PlanID = p_plan_id;
+  CALL spAuditWrite(26, 8, 'Leave plan deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeavePlanList()
@@ -884,8 +892,9 @@ END$$
 
 CREATE OR REPLACE PROCEDURE spHolidayDelete(IN p_holiday_id INT)
 BEGIN
-  CALL spAuditWrite(27, 8, 'Holiday deleted', NULL, (SELECT Holiday FROM Holiday WHERE HolidayID = p_holiday_id));
+  SET @audit_text = (SELECT Holiday FROM Holiday WHERE HolidayID = p_holiday_id);
   DELETE FROM Holiday WHERE HolidayID = p_holiday_id;
+  CALL spAuditWrite(27, 8, 'Holiday deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spHolidaySelect(IN p_holiday_id INT)
@@ -952,16 +961,20 @@ CREATE OR REPLACE PROCEDURE spDenialReasonInsert(IN p_reason VARCHAR(50), OUT p_
 BEGIN
   INSERT INTO DenialReason (Reason) VALUES (p_reason);
   SET p_denial_reason_id = LAST_INSERT_ID();
+  CALL spAuditWrite(28, 4, 'Denial reason added', NULL, p_reason);
 END$$
 
 CREATE OR REPLACE PROCEDURE spDenialReasonUpdate(IN p_denial_reason_id INT, IN p_reason VARCHAR(50))
 BEGIN
   UPDATE DenialReason SET Reason = p_reason WHERE DenialReasonID = p_denial_reason_id;
+  CALL spAuditWrite(28, 2, 'Denial reason changed', NULL, p_reason);
 END$$
 
 CREATE OR REPLACE PROCEDURE spDenialReasonDelete(IN p_denial_reason_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Reason` FROM `DenialReason` WHERE `DenialReasonID` = p_denial_reason_id);
   DELETE FROM DenialReason WHERE DenialReasonID = p_denial_reason_id;
+  CALL spAuditWrite(28, 8, 'Denial reason deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spDenialReasonList()
@@ -985,16 +998,20 @@ BEGIN
   END IF;
   SET p_type_id = 1 << v_n;
   INSERT INTO LeaveApprovalType (TypeID, Type, `Leave Type Mask`) VALUES (p_type_id, p_type, COALESCE(p_leave_type_mask, 2147483647));
+  CALL spAuditWrite(39, 4, 'Leave approval type added', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveApprovalTypeUpdate(IN p_type_id INT, IN p_type VARCHAR(50), IN p_leave_type_mask INT)
 BEGIN
   UPDATE LeaveApprovalType SET Type = p_type, `Leave Type Mask` = COALESCE(p_leave_type_mask, `Leave Type Mask`) WHERE TypeID = p_type_id;
+  CALL spAuditWrite(39, 2, 'Leave approval type changed', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveApprovalTypeDelete(IN p_type_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Type` FROM `LeaveApprovalType` WHERE `TypeID` = p_type_id);
   DELETE FROM LeaveApprovalType WHERE TypeID = p_type_id;
+  CALL spAuditWrite(39, 8, 'Leave approval type deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveApprovalTypeList()
@@ -1016,16 +1033,20 @@ CREATE OR REPLACE PROCEDURE spRTWItemInsert(IN p_item VARCHAR(50), OUT p_item_id
 BEGIN
   INSERT INTO RTWItem (Item, `Order`) VALUES (p_item, COALESCE((SELECT MAX(`Order`) + 1 FROM RTWItem r), 0));
   SET p_item_id = LAST_INSERT_ID();
+  CALL spAuditWrite(65, 4, 'RTW item added', NULL, p_item);
 END$$
 
 CREATE OR REPLACE PROCEDURE spRTWItemUpdate(IN p_item_id INT, IN p_item VARCHAR(50))
 BEGIN
   UPDATE RTWItem SET Item = p_item WHERE ItemID = p_item_id;
+  CALL spAuditWrite(65, 2, 'RTW item changed', NULL, p_item);
 END$$
 
 CREATE OR REPLACE PROCEDURE spRTWItemDelete(IN p_item_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Item` FROM `RTWItem` WHERE `ItemID` = p_item_id);
   DELETE FROM RTWItem WHERE ItemID = p_item_id;
+  CALL spAuditWrite(65, 8, 'RTW item deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spRTWItemList(IN p_item_id INT)
@@ -1087,16 +1108,20 @@ CREATE OR REPLACE PROCEDURE spCalendarRemarkInsert(IN p_day INT, IN p_remark VAR
 BEGIN
   INSERT INTO CalendarRemark (Day, Remark) VALUES (fnDayToDate(p_day), p_remark);
   SET p_remark_id = LAST_INSERT_ID();
+  CALL spAuditWrite(40, 4, 'Calendar remark added', NULL, p_remark);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCalendarRemarkUpdate(IN p_remark_id INT, IN p_day INT, IN p_remark VARCHAR(4000))
 BEGIN
   UPDATE CalendarRemark SET Day = fnDayToDate(p_day), Remark = p_remark WHERE RemarkID = p_remark_id;
+  CALL spAuditWrite(40, 2, 'Calendar remark changed', NULL, p_remark);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCalendarRemarkDelete(IN p_remark_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Remark` FROM `CalendarRemark` WHERE `RemarkID` = p_remark_id);
   DELETE FROM CalendarRemark WHERE RemarkID = p_remark_id;
+  CALL spAuditWrite(40, 8, 'Calendar remark deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCalendarRemarkSelect(IN p_remark_id INT)
@@ -1115,16 +1140,20 @@ CREATE OR REPLACE PROCEDURE spOccurrenceTypeInsert(IN p_type VARCHAR(50), IN p_a
 BEGIN
   INSERT INTO OccurrenceType (Type, Abbreviation) VALUES (p_type, p_abbreviation);
   SET p_type_id = LAST_INSERT_ID();
+  CALL spAuditWrite(52, 4, 'Occurrence type added', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spOccurrenceTypeUpdate(IN p_type_id INT, IN p_type VARCHAR(50), IN p_abbreviation VARCHAR(5))
 BEGIN
   UPDATE OccurrenceType SET Type = p_type, Abbreviation = p_abbreviation WHERE TypeID = p_type_id;
+  CALL spAuditWrite(52, 2, 'Occurrence type changed', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spOccurrenceTypeDelete(IN p_type_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Type` FROM `OccurrenceType` WHERE `TypeID` = p_type_id);
   DELETE FROM OccurrenceType WHERE TypeID = p_type_id;
+  CALL spAuditWrite(52, 8, 'Occurrence type deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spOccurrenceTypeList()

@@ -376,6 +376,7 @@ BEGIN
   VALUES (TRIM(COALESCE(p_benefit, '')), p_employee_credit_account_id, p_employer_credit_account_id, p_employer_debit_account_id,
           COALESCE(p_note, ''), COALESCE(p_group_policy_number, ''), COALESCE(p_taxable, 0), COALESCE(p_deduction_code, ''));
   SET p_benefit_id = LAST_INSERT_ID();
+  CALL spAuditWrite(24, 4, 'Benefit added', NULL, p_benefit);
 END$$
 
 -- Only the columns the caller sends change (the insurance screens send name, note and code).
@@ -390,11 +391,14 @@ BEGIN
          Note = COALESCE(p_note, Note), `Group Policy Number` = COALESCE(p_group_policy_number, `Group Policy Number`),
          Taxable = COALESCE(p_taxable, Taxable), `Deduction Code` = COALESCE(p_deduction_code, `Deduction Code`)
    WHERE BenefitID = p_benefit_id;
+  CALL spAuditWrite(24, 2, 'Benefit changed', NULL, p_benefit);
 END$$
 
 CREATE OR REPLACE PROCEDURE spBenefitDelete(IN p_benefit_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Benefit` FROM `Benefit` WHERE `BenefitID` = p_benefit_id);
   DELETE FROM Benefit WHERE BenefitID = p_benefit_id;
+  CALL spAuditWrite(24, 8, 'Benefit deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spBenefitList()
@@ -802,17 +806,21 @@ CREATE OR REPLACE PROCEDURE spCOBRAQEInsert(IN p_event VARCHAR(50), IN p_months_
 BEGIN
   INSERT INTO COBRAQE (Event, `Months Coverage`, Termination) VALUES (COALESCE(p_event, ''), COALESCE(p_months_coverage, 18), COALESCE(p_termination, 0));
   SET p_event_id = LAST_INSERT_ID();
+  CALL spAuditWrite(47, 4, 'COBRA qualifying event added', NULL, p_event);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCOBRAQEUpdate(IN p_event_id INT, IN p_event VARCHAR(50), IN p_months_coverage INT, IN p_termination BOOL)
 BEGIN
   UPDATE COBRAQE SET Event = COALESCE(p_event, ''), `Months Coverage` = COALESCE(p_months_coverage, 18), Termination = COALESCE(p_termination, 0)
    WHERE EventID = p_event_id;
+  CALL spAuditWrite(47, 2, 'COBRA qualifying event changed', NULL, p_event);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCOBRAQEDelete(IN p_event_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Event` FROM `COBRAQE` WHERE `EventID` = p_event_id);
   DELETE FROM COBRAQE WHERE EventID = p_event_id;
+  CALL spAuditWrite(47, 8, 'COBRA qualifying event deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCOBRAQEX(IN p_event_id INT)

@@ -176,6 +176,7 @@ BEGIN
   INSERT INTO InvoiceTemplate (Template, `Sender Text`, `Remit Text`, Note)
   VALUES (COALESCE(p_template, ''), COALESCE(p_sender_text, ''), COALESCE(p_remit_text, ''), COALESCE(p_note, ''));
   SET p_template_id = LAST_INSERT_ID();
+  CALL spAuditWrite(60, 4, 'Invoice template added', NULL, p_template);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInvoiceTemplateUpdate(IN p_template_id INT, IN p_template VARCHAR(50), IN p_sender_text VARCHAR(450),
@@ -184,11 +185,14 @@ BEGIN
   UPDATE InvoiceTemplate SET Template = COALESCE(p_template, ''), `Sender Text` = COALESCE(p_sender_text, ''),
          `Remit Text` = COALESCE(p_remit_text, ''), Note = COALESCE(p_note, '')
    WHERE TemplateID = p_template_id;
+  CALL spAuditWrite(60, 2, 'Invoice template changed', NULL, p_template);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInvoiceTemplateDelete(IN p_template_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Template` FROM `InvoiceTemplate` WHERE `TemplateID` = p_template_id);
   DELETE FROM InvoiceTemplate WHERE TemplateID = p_template_id;
+  CALL spAuditWrite(60, 8, 'Invoice template deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInvoiceTemplateSelect(IN p_template_id INT)

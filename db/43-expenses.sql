@@ -52,17 +52,21 @@ CREATE OR REPLACE PROCEDURE spExpenseAccountInsert(IN p_account VARCHAR(50), IN 
 BEGIN
   INSERT INTO ExpenseAccount (Account, Note, Flags) VALUES (TRIM(COALESCE(p_account, '')), COALESCE(p_note, ''), COALESCE(p_flags, 0));
   SET p_account_id = LAST_INSERT_ID();
+  CALL spAuditWrite(51, 4, 'Expense account added', NULL, p_account);
 END$$
 
 CREATE OR REPLACE PROCEDURE spExpenseAccountUpdate(IN p_account_id INT, IN p_account VARCHAR(50), IN p_note VARCHAR(1000), IN p_flags INT)
 BEGIN
   UPDATE ExpenseAccount SET Account = TRIM(COALESCE(p_account, '')), Note = COALESCE(p_note, ''), Flags = COALESCE(p_flags, 0)
    WHERE AccountID = p_account_id;
+  CALL spAuditWrite(51, 2, 'Expense account changed', NULL, p_account);
 END$$
 
 CREATE OR REPLACE PROCEDURE spExpenseAccountDelete(IN p_account_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Account` FROM `ExpenseAccount` WHERE `AccountID` = p_account_id);
   DELETE FROM ExpenseAccount WHERE AccountID = p_account_id;
+  CALL spAuditWrite(51, 8, 'Expense account deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spExpenseAccountSelect(IN p_account_id INT)

@@ -290,6 +290,7 @@ BEGIN
           COALESCE(p_flags, IF(p_ot_eligible, 4, 0) | IF(p_regular, 1, 0)), COALESCE(p_comp_rate, 1),
           v_order);
   SET p_type_id = 1 << v_n;
+  CALL spAuditWrite(59, 4, 'Time type added', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTimeTypeUpdate(IN p_type_id INT, IN p_type VARCHAR(50), IN p_abbreviation VARCHAR(4), IN p_pay_rate DECIMAL(19,4),
@@ -303,11 +304,14 @@ BEGIN
          `Fixed Billing` = p_fixed_billing, Flags = COALESCE(p_flags, IF(p_ot_eligible, 4, 0) | IF(p_regular, 1, 0)),
          `Comp Rate` = COALESCE(p_comp_rate, `Comp Rate`)
    WHERE TypeID = p_type_id;
+  CALL spAuditWrite(59, 2, 'Time type changed', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTimeTypeDelete(IN p_type_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Type` FROM `TimeType` WHERE `TypeID` = p_type_id);
   DELETE FROM TimeType WHERE TypeID = p_type_id;
+  CALL spAuditWrite(59, 8, 'Time type deleted', NULL, @audit_text);
 END$$
 
 -- Moving swaps the order with the neighbour above or below.
@@ -373,11 +377,13 @@ CREATE OR REPLACE PROCEDURE spTimeSchemaInsert(IN p_schema VARCHAR(50), IN p_col
 BEGIN
   INSERT INTO TimeSchema (`Schema`, `Column Mask`) VALUES (TRIM(COALESCE(p_schema, '')), COALESCE(p_column_mask, 0));
   SET p_schema_id = LAST_INSERT_ID();
+  CALL spAuditWrite(44, 4, 'Time schema added', NULL, p_schema);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTimeSchemaUpdate(IN p_schema_id INT, IN p_schema VARCHAR(50), IN p_column_mask INT)
 BEGIN
   UPDATE TimeSchema SET `Schema` = TRIM(COALESCE(p_schema, '')), `Column Mask` = COALESCE(p_column_mask, 0) WHERE TimeSchemaID = p_schema_id;
+  CALL spAuditWrite(44, 2, 'Time schema changed', NULL, p_schema);
 END$$
 
 -- The schema's employees move to @assign_orphans_to_schema_id first (none: the delete is refused by FK_Employee_TimeSchemaID).
@@ -386,7 +392,9 @@ BEGIN
   IF p_assign_orphans_to_schema_id IS NOT NULL THEN
     UPDATE Employee SET TimeSchemaID = p_assign_orphans_to_schema_id WHERE TimeSchemaID = p_schema_id;
   END IF;
+  SET @audit_text = (SELECT `Schema` FROM `TimeSchema` WHERE `TimeSchemaID` = p_schema_id);
   DELETE FROM TimeSchema WHERE TimeSchemaID = p_schema_id;
+  CALL spAuditWrite(44, 8, 'Time schema deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTimeSchemaBreakColumns(IN p_item_id INT, IN p_schema_id INT)
@@ -513,8 +521,9 @@ END$$
 CREATE OR REPLACE PROCEDURE spShiftDelete(IN p_shift_id INT, IN p_assign_orphans_to_shift_id INT)
 BEGIN
   UPDATE Employee SET ShiftID = p_assign_orphans_to_shift_id WHERE ShiftID = p_shift_id;
-  CALL spAuditWrite(21, 8, 'Shift deleted', NULL, (SELECT Shift FROM Shift WHERE ShiftID = p_shift_id));
+  SET @audit_text = (SELECT Shift FROM Shift WHERE ShiftID = p_shift_id);
   DELETE FROM Shift WHERE ShiftID = p_shift_id;
+  CALL spAuditWrite(21, 8, 'Shift deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spShiftScheduleList(IN p_shift_id INT)
@@ -569,16 +578,20 @@ BEGIN
   DECLARE v_order INT DEFAULT (SELECT COALESCE(MAX(`Order`), 0) + 1 FROM InOutStatus);
   INSERT INTO InOutStatus (Status, `In`, Color, `Order`) VALUES (TRIM(COALESCE(p_status, '')), COALESCE(p_in, 0), COALESCE(p_color, 0), v_order);
   SET p_status_id = LAST_INSERT_ID();
+  CALL spAuditWrite(48, 4, 'In/out status added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInOutStatusUpdate(IN p_status_id INT, IN p_status VARCHAR(50), IN p_in BOOL, IN p_color INT)
 BEGIN
   UPDATE InOutStatus SET Status = TRIM(COALESCE(p_status, '')), `In` = COALESCE(p_in, 0), Color = COALESCE(p_color, 0) WHERE StatusID = p_status_id;
+  CALL spAuditWrite(48, 2, 'In/out status changed', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInOutStatusDelete(IN p_status_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Status` FROM `InOutStatus` WHERE `StatusID` = p_status_id);
   DELETE FROM InOutStatus WHERE StatusID = p_status_id;
+  CALL spAuditWrite(48, 8, 'In/out status deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInOutStatusMove(IN p_status_id INT, IN p_up BOOL)
@@ -647,12 +660,14 @@ BEGIN
   END WHILE;
   INSERT INTO Terminal (TerminalID, IP, Port, Password, Flags, Source, UniqueBit)
   VALUES (p_terminal_id, p_ip, COALESCE(p_port, 4370), COALESCE(p_password, 0), COALESCE(p_flags, 0), COALESCE(p_source, ''), 1 << v_n);
+  CALL spAuditWrite(56, 4, 'Terminal added', NULL, p_source);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTerminalUpdate(IN p_terminal_id INT, IN p_ip BINARY(4), IN p_port INT, IN p_password INT, IN p_flags INT, IN p_source VARCHAR(50))
 BEGIN
   UPDATE Terminal SET IP = p_ip, Port = COALESCE(p_port, Port), Password = COALESCE(p_password, 0), Flags = COALESCE(p_flags, Flags),
          Source = COALESCE(p_source, Source) WHERE TerminalID = p_terminal_id;
+  CALL spAuditWrite(56, 2, 'Terminal changed', NULL, p_source);
 END$$
 
 -- The terminal's bit leaves every employee's enrolled terminals mask with it.
@@ -660,7 +675,9 @@ CREATE OR REPLACE PROCEDURE spTerminalDelete(IN p_terminal_id INT)
 BEGIN
   UPDATE Employee SET `Enrolled Terminals Mask` = `Enrolled Terminals Mask` & ~(SELECT UniqueBit FROM Terminal WHERE TerminalID = p_terminal_id)
    WHERE EXISTS (SELECT * FROM Terminal WHERE TerminalID = p_terminal_id);
+  SET @audit_text = (SELECT `Source` FROM `Terminal` WHERE `TerminalID` = p_terminal_id);
   DELETE FROM Terminal WHERE TerminalID = p_terminal_id;
+  CALL spAuditWrite(56, 8, 'Terminal deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTerminalUpdateLastResult(IN p_terminal_id INT, IN p_result VARCHAR(1000))

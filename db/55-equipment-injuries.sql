@@ -188,6 +188,7 @@ BEGIN
     p_billing_state, p_billing_zip, p_purchase_limit, p_daily_limit, p_total_limit, p_vin, p_year, p_ip, p_os, p_cpu, p_ram, p_hd, p_hd2, p_role,
     p_service_pack, p_location, p_serial_number_2, p_uicc, p_provider, p_product_key, p_user1, p_user2, p_user3, p_user4, p_user5, p_user6,
     p_user7, p_user8, p_user9, p_equipment_id);
+  CALL spAuditWrite(25, 4, 'Equipment added', NULL, p_description);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEquipmentUpdate(IN p_equipment_id INT, IN p_description VARCHAR(50), IN p_manufacturer VARCHAR(50),
@@ -212,11 +213,14 @@ BEGIN
     p_billing_city, p_billing_state, p_billing_zip, p_purchase_limit, p_daily_limit, p_total_limit, p_vin, p_year, p_ip, p_os, p_cpu, p_ram, p_hd,
     p_hd2, p_role, p_service_pack, p_location, p_serial_number_2, p_uicc, p_provider, p_product_key, p_user1, p_user2, p_user3, p_user4, p_user5,
     p_user6, p_user7, p_user8, p_user9, v_id);
+  CALL spAuditWrite(25, 2, 'Equipment changed', NULL, p_description);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEquipmentDelete(IN p_equipment_id INT)
 BEGIN
+  SET @audit_text = (SELECT Description FROM Equipment WHERE EquipmentID = p_equipment_id);
   DELETE FROM Equipment WHERE EquipmentID = p_equipment_id;
+  CALL spAuditWrite(25, 8, 'Equipment deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEquipmentDeleteAll()
@@ -248,17 +252,21 @@ CREATE OR REPLACE PROCEDURE spEquipmentTypeInsert(IN p_type VARCHAR(50), IN p_co
 BEGIN
   INSERT INTO EquipmentType (Type, `Column Mask`, Flags) VALUES (TRIM(COALESCE(p_type, '')), COALESCE(p_column_mask, 0), COALESCE(p_flags, 0));
   SET p_type_id = LAST_INSERT_ID();
+  CALL spAuditWrite(64, 4, 'Equipment type added', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEquipmentTypeUpdate(IN p_type_id INT, IN p_type VARCHAR(50), IN p_column_mask INT, IN p_flags INT)
 BEGIN
   UPDATE EquipmentType SET Type = TRIM(COALESCE(p_type, '')), `Column Mask` = COALESCE(p_column_mask, 0), Flags = COALESCE(p_flags, 0)
    WHERE TypeID = p_type_id;
+  CALL spAuditWrite(64, 2, 'Equipment type changed', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEquipmentTypeDelete(IN p_type_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Type` FROM `EquipmentType` WHERE `TypeID` = p_type_id);
   DELETE FROM EquipmentType WHERE TypeID = p_type_id;
+  CALL spAuditWrite(64, 8, 'Equipment type deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEquipmentTypeGetName(IN p_type_id INT, OUT p_type VARCHAR(50))
@@ -348,16 +356,20 @@ CREATE OR REPLACE PROCEDURE spInjuryTypeInsert(IN p_type VARCHAR(50), IN p_osha_
 BEGIN
   INSERT INTO InjuryType (Type, OSHATypeID) VALUES (TRIM(COALESCE(p_type, '')), COALESCE(p_osha_type_id, 1));
   SET p_type_id = LAST_INSERT_ID();
+  CALL spAuditWrite(61, 4, 'Injury type added', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInjuryTypeUpdate(IN p_type VARCHAR(50), IN p_osha_type_id INT, IN p_type_id INT)
 BEGIN
   UPDATE InjuryType SET Type = TRIM(COALESCE(p_type, '')), OSHATypeID = COALESCE(p_osha_type_id, OSHATypeID) WHERE TypeID = p_type_id;
+  CALL spAuditWrite(61, 2, 'Injury type changed', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInjuryTypeDelete(IN p_type_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Type` FROM `InjuryType` WHERE `TypeID` = p_type_id);
   DELETE FROM InjuryType WHERE TypeID = p_type_id;
+  CALL spAuditWrite(61, 8, 'Injury type deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spInjuryResultList()

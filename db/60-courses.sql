@@ -86,11 +86,13 @@ CREATE OR REPLACE PROCEDURE spCourseTypeInsert(IN p_type VARCHAR(50), OUT p_type
 BEGIN
   INSERT INTO CourseType (Type) VALUES (TRIM(COALESCE(p_type, '')));
   SET p_type_id = LAST_INSERT_ID();
+  CALL spAuditWrite(62, 4, 'Course type added', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCourseTypeUpdate(IN p_type_id INT, IN p_type VARCHAR(50))
 BEGIN
   UPDATE CourseType SET Type = TRIM(COALESCE(p_type, '')) WHERE TypeID = p_type_id;
+  CALL spAuditWrite(62, 2, 'Course type changed', NULL, p_type);
 END$$
 
 -- The type's courses move to @assign_orphans_to_type_id, or are deleted with it when that is null.
@@ -101,7 +103,9 @@ BEGIN
   ELSE
     UPDATE Course SET TypeID = p_assign_orphans_to_type_id WHERE TypeID = p_type_id;
   END IF;
+  SET @audit_text = (SELECT Type FROM CourseType WHERE TypeID = p_type_id);
   DELETE FROM CourseType WHERE TypeID = p_type_id;
+  CALL spAuditWrite(62, 8, 'Course type deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCourseTypeSelect(IN p_type_id INT)
@@ -130,12 +134,14 @@ CREATE OR REPLACE PROCEDURE spCreditTypeInsert(IN p_type VARCHAR(50), IN p_abbre
 BEGIN
   INSERT INTO CreditType (Type, Abbreviation) VALUES (TRIM(COALESCE(p_type, '')), TRIM(COALESCE(p_abbreviation, '')));
   SET p_credit_type_id = LAST_INSERT_ID();
+  CALL spAuditWrite(63, 4, 'Credit type added', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCreditTypeUpdate(IN p_type VARCHAR(50), IN p_abbreviation VARCHAR(50), IN p_credit_type_id INT)
 BEGIN
   UPDATE CreditType SET Type = TRIM(COALESCE(p_type, '')), Abbreviation = TRIM(COALESCE(p_abbreviation, ''))
    WHERE CreditTypeID = p_credit_type_id;
+  CALL spAuditWrite(63, 2, 'Credit type changed', NULL, p_type);
 END$$
 
 -- The type's credits move to @assign_orphans_to_credit_type_id (a credit of that type already on
@@ -148,7 +154,9 @@ BEGIN
   END IF;
   DELETE FROM CourseCredit WHERE CreditTypeID = p_credit_type_id;
   DELETE FROM EmployeeCourseCredit WHERE CreditTypeID = p_credit_type_id;
+  SET @audit_text = (SELECT Type FROM CreditType WHERE CreditTypeID = p_credit_type_id);
   DELETE FROM CreditType WHERE CreditTypeID = p_credit_type_id;
+  CALL spAuditWrite(63, 8, 'Credit type deleted', NULL, @audit_text);
 END$$
 
 -- Courses
@@ -159,6 +167,7 @@ BEGIN
   INSERT INTO Course (Flags, TypeID, Course, `Abbreviated Name`, Next)
   VALUES (COALESCE(p_flags, 0), p_type_id, TRIM(COALESCE(p_course, '')), TRIM(COALESCE(p_abbreviated_name, '')), fnPeopleDay(p_next));
   SET p_course_id = LAST_INSERT_ID();
+  CALL spAuditWrite(11, 4, 'Training course added', NULL, p_course);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCourseUpdate(IN p_course_id INT, IN p_flags INT, IN p_type_id INT, IN p_course VARCHAR(50),
@@ -167,11 +176,14 @@ BEGIN
   UPDATE Course SET Flags = COALESCE(p_flags, 0), TypeID = p_type_id, Course = TRIM(COALESCE(p_course, '')),
          `Abbreviated Name` = TRIM(COALESCE(p_abbreviated_name, '')), Next = fnPeopleDay(p_next)
    WHERE CourseID = p_course_id;
+  CALL spAuditWrite(11, 2, 'Training course changed', NULL, p_course);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCourseDelete(IN p_course_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Course` FROM `Course` WHERE `CourseID` = p_course_id);
   DELETE FROM Course WHERE CourseID = p_course_id;
+  CALL spAuditWrite(11, 8, 'Training course deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCourseGetName(IN p_course_id INT, OUT p_course VARCHAR(50))

@@ -138,16 +138,20 @@ CREATE OR REPLACE PROCEDURE spCertificationInsert(IN p_certification VARCHAR(50)
 BEGIN
   INSERT INTO Certification (Certification) VALUES (TRIM(COALESCE(p_certification, '')));
   SET p_certification_id = LAST_INSERT_ID();
+  CALL spAuditWrite(4, 4, 'Certification added', NULL, p_certification);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCertificationUpdate(IN p_certification_id INT, IN p_certification VARCHAR(50))
 BEGIN
   UPDATE Certification SET Certification = TRIM(COALESCE(p_certification, '')) WHERE CertificationID = p_certification_id;
+  CALL spAuditWrite(4, 2, 'Certification changed', NULL, p_certification);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCertificationDelete(IN p_certification_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Certification` FROM `Certification` WHERE `CertificationID` = p_certification_id);
   DELETE FROM Certification WHERE CertificationID = p_certification_id;
+  CALL spAuditWrite(4, 8, 'Certification deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCertificationSelect(IN p_certification_id INT, OUT p_certification VARCHAR(50))
@@ -164,16 +168,20 @@ CREATE OR REPLACE PROCEDURE spLicenseInsert(IN p_license VARCHAR(50), OUT p_lice
 BEGIN
   INSERT INTO License (License) VALUES (TRIM(COALESCE(p_license, '')));
   SET p_license_id = LAST_INSERT_ID();
+  CALL spAuditWrite(32, 4, 'License added', NULL, p_license);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLicenseUpdate(IN p_license_id INT, IN p_license VARCHAR(50))
 BEGIN
   UPDATE License SET License = TRIM(COALESCE(p_license, '')) WHERE LicenseID = p_license_id;
+  CALL spAuditWrite(32, 2, 'License changed', NULL, p_license);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLicenseDelete(IN p_license_id INT)
 BEGIN
+  SET @audit_text = (SELECT `License` FROM `License` WHERE `LicenseID` = p_license_id);
   DELETE FROM License WHERE LicenseID = p_license_id;
+  CALL spAuditWrite(32, 8, 'License deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLicenseSelect(IN p_license_id INT, OUT p_license VARCHAR(50))
@@ -221,16 +229,20 @@ CREATE OR REPLACE PROCEDURE spTestInsert(IN p_test VARCHAR(50), OUT p_test_id IN
 BEGIN
   INSERT INTO Test (Test) VALUES (TRIM(COALESCE(p_test, '')));
   SET p_test_id = LAST_INSERT_ID();
+  CALL spAuditWrite(10, 4, 'Test added', NULL, p_test);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTestUpdate(IN p_test_id INT, IN p_test VARCHAR(50))
 BEGIN
   UPDATE Test SET Test = TRIM(COALESCE(p_test, '')) WHERE TestID = p_test_id;
+  CALL spAuditWrite(10, 2, 'Test changed', NULL, p_test);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTestDelete(IN p_test_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Test` FROM `Test` WHERE `TestID` = p_test_id);
   DELETE FROM Test WHERE TestID = p_test_id;
+  CALL spAuditWrite(10, 8, 'Test deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spTestSelect(IN p_test_id INT, OUT p_test VARCHAR(50))

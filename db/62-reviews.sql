@@ -117,16 +117,20 @@ CREATE OR REPLACE PROCEDURE spEmployeeReviewTypeInsert(IN p_type VARCHAR(50), OU
 BEGIN
   INSERT INTO EmployeeReviewType (Type) VALUES (TRIM(COALESCE(p_type, '')));
   SET p_type_id = LAST_INSERT_ID();
+  CALL spAuditWrite(8, 4, 'Review type added', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeReviewTypeUpdate(IN p_type_id INT, IN p_type VARCHAR(50))
 BEGIN
   UPDATE EmployeeReviewType SET Type = TRIM(COALESCE(p_type, '')) WHERE TypeID = p_type_id;
+  CALL spAuditWrite(8, 2, 'Review type changed', NULL, p_type);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeReviewTypeDelete(IN p_type_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Type` FROM `EmployeeReviewType` WHERE `TypeID` = p_type_id);
   DELETE FROM EmployeeReviewType WHERE TypeID = p_type_id;
+  CALL spAuditWrite(8, 8, 'Review type deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeReviewTypeSelect(IN p_type_id INT)
@@ -143,16 +147,20 @@ CREATE OR REPLACE PROCEDURE spEmployeeReviewRatingInsert(IN p_rating VARCHAR(50)
 BEGIN
   INSERT INTO EmployeeReviewRating (Rating) VALUES (TRIM(COALESCE(p_rating, '')));
   SET p_rating_id = LAST_INSERT_ID();
+  CALL spAuditWrite(7, 4, 'Review rating added', NULL, p_rating);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeReviewRatingUpdate(IN p_rating_id INT, IN p_rating VARCHAR(50))
 BEGIN
   UPDATE EmployeeReviewRating SET Rating = TRIM(COALESCE(p_rating, '')) WHERE RatingID = p_rating_id;
+  CALL spAuditWrite(7, 2, 'Review rating changed', NULL, p_rating);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeReviewRatingDelete(IN p_rating_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Rating` FROM `EmployeeReviewRating` WHERE `RatingID` = p_rating_id);
   DELETE FROM EmployeeReviewRating WHERE RatingID = p_rating_id;
+  CALL spAuditWrite(7, 8, 'Review rating deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeReviewRatingSelect(IN p_rating_id INT)
@@ -295,16 +303,20 @@ CREATE OR REPLACE PROCEDURE spChecklistNewHireInsert(IN p_check VARCHAR(50), IN 
 BEGIN
   INSERT INTO ChecklistNewHire (`Check`, `Order`) VALUES (TRIM(COALESCE(p_check, '')), COALESCE(p_order, 0));
   SET p_check_id = LAST_INSERT_ID();
+  CALL spAuditWrite(38, 4, 'New hire checklist item added', NULL, p_check);
 END$$
 
 CREATE OR REPLACE PROCEDURE spChecklistNewHireUpdate(IN p_check_id INT, IN p_check VARCHAR(50), IN p_order INT)
 BEGIN
   UPDATE ChecklistNewHire SET `Check` = TRIM(COALESCE(p_check, '')), `Order` = COALESCE(p_order, 0) WHERE CheckID = p_check_id;
+  CALL spAuditWrite(38, 2, 'New hire checklist item changed', NULL, p_check);
 END$$
 
 CREATE OR REPLACE PROCEDURE spChecklistNewHireDelete(IN p_check_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Check` FROM `ChecklistNewHire` WHERE `CheckID` = p_check_id);
   DELETE FROM ChecklistNewHire WHERE CheckID = p_check_id;
+  CALL spAuditWrite(38, 8, 'New hire checklist item deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spChecklistNewHireList()
@@ -316,16 +328,20 @@ CREATE OR REPLACE PROCEDURE spChecklistExitInterviewInsert(IN p_check VARCHAR(50
 BEGIN
   INSERT INTO ChecklistExitInterview (`Check`, `Order`) VALUES (TRIM(COALESCE(p_check, '')), COALESCE(p_order, 0));
   SET p_check_id = LAST_INSERT_ID();
+  CALL spAuditWrite(23, 4, 'Exit checklist item added', NULL, p_check);
 END$$
 
 CREATE OR REPLACE PROCEDURE spChecklistExitInterviewUpdate(IN p_check_id INT, IN p_check VARCHAR(50), IN p_order INT)
 BEGIN
   UPDATE ChecklistExitInterview SET `Check` = TRIM(COALESCE(p_check, '')), `Order` = COALESCE(p_order, 0) WHERE CheckID = p_check_id;
+  CALL spAuditWrite(23, 2, 'Exit checklist item changed', NULL, p_check);
 END$$
 
 CREATE OR REPLACE PROCEDURE spChecklistExitInterviewDelete(IN p_check_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Check` FROM `ChecklistExitInterview` WHERE `CheckID` = p_check_id);
   DELETE FROM ChecklistExitInterview WHERE CheckID = p_check_id;
+  CALL spAuditWrite(23, 8, 'Exit checklist item deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spChecklistExitInterviewList()

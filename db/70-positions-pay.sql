@@ -300,16 +300,20 @@ CREATE OR REPLACE PROCEDURE spEmploymentStatusInsert(IN p_status VARCHAR(50), OU
 BEGIN
   INSERT INTO EmploymentStatus (Status) VALUES (p_status);
   SET p_status_id = LAST_INSERT_ID();
+  CALL spAuditWrite(37, 4, 'Employment status added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmploymentStatusUpdate(IN p_status_id INT, IN p_status VARCHAR(50))
 BEGIN
   UPDATE EmploymentStatus SET Status = p_status WHERE StatusID = p_status_id;
+  CALL spAuditWrite(37, 2, 'Employment status changed', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmploymentStatusDelete(IN p_status_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Status` FROM `EmploymentStatus` WHERE `StatusID` = p_status_id);
   DELETE FROM EmploymentStatus WHERE StatusID = p_status_id;
+  CALL spAuditWrite(37, 8, 'Employment status deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmploymentStatuseselect(IN p_status_id INT)
@@ -342,11 +346,13 @@ CREATE OR REPLACE PROCEDURE spPositionStatusInsert(IN p_status VARCHAR(50), OUT 
 BEGIN
   INSERT INTO PositionStatus (Status) VALUES (p_status);
   SET p_status_id = LAST_INSERT_ID();
+  CALL spAuditWrite(36, 4, 'Position status added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionStatusUpdate(IN p_status_id INT, IN p_status VARCHAR(50))
 BEGIN
   UPDATE PositionStatus SET Status = p_status WHERE StatusID = p_status_id;
+  CALL spAuditWrite(36, 2, 'Position status changed', NULL, p_status);
 END$$
 
 -- Positions of the status move to @assign_orphans_to_status_id first when one is given.
@@ -355,7 +361,9 @@ BEGIN
   IF p_assign_orphans_to_status_id IS NOT NULL THEN
     UPDATE Position SET StatusID = p_assign_orphans_to_status_id WHERE StatusID = p_status_id;
   END IF;
+  SET @audit_text = (SELECT `Status` FROM `PositionStatus` WHERE `StatusID` = p_status_id);
   DELETE FROM PositionStatus WHERE StatusID = p_status_id;
+  CALL spAuditWrite(36, 8, 'Position status deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionStatusSelect(IN p_status_id INT)
@@ -384,16 +392,20 @@ CREATE OR REPLACE PROCEDURE spFLSAInsert(IN p_exempt BOOL, IN p_status VARCHAR(5
 BEGIN
   INSERT INTO FLSA (Exempt, Status, `Order`) VALUES (COALESCE(p_exempt, 0), p_status, COALESCE(p_order, 0));
   SET p_flsa_id = LAST_INSERT_ID();
+  CALL spAuditWrite(50, 4, 'FLSA option added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFLSAUpdate(IN p_flsa_id INT, IN p_exempt BOOL, IN p_status VARCHAR(50), IN p_order INT)
 BEGIN
   UPDATE FLSA SET Exempt = COALESCE(p_exempt, 0), Status = p_status, `Order` = COALESCE(p_order, 0) WHERE FLSAID = p_flsa_id;
+  CALL spAuditWrite(50, 2, 'FLSA option changed', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFLSADelete(IN p_flsa_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Status` FROM `FLSA` WHERE `FLSAID` = p_flsa_id);
   DELETE FROM FLSA WHERE FLSAID = p_flsa_id;
+  CALL spAuditWrite(50, 8, 'FLSA option deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFLSAX(IN p_flsa_id INT)
@@ -418,16 +430,20 @@ CREATE OR REPLACE PROCEDURE spJobCategoryInsert(IN p_category VARCHAR(50), IN p_
 BEGIN
   INSERT INTO JobCategory (Category, `Report Row`) VALUES (p_category, COALESCE(p_report_row, 0));
   SET p_category_id = LAST_INSERT_ID();
+  CALL spAuditWrite(3, 4, 'Job category added', NULL, p_category);
 END$$
 
 CREATE OR REPLACE PROCEDURE spJobCategoryUpdate(IN p_category VARCHAR(50), IN p_report_row INT, IN p_category_id INT)
 BEGIN
   UPDATE JobCategory SET Category = p_category, `Report Row` = COALESCE(p_report_row, `Report Row`) WHERE CategoryID = p_category_id;
+  CALL spAuditWrite(3, 2, 'Job category changed', NULL, p_category);
 END$$
 
 CREATE OR REPLACE PROCEDURE spJobCategoryDelete(IN p_category_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Category` FROM `JobCategory` WHERE `CategoryID` = p_category_id);
   DELETE FROM JobCategory WHERE CategoryID = p_category_id;
+  CALL spAuditWrite(3, 8, 'Job category deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spJobCategoryList()
@@ -472,16 +488,20 @@ CREATE OR REPLACE PROCEDURE spPayGradeInsert(IN p_table_id INT, IN p_grade VARCH
 BEGIN
   INSERT INTO PayGrade (PayTableID, `Pay Grade`, `Order`) VALUES (p_table_id, p_grade, COALESCE(p_order, 0));
   SET p_grade_id = LAST_INSERT_ID();
+  CALL spAuditWrite(33, 4, 'Pay grade added', NULL, p_grade);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPayGradeUpdate(IN p_grade_id INT, IN p_grade VARCHAR(15), IN p_order INT)
 BEGIN
   UPDATE PayGrade SET `Pay Grade` = p_grade, `Order` = COALESCE(p_order, 0) WHERE PayGradeID = p_grade_id;
+  CALL spAuditWrite(33, 2, 'Pay grade changed', NULL, p_grade);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPayGradeDelete(IN p_grade_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Pay Grade` FROM `PayGrade` WHERE `PayGradeID` = p_grade_id);
   DELETE FROM PayGrade WHERE PayGradeID = p_grade_id;
+  CALL spAuditWrite(33, 8, 'Pay grade deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPayGradeSelect(IN p_grade_id INT)
@@ -584,6 +604,7 @@ BEGIN
           COALESCE(p_other_compensation, ''), COALESCE(p_active, 1), COALESCE(p_workers_comp_code, ''), COALESCE(p_flsa_id, 1),
           COALESCE(p_seconds_per_week, 144000), COALESCE(p_position_number, ''));
   SET p_position_id = LAST_INSERT_ID();
+  CALL spAuditWrite(13, 4, 'Position added', NULL, p_job_title);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionUpdate(IN p_position_id INT, IN p_category_id INT, IN p_status_id INT, IN p_pay_grade_id INT,
@@ -596,6 +617,7 @@ BEGIN
          `Workers Comp Code` = COALESCE(p_workers_comp_code, ''), FLSAID = COALESCE(p_flsa_id, FLSAID),
          `Seconds per Week` = COALESCE(p_seconds_per_week, `Seconds per Week`), `Position Number` = COALESCE(p_position_number, `Position Number`)
    WHERE PositionID = p_position_id;
+  CALL spAuditWrite(13, 2, 'Position changed', NULL, p_job_title);
 END$$
 
 -- The history that points at the position moves to @assign_orphans_to_position_id first when one is given.
@@ -605,7 +627,9 @@ BEGIN
     UPDATE EmployeeCompensation SET PositionID = p_assign_orphans_to_position_id WHERE PositionID = p_position_id;
     UPDATE EmployeePosition SET PositionID = p_assign_orphans_to_position_id WHERE PositionID = p_position_id;
   END IF;
+  SET @audit_text = (SELECT `Job Title` FROM `Position` WHERE `PositionID` = p_position_id);
   DELETE FROM Position WHERE PositionID = p_position_id;
+  CALL spAuditWrite(13, 8, 'Position deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionDeleteAll()

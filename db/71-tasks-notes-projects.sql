@@ -425,6 +425,7 @@ BEGIN
   INSERT INTO StandardTask (Task, Urgent, Owner, OwnerEmployeeID, Due, `Offset`)
   VALUES (p_task, COALESCE(p_urgent, 0), IF(p_owner_employee_id IS NULL, COALESCE(p_owner, 0), 3), p_owner_employee_id, COALESCE(p_due, 0), COALESCE(p_offset, 0));
   SET p_task_id = LAST_INSERT_ID();
+  CALL spAuditWrite(30, 4, 'Standard task added', NULL, p_task);
 END$$
 
 CREATE OR REPLACE PROCEDURE spStandardTaskUpdate(IN p_task_id INT, IN p_task VARCHAR(4000), IN p_urgent BOOL, IN p_owner INT,
@@ -433,11 +434,14 @@ BEGIN
   UPDATE StandardTask SET Task = p_task, Urgent = COALESCE(p_urgent, 0), Owner = IF(p_owner_employee_id IS NULL, COALESCE(p_owner, 0), 3),
          OwnerEmployeeID = p_owner_employee_id, Due = COALESCE(p_due, 0), `Offset` = COALESCE(p_offset, 0)
    WHERE TaskID = p_task_id;
+  CALL spAuditWrite(30, 2, 'Standard task changed', NULL, p_task);
 END$$
 
 CREATE OR REPLACE PROCEDURE spStandardTaskDelete(IN p_task_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Task` FROM `StandardTask` WHERE `TaskID` = p_task_id);
   DELETE FROM StandardTask WHERE TaskID = p_task_id;
+  CALL spAuditWrite(30, 8, 'Standard task deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE VIEW vwStandardTask AS
@@ -502,16 +506,20 @@ CREATE OR REPLACE PROCEDURE spNoteClassInsert(IN p_class VARCHAR(50), OUT p_clas
 BEGIN
   INSERT INTO NoteClass (Class) VALUES (p_class);
   SET p_class_id = LAST_INSERT_ID();
+  CALL spAuditWrite(46, 4, 'Note class added', NULL, p_class);
 END$$
 
 CREATE OR REPLACE PROCEDURE spNoteClassUpdate(IN p_class_id INT, IN p_class VARCHAR(50))
 BEGIN
   UPDATE NoteClass SET Class = p_class WHERE ClassID = p_class_id;
+  CALL spAuditWrite(46, 2, 'Note class changed', NULL, p_class);
 END$$
 
 CREATE OR REPLACE PROCEDURE spNoteClassDelete(IN p_class_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Class` FROM `NoteClass` WHERE `ClassID` = p_class_id);
   DELETE FROM NoteClass WHERE ClassID = p_class_id;
+  CALL spAuditWrite(46, 8, 'Note class deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spNoteClassList()
@@ -581,16 +589,20 @@ CREATE OR REPLACE PROCEDURE spLeaveNoteInsert(IN p_note TEXT, IN p_jurisdiction 
 BEGIN
   INSERT INTO LeaveNote (Note, Jurisdiction) VALUES (COALESCE(p_note, ''), COALESCE(p_jurisdiction, ''));
   SET p_note_id = LAST_INSERT_ID();
+  CALL spAuditWrite(34, 4, 'Leave note added', NULL, p_note);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveNoteUpdate(IN p_note_id INT, IN p_note TEXT, IN p_jurisdiction VARCHAR(50))
 BEGIN
   UPDATE LeaveNote SET Note = COALESCE(p_note, ''), Jurisdiction = COALESCE(p_jurisdiction, '') WHERE NoteID = p_note_id;
+  CALL spAuditWrite(34, 2, 'Leave note changed', NULL, p_note);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveNoteDelete(IN p_note_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Note` FROM `LeaveNote` WHERE `NoteID` = p_note_id);
   DELETE FROM LeaveNote WHERE NoteID = p_note_id;
+  CALL spAuditWrite(34, 8, 'Leave note deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveNoteSelect(IN p_note_id INT)
@@ -614,16 +626,20 @@ CREATE OR REPLACE PROCEDURE spFlagInsert(IN p_type_id INT, IN p_field_id INT, IN
 BEGIN
   INSERT INTO Flag (TypeID, FieldID, Flag) VALUES (p_type_id, p_field_id, p_flag);
   SET p_flag_id = LAST_INSERT_ID();
+  CALL spAuditWrite(45, 4, 'Flag added', NULL, p_flag);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFlagUpdate(IN p_flag_id INT, IN p_flag VARCHAR(50), IN p_type_id INT, IN p_field_id INT)
 BEGIN
   UPDATE Flag SET Flag = p_flag, TypeID = COALESCE(p_type_id, TypeID), FieldID = IF(p_type_id IS NULL, FieldID, p_field_id) WHERE FlagID = p_flag_id;
+  CALL spAuditWrite(45, 2, 'Flag changed', NULL, p_flag);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFlagDelete(IN p_flag_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Flag` FROM `Flag` WHERE `FlagID` = p_flag_id);
   DELETE FROM Flag WHERE FlagID = p_flag_id;
+  CALL spAuditWrite(45, 8, 'Flag deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFlagList(IN p_type_id INT, IN p_field_id INT, IN p_flag VARCHAR(50))
@@ -685,6 +701,7 @@ BEGIN
          p_fixed_pay, p_fixed_billing, COALESCE(p_number, ''), COALESCE(MAX(`Order`), 0) + 1, p_default_time_type_id, COALESCE(p_terminal_work_code, 0)
     FROM Project;
   SET p_project_id = LAST_INSERT_ID();
+  CALL spAuditWrite(43, 4, 'Project added', NULL, p_project);
 END$$
 
 CREATE OR REPLACE PROCEDURE spProjectUpdate(IN p_project_id INT, IN p_project VARCHAR(50), IN p_project_manager_id INT, IN p_active BOOL,
@@ -696,11 +713,14 @@ BEGIN
          `Fixed Pay` = p_fixed_pay, `Fixed Billing` = p_fixed_billing, Number = COALESCE(p_number, ''),
          DefaultTimeTypeID = p_default_time_type_id, `Terminal Work Code` = COALESCE(p_terminal_work_code, 0)
    WHERE ProjectID = p_project_id;
+  CALL spAuditWrite(43, 2, 'Project changed', NULL, p_project);
 END$$
 
 CREATE OR REPLACE PROCEDURE spProjectDelete(IN p_project_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Project` FROM `Project` WHERE `ProjectID` = p_project_id);
   DELETE FROM Project WHERE ProjectID = p_project_id;
+  CALL spAuditWrite(43, 8, 'Project deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spProjectSelect(IN p_project_id INT)
