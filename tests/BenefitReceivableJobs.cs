@@ -222,7 +222,11 @@ namespace InstantHR.Tests
                 TestDatabase.Find<NorleFen.ctlPaymentDetail>(form).Table.Rows.Add(null, invoiceID.ToString(), 30m, "");
                 Click(form, "&Save");
                 form.Close();
-                Assert.Equal(20m, Invoices.Select(connection, invoiceID).Balance);
+                decimal balance = Invoices.Select(connection, invoiceID).Balance;
+                Payments.Delete(connection, PaymentFilter.CreateAllForEmployee(employeeID).List(connection).Single().PaymentID);
+                Invoices.Delete(connection, invoiceID);
+                Employees.Delete(connection, employeeID);
+                Assert.Equal(20m, balance);
             }
         }
     }
