@@ -11,6 +11,7 @@ using DataDynamics.ActiveReports;
 using WellaRia;
 using WelleFen;
 using Xunit;
+using CheckBox = System.Windows.Forms.CheckBox;
 
 namespace InstantHR.Tests
 {
@@ -189,12 +190,18 @@ namespace InstantHR.Tests
                     Assert.Contains(last + ", Abe", asked);
                     Assert.DoesNotContain(last + ", Ada", asked);
 
-                    List<string> granted = Preview("Reports > Leave Lists and Calendars > Approved Leave Requests...", Regardless);
+                    // Ticked here: the ticks are the user's saved settings, which other runs may have changed.
+                    List<string> granted = Preview("Reports > Leave Lists and Calendars > Approved Leave Requests...", form =>
+                    {
+                        Regardless(form);
+                        foreach (CheckBox tick in Controls(form).OfType<GroupBox>().Single(g => g.Text == "Fields on Report").Controls.OfType<CheckBox>())
+                            tick.Checked = tick.Text == "Period" || tick.Text == "Status";
+                    });
                     int row = granted.IndexOf(last + ", Ada");
                     Assert.True(row >= 0, string.Join("|", granted));
                     Assert.Contains("Period", granted);
-                    Assert.Contains("Approved", granted.Skip(row));
-                    Assert.Contains(day.ToString("MMM d,yyyy", CultureInfo.InvariantCulture) + " to " + day.AddDays(1).ToString("MMM d,yyyy", CultureInfo.InvariantCulture), granted);
+                    Assert.Equal(new[] { day.ToString("MMM d,yyyy", CultureInfo.InvariantCulture) + " to " + day.AddDays(1).ToString("MMM d,yyyy", CultureInfo.InvariantCulture),
+                        "Approved" }, granted.Skip(row + 1).Take(2));
 
                     List<string> lost = Preview("Reports > Lost Time Analysis > Lost Time Analysis for One Department...",
                         form => TestDatabase.Find<SelriVel.ctlSelectDepartment>(form).SelectedInt = departmentID);
@@ -241,8 +248,8 @@ namespace InstantHR.Tests
                     List<string> paid = Preview("Reports > Compensation > Compensation for Each Employee...", null, out report);
                     Assert.Contains("Employer Premiums", paid);
                     Assert.Contains(last + ", Pia", paid);
-                    // The footer's page count, and each total of the total row, stand on the page, on the Total line.
-                    DataDynamics.ActiveReports.Document.Page page = report.Document.Pages[0];
+                    // The footer's page count, and each total of the total row, stand on the last page, on the Total line.
+                    DataDynamics.ActiveReports.Document.Page page = report.Document.Pages.Last();
                     Assert.All(page.Items, i => Assert.True(i.Bounds.Right <= page.Width + 0.01f, i.Text));
                     float total = page.Items.Single(i => i.Text == "Total").Bounds.Top;
                     Assert.Equal(3, page.Items.Count(i => Math.Abs(i.Bounds.Top - total) < 0.01f && i.Text != null && Regex.IsMatch(i.Text, "^[0-9]+$")));
