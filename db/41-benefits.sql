@@ -376,6 +376,7 @@ BEGIN
   VALUES (TRIM(COALESCE(p_benefit, '')), p_employee_credit_account_id, p_employer_credit_account_id, p_employer_debit_account_id,
           COALESCE(p_note, ''), COALESCE(p_group_policy_number, ''), COALESCE(p_taxable, 0), COALESCE(p_deduction_code, ''));
   SET p_benefit_id = LAST_INSERT_ID();
+  CALL spAuditWrite(24, 4, 'Benefit added', NULL, p_benefit);
 END$$
 
 -- Only the columns the caller sends change (the insurance screens send name, note and code).
@@ -390,11 +391,14 @@ BEGIN
          Note = COALESCE(p_note, Note), `Group Policy Number` = COALESCE(p_group_policy_number, `Group Policy Number`),
          Taxable = COALESCE(p_taxable, Taxable), `Deduction Code` = COALESCE(p_deduction_code, `Deduction Code`)
    WHERE BenefitID = p_benefit_id;
+  CALL spAuditWrite(24, 2, 'Benefit changed', NULL, p_benefit);
 END$$
 
 CREATE OR REPLACE PROCEDURE spBenefitDelete(IN p_benefit_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Benefit` FROM `Benefit` WHERE `BenefitID` = p_benefit_id);
   DELETE FROM Benefit WHERE BenefitID = p_benefit_id;
+  CALL spAuditWrite(24, 8, 'Benefit deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spBenefitList()
@@ -612,7 +616,9 @@ BEGIN
          fnBenefitCanWrite(eb.EmployeeID) AS `Write Permission`, p.`Home ZIP` AS ZIP, x.DOB,
          eb.`Group Policy Number`, eb.`Individual Policy Number`, eb.Provider, eb.Plan, eb.Coverage, eb.CoverageID,
          eb.`Employee Premium`, eb.`Employer Premium`, eb.`Employee Contribution`, eb.Eligible, eb.Notified, eb.`First Enrolled`,
-         eb.`Last Enrolled`, eb.Declined, eb.Expires, eb.Note, eb.`Wait List Queue`, eb.`Wait List Date`, eb.Volume
+         eb.`Last Enrolled`, eb.Declined, eb.Expires, eb.Note, eb.`Wait List Queue`, eb.`Wait List Date`, eb.Volume,
+         COALESCE(x.SSN, '') AS SSN, fnInt(COALESCE(x.Dependents, 0)) AS Dependents, p.`Home Address`, p.`Home Address (cont.)`, p.`Home City`,
+         p.`Home State`, p.`Home ZIP`
     FROM tmpEmployeeBenefit t JOIN EmployeeBenefit eb ON eb.EmployeeBenefitID = t.ID
     JOIN Benefit b ON b.BenefitID = eb.BenefitID JOIN Person p ON p.PersonID = eb.EmployeeID
     LEFT JOIN PersonX x ON x.PersonID = eb.EmployeeID
@@ -685,6 +691,10 @@ BEGIN
   DECLARE v_de DATETIME DEFAULT fnBenefitDayBound(p_dob_stop);
   DECLARE v_ts DATETIME DEFAULT fnBenefitDayBound(p_terminated_start);
   DECLARE v_te DATETIME DEFAULT fnBenefitDayBound(p_terminated_stop);
+  -- Every employee has an enrolment row for every insurance benefit, so each plan is listed for each employee.
+  INSERT IGNORE INTO EmployeeBenefit (EmployeeID, BenefitID)
+  SELECT e.EmployeeID, b.BenefitID FROM Employee e JOIN Benefit b
+   WHERE b.BenefitID NOT IN (SELECT BenefitID FROM BenefitTDRP) AND (p_employee_id IS NULL OR e.EmployeeID = p_employee_id);
   INSERT IGNORE INTO TempX (BatchID, X)
   SELECT p_eb_batch_id, eb.EmployeeBenefitID
     FROM EmployeeBenefit eb JOIN Employee e ON e.EmployeeID = eb.EmployeeID JOIN Person p ON p.PersonID = e.EmployeeID
@@ -795,17 +805,21 @@ CREATE OR REPLACE PROCEDURE spCOBRAQEInsert(IN p_event VARCHAR(50), IN p_months_
 BEGIN
   INSERT INTO COBRAQE (Event, `Months Coverage`, Termination) VALUES (COALESCE(p_event, ''), COALESCE(p_months_coverage, 18), COALESCE(p_termination, 0));
   SET p_event_id = LAST_INSERT_ID();
+  CALL spAuditWrite(47, 4, 'COBRA qualifying event added', NULL, p_event);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCOBRAQEUpdate(IN p_event_id INT, IN p_event VARCHAR(50), IN p_months_coverage INT, IN p_termination BOOL)
 BEGIN
   UPDATE COBRAQE SET Event = COALESCE(p_event, ''), `Months Coverage` = COALESCE(p_months_coverage, 18), Termination = COALESCE(p_termination, 0)
    WHERE EventID = p_event_id;
+  CALL spAuditWrite(47, 2, 'COBRA qualifying event changed', NULL, p_event);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCOBRAQEDelete(IN p_event_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Event` FROM `COBRAQE` WHERE `EventID` = p_event_id);
   DELETE FROM COBRAQE WHERE EventID = p_event_id;
+  CALL spAuditWrite(47, 8, 'COBRA qualifying event deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spCOBRAQEX(IN p_event_id INT)
@@ -863,7 +877,8 @@ BEGIN
   SELECT p.`List As` AS Employee, e.EmployeeID, e.`First Payment Due`, e.`Next Payment Due`, e.`COBRA Eligible`, e.`COBRA Notified`,
          e.`COBRA First Enrolled`, e.`COBRA Last Enrolled`, e.`COBRA Declined`, e.`COBRA Expires`,
          fnBenefitEnrollment(e.`COBRA Eligible`, e.`COBRA First Enrolled`, e.`COBRA Last Enrolled`, e.`COBRA Declined`, e.`COBRA Expires`, NULL) AS Enrollment,
-         COALESCE((SELECT q.Event FROM COBRAQE q WHERE q.EventID = e.COBRALastQualifyingEventID), '') AS `Qualifying Event`,
+         COALESCE((SELECT q.Event FROM COBRAQE q WHERE q.EventID = COALESCE(e.COBRALastQualifyingEventID, e.COBRAFirstQualifyingEventID)), '')
+           AS `Qualifying Event`,
          CAST(COALESCE((SELECT SUM(eb.`Employee Premium` + eb.`Employer Premium`) FROM EmployeeBenefit eb JOIN BenefitStandard s ON s.BenefitID = eb.BenefitID
                          WHERE eb.EmployeeID = e.EmployeeID AND (s.`COBRA Health` OR s.`COBRA Dental`)), 0) AS DECIMAL(19,4)) AS Premium,
          COALESCE(p.`Home Phone`, '') AS `Home Phone`

@@ -300,16 +300,20 @@ CREATE OR REPLACE PROCEDURE spEmploymentStatusInsert(IN p_status VARCHAR(50), OU
 BEGIN
   INSERT INTO EmploymentStatus (Status) VALUES (p_status);
   SET p_status_id = LAST_INSERT_ID();
+  CALL spAuditWrite(37, 4, 'Employment status added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmploymentStatusUpdate(IN p_status_id INT, IN p_status VARCHAR(50))
 BEGIN
   UPDATE EmploymentStatus SET Status = p_status WHERE StatusID = p_status_id;
+  CALL spAuditWrite(37, 2, 'Employment status changed', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmploymentStatusDelete(IN p_status_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Status` FROM `EmploymentStatus` WHERE `StatusID` = p_status_id);
   DELETE FROM EmploymentStatus WHERE StatusID = p_status_id;
+  CALL spAuditWrite(37, 8, 'Employment status deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmploymentStatuseselect(IN p_status_id INT)
@@ -342,11 +346,13 @@ CREATE OR REPLACE PROCEDURE spPositionStatusInsert(IN p_status VARCHAR(50), OUT 
 BEGIN
   INSERT INTO PositionStatus (Status) VALUES (p_status);
   SET p_status_id = LAST_INSERT_ID();
+  CALL spAuditWrite(36, 4, 'Position status added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionStatusUpdate(IN p_status_id INT, IN p_status VARCHAR(50))
 BEGIN
   UPDATE PositionStatus SET Status = p_status WHERE StatusID = p_status_id;
+  CALL spAuditWrite(36, 2, 'Position status changed', NULL, p_status);
 END$$
 
 -- Positions of the status move to @assign_orphans_to_status_id first when one is given.
@@ -355,7 +361,9 @@ BEGIN
   IF p_assign_orphans_to_status_id IS NOT NULL THEN
     UPDATE Position SET StatusID = p_assign_orphans_to_status_id WHERE StatusID = p_status_id;
   END IF;
+  SET @audit_text = (SELECT `Status` FROM `PositionStatus` WHERE `StatusID` = p_status_id);
   DELETE FROM PositionStatus WHERE StatusID = p_status_id;
+  CALL spAuditWrite(36, 8, 'Position status deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionStatusSelect(IN p_status_id INT)
@@ -384,16 +392,20 @@ CREATE OR REPLACE PROCEDURE spFLSAInsert(IN p_exempt BOOL, IN p_status VARCHAR(5
 BEGIN
   INSERT INTO FLSA (Exempt, Status, `Order`) VALUES (COALESCE(p_exempt, 0), p_status, COALESCE(p_order, 0));
   SET p_flsa_id = LAST_INSERT_ID();
+  CALL spAuditWrite(50, 4, 'FLSA option added', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFLSAUpdate(IN p_flsa_id INT, IN p_exempt BOOL, IN p_status VARCHAR(50), IN p_order INT)
 BEGIN
   UPDATE FLSA SET Exempt = COALESCE(p_exempt, 0), Status = p_status, `Order` = COALESCE(p_order, 0) WHERE FLSAID = p_flsa_id;
+  CALL spAuditWrite(50, 2, 'FLSA option changed', NULL, p_status);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFLSADelete(IN p_flsa_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Status` FROM `FLSA` WHERE `FLSAID` = p_flsa_id);
   DELETE FROM FLSA WHERE FLSAID = p_flsa_id;
+  CALL spAuditWrite(50, 8, 'FLSA option deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spFLSAX(IN p_flsa_id INT)
@@ -418,16 +430,20 @@ CREATE OR REPLACE PROCEDURE spJobCategoryInsert(IN p_category VARCHAR(50), IN p_
 BEGIN
   INSERT INTO JobCategory (Category, `Report Row`) VALUES (p_category, COALESCE(p_report_row, 0));
   SET p_category_id = LAST_INSERT_ID();
+  CALL spAuditWrite(3, 4, 'Job category added', NULL, p_category);
 END$$
 
 CREATE OR REPLACE PROCEDURE spJobCategoryUpdate(IN p_category VARCHAR(50), IN p_report_row INT, IN p_category_id INT)
 BEGIN
   UPDATE JobCategory SET Category = p_category, `Report Row` = COALESCE(p_report_row, `Report Row`) WHERE CategoryID = p_category_id;
+  CALL spAuditWrite(3, 2, 'Job category changed', NULL, p_category);
 END$$
 
 CREATE OR REPLACE PROCEDURE spJobCategoryDelete(IN p_category_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Category` FROM `JobCategory` WHERE `CategoryID` = p_category_id);
   DELETE FROM JobCategory WHERE CategoryID = p_category_id;
+  CALL spAuditWrite(3, 8, 'Job category deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spJobCategoryList()
@@ -472,16 +488,20 @@ CREATE OR REPLACE PROCEDURE spPayGradeInsert(IN p_table_id INT, IN p_grade VARCH
 BEGIN
   INSERT INTO PayGrade (PayTableID, `Pay Grade`, `Order`) VALUES (p_table_id, p_grade, COALESCE(p_order, 0));
   SET p_grade_id = LAST_INSERT_ID();
+  CALL spAuditWrite(33, 4, 'Pay grade added', NULL, p_grade);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPayGradeUpdate(IN p_grade_id INT, IN p_grade VARCHAR(15), IN p_order INT)
 BEGIN
   UPDATE PayGrade SET `Pay Grade` = p_grade, `Order` = COALESCE(p_order, 0) WHERE PayGradeID = p_grade_id;
+  CALL spAuditWrite(33, 2, 'Pay grade changed', NULL, p_grade);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPayGradeDelete(IN p_grade_id INT)
 BEGIN
+  SET @audit_text = (SELECT `Pay Grade` FROM `PayGrade` WHERE `PayGradeID` = p_grade_id);
   DELETE FROM PayGrade WHERE PayGradeID = p_grade_id;
+  CALL spAuditWrite(33, 8, 'Pay grade deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPayGradeSelect(IN p_grade_id INT)
@@ -584,6 +604,7 @@ BEGIN
           COALESCE(p_other_compensation, ''), COALESCE(p_active, 1), COALESCE(p_workers_comp_code, ''), COALESCE(p_flsa_id, 1),
           COALESCE(p_seconds_per_week, 144000), COALESCE(p_position_number, ''));
   SET p_position_id = LAST_INSERT_ID();
+  CALL spAuditWrite(13, 4, 'Position added', NULL, p_job_title);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionUpdate(IN p_position_id INT, IN p_category_id INT, IN p_status_id INT, IN p_pay_grade_id INT,
@@ -596,6 +617,7 @@ BEGIN
          `Workers Comp Code` = COALESCE(p_workers_comp_code, ''), FLSAID = COALESCE(p_flsa_id, FLSAID),
          `Seconds per Week` = COALESCE(p_seconds_per_week, `Seconds per Week`), `Position Number` = COALESCE(p_position_number, `Position Number`)
    WHERE PositionID = p_position_id;
+  CALL spAuditWrite(13, 2, 'Position changed', NULL, p_job_title);
 END$$
 
 -- The history that points at the position moves to @assign_orphans_to_position_id first when one is given.
@@ -605,7 +627,9 @@ BEGIN
     UPDATE EmployeeCompensation SET PositionID = p_assign_orphans_to_position_id WHERE PositionID = p_position_id;
     UPDATE EmployeePosition SET PositionID = p_assign_orphans_to_position_id WHERE PositionID = p_position_id;
   END IF;
+  SET @audit_text = (SELECT `Job Title` FROM `Position` WHERE `PositionID` = p_position_id);
   DELETE FROM Position WHERE PositionID = p_position_id;
+  CALL spAuditWrite(13, 8, 'Position deleted', NULL, @audit_text);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionDeleteAll()
@@ -1053,20 +1077,25 @@ BEGIN
   DECLARE v_day DATETIME DEFAULT COALESCE(fnPeopleDay(p_effective_day), NOW());
   SELECT c.EmployeeID, c.Employee, c.`Employee Full Name`, c.`Job Title`, c.Department, c.`Employment Status`, c.Start,
          c.`Base Pay`, c.Period, fnPayConvert(c.`Seconds per Week` / 144000, c.`Base Pay`, c.PeriodID, p_period_id) AS Pay,
-         c.`Other Compensation`, c.CompensationID
+         c.`Other Compensation`, c.CompensationID,
+         CAST(COALESCE((SELECT SUM(fnPayConvert(1, eb.`Employer Premium`, s.PremiumPeriodID, p_period_id)) FROM EmployeeBenefit eb
+                         JOIN BenefitStandard s ON s.BenefitID = eb.BenefitID
+                        WHERE eb.EmployeeID = c.EmployeeID AND fnBenefitInForce(eb.`First Enrolled`, eb.`Last Enrolled`, eb.Declined, eb.Expires, v_day)), 0)
+              AS DECIMAL(19,4)) AS `Employer Premiums`
     FROM TempX t JOIN vwEmployeeCompensation c ON c.CompensationID = fnCompensationOn(t.X, v_day)
    WHERE t.BatchID = p_batch_id AND c.Start <= v_day AND (c.Stop IS NULL OR c.Stop >= DATE(v_day)) AND fnCompensationReadable(c.EmployeeID)
    ORDER BY c.Employee;
 END$$
 
--- Employees' compensation per department today, and whether every active employee's could be read.
+-- The FTE and annualized pay of each department's employees today, and whether every active employee's could be read.
 CREATE OR REPLACE PROCEDURE spEmployeeCompensationGroupByDepartment(OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = NOT EXISTS (SELECT * FROM Employee WHERE Active AND NOT fnCompensationReadable(EmployeeID));
-  SELECT c.Department, c.Employee, c.`Job Title`, c.FTE, c.`Annualized Pay`, c.`Hourly Pay`, c.`Employment Status`, c.DepartmentID
+  SELECT c.Department, CAST(SUM(c.FTE) AS DECIMAL(19,4)) AS FTE, CAST(SUM(c.`Annualized Pay`) AS DECIMAL(19,4)) AS `Annualized Pay`, c.DepartmentID
     FROM Employee e JOIN vwEmployeeCompensation c ON c.CompensationID = fnCompensationOn(e.EmployeeID, NOW())
    WHERE e.Active AND (c.Stop IS NULL OR c.Stop >= CURDATE()) AND fnCompensationReadable(e.EmployeeID)
-   ORDER BY c.Department, c.Employee;
+   GROUP BY c.DepartmentID, c.Department
+   ORDER BY c.Department;
 END$$
 
 -- The pay range of each position (of a status) and the lowest, average and highest pay of the

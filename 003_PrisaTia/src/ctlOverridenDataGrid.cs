@@ -50,6 +50,25 @@ namespace PrisaTia
 			catch (NullReferenceException) when (ListManager == null)
 			{
 			}
+			// It also ends the edit of a new row the user left untouched, which the framework
+			// cancels: a row that refuses to be added with only its defaults is dropped.
+			catch (Exception) when (IsUntouchedNewRow())
+			{
+				ListManager.CancelCurrentEdit();
+			}
+		}
+
+		private bool IsUntouchedNewRow()
+		{
+			System.Data.DataRowView view = ListManager == null || ListManager.Position < 0 ? null : ListManager.Current as System.Data.DataRowView;
+			if (view == null || !view.IsNew)
+				return false;
+			foreach (System.Data.DataColumn column in view.Row.Table.Columns)
+			{
+				if (!Equals(view.Row[column], column.DefaultValue))
+					return false;
+			}
+			return true;
 		}
 
 		// Mono's DataGridColumnStyle.ColumnStartedEditing does not tell the grid, as the framework's does,
@@ -80,6 +99,17 @@ namespace PrisaTia
 		{
 			System.Reflection.FieldInfo field = typeof(DataGrid).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			return field != null && (bool)field.GetValue(this);
+		}
+
+		// The owner draws on the grid once it has painted (ctlAxGrid's row header text). Mono's DataGrid
+		// paints without raising Control.Paint, so the grid raises its own.
+		public new event PaintEventHandler Paint;
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (Paint != null)
+				Paint(this, e);
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)

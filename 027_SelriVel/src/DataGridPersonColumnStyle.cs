@@ -59,6 +59,11 @@ namespace SelriVel
 			m_oControl.Init(global, false);
 			m_oControl.Visible = false;
 			m_oControl.RequeriedEmployees += new EventHandler(MyRequeriedEmployees);
+			// A grid that took the column before Init (ctlLeaveBatch) gets the control here.
+			if (m_oGrid != null)
+			{
+				m_oGrid.Controls.Add(m_oControl);
+			}
 
 			// Loads the list with no initial selection; names shown by Paint come from this
 			// control, so Init must run before the grid paints.
@@ -154,6 +159,11 @@ namespace SelriVel
 			}
 			else
 			{
+				// Mono's grid edits its add-new row before adding it to the list: add it now.
+				if (rowNum >= source.Count)
+				{
+					source.AddNew();
+				}
 				SetColumnValueAtRow(source, rowNum, oValue);
 			}
 		}
@@ -187,7 +197,8 @@ namespace SelriVel
 
 		protected override void Edit(System.Windows.Forms.CurrencyManager source, int rowNum, Rectangle bounds, bool readOnly, string instantText, bool cellIsVisible)
 		{
-			object oValue = this.GetColumnValueAtRow(source, rowNum);
+			// Mono's grid edits its add-new row before the row is in the list; it has no value yet.
+			object oValue = rowNum < source.Count ? this.GetColumnValueAtRow(source, rowNum) : WelleFen.NullableInt.Null;
 
 			//If m_fExpectPossibleReadOnlyCells, then oValue will hold a PossibleReadOnlyCell
 			//     Otherwise, to a NullableInt

@@ -51,6 +51,13 @@ namespace InstantHR
 					PrisaTia.StandardMsgs.Err(TALLETRAUtilities.GetErrorMessage(e));
 				}
 			}
+			// Force Client Update: the bootstrap (InstantHR.exe) checks for an update at its next start
+			// once its last check is long past.
+			if (main.ForceUpdate)
+			{
+				settings2.AutoUpdate = true;
+				settings2.Save();
+			}
 		}
 	}
 }
