@@ -185,8 +185,11 @@ namespace InstantHR.Tests
             using (SqlConnection connection = TestDatabase.Open())
             using (Form form = new Form { Size = new Size(800, 600) })
             {
-                string last = TestDatabase.Unique("Matrix");
+                // Sorts above the employees other tests leave, so the row shows without scrolling.
+                string last = "!" + TestDatabase.Unique("Matrix");
                 int employeeID = Employees.Insert(connection, "", "Di", "", last, "", "");
+                // The matrix has a row for each employee only where a leave type stands.
+                int typeID = AddType(connection, "Matrix");
                 try
                 {
                     PrivaFen.ctlAccumulated matrix = new PrivaFen.ctlAccumulated { Dock = DockStyle.Fill };
@@ -198,6 +201,7 @@ namespace InstantHR.Tests
                         Pump(0.2);
                     int row = matrix.Table.Rows.Cast<System.Data.DataRow>().ToList().FindIndex(r => ((string)r[1]).StartsWith(last));
                     DataGrid grid = matrix.DataGrid;
+                    Assert.True(row >= 0, "the employee has no row: " + grid.CaptionText);
                     grid.CurrentRowIndex = row == 0 ? 1 : 0;
                     Pump(0.3);
                     Rectangle cell = grid.GetCellBounds(row, 0);
@@ -214,6 +218,7 @@ namespace InstantHR.Tests
                 finally
                 {
                     Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
                 }
             }
         }

@@ -695,6 +695,8 @@ namespace PrisaTia
 			this.pnlHost.Controls.Add(this.dataGrid1);
 			this.pnlHost.Controls.Add(this.pnlReadOnly);
 			this.pnlHost.Controls.Add(this.lblTitle);
+			// The grid fills the control; a subclass that anchors the panel (or docks it None) lays it out itself.
+			this.pnlHost.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.pnlHost.Location = new System.Drawing.Point(0, 0);
 			this.pnlHost.Name = "pnlHost";
 			this.pnlHost.Size = new System.Drawing.Size(344, 296);
