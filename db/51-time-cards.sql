@@ -146,6 +146,7 @@ END$$
 
 -- Entering time
 
+-- No seconds is an entry still clocked in (the grid's Out "<To Be Determined>"): it stays open.
 CREATE OR REPLACE PROCEDURE spEmployeeTimeInsert2(IN p_employee_id INT, IN p_in DATETIME, IN p_seconds INT, IN p_employee_comment VARCHAR(50),
   IN p_manager_comment VARCHAR(50), IN p_pay_rate DECIMAL(19,4), IN p_billing_rate DECIMAL(19,4), IN p_type_id INT, IN p_status_id INT,
   IN p_task_id INT, IN p_project_id INT, IN p_odometer_start INT, IN p_odometer_stop INT, IN p_fixed_pay DECIMAL(19,4),
@@ -154,7 +155,7 @@ BEGIN
   INSERT INTO EmployeeTime (EmployeeID, `In`, `Out`, Seconds, `Employee Comment`, `Manager Comment`, `Pay Rate`, `Billing Rate`, TypeID, StatusID,
                             TaskID, ProjectID, `Odometer Start`, `Odometer Stop`, `Fixed Pay`, `Fixed Billing`, SourceIn, SourceOut, PPE, `GMT+Hours`,
                             `Last Approved`, `Last Approved by`)
-  VALUES (p_employee_id, p_in, p_in + INTERVAL COALESCE(p_seconds, 0) SECOND, COALESCE(p_seconds, 0), COALESCE(p_employee_comment, ''),
+  VALUES (p_employee_id, p_in, IF(COALESCE(p_seconds, 0) = 0, NULL, p_in + INTERVAL p_seconds SECOND), COALESCE(p_seconds, 0), COALESCE(p_employee_comment, ''),
           COALESCE(p_manager_comment, ''), COALESCE(p_pay_rate, 0), COALESCE(p_billing_rate, 0), COALESCE(p_type_id, fnTimeDefaultTypeID(p_employee_id)),
           COALESCE(NULLIF(p_status_id, 0), 8), p_task_id, p_project_id, COALESCE(p_odometer_start, 0), COALESCE(p_odometer_stop, 0),
           COALESCE(p_fixed_pay, 0), COALESCE(p_fixed_billing, 0), COALESCE(p_source_in, ''), COALESCE(p_source_out, ''), fnPeopleDay(p_ppe), p_gmt_hours,

@@ -972,6 +972,9 @@ namespace ZaldeZo
                 ColumnStyles.Add(this.m_oSourceOutStyle);
             }
 
+            // Mono's grid measures its columns again only on layout, not when a bound grid's styles change.
+            this.DataGrid.PerformLayout();
+
             // Select 1st row and 1st column
             DataGridCell currentCell = this.DataGrid.CurrentCell;
             if (currentCell.ColumnNumber > 0 || currentCell.RowNumber > 0)
