@@ -1,0 +1,97 @@
+using System;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using PrisaTia;
+using QuaroTo;
+using WellaRia;
+using WelleFen;
+using Xunit;
+
+namespace InstantHR.Tests
+{
+    // A person's timecards: the grid after its schema is edited, and an open timecard that a terminal's punch closes (012, 028).
+    public class TimecardTerminalJobs
+    {
+        static void Pump(double seconds)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void TheOpenTimecardGridShowsTheColumnsASchemaEditAdds()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form form = new Form { Size = new Size(1800, 500) })
+            {
+                int employeeID = Employees.Insert(connection, "", "Tia", "", TestDatabase.Unique("Card"), "", "");
+                try
+                {
+                    Global global = TestDatabase.NewGlobal();
+                    ZaldeZo.ctlTimeEmployee card = new ZaldeZo.ctlTimeEmployee { Dock = DockStyle.Fill };
+                    form.Controls.Add(card);
+                    form.Show();
+                    card.Init(global, SelectPersonOptionEnum.All, NullableInt.Int(employeeID));
+                    card.Requery(employeeID);
+                    Pump(1);
+                    // As the Schemas window's Save tells the open windows: the schema now also shows projects and rates.
+                    TimeSchemaX schema = TimeSchemas.Select(connection, card.SchemaID);
+                    schema.SchemaID = card.SchemaID;
+                    schema.ColumnMask |= TimecardColumnEnum.Project | TimecardColumnEnum.BillingRate | TimecardColumnEnum.PayRate;
+                    global.Syncs.TimeSchemaSync.Requery(null, RequeryReasonEnum.ExternalUpdate, schema);
+                    Pump(0.5);
+                    FieldInfo visible = typeof(DataGrid).GetField("visible_column_count", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Assert.Equal(card.ColumnStyles.Count, (int)visible.GetValue(card.DataGrid));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        [Fact]
+        public void ATerminalPunchClosesTheTimecardSavedWithOutToBeDetermined()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string number = Guid.NewGuid().ToString("N").Substring(0, 12);
+                int employeeID = Employees.Insert(connection, "", "Tom", "", TestDatabase.Unique("Punch"), "", "");
+                int id = new Random().Next(1000, 60000);
+                Terminal terminal = new Terminal { TerminalID = id, Port = id, Source = "Door" };
+                terminal.ParseIP("127.0.0.1");
+                terminal.Insert(connection);
+                int itemID = 0;
+                try
+                {
+                    SqlCommand setNumber = new SqlCommand("UPDATE Employee SET [Employee Number] = @number WHERE EmployeeID = @id", connection);
+                    setNumber.Parameters.AddWithValue("@number", number);
+                    setNumber.Parameters.AddWithValue("@id", employeeID);
+                    setNumber.ExecuteNonQuery();
+                    DateTime start = DateTime.Today.AddHours(8);
+                    // The grid saves a row whose Out is <To Be Determined> with no seconds.
+                    itemID = new EmployeeTime { EmployeeID = employeeID, In = start, Seconds = 0, TypeID = 1 }.Insert(connection);
+                    new TerminalPunch { EmployeeNumber = number, Time = start.AddHours(4), InOutMode = 1 }.Save(connection, terminal.TerminalID);
+                    Terminals.ProcessQueuedPunches(connection);
+                    SqlCommand select = new SqlCommand("SELECT Seconds, SourceOut FROM EmployeeTime WHERE EmployeeID = @id", connection);
+                    select.Parameters.AddWithValue("@id", employeeID);
+                    using (SqlDataReader reader = select.ExecuteReader())
+                    {
+                        Assert.True(reader.Read());
+                        Assert.Equal(4 * 3600, reader.GetInt32(0));
+                        Assert.Equal("Terminal " + terminal.TerminalID, reader.GetString(1));
+                        Assert.False(reader.Read(), "the punch opened a timecard of its own");
+                    }
+                }
+                finally
+                {
+                    EmployeeTimes.Delete(connection, itemID);
+                    Employees.Delete(connection, employeeID);
+                    Terminals.Delete(connection, terminal.TerminalID);
+                }
+            }
+        }
+    }
+}
