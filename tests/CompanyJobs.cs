@@ -23,7 +23,8 @@ namespace InstantHR.Tests
         static List<string> Answering(DialogResult answer, Action show)
         {
             List<string> texts = new List<string>();
-            HashSet<Form> answered = new HashSet<Form>();
+            // Message boxes left open before show are not its own.
+            HashSet<Form> answered = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             using (Timer timer = new Timer { Interval = 100 })
             {
                 timer.Tick += delegate
