@@ -22,13 +22,14 @@ BEGIN
 END$$
 
 -- Makes a person an employee: in the headquarters and the first division and department, with
--- seniority from today.
+-- seniority from today and the terminal sync settings of Timecards > Terminals' New Employee Defaults.
 CREATE OR REPLACE PROCEDURE spPeopleInsertEmployee(IN p_person_id INT)
 BEGIN
   INSERT IGNORE INTO PersonX (PersonID) VALUES (p_person_id);
-  INSERT INTO Employee (EmployeeID, Active, LocationID, DivisionID, DepartmentID, `Seniority Begins`, DOH)
+  INSERT INTO Employee (EmployeeID, Active, LocationID, DivisionID, DepartmentID, `Seniority Begins`, DOH, TerminalSyncFlags, `Enrolled Terminals Mask`)
   SELECT p_person_id, 1, COALESCE((SELECT HeadquartersID FROM Constant LIMIT 1), (SELECT MIN(LocationID) FROM Location)),
-         (SELECT MIN(DivisionID) FROM Division), (SELECT MIN(DepartmentID) FROM Department), CURDATE(), CURDATE()
+         (SELECT MIN(DivisionID) FROM Division), (SELECT MIN(DepartmentID) FROM Department), CURDATE(), CURDATE(),
+         COALESCE((SELECT `Terminal Default Sync Flags` FROM Constant LIMIT 1), 0), COALESCE((SELECT `Terminal Default Enrollment Mask` FROM Constant LIMIT 1), 0)
     FROM DUAL WHERE NOT EXISTS (SELECT * FROM Employee WHERE EmployeeID = p_person_id);
   UPDATE Person SET `Role Mask` = `Role Mask` | 1 WHERE PersonID = p_person_id;
   CALL spAuditWrite(22, 4, 'Employee added', p_person_id, fnPersonListAs(p_person_id));

@@ -93,5 +93,33 @@ namespace InstantHR.Tests
                 }
             }
         }
+        [Fact]
+        public void ANewEmployeeTakesTheTerminalsNewEmployeeDefaults()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                TerminalSettingsRO settings = TerminalSettingsRO.Select(connection);
+                TerminalUserSyncFlagEnum flags = settings.DefaultSyncFlags;
+                int mask = settings.DefaultEnrolledTerminalsMask;
+                settings.DefaultSyncFlags = TerminalUserSyncFlagEnum.SynchUser | TerminalUserSyncFlagEnum.EnableUserOnEnrolledTerminals;
+                settings.DefaultEnrolledTerminalsMask = 5;
+                settings.Update(connection);
+                int employeeID = 0;
+                try
+                {
+                    employeeID = Employees.Insert(connection, "", "Nia", "", TestDatabase.Unique("Sync"), "", "");
+                    TerminalEmployeeSelect employee = TerminalEmployees.Select(connection, employeeID);
+                    Assert.Equal(settings.DefaultSyncFlags, employee.Flags);
+                    Assert.Equal(5, employee.EnrolledTerminalsMask);
+                }
+                finally
+                {
+                    settings.DefaultSyncFlags = flags;
+                    settings.DefaultEnrolledTerminalsMask = mask;
+                    settings.Update(connection);
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
     }
 }
