@@ -21,7 +21,7 @@ namespace InstantHR.Tests
         public void TheProgramLogsOnAndItsPeopleExplorerListsTheEmployees()
         {
             UserSettings2 settings = UserSettings2.Load();
-            settings.LogonServer = "localhost,1433";
+            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
             settings.Database = "IHR";
             settings.LogonUser = "sa";
             settings.LogonSQL = true;
