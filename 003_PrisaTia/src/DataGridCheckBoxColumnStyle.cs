@@ -196,6 +196,11 @@ namespace PrisaTia
 					}
 				else
 					{
+					// Mono's grid edits its add-new row before adding it to the list: add it now.
+					if (rowNum >= source.Count)
+						{
+						source.AddNew();
+						}
 					SetColumnValueAtRow(source, rowNum, boxed);
 					}
 				}
@@ -207,7 +212,9 @@ namespace PrisaTia
 		protected override void Edit(CurrencyManager source, int rowNum,
 			Rectangle bounds, bool readOnly, string instantText, bool cellIsVisible)
 			{
-			object val = GetColumnValueAtRow(source, rowNum);
+			// Mono's grid edits its add-new row before adding it to the list, and reads that row as
+			// null: it shows unticked, as it is drawn.
+			object val = rowNum < source.Count ? GetColumnValueAtRow(source, rowNum) : false;
 
 			WelleFen.PossibleReadOnlyCell possibleReadOnlyCellVal = m_fExpectPossibleReadOnlyCells ? (WelleFen.PossibleReadOnlyCell)val : null;
 			// Cells with ChangeIfContainingRecordUnlocked never show the checkbox; a mouse click

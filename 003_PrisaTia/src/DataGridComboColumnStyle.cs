@@ -340,6 +340,11 @@ namespace PrisaTia
 			}
 			else
 			{
+				// Mono's grid edits its add-new row before adding it to the list: add it now.
+				if (rowNum >= source.Count)
+				{
+					source.AddNew();
+				}
 				SetColumnValueAtRow(source, rowNum, val);
 			}
 		}
@@ -389,7 +394,9 @@ namespace PrisaTia
 
 		protected override void Edit(CurrencyManager source, int rowNum, Rectangle bounds, bool readOnly, string instantText, bool cellIsVisible) 
 		{
-			object value = GetColumnValueAtRow(source, rowNum);
+			// Mono's grid edits its add-new row before adding it to the list, and reads that row as
+			// null: it shows blank, as it is drawn.
+			object value = rowNum < source.Count ? GetColumnValueAtRow(source, rowNum) : "";
 			// The cast throws if EnableCells was called but the cell holds some other type.
 			m_oCell = m_fExpectPossibleReadOnlyCells ? (WelleFen.PossibleReadOnlyCell)value : null;
 			

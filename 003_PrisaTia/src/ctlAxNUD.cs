@@ -161,6 +161,18 @@ namespace PrisaTia
 			(nudValue.Enabled ? (Control)nudValue : chkValue).Focus();
 		}
 
+		// Entering the box selects its number, as the framework's does, so typing replaces it: after
+		// the click that entered it, which places Mono's caret.
+		private void nudValue_Enter(object sender, EventArgs e)
+		{
+			nudValue.BeginInvoke(new VoidDelegate(SelectNumber));
+		}
+
+		private void SelectNumber()
+		{
+			nudValue.Select(0, nudValue.Text.Length);
+		}
+
 		private void chkValue_CheckedChanged(object sender, EventArgs e)
 		{
 			nudValue.Enabled = chkValue.Checked;
@@ -212,6 +224,7 @@ namespace PrisaTia
 			// Left-aligned: Mono right-aligns under the spin buttons, which hid the number's last digits.
 			this.nudValue.TextChanged += new System.EventHandler(this.nudValue_TextChanged);
 			this.nudValue.Leave += new System.EventHandler(this.nudValue_Leave);
+			this.nudValue.Enter += new System.EventHandler(this.nudValue_Enter);
 			// 
 			// ctlAxNUD
 			// 
