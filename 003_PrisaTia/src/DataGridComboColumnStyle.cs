@@ -340,6 +340,11 @@ namespace PrisaTia
 			}
 			else
 			{
+				// Mono's grid edits its add-new row before adding it to the list: add it now.
+				if (rowNum >= source.Count)
+				{
+					source.AddNew();
+				}
 				SetColumnValueAtRow(source, rowNum, val);
 			}
 		}

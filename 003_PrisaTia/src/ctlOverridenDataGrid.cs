@@ -56,6 +56,13 @@ namespace PrisaTia
 			{
 				ListManager.CancelCurrentEdit();
 			}
+			// A row the list refuses is offered for correcting, as the framework's grid does; one the
+			// user won't correct is dropped, so the focus can move on.
+			catch (Exception ex)
+			{
+				if (MessageBox.Show(ex.Message + " Do you wish to correct the value?", "Error when committing the row to the original data source", MessageBoxButtons.YesNo) == DialogResult.No)
+					ListManager.CancelCurrentEdit();
+			}
 		}
 
 		private bool IsUntouchedNewRow()
