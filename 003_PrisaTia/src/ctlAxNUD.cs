@@ -43,6 +43,8 @@ namespace PrisaTia
 				nudValue.Value = Limit(isNull ? 0 : value.Decimal);
 				nudValue.Text = isNull && (m_fFreeForm || m_fShowCheckBox) ? "" : nudValue.Value.ToString("F" + nudValue.DecimalPlaces);
 				m_fBlank = isNull && !m_fShowCheckBox;
+				// The number shown is selected, so typing replaces it (as a text cell's does), not "8" before "1.00".
+				nudValue.Select(0, nudValue.Text.Length);
 			}
 		}
 
