@@ -972,8 +972,10 @@ namespace ZaldeZo
                 ColumnStyles.Add(this.m_oSourceOutStyle);
             }
 
-            // Mono's grid measures its columns again only on layout, not when a bound grid's styles change.
-            this.DataGrid.PerformLayout();
+            // Mono's grid binds its styles to their columns only when its data source changes, not when a bound grid's styles change.
+            object source = this.DataGrid.DataSource;
+            this.DataGrid.DataSource = null;
+            this.DataGrid.DataSource = source;
 
             // Select 1st row and 1st column
             DataGridCell currentCell = this.DataGrid.CurrentCell;
