@@ -319,5 +319,72 @@ namespace InstantHR.Tests
             using (SqlConnection connection = TestDatabase.Open())
                 Assert.Equal(0, PersonXEducations.List(connection, employeeID).Single().Years);
         }
+        // An empty editable grid with the given first column, in a shown form.
+        static ctlAxGridX EmptyGrid(Form form, DataGridColumnStyle first, Type type, object defaultValue)
+        {
+            ctlAxGridX grid = new ctlAxGridX();
+            form.Controls.Add(grid);
+            grid.Columns.Add("ID", typeof(int));
+            grid.AddColumnAndStyle(first, type, false, defaultValue);
+            grid.AddColumnAndStyle(new DataGridTextBoxColumnStyle("Comment"), typeof(string), false, "");
+            grid.SetPermission(WriteCreateDeleteEnum.Write | WriteCreateDeleteEnum.Create | WriteCreateDeleteEnum.Delete);
+            grid.Bind();
+            form.Show();
+            return grid;
+        }
+
+        // Issue 34 items 2 and 4: a number picked in an empty grid's new row (an invoice #, a provider) is kept.
+        [Fact]
+        public void APickInAnEmptyGridsNewRowIsKept()
+        {
+            DataGridComboColumnStyle invoice = new DataGridComboColumnStyle("Invoice");
+            invoice.DropDownStyle = ComboBoxStyle.DropDown;
+            invoice.AddItems(new[] { "1", "2" });
+            using (Form form = new Form())
+            {
+                ctlAxGridX grid = EmptyGrid(form, invoice, typeof(string), "");
+                grid.DataGrid.Focus();
+                Pump(0.2);
+                ComboBox box = TestDatabase.Find<ComboBox2>(grid.DataGrid);
+                Assert.Equal("", box.Text);
+                box.Text = "2";
+                grid.DataGrid.CurrentCell = new DataGridCell(0, 2);
+                Assert.Equal("2", grid.CurrentRow[1]);
+            }
+        }
+
+        // Add in a grid whose first column is a check box (a person's project assignments) adds a row with its box to tick.
+        [Fact]
+        public void AddInAGridOfCheckBoxesAddsARowWithItsBox()
+        {
+            using (Form form = new Form())
+            {
+                ctlAxGridX grid = EmptyGrid(form, new DataGridCheckBoxColumnStyle("Default"), typeof(bool), false);
+                grid.Controls.OfType<Button>().Single(b => b.Text == "&Add").PerformClick();
+                Pump(0.2);
+                Assert.True(TestDatabase.Find<CheckBox>(grid.DataGrid).Visible, "the new row's box is not shown");
+                Assert.Equal(false, grid.CurrentRow[1]);
+            }
+        }
+
+        // A number box entered holds its number selected, so a typed number replaces it.
+        [Fact]
+        public void ATypedNumberReplacesTheNumberInTheBox()
+        {
+            using (Form form = new Form())
+            {
+                ctlAxNUD box = new ctlAxNUD { DecimalPlaces = 2, Maximum = 1000 };
+                form.Controls.Add(new TextBox());
+                form.Controls.Add(box);
+                form.Show();
+                box.Value = new NullableDecimal(8m);
+                box.Focus();
+                Pump(0.2);
+                TextBox text = TestDatabase.Find<TextBox>(box);
+                Assert.True(text.Focused, "focused " + form.ActiveControl);
+                text.SelectedText = "120";
+                Assert.Equal(120m, box.Value.Decimal);
+            }
+        }
     }
 }
