@@ -152,6 +152,128 @@ namespace InstantHR.Tests
             Assert.Equal(new[] { "Save Failed" }, messages);
         }
 
+        // Picks text from the list of the combo that the grid shows in its current cell, as a user does.
+        static void Pick(PrisaTia.ctlAxGrid grid, string text)
+        {
+            ComboBox combo = grid.DataGrid.Controls.OfType<ComboBox>().Single(c => c.Visible);
+            combo.SelectedIndex = combo.FindStringExact(text);
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(combo, new object[] { EventArgs.Empty });
+        }
+
+        static string MessageText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+        }
+
+        // A successor picked in the new row, with no stage, is refused when the user moves on to Stages...:
+        // asked whether to correct it, No drops the row and the focus reaches the button.
+        [Fact]
+        public void ASuccessorWithoutAStageIsDroppedOnNoAndTheFocusMovesOn()
+        {
+            string last = TestDatabase.Unique("Successor");
+            int employeeID, successorID;
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                employeeID = Employees.Insert(connection, "", "Sam", "", TestDatabase.Unique("Succeeded"), "", "");
+                successorID = Employees.Insert(connection, "", "Kim", "", last, "", "");
+            }
+            List<string> asked = new List<string>();
+            bool focusMoved = false;
+            int rowsLeft = -1;
+            try
+            {
+                using (ObveMex.frmSuccession succession = new ObveMex.frmSuccession())
+                {
+                    List<string> seen = WhileModal(delegate { succession.ShowDialog(null, TestDatabase.NewGlobal(), employeeID); }, delegate(Form form)
+                    {
+                        if (form != succession)
+                        {
+                            asked.Add(MessageText(form));
+                            form.DialogResult = DialogResult.No;
+                            return;
+                        }
+                        ObveMex.ctlEmployeeSuccessor grid = (ObveMex.ctlEmployeeSuccessor)form.Controls.Find("ctlSuccessors", true).Single();
+                        grid.DataGrid.Focus();
+                        Pump(0.3);
+                        Pick(grid, last + ", Kim");
+                        Button stages = (Button)grid.Controls.Find("btnStages", true).Single();
+                        stages.Focus();
+                        Pump(1);
+                        focusMoved = stages.Focused;
+                        rowsLeft = grid.Table.Rows.Count;
+                        form.Close();
+                    });
+                    Assert.DoesNotContain(seen, s => s.StartsWith("threw"));
+                }
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    Employees.Delete(connection, employeeID);
+                    Employees.Delete(connection, successorID);
+                }
+            }
+            Assert.Equal(new[] { "You must select a Stage. Do you wish to correct the value?" }, asked);
+            Assert.True(focusMoved, "the focus stayed in the grid");
+            Assert.Equal(0, rowsLeft);
+        }
+
+        // A course picked in the new row, then 8 typed into its Hours cell, and OK saves 8.00 hours.
+        [Fact]
+        public void TrainingHoursTypedIntoTheHoursCellAreSaved()
+        {
+            string course = TestDatabase.Unique("Course");
+            int employeeID, courseID;
+            decimal hours;
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                employeeID = Employees.Insert(connection, "", "Lou", "", TestDatabase.Unique("Trained"), "", "");
+                courseID = Trainings.Insert(connection, course);
+            }
+            try
+            {
+                using (GarriTia.frmPersonTrainings training = new GarriTia.frmPersonTrainings())
+                {
+                    List<string> seen = WhileModal(delegate { training.ShowDialog(null, TestDatabase.NewGlobal(), employeeID); }, delegate(Form form)
+                    {
+                        PrisaTia.ctlAxGrid grid = (PrisaTia.ctlAxGrid)form.Controls.Find("ctlPersonTraining1", true).Single();
+                        grid.DataGrid.Focus();
+                        Pump(0.3);
+                        Pick(grid, course);
+                        // A click on the Hours cell.
+                        Rectangle cell = grid.DataGrid.GetCellBounds(0, 1);
+                        GridJobs.Send(grid.DataGrid, 0x201, 1, cell.X + 20, cell.Y + 5);
+                        GridJobs.Send(grid.DataGrid, 0x202, 0, cell.X + 20, cell.Y + 5);
+                        Pump(0.3);
+                        // The key 8, as it reaches the number box's text.
+                        GridJobs.Send(TestDatabase.Find<TextBox>(TestDatabase.Find<NumericUpDown>(grid.DataGrid)), 0x102, '8', 1, 0);
+                        // A click on OK takes the focus first.
+                        Button ok = form.Controls.Find("btnOK", true).OfType<Button>().Single();
+                        ok.Focus();
+                        ok.PerformClick();
+                    });
+                    Assert.Equal(new[] { "GarriTia.frmPersonTrainings" }, seen);
+                }
+                using (SqlConnection connection = TestDatabase.Open())
+                using (SqlCommand command = new SqlCommand("SELECT Hours FROM PersonXTraining WHERE PersonID = @p", connection))
+                {
+                    command.Parameters.AddWithValue("@p", employeeID);
+                    hours = Convert.ToDecimal(command.ExecuteScalar());
+                }
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    Employees.Delete(connection, employeeID);
+                    Trainings.Delete(connection, courseID);
+                }
+            }
+            Assert.Equal(8m, hours);
+        }
+
         [Fact]
         public void MailMergeFillsTheDocumentWithEachEmployee()
         {
