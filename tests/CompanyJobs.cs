@@ -100,6 +100,38 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void TheDeleteKeyOnASelectedDepartmentAsksAndRemovesIt()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string name = TestDatabase.Unique("Closing");
+            using (SqlConnection connection = TestDatabase.Open())
+                new Department { DepartmentText = name }.Insert(connection);
+            List<string> questions = null;
+            using (ApexOrgCtls.frmDepartments form = new ApexOrgCtls.frmDepartments())
+            {
+                form.Shown += delegate
+                {
+                    ApexOrgCtls.ctlDepartments departments = form.Controls.OfType<ApexOrgCtls.ctlDepartments>().Single();
+                    departments.CurrentRow = departments.Table.Rows.Cast<DataRow>().Single(r => (string)r[1] == name);
+                    DataGrid grid = (DataGrid)departments.Controls.Find("dataGrid1", true).Single();
+                    int y = grid.GetCellBounds(grid.CurrentRowIndex, 0).Y + 2;
+                    // A click on its row header selects the row.
+                    GridJobs.Send(grid, 0x201, 1, 2, y);
+                    GridJobs.Send(grid, 0x202, 0, 2, y);
+                    // The key as the message loop hands it to the focused control: the grid's edit box.
+                    Control box = grid.Controls.Cast<Control>().Single(c => c.Focused);
+                    Message key = Message.Create(box.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                    questions = Answering(DialogResult.Yes, () => box.PreProcessControlMessage(ref key));
+                    Button(form, "OK").PerformClick();
+                };
+                form.ShowDialog(null, global);
+            }
+            using (SqlConnection connection = TestDatabase.Open())
+                Assert.DoesNotContain(Departments.List(connection), d => d.DepartmentText == name);
+            Assert.Single(questions);
+        }
+
+        [Fact]
         public void TheLocationDialogAsksForCityStateZipAndCountryBeforeSaving()
         {
             Global global = TestDatabase.NewGlobal();

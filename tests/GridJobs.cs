@@ -31,7 +31,7 @@ namespace InstantHR.Tests
         }
 
         // A window message, as a click reaches a control: through the message loop's own error handling.
-        static void Send(Control control, int message, int wParam, int x, int y)
+        internal static void Send(Control control, int message, int wParam, int x, int y)
         {
             Assembly forms = typeof(Control).Assembly;
             Type msg = forms.GetType("System.Windows.Forms.Msg");

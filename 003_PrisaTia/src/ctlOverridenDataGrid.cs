@@ -221,6 +221,17 @@ namespace PrisaTia
 		}
 
 
+		// Mono's grid keeps the focus in its edit box while a row is selected, and the box hands the
+		// Delete key to the grid as a dialog key, so PreProcessMessage is not called for it; it takes the
+		// same path. A cell being edited keeps its own Delete, as on Windows.
+		protected override bool ProcessDialogKey(Keys keyData)
+		{
+			Message msg = Message.Create(Handle, WM_KEYDOWN, (IntPtr)keyData, IntPtr.Zero);
+			if ((keyData & Keys.KeyCode) == Keys.Delete && InterceptDeleteKey != null && !Flag("is_editing"))
+				return PreProcessMessage(ref msg);
+			return base.ProcessDialogKey(keyData);
+		}
+
 		public override bool PreProcessMessage(ref Message msg)
 		{
 			//This is the winform equivalent of trapping the delete key
