@@ -189,8 +189,9 @@ namespace InstantHR.Tests
                     TALLETRAUtilities.Backup(connection, path);
                     Holidays.Delete(connection, holidayID);
                     // As osql would: the file is run by the database's own command-line client.
+                    // Into the database behind the test connection, whichever slot's it is.
                     ProcessStartInfo restore = new ProcessStartInfo("mariadb", "--no-defaults -h 127.0.0.1 -P "
-                        + (Environment.GetEnvironmentVariable("IHR_MARIADB_PORT") ?? "3406") + " -u sa -pihr IHR")
+                        + new SqlCommand("SELECT @@port", connection).ExecuteScalar() + " -u sa -pihr IHR")
                         { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };
                     using (Process client = Process.Start(restore))
                     {
