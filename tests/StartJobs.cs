@@ -50,8 +50,15 @@ namespace InstantHR.Tests
                         logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
                         ((Button)logon.AcceptButton).PerformClick();
                     };
-                    timer.Start();
-                    Assert.True(logon.ShowDialog(settings), "the logon closed with " + logon.DialogResult);
+                    // A quit message that reaches the queue after the DoEvents above ends the first modal
+                    // loop before the logon is answered; the logon is then shown again.
+                    bool loggedOn = false;
+                    for (int attempt = 0; attempt < 2 && !loggedOn; attempt++)
+                    {
+                        timer.Start();
+                        loggedOn = logon.ShowDialog(settings);
+                    }
+                    Assert.True(loggedOn, "the logon closed with " + logon.DialogResult);
                     main.Init(logon.ConnectionString, settings, logon.SSPI, logon.Password);
                 }
                 main.Show();
