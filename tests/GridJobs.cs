@@ -353,6 +353,27 @@ namespace InstantHR.Tests
             }
         }
 
+        // Issue 34 item 4: Down in a drop-down cell steps through its list and keeps the cursor on its row, so the
+        // premiums typed next go into the same row.
+        [Fact]
+        public void DownInADropDownCellPicksTheNextItemOnItsRow()
+        {
+            DataGridComboColumnStyle provider = new DataGridComboColumnStyle("Provider");
+            provider.DropDownStyle = ComboBoxStyle.DropDown;
+            provider.AddItems(new[] { "Acme", "Best" });
+            using (Form form = new Form())
+            {
+                ctlAxGridX grid = EmptyGrid(form, provider, typeof(string), "");
+                grid.DataGrid.Focus();
+                Pump(0.2);
+                ComboBox box = TestDatabase.Find<ComboBox2>(grid.DataGrid);
+                box.Text = "Acme";
+                Send(box, 0x0100, (int)Keys.Down, 0, 0);
+                Assert.Equal(new DataGridCell(0, 0), grid.DataGrid.CurrentCell);
+                Assert.Equal("Best", box.Text);
+            }
+        }
+
         // Add in a grid whose first column is a check box (a person's project assignments) adds a row with its box to tick.
         [Fact]
         public void AddInAGridOfCheckBoxesAddsARowWithItsBox()

@@ -232,6 +232,17 @@ namespace PrisaTia
 			return base.ProcessDialogKey(keyData);
 		}
 
+		// Mono's grid takes every key of a cell's edit control as a grid key, so Up and Down in a drop-down
+		// cell moved the cursor to another row (a new one below the last) instead of stepping through the list.
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			Keys key = ((Keys)((int)m.WParam) & Keys.KeyCode);
+			Control from = Control.FromHandle(m.HWnd);
+			if (m.Msg == WM_KEYDOWN && (key == Keys.Up || key == Keys.Down) && (from is ComboBox || (from != null && from.Parent is ComboBox)))
+				return false;
+			return base.ProcessKeyPreview(ref m);
+		}
+
 		public override bool PreProcessMessage(ref Message msg)
 		{
 			//This is the winform equivalent of trapping the delete key
