@@ -89,7 +89,7 @@ namespace InstantHR.Tests
             settings.TrySALogonOnStartUp = false;
             settings.Save();
             string shown = null;
-            bool clicked = false, goesOn = false;
+            bool clicked = false, goesOn = false, closing = false;
             Application.DoEvents();
             using (Timer timer = new Timer { Interval = 250 })
             {
@@ -126,17 +126,27 @@ namespace InstantHR.Tests
                             Send(button, 0x202, 0, 5, 5);
                         });
                     }
-                    else if (main != null && shown != null)
+                    else if (main != null && shown != null && !closing)
                     {
-                        timer.Stop();
+                        closing = true;
                         goesOn = main.Visible;
                         main.Close();
+                    }
+                    else if (closing && main == null)
+                    {
+                        // A quit message can go unseen by the loop Program.Main runs again; a tick's error
+                        // leaves it (Mono raises ticks outside the window procedure) once the window is gone.
+                        timer.Stop();
+                        throw new OperationCanceledException("closed");
                     }
                 };
                 timer.Start();
                 try
                 {
                     typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                }
+                catch (TargetInvocationException e) when (e.InnerException is OperationCanceledException)
+                {
                 }
                 finally
                 {
