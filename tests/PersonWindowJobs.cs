@@ -133,6 +133,10 @@ namespace InstantHR.Tests
                         // Add a row and leave its licence unpicked, then OK.
                         form.Controls.Find("btnAdd", true).OfType<Button>().Single().PerformClick();
                         Pump(0.5);
+                        // The box shows a licence that is not in the list, whatever licences the list holds.
+                        ComboBox box = TestDatabase.Find<ComboBox>(form.Controls.Find("ctlLicenses", true).Single());
+                        if (box != null)
+                            box.Text = TestDatabase.Unique("Not listed");
                         ((Button)form.AcceptButton).PerformClick();
                         Pump(1.5);
                         stayedOpen = form.Visible;
