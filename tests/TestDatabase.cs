@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.Reflection;
 using System.Windows.Forms;
 using QuaroTo;
 using WellaRia;
@@ -7,9 +8,34 @@ using Xunit;
 
 // The tests share one database, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: InstantHR.Tests.TakeQuitMessage]
 
 namespace InstantHR.Tests
 {
+    // Closing a main window calls Application.Exit (frmMain.AfterClose). Mono keeps the quit messages queued
+    // until a message loop takes them, and the next test's first dialog would end on one at once; before each
+    // test short loops of their own take them, until one lasts until its timer closes it.
+    [AttributeUsage(AttributeTargets.Assembly)]
+    internal sealed class TakeQuitMessageAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        public override void Before(MethodInfo methodUnderTest)
+        {
+            bool timedOut = false;
+            for (int loops = 0; !timedOut && loops < 10; loops++)
+                using (Form loop = new Form { ShowInTaskbar = false })
+                using (Timer timer = new Timer { Interval = 50 })
+                {
+                    timer.Tick += delegate
+                    {
+                        timedOut = true;
+                        loop.Close();
+                    };
+                    timer.Start();
+                    loop.ShowDialog();
+                }
+        }
+    }
+
     // The database the tests run against: the SQL Server stand-in that .ci/run starts (IHR_TEST_CONN).
     internal static class TestDatabase
     {
