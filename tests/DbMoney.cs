@@ -164,7 +164,8 @@ namespace InstantHR.Tests
                 int parking = new Deduction { Text = TestDatabase.Unique("Parking"), Code = "PK" }.Insert(connection);
                 new EmployeeDeduction { EmployeeID = employee, DeductionID = dues, Amount = 12.5m, Comment = "" }.Update(connection);
                 new EmployeeDeduction { EmployeeID = employee, DeductionID = parking, Amount = 40, Comment = "lot B" }.Update(connection);
-                Assert.Equal(new[] { 12.5m, 40m }, EmployeeDeductions.List(connection, employee).Select(d => d.Amount).OrderBy(a => a).ToArray());
+                // The list holds every deduction of the database; this test's two carry the amounts.
+                Assert.Equal(new[] { 12.5m, 40m }, EmployeeDeductions.List(connection, employee).Where(d => d.DeductionID == dues || d.DeductionID == parking).Select(d => d.Amount).OrderBy(a => a).ToArray());
 
                 Exception refused = Assert.ThrowsAny<Exception>(() => Deductions.Delete(connection, dues));
                 Assert.StartsWith("You cannot delete this deduction because it has been assigned to employees.", Shown(refused));
