@@ -290,6 +290,34 @@ namespace InstantHR.Tests
             }
         }
 
+        // Item 3, number column: a number typed into an empty grid's new row (an invoice credit) is added.
+        [Fact]
+        public void ANumberTypedIntoAnEmptyGridsNewRowIsAdded()
+        {
+            Form form = new Form { AutoScaleBaseSize = new Size(5, 13) };
+            ctlAxGridX grid = new ctlAxGridX();
+            form.Controls.Add(grid);
+            grid.Columns.Add("ID", typeof(int));
+            grid.AddColumnAndStyle(new DataGridNUDColumnStyle("Amount"), typeof(decimal), false, 0m);
+            grid.AddColumnAndStyle(new DataGridTextBoxColumnStyle("Comment"), typeof(string), false, "");
+            grid.SetPermission(WriteCreateDeleteEnum.Write | WriteCreateDeleteEnum.Create | WriteCreateDeleteEnum.Delete);
+            grid.Bind();
+            form.Show();
+            try
+            {
+                grid.DataGrid.Focus();
+                Pump(0.2);
+                grid.DataGrid.CurrentCell = new DataGridCell(0, 0);
+                TestDatabase.Find<NumericUpDown>(TestDatabase.Find<ctlAxNUD>(grid.DataGrid)).Text = "10";
+                grid.DataGrid.CurrentCell = new DataGridCell(0, 1);
+                Assert.Equal(10m, grid.DataGrid[0, 0]);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         // Item 7: the invoice's lines and credits grids are drawn at the size the invoice gives them.
         [Fact]
         public void TheInvoiceGridsAreDrawn()

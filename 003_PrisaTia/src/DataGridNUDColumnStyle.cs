@@ -190,6 +190,10 @@ namespace PrisaTia {
 					}
 				}
 				else {
+					// Mono's grid edits its add-new row before adding it to the list: add it now.
+					if (rowNum >= source.Count) {
+						source.AddNew();
+					}
 					if (ExpectNullableDecimals) {
 						NullableDecimal valueToUse = m_oControl.Value; //copy so as not to modify the control's value. 
 						// A null value is written as null and is not divided.
