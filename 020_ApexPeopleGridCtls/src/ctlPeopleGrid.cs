@@ -34,7 +34,8 @@ namespace ApexPeopleGridCtls {
       // Refuses the lock when the grid holds unsaved edits for this person, so a person form and
       // the grid never edit the same record at once. Returns true when the form may open.
       bool ret=m_oHelper.PersonIDsLockedByGrid.Contains(personID);
-      if(!ret) {
+      // A person reopened while its window is open is locked once: the window unlocks once on close.
+      if(!ret && !m_oHelper.PersonIDsInGridLockedByPersonForm.Contains(personID)) {
         m_oHelper.PersonIDsInGridLockedByPersonForm.Add(personID);
       }
       return !ret;
