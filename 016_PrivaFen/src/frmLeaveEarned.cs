@@ -168,7 +168,8 @@ namespace PrivaFen
 				}
 				else
 				{
-					Hide();
+					// Closed by its DialogResult: hiding a dialog instead (Mono) leaves its owner disabled.
+					DialogResult = DialogResult.OK;
 					// The credit is read after Save, so the tip appears only when a negative
 					// credit was saved.
 					if (m_oGlobal.UserSettings.ShowTipUsedLeaveAdjustment && ctlLeaveEarned1.Credit < 0)
