@@ -190,7 +190,7 @@ namespace PrisaTia
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.dateTimePicker1 = new System.Windows.Forms.DateTimePicker();
+			this.dateTimePicker1 = new DateTimePicker2();
 			this.SuspendLayout();
 			// 
 			// dateTimePicker1

@@ -129,7 +129,7 @@ namespace PelreTia
 		{
 			if (field.T == typeof(NullableDate))
 			{
-				DateTimePicker picker = new DateTimePicker();
+				DateTimePicker picker = new PrisaTia.DateTimePicker2();
 				picker.Format = DateTimePickerFormat.Short;
 				picker.ShowCheckBox = true;
 				SetDate(picker, (NullableDate)field.V);
@@ -253,9 +253,9 @@ namespace PelreTia
 		{
 			this.txtDescription = new TextBox();
 			this.cboEmployee = new ComboBox();
-			this.dtpCheckedOut = new DateTimePicker();
-			this.dtpDue = new DateTimePicker();
-			this.dtpPurchase = new DateTimePicker();
+			this.dtpCheckedOut = new PrisaTia.DateTimePicker2();
+			this.dtpDue = new PrisaTia.DateTimePicker2();
+			this.dtpPurchase = new PrisaTia.DateTimePicker2();
 			this.txtPurchasePrice = new TextBox();
 			this.txtNote = new TextBox();
 			this.pnlFields = new Panel();
