@@ -1078,8 +1078,8 @@ BEGIN
   SELECT c.EmployeeID, c.Employee, c.`Employee Full Name`, c.`Job Title`, c.Department, c.`Employment Status`, c.Start,
          c.`Base Pay`, c.Period, fnPayConvert(c.`Seconds per Week` / 144000, c.`Base Pay`, c.PeriodID, p_period_id) AS Pay,
          c.`Other Compensation`, c.CompensationID,
-         CAST(COALESCE((SELECT SUM(fnPayConvert(1, eb.`Employer Premium`, s.PremiumPeriodID, p_period_id)) FROM EmployeeBenefit eb
-                         JOIN BenefitStandard s ON s.BenefitID = eb.BenefitID
+         CAST(COALESCE((SELECT SUM(fnPayConvert(1, eb.`Employer Premium`, k.BenefitPremiumPeriodID, p_period_id)) FROM EmployeeBenefit eb
+                         JOIN Constant k
                         WHERE eb.EmployeeID = c.EmployeeID AND fnBenefitInForce(eb.`First Enrolled`, eb.`Last Enrolled`, eb.Declined, eb.Expires, v_day)), 0)
               AS DECIMAL(19,4)) AS `Employer Premiums`
     FROM TempX t JOIN vwEmployeeCompensation c ON c.CompensationID = fnCompensationOn(t.X, v_day)
