@@ -131,6 +131,42 @@ namespace InstantHR.Tests
             Assert.Single(questions);
         }
 
+        // Company > Shifts: OK with a blank shift fails and says so; named, OK saves and the main window is usable again.
+        [Fact]
+        public void AShiftNamedAfterAFailedSaveIsSavedAndLeavesTheOwnerEnabled()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string name = TestDatabase.Unique("Late");
+            List<string> messages = new List<string>();
+            System.Threading.ThreadExceptionEventHandler error = (sender, e) => messages.Add(e.Exception.Message);
+            Application.ThreadException += error;
+            try
+            {
+                using (Form owner = new Form())
+                using (ApexOrgCtls.frmShifts form = new ApexOrgCtls.frmShifts())
+                {
+                    owner.Show();
+                    form.Shown += delegate
+                    {
+                        ApexOrgCtls.ctlShifts shifts = form.Controls.OfType<ApexOrgCtls.ctlShifts>().Single();
+                        Button(shifts, "Add").PerformClick();
+                        messages.AddRange(Answering(DialogResult.OK, () => Button(form, "OK").PerformClick()));
+                        shifts.Table.Rows.Cast<DataRow>().Single(r => r.RowState == DataRowState.Added)[1] = name;
+                        Button(form, "OK").PerformClick();
+                    };
+                    form.ShowDialog(owner, global);
+                    Assert.True(owner.Enabled, "the main window stayed disabled");
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= error;
+            }
+            Assert.Equal(new[] { "The Shift field cannot be left blank. Please enter a valid shift." }, messages);
+            using (SqlConnection connection = TestDatabase.Open())
+                Shifts.Delete(connection, Shifts.List(connection).Single(s => s.ShiftText == name).ShiftID, NullableInt.Null);
+        }
+
         [Fact]
         public void TheLocationDialogAsksForCityStateZipAndCountryBeforeSaving()
         {

@@ -50,13 +50,30 @@ namespace ApexOrgCtls {
 				SaveChangesResult result = StandardMsgs.SaveChanges(this, true);
 
 				if (result == SaveChangesResult.Yes)
-					e.Cancel = !ctlShifts1.Save();
+					e.Cancel = !TrySave();
 				if (result == SaveChangesResult.Cancel)
 					e.Cancel = true;
 			}
 			else
-				e.Cancel = !ctlShifts1.Save();
+				e.Cancel = !TrySave();
 
+		}
+
+		/// <summary>
+		/// A failed save shows its message and cancels the close: under Mono an error thrown out of
+		/// Closing leaves the form unable to raise Closing and Closed again, so its owner stayed disabled.
+		/// </summary>
+		private bool TrySave()
+		{
+			try
+			{
+				return ctlShifts1.Save();
+			}
+			catch (System.Exception err)
+			{
+				StandardMsgs.Err(this, WellaRia.TALLETRAUtilities.GetErrorMessage(err), "Save Failed");
+				return false;
+			}
 		}
 
 		private void btnOK_Click(object sender, System.EventArgs e)
