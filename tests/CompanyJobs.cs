@@ -138,7 +138,9 @@ namespace InstantHR.Tests
             Global global = TestDatabase.NewGlobal();
             string name = TestDatabase.Unique("Late");
             List<string> messages = new List<string>();
-            System.Threading.ThreadExceptionEventHandler error = (sender, e) => messages.Add(e.Exception.Message);
+            // The save's error reaches the handler Program.Main sets.
+            System.Threading.ThreadExceptionEventHandler error = (System.Threading.ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(System.Threading.ThreadExceptionEventHandler),
+                typeof(Program).GetMethod("ShowError", BindingFlags.NonPublic | BindingFlags.Static));
             Application.ThreadException += error;
             try
             {

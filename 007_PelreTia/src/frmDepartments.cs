@@ -62,7 +62,7 @@ namespace ApexOrgCtls {
 			if (ctlDepartments1.EncounteredErrorDuringSave) {
 				SaveChangesResult result = StandardMsgs.SaveChanges(this, true);
 				if (result == SaveChangesResult.SaveChanges) {
-					e.Cancel = !TrySave();
+					e.Cancel = !ctlDepartments1.Save();
 				}
 				else if (result == SaveChangesResult.Cancel) {
 					// The user requested that the form remain open.
@@ -70,21 +70,7 @@ namespace ApexOrgCtls {
 				}
 			}
 			else {
-				e.Cancel = !TrySave();
-			}
-		}
-
-		/// <summary>
-		/// A failed save shows its message and cancels the close: under Mono an error thrown out of
-		/// Closing leaves the form unable to raise Closing and Closed again, so its owner stayed disabled.
-		/// </summary>
-		private bool TrySave() {
-			try {
-				return ctlDepartments1.Save();
-			}
-			catch (Exception err) {
-				StandardMsgs.Err(this, WellaRia.TALLETRAUtilities.GetErrorMessage(err), "Save Failed");
-				return false;
+				e.Cancel = !ctlDepartments1.Save();
 			}
 		}
 

@@ -50,30 +50,13 @@ namespace ApexOrgCtls {
 				SaveChangesResult result = StandardMsgs.SaveChanges(this, true);
 
 				if (result == SaveChangesResult.Yes)
-					e.Cancel = !TrySave();
+					e.Cancel = !ctlShifts1.Save();
 				if (result == SaveChangesResult.Cancel)
 					e.Cancel = true;
 			}
 			else
-				e.Cancel = !TrySave();
+				e.Cancel = !ctlShifts1.Save();
 
-		}
-
-		/// <summary>
-		/// A failed save shows its message and cancels the close: under Mono an error thrown out of
-		/// Closing leaves the form unable to raise Closing and Closed again, so its owner stayed disabled.
-		/// </summary>
-		private bool TrySave()
-		{
-			try
-			{
-				return ctlShifts1.Save();
-			}
-			catch (System.Exception err)
-			{
-				StandardMsgs.Err(this, WellaRia.TALLETRAUtilities.GetErrorMessage(err), "Save Failed");
-				return false;
-			}
 		}
 
 		private void btnOK_Click(object sender, System.EventArgs e)

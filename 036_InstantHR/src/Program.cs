@@ -10,15 +10,24 @@ namespace InstantHR
 	/// </summary>
 	public class Program
 	{
+		static void ShowError(object sender, System.Threading.ThreadExceptionEventArgs e)
+		{
+			PrisaTia.StandardMsgs.Err(TALLETRAUtilities.GetErrorMessage(e.Exception));
+			// Mono marks a form's close events raised before Closing runs and clears the mark only when
+			// Closing cancels: after an error thrown out of Closing (a failed save) the form never raised
+			// Closing or Closed again, so a dialog closed later left the owner it disabled disabled.
+			System.Reflection.FieldInfo closeRaised = typeof(Form).GetField("close_raised", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			if (closeRaised != null)
+				foreach (Form form in Application.OpenForms)
+					closeRaised.SetValue(form, false);
+		}
+
 		[STAThread]
 		static void Main()
 		{
 			Application.EnableVisualStyles();
 			// Errors the program leaves to the framework show as its own error message; the program goes on.
-			Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
-			{
-				PrisaTia.StandardMsgs.Err(TALLETRAUtilities.GetErrorMessage(e.Exception));
-			};
+			Application.ThreadException += ShowError;
 			UserSettings2 settings2 = UserSettings2.Load();
 			string connectionString;
 			bool sspi;
