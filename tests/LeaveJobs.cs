@@ -274,6 +274,98 @@ namespace InstantHR.Tests
             }
         }
 
+        static void Call(Control target, string method, EventArgs args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null).Invoke(target, new object[] { args });
+        }
+
+        // An employee added while the program runs (as Add Employee tells the people lists) is offered by
+        // Record Occurrence's employee box, and recorded.
+        [Fact]
+        public void RecordOccurrenceOffersAnEmployeeAddedAfterThePeopleListLoaded()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                QuaroTo.Global global = TestDatabase.NewGlobal();
+                NullableInt tardiness = NullableInt.Int(OccurrenceTypes.List(connection).Single(t => t.Type == "Tardiness").TypeID);
+                using (ApexOccurrenceCtls.frmOccurrence loaded = new ApexOccurrenceCtls.frmOccurrence())
+                {
+                    loaded.Shown += delegate { Pump(2); loaded.DialogResult = DialogResult.Cancel; };
+                    loaded.ShowDialogForInsert(null, global, NullableInt.Null, tardiness);
+                }
+                string last = TestDatabase.Unique("Late");
+                int employeeID = Employees.Insert(connection, "", "Lu", "", last, "", "");
+                global.Syncs.PeopleSync.Requery(null, QuaroTo.RequeryPeopleReasonEnum.Added, new ListItem(last, employeeID));
+                SqlCommand recorded = new SqlCommand("SELECT COUNT(*) FROM Occurrence WHERE EmployeeID = @id", connection);
+                recorded.Parameters.AddWithValue("@id", employeeID);
+                try
+                {
+                    using (ApexOccurrenceCtls.frmOccurrence form = new ApexOccurrenceCtls.frmOccurrence())
+                    {
+                        form.Shown += delegate
+                        {
+                            Pump(2);
+                            ComboBox box = Find<ComboBox>(form, "cboPerson");
+                            box.Focus();
+                            foreach (char c in last)
+                            {
+                                Call(box, "OnKeyDown", new KeyEventArgs(Keys.None));
+                                Call(box, "OnKeyPress", new KeyPressEventArgs(c));
+                            }
+                            box.SelectedItem = box.Items.OfType<PersonListItem>().FirstOrDefault(p => p.Key == employeeID);
+                            Messages(() => Find<Button>(form, "btnOK").PerformClick());
+                            form.DialogResult = DialogResult.Cancel;
+                        };
+                        form.ShowDialogForInsert(null, global, NullableInt.Null, tardiness);
+                    }
+                    Assert.Equal(1, Convert.ToInt32(recorded.ExecuteScalar()));
+                }
+                finally
+                {
+                    recorded.CommandText = "DELETE FROM Occurrence WHERE EmployeeID = @id";
+                    recorded.ExecuteNonQuery();
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        // Leave > Choices > Reasons for Leave: a click on a reason's FMLA box ticks it, and the tick is saved.
+        [Fact]
+        public void TickingAReasonsFamilyLeaveBoxSavesIt()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form form = new Form())
+            {
+                string text = TestDatabase.Unique("Reason");
+                int reasonID = new Reason { Text = text }.Insert(connection);
+                try
+                {
+                    PrivaFen.ctlReasons reasons = new PrivaFen.ctlReasons { Dock = DockStyle.Top };
+                    TextBox other = new TextBox { Dock = DockStyle.Bottom };
+                    form.Controls.Add(reasons);
+                    form.Controls.Add(other);
+                    form.Show();
+                    reasons.Init(TestDatabase.ConnectionString);
+                    reasons.Requery();
+                    Pump(0.3);
+                    DataGrid grid = reasons.DataGrid;
+                    int row = reasons.Table.Rows.Cast<System.Data.DataRow>().ToList().FindIndex(r => (string)r[1] == text);
+                    Rectangle cell = grid.GetCellBounds(row, 1);
+                    MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                    Call(grid, "OnMouseDown", click);
+                    Call(grid, "OnMouseUp", click);
+                    other.Focus();
+                    Pump(0.3);
+                    reasons.Save();
+                    Assert.True(Reasons.List(connection).Single(r => r.ReasonID == reasonID).FMLA);
+                }
+                finally
+                {
+                    Reasons.Delete(connection, reasonID);
+                }
+            }
+        }
+
         [Fact]
         public void LeavingAnUntouchedNewAdjustmentRowDropsIt()
         {

@@ -484,8 +484,8 @@ namespace PrisaTia
 						if (m_oControl.Visible)
 							{
 							// checkbox has focus, just toggle it's state, to trick UI into it's unchecked
-							// state change paradigm.
-							m_oControl.Checked = !m_oControl.Checked;
+							// state change paradigm. Through CheckState: Mono's Checked raises no CheckStateChanged.
+							m_oControl.CheckState = m_oControl.Checked ? CheckState.Unchecked : CheckState.Checked;
 							}
 						else
 							{

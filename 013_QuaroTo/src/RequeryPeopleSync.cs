@@ -82,10 +82,11 @@ namespace QuaroTo
 
         /// <summary>
         /// Tells every subscriber except the one that made the change which person was added,
-        /// changed or deleted.
+        /// changed or deleted. The loaded lists are marked dirty first, so they load the change.
         /// </summary>
         public void Requery(RequeryPeopleDelegate exception, RequeryPeopleReasonEnum reason, ListItem person)
         {
+            RaiseDirtyIfClean();
             // The list is copied before looping, as a subscriber may subscribe while it is called.
             foreach (RequeryPeopleDelegate fnRequery in m_oSync.ToArray())
             {
