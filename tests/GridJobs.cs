@@ -412,6 +412,24 @@ namespace InstantHR.Tests
             }
         }
 
+        // A key that picks in a drop-down list cell (a review's type, a training course) is kept, as a click in its list is.
+        [Fact]
+        public void AKeyThatPicksInADropDownListCellIsKept()
+        {
+            DataGridComboColumnStyle type = new DataGridComboColumnStyle("Type");
+            type.AddItem("Annual", 1);
+            type.AddItem("Probation", 2);
+            using (Form form = new Form())
+            {
+                ctlAxGridX grid = EmptyGrid(form, type, typeof(int), 0);
+                grid.DataGrid.Focus();
+                Pump(0.2);
+                Send(TestDatabase.Find<ComboBox2>(grid.DataGrid), 0x0100, (int)Keys.Down, 0, 0);
+                grid.DataGrid.CurrentCell = new DataGridCell(0, 2);
+                Assert.Equal(2, grid.CurrentRow[1]);
+            }
+        }
+
         // Add in a grid whose first column is a check box (a person's project assignments) adds a row with its box to tick.
         [Fact]
         public void AddInAGridOfCheckBoxesAddsARowWithItsBox()

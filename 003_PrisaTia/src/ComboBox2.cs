@@ -44,5 +44,19 @@ namespace PrisaTia
 			}
 			return base.PreProcessMessage(ref msg);
 		}
+
+		// Mono's combo box raises SelectionChangeCommitted only for a click in its dropped list, where the
+		// framework's raises it also for a key that changes the selection (Up, Down, a letter): a choice made
+		// by keys in a grid's drop-down cell was lost.
+		protected override bool ProcessKeyEventArgs(ref Message m)
+		{
+			int selectedIndex = SelectedIndex;
+			bool processed = base.ProcessKeyEventArgs(ref m);
+			if (SelectedIndex != selectedIndex)
+			{
+				OnSelectionChangeCommitted(EventArgs.Empty);
+			}
+			return processed;
+		}
 	}
 }
