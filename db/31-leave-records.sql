@@ -780,7 +780,7 @@ CREATE OR REPLACE PROCEDURE spEmployeeLeaveList2(IN p_type_or_mask INT, IN p_typ
   IN p_first_authorized_start INT, IN p_first_authorized_stop INT, IN p_authorized_start INT, IN p_authorized_stop INT, IN p_batch_id INT,
   OUT p_authorized BOOL)
 BEGIN
-  DECLARE v_flags INT DEFAULT COALESCE(p_flags, 126);
+  DECLARE v_flags INT DEFAULT COALESCE(p_flags, 126) | CASE p_authorized_preceeds_first_day_off WHEN 1 THEN 2048 WHEN 0 THEN 4096 ELSE 0 END;
   DECLARE v_days BOOL DEFAULT (v_flags & 1024) <> 0 OR COALESCE(p_days, 0);
   DECLARE v_type_or INT DEFAULT COALESCE(p_type_or_mask, 2147483647);
   DECLARE v_type_and INT DEFAULT COALESCE(p_type_and_mask, 0);
@@ -811,7 +811,11 @@ BEGIN
          AND (p_approval_or_mask IS NULL OR p_approval_or_mask IN (0, 2147483647) OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
          AND (p_all_used_after_leave_id IS NULL OR p_all_used_after_leave_id = 2147483647 OR u.LeaveID > p_all_used_after_leave_id)
          AND (u.Authorized IS NULL AND COALESCE(p_authorized_start, -2147483648) = -2147483648
-              OR u.Authorized BETWEEN fnDayToDate(COALESCE(p_authorized_start, -2147483648)) AND fnDayToDate(COALESCE(p_authorized_stop, 2147483647)));
+              OR u.Authorized BETWEEN fnDayToDate(COALESCE(p_authorized_start, -2147483648)) AND fnDayToDate(COALESCE(p_authorized_stop, 2147483647)))
+         -- authorization begins (Expected Departure), else the first day off; flag 2048 is the filter's "approved after the first day off", 4096 "before"
+         AND COALESCE(u.`Expected Departure`, s.Start) BETWEEN fnDayToDate(COALESCE(p_first_authorized_start, -2147483648))
+             AND fnDayToDate(COALESCE(p_first_authorized_stop, 2147483647))
+         AND ((v_flags & 6144) = 0 OR IF((v_flags & 2048) <> 0, u.Authorized >= s.Start, u.Authorized < s.Start));
   END IF;
   SELECT fnInt(l.Earned - l.Used) AS Seconds, fnInt(l.Earned) AS `Earned Seconds`, fnInt(l.Used) AS `Used Seconds`, l.Stop, l.Requested,
          fnInt(fnLeaveEarned(l.EmployeeID, l.TypeMask, NULL, l.Stop) - fnLeaveUsed(l.EmployeeID, l.TypeMask, NULL, l.Stop, 10)) AS `Accumulated Seconds`,

@@ -189,6 +189,15 @@ namespace InstantHR.Tests
                     List<string> asked = Preview("Reports > Leave Lists and Calendars > Pending Leave Requests...", Regardless);
                     Assert.Contains(last + ", Abe", asked);
                     Assert.DoesNotContain(last + ", Ada", asked);
+                    // Authorization Begins (the first day off when none is given) within the next ten days, before Abe's: his request is left out.
+                    Assert.DoesNotContain(last + ", Abe", Preview("Reports > Leave Lists and Calendars > Pending Leave Requests...", form =>
+                    {
+                        Regardless(form);
+                        Control begins = Controls(form).Single(c => c.Name == "ctlAuthorizedBegins");
+                        Controls(begins).OfType<RadioButton>().Single(r => r.Text == "List leave authorized between").Checked = true;
+                        TestDatabase.Find<PrisaTia.ctlAxPeriod>(begins).Start = new NullableDate(DateTime.Today);
+                        TestDatabase.Find<PrisaTia.ctlAxPeriod>(begins).Stop = new NullableDate(DateTime.Today.AddDays(10));
+                    }));
 
                     // Ticked here: the ticks are the user's saved settings, which other runs may have changed.
                     List<string> granted = Preview("Reports > Leave Lists and Calendars > Approved Leave Requests...", form =>
