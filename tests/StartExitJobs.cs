@@ -125,7 +125,15 @@ namespace InstantHR.Tests
                     }
                 };
                 timer.Start();
-                typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                try
+                {
+                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                }
+                finally
+                {
+                    // The handler Program.Main set stays with the test run otherwise.
+                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                }
             }
             Assert.True(UserSettings2.Load().AutoUpdate, "the bootstrap's next start would not check for an update");
         }
