@@ -18,12 +18,6 @@ namespace InstantHR.Tests
     // value the column can't hold, and the invoice grids.
     public class GridJobs
     {
-        static void Pump(double seconds)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
-                Application.DoEvents();
-        }
-
         static object Call(object target, string method, params object[] args)
         {
             return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null,
@@ -178,7 +172,7 @@ namespace InstantHR.Tests
                     form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
                 });
                 frmPerson person = null;
-                for (DateTime giveUp = DateTime.Now.AddSeconds(30); person == null && DateTime.Now < giveUp; Pump(0.1))
+                for (DateTime giveUp = DateTime.Now.AddSeconds(30); person == null && DateTime.Now < giveUp; TestDatabase.Pump(0.1))
                     person = main.MdiChildren.OfType<frmPerson>().FirstOrDefault(p => p.Text == "Lee " + last);
                 Assert.NotNull(person);
             }
@@ -189,7 +183,7 @@ namespace InstantHR.Tests
                     child.Close();
                 main.Close();
                 main.Dispose();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
             }
         }
 
@@ -274,7 +268,7 @@ namespace InstantHR.Tests
             try
             {
                 grid.DataGrid.Focus();
-                Pump(0.2);
+                TestDatabase.Pump(0.2);
                 grid.DataGrid.CurrentCell = new DataGridCell(0, 1);
                 ctlAxNUD box = TestDatabase.Find<ctlAxNUD>(grid.DataGrid);
                 NumericUpDown number = TestDatabase.Find<NumericUpDown>(box);
@@ -306,7 +300,7 @@ namespace InstantHR.Tests
             try
             {
                 grid.DataGrid.Focus();
-                Pump(0.2);
+                TestDatabase.Pump(0.2);
                 grid.DataGrid.CurrentCell = new DataGridCell(0, 0);
                 TestDatabase.Find<NumericUpDown>(TestDatabase.Find<ctlAxNUD>(grid.DataGrid)).Text = "10";
                 grid.DataGrid.CurrentCell = new DataGridCell(0, 1);
@@ -382,7 +376,7 @@ namespace InstantHR.Tests
             {
                 ctlAxGridX grid = EmptyGrid(form, invoice, typeof(string), "");
                 grid.DataGrid.Focus();
-                Pump(0.2);
+                TestDatabase.Pump(0.2);
                 ComboBox box = TestDatabase.Find<ComboBox2>(grid.DataGrid);
                 Assert.Equal("", box.Text);
                 box.Text = "2";
@@ -403,7 +397,7 @@ namespace InstantHR.Tests
             {
                 ctlAxGridX grid = EmptyGrid(form, provider, typeof(string), "");
                 grid.DataGrid.Focus();
-                Pump(0.2);
+                TestDatabase.Pump(0.2);
                 ComboBox box = TestDatabase.Find<ComboBox2>(grid.DataGrid);
                 box.Text = "Acme";
                 Send(box, 0x0100, (int)Keys.Down, 0, 0);
@@ -423,7 +417,7 @@ namespace InstantHR.Tests
             {
                 ctlAxGridX grid = EmptyGrid(form, type, typeof(int), 0);
                 grid.DataGrid.Focus();
-                Pump(0.2);
+                TestDatabase.Pump(0.2);
                 Send(TestDatabase.Find<ComboBox2>(grid.DataGrid), 0x0100, (int)Keys.Down, 0, 0);
                 grid.DataGrid.CurrentCell = new DataGridCell(0, 2);
                 Assert.Equal(2, grid.CurrentRow[1]);
@@ -438,7 +432,7 @@ namespace InstantHR.Tests
             {
                 ctlAxGridX grid = EmptyGrid(form, new DataGridCheckBoxColumnStyle("Default"), typeof(bool), false);
                 grid.Controls.OfType<Button>().Single(b => b.Text == "&Add").PerformClick();
-                Pump(0.2);
+                TestDatabase.Pump(0.2);
                 Assert.True(TestDatabase.Find<CheckBox>(grid.DataGrid).Visible, "the new row's box is not shown");
                 Assert.Equal(false, grid.CurrentRow[1]);
             }
@@ -456,7 +450,7 @@ namespace InstantHR.Tests
                 form.Show();
                 box.Value = new NullableDecimal(8m);
                 box.Focus();
-                Pump(0.2);
+                TestDatabase.Pump(0.2);
                 TextBox text = TestDatabase.Find<TextBox>(box);
                 Assert.True(text.Focused, "focused " + form.ActiveControl);
                 text.SelectedText = "120";

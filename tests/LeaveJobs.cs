@@ -21,12 +21,6 @@ namespace InstantHR.Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        static void Pump(double seconds)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
-                Application.DoEvents();
-        }
-
         // Runs act while each message box it shows is answered OK, and hands back their texts.
         static List<string> Messages(Action act)
         {
@@ -46,7 +40,7 @@ namespace InstantHR.Tests
                 };
                 timer.Start();
                 act();
-                Pump(0.5);
+                TestDatabase.Pump(0.5);
                 timer.Stop();
             }
             return texts;
@@ -143,7 +137,7 @@ namespace InstantHR.Tests
                 {
                     owner.Show();
                     form.ShowForInsert(owner, TestDatabase.NewGlobal(), NullableInt.Int(employeeID), false);
-                    Pump(0.5);
+                    TestDatabase.Pump(0.5);
                     act(form);
                 }
                 finally
@@ -198,12 +192,12 @@ namespace InstantHR.Tests
                     matrix.Init(TestDatabase.NewGlobal(), null);
                     matrix.Requery(DateTime.Today, new FilterCriteriaEmployees());
                     for (DateTime until = DateTime.Now.AddSeconds(10); matrix.Table.Rows.Count == 0 && DateTime.Now < until; )
-                        Pump(0.2);
+                        TestDatabase.Pump(0.2);
                     int row = matrix.Table.Rows.Cast<System.Data.DataRow>().ToList().FindIndex(r => ((string)r[1]).StartsWith(last));
                     DataGrid grid = matrix.DataGrid;
                     Assert.True(row >= 0, "the employee has no row: " + grid.CaptionText);
                     grid.CurrentRowIndex = row == 0 ? 1 : 0;
-                    Pump(0.3);
+                    TestDatabase.Pump(0.3);
                     Rectangle cell = grid.GetCellBounds(row, 0);
                     using (Bitmap picture = new Bitmap(grid.Width, grid.Height))
                     {
@@ -264,7 +258,7 @@ namespace InstantHR.Tests
                 {
                     form.Shown += delegate
                     {
-                        Pump(2);
+                        TestDatabase.Pump(2);
                         shown = Messages(() => Find<Button>(form, "btnOK").PerformClick());
                         form.DialogResult = DialogResult.Cancel;
                     };
@@ -290,7 +284,7 @@ namespace InstantHR.Tests
                 NullableInt tardiness = NullableInt.Int(OccurrenceTypes.List(connection).Single(t => t.Type == "Tardiness").TypeID);
                 using (ApexOccurrenceCtls.frmOccurrence loaded = new ApexOccurrenceCtls.frmOccurrence())
                 {
-                    loaded.Shown += delegate { Pump(2); loaded.DialogResult = DialogResult.Cancel; };
+                    loaded.Shown += delegate { TestDatabase.Pump(2); loaded.DialogResult = DialogResult.Cancel; };
                     loaded.ShowDialogForInsert(null, global, NullableInt.Null, tardiness);
                 }
                 string last = TestDatabase.Unique("Late");
@@ -304,7 +298,7 @@ namespace InstantHR.Tests
                     {
                         form.Shown += delegate
                         {
-                            Pump(2);
+                            TestDatabase.Pump(2);
                             ComboBox box = Find<ComboBox>(form, "cboPerson");
                             box.Focus();
                             foreach (char c in last)
@@ -347,7 +341,7 @@ namespace InstantHR.Tests
                     form.Show();
                     reasons.Init(TestDatabase.ConnectionString);
                     reasons.Requery();
-                    Pump(0.3);
+                    TestDatabase.Pump(0.3);
                     DataGrid grid = reasons.DataGrid;
                     int row = reasons.Table.Rows.Cast<System.Data.DataRow>().ToList().FindIndex(r => (string)r[1] == text);
                     Rectangle cell = grid.GetCellBounds(row, 1);
@@ -355,7 +349,7 @@ namespace InstantHR.Tests
                     Call(grid, "OnMouseDown", click);
                     Call(grid, "OnMouseUp", click);
                     other.Focus();
-                    Pump(0.3);
+                    TestDatabase.Pump(0.3);
                     reasons.Save();
                     Assert.True(Reasons.List(connection).Single(r => r.ReasonID == reasonID).FMLA);
                 }
@@ -378,12 +372,12 @@ namespace InstantHR.Tests
                 form.Show();
                 adjustments.Init(TestDatabase.NewGlobal(), SelectPersonOptionEnum.All | SelectPersonOptionEnum.ShowCostCenter);
                 adjustments.Requery(new FilterCriteriaEmployees(), LeaveFilter.GetELEarnedManual());
-                Pump(3);
+                TestDatabase.Pump(3);
                 int rows = adjustments.Table.Rows.Count;
                 Find<Button>(adjustments, "btnAdd").PerformClick();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
                 other.Focus();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
                 Assert.Equal(rows, adjustments.Table.Rows.Count);
             }
         }

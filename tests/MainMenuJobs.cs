@@ -23,12 +23,6 @@ namespace InstantHR.Tests
             return "message box \"" + (text == null ? form.Text : text.GetValue(form)) + "\"";
         }
 
-        static void Pump(double seconds)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
-                Application.DoEvents();
-        }
-
         static MenuItem Item(Menu menu, string path)
         {
             foreach (string text in path.Split('>').Select(t => t.Trim()))
@@ -102,14 +96,14 @@ namespace InstantHR.Tests
                 {
                     seen.Add("threw " + e.GetType().Name + ": " + e.Message);
                 }
-                Pump(preview ? 2 : 0.5);
+                TestDatabase.Pump(preview ? 2 : 0.5);
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
                     if (before.Contains(form) || form.Modal)
                         continue;
                     seen.Add(Describe(form));
                     form.Close();
-                    Pump(0.3);
+                    TestDatabase.Pump(0.3);
                     form.Dispose();
                 }
                 timer.Stop();
@@ -125,7 +119,7 @@ namespace InstantHR.Tests
             main.Show();
             foreach (Form form in main.MdiChildren)
                 form.Close();
-            Pump(0.3);
+            TestDatabase.Pump(0.3);
             return main;
         }
 
@@ -154,7 +148,7 @@ namespace InstantHR.Tests
             {
                 main.Close();
                 main.Dispose();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
             }
             Assert.True(faults.Count == 0, string.Join("\n", faults));
         }
@@ -194,7 +188,7 @@ namespace InstantHR.Tests
             {
                 main.OpenPerson(employeeID);
                 frmPerson person = null;
-                for (DateTime giveUp = DateTime.Now.AddSeconds(60); (person == null || person.Text != "Kim " + last) && DateTime.Now < giveUp; Pump(0.1))
+                for (DateTime giveUp = DateTime.Now.AddSeconds(60); (person == null || person.Text != "Kim " + last) && DateTime.Now < giveUp; TestDatabase.Pump(0.1))
                     person = main.MdiChildren.OfType<frmPerson>().FirstOrDefault();
                 string[] buttonsAndDialogs = {
                     "btnDegrees", "InstantHR.frmEducation", "btnEducationContinuing", "InstantHR.frmEducationContinuing",
@@ -218,7 +212,7 @@ namespace InstantHR.Tests
             {
                 main.Close();
                 main.Dispose();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
                 using (SqlConnection connection = TestDatabase.Open())
                     Employees.Delete(connection, employeeID);
             }

@@ -14,12 +14,6 @@ namespace InstantHR.Tests
     // Jobs of the person window and the dialogs it opens, run as a user runs them from the main window.
     public class PersonWindowJobs
     {
-        static void Pump(double seconds)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
-                Application.DoEvents();
-        }
-
         // Runs start while a timer hands each modal window that opens to answer, which closes it or
         // acts in it; returns the windows' types, and what start threw.
         static List<string> WhileModal(Action start, Action<Form> answer)
@@ -41,7 +35,7 @@ namespace InstantHR.Tests
                 timer.Start();
                 try { start(); }
                 catch (Exception e) { seen.Add("threw " + e.Message); }
-                Pump(1);
+                TestDatabase.Pump(1);
             }
             return seen;
         }
@@ -60,7 +54,7 @@ namespace InstantHR.Tests
                 main.Show();
                 main.OpenPerson(employeeID);
                 frmPerson person = null;
-                for (DateTime giveUp = DateTime.Now.AddSeconds(60); (person == null || person.Text != "Lee " + last) && DateTime.Now < giveUp; Pump(0.1))
+                for (DateTime giveUp = DateTime.Now.AddSeconds(60); (person == null || person.Text != "Lee " + last) && DateTime.Now < giveUp; TestDatabase.Pump(0.1))
                     person = main.MdiChildren.OfType<frmPerson>().FirstOrDefault();
                 job(main, person);
                 person.Close();
@@ -69,7 +63,7 @@ namespace InstantHR.Tests
             {
                 main.Close();
                 main.Dispose();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
                 using (SqlConnection connection = TestDatabase.Open())
                     Employees.Delete(connection, employeeID);
             }
@@ -82,7 +76,7 @@ namespace InstantHR.Tests
             {
                 Control lower = person.Controls.Find("ctlStatusButtons2", true).Single();
                 Button terminate = lower.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Terminate...");
-                List<string> seen = WhileModal(delegate { terminate.PerformClick(); Pump(1); }, form => form.Close());
+                List<string> seen = WhileModal(delegate { terminate.PerformClick(); TestDatabase.Pump(1); }, form => form.Close());
                 Assert.Contains("ObveMex.frmFire", seen);
             });
         }
@@ -99,7 +93,7 @@ namespace InstantHR.Tests
                 foreach (string[] tabAndButton in new[] { new[] { "Other", "&Add Note..." }, new[] { "Equipment", "&Check Out..." } })
                 {
                     tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == tabAndButton[0]);
-                    Pump(1);
+                    TestDatabase.Pump(1);
                     Button add = tabs.SelectedTab.Controls.Find("btnEdit", true).Concat(tabs.SelectedTab.Controls.Find("btnAdd", true))
                         .OfType<Button>().Single(b => b.Text == tabAndButton[1] && b.Visible);
                     Rectangle button = add.RectangleToScreen(add.ClientRectangle);
@@ -132,13 +126,13 @@ namespace InstantHR.Tests
                         }
                         // Add a row and leave its licence unpicked, then OK.
                         form.Controls.Find("btnAdd", true).OfType<Button>().Single().PerformClick();
-                        Pump(0.5);
+                        TestDatabase.Pump(0.5);
                         // The box shows a licence that is not in the list, whatever licences the list holds.
                         ComboBox box = TestDatabase.Find<ComboBox>(form.Controls.Find("ctlLicenses", true).Single());
                         if (box != null)
                             box.Text = TestDatabase.Unique("Not listed");
                         ((Button)form.AcceptButton).PerformClick();
-                        Pump(1.5);
+                        TestDatabase.Pump(1.5);
                         stayedOpen = form.Visible;
                         form.Controls.Find("btnDelete", true).OfType<Button>().Single().PerformClick();
                         ((PrisaTia.ctlAxGrid)form.Controls.Find("ctlLicenses", true).Single()).RejectChanges();
@@ -199,11 +193,11 @@ namespace InstantHR.Tests
                         }
                         ObveMex.ctlEmployeeSuccessor grid = (ObveMex.ctlEmployeeSuccessor)form.Controls.Find("ctlSuccessors", true).Single();
                         grid.DataGrid.Focus();
-                        Pump(0.3);
+                        TestDatabase.Pump(0.3);
                         Pick(grid, last + ", Kim");
                         Button stages = (Button)grid.Controls.Find("btnStages", true).Single();
                         stages.Focus();
-                        Pump(1);
+                        TestDatabase.Pump(1);
                         focusMoved = stages.Focused;
                         rowsLeft = grid.Table.Rows.Count;
                         form.Close();
@@ -244,13 +238,13 @@ namespace InstantHR.Tests
                     {
                         PrisaTia.ctlAxGrid grid = (PrisaTia.ctlAxGrid)form.Controls.Find("ctlPersonTraining1", true).Single();
                         grid.DataGrid.Focus();
-                        Pump(0.3);
+                        TestDatabase.Pump(0.3);
                         Pick(grid, course);
                         // A click on the Hours cell.
                         Rectangle cell = grid.DataGrid.GetCellBounds(0, 1);
                         GridJobs.Send(grid.DataGrid, 0x201, 1, cell.X + 20, cell.Y + 5);
                         GridJobs.Send(grid.DataGrid, 0x202, 0, cell.X + 20, cell.Y + 5);
-                        Pump(0.3);
+                        TestDatabase.Pump(0.3);
                         // The key 8, as it reaches the number box's text.
                         GridJobs.Send(TestDatabase.Find<TextBox>(TestDatabase.Find<NumericUpDown>(grid.DataGrid)), 0x102, '8', 1, 0);
                         // A click on OK takes the focus first.

@@ -19,12 +19,6 @@ namespace InstantHR.Tests
     // over employees the test seeds; the rows are read off the pages the viewer shows.
     public class ReportJobs
     {
-        static void Pump(double seconds)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
-                Application.DoEvents();
-        }
-
         static frmMain OpenMain()
         {
             frmMain main = new frmMain();
@@ -32,7 +26,7 @@ namespace InstantHR.Tests
             main.Show();
             foreach (Form form in main.MdiChildren)
                 form.Close();
-            Pump(0.3);
+            TestDatabase.Pump(0.3);
             return main;
         }
 
@@ -83,7 +77,7 @@ namespace InstantHR.Tests
                                 catch (Exception e) { seen.Add("threw " + e.GetBaseException().Message); }
                                 // A report that runs on a worker closes the dialog when it is shown.
                                 for (DateTime until = DateTime.Now.AddSeconds(5); !form.IsDisposed && form.Visible && DateTime.Now < until; )
-                                    Pump(0.1);
+                                    TestDatabase.Pump(0.1);
                                 if (!form.IsDisposed && form.Visible)
                                     form.DialogResult = DialogResult.Cancel;
                             });
@@ -96,7 +90,7 @@ namespace InstantHR.Tests
                         menu = menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == step);
                     try { ((MenuItem)menu).PerformClick(); }
                     catch (Exception e) { seen.Add("threw " + e.GetBaseException().Message); }
-                    Pump(1.5);
+                    TestDatabase.Pump(1.5);
                     timer.Stop();
                 }
                 foreach (Form viewer in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f) && f is ZenlaBex.frmReportViewer).ToArray())
@@ -110,7 +104,7 @@ namespace InstantHR.Tests
             {
                 main.Close();
                 main.Dispose();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
             }
             return seen;
         }
@@ -337,14 +331,14 @@ namespace InstantHR.Tests
                     {
                         main.Menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == "Tasks").MenuItems.Cast<MenuItem>()
                             .Single(i => i.Text.Replace("&", "") == "List / Edit Tasks...").PerformClick();
-                        Pump(1);
+                        TestDatabase.Pump(1);
                         listed = TestDatabase.Find<ListView>(main.MdiChildren.OfType<ApexActivitiesCtls.frmTasks>().Single()).Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
                     }
                     finally
                     {
                         main.Close();
                         main.Dispose();
-                        Pump(0.3);
+                        TestDatabase.Pump(0.3);
                     }
                     Assert.Contains(reminder, listed);
                     Assert.Contains(reminder, Preview("Reports > Tasks and Reminders > Tasks and Reminders...", Regardless));

@@ -20,12 +20,6 @@ namespace InstantHR.Tests
         // bin/Debug at the root, where the three programs are built.
         static readonly string BuildFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../bin/Debug"));
 
-        static void Pump(double seconds)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
-                Application.DoEvents();
-        }
-
         static MenuItem Item(Menu menu, string path)
         {
             foreach (string text in path.Split('>').Select(t => t.Trim()))
@@ -73,15 +67,15 @@ namespace InstantHR.Tests
                 frmMain main = OpenMain();
                 main.OpenPerson(employeeID);
                 for (DateTime giveUp = DateTime.Now.AddSeconds(60); !main.MdiChildren.OfType<frmPerson>().Any(p => p.Text == "Ada " + last) && DateTime.Now < giveUp; )
-                    Pump(0.1);
+                    TestDatabase.Pump(0.1);
                 Item(main.Menu, "Company > Exit").PerformClick();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
                 main.Dispose();
                 frmMain next = OpenMain();
                 bool reopened = next.MdiChildren.OfType<frmPerson>().Any(p => p.PersonID == employeeID);
                 next.Close();
                 next.Dispose();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
                 Assert.True(reopened, "the person window open at Company > Exit did not reopen");
             }
             finally
@@ -186,7 +180,7 @@ namespace InstantHR.Tests
             {
                 main.Close();
                 main.Dispose();
-                Pump(0.3);
+                TestDatabase.Pump(0.3);
             }
         }
         // Two people on each side, matched by account: the directory's phone comes into the database, the

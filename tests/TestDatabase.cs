@@ -80,6 +80,13 @@ namespace InstantHR.Tests
             return null;
         }
 
+        // Lets the forms run for a while, as the message loop would.
+        internal static void Pump(double seconds)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
         internal static string Unique(string name)
         {
             return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);

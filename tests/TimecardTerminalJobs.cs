@@ -14,12 +14,6 @@ namespace InstantHR.Tests
     // A person's timecards: the grid after its schema is edited, and an open timecard that a terminal's punch closes (012, 028).
     public class TimecardTerminalJobs
     {
-        static void Pump(double seconds)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(seconds); DateTime.Now < until; System.Threading.Thread.Sleep(20))
-                Application.DoEvents();
-        }
-
         [Fact]
         public void TheOpenTimecardGridShowsTheColumnsASchemaEditAdds()
         {
@@ -35,13 +29,13 @@ namespace InstantHR.Tests
                     form.Show();
                     card.Init(global, SelectPersonOptionEnum.All, NullableInt.Int(employeeID));
                     card.Requery(employeeID);
-                    Pump(1);
+                    TestDatabase.Pump(1);
                     // As the Schemas window's Save tells the open windows: the schema now also shows projects and rates.
                     TimeSchemaX schema = TimeSchemas.Select(connection, card.SchemaID);
                     schema.SchemaID = card.SchemaID;
                     schema.ColumnMask |= TimecardColumnEnum.Project | TimecardColumnEnum.BillingRate | TimecardColumnEnum.PayRate;
                     global.Syncs.TimeSchemaSync.Requery(null, RequeryReasonEnum.ExternalUpdate, schema);
-                    Pump(0.5);
+                    TestDatabase.Pump(0.5);
                     FieldInfo visible = typeof(DataGrid).GetField("visible_column_count", BindingFlags.NonPublic | BindingFlags.Instance);
                     Assert.Equal(card.ColumnStyles.Count, (int)visible.GetValue(card.DataGrid));
                 }
