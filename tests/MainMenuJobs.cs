@@ -379,6 +379,32 @@ namespace InstantHR.Tests
             }
         }
 
+        // A report copy saved under the Compensation menu is listed under Reports > Compensation, and
+        // Employment History for Employee... stays an item that runs.
+        [Fact]
+        public void AReportCopySavedUnderCompensationIsListedThere()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                ReportTemplate4 copy = new ReportTemplate4 { Name = TestDatabase.Unique("Pay Copy"), BasisID = CustomReportBasisEnum.PaymentSummary,
+                    ParentMenuID = CustomReportMenuEnum.Compensation };
+                int copyID = copy.Insert(connection);
+                frmMain main = OpenMain();
+                try
+                {
+                    Assert.NotNull(Item(main.Menu, "Reports > Compensation > " + copy.Name + "..."));
+                    Assert.Equal(0, Item(main.Menu, "Reports > Employee Detail > Employment History for Employee...").MenuItems.Count);
+                }
+                finally
+                {
+                    main.Close();
+                    main.Dispose();
+                    TestDatabase.Pump(0.3);
+                    ReportTemplates3.Delete(connection, copyID);
+                }
+            }
+        }
+
         [Fact]
         public void TaskCoursePositionProjectTerminalInjuryAndOccurrenceWindowsOpen()
         {

@@ -149,10 +149,10 @@ namespace InstantHR
             Hashtable oHash = new Hashtable();
             oHash[CustomReportMenuEnum.Benefits] = mnuBenefitReports;
             oHash[CustomReportMenuEnum.Certifications] = mnuReportsCertifications;
-            oHash[CustomReportMenuEnum.EmploymentDetail] = mnuReportsPositions;
+            oHash[CustomReportMenuEnum.EmploymentDetail] = mnuEmployeeDetail;
             oHash[CustomReportMenuEnum.ContinuingEducation] = mnuReportContinuingEd;
             oHash[CustomReportMenuEnum.Employment] = mnuReportsEmployment;
-            oHash[CustomReportMenuEnum.Compensation] = mnuEmployeeDetailCompensationHistory;
+            oHash[CustomReportMenuEnum.Compensation] = mnuReportsPositions;
             oHash[CustomReportMenuEnum.LeaveListsAndCalendars] = mnuLeaveReports;
             oHash[CustomReportMenuEnum.LeaveSummaries] = mnuLeaveReports2;
             oHash[CustomReportMenuEnum.Licensing] = mnuReportsLicensing;
