@@ -308,6 +308,32 @@ namespace InstantHR.Tests
             }
         }
 
+        // The one-employee qualification reports print headed columns, without the rows' database IDs.
+        [Fact]
+        public void LicensingHistoryForOneEmployeeHeadsItsColumnsWithoutIDs()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int licenseID = Licenses.Insert(connection, TestDatabase.Unique("Forklift"));
+                int employeeID = AddEmployee(connection, "Lou", TestDatabase.Unique("Licensed"), 0);
+                new PersonXLicense { LicenseID = licenseID, Completed = DateTime.Today, Comments = "", Jurisdiction = "OR",
+                    Renewed = NullableDate.Null, Expires = NullableDate.Null }.Insert(connection, employeeID);
+                try
+                {
+                    List<string> shown = Preview("Reports > Licensing > Licensing History for One Employee...",
+                        form => TestDatabase.Find<SelriVel.ctlSelectPerson>(form).SelectedInt = employeeID);
+                    Assert.Contains("OR", shown);
+                    Assert.Contains("Jurisdiction", shown);
+                    Assert.Empty(shown.Where(s => s.EndsWith("ID")));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    Licenses.Delete(connection, licenseID);
+                }
+            }
+        }
+
         [Fact]
         public void TheTaskListAndTheTaskReportShowAManagersAnniversaryReminder()
         {

@@ -214,7 +214,20 @@ namespace TorvaTor
                 DataTable table = this.DataSource as DataTable;
                 if (table != null)
                 {
-                    MyLayout(table.DefaultView, title, "", LayoutColumnCollectionFlagEnum.None, (LayoutMatrixDelegate)null, null, null, 0.0f);
+                    // The rows' keys (…ID) are left out: they mean nothing to a reader.
+                    MyLayout(table.DefaultView, title, "", LayoutColumnCollectionFlagEnum.None, delegate(ReportColumns engine, DataColumnCollection columns)
+                    {
+                        foreach (DataColumn column in columns)
+                            if (!column.ColumnName.EndsWith("ID")) engine.Add(column, LayoutColumnFlagEnum.WordWrapLabel);
+                    }, null, null, 0.0f);
+                    // A subreport prints no page header, so the column headings go under the title.
+                    foreach (ARControl control in new System.Collections.ArrayList(PageHeader.Controls))
+                    {
+                        control.Top += ReportHeader.Height;
+                        ReportHeader.Controls.Add(control);
+                    }
+                    ReportHeader.Height += PageHeader.Height;
+                    PageHeader.Controls.Clear();
                 }
             };
         }
