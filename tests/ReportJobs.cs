@@ -334,6 +334,35 @@ namespace InstantHR.Tests
             }
         }
 
+        // Training History for One Employee opens on its employee picker and runs for the employee chosen there.
+        [Fact]
+        public void TrainingHistoryForOneEmployeeRunsForTheEmployeePicked()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string course = TestDatabase.Unique("Ladder Safety");
+                int trainingID = Trainings.Insert(connection, course);
+                int employeeID = AddEmployee(connection, "Tam", TestDatabase.Unique("Trained"), 0);
+                new PersonXTraining { TrainingID = trainingID, Began = DateTime.Today, Hours = 2m, Comments = "" }.Insert(connection, employeeID);
+                try
+                {
+                    bool peopleFilterShown = true;
+                    List<string> shown = Preview("Reports > Training > Training History for One Employee...", form =>
+                    {
+                        peopleFilterShown = TestDatabase.Find<SelriVel.ctlFilter>(form).Visible;
+                        TestDatabase.Find<SelriVel.ctlSelectPerson>(form).SelectedInt = employeeID;
+                    });
+                    Assert.False(peopleFilterShown);
+                    Assert.Contains(course, shown);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    Trainings.Delete(connection, trainingID);
+                }
+            }
+        }
+
         [Fact]
         public void TheTaskListAndTheTaskReportShowAManagersAnniversaryReminder()
         {

@@ -79,6 +79,8 @@ namespace ZenlaBex
             // The flag starts false, so one toggle puts the dialog in many-employee mode. Callers
             // must not toggle again.
             if (many) ToggleMany();
+            // Opens for one employee: the people filter of the many-employees mode stays hidden until the link is clicked.
+            else labelInclude0.Visible = ctlFilter1.Visible = false;
 
             TrainingReportSettings s = global.UserSettings.TrainingReportSettings;
 
