@@ -150,13 +150,27 @@ END$$
 
 CREATE OR REPLACE PROCEDURE spAdminDeleteTest(IN p_object_id INT, IN p_id INT, OUT p_orphans VARCHAR(400))
 BEGIN
-  -- Lists the employees who would lose their location, department or division (DeleteObjectEnum 1, 3, 4).
-  SELECT COALESCE(LEFT(GROUP_CONCAT(fnPersonListAs(e.EmployeeID) ORDER BY fnPersonListAs(e.EmployeeID) SEPARATOR ', '), 400), '')
+  -- Names what would be left without the object (DeleteObjectEnum): the employees of a location (1), shift (2),
+  -- department (3), division (4), position (5), time schema (6) or holiday plan (8) or with credits of a credit
+  -- type (10); the positions of a position status (7); the courses of a course type (9) or with its credits (10).
+  SELECT COALESCE(LEFT(GROUP_CONCAT(DISTINCT u.n ORDER BY u.n SEPARATOR ', '), 400), '')
     INTO p_orphans
-    FROM Employee e
-   WHERE (p_object_id = 1 AND e.LocationID = p_id)
-      OR (p_object_id = 3 AND e.DepartmentID = p_id)
-      OR (p_object_id = 4 AND e.DivisionID = p_id);
+    FROM (SELECT fnPersonListAs(e.EmployeeID) AS n
+            FROM Employee e
+           WHERE (p_object_id = 1 AND e.LocationID = p_id)
+              OR (p_object_id = 2 AND e.ShiftID = p_id)
+              OR (p_object_id = 3 AND e.DepartmentID = p_id)
+              OR (p_object_id = 4 AND e.DivisionID = p_id)
+              OR (p_object_id = 5 AND (EXISTS (SELECT * FROM EmployeePosition p WHERE p.EmployeeID = e.EmployeeID AND p.PositionID = p_id)
+                  OR EXISTS (SELECT * FROM EmployeeCompensation c WHERE c.EmployeeID = e.EmployeeID AND c.PositionID = p_id)))
+              OR (p_object_id = 6 AND e.TimeSchemaID = p_id)
+              OR (p_object_id = 8 AND e.HolidayPlanID = p_id)
+              OR (p_object_id = 10 AND EXISTS (SELECT * FROM EmployeeCourse ec JOIN EmployeeCourseCredit cc ON cc.EmployeeCourseID = ec.EmployeeCourseID
+                  WHERE ec.EmployeeID = e.EmployeeID AND cc.CreditTypeID = p_id))
+          UNION SELECT `Job Title` FROM `Position` WHERE p_object_id = 7 AND StatusID = p_id
+          UNION SELECT c.Course FROM Course c
+           WHERE (p_object_id = 9 AND c.TypeID = p_id)
+              OR (p_object_id = 10 AND EXISTS (SELECT * FROM CourseCredit cc WHERE cc.CourseID = c.CourseID AND cc.CreditTypeID = p_id))) u;
 END$$
 
 CREATE OR REPLACE PROCEDURE spAdminTestDboImpersonation(IN p_actions_mask INT, IN p_prefix VARCHAR(4000), OUT p_result BOOL)

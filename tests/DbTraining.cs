@@ -123,6 +123,38 @@ namespace InstantHR.Tests
             }
         }
 
+        // Training > Course Types > Delete on a type in use: its courses are named, then moved with their records.
+        [Fact]
+        public void ACourseTypeInUseNamesItsCoursesAndMovesThemToAnotherWithTheirRecords()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int oldType = CourseTypes.Insert(connection, TestDatabase.Unique("Old"));
+                int newType = CourseTypes.Insert(connection, TestDatabase.Unique("New"));
+                int employeeID = AddEmployee(connection, "Otto");
+                try
+                {
+                    Course ladders = new Course { TypeID = oldType, CourseText = TestDatabase.Unique("Ladders"), AbbreviatedName = "LAD", Active = true };
+                    int courseID = ladders.Insert(connection);
+                    new EmployeeCourse { Required = true }.Insert(connection, employeeID, courseID);
+                    Assert.Equal(ladders.CourseText, CourseTypes.DeleteTest(connection, oldType));
+                    Assert.Equal("", CourseTypes.DeleteTest(connection, newType));
+
+                    CourseTypes.Delete(connection, oldType, NullableInt.Int(newType));
+                    Assert.Equal(courseID, Courses.ListWithType(connection, NullableInt.Int(newType), TriState.True).Single().CourseID);
+                    EmployeeCourseFilter filter = new EmployeeCourseFilter();
+                    filter.EmployeeID.ID = employeeID;
+                    Assert.Equal(courseID, filter.List(connection).Single().CourseID);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    CourseTypes.Delete(connection, oldType, NullableInt.Null);
+                    CourseTypes.Delete(connection, newType, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void CertificationsAndLicencesAreHeldByAPersonAndADuplicateCertificationIsRefused()
         {
