@@ -429,6 +429,17 @@ BEGIN
     UPDATE Employee SET ManagerID = IF(p_new_manager_id = EmployeeID, NULL, p_new_manager_id) WHERE ManagerID = p_employee_id;
     UPDATE Employee SET DelegatedManagerID = NULL WHERE DelegatedManagerID = p_employee_id;
   END IF;
+  -- @compensation: the pay open on the effective day stops then, for a termination (the stop event flagged 1).
+  IF COALESCE(p_compensation, 0) THEN
+    UPDATE EmployeeCompensation SET Stop = fnPeopleDay(p_effective),
+           StopEventID = (SELECT MIN(EventID) FROM EmployeeCompensationEventStop WHERE Flags & 1)
+     WHERE EmployeeID = p_employee_id AND Start <= fnPeopleDay(p_effective) AND (Stop IS NULL OR Stop > fnPeopleDay(p_effective));
+  END IF;
+  -- @reassign_tasks: the tasks with an occurrence still to do go to @new_task_owner_id.
+  IF COALESCE(p_reassign_tasks, 0) THEN
+    UPDATE Task SET OwnerEmployeeID = p_new_task_owner_id
+     WHERE OwnerEmployeeID = p_employee_id AND EXISTS (SELECT * FROM TaskOccurrence o WHERE o.TaskID = Task.TaskID AND o.Completed IS NULL);
+  END IF;
   -- @leave: the leave the employee would take after leaving is dropped (the leave area's tables).
   IF COALESCE(p_leave, 0) THEN
     BEGIN

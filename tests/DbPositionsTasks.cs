@@ -144,6 +144,42 @@ namespace InstantHR.Tests
             }
         }
 
+        // Terminate... with "Discontinue compensation" and "Reassign tasks to" ticked.
+        [Fact]
+        public void ATerminationEndsThePayOnItsDayAndHandsTheOpenTasksOn()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int position = NewPosition(connection, TestDatabase.Unique("Porter"), "").Insert(connection);
+                int leaver = Employees.Insert(connection, "", "Lee", "", TestDatabase.Unique("Leaver"), "", "");
+                int heir = Employees.Insert(connection, "", "Hal", "", TestDatabase.Unique("Heir"), "", "");
+                try
+                {
+                    new EmployeeCompensation
+                    {
+                        PeriodID = (int)PeriodEnum.Hourly, Start = DateTime.Today.AddYears(-1), BasePay = 20M, PositionID = position, PayStepID = 1, StartEventID = 1,
+                        EmploymentStatusID = EmploymentStatuses.GetFullTimeV25(connection).ID,
+                    }.Insert(connection, leaver);
+                    int task = new Task { OwnerID = leaver, Text = "Count the keys" }.Insert(connection);
+                    new TaskOccurrence { Due = DateTime.Today.AddDays(7) }.Insert(connection, task);
+
+                    DateTime effective = DateTime.Today.AddDays(-2);
+                    Employees.Terminate(connection, leaver, effective, "", false,
+                        TerminateActionEnum.Compensation | TerminateActionEnum.ReassignTasks, NullableInt.Null, heir, NullableInt.Null);
+                    EmployeeCompensationSelect pay = EmployeeCompensations.List(connection, leaver).Single();
+                    Assert.Equal(effective, pay.Stop.Date);
+                    Assert.Equal("Terminated", pay.StopEvent);
+                    Assert.Equal(heir, Tasks.Select(connection, task).OwnerID);
+                }
+                finally
+                {
+                    Employees.Delete(connection, heir);
+                    Employees.Delete(connection, leaver);
+                    Positions.Delete(connection, position, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void TheCompensationReportsPriceAndCountThePositionsEmployees()
         {
