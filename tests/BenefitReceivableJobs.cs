@@ -229,5 +229,42 @@ namespace InstantHR.Tests
                 Assert.Equal(20m, balance);
             }
         }
+
+        // Issue 39 item 1: Record Payment with no person in front offers the invoices of the person it shows, and
+        // saving it beside the window of an invoice just created tells no "Invoice 0 could not be found".
+        [Fact]
+        public void APaymentRecordedBesideANewInvoiceIsOfferedItAndSavesWithoutAFalseMessage()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                // A last name sorted before the others, so the payment's Employee box starts on it.
+                int employeeID = Employees.Insert(connection, "", "Pat", "", TestDatabase.Unique("0Owes"), "", "");
+                main.Show();
+                ObteMex.frmInvoice.ShowForInsert(main, global, new NullableInt(employeeID));
+                ObteMex.frmInvoice invoice = main.MdiChildren.OfType<ObteMex.frmInvoice>().Single();
+                TestDatabase.Find<ObteMex.ctlInvoiceDetail>(invoice).Table.Rows.Add(null, "Premium", 50m, 0);
+                Click(invoice, "&Apply");
+                int invoiceID = invoice.InvoiceID.ID;
+                ObteMex.frmPayment form = new ObteMex.frmPayment();
+                form.ShowForInsert(main, global, NullableInt.Null);
+                TestDatabase.Pump(2);
+                NorleFen.ctlPaymentDetail detail = TestDatabase.Find<NorleFen.ctlPaymentDetail>(form);
+                bool offered = TestDatabase.Find<PrisaTia.ComboBox2>(detail).Items.Contains(invoiceID.ToString());
+                TestDatabase.Find<SelriVel.ctlSelectPaymentType>(form).SelectedIndex = 0;
+                TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(30m);
+                detail.Table.Rows.Add(null, invoiceID.ToString(), 30m, "");
+                Click(form, "&Save");
+                form.Close();
+                invoice.Close();
+                decimal balance = Invoices.Select(connection, invoiceID).Balance;
+                Payments.Delete(connection, PaymentFilter.CreateAllForEmployee(employeeID).List(connection).Single().PaymentID);
+                Invoices.Delete(connection, invoiceID);
+                Employees.Delete(connection, employeeID);
+                Assert.True(offered);
+                Assert.Equal(20m, balance);
+            }
+        }
     }
 }

@@ -114,16 +114,16 @@ namespace ObteMex
 		private void RequeryPayment()
 		{
 			// The sync can fire before Init has stored the global, and there is no connection to
-			// use yet.
-			if (m_oGlobal == null) return;
+			// use yet; an invoice not yet saved has no payments.
+			if (m_oGlobal == null || InvoiceID.IsNull) return;
 
 			using (System.Data.SqlClient.SqlConnection cn = m_oGlobal.OpenConnection())
 			{
 				// Payments are read from the saved invoice row, not from the grids, so this needs
-				// the invoice ID the credit grid was last requeried with.
-				InvoiceSelect invoice = Invoices.Select(cn, ctlInvoiceCredit1.InvoiceID.ID);
+				// the invoice's ID, which the form sets on saving a new invoice.
+				InvoiceSelect invoice = Invoices.Select(cn, InvoiceID.ID);
 				if (invoice == null)
-					throw new FriendlyException("Invoice " + ctlInvoiceCredit1.InvoiceID.ID.ToString() + " could not be found.");
+					throw new FriendlyException("Invoice " + InvoiceID.ID.ToString() + " could not be found.");
 				
 				lblPayments.Text = invoice.Payment.ToString("0.00");
 				m_mPayments = invoice.Payment;

@@ -46,8 +46,7 @@ namespace ObteMex
 			ctlTypeID.Requery();
 			dtpReceived.Value = DateTime.Today;
 			nudTotal.Value = new NullableDecimal(0m);
-			if (!employeeID.IsNull)
-				ctlDetail.RequeryInvoicesList(employeeID.ID);
+			ctlEmployeeID.RequeriedFirstTime += delegate { if (!ctlEmployeeID.SelectedID.IsNull) ctlDetail.RequeryInvoicesList(ctlEmployeeID.SelectedInt); };
 			ctlDetail.Bind();
 			Text = "Record Payment";
 			MyShow(mdiParent);
