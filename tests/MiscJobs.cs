@@ -338,5 +338,42 @@ namespace InstantHR.Tests
                 }
             }
         }
+
+        // Issue 39 item 7: a project saved in its dialog shows its class in the projects list at once.
+        [Fact]
+        public void AProjectSavedInItsDialogShowsItsClassInTheList()
+        {
+            Global global = TestDatabase.NewGlobal();
+            IListItem projectClass;
+            int projectID, managerID;
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                projectClass = ProjectClasses.List(connection)[0];
+                managerID = Employees.Insert(connection, "", "Mo", "", TestDatabase.Unique("Builds"), "", "");
+                projectID = new ProjectSelect { ProjectText = TestDatabase.Unique("Bridge"), ClassID = projectClass.Key, ProjectManagerID = new NullableInt(managerID),
+                    LocationID = Locations.ListAsListItems(connection)[0].Key }.Insert(connection);
+            }
+            using (Form window = new Form())
+            using (ApexProjectCtls.ctlProjects list = new ApexProjectCtls.ctlProjects())
+            using (ApexProjectCtls.frmProject form = new ApexProjectCtls.frmProject())
+            {
+                window.Controls.Add(list);
+                list.Init(global);
+                list.Requery();
+                form.Shown += delegate
+                {
+                    form.Controls.OfType<TextBox>().Single(t => t.Multiline).Text = "Note";
+                    Click(form, "&Save");
+                };
+                form.ShowDialogForUpdate(window, global, projectID);
+                ListViewItem item = Find<ListView>(list).Items.Cast<ListViewItem>().Single(i => (int)i.Tag == projectID);
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    Projects.Delete(connection, projectID);
+                    Employees.Delete(connection, managerID);
+                }
+                Assert.Equal(projectClass.Text, item.SubItems[4].Text);
+            }
+        }
     }
 }

@@ -248,6 +248,7 @@ namespace ApexProjectCtls
             if (!ctlManagerID.IsUnspecified)
                 oProject.Manager = this.ctlManagerID.SelectedText;
             oProject.Location = this.ctlLocationID.SelectedText;
+            oProject.Class = this.ctlClassID.SelectedText;
 
             // Each save replaces the kept copy, so the sync gets the last saved state.
             m_oProject = oProject;
