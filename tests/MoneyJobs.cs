@@ -245,5 +245,35 @@ namespace InstantHR.Tests
             }
             Assert.Equal(RequeryExpenseReasonEnum.ExpenseAccountChanged, listener.Reasons);
         }
+
+        // Issue 39 item 2: an account added while the person window's Expenses tab is open is offered in its list.
+        [Fact]
+        public void AnExpenseAccountAddedIsOfferedInTheOpenExpensesTab()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string name = TestDatabase.Unique("Tolls");
+            int employeeID;
+            using (SqlConnection connection = TestDatabase.Open())
+                employeeID = Employees.Insert(connection, "", "Di", "", TestDatabase.Unique("Spends"), "", "");
+            using (ApexExpenseCtls.ctlEmployeeExpenses tab = new ApexExpenseCtls.ctlEmployeeExpenses())
+            using (ApexExpenseCtls.frmExpenseAccount form = new ApexExpenseCtls.frmExpenseAccount())
+            {
+                tab.Init(global, employeeID);
+                form.Shown += delegate
+                {
+                    form.Controls.OfType<TextBox>().First().Text = name;
+                    Click(form, "&Save");
+                };
+                form.ShowDialogForInsert(null, global);
+                bool offered = TestDatabase.Find<SelriVel.ctlSelectExpenseAccount>(tab).Items.OfType<ExpenseAccountX>().Any(a => a.Account == name);
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    ExpenseAccounts.Delete(connection, ExpenseAccounts.List(connection).Single(a => a.Account == name).AccountID);
+                    Employees.Delete(connection, employeeID);
+                }
+                Assert.True(offered);
+            }
+        }
+
     }
 }
