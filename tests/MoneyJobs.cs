@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuaroTo;
 using Global = QuaroTo.Global;
@@ -275,5 +276,27 @@ namespace InstantHR.Tests
             }
         }
 
+        // Issue 39 item 3: a fresh setting shows the employee in the first column and no column for the optional fields.
+        [Fact]
+        public void TheEnrollmentImportStartsAFreshSettingsOptionalColumnsAtNone()
+        {
+            string path = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllLines(path, new[] { "EmployeeID,Benefit,Provider,Eligible", "1,Dental,Acme,01/15/2026" });
+            using (TalriRex.frmBenefitImport form = new TalriRex.frmBenefitImport())
+            {
+                string[] boxes = null;
+                form.Shown += delegate
+                {
+                    typeof(TalriRex.frmBenefitImport).GetMethod("LoadFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { path });
+                    typeof(TalriRex.frmBenefitImport).GetMethod("ShowColumns", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                    boxes = form.Controls.OfType<Panel>().Single().Controls.OfType<ComboBox>().Select(box => box.Text).ToArray();
+                    form.Close();
+                };
+                form.ShowDialog(null, TestDatabase.NewGlobal());
+                System.IO.File.Delete(path);
+                Assert.Equal("1: EmployeeID", boxes[0]);
+                Assert.All(boxes.Skip(1), text => Assert.Equal("<None>", text));
+            }
+        }
     }
 }

@@ -121,7 +121,8 @@ namespace TalriRex
 		/// </summary>
 		private void ShowColumns()
 		{
-			int[] saved = GetColumns(m_oGlobal.UserSettings.BenefitImportSettings);
+			BenefitImportSettings settings = m_oGlobal.UserSettings.BenefitImportSettings;
+			int[] saved = GetColumns(settings);
 			for (int i = 0; i < m_oColumnBoxes.Length; i++)
 			{
 				ComboBox box = m_oColumnBoxes[i];
@@ -129,7 +130,9 @@ namespace TalriRex
 				box.Items.Add("<None>");
 				for (int c = 0; c < m_tTokens[0].Length; c++)
 					box.Items.Add((c + 1) + ": " + m_tTokens[0][c]);
-				int index = saved[i] + 1;
+				// A setting never saved here has no benefit column, and its other columns hold 0,
+				// which is the first column: the optional ones start at none.
+				int index = (i > 1 && settings.BenefitColumn.IsNull) ? 0 : saved[i] + 1;
 				box.SelectedIndex = (index >= 0 && index < box.Items.Count) ? index : 0;
 			}
 		}
