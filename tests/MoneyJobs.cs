@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuaroTo;
 using Global = QuaroTo.Global;
@@ -244,6 +245,58 @@ namespace InstantHR.Tests
                 Assert.False(saved.Accumulated);
             }
             Assert.Equal(RequeryExpenseReasonEnum.ExpenseAccountChanged, listener.Reasons);
+        }
+
+        // Issue 39 item 2: an account added while the person window's Expenses tab is open is offered in its list.
+        [Fact]
+        public void AnExpenseAccountAddedIsOfferedInTheOpenExpensesTab()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string name = TestDatabase.Unique("Tolls");
+            int employeeID;
+            using (SqlConnection connection = TestDatabase.Open())
+                employeeID = Employees.Insert(connection, "", "Di", "", TestDatabase.Unique("Spends"), "", "");
+            using (ApexExpenseCtls.ctlEmployeeExpenses tab = new ApexExpenseCtls.ctlEmployeeExpenses())
+            using (ApexExpenseCtls.frmExpenseAccount form = new ApexExpenseCtls.frmExpenseAccount())
+            {
+                tab.Init(global, employeeID);
+                form.Shown += delegate
+                {
+                    form.Controls.OfType<TextBox>().First().Text = name;
+                    Click(form, "&Save");
+                };
+                form.ShowDialogForInsert(null, global);
+                bool offered = TestDatabase.Find<SelriVel.ctlSelectExpenseAccount>(tab).Items.OfType<ExpenseAccountX>().Any(a => a.Account == name);
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    ExpenseAccounts.Delete(connection, ExpenseAccounts.List(connection).Single(a => a.Account == name).AccountID);
+                    Employees.Delete(connection, employeeID);
+                }
+                Assert.True(offered);
+            }
+        }
+
+        // Issue 39 item 3: a fresh setting shows the employee in the first column and no column for the optional fields.
+        [Fact]
+        public void TheEnrollmentImportStartsAFreshSettingsOptionalColumnsAtNone()
+        {
+            string path = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllLines(path, new[] { "EmployeeID,Benefit,Provider,Eligible", "1,Dental,Acme,01/15/2026" });
+            using (TalriRex.frmBenefitImport form = new TalriRex.frmBenefitImport())
+            {
+                string[] boxes = null;
+                form.Shown += delegate
+                {
+                    typeof(TalriRex.frmBenefitImport).GetMethod("LoadFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { path });
+                    typeof(TalriRex.frmBenefitImport).GetMethod("ShowColumns", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                    boxes = form.Controls.OfType<Panel>().Single().Controls.OfType<ComboBox>().Select(box => box.Text).ToArray();
+                    form.Close();
+                };
+                form.ShowDialog(null, TestDatabase.NewGlobal());
+                System.IO.File.Delete(path);
+                Assert.Equal("1: EmployeeID", boxes[0]);
+                Assert.All(boxes.Skip(1), text => Assert.Equal("<None>", text));
+            }
         }
     }
 }
