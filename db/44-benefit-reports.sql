@@ -47,19 +47,19 @@ END$$
 
 -- The premiums paid in the period, by benefit and month: a month counts when the enrolment is in
 -- force on its first day (or on the period's start) and the premium is the company's premium period's.
+-- An open start (all dates) begins with the first enrolment, an open stop ends today.
 CREATE OR REPLACE PROCEDURE spEmployeeBenefitEstimate(IN p_start_day INT, IN p_stop_day INT, IN p_benefit_id INT, OUT p_authorized BOOL)
 BEGIN
-  DECLARE v_start DATETIME DEFAULT fnDayToDate(p_start_day);
-  DECLARE v_stop DATETIME DEFAULT fnDayToDate(p_stop_day);
+  DECLARE v_start DATETIME DEFAULT GREATEST(fnDayToDate(p_start_day),
+    COALESCE((SELECT MIN(COALESCE(`First Enrolled`, `Last Enrolled`)) FROM EmployeeBenefit), CURDATE()));
+  DECLARE v_stop DATETIME DEFAULT IF(p_stop_day >= 2147483647, CURDATE(), fnDayToDate(p_stop_day));
   SET p_authorized = NOT EXISTS (SELECT * FROM EmployeeBenefit WHERE NOT fnBenefitCanRead(EmployeeID));
+  WITH RECURSIVE m AS (SELECT v_start AS Month FROM DUAL WHERE v_start <= v_stop UNION ALL
+                       SELECT DATE_FORMAT(Month, '%Y-%m-01') + INTERVAL 1 MONTH FROM m WHERE DATE_FORMAT(Month, '%Y-%m-01') + INTERVAL 1 MONTH <= v_stop)
   SELECT b.Benefit, DATE_FORMAT(m.Month, '%Y-%m') AS Month, fnInt(COUNT(*)) AS Employees,
          CAST(SUM(eb.`Employee Premium`) AS DECIMAL(19,4)) AS `Employee Premium`, CAST(SUM(eb.`Employer Premium`) AS DECIMAL(19,4)) AS `Employer Premium`,
          CAST(SUM(eb.`Employee Premium` + eb.`Employer Premium`) AS DECIMAL(19,4)) AS `Total Premium`
-    FROM (SELECT GREATEST(v_start, DATE_FORMAT(v_start, '%Y-%m-01') + INTERVAL n MONTH) AS Month
-            FROM (SELECT a.n + 10 * b.n AS n FROM (SELECT 0 n UNION SELECT 1 UNION SELECT 2 UNION SELECT 3 UNION SELECT 4 UNION SELECT 5 UNION SELECT 6
-                   UNION SELECT 7 UNION SELECT 8 UNION SELECT 9) a CROSS JOIN (SELECT 0 n UNION SELECT 1 UNION SELECT 2 UNION SELECT 3 UNION SELECT 4
-                   UNION SELECT 5 UNION SELECT 6 UNION SELECT 7 UNION SELECT 8 UNION SELECT 9) b) k
-           WHERE DATE_FORMAT(v_start, '%Y-%m-01') + INTERVAL n MONTH <= v_stop) m
+    FROM m
     JOIN EmployeeBenefit eb ON fnBenefitInForce(eb.`First Enrolled`, eb.`Last Enrolled`, eb.Declined, eb.Expires, m.Month)
     JOIN Benefit b ON b.BenefitID = eb.BenefitID
    WHERE (p_benefit_id IS NULL OR eb.BenefitID = p_benefit_id) AND fnBenefitCanRead(eb.EmployeeID)

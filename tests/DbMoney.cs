@@ -328,6 +328,20 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Benefits > Estimate of Paid Benefit Premiums over all dates: this month's premiums are counted.
+        [Fact]
+        public void TheEstimateOfPaidPremiumsOverAllDatesCountsThisMonth()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int health = AddBenefit(connection, "Health");
+                Enrol(connection, AddEmployee(connection, "Eve"), health, 90, 310);
+                bool authorized;
+                DataTable estimate = EmployeeBenefits.ListEstimateAsTable(connection, DateTime.MinValue, DateTime.MaxValue, new NullableInt(health), out authorized);
+                Assert.Equal(400m, estimate.Rows.Cast<DataRow>().Where(r => (string)r["Month"] == DateTime.Today.ToString("yyyy-MM")).Select(r => (decimal)r["Total Premium"]).SingleOrDefault());
+            }
+        }
+
         [Fact]
         public void ReceivablesReportsListTheFilteredInvoicesAndPayments()
         {
