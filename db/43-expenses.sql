@@ -137,7 +137,7 @@ BEGIN
 END$$
 
 -- Expenses as the lists read them (tmpExpense holds their ids), with the employee's totals on the
--- account when @extended.
+-- account when @extended; the amount is also given as a Credit (above 0) or a Debit (the rest, as a positive figure).
 CREATE OR REPLACE PROCEDURE spEmployeeExpenseSelectRows(IN p_extended BOOL)
 BEGIN
   SELECT x.ItemID, x.EmployeeID, p.`List As` AS Employee, x.ProjectID, COALESCE(pr.Project, '') AS Project, x.AccountID, a.Account,
@@ -145,7 +145,8 @@ BEGIN
          x.`Reimbursed Check Number`, x.Miles, x.`Attachment Name`, fnBool(x.Attachment IS NOT NULL) AS `Has Attachment`,
          CAST((SELECT SUM(s.Amount) FROM EmployeeExpense s WHERE s.EmployeeID = x.EmployeeID AND s.AccountID = x.AccountID AND s.StatusID <> 2) AS DECIMAL(19,4)) AS Sum,
          CAST((SELECT COALESCE(SUM(s.Amount), 0) FROM EmployeeExpense s WHERE s.EmployeeID = x.EmployeeID AND s.AccountID = x.AccountID
-                  AND s.StatusID <> 2 AND s.Reimbursed IS NULL) AS DECIMAL(19,4)) AS Unreimbursed
+                  AND s.StatusID <> 2 AND s.Reimbursed IS NULL) AS DECIMAL(19,4)) AS Unreimbursed,
+         CAST(IF(x.Amount > 0, x.Amount, NULL) AS DECIMAL(19,4)) AS Credit, CAST(IF(x.Amount > 0, NULL, -x.Amount) AS DECIMAL(19,4)) AS Debit
     FROM tmpExpense t JOIN EmployeeExpense x ON x.ItemID = t.ID JOIN Person p ON p.PersonID = x.EmployeeID
     JOIN ExpenseAccount a ON a.AccountID = x.AccountID LEFT JOIN Project pr ON pr.ProjectID = x.ProjectID
    ORDER BY p.`List As`, x.Day, x.ItemID;

@@ -151,6 +151,30 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Expenses and Liabilities > Expenses and Liabilities Detail...: each expense shows its amount, debit or credit.
+        [Fact]
+        public void TheExpenseDetailShowsEachExpensesAmount()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                int employeeID = Employees.Insert(connection, "", "Di", "", TestDatabase.Unique("Spent"), "", "");
+                foreach (decimal amount in new[] { -125.5m, 40m })
+                    new Expense { EmployeeID = employeeID, AccountID = 1, Date = DateTime.Today, Amount = amount, StatusID = EmployeeTimeStatusEnum.Approved }
+                        .Insert(connection, NullableInt.Null);
+                using (ZenlaBex.frmFilterEmployeePeriodExpenses form = new ZenlaBex.frmFilterEmployeePeriodExpenses())
+                {
+                    form.Shown += delegate { Click(form, "&Preview..."); };
+                    form.ShowDialog(main, TestDatabase.NewGlobal(), new NullableInt(employeeID), new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth));
+                }
+                Employees.Delete(connection, employeeID);
+                string[] texts = TestDatabase.Find<DataDynamics.ActiveReports.Viewer.Viewer>(main.MdiChildren.Single()).Document.Pages.Cast<Page>()
+                    .SelectMany(p => p.Items.Cast<Page.Item>()).Where(i => i.Text != null).Select(i => i.Text).ToArray();
+                Assert.Contains("125.50", texts);
+                Assert.Contains("40.00", texts);
+            }
+        }
+
         // Person window, Benefits tab: a plan made through the Benefits menu is listed for every employee.
         [Fact]
         public void AnEmployeesBenefitsListEveryInsurancePlan()
