@@ -227,6 +227,32 @@ namespace InstantHR.Tests
             }
         }
 
+        // Receivables > Create Invoice, "invoice current premiums": a line for the plan the employee is enrolled in, none for the others.
+        [Fact]
+        public void InvoicingCurrentPremiumsAddsOnlyTheEnrolledPlans()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            using (ObteMex.ctlInvoiceDetail detail = new ObteMex.ctlInvoiceDetail())
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                int[] benefits = { new InsuranceBenefit { Benefit = TestDatabase.Unique("Dental"), Note = "", DeductionCode = "" }.Insert(connection),
+                    new InsuranceBenefit { Benefit = TestDatabase.Unique("Vision"), Note = "", DeductionCode = "" }.Insert(connection) };
+                int employeeID = Employees.Insert(connection, "", "Ina", "", TestDatabase.Unique("Billed"), "", "");
+                new EmployeeBenefit { EmployeeID = employeeID, BenefitID = benefits[0], Provider = "Blue", Plan = "PPO", Coverage = "Single", EmployeePremium = 25m,
+                    IndividualPolicyNumber = "", GroupPolicyNumber = "", Note = "", FirstEnrolled = new NullableDate(DateTime.Today.AddMonths(-1)), Eligible = NullableDate.Null,
+                    LastEnrolled = NullableDate.Null, Notified = NullableDate.Null, Declined = NullableDate.Null, Expires = NullableDate.Null }.Update(connection);
+                timer.Tick += delegate { foreach (PrisaTia.frmInput prefix in Application.OpenForms.OfType<PrisaTia.frmInput>().ToArray()) prefix.DialogResult = DialogResult.OK; };
+                timer.Start();
+                detail.Init(global);
+                detail.FillFromPremiums(employeeID);
+                Employees.Delete(connection, employeeID);
+                foreach (int benefitID in benefits)
+                    InsuranceBenefits.Delete(connection, benefitID);
+                Assert.Equal(new[] { 25m }, detail.Table.Rows.Cast<DataRow>().Select(r => (decimal)r["Split Amount"]));
+            }
+        }
+
         // Receivables > Record Payment...: a payment applied to an invoice brings its balance down.
         [Fact]
         public void APaymentAppliedToAnInvoiceBringsItsBalanceDown()

@@ -159,6 +159,9 @@ namespace ObteMex
 			InvoiceDetailX item = new InvoiceDetailX();
 			foreach(EmployeeBenefitSelect premium in items)
 			{
+				// Every plan is listed, enrolled or not; as the invoice batch does, only the enrolled ones are invoiced.
+				if (premium.Enrollment != "Enrolled")
+					continue;
 				// Text reads prefix, benefit, coverage, e.g. "March 2024 Dental Family".
 				item.Text = prefix+ " " + premium.Benefit + " " + premium.Coverage;
 				item.Fixed = premium.EmployeePremium;
