@@ -253,7 +253,7 @@ INSERT IGNORE INTO ReportColumn (Report, colID, Name, Caption, Example, `Group`)
   ('spEmployeeLeaveList2Columns', 12, 'Preapproved Employee', 'Preapproved Employee', '', 'Leave'),
   ('spEmployeeLeaveList2Columns', 13, 'Preapproved Date', 'Preapproved Date', 'Apr 5,2000', 'Leave'),
   ('spEmployeeLeaveList2Columns', 14, 'Status Text', 'Note', 'Approved by SF for Intermittent', 'Leave'),
-  ('spOccurrenceListReportColumns', 1, 'Employee', 'Employee', 'Doe, John', 'Employment'),
+  ('spOccurrenceListReportColumns', 1, 'Person List As', 'Employee', 'Doe, John', 'Employment'),
   ('spOccurrenceListReportColumns', 2, 'Type', 'Type', 'Tardy', 'Occurrence'),
   ('spOccurrenceListReportColumns', 3, 'Date', 'Date', 'Feb 3,2000', 'Occurrence'),
   ('spOccurrenceListReportColumns', 4, 'Weight', 'Weight', '1.00', 'Occurrence'),
@@ -1207,12 +1207,13 @@ BEGIN
     FROM Occurrence o JOIN OccurrenceType t ON t.TypeID = o.TypeID WHERE o.OccurrenceID = p_occurrence_id;
 END$$
 
--- Balance: when it was given; Balance2: once it expires; Balance3: today.
+-- Balance: when it was given; Balance2: once it expires; Balance3: today. An occurrence with no
+-- expiry never expires: it is listed unless the expiry range has an end.
 CREATE OR REPLACE PROCEDURE spOccurrenceList(IN p_batch_id INT, IN p_day_min INT, IN p_day_max INT, IN p_balance_min DECIMAL(19,4),
   IN p_balance_max DECIMAL(19,4), IN p_expires_min INT, IN p_expires_max INT, IN p_type_id INT, OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = NOT EXISTS (SELECT * FROM TempX WHERE BatchID = p_batch_id AND NOT fnLeaveReadable(X));
-  SELECT * FROM (
+  SELECT *, Employee AS `Person List As` FROM (
     SELECT fnPersonListAs(o.EmployeeID) AS Employee, t.Type, o.Day AS Date, o.Weight,
            fnOccurrenceBalance(o.EmployeeID, o.TypeID, o.Day) AS Balance,
            fnOccurrenceBalance(o.EmployeeID, o.TypeID, CURDATE()) AS Balance3, o.Expires,
@@ -1222,7 +1223,7 @@ BEGIN
      WHERE o.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id) AND fnLeaveReadable(o.EmployeeID)
        AND (p_type_id IS NULL OR o.TypeID = p_type_id)
        AND o.Day BETWEEN fnDayToDate(COALESCE(p_day_min, -2147483648)) AND fnDayToDate(COALESCE(p_day_max, 2147483647))
-       AND (o.Expires IS NULL AND (p_expires_min IS NULL OR p_expires_min <= -2147483647)
+       AND (o.Expires IS NULL AND (p_expires_max IS NULL OR p_expires_max >= 2147483647)
             OR o.Expires BETWEEN fnDayToDate(COALESCE(p_expires_min, -2147483648)) AND fnDayToDate(COALESCE(p_expires_max, 2147483647)))) x
    WHERE Balance BETWEEN COALESCE(p_balance_min, -99999) AND COALESCE(p_balance_max, 99999)
    ORDER BY Employee, Date;

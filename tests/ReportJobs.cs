@@ -224,6 +224,31 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void OccurrencesDetailNamesTheEmployeeOfAnOccurrenceThatNeverExpires()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string last = TestDatabase.Unique("Late");
+                int typeID = new OccurrenceType { Type = last, Abbreviation = last.Substring(last.Length - 5) }.Insert(connection);
+                int employeeID = AddEmployee(connection, "Ola", last, 0);
+                new Occurrence { EmployeeID = employeeID, TypeID = typeID, Date = DateTime.Today.AddDays(-3), Expires = NullableDate.Null, Weight = 1, Note = "" }.Insert(connection);
+                try
+                {
+                    Assert.Contains(last + ", Ola", Preview("Reports > Occurrences > Occurrences Detail...", form =>
+                    {
+                        Controls(form).OfType<CheckBox>().Single(c => c.Text == "Include expired occurrences").Checked = false;
+                        Controls(form).OfType<RadioButton>().Single(r => r.Name == "radioDateAll").Checked = true;
+                    }));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    OccurrenceTypes.Delete(connection, typeID);
+                }
+            }
+        }
+
+        [Fact]
         public void CompensationReportsShowEmployerPremiumsAndDepartmentTotalsAndExportAligned()
         {
             using (SqlConnection connection = TestDatabase.Open())
