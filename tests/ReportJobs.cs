@@ -172,6 +172,7 @@ namespace InstantHR.Tests
                 int asking = AddEmployee(connection, "Abe", last, departmentID);
                 DateTime day = DateTime.Today.AddDays(-20);
                 int approved = AddLeave(connection, away, LOAStatusEnum.Approved, typeID, day, new NullableDate(day.AddDays(3)));
+                int earlier = AddLeave(connection, away, LOAStatusEnum.Approved, typeID, day.AddDays(-30), NullableDate.Null);
                 int pending = AddLeave(connection, asking, LOAStatusEnum.Pending, typeID, DateTime.Today.AddDays(20), NullableDate.Null);
                 try
                 {
@@ -193,15 +194,16 @@ namespace InstantHR.Tests
                         TestDatabase.Find<PrisaTia.ctlAxPeriod>(begins).Stop = new NullableDate(DateTime.Today.AddDays(10));
                     }));
 
-                    // Ticked here: the ticks are the user's saved settings, which other runs may have changed.
+                    // Ticked here: the ticks are the user's saved settings, which other runs may have changed. Only Ada's last leave is listed.
                     List<string> granted = Preview("Reports > Leave Lists and Calendars > Approved Leave Requests...", form =>
                     {
                         Regardless(form);
                         foreach (CheckBox tick in Controls(form).OfType<GroupBox>().Single(g => g.Text == "Fields on Report").Controls.OfType<CheckBox>())
                             tick.Checked = tick.Text == "Period" || tick.Text == "Status";
+                        Controls(form).OfType<CheckBox>().Single(c => c.Name == "chkOnlyListLast").Checked = true;
                     });
                     int row = granted.IndexOf(last + ", Ada");
-                    Assert.True(row >= 0, string.Join("|", granted));
+                    Assert.True(row >= 0 && row == granted.LastIndexOf(last + ", Ada"), string.Join("|", granted));
                     Assert.Contains("Period", granted);
                     Assert.Equal(new[] { day.ToString("MMM d,yyyy", CultureInfo.InvariantCulture) + " to " + day.AddDays(1).ToString("MMM d,yyyy", CultureInfo.InvariantCulture),
                         "Approved" }, granted.Skip(row + 1).Take(2));
@@ -214,6 +216,7 @@ namespace InstantHR.Tests
                 finally
                 {
                     UsedLeaves.Delete(connection, approved);
+                    UsedLeaves.Delete(connection, earlier);
                     UsedLeaves.Delete(connection, pending);
                     Employees.Delete(connection, away);
                     Employees.Delete(connection, asking);
