@@ -151,6 +151,30 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Expenses and Liabilities > Expenses and Liabilities Detail...: each expense shows its amount, debit or credit.
+        [Fact]
+        public void TheExpenseDetailShowsEachExpensesAmount()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                int employeeID = Employees.Insert(connection, "", "Di", "", TestDatabase.Unique("Spent"), "", "");
+                foreach (decimal amount in new[] { -125.5m, 40m })
+                    new Expense { EmployeeID = employeeID, AccountID = 1, Date = DateTime.Today, Amount = amount, StatusID = EmployeeTimeStatusEnum.Approved }
+                        .Insert(connection, NullableInt.Null);
+                using (ZenlaBex.frmFilterEmployeePeriodExpenses form = new ZenlaBex.frmFilterEmployeePeriodExpenses())
+                {
+                    form.Shown += delegate { Click(form, "&Preview..."); };
+                    form.ShowDialog(main, TestDatabase.NewGlobal(), new NullableInt(employeeID), new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth));
+                }
+                Employees.Delete(connection, employeeID);
+                string[] texts = TestDatabase.Find<DataDynamics.ActiveReports.Viewer.Viewer>(main.MdiChildren.Single()).Document.Pages.Cast<Page>()
+                    .SelectMany(p => p.Items.Cast<Page.Item>()).Where(i => i.Text != null).Select(i => i.Text).ToArray();
+                Assert.Contains("125.50", texts);
+                Assert.Contains("40.00", texts);
+            }
+        }
+
         // Person window, Benefits tab: a plan made through the Benefits menu is listed for every employee.
         [Fact]
         public void AnEmployeesBenefitsListEveryInsurancePlan()
@@ -200,6 +224,32 @@ namespace InstantHR.Tests
                 Employees.Delete(connection, employeeID);
                 Assert.Equal(50m, elected.EmployeePremium);
                 Assert.Equal(150m, elected.EmployerPremium);
+            }
+        }
+
+        // Receivables > Create Invoice, "invoice current premiums": a line for the plan the employee is enrolled in, none for the others.
+        [Fact]
+        public void InvoicingCurrentPremiumsAddsOnlyTheEnrolledPlans()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            using (ObteMex.ctlInvoiceDetail detail = new ObteMex.ctlInvoiceDetail())
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                int[] benefits = { new InsuranceBenefit { Benefit = TestDatabase.Unique("Dental"), Note = "", DeductionCode = "" }.Insert(connection),
+                    new InsuranceBenefit { Benefit = TestDatabase.Unique("Vision"), Note = "", DeductionCode = "" }.Insert(connection) };
+                int employeeID = Employees.Insert(connection, "", "Ina", "", TestDatabase.Unique("Billed"), "", "");
+                new EmployeeBenefit { EmployeeID = employeeID, BenefitID = benefits[0], Provider = "Blue", Plan = "PPO", Coverage = "Single", EmployeePremium = 25m,
+                    IndividualPolicyNumber = "", GroupPolicyNumber = "", Note = "", FirstEnrolled = new NullableDate(DateTime.Today.AddMonths(-1)), Eligible = NullableDate.Null,
+                    LastEnrolled = NullableDate.Null, Notified = NullableDate.Null, Declined = NullableDate.Null, Expires = NullableDate.Null }.Update(connection);
+                timer.Tick += delegate { foreach (PrisaTia.frmInput prefix in Application.OpenForms.OfType<PrisaTia.frmInput>().ToArray()) prefix.DialogResult = DialogResult.OK; };
+                timer.Start();
+                detail.Init(global);
+                detail.FillFromPremiums(employeeID);
+                Employees.Delete(connection, employeeID);
+                foreach (int benefitID in benefits)
+                    InsuranceBenefits.Delete(connection, benefitID);
+                Assert.Equal(new[] { 25m }, detail.Table.Rows.Cast<DataRow>().Select(r => (decimal)r["Split Amount"]));
             }
         }
 
