@@ -151,7 +151,8 @@ namespace InstantHR.Tests
             }
         }
 
-        // Reports > Expenses and Liabilities > Expenses and Liabilities Detail...: each expense shows its amount, debit or credit.
+        // Reports > Expenses and Liabilities > Expenses and Liabilities Detail...: each expense shows its amount, debit or
+        // credit, and an account chosen in the dialog leaves out the other accounts' expenses.
         [Fact]
         public void TheExpenseDetailShowsEachExpensesAmount()
         {
@@ -159,19 +160,22 @@ namespace InstantHR.Tests
             using (Form main = new Form { IsMdiContainer = true })
             {
                 int employeeID = Employees.Insert(connection, "", "Di", "", TestDatabase.Unique("Spent"), "", "");
-                foreach (decimal amount in new[] { -125.5m, 40m })
-                    new Expense { EmployeeID = employeeID, AccountID = 1, Date = DateTime.Today, Amount = amount, StatusID = EmployeeTimeStatusEnum.Approved }
+                int otherAccountID = new ExpenseAccount { Account = TestDatabase.Unique("Advances") }.Insert(connection);
+                foreach (decimal amount in new[] { -125.5m, 40m, 7m })
+                    new Expense { EmployeeID = employeeID, AccountID = amount == 7m ? otherAccountID : 1, Date = DateTime.Today, Amount = amount, StatusID = EmployeeTimeStatusEnum.Approved }
                         .Insert(connection, NullableInt.Null);
                 using (ZenlaBex.frmFilterEmployeePeriodExpenses form = new ZenlaBex.frmFilterEmployeePeriodExpenses())
                 {
-                    form.Shown += delegate { Click(form, "&Preview..."); };
+                    form.Shown += delegate { TestDatabase.Find<SelriVel.ctlSelectExpenseAccount>(form).SelectedInt = 1; Click(form, "&Preview..."); };
                     form.ShowDialog(main, TestDatabase.NewGlobal(), new NullableInt(employeeID), new SelectedPeriodStandard(PeriodOptionEnum.ThisMonth));
                 }
                 Employees.Delete(connection, employeeID);
+                ExpenseAccounts.Delete(connection, otherAccountID);
                 string[] texts = TestDatabase.Find<DataDynamics.ActiveReports.Viewer.Viewer>(main.MdiChildren.Single()).Document.Pages.Cast<Page>()
                     .SelectMany(p => p.Items.Cast<Page.Item>()).Where(i => i.Text != null).Select(i => i.Text).ToArray();
                 Assert.Contains("125.50", texts);
                 Assert.Contains("40.00", texts);
+                Assert.DoesNotContain("7.00", texts);
             }
         }
 

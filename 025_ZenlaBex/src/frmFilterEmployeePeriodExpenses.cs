@@ -59,6 +59,7 @@ namespace ZenlaBex
             ExpenseFilter f = new ExpenseFilter();
             base.GetPeriod(out f.DateMin, out f.DateMax);
             f.Employees = FilterCriteriaEmployees.Employee(this.EmployeeID.ID);
+            f.AccountID = this.ctlAccountID.SelectedID;
 
             // ListAsTable sets this. False means it left out rows the user may not read, so an
             // empty table can mean "no data" or "no permission".
