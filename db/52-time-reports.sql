@@ -306,7 +306,7 @@ END$$
 -- The timecard summary's items: a row per employee (and day, @by_day), class (LeaveClassEnum: 4 time,
 -- 1 paid leave, 2 unpaid leave, 3 earned leave, pending leave as @pending_leave_class_id), type,
 -- pay rate and fixed pay, with seconds and the count of fixed items. EmployeeTimeFilterFlags:
--- 1 no pending time, 2 no pending leave, 4 no pay rates; the masks name the types to leave out.
+-- 1 no pending time, 2 no pending leave, 4 no pay rates; the masks name the types to include.
 CREATE OR REPLACE PROCEDURE spTimeSummarize(IN p_by_day BOOL, IN p_batch_id INT, IN p_start_day INT, IN p_stop_day INT, IN p_project_class_id INT,
   IN p_project_class_id_is_null BOOL, IN p_pending_leave_class_id INT, IN p_time_type_mask INT, IN p_leave_type_mask INT, IN p_flags INT,
   OUT p_authorized BOOL)
@@ -319,7 +319,7 @@ BEGIN
   SELECT t.EmployeeID, 4 AS Class, t.TypeID, IF((v_flags & 4) <> 0, 0, t.`Pay Rate`) AS PayRate, t.Seconds, ty.Abbreviation, t.`Fixed Pay` AS FixedPay,
          IF(t.`Fixed Pay` <> 0, 1, 0) AS FixedItems, fnDateToDay(t.`In`) AS D
     FROM EmployeeTime t JOIN tmpTimeEmployee e ON e.EmployeeID = t.EmployeeID JOIN TimeType ty ON ty.TypeID = t.TypeID
-   WHERE t.StatusID <> 2 AND NOT ((v_flags & 1) <> 0 AND t.StatusID = 8) AND (t.TypeID & COALESCE(p_time_type_mask, 0)) = 0
+   WHERE t.StatusID <> 2 AND NOT ((v_flags & 1) <> 0 AND t.StatusID = 8) AND (t.TypeID & COALESCE(p_time_type_mask, -1)) <> 0
      AND t.`In` >= v_start AND DATE(t.`In`) <= v_stop
      AND (p_project_class_id IS NULL OR fnTimeProjectClassID(t.ProjectID) = p_project_class_id)
      AND (p_project_class_id_is_null IS NULL OR (fnTimeProjectClassID(t.ProjectID) IS NULL) = p_project_class_id_is_null)
@@ -328,12 +328,12 @@ BEGIN
          IF((v_flags & 4) <> 0, 0, fnPeopleCompensationPay(i.EmployeeID, 'Hourly Pay')), i.Seconds, l.Abbreviation, 0, 0, fnDateToDay(i.Day)
     FROM EmployeeLeaveUsedItem i JOIN EmployeeLeaveUsed u ON u.LeaveID = i.LeaveID JOIN LeaveType l ON l.TypeID = i.TypeID
     JOIN tmpTimeEmployee e ON e.EmployeeID = i.EmployeeID
-   WHERE ((u.Status & 10) <> 0 OR (u.Status = 1 AND (v_flags & 2) = 0)) AND (i.TypeID & COALESCE(p_leave_type_mask, 0)) = 0
+   WHERE ((u.Status & 10) <> 0 OR (u.Status = 1 AND (v_flags & 2) = 0)) AND (i.TypeID & COALESCE(p_leave_type_mask, -1)) <> 0
      AND i.Day BETWEEN v_start AND v_stop
   UNION ALL
   SELECT l.EmployeeID, 3, l.TypeID, 0, l.Seconds, t.Abbreviation, 0, 0, fnDateToDay(l.Effective)
     FROM EmployeeLeave l JOIN LeaveType t ON t.TypeID = l.TypeID JOIN tmpTimeEmployee e ON e.EmployeeID = l.EmployeeID
-   WHERE l.Seconds > 0 AND (l.TypeID & COALESCE(p_leave_type_mask, 0)) = 0 AND l.Effective BETWEEN v_start AND v_stop;
+   WHERE l.Seconds > 0 AND (l.TypeID & COALESCE(p_leave_type_mask, -1)) <> 0 AND l.Effective BETWEEN v_start AND v_stop;
   IF p_by_day THEN
     SELECT EmployeeID, fnInt(Class) AS Class, TypeID, CAST(PayRate AS DECIMAL(19,4)) AS `Pay Rate`, fnInt(SUM(Seconds)) AS Seconds,
            CAST(Abbreviation AS CHAR(4)) AS Abbreviation, CAST(FixedPay AS DECIMAL(19,4)) AS `Fixed Pay`, fnInt(SUM(FixedItems)) AS `Fixed Items`, fnInt(D) AS D

@@ -327,12 +327,32 @@ namespace InstantHR.Tests
 
                 System.Collections.ArrayList timeColumns = new System.Collections.ArrayList();
                 DataTable totals = EmployeeTimes.SummarizeAsDataTable2(connection, batchID, Monday, Monday.AddDays(6), TimeTotalOptionEnum.Total,
-                    NullableInt.Null, TriState.Null, timeColumns, null, null, out authorized, 0, 0, true, true, false);
+                    NullableInt.Null, TriState.Null, timeColumns, null, null, out authorized, int.MaxValue, int.MaxValue, true, true, false);
                 Assert.Equal(new[] { 14m, 4m }, totals.Rows.Cast<DataRow>().OrderBy(r => (int)r["EmployeeID"] == employees[0] ? 0 : 1).Select(r => (decimal)r["Total Hrs"]).ToArray());
 
                 Exception refused = Assert.ThrowsAny<Exception>(() => EmployeeTimes.SummarizeAsDataTable2(connection, batchID, Monday, Monday.AddDays(6),
                     TimeTotalOptionEnum.TotalPayCalcAll, NullableInt.Null, TriState.Null, timeColumns, null, null, out authorized, 0, 0, true, true, false));
                 Assert.Equal("Total pay cannot be selected unless hourly rates are selected too. Select hourly rates and try again.", refused.Message);
+            }
+        }
+
+        // Hours per Day sends the types to include: the types left unticked (here overtime) are left out.
+        [Fact]
+        public void HoursPerDayTotalsTheTypesTheReportIncludes()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int regular = TimeTypes.GetFirstTypeIDV44(connection);
+                int overtime = TimeTypes.List(connection).First(t => t.TypeID != regular).TypeID;
+                int employeeID = AddEmployee(connection, "Day");
+                AddTime(connection, employeeID, Monday.AddHours(8), 8, regular);
+                AddTime(connection, employeeID, Monday.AddHours(17), 3, overtime);
+                AddTime(connection, employeeID, Monday.AddDays(1).AddHours(8), 6, regular);
+                bool authorized;
+                DataTable days = EmployeeTimes.SummarizeAsDataTable3(connection, Batches.Prepare(connection, employeeID), Monday, Monday.AddDays(1),
+                    TimeTotalOptionEnum.Total, NullableInt.Null, TriState.Null, new System.Collections.ArrayList(), null, null, out authorized,
+                    int.MaxValue ^ overtime, int.MaxValue, true, true);
+                Assert.Equal(new[] { 8m, 6m }, days.Rows.Cast<DataRow>().OrderBy(r => (DateTime)r["Date"]).Select(r => (decimal)r["Total Hrs"]).ToArray());
             }
         }
     }
