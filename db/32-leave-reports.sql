@@ -113,13 +113,15 @@ BEGIN
   CALL spLeavePivot('EmployeeID', 'Employee', 0, NULL);
 END$$
 
--- Balances of the batch's employees on the day, by type, with the plan each is on.
+-- The annual accrual rates of the batch's employees on the day, by type (hours a year at each one's rate
+-- of the plan), with the plan each is on.
 CREATE OR REPLACE PROCEDURE spLeaveSummarizeAccrual(IN p_day INT, IN p_batch_id INT, OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
   SET @leave_pivot_day = fnDayToDate(p_day);
   CREATE OR REPLACE TEMPORARY TABLE tmpLeavePivot (K INT, N VARCHAR(400), TypeID INT, Seconds BIGINT);
-  INSERT INTO tmpLeavePivot SELECT x.X, fnPersonListAs(x.X), t.TypeID, fnLeaveBalance(x.X, t.TypeID, @leave_pivot_day)
+  INSERT INTO tmpLeavePivot SELECT x.X, fnPersonListAs(x.X), t.TypeID, (SELECT r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0)
+      FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047 WHERE r.RateID = fnLeaveRateID(x.X, t.TypeID, @leave_pivot_day))
     FROM TempX x CROSS JOIN LeaveType t WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) AND (t.Flags & 2) = 0;
   CALL spLeavePivot('EmployeeID', 'Employee', 0, 'COALESCE((SELECT l.Plan FROM EmployeeLeavePlan ep JOIN LeavePlan l ON l.PlanID = ep.PlanID
     WHERE ep.EmployeeID = g.K AND ep.Start <= @leave_pivot_day AND (ep.Stop IS NULL OR ep.Stop >= @leave_pivot_day) ORDER BY ep.Start DESC LIMIT 1), '''') AS Plan');
@@ -139,7 +141,7 @@ BEGIN
   SELECT p.`List As` AS Employee, x.X AS EmployeeID, fnInt(COALESCE(r.Seconds, 0)) AS Rate, COALESCE(pe.Period, '') AS Period, r.PeriodID,
          fnInt(COALESCE(r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0), 0)) AS `Annualized Rate`
     FROM TempX x JOIN Person p ON p.PersonID = x.X
-    LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(x.X, p_type_id, fnDayToDate(p_day)) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID
+    LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(x.X, p_type_id, fnDayToDate(p_day)) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
    WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) ORDER BY p.`List As`;
 END$$
 
@@ -202,7 +204,7 @@ BEGIN
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
   SELECT p.`List As` AS Employee, x.X AS EmployeeID,
          fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS Accumulated,
-         fnLeaveUnits(COALESCE((SELECT r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0) FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID
+         fnLeaveUnits(COALESCE((SELECT r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0) FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
            WHERE r.RateID = fnLeaveRateID(x.X, p_type_id, LEAST(v_stop, CURDATE()))), 0), p_days) AS `Annualized Hrs`,
          fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), p_days) AS `Available Hrs`,
          fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS `Accumulated Hrs`,
@@ -236,7 +238,7 @@ BEGIN
            fnInt(fnLeaveEarned(p_employee_id, t.TypeID, fnDayToDate(p_this_year_start), LEAST(v_day, CURDATE()))) AS `Earned YTD`,
            fnInt(fnLeaveEarned(p_employee_id, t.TypeID, fnDayToDate(p_this_year_start), fnDayToDate(p_this_year_stop))) AS `Earned This Year`,
            fnInt(fnLeaveBalance(p_employee_id, t.TypeID, fnDayToDate(p_last_year_stop))) AS `Accumulated Last Year`
-      FROM LeaveType t LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(p_employee_id, t.TypeID, v_day) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID
+      FROM LeaveType t LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(p_employee_id, t.TypeID, v_day) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
      WHERE (p_advanced IS NULL OR ((t.Flags & 2) <> 0) = p_advanced) AND (COALESCE(p_type_mask, 0) = 0 OR (t.TypeID & p_type_mask) <> 0);
   SELECT s.*, fnInt(s.Accumulated - s.Scheduled) AS Available,
          fnLeaveUnits(`Annualized Rate`, p_days) AS `Annualized Hrs`, fnLeaveUnits(Accumulated, p_days) AS `Accumulated Hrs`,

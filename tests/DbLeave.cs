@@ -149,7 +149,7 @@ namespace InstantHR.Tests
                 try
                 {
                     SqlTransaction transaction = connection.BeginTransaction();
-                    LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                    LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 139280, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
                     transaction.Commit();
                     // Leave accrues from the seniority date; the employees were hired at the plan's start.
                     EmployeeOrgSelect[] orgs = employees.Select(e => Employees.SelectOrg(connection, e)).ToArray();
@@ -171,6 +171,11 @@ namespace InstantHR.Tests
                         Assert.Equal(3 * 8 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, DateTime.Today));
                     AccrualSummary[] rates = EmployeeLeaves.SummarizeAccruedLeaveForType(connection, typeID, DateTime.Today, Batches.Prepare(connection, employees));
                     Assert.Equal(new[] { 8 * 3600, 8 * 3600 }, rates.Select(r => r.RateSeconds).ToArray());
+                    // Once a month from the seniority date: 96 hours a year, on the rates' summaries as in the person's leave totals.
+                    Assert.Equal(new[] { 96 * 3600, 96 * 3600 }, rates.Select(r => r.AnnualizedRateSeconds).ToArray());
+                    bool authorized;
+                    DataTable yearly = EmployeeLeaves.SummarizeAccrualAsTable(connection, DateTime.Today, Batches.Prepare(connection, employees), out authorized);
+                    Assert.Equal(new[] { 96M, 96M }, employees.Select(e => Convert.ToDecimal(yearly.Select("RowID = " + e)[0][LeaveTypes.GetNameFromTypeID(connection, typeID)])).ToArray());
 
                     Exception refused = Assert.ThrowsAny<Exception>(() => LeavePlans.Delete(connection, planID));
                     Assert.Equal("You cannot delete this leave plan because an employee is associated with it.", Shown(refused));
