@@ -224,8 +224,9 @@ END$$
 
 -- Writes the employee's accruals (of one type, or all) from @start on: for each plan the employee is
 -- on and each rate of it, the rate's seconds at the end of each period counted from the seniority
--- date while the seniority in months is within the rate, times the FTE and the employee's multiplier,
--- capped by a plan's constant limit on the balance.
+-- date that ends after the plan's first day (one ending on it was worked before the plan), while the
+-- seniority in months is within the rate, times the FTE and the employee's multiplier, capped by a
+-- plan's constant limit on the balance.
 CREATE OR REPLACE PROCEDURE spLeaveAccrue(IN p_employee_id INT, IN p_type_id INT, IN p_start DATETIME)
 BEGIN
   DECLARE v_done INT DEFAULT 0;
@@ -253,7 +254,7 @@ BEGIN
     periods: LOOP
       SET v_d = fnLeavePeriodEnd(v_base, v_period, v_k);
       IF v_d IS NULL OR v_d > v_to THEN LEAVE periods; END IF;
-      IF v_d >= v_from THEN
+      IF v_d >= v_from AND v_d > v_plan_start THEN
         SET v_months = TIMESTAMPDIFF(MONTH, COALESCE(v_seniority, v_plan_start), v_d);
         IF v_months >= v_start_month AND v_months < v_stop_month AND v_months >= v_ineligible THEN
           SET v_grant = ROUND(v_seconds * IF(v_flags & 8, 1, v_fte) * v_multiplier);

@@ -194,6 +194,37 @@ namespace InstantHR.Tests
             }
         }
 
+        // A plan from 07/01 at 8 hours a month from the seniority date (01/01) grants August to December:
+        // the month that ends on the plan's first day was worked before it.
+        [Fact]
+        public void AMidYearPlanAccruesOnlyThePeriodsEndingAfterItsStart()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Floating", "FLT");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Mid-year"), Description = "", FTE = 1 }.Insert(connection);
+                int employeeID = AddEmployee(connection, "Mia");
+                EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
+                org.SeniorityBegins = new DateTime(2024, 1, 1);
+                SqlTransaction transaction = connection.BeginTransaction();
+                org.Update(transaction, employeeID);
+                LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 139280, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                transaction.Commit();
+                int itemID = new EmployeeLeavePlan(planID, new DateTime(2024, 7, 1), NullableDate.Null).Insert(connection, employeeID);
+                try
+                {
+                    Assert.Equal(40 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, new DateTime(2024, 12, 31)));
+                }
+                finally
+                {
+                    EmployeeLeavePlans.Delete(connection, itemID);
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void FMLACasesAreRecordedAndADuplicateReasonIsRefused()
         {
