@@ -165,21 +165,19 @@ BEGIN
   DROP TEMPORARY TABLE tmpLeaveUnusedTop;
 END$$
 
--- One type in the period for each employee of the batch: the balance before, earned, used and after
--- (flag 1 leaves out employees who used none).
-CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused2(IN p_batch_id INT, IN p_type_id INT, IN p_day INT, IN p_start INT, IN p_flags INT, OUT p_authorized BOOL)
+-- One type in the period for each employee of the batch (Summary for One Type of Leave): the balance the
+-- day before, used, earned and the balance at the end, in hours or days.
+CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused3(IN p_batch_id INT, IN p_type_id INT, IN p_start INT, IN p_stop INT, IN p_days BOOL, OUT p_authorized BOOL)
 BEGIN
   DECLARE v_start DATETIME DEFAULT fnDayToDate(COALESCE(p_start, -2147483648));
-  DECLARE v_stop DATETIME DEFAULT fnDayToDate(p_day);
+  DECLARE v_stop DATETIME DEFAULT fnDayToDate(p_stop);
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
-  SELECT * FROM (
-    SELECT p.`List As` AS Employee, x.X AS EmployeeID,
-           fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_start - INTERVAL 1 DAY), 0) AS `Starting Balance`,
-           fnLeaveUnits(fnLeaveEarned(x.X, p_type_id, v_start, v_stop), 0) AS Earned,
-           fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), 0) AS Used,
-           fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS `Ending Balance`
-      FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X)) s
-   WHERE (COALESCE(p_flags, 0) & 1) = 0 OR Used <> 0
+  SELECT p.`List As` AS Employee, x.X AS EmployeeID,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_start - INTERVAL 1 DAY), p_days) AS Previous,
+         fnLeaveUnits(fnLeaveEarned(x.X, p_type_id, v_start, v_stop), p_days) AS Earned,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), p_days) AS Used,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS Accumulated
+    FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X)
    ORDER BY Employee;
 END$$
 
@@ -195,26 +193,30 @@ END$$
 -- The consolidated summary of one type for the batch's employees (columns as
 -- spLeaveSummaryListReportColumns lists them): the balance at the end of the period (Accumulated,
 -- Accumulated Hrs), less what is scheduled after it (Available Hrs), the annual accrual, the days
--- recently taken, and what was used in the period, this and last calendar year and the rolling year.
-CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused3(IN p_batch_id INT, IN p_type_id INT, IN p_start INT, IN p_stop INT, IN p_days BOOL, OUT p_authorized BOOL)
+-- recently taken, and what was used in the period, this and last calendar year and the rolling year
+-- (flag 1 leaves out employees who used none in the period).
+CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused2(IN p_batch_id INT, IN p_type_id INT, IN p_day INT, IN p_start INT, IN p_flags INT, OUT p_authorized BOOL)
 BEGIN
   DECLARE v_start DATETIME DEFAULT fnDayToDate(p_start);
-  DECLARE v_stop DATETIME DEFAULT LEAST(fnDayToDate(p_stop), '9000-01-01');
+  DECLARE v_stop DATETIME DEFAULT LEAST(fnDayToDate(p_day), '9000-01-01');
   DECLARE v_year DATETIME DEFAULT MAKEDATE(YEAR(CURDATE()), 1);
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
+  SELECT * FROM (
   SELECT p.`List As` AS Employee, x.X AS EmployeeID,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS Accumulated,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS Accumulated,
          fnLeaveUnits(COALESCE((SELECT r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0) FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
-           WHERE r.RateID = fnLeaveRateID(x.X, p_type_id, LEAST(v_stop, CURDATE()))), 0), p_days) AS `Annualized Hrs`,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), p_days) AS `Available Hrs`,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS `Accumulated Hrs`,
+           WHERE r.RateID = fnLeaveRateID(x.X, p_type_id, LEAST(v_stop, CURDATE()))), 0), 0) AS `Annualized Hrs`,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), 0) AS `Available Hrs`,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS `Accumulated Hrs`,
          fnLeaveRecent(x.X, p_type_id, LEAST(v_stop, CURDATE())) AS Recent,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() + INTERVAL 1 DAY, NULL, 2), p_days) AS `Scheduled Hrs`,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), p_days) AS `Used Hrs`,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year - INTERVAL 1 YEAR, v_year - INTERVAL 1 DAY, 10), p_days) AS `Used Last Year Hrs`,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() - INTERVAL 1 YEAR + INTERVAL 1 DAY, CURDATE(), 10), p_days) AS `Used Rolling Year Hrs`,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year, v_year + INTERVAL 1 YEAR - INTERVAL 1 DAY, 10), p_days) AS `Used This Year Hrs`
-    FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) ORDER BY Employee;
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() + INTERVAL 1 DAY, NULL, 2), 0) AS `Scheduled Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), 0) AS `Used Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year - INTERVAL 1 YEAR, v_year - INTERVAL 1 DAY, 10), 0) AS `Used Last Year Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() - INTERVAL 1 YEAR + INTERVAL 1 DAY, CURDATE(), 10), 0) AS `Used Rolling Year Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year, v_year + INTERVAL 1 YEAR - INTERVAL 1 DAY, 10), 0) AS `Used This Year Hrs`
+    FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X)) s
+   WHERE (COALESCE(p_flags, 0) & 1) = 0 OR `Used Hrs` <> 0
+   ORDER BY Employee;
 END$$
 
 -- The employee's leave by type: accrued, scheduled and available on the day, the rate, and what was

@@ -176,6 +176,14 @@ namespace InstantHR.Tests
                     bool authorized;
                     DataTable yearly = EmployeeLeaves.SummarizeAccrualAsTable(connection, DateTime.Today, Batches.Prepare(connection, employees), out authorized);
                     Assert.Equal(new[] { 96M, 96M }, employees.Select(e => Convert.ToDecimal(yearly.Select("RowID = " + e)[0][LeaveTypes.GetNameFromTypeID(connection, typeID)])).ToArray());
+                    // The Consolidated Summary (its Annualized Accrual) and the Summary for One Type of Leave (what was earned).
+                    DataTable consolidated = EmployeeLeaves.SummarizeLeaveForBatchAsTableV29(connection, Batches.Prepare(connection, employees), start, DateTime.Today,
+                        typeID, LeaveSummaryOptionEnum.None, out authorized);
+                    Assert.Equal(new[] { 96M, 96M }, consolidated.Rows.Cast<DataRow>().Select(r => (decimal)r["Annualized Hrs"]).ToArray());
+                    DataTable oneType = new DataTable();
+                    oneType.Columns.Add("Earned", typeof(decimal));
+                    EmployeeLeaves.SummarizeForType(connection, oneType, Batches.Prepare(connection, employees), typeID, start, DateTime.Today, false, out authorized);
+                    Assert.Equal(new[] { 24M, 24M }, oneType.Rows.Cast<DataRow>().Select(r => (decimal)r["Earned"]).ToArray());
 
                     Exception refused = Assert.ThrowsAny<Exception>(() => LeavePlans.Delete(connection, planID));
                     Assert.Equal("You cannot delete this leave plan because an employee is associated with it.", Shown(refused));
