@@ -113,13 +113,15 @@ BEGIN
   CALL spLeavePivot('EmployeeID', 'Employee', 0, NULL);
 END$$
 
--- Balances of the batch's employees on the day, by type, with the plan each is on.
+-- The annual accrual rates of the batch's employees on the day, by type (hours a year at each one's rate
+-- of the plan), with the plan each is on.
 CREATE OR REPLACE PROCEDURE spLeaveSummarizeAccrual(IN p_day INT, IN p_batch_id INT, OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
   SET @leave_pivot_day = fnDayToDate(p_day);
   CREATE OR REPLACE TEMPORARY TABLE tmpLeavePivot (K INT, N VARCHAR(400), TypeID INT, Seconds BIGINT);
-  INSERT INTO tmpLeavePivot SELECT x.X, fnPersonListAs(x.X), t.TypeID, fnLeaveBalance(x.X, t.TypeID, @leave_pivot_day)
+  INSERT INTO tmpLeavePivot SELECT x.X, fnPersonListAs(x.X), t.TypeID, (SELECT r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0)
+      FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047 WHERE r.RateID = fnLeaveRateID(x.X, t.TypeID, @leave_pivot_day))
     FROM TempX x CROSS JOIN LeaveType t WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) AND (t.Flags & 2) = 0;
   CALL spLeavePivot('EmployeeID', 'Employee', 0, 'COALESCE((SELECT l.Plan FROM EmployeeLeavePlan ep JOIN LeavePlan l ON l.PlanID = ep.PlanID
     WHERE ep.EmployeeID = g.K AND ep.Start <= @leave_pivot_day AND (ep.Stop IS NULL OR ep.Stop >= @leave_pivot_day) ORDER BY ep.Start DESC LIMIT 1), '''') AS Plan');
@@ -139,7 +141,7 @@ BEGIN
   SELECT p.`List As` AS Employee, x.X AS EmployeeID, fnInt(COALESCE(r.Seconds, 0)) AS Rate, COALESCE(pe.Period, '') AS Period, r.PeriodID,
          fnInt(COALESCE(r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0), 0)) AS `Annualized Rate`
     FROM TempX x JOIN Person p ON p.PersonID = x.X
-    LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(x.X, p_type_id, fnDayToDate(p_day)) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID
+    LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(x.X, p_type_id, fnDayToDate(p_day)) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
    WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) ORDER BY p.`List As`;
 END$$
 
@@ -163,21 +165,19 @@ BEGIN
   DROP TEMPORARY TABLE tmpLeaveUnusedTop;
 END$$
 
--- One type in the period for each employee of the batch: the balance before, earned, used and after
--- (flag 1 leaves out employees who used none).
-CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused2(IN p_batch_id INT, IN p_type_id INT, IN p_day INT, IN p_start INT, IN p_flags INT, OUT p_authorized BOOL)
+-- One type in the period for each employee of the batch (Summary for One Type of Leave): the balance the
+-- day before, used, earned and the balance at the end, in hours or days.
+CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused3(IN p_batch_id INT, IN p_type_id INT, IN p_start INT, IN p_stop INT, IN p_days BOOL, OUT p_authorized BOOL)
 BEGIN
   DECLARE v_start DATETIME DEFAULT fnDayToDate(COALESCE(p_start, -2147483648));
-  DECLARE v_stop DATETIME DEFAULT fnDayToDate(p_day);
+  DECLARE v_stop DATETIME DEFAULT fnDayToDate(p_stop);
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
-  SELECT * FROM (
-    SELECT p.`List As` AS Employee, x.X AS EmployeeID,
-           fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_start - INTERVAL 1 DAY), 0) AS `Starting Balance`,
-           fnLeaveUnits(fnLeaveEarned(x.X, p_type_id, v_start, v_stop), 0) AS Earned,
-           fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), 0) AS Used,
-           fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS `Ending Balance`
-      FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X)) s
-   WHERE (COALESCE(p_flags, 0) & 1) = 0 OR Used <> 0
+  SELECT p.`List As` AS Employee, x.X AS EmployeeID,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_start - INTERVAL 1 DAY), p_days) AS Previous,
+         fnLeaveUnits(fnLeaveEarned(x.X, p_type_id, v_start, v_stop), p_days) AS Earned,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), p_days) AS Used,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS Accumulated
+    FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X)
    ORDER BY Employee;
 END$$
 
@@ -193,26 +193,30 @@ END$$
 -- The consolidated summary of one type for the batch's employees (columns as
 -- spLeaveSummaryListReportColumns lists them): the balance at the end of the period (Accumulated,
 -- Accumulated Hrs), less what is scheduled after it (Available Hrs), the annual accrual, the days
--- recently taken, and what was used in the period, this and last calendar year and the rolling year.
-CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused3(IN p_batch_id INT, IN p_type_id INT, IN p_start INT, IN p_stop INT, IN p_days BOOL, OUT p_authorized BOOL)
+-- recently taken, and what was used in the period, this and last calendar year and the rolling year
+-- (flag 1 leaves out employees who used none in the period).
+CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused2(IN p_batch_id INT, IN p_type_id INT, IN p_day INT, IN p_start INT, IN p_flags INT, OUT p_authorized BOOL)
 BEGIN
   DECLARE v_start DATETIME DEFAULT fnDayToDate(p_start);
-  DECLARE v_stop DATETIME DEFAULT LEAST(fnDayToDate(p_stop), '9000-01-01');
+  DECLARE v_stop DATETIME DEFAULT LEAST(fnDayToDate(p_day), '9000-01-01');
   DECLARE v_year DATETIME DEFAULT MAKEDATE(YEAR(CURDATE()), 1);
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
+  SELECT * FROM (
   SELECT p.`List As` AS Employee, x.X AS EmployeeID,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS Accumulated,
-         fnLeaveUnits(COALESCE((SELECT r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0) FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID
-           WHERE r.RateID = fnLeaveRateID(x.X, p_type_id, LEAST(v_stop, CURDATE()))), 0), p_days) AS `Annualized Hrs`,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), p_days) AS `Available Hrs`,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), p_days) AS `Accumulated Hrs`,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS Accumulated,
+         fnLeaveUnits(COALESCE((SELECT r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0) FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
+           WHERE r.RateID = fnLeaveRateID(x.X, p_type_id, LEAST(v_stop, CURDATE()))), 0), 0) AS `Annualized Hrs`,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), 0) AS `Available Hrs`,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS `Accumulated Hrs`,
          fnLeaveRecent(x.X, p_type_id, LEAST(v_stop, CURDATE())) AS Recent,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() + INTERVAL 1 DAY, NULL, 2), p_days) AS `Scheduled Hrs`,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), p_days) AS `Used Hrs`,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year - INTERVAL 1 YEAR, v_year - INTERVAL 1 DAY, 10), p_days) AS `Used Last Year Hrs`,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() - INTERVAL 1 YEAR + INTERVAL 1 DAY, CURDATE(), 10), p_days) AS `Used Rolling Year Hrs`,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year, v_year + INTERVAL 1 YEAR - INTERVAL 1 DAY, 10), p_days) AS `Used This Year Hrs`
-    FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) ORDER BY Employee;
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() + INTERVAL 1 DAY, NULL, 2), 0) AS `Scheduled Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), 0) AS `Used Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year - INTERVAL 1 YEAR, v_year - INTERVAL 1 DAY, 10), 0) AS `Used Last Year Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() - INTERVAL 1 YEAR + INTERVAL 1 DAY, CURDATE(), 10), 0) AS `Used Rolling Year Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year, v_year + INTERVAL 1 YEAR - INTERVAL 1 DAY, 10), 0) AS `Used This Year Hrs`
+    FROM TempX x JOIN Person p ON p.PersonID = x.X WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X)) s
+   WHERE (COALESCE(p_flags, 0) & 1) = 0 OR `Used Hrs` <> 0
+   ORDER BY Employee;
 END$$
 
 -- The employee's leave by type: accrued, scheduled and available on the day, the rate, and what was
@@ -236,7 +240,7 @@ BEGIN
            fnInt(fnLeaveEarned(p_employee_id, t.TypeID, fnDayToDate(p_this_year_start), LEAST(v_day, CURDATE()))) AS `Earned YTD`,
            fnInt(fnLeaveEarned(p_employee_id, t.TypeID, fnDayToDate(p_this_year_start), fnDayToDate(p_this_year_stop))) AS `Earned This Year`,
            fnInt(fnLeaveBalance(p_employee_id, t.TypeID, fnDayToDate(p_last_year_stop))) AS `Accumulated Last Year`
-      FROM LeaveType t LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(p_employee_id, t.TypeID, v_day) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID
+      FROM LeaveType t LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(p_employee_id, t.TypeID, v_day) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
      WHERE (p_advanced IS NULL OR ((t.Flags & 2) <> 0) = p_advanced) AND (COALESCE(p_type_mask, 0) = 0 OR (t.TypeID & p_type_mask) <> 0);
   SELECT s.*, fnInt(s.Accumulated - s.Scheduled) AS Available,
          fnLeaveUnits(`Annualized Rate`, p_days) AS `Annualized Hrs`, fnLeaveUnits(Accumulated, p_days) AS `Accumulated Hrs`,

@@ -149,7 +149,7 @@ namespace InstantHR.Tests
                 try
                 {
                     SqlTransaction transaction = connection.BeginTransaction();
-                    LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                    LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 139280, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
                     transaction.Commit();
                     // Leave accrues from the seniority date; the employees were hired at the plan's start.
                     EmployeeOrgSelect[] orgs = employees.Select(e => Employees.SelectOrg(connection, e)).ToArray();
@@ -171,6 +171,19 @@ namespace InstantHR.Tests
                         Assert.Equal(3 * 8 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, DateTime.Today));
                     AccrualSummary[] rates = EmployeeLeaves.SummarizeAccruedLeaveForType(connection, typeID, DateTime.Today, Batches.Prepare(connection, employees));
                     Assert.Equal(new[] { 8 * 3600, 8 * 3600 }, rates.Select(r => r.RateSeconds).ToArray());
+                    // Once a month from the seniority date: 96 hours a year, on the rates' summaries as in the person's leave totals.
+                    Assert.Equal(new[] { 96 * 3600, 96 * 3600 }, rates.Select(r => r.AnnualizedRateSeconds).ToArray());
+                    bool authorized;
+                    DataTable yearly = EmployeeLeaves.SummarizeAccrualAsTable(connection, DateTime.Today, Batches.Prepare(connection, employees), out authorized);
+                    Assert.Equal(new[] { 96M, 96M }, employees.Select(e => Convert.ToDecimal(yearly.Select("RowID = " + e)[0][LeaveTypes.GetNameFromTypeID(connection, typeID)])).ToArray());
+                    // The Consolidated Summary (its Annualized Accrual) and the Summary for One Type of Leave (what was earned).
+                    DataTable consolidated = EmployeeLeaves.SummarizeLeaveForBatchAsTableV29(connection, Batches.Prepare(connection, employees), start, DateTime.Today,
+                        typeID, LeaveSummaryOptionEnum.None, out authorized);
+                    Assert.Equal(new[] { 96M, 96M }, consolidated.Rows.Cast<DataRow>().Select(r => (decimal)r["Annualized Hrs"]).ToArray());
+                    DataTable oneType = new DataTable();
+                    oneType.Columns.Add("Earned", typeof(decimal));
+                    EmployeeLeaves.SummarizeForType(connection, oneType, Batches.Prepare(connection, employees), typeID, start, DateTime.Today, false, out authorized);
+                    Assert.Equal(new[] { 24M, 24M }, oneType.Rows.Cast<DataRow>().Select(r => (decimal)r["Earned"]).ToArray());
 
                     Exception refused = Assert.ThrowsAny<Exception>(() => LeavePlans.Delete(connection, planID));
                     Assert.Equal("You cannot delete this leave plan because an employee is associated with it.", Shown(refused));
@@ -183,6 +196,37 @@ namespace InstantHR.Tests
                             EmployeeLeavePlans.Delete(connection, plan.ItemID);
                         Employees.Delete(connection, employeeID);
                     }
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        // A plan from 07/01 at 8 hours a month from the seniority date (01/01) grants August to December:
+        // the month that ends on the plan's first day was worked before it.
+        [Fact]
+        public void AMidYearPlanAccruesOnlyThePeriodsEndingAfterItsStart()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Floating", "FLT");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Mid-year"), Description = "", FTE = 1 }.Insert(connection);
+                int employeeID = AddEmployee(connection, "Mia");
+                EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
+                org.SeniorityBegins = new DateTime(2024, 1, 1);
+                SqlTransaction transaction = connection.BeginTransaction();
+                org.Update(transaction, employeeID);
+                LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 139280, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                transaction.Commit();
+                int itemID = new EmployeeLeavePlan(planID, new DateTime(2024, 7, 1), NullableDate.Null).Insert(connection, employeeID);
+                try
+                {
+                    Assert.Equal(40 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, new DateTime(2024, 12, 31)));
+                }
+                finally
+                {
+                    EmployeeLeavePlans.Delete(connection, itemID);
+                    Employees.Delete(connection, employeeID);
                     LeavePlans.Delete(connection, planID);
                     LeaveTypes.Delete(connection, typeID, NullableInt.Null);
                 }
