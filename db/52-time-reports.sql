@@ -132,7 +132,7 @@ END$$
 -- The punch analysis: for each employee a row of days (first actual in and last actual out as seconds
 -- past midnight, seconds worked, break seconds), then the total and the average over days worked;
 -- a last row totals every employee by day. Then the employees' columns, keyed by EID.
--- TimeTotalBatchOptionEnum 1 leaves pending time out; @time_type_mask names types to leave out.
+-- TimeTotalBatchOptionEnum 1 leaves pending time out; @time_type_mask names the types to include.
 CREATE OR REPLACE PROCEDURE spEmployeeTimeList5(IN p_batch_id INT, IN p_start_day INT, IN p_stop_day INT, IN p_time_type_mask INT, IN p_flags INT,
   OUT p_authorized BOOL)
 BEGIN
@@ -142,7 +142,7 @@ BEGIN
   SELECT t.EmployeeID, DATE(t.`In`) AS Day, MIN(TIMESTAMPDIFF(SECOND, DATE(t.`In`), t.`In`)) AS FirstIn,
          MAX(TIMESTAMPDIFF(SECOND, DATE(t.`In`), t.`Out`)) AS LastOut, SUM(t.Seconds) AS Seconds
     FROM EmployeeTime t JOIN tmpTimeEmployee e ON e.EmployeeID = t.EmployeeID
-   WHERE t.StatusID <> 2 AND t.`Out` IS NOT NULL AND (t.TypeID & COALESCE(p_time_type_mask, 0)) = 0
+   WHERE t.StatusID <> 2 AND t.`Out` IS NOT NULL AND (t.TypeID & COALESCE(p_time_type_mask, -1)) <> 0
      AND NOT ((COALESCE(p_flags, 0) & 1) <> 0 AND t.StatusID = 8)
      AND t.`In` >= (SELECT MIN(Day) FROM tmpTimeDay) AND t.`In` < (SELECT MAX(Day) FROM tmpTimeDay) + INTERVAL 1 DAY
    GROUP BY t.EmployeeID, DATE(t.`In`);

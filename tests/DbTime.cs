@@ -321,7 +321,7 @@ namespace InstantHR.Tests
                 Assert.True(authorized);
                 Assert.Equal(new[] { 8m, 4m }, summary.Rows.Cast<DataRow>().OrderBy(r => (int)r["RowID"] == employees[0] ? 0 : 1).Select(r => (decimal)r["C0"]).ToArray());
 
-                DataTable punches = EmployeeTimes.TotalTimeByDayForBatch(connection, batchID, Monday, Monday.AddDays(1), 0, 0, 2, out authorized);
+                DataTable punches = EmployeeTimes.TotalTimeByDayForBatch(connection, batchID, Monday, Monday.AddDays(1), 0, int.MaxValue, 2, out authorized);
                 Assert.Equal(3, punches.Rows.Count);
                 Assert.Equal(14m, punches.Rows.Cast<DataRow>().Where(r => !(bool)r["EmployeeIDIsNull"]).Max(r => (decimal)r["3_zHours"]));
 
