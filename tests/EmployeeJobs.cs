@@ -97,7 +97,8 @@ namespace InstantHR.Tests
             }
         }
 
-        // "Yes, add one" on the Compensation tab: the dialog saves the entry with the first pay step.
+        // "Yes, add one" on the Compensation tab: the dialog saves the entry with the first pay step, and the pay typed
+        // after a click in its box.
         [Fact]
         public void CompensationIsAddedFromTheCompensationDialog()
         {
@@ -126,7 +127,13 @@ namespace InstantHR.Tests
                         form.Shown += delegate
                         {
                             TestDatabase.Find<SelriVel.ctlSelectPosition>(form).SelectedInt = positionID;
-                            TestDatabase.Find<NumericUpDown>(form).Value = 50000;
+                            // A click in the pay box after its number, then 52000 typed.
+                            TextBox pay = TestDatabase.Find<TextBox>(TestDatabase.Find<NumericUpDown>(form));
+                            GridJobs.Send(pay, 0x201, 1, pay.Width - 5, 5);
+                            GridJobs.Send(pay, 0x202, 0, pay.Width - 5, 5);
+                            TestDatabase.Pump(0.3);
+                            foreach (char key in "52000")
+                                GridJobs.Send(pay, 0x102, key, 1, 0);
                             dismiss.Start();
                             Click(form, "OK");
                             if (!form.Saved) form.Close();
@@ -134,7 +141,7 @@ namespace InstantHR.Tests
                         form.ShowDialogForAdd(null, TestDatabase.NewGlobal(), employeeID, NullableDate.Null);
                         Assert.True(form.Saved, "the compensation was not saved");
                     }
-                    Assert.Equal(50000m, EmployeeCompensations.List(connection, employeeID).Single().BasePay);
+                    Assert.Equal(52000m, EmployeeCompensations.List(connection, employeeID).Single().BasePay);
                 }
                 finally
                 {

@@ -146,6 +146,13 @@ namespace ObveMex
 			Close();
 		}
 
+		// Entering the pay selects it, so the digits typed replace it: after the click that entered it,
+		// which places Mono's caret after the number.
+		private void nudPay_Enter(object sender, EventArgs e)
+		{
+			nudPay.BeginInvoke(new VoidDelegate(delegate { nudPay.Select(0, nudPay.Text.Length); }));
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && components != null)
@@ -200,6 +207,7 @@ namespace ObveMex
 			this.nudPay.DecimalPlaces = 2;
 			this.nudPay.Maximum = 100000000;
 			this.nudPay.ThousandsSeparator = true;
+			this.nudPay.Enter += new System.EventHandler(this.nudPay_Enter);
 			this.ctlPeriod.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.ctlPeriod.Location = new System.Drawing.Point(224, 56);
 			this.ctlPeriod.Size = new System.Drawing.Size(184, 21);
