@@ -406,7 +406,8 @@ namespace InstantHR.Tests
             }
         }
 
-        // A key that picks in a drop-down list cell (a review's type, a training course) is kept, as a click in its list is.
+        // A key that picks in a drop-down list cell (a review's type, a training course) is kept, as a click in its list is;
+        // picked in the dropped list, it closes the list, which would take the next click (on Hours) for itself.
         [Fact]
         public void AKeyThatPicksInADropDownListCellIsKept()
         {
@@ -418,7 +419,10 @@ namespace InstantHR.Tests
                 ctlAxGridX grid = EmptyGrid(form, type, typeof(int), 0);
                 grid.DataGrid.Focus();
                 TestDatabase.Pump(0.2);
-                Send(TestDatabase.Find<ComboBox2>(grid.DataGrid), 0x0100, (int)Keys.Down, 0, 0);
+                ComboBox2 box = TestDatabase.Find<ComboBox2>(grid.DataGrid);
+                box.DroppedDown = true;
+                Send(box, 0x0100, (int)Keys.Down, 0, 0);
+                Assert.False(box.DroppedDown, "the list stays dropped");
                 grid.DataGrid.CurrentCell = new DataGridCell(0, 2);
                 Assert.Equal(2, grid.CurrentRow[1]);
             }

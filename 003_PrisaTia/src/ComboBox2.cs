@@ -55,6 +55,9 @@ namespace PrisaTia
 			if (SelectedIndex != selectedIndex)
 			{
 				OnSelectionChangeCommitted(EventArgs.Empty);
+				// Mono's dropped list takes the click that closes it, so a click on the next cell (Hours, after a
+				// course picked by keys in the list) reached nothing and left the keys here: the choice closes it.
+				DroppedDown = false;
 			}
 			return processed;
 		}
