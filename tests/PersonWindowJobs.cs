@@ -150,6 +150,44 @@ namespace InstantHR.Tests
             Assert.Equal(new[] { "Save Failed" }, messages);
         }
 
+        // Add, then Delete at once: the new row goes, and the saved certification above it stays.
+        [Fact]
+        public void DeleteAfterAddDropsOnlyTheNewCertification()
+        {
+            int employeeID, certificationID;
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                employeeID = Employees.Insert(connection, "", "Cal", "", TestDatabase.Unique("Certified"), "", "");
+                certificationID = Certifications.Insert(connection, TestDatabase.Unique("CPR"));
+                new PersonXCertification { CertificationID = certificationID, Completed = DateTime.Today, Comments = "",
+                    Renewed = WelleFen.NullableDate.Null, Expires = WelleFen.NullableDate.Null }.Insert(connection, employeeID);
+            }
+            try
+            {
+                using (GarriTia.frmPersonCertifications certifications = new GarriTia.frmPersonCertifications())
+                    Assert.Equal(new[] { "GarriTia.frmPersonCertifications" }, WhileModal(delegate { certifications.ShowDialog(null, TestDatabase.NewGlobal(), employeeID); }, delegate(Form form)
+                    {
+                        form.Controls.Find("btnAdd", true).OfType<Button>().Single().PerformClick();
+                        TestDatabase.Pump(0.3);
+                        // A click on Delete takes the focus first.
+                        Button delete = form.Controls.Find("btnDelete", true).OfType<Button>().Single();
+                        delete.Focus();
+                        delete.PerformClick();
+                        ((Button)form.AcceptButton).PerformClick();
+                    }));
+                using (SqlConnection connection = TestDatabase.Open())
+                    Assert.Equal(new[] { certificationID }, PersonXCertifications.List(connection, employeeID).Select(c => c.CertificationID));
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    Employees.Delete(connection, employeeID);
+                    Certifications.Delete(connection, certificationID);
+                }
+            }
+        }
+
         // Picks text from the list of the combo that the grid shows in its current cell, as a user does.
         static void Pick(PrisaTia.ctlAxGrid grid, string text)
         {

@@ -285,7 +285,9 @@ namespace PrisaTia
 		protected void DeleteCurrentRow()
 		{
 			DataRow row = CurrentRow;
-			if (row != null && m_oView != null && m_oView.AllowDelete)
+			// A new row left untouched is dropped as the focus leaves the grid for Delete; Mono's grid then
+			// keeps its cursor on that row while the list moves to the row before it, which is not deleted.
+			if (row != null && m_oView != null && m_oView.AllowDelete && dataGrid1.CurrentRowIndex == CurrencyManager.Position)
 			{
 				row.Delete();
 			}
