@@ -142,6 +142,10 @@ namespace InstantHR.Tests
                 form.Shown += delegate
                 {
                     form.Controls.OfType<TextBox>().Single().Text = text;
+                    // 7 days, typed over the number the box shows.
+                    TextBox days = Find<TextBox>(Find<NumericUpDown>(form));
+                    days.SelectAll();
+                    GridJobs.Send(days, 0x102, '7', 1, 0);
                     Click(form, "OK");
                 };
                 Assert.True(form.ShowDialogForInsert(null, global));
@@ -151,6 +155,7 @@ namespace InstantHR.Tests
                 StandardTaskSelect saved = StandardTasks.List(connection).Single(t => t.Task == text);
                 StandardTasks.Delete(connection, saved.TaskID);
                 Assert.Equal(StandardTaskOwnerEnum.CurrentUser, saved.Owner);
+                Assert.Equal(7, saved.Offset);
             }
             Assert.True(requeried);
         }
