@@ -387,5 +387,56 @@ namespace InstantHR.Tests
                 }
             }
         }
+
+        // Employees > Spreadsheets > List / Edit Spreadsheets..., Preview: the list closes once the report is shown and the
+        // main window is usable again (Mono enables the windows a dialog disabled only once it closes, not when it hides).
+        [Fact]
+        public void TheMainWindowIsUsableAfterASpreadsheetsPreview()
+        {
+            ReportTemplate2 template = new ReportTemplate2 { Template = TestDatabase.Unique("Names"), Filter = FilterCriteriaEmployees.Active2 };
+            template.Fields = new[] { new ReportTemplateField(PeopleFieldEnum.FamilyName) };
+            int templateID, employeeID;
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                templateID = template.Insert(connection);
+                employeeID = AddEmployee(connection, "Sam", TestDatabase.Unique("Listed"), 0);
+            }
+            frmMain main = OpenMain();
+            try
+            {
+                using (Timer timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += delegate
+                    {
+                        Form list = Application.OpenForms.OfType<PelreTia.frmGridTemplate>().FirstOrDefault(f => f.Visible);
+                        if (list == null)
+                            return;
+                        timer.Stop();
+                        TestDatabase.Find<ListView>(list).Items.Cast<ListViewItem>().Single(i => i.Text == template.Template).Selected = true;
+                        PreviewButton(list).PerformClick();
+                    };
+                    timer.Start();
+                    Menu menu = main.Menu;
+                    foreach (string step in new[] { "Employees", "Spreadsheets", "List / Edit Spreadsheets..." })
+                        menu = menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == step);
+                    ((MenuItem)menu).PerformClick();
+                }
+                Assert.True(main.Enabled, "the main window stayed disabled");
+                Assert.Single(main.MdiChildren.OfType<ZenlaBex.frmReportViewer>());
+            }
+            finally
+            {
+                foreach (Form child in main.MdiChildren)
+                    child.Close();
+                main.Close();
+                main.Dispose();
+                TestDatabase.Pump(0.3);
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    ReportTemplates2.Delete(connection, templateID);
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
     }
 }

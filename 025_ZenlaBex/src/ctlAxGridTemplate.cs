@@ -42,7 +42,7 @@ namespace ZenlaBex {
 
     /// <summary>
     /// fnOpenGrid receives the selected template key and returns true when the grid opened, which
-    /// causes the parent form to be hidden.
+    /// causes the parent form to be closed.
     /// </summary>
     public void Init(Global global, IntReturnBoolDelegate fnOpenGrid) {
       m_oGlobal = global;
@@ -127,14 +127,15 @@ namespace ZenlaBex {
         HideParentForm();
     }
     /// <summary>
-    /// Hiding requires the control to sit directly on a Form; any other parent, such as a panel,
+    /// Closing requires the control to sit directly on a Form; any other parent, such as a panel,
     /// throws.
     /// </summary>
     private void HideParentForm()
     {
       Form f = this.Parent as Form;
       if (f == null) throw new ApplicationException ("ctlAxGridTemplate must be contained by a form.");
-      f.Hide ();
+      // Closed by its DialogResult: hiding the modal list instead (Mono) leaves its owner disabled.
+      f.DialogResult = DialogResult.OK;
     }
 
     protected override void EditObject () {
@@ -181,7 +182,7 @@ namespace ZenlaBex {
     }
     #endregion
     /// <summary>
-    /// Used by both the Preview button and the Report menu item; the parent form is hidden only
+    /// Used by both the Preview button and the Report menu item; the parent form is closed only
     /// when the report run returns true.
     /// </summary>
     private void PreviewObject(object sender, System.EventArgs e) {
