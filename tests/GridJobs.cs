@@ -457,5 +457,42 @@ namespace InstantHR.Tests
                 Assert.Equal(120m, box.Value.Decimal);
             }
         }
+
+        // Training > Training Matrix: a click on a course's cell opens the course dialog once.
+        [Fact]
+        public void AClickOnATrainingMatrixCellOpensTheCourseOnce()
+        {
+            int employeeID = NewEmployee("Hal"), typeID;
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                typeID = CourseTypes.Insert(connection, TestDatabase.Unique("Safety"));
+                new Course { TypeID = typeID, CourseText = TestDatabase.Unique("Ladders"), AbbreviatedName = "LD", Active = true }.Insert(connection);
+            }
+            HashSet<Form> opened = new HashSet<Form>();
+            using (Form main = new Form { IsMdiContainer = true })
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                main.Show();
+                ApexCourseCtls.frmCourseMatrix.Show(main, TestDatabase.NewGlobal(), NullableInt.Int(typeID), false, NullableInt.Int(employeeID));
+                DataGrid grid = TestDatabase.Find<DataGrid>(main.MdiChildren.Single());
+                Rectangle cell = grid.GetCellBounds(0, 1);
+                timer.Tick += delegate
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "frmEmployeeCourse" && f.Visible && opened.Add(f)).ToArray())
+                        dialog.DialogResult = DialogResult.Cancel;
+                };
+                timer.Start();
+                Send(grid, 0x200, 0, cell.X + 5, cell.Y + 5);
+                Send(grid, 0x201, 1, cell.X + 5, cell.Y + 5);
+                Send(grid, 0x202, 0, cell.X + 5, cell.Y + 5);
+                TestDatabase.Pump(0.5);
+            }
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                CourseTypes.Delete(connection, typeID, NullableInt.Null);
+                Employees.Delete(connection, employeeID);
+            }
+            Assert.Single(opened);
+        }
     }
 }

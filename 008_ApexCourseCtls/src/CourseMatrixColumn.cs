@@ -195,6 +195,8 @@ namespace ApexCourseCtls
 				Abort(rowNum);
 				return;
 			}
+			// Mono's grid asks three times for one click (scrolling to the cell, setting it, the click): it is answered once.
+			m_oLastMousePoint = new Point(-1, -1);
 			EmployeeCourse2 item = (EmployeeCourse2)GetColumnValueAtRow(source, rowNum);
 			EmployeeCourseSelect ecs;
 			EmployeeCourseResultEnum result;
