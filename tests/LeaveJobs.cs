@@ -381,5 +381,46 @@ namespace InstantHR.Tests
                 Assert.Equal(rows, adjustments.Table.Rows.Count);
             }
         }
+
+        // Leave > Choices > Reasons for Leave: a reason typed, its FMLA box clicked, Add, a second reason typed: both are saved.
+        [Fact]
+        public void AReasonTypedAfterAddIsSavedWithTheFirst()
+        {
+            string first = TestDatabase.Unique("Jury"), second = TestDatabase.Unique("Move");
+            using (Form form = new Form())
+            {
+                PrivaFen.ctlReasons reasons = new PrivaFen.ctlReasons { Dock = DockStyle.Top };
+                TextBox other = new TextBox { Dock = DockStyle.Bottom };
+                form.Controls.Add(reasons);
+                form.Controls.Add(other);
+                form.Show();
+                reasons.Init(TestDatabase.ConnectionString);
+                reasons.Requery();
+                DataGrid grid = reasons.DataGrid;
+                grid.Focus();
+                grid.CurrentCell = new DataGridCell(reasons.Table.Rows.Count, 0);
+                TestDatabase.Pump(0.3);
+                // The keys go to the control that has the focus, as the user's keys do.
+                Action<string> type = text => Array.ForEach(text.ToCharArray(), c => GridJobs.Send(grid.Controls.Cast<Control>().Single(b => b.Focused), 0x102, c, 0, 0));
+                type(first);
+                Rectangle cell = grid.GetCellBounds(grid.CurrentRowIndex, 1);
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                Call(grid, "OnMouseDown", click);
+                Call(grid, "OnMouseUp", click);
+                reasons.Controls.OfType<Button>().Single(b => b.Text == "&Add").PerformClick();
+                TestDatabase.Pump(0.2);
+                type(second);
+                other.Focus();
+                TestDatabase.Pump(0.2);
+                reasons.Save();
+            }
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                ReasonX[] saved = Reasons.List(connection).Where(r => r.Text == first || r.Text == second || r.Text == "").ToArray();
+                foreach (ReasonX reason in saved)
+                    Reasons.Delete(connection, reason.ReasonID);
+                Assert.Equal(new[] { first + " True", second + " False" }, saved.Select(r => r.Text + " " + r.FMLA).OrderBy(t => t).ToArray());
+            }
+        }
     }
 }

@@ -277,6 +277,9 @@ namespace PrisaTia
 			// Focus first: the grid then edits the new row, and the focus stays in its cell.
 			dataGrid1.Focus();
 			cm.AddNew();
+			// The new row is edited from its first cell, so what is typed next goes there, not into
+			// the cell the cursor left (a check box drops letters).
+			dataGrid1.CurrentCell = new DataGridCell(cm.Position, 0);
 		}
 
 		/// <summary>
