@@ -131,6 +131,31 @@ namespace InstantHR.Tests
             Assert.Single(questions);
         }
 
+        // Company > Choices > Unions: Delete removes the union from the database and its row from the grid.
+        [Fact]
+        public void DeleteInTheUnionsWindowRemovesTheUnionAndItsRow()
+        {
+            string name = TestDatabase.Unique("Local");
+            using (SqlConnection connection = TestDatabase.Open())
+                new Union { Text = name }.Insert(connection);
+            string[] shown = null;
+            using (GarriTia.frmUnions form = new GarriTia.frmUnions())
+            {
+                form.Shown += delegate
+                {
+                    GarriTia.ctlUnions grid = form.Controls.OfType<GarriTia.ctlUnions>().Single();
+                    grid.CurrentRow = grid.Table.Rows.Cast<DataRow>().Single(r => (string)r[1] == name);
+                    Button(grid, "Delete").PerformClick();
+                    shown = grid.Table.Select("", "", DataViewRowState.CurrentRows).Select(r => (string)r[1]).ToArray();
+                    Button(form, "OK").PerformClick();
+                };
+                form.ShowDialog(null, TestDatabase.NewGlobal());
+            }
+            using (SqlConnection connection = TestDatabase.Open())
+                Assert.DoesNotContain(Unions.List(connection), u => u.Text == name);
+            Assert.DoesNotContain(name, shown);
+        }
+
         // Company > Shifts: OK with a blank shift fails and says so; named, OK saves and the main window is usable again.
         [Fact]
         public void AShiftNamedAfterAFailedSaveIsSavedAndLeavesTheOwnerEnabled()

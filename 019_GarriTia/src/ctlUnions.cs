@@ -169,7 +169,6 @@ namespace GarriTia
 				this.Changed = true; // this is used to indicate that something was actually saved
 				MaybeRaiseDirty();
 				r.AcceptChanges();
-				deleteNow = false;
 			}
 			if(deleteNow)
 				r.Delete();
