@@ -284,7 +284,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Issue 39 item 1: Record Payment with no person in front offers the invoices of the person it shows, and
+        // Receivables > Record Payment with no person in front offers the invoices of the person it shows, and
         // saving it beside the window of an invoice just created tells no "Invoice 0 could not be found".
         [Fact]
         public void APaymentRecordedBesideANewInvoiceIsOfferedItAndSavesWithoutAFalseMessage()

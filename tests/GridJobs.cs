@@ -18,7 +18,7 @@ namespace InstantHR.Tests
     // value the column can't hold, and the invoice grids.
     public class GridJobs
     {
-        static object Call(object target, string method, params object[] args)
+        internal static object Call(object target, string method, params object[] args)
         {
             return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null,
                 args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
@@ -365,7 +365,7 @@ namespace InstantHR.Tests
             return grid;
         }
 
-        // Issue 34 items 2 and 4: a number picked in an empty grid's new row (an invoice #, a provider) is kept.
+        // A number picked in an empty grid's new row (an invoice #, a provider) is kept.
         [Fact]
         public void APickInAnEmptyGridsNewRowIsKept()
         {
@@ -385,7 +385,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Issue 34 item 4: Down in a drop-down cell steps through its list and keeps the cursor on its row, so the
+        // Down in a drop-down cell steps through its list and keeps the cursor on its row, so the
         // premiums typed next go into the same row.
         [Fact]
         public void DownInADropDownCellPicksTheNextItemOnItsRow()

@@ -268,11 +268,6 @@ namespace InstantHR.Tests
             }
         }
 
-        static void Call(Control target, string method, EventArgs args)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null).Invoke(target, new object[] { args });
-        }
-
         // An employee added while the program runs (as Add Employee tells the people lists) is offered by
         // Record Occurrence's employee box, and recorded.
         [Fact]
@@ -303,8 +298,8 @@ namespace InstantHR.Tests
                             box.Focus();
                             foreach (char c in last)
                             {
-                                Call(box, "OnKeyDown", new KeyEventArgs(Keys.None));
-                                Call(box, "OnKeyPress", new KeyPressEventArgs(c));
+                                GridJobs.Call(box, "OnKeyDown", new KeyEventArgs(Keys.None));
+                                GridJobs.Call(box, "OnKeyPress", new KeyPressEventArgs(c));
                             }
                             box.SelectedItem = box.Items.OfType<PersonListItem>().FirstOrDefault(p => p.Key == employeeID);
                             Messages(() => Find<Button>(form, "btnOK").PerformClick());
@@ -346,8 +341,8 @@ namespace InstantHR.Tests
                     int row = reasons.Table.Rows.Cast<System.Data.DataRow>().ToList().FindIndex(r => (string)r[1] == text);
                     Rectangle cell = grid.GetCellBounds(row, 1);
                     MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
-                    Call(grid, "OnMouseDown", click);
-                    Call(grid, "OnMouseUp", click);
+                    GridJobs.Call(grid, "OnMouseDown", click);
+                    GridJobs.Call(grid, "OnMouseUp", click);
                     other.Focus();
                     TestDatabase.Pump(0.3);
                     reasons.Save();
@@ -405,8 +400,8 @@ namespace InstantHR.Tests
                 type(first);
                 Rectangle cell = grid.GetCellBounds(grid.CurrentRowIndex, 1);
                 MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
-                Call(grid, "OnMouseDown", click);
-                Call(grid, "OnMouseUp", click);
+                GridJobs.Call(grid, "OnMouseDown", click);
+                GridJobs.Call(grid, "OnMouseUp", click);
                 reasons.Controls.OfType<Button>().Single(b => b.Text == "&Add").PerformClick();
                 TestDatabase.Pump(0.2);
                 type(second);

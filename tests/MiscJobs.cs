@@ -344,7 +344,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Issue 39 item 7: a project saved in its dialog shows its class in the projects list at once.
+        // A project saved in its dialog shows its class in the projects list at once.
         [Fact]
         public void AProjectSavedInItsDialogShowsItsClassInTheList()
         {

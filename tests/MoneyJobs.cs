@@ -247,7 +247,7 @@ namespace InstantHR.Tests
             Assert.Equal(RequeryExpenseReasonEnum.ExpenseAccountChanged, listener.Reasons);
         }
 
-        // Issue 39 item 2: an account added while the person window's Expenses tab is open is offered in its list.
+        // An account added while the person window's Expenses tab is open is offered in its list.
         [Fact]
         public void AnExpenseAccountAddedIsOfferedInTheOpenExpensesTab()
         {
@@ -276,7 +276,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Issue 39 item 3: a fresh setting shows the employee in the first column and no column for the optional fields.
+        // A fresh setting shows the employee in the first column and no column for the optional fields.
         [Fact]
         public void TheEnrollmentImportStartsAFreshSettingsOptionalColumnsAtNone()
         {

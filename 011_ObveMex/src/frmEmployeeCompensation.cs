@@ -20,7 +20,7 @@ namespace ObveMex
 		private System.Windows.Forms.Label lblStatus;
 		private SelriVel.ctlSelectEmploymentStatus ctlStatus;
 		private System.Windows.Forms.Label lblPay;
-		private System.Windows.Forms.NumericUpDown nudPay;
+		private PrisaTia.ctlAxNUD nudPay;
 		private SelriVel.ctlSelectPeriod ctlPeriod;
 		private System.Windows.Forms.Label lblOther;
 		private System.Windows.Forms.TextBox txtOther;
@@ -77,7 +77,7 @@ namespace ObveMex
 			m_iPayStepID = item.PayStepID;
 			Init(global, NullableInt.Int(item.PositionID), NullableInt.Int(item.EmploymentStatusID), NullableInt.Int(item.PeriodID),
 				NullableInt.Int(item.StartEventID), item.StopEventID);
-			nudPay.Value = item.BasePay;
+			nudPay.Value = new NullableDecimal(item.BasePay);
 			txtOther.Text = item.OtherCompensation;
 			dtStart.Value = new NullableDate(item.Start);
 			dtStop.Value = item.Stop;
@@ -117,7 +117,7 @@ namespace ObveMex
 			item.PositionID = ctlPosition.SelectedInt;
 			item.EmploymentStatusID = ctlStatus.SelectedInt;
 			item.PeriodID = ctlPeriod.SelectedInt;
-			item.BasePay = nudPay.Value;
+			item.BasePay = nudPay.Value.Decimal;
 			item.OtherCompensation = txtOther.Text;
 			item.Start = dtStart.Value.Date;
 			item.Stop = dtStop.Value;
@@ -146,13 +146,6 @@ namespace ObveMex
 			Close();
 		}
 
-		// Entering the pay selects it, so the digits typed replace it: after the click that entered it,
-		// which places Mono's caret after the number.
-		private void nudPay_Enter(object sender, EventArgs e)
-		{
-			nudPay.BeginInvoke(new VoidDelegate(delegate { nudPay.Select(0, nudPay.Text.Length); }));
-		}
-
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && components != null)
@@ -179,7 +172,7 @@ namespace ObveMex
 			this.lblStatus = new System.Windows.Forms.Label();
 			this.ctlStatus = new SelriVel.ctlSelectEmploymentStatus();
 			this.lblPay = new System.Windows.Forms.Label();
-			this.nudPay = new System.Windows.Forms.NumericUpDown();
+			this.nudPay = new PrisaTia.ctlAxNUD();
 			this.ctlPeriod = new SelriVel.ctlSelectPeriod();
 			this.lblOther = new System.Windows.Forms.Label();
 			this.txtOther = new System.Windows.Forms.TextBox();
@@ -206,8 +199,6 @@ namespace ObveMex
 			this.ctlStatus.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.nudPay.DecimalPlaces = 2;
 			this.nudPay.Maximum = 100000000;
-			this.nudPay.ThousandsSeparator = true;
-			this.nudPay.Enter += new System.EventHandler(this.nudPay_Enter);
 			this.ctlPeriod.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.ctlPeriod.Location = new System.Drawing.Point(224, 56);
 			this.ctlPeriod.Size = new System.Drawing.Size(184, 21);
