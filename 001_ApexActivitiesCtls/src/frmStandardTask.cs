@@ -81,10 +81,7 @@ namespace ApexActivitiesCtls
 				return;
 			}
 			task.Due = (StandardTaskDueEnum)cboDue.SelectedIndex;
-			// Mono's box takes the first key after its number was set for no edit, so its Value stayed 0 for
-			// days typed in one key: the number shown is read, kept within the box's range.
-			decimal offset;
-			task.Offset = (int)(decimal.TryParse(nudOffset.Text, out offset) ? Math.Max(nudOffset.Minimum, Math.Min(nudOffset.Maximum, offset)) : nudOffset.Value);
+			task.Offset = (int)ctlAxNUD.ValueShown(nudOffset);
 			using (SqlConnection conn = m_oGlobal.OpenConnection())
 			{
 				if (m_iTaskID.IsNull)

@@ -53,15 +53,22 @@ namespace PrisaTia
 		/// </summary>
 		private decimal ParsedValue
 		{
-			get
+			get { return ValueShown(nudValue); }
+		}
+
+		/// <summary>
+		/// The number a plain number box shows, kept within its range and rounded to its places. Mono's box
+		/// counts the first key typed after the program set its number (with the text left as it was) as no
+		/// edit, so its Value keeps the old number: read lines take the number shown from here.
+		/// </summary>
+		public static decimal ValueShown(NumericUpDown box)
+		{
+			decimal d;
+			if (!decimal.TryParse(box.Text, System.Globalization.NumberStyles.Number, null, out d))
 			{
-				decimal d;
-				if (decimal.TryParse(nudValue.Text, System.Globalization.NumberStyles.Number, null, out d))
-				{
-					return d;
-				}
-				return nudValue.Value;
+				return box.Value;
 			}
+			return Math.Max(box.Minimum, Math.Min(box.Maximum, Math.Round(d, box.DecimalPlaces)));
 		}
 
 		private decimal Limit(decimal d)
