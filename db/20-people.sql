@@ -544,7 +544,7 @@ DELIMITER ;
 -- Everything known of a person, under the column names the program reads.
 CREATE OR REPLACE VIEW vwPersonAll AS
 SELECT p.PersonID, p.Title, COALESCE(p.`First Name`, '') AS `First Name`, p.`Middle Name`, COALESCE(p.`Last Name`, '') AS `Last Name`,
-       p.Suffix, p.Credentials, p.Male, IF(p.Male, 'M', 'F') AS Sex,
+       p.Suffix, p.Credentials, p.Male, p.Male AS Sex,
        p.`Work Email`, p.`Work Phone`, p.Extension, p.`Work Phone Note`, p.`Toll Free Phone`, p.`Mobile Phone`, p.`Work Fax`, p.Pager,
        p.`Home Office Phone`, p.Note, p.`Work Address`, p.`Work Address (cont.)`, p.`Work City`, p.`Work State`, p.`Work ZIP`, p.`Work Country`,
        p.`Home Email`, p.`Home Phone`, p.`Home Fax`, p.`Home Address`, p.`Home Address (cont.)`, p.`Home City`, p.`Home State`, p.`Home ZIP`,

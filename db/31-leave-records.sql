@@ -840,7 +840,10 @@ BEGIN
          (SELECT u.Authorized FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL AND (u.Flags & 65536) <> 0) AS `Preapproved Date`,
          fnLeaveUnits(IF(l.TypeID IS NULL, (SELECT SUM(i.Seconds) FROM EmployeeLeaveUsedItem i WHERE i.LeaveID = l.ID AND i.Day BETWEEN v_start AND v_stop),
            l.Used), v_days) AS `Used Period Days`,
-         (SELECT u.`Expected Return` FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL) AS `Expected Return`
+         (SELECT u.`Expected Return` FROM EmployeeLeaveUsed u WHERE u.LeaveID = l.ID AND l.TypeID IS NULL) AS `Expected Return`,
+         -- the days off, and the leave's own authorization and certification dates (First Certified, Last MD Note, Recertify)
+         l.Start AS `First Date Used`, l.Stop AS `Last Date Used`, lu.`Expected Departure`, lu.`Authorization Expires`, lu.`First Certified`,
+         lu.`Last MD Note` AS `Last Certified`, lu.Recertify AS `Certification Expires`
     FROM (SELECT l.*, ROW_NUMBER() OVER (PARTITION BY l.EmployeeID ORDER BY l.Start DESC, l.ID DESC) AS N FROM tmpLeaveList l
    WHERE fnLeaveReadable(l.EmployeeID)
      AND (l.TypeMask & v_type_or) <> 0 AND (l.TypeMask & v_type_and) = v_type_and
@@ -850,6 +853,7 @@ BEGIN
      AND (p_requested_stop IS NULL OR l.Requested IS NULL OR l.Requested <= fnDayToDate(p_requested_stop))
      AND (p_ppe_start IS NULL OR l.PPEStop >= fnDayToDate(p_ppe_start)) AND (p_ppe_stop IS NULL OR l.PPEStart <= fnDayToDate(p_ppe_stop))) l
     JOIN Person p ON p.PersonID = l.EmployeeID JOIN Employee e ON e.EmployeeID = l.EmployeeID LEFT JOIN PersonX x ON x.PersonID = l.EmployeeID
+    LEFT JOIN EmployeeLeaveUsed lu ON lu.LeaveID = l.ID AND l.TypeID IS NULL
    WHERE (v_flags & 8192) = 0 OR l.N = 1  -- 8192: only the last matching leave of each employee
    ORDER BY p.`List As`, l.EmployeeID, l.Start, l.ID;
   DROP TEMPORARY TABLE tmpLeaveList;

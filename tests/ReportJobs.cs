@@ -471,6 +471,42 @@ namespace InstantHR.Tests
             }
         }
 
+        // Employees > Spreadsheets, Preview of a spreadsheet with the Sex column: each person's sex is printed.
+        [Fact]
+        public void ASpreadsheetWithTheSexColumnPrintsEachPersonsSex()
+        {
+            string last = TestDatabase.Unique("Sexed");
+            int ann, bob;
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                ann = AddEmployee(connection, "Ann", last, 0);
+                bob = AddEmployee(connection, "Bob", last, 0);
+                using (SqlTransaction transaction = connection.BeginTransaction())
+                {
+                    People.Update(transaction, bob, true, "", "", "", "", "");
+                    transaction.Commit();
+                }
+            }
+            try
+            {
+                FilterCriteriaEmployees filter = new FilterCriteriaEmployees { Employees = new[] { ann, bob } };
+                ReportTemplate2 template = new ReportTemplate2 { Template = "Sexes", Filter = filter,
+                    Fields = new[] { new ReportTemplateField(PeopleFieldEnum.FirstName), new ReportTemplateField(PeopleFieldEnum.Sex) } };
+                ZenlaBex.rptCustomTabular report = new ZenlaBex.rptCustomTabular();
+                Assert.True(report.Run(null, TestDatabase.NewGlobal(), template));
+                string[] texts = report.Document.Pages.SelectMany(p => p.Items).Where(i => !string.IsNullOrEmpty(i.Text)).Select(i => i.Text).ToArray();
+                Assert.Equal(new[] { "Ann", "F", last + ", Bob", "Bob", "M" }, texts.SkipWhile(t => t != last + ", Ann").Skip(1).Take(5));
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    Employees.Delete(connection, ann);
+                    Employees.Delete(connection, bob);
+                }
+            }
+        }
+
         // Employees > Spreadsheets > List / Edit Spreadsheets..., Preview: the list closes once the report is shown and the
         // main window is usable again (Mono enables the windows a dialog disabled only once it closes, not when it hides).
         [Fact]

@@ -69,6 +69,46 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void PendingLeaveRequestsPrintTheDayOffAuthorizationAndCertificationDates()
+        {
+            // As Leave > Leave Reports > Leave Lists and Calendars > Pending Leave Requests... runs it, with the date fields ticked.
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                LeaveType type = new LeaveType { Type = TestDatabase.Unique("Medical"), Abbreviation = "MED", Flags = LeaveTypeFlagEnum.Paid };
+                int typeID = type.Insert(connection);
+                int employeeID = Employees.Insert(connection, "", "Ann", "", TestDatabase.Unique("Pending"), "", "");
+                DateTime day = new DateTime(2025, 3, 10);
+                UsedLeave leave = new UsedLeave { DepartingEmployeeID = employeeID, Status = LOAStatusEnum.Pending, Requested = day.AddDays(-9),
+                    ExpectedDeparture = new NullableDate(day.AddDays(-1)), AuthorizationExpires = new NullableDate(day.AddDays(20)),
+                    FirstCertified = new NullableDate(day.AddDays(-3)), LastMDNote = new NullableDate(day.AddDays(-2)), Recertify = new NullableDate(day.AddDays(30)) };
+                SqlTransaction transaction = connection.BeginTransaction();
+                int leaveID = leave.Insert(transaction);
+                foreach (DateTime off in new[] { day, day.AddDays(1) })
+                    new UsedLeaveItem { Date = off, Seconds = 8 * 3600, TypeID = typeID }.Insert(transaction, leaveID);
+                transaction.Commit();
+                try
+                {
+                    bool authorized;
+                    DataTable table = EmployeeLeaves.ListAsTable(connection, Batches.Prepare(connection, new[] { employeeID }),
+                        LeaveFilter.GetUsedLeave(false, LOAStatusEnum.Pending), out authorized);
+                    rptLOAlletra report = new rptLOAlletra();
+                    report.Run(new DataView(table), LeaveFieldEnum.FirstDayOff | LeaveFieldEnum.LastDayOff | LeaveFieldEnum.AuthorizationBegins
+                        | LeaveFieldEnum.AuthorizationEnds | LeaveFieldEnum.FirstCertified | LeaveFieldEnum.LastCertified | LeaveFieldEnum.CertificationEnds, "Leaves of Absence");
+
+                    string[] texts = report.Document.Pages.SelectMany(p => p.Items).Where(i => !string.IsNullOrEmpty(i.Text)).Select(i => i.Text).ToArray();
+                    Assert.Equal(new[] { 0, 1, -1, 20, -3, -2, 30 }.Select(d => new NullableDate(day.AddDays(d)).ToShortDateYYString("")),
+                        texts.SkipWhile(t => !t.EndsWith(", Ann")).Skip(1).Take(7));
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, leaveID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
         public void LeaveHistoryHeadsEachMonthOfTheLeaveTheCalendarQueryReturns()
         {
             // As Leave > Leave History runs it: the calendar entries of a batch of employees, then the report.
