@@ -29,7 +29,7 @@ namespace PrivaFen
         public bool ProrateMiddle { get { return chkProrateMiddle.Checked; } }
         public bool ProrateLast { get { return chkProrateLast.Checked; } }
         public bool ApplyFTE { get { return chkApplyFTE.Checked; } }
-        public int IneligibleMonths { get { return (int)nudIneligibleMonths.Value; } }
+        public int IneligibleMonths { get { return (int)PrisaTia.ctlAxNUD.ValueShown(nudIneligibleMonths); } }
 
         /// <summary>
         /// No limit is int.MaxValue seconds.
@@ -37,9 +37,9 @@ namespace PrivaFen
         public void GetLimitSettings(out LeavePeriodEnum limitPeriod, out int limitMonth, out int limitDay, out int limitMaxSeconds)
         {
             limitPeriod = (LeavePeriodEnum)cboLimitPeriod.SelectedItem;
-            limitMonth = (int)nudLimitMonth.Value;
-            limitDay = (int)nudLimitDay.Value;
-            limitMaxSeconds = chkLimit.Checked ? NullableDate.ConvertHoursToSeconds(nudLimitHours.Value, true) : int.MaxValue;
+            limitMonth = (int)PrisaTia.ctlAxNUD.ValueShown(nudLimitMonth);
+            limitDay = (int)PrisaTia.ctlAxNUD.ValueShown(nudLimitDay);
+            limitMaxSeconds = chkLimit.Checked ? NullableDate.ConvertHoursToSeconds(PrisaTia.ctlAxNUD.ValueShown(nudLimitHours), true) : int.MaxValue;
         }
 
         public void ShowDialog(IWin32Window owner, int periodID, bool prorateFirst, bool prorateMiddle, bool prorateLast,

@@ -51,7 +51,7 @@ namespace ZaldeZo
 		private void btnInsert_Click(object sender, System.EventArgs e)
 		{
 			NullableInt typeID = ctlTypeID.SelectedInt < 0 ? NullableInt.Null : NullableInt.Int(ctlTypeID.SelectedInt);
-			NullableInt seconds = NullableInt.Int(NullableDate.ConvertHoursToSeconds(nudHours.Value, true));
+			NullableInt seconds = NullableInt.Int(NullableDate.ConvertHoursToSeconds(ctlAxNUD.ValueShown(nudHours), true));
 			using (SqlConnection openConnection = m_oGlobal.OpenConnection())
 			{
 				int batchID = m_oFilter.Batch(openConnection);

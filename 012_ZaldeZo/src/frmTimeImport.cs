@@ -119,7 +119,7 @@ namespace ZaldeZo
 				}
 				else
 				{
-					s.Seconds = NullableDate.ConvertHoursToSeconds( nudHours.Value, ( m_oGlobal.Flags & CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes ) == 0 );
+					s.Seconds = NullableDate.ConvertHoursToSeconds( ctlAxNUD.ValueShown(nudHours), ( m_oGlobal.Flags & CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes ) == 0 );
 				}
 			}
 			else

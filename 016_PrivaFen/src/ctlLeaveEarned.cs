@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 
 using QuaroTo;
 using WelleFen;
+using PrisaTia;
 
 namespace PrivaFen
 {
@@ -137,9 +138,9 @@ namespace PrivaFen
                 // Index 0 is Earned and index 1 is Used; Used turns the shown amount into a
                 // negative credit, for example 8.00 Used gives -8.00.
                 if (cboEarnedUsed.SelectedIndex == 0)
-					dec = nudCredit.Value;
+					dec = ctlAxNUD.ValueShown(nudCredit);
 				else
-					dec = -nudCredit.Value;
+					dec = -ctlAxNUD.ValueShown(nudCredit);
 				return dec;
 			}
 			set

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using WellaRia;
 using WelleFen;
+using PrisaTia;
 
 namespace PrivaFen
 {
@@ -345,7 +346,7 @@ namespace PrivaFen
 
 			int daysInMonth;
 
-			int day = (int)nudDay.Value;
+			int day = (int)ctlAxNUD.ValueShown(nudDay);
 
 			int month = cboMonth.SelectedIndex + 1;
 			// February counts as 28 days, so Feb 29 is rejected; Apr, Jun, Sep and Nov fall to the
@@ -475,7 +476,7 @@ namespace PrivaFen
 		public void GetSettings(out LeavePeriodEnum period, out int month , out int day , out int maxSeconds)
 		{
 			if (checkBox1.Checked)
-				maxSeconds = decimal.ToInt32(3600 * nudLimit.Value);
+				maxSeconds = decimal.ToInt32(3600 * ctlAxNUD.ValueShown(nudLimit));
 			else
 				maxSeconds = int.MaxValue;
 			if (radDec31.Checked)
@@ -488,14 +489,14 @@ namespace PrivaFen
 			{
 				period = LeavePeriodEnum.Annually;
 				month = cboMonth.SelectedIndex+1;
-				day = (int)nudDay.Value;
+				day = (int)ctlAxNUD.ValueShown(nudDay);
 			}
 			else if (radMonthly.Checked)
 			{
 				period = LeavePeriodEnum.Monthly;
 				// Monthly uses only the day; month 1 fills the slot.
 				month = 1;
-				day = (int) nudDay2.Value;
+				day = (int) ctlAxNUD.ValueShown(nudDay2);
 			}
 			else
 			{

@@ -39,7 +39,7 @@ namespace PrivaFen
 
 		public decimal FTE
 		{
-			get{return this.nudFTE.Value;}
+			get{return ctlAxNUD.ValueShown(this.nudFTE);}
 			// The handlers are detached while the value is assigned, so setting FTE in code never
 			// raises ValueChanged. Detaching with a new delegate works because delegates to the
 			// same method and target compare equal. The value must lie between 0 and 1, with up to

@@ -92,11 +92,11 @@ namespace PrivaFen
 			// The earliest checked tier supplies the day count. When no tier is checked, the
 			// caller's default title is returned unchanged.
 			if (this.chkPrimary0.Checked)
-				days = this.nudTarget0.Value;
+				days = ctlAxNUD.ValueShown(this.nudTarget0);
 			else if (this.chkPrimary1.Checked)
-				days = this.nudTarget1.Value;
+				days = ctlAxNUD.ValueShown(this.nudTarget1);
 			else if (this.chkPrimary2.Checked)
-				days = this.nudTarget2.Value;
+				days = ctlAxNUD.ValueShown(this.nudTarget2);
 			else
 				return defaultTitle;
 
@@ -111,7 +111,7 @@ namespace PrivaFen
 			get
 			{
 				decimal mult = this.GetMultiplier();
-				decimal days = this.nudTarget0.Value;
+				decimal days = ctlAxNUD.ValueShown(this.nudTarget0);
 				// With 5 days credited each calendar month the multiplier is 0.08333333 * 28800,
 				// so 5 * 2399.99904 = 11999.99952, which rounds to 12000 seconds per credit.
 				decimal seconds = decimal.Round(days * mult, 0);
@@ -125,7 +125,7 @@ namespace PrivaFen
 		{
 			get
 			{
-				decimal nhours = this.nudSecondary.Value;
+				decimal nhours = ctlAxNUD.ValueShown(this.nudSecondary);
 				// Each unit entered becomes 8 hours of seconds, so 2 gives 57600. decimal.ToInt32
 				// throws OverflowException if the product exceeds the int range.
 				decimal seconds = nhours * 60 * 60 * 8;
@@ -137,7 +137,7 @@ namespace PrivaFen
 		{
 			get
 			{
-				decimal nhours = this.nudTertiary.Value;
+				decimal nhours = ctlAxNUD.ValueShown(this.nudTertiary);
 				decimal seconds = nhours * 60 * 60 * 8;
 				return new NullableInt(!this.chkTertiary.Checked, decimal.ToInt32(seconds));
 			}
@@ -174,7 +174,7 @@ namespace PrivaFen
 			get
 			{
 				decimal mult = this.GetMultiplier();
-				decimal days = this.nudTarget1.Value;
+				decimal days = ctlAxNUD.ValueShown(this.nudTarget1);
 				decimal seconds = decimal.Round(days * mult, 0);
 				return new NullableInt(!this.chkPrimary1.Checked, decimal.ToInt32(seconds));
 			}
@@ -185,7 +185,7 @@ namespace PrivaFen
 			get
 			{
 				decimal mult = this.GetMultiplier();
-				decimal days = this.nudTarget2.Value;
+				decimal days = ctlAxNUD.ValueShown(this.nudTarget2);
 				decimal seconds = decimal.Round(days * mult, 0);
 				return new NullableInt(!this.chkPrimary2.Checked, decimal.ToInt32(seconds));
 			}
@@ -198,7 +198,7 @@ namespace PrivaFen
 				// Index 0 is "years", so 2 years becomes 24. Any other selection, including
 				// "months", counts as 1 month per unit.
 				int mult = this.cboPeriod1.SelectedIndex == 0 ? 12 : 1;
-				decimal nperiods = this.nudAfter1.Value;
+				decimal nperiods = ctlAxNUD.ValueShown(this.nudAfter1);
 				return new NullableInt(!this.chkPrimary1.Checked, decimal.ToInt32(nperiods * mult));
 			}
 		}
@@ -208,7 +208,7 @@ namespace PrivaFen
 			get
 			{
 				int mult = this.cboPeriod2.SelectedIndex == 0 ? 12 : 1;
-				decimal nperiods = this.nudAfter2.Value;
+				decimal nperiods = ctlAxNUD.ValueShown(this.nudAfter2);
 				return new NullableInt(!this.chkPrimary2.Checked, decimal.ToInt32(nperiods * mult));
 			}
 		}

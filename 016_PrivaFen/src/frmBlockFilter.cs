@@ -527,24 +527,24 @@ namespace PrivaFen
 
 		private decimal HoursPerDay
 		{
-			get { return nudHoursPerDay.Value; }
+			get { return ctlAxNUD.ValueShown(nudHoursPerDay); }
 		}
 
 		private int SecondsPerDay
 		{
 			// The second argument is true only when the HolidaysUseShiftHours global flag is
 			// clear.
-			get { return NullableDate.ConvertHoursToSeconds(nudHoursPerDay.Value, (m_oGlobal.Flags & (CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)) == 0); }
+			get { return NullableDate.ConvertHoursToSeconds(ctlAxNUD.ValueShown(nudHoursPerDay), (m_oGlobal.Flags & (CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)) == 0); }
 		}
 
 		private decimal Hours
 		{
-			get { return nudHoursBlock.Value; }
+			get { return ctlAxNUD.ValueShown(nudHoursBlock); }
 		}
 
 		private int Seconds
 		{
-			get { return NullableDate.ConvertHoursToSeconds(nudHoursBlock.Value, (m_oGlobal.Flags & (CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)) == 0); }
+			get { return NullableDate.ConvertHoursToSeconds(ctlAxNUD.ValueShown(nudHoursBlock), (m_oGlobal.Flags & (CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes)) == 0); }
 		}
 
 		/// <summary>

@@ -528,7 +528,7 @@ namespace PrivaFen
             if (!chkDedup.Checked)
                 settings.DedupDays = 255;
             else
-                settings.DedupDays = (byte)nudDedup.Value;
+                settings.DedupDays = (byte)ctlAxNUD.ValueShown(nudDedup);
             settings.SkipFirst = chkSkipFirst.Checked;
             settings.KeyByEmployeeID = radEmployeeID.Checked;
 
@@ -590,7 +590,7 @@ namespace PrivaFen
                 settings.Content = LeaveImportContentEnum.TotalUnused;
             else
                 settings.Content = LeaveImportContentEnum.Rolling12Months;
-            settings.CreateNewLOAIfOlderThanDays = Decimal.ToByte(nudOld.Value);
+            settings.CreateNewLOAIfOlderThanDays = Decimal.ToByte(ctlAxNUD.ValueShown(nudOld));
             if (pnlLOA.Enabled)
                 settings.AdvancedLeaveTypeMask = ctlAdvanced.GetMask();
             else

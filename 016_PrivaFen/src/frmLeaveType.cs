@@ -118,9 +118,9 @@ namespace PrivaFen
 			if (chkSuspend.Checked) flags |= LeaveTypeFlagEnum.SuspendPaidLeave;
 			if (chkComp.Checked) flags |= LeaveTypeFlagEnum.CompEligible;
 			type.Flags = flags;
-			type.CarryoverMultiplier = nudMultiplier.Value;
-			type.CarryoverLimitSeconds = chkLimit.Checked ? NullableDate.ConvertHoursToSeconds(nudLimit.Value, true) : int.MaxValue;
-			type.CarryoverOffsetDays = (int)nudOffset.Value;
+			type.CarryoverMultiplier = ctlAxNUD.ValueShown(nudMultiplier);
+			type.CarryoverLimitSeconds = chkLimit.Checked ? NullableDate.ConvertHoursToSeconds(ctlAxNUD.ValueShown(nudLimit), true) : int.MaxValue;
+			type.CarryoverOffsetDays = (int)ctlAxNUD.ValueShown(nudOffset);
 			LeaveTypeX target = cboTarget.SelectedItem as LeaveTypeX;
 			type.CarryoverTargetLeaveTypeID = target == null ? NullableInt.Null : NullableInt.Int(target.TypeID);
 			return type;

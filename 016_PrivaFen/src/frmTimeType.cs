@@ -194,9 +194,13 @@ namespace PrivaFen
             chkAg.CheckedChanged += eventHandler;
 
             nudBillingRateB.ValueChanged += eventHandler;
+            nudBillingRateB.TextChanged += eventHandler;
             nudBillingRateM.ValueChanged += eventHandler;
+            nudBillingRateM.TextChanged += eventHandler;
             nudPayRateB.ValueChanged += eventHandler;
+            nudPayRateB.TextChanged += eventHandler;
             nudPayRateM.ValueChanged += eventHandler;
+            nudPayRateM.TextChanged += eventHandler;
         }
 
         /// <summary>
@@ -251,14 +255,14 @@ namespace PrivaFen
             if (!chkPaid.Checked) m_oTimeType.Flags |= TimeTypeFlagEnum.Unpaid;
 
             m_oTimeType.BillingRate = ctlBillingRate.Value;
-            m_oTimeType.BillingRateB = nudBillingRateB.Value;
-            m_oTimeType.BillingRateM = nudBillingRateM.Value;
+            m_oTimeType.BillingRateB = ctlAxNUD.ValueShown(nudBillingRateB);
+            m_oTimeType.BillingRateM = ctlAxNUD.ValueShown(nudBillingRateM);
 
             m_oTimeType.FixedBilling = ctlFixedBilling.Value;
 
             m_oTimeType.PayRate = ctlPayRate.Value;
-            m_oTimeType.PayRateB = nudPayRateB.Value;
-            m_oTimeType.PayRateM = nudPayRateM.Value;
+            m_oTimeType.PayRateB = ctlAxNUD.ValueShown(nudPayRateB);
+            m_oTimeType.PayRateM = ctlAxNUD.ValueShown(nudPayRateM);
 
             m_oTimeType.FixedPay = ctlFixedPay.Value;
 
