@@ -695,11 +695,12 @@ BEGIN
       WHEN 2 THEN ' at the start of each seniority year' WHEN 3 THEN ' at the end of each seniority year' ELSE ' every month' END);
 END$$
 
+-- Every type, so one with no limit (no row: "No limit") can be given one.
 CREATE OR REPLACE PROCEDURE spLeaveLimitList(IN p_plan_id INT)
 BEGIN
-  SELECT l.`Max Seconds`, l.PeriodID, l.Day, l.Month, l.TypeID, l.PlanID, t.Type,
-         fnLeaveLimitDescription(l.PeriodID, l.`Max Seconds`, l.Month, l.Day) AS Description
-    FROM LeaveLimit l JOIN LeaveType t ON t.TypeID = l.TypeID WHERE l.PlanID = p_plan_id ORDER BY t.`Order`;
+  SELECT l.`Max Seconds`, fnInt(IFNULL(l.PeriodID, 0)) AS PeriodID, fnByte(IFNULL(l.Day, 1)) AS Day, fnByte(IFNULL(l.Month, 1)) AS Month,
+         t.TypeID, p_plan_id AS PlanID, t.Type, fnLeaveLimitDescription(l.PeriodID, l.`Max Seconds`, l.Month, l.Day) AS Description
+    FROM LeaveType t LEFT JOIN LeaveLimit l ON l.TypeID = t.TypeID AND l.PlanID = p_plan_id ORDER BY t.`Order`;
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveLimitSelect(IN p_plan_id INT, IN p_type_id INT)

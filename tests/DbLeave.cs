@@ -81,6 +81,9 @@ namespace InstantHR.Tests
                     transaction.Commit();
                     Assert.Equal(new[] { 8 * 3600, 12 * 3600 }, LeaveRates.List(connection, fullID, vacation).Select(r => r.Seconds).ToArray());
                     Assert.Equal("Monthly", LeaveRates.GetPeriodForPlanIDTypeID(connection, fullID, vacation));
+                    // A plan's limits list offers each type, one with no limit too, so that it can be given one.
+                    LeaveLimitSelect unlimited = LeaveLimits.List(connection, halfID).Single(l => l.TypeID == sick);
+                    Assert.Equal("No limit", unlimited.Description);
 
                     LeaveType again = new LeaveType();
                     again.Type = LeaveTypes.GetNameFromTypeID(connection, sick);
