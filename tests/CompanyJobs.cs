@@ -305,6 +305,56 @@ namespace InstantHR.Tests
             Assert.False(visible);
         }
 
+        [Fact]
+        public void ADigitTypedOverTheMileageRateInCompanySettingsSwitchesApplyOnAndApplySavesIt()
+        {
+            Global global = TestDatabase.NewGlobal();
+            global.UserSettings2 = new UserSettings2();
+            decimal before = global.CompanySettings.ExpenseMileageReimbursement;
+            List<object> seen = new List<object>();
+            try
+            {
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += delegate
+                    {
+                        NorneTo.frmCompany form = Application.OpenForms.OfType<NorneTo.frmCompany>().FirstOrDefault(f => f.Visible);
+                        if (form == null)
+                            return;
+                        timer.Stop();
+                        Button apply = Button(form, "Apply");
+                        TextBox rate = TestDatabase.Find<TextBox>(TestDatabase.Find<NumericUpDown>(TestDatabase.Find<TabControl>(form).SelectedTab));
+                        // 12 typed over the loaded rate and applied; then 6 typed over the 12 and applied.
+                        foreach (string typed in new[] { "12", "6" })
+                        {
+                            rate.Focus();
+                            rate.SelectAll();
+                            foreach (char key in typed)
+                                GridJobs.Send(rate, 0x102, key, 1, 0);
+                            seen.Add(apply.Enabled);
+                            apply.Focus();
+                            apply.PerformClick();
+                            using (SqlConnection connection = TestDatabase.Open())
+                                seen.Add(CompanySettings.Select(connection).ExpenseMileageReimbursement);
+                        }
+                        form.Close();
+                    };
+                    timer.Start();
+                    NorneTo.frmCompany.ShowDialog(null, global, CompanySettingsTabEnum.Currency);
+                }
+                Assert.Equal(new object[] { true, 12m, true, 6m }, seen);
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    CompanySettings settings = CompanySettings.Select(connection);
+                    settings.ExpenseMileageReimbursement = before;
+                    settings.Update(connection);
+                }
+            }
+        }
+
         static void Audit(SqlConnection connection, ReadWriteCreateDeleteEnum actions)
         {
             using (SqlTransaction transaction = connection.BeginTransaction())

@@ -42,7 +42,7 @@ namespace PelreTia
 
 		private byte GetDay(int row)
 		{
-			return (byte)m_oDays[row].Value;
+			return (byte)PrisaTia.ctlAxNUD.ValueShown(m_oDays[row]);
 		}
 
 		private void SetDay(int row, byte day)
@@ -86,6 +86,7 @@ namespace PelreTia
 				m_oDays[i].Size = new System.Drawing.Size(40, 20);
 				m_oDays[i].TabIndex = 2 * i + 1;
 				m_oDays[i].ValueChanged += new EventHandler(this.Value_Changed);
+				m_oDays[i].TextChanged += new EventHandler(this.Value_Changed);
 				this.Controls.Add(label);
 				this.Controls.Add(m_oMonths[i]);
 				this.Controls.Add(m_oDays[i]);

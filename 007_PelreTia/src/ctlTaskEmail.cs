@@ -61,9 +61,9 @@ namespace PelreTia
 			ReminderEmails settings = new ReminderEmails();
 			settings.Sender = txtSender.Text;
 			settings.Subject = txtSubject.Text;
-			settings.RepeatDays = (int)nudRepeat.Value;
-			settings.IgnoreDays = (int)nudIgnore.Value;
-			settings.SuppressDays = chkSuppress.Checked ? new NullableInt((int)nudSuppress.Value) : NullableInt.Null;
+			settings.RepeatDays = (int)PrisaTia.ctlAxNUD.ValueShown(nudRepeat);
+			settings.IgnoreDays = (int)PrisaTia.ctlAxNUD.ValueShown(nudIgnore);
+			settings.SuppressDays = chkSuppress.Checked ? new NullableInt((int)PrisaTia.ctlAxNUD.ValueShown(nudSuppress)) : NullableInt.Null;
 			settings.Update(transaction);
 		}
 
@@ -138,9 +138,12 @@ namespace PelreTia
 			this.txtSender.TextChanged += new EventHandler(this.Value_Changed);
 			this.txtSubject.TextChanged += new EventHandler(this.Value_Changed);
 			this.nudRepeat.ValueChanged += new EventHandler(this.Value_Changed);
+			this.nudRepeat.TextChanged += new EventHandler(this.Value_Changed);
 			this.nudIgnore.ValueChanged += new EventHandler(this.Value_Changed);
+			this.nudIgnore.TextChanged += new EventHandler(this.Value_Changed);
 			this.chkSuppress.CheckedChanged += new EventHandler(this.Value_Changed);
 			this.nudSuppress.ValueChanged += new EventHandler(this.Value_Changed);
+			this.nudSuppress.TextChanged += new EventHandler(this.Value_Changed);
 			this.Controls.AddRange(new Control[] {this.label1, this.txtSender, this.label2, this.txtSubject,
 				this.label3, this.nudRepeat, this.label4, this.nudIgnore, this.chkSuppress, this.nudSuppress, this.lblLastResult});
 			this.Name = "ctlTaskEmail";

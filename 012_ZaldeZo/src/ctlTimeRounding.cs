@@ -57,10 +57,10 @@ namespace ZaldeZo
 				seconds = (int)(15 * WelleFen.DateUtilities.ksecMinute);
 			else if (rad30.Checked)
 				seconds = (int)(30 * WelleFen.DateUtilities.ksecMinute);
-			else if (nudRound.Value <= 1)
+			else if (PrisaTia.ctlAxNUD.ValueShown(nudRound) <= 1)
 				seconds = 1;
 			else
-				seconds = (int)nudRound.Value;
+				seconds = (int)PrisaTia.ctlAxNUD.ValueShown(nudRound);
 
 			if (radBTime.Checked)
 				attributes |= WellaRia.TimecardRoundingEnum.RoundClock;
@@ -614,6 +614,7 @@ namespace ZaldeZo
 																								0,
 																								0});
 			this.nudRound.ValueChanged += new System.EventHandler(this.MaybeRaiseChanged);
+			this.nudRound.TextChanged += new System.EventHandler(this.MaybeRaiseChanged);
 			// 
 			// radX
 			// 

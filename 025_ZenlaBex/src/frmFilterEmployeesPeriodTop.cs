@@ -82,7 +82,7 @@ namespace ZenlaBex
 					return 50;
 				if (this.radAll.Checked)
 					return int.MaxValue;
-				return (int)this.nudTop.Value;
+				return (int)ctlAxNUD.ValueShown(this.nudTop);
 			}
 		}
 

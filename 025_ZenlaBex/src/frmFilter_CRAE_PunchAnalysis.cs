@@ -65,7 +65,7 @@ namespace ZenlaBex
 		protected override void UpdateReportSettings(out WellaRia.ReportColumnCollection reportColumns, out WellaRia.ReportColumnSelections columnSelections)
 		{
 			WellaRia.PunchAnalysisReportSettings rpt = m_oReport as WellaRia.PunchAnalysisReportSettings;
-			rpt.RoundingDecimals = Decimal.ToInt32(nudDecimals.Value);
+			rpt.RoundingDecimals = Decimal.ToInt32(PrisaTia.ctlAxNUD.ValueShown(nudDecimals));
 		
 			base.UpdateReportSettings (out reportColumns, out columnSelections);
 		}
@@ -78,7 +78,7 @@ namespace ZenlaBex
 			// The loop below only sets exclude bits and the pending flag. Resetting them first
 			// stops exclusions from a previous run from carrying over.
 			rpt.ExcludePendingTime = false;
-			rpt.RoundingDecimals = Decimal.ToInt32(nudDecimals.Value);
+			rpt.RoundingDecimals = Decimal.ToInt32(PrisaTia.ctlAxNUD.ValueShown(nudDecimals));
 			rpt.TimeTypeExcludeMask = 0;
 
 			string categoryString = "";

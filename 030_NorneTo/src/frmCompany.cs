@@ -198,6 +198,7 @@ namespace NorneTo
             // These handlers are attached only after the stored values are loaded. Otherwise
             // loading would mark the company dirty and enable Apply.
             nudMiReimburse.ValueChanged += EnableSave;
+            nudMiReimburse.TextChanged += EnableSave;
             chkExpenseKM.CheckedChanged += EnableSave;
             chk24.CheckedChanged += EnableSave;
 
@@ -386,7 +387,7 @@ namespace NorneTo
                         // Purge days come back from a NullableDecimal and are stored as an int.
                         newCompanySettings.AuditPurgeDays = ctlAuditPurge.Value.Int;
                         newCompanySettings.ExpenseKM = chkExpenseKM.Checked;
-                        newCompanySettings.ExpenseMileageReimbursement = nudMiReimburse.Value;
+                        newCompanySettings.ExpenseMileageReimbursement = ctlAxNUD.ValueShown(nudMiReimburse);
                         newCompanySettings.Timecard24Limit = chk24.Checked;
                         newFlags = MathUtilities.SetFlag(newFlags, (int)CompanyFlagEnum.LeavePPE, this.chkPPE.Checked);
 
