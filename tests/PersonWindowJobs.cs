@@ -256,6 +256,34 @@ namespace InstantHR.Tests
             Assert.Equal(0, rowsLeft);
         }
 
+        // Personal tab: 3 typed over the 0 the Dependants box shows, and Save stores 3.
+        [Fact]
+        public void DependantsTypedOverTheNumberShownAreSaved()
+        {
+            object dependants = null;
+            WithPersonWindow(delegate(frmMain main, frmPerson person)
+            {
+                TabControl tabs = (TabControl)person.Controls.Find("tabControl1", true).Single();
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Personal");
+                TestDatabase.Pump(1);
+                TextBox box = TestDatabase.Find<TextBox>(TestDatabase.Find<NumericUpDown>(person.Controls.Find("ctlPersonal1", true).Single()));
+                box.Focus();
+                box.SelectAll();
+                GridJobs.Send(box, 0x102, '3', 1, 0);
+                Button save = person.Controls.Find("btnSave", true).OfType<Button>().Single();
+                save.Focus();
+                save.PerformClick();
+                TestDatabase.Pump(1);
+                using (SqlConnection connection = TestDatabase.Open())
+                using (SqlCommand command = new SqlCommand("SELECT Dependents FROM PersonX WHERE PersonID = @p", connection))
+                {
+                    command.Parameters.AddWithValue("@p", person.PersonID);
+                    dependants = command.ExecuteScalar();
+                }
+            });
+            Assert.Equal(3, dependants);
+        }
+
         // A course picked in the new row, then 8 typed into its Hours cell, and OK saves 8.00 hours.
         [Fact]
         public void TrainingHoursTypedIntoTheHoursCellAreSaved()

@@ -26,7 +26,7 @@ namespace PrisaTia
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int Year
 		{
-			get { return (int)nudYear.Value; }
+			get { return (int)ctlAxNUD.ValueShown(nudYear); }
 			set { nudYear.Value = Math.Max(nudYear.Minimum, Math.Min(nudYear.Maximum, value)); }
 		}
 

@@ -59,13 +59,13 @@ namespace ObveMex
 
 		public int FITExemptions
 		{
-			get { return (int)nudExemptions.Value; }
+			get { return (int)PrisaTia.ctlAxNUD.ValueShown(nudExemptions); }
 			set { m_fLoading = true; nudExemptions.Value = value; m_fLoading = false; }
 		}
 
 		public int PayrollDelay
 		{
-			get { return (int)nudDelay.Value; }
+			get { return (int)PrisaTia.ctlAxNUD.ValueShown(nudDelay); }
 			set { m_fLoading = true; nudDelay.Value = value; m_fLoading = false; }
 		}
 
@@ -139,6 +139,7 @@ namespace ObveMex
 			this.nudExemptions.Size = new System.Drawing.Size(56, 20);
 			this.nudExemptions.TabIndex = 1;
 			this.nudExemptions.ValueChanged += new System.EventHandler(this.HandleDirty);
+			this.nudExemptions.TextChanged += new System.EventHandler(this.HandleDirty);
 			// 
 			// lblDelay
 			// 
@@ -155,6 +156,7 @@ namespace ObveMex
 			this.nudDelay.Size = new System.Drawing.Size(56, 20);
 			this.nudDelay.TabIndex = 2;
 			this.nudDelay.ValueChanged += new System.EventHandler(this.HandleDirty);
+			this.nudDelay.TextChanged += new System.EventHandler(this.HandleDirty);
 			// 
 			// ctlEmployeePayroll
 			// 

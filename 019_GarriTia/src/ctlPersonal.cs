@@ -127,7 +127,7 @@ namespace GarriTia
 
 		public int Dependants
 		{
-			get { return (int)nudDependants.Value; }
+			get { return (int)PrisaTia.ctlAxNUD.ValueShown(nudDependants); }
 			set { m_fLoading = true; nudDependants.Value = value; m_fLoading = false; }
 		}
 
@@ -216,6 +216,7 @@ namespace GarriTia
 			this.nudDependants.Maximum = 99;
 			this.nudDependants.Size = new System.Drawing.Size(48, 20);
 			this.nudDependants.ValueChanged += new System.EventHandler(this.HandleDirty);
+			this.nudDependants.TextChanged += new System.EventHandler(this.HandleDirty);
 			this.chkSmoker.Location = new System.Drawing.Point(104, 184);
 			this.chkSmoker.Size = new System.Drawing.Size(80, 20);
 			this.chkSmoker.TabIndex = 7;

@@ -70,8 +70,8 @@ namespace GarriTia
 				using (SqlConnection connection = m_oGlobal.OpenConnection())
 				{
 					int batchID = Batches.Prepare(connection, employeeIDs);
-					EmployeeCompensations.Raise(connection, dtEffective.Value.Date, batchID, nudPercent.Value, nudAmount.Value,
-						ctlStopEvent.SelectedInt, ctlStartEvent.SelectedInt, (int)nudPrecision.Value, chkTruncate.Checked);
+					EmployeeCompensations.Raise(connection, dtEffective.Value.Date, batchID, ctlAxNUD.ValueShown(nudPercent), ctlAxNUD.ValueShown(nudAmount),
+						ctlStopEvent.SelectedInt, ctlStartEvent.SelectedInt, (int)ctlAxNUD.ValueShown(nudPrecision), chkTruncate.Checked);
 				}
 			}
 			catch (FriendlyException ex)

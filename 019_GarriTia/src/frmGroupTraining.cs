@@ -57,7 +57,7 @@ namespace GarriTia
 			// An unchecked completion date leaves the training incomplete.
 			if (dtpCompleted.Checked)
 				training.Completed = new NullableDate(dtpCompleted.Value.Date);
-			training.Hours = nudHours.Value;
+			training.Hours = ctlAxNUD.ValueShown(nudHours);
 			using (SqlConnection conn = m_oGlobal.OpenConnection())
 			{
 				SqlTransaction transaction = conn.BeginTransaction();

@@ -128,7 +128,7 @@ namespace ApexRecruitmentCtls
 		}
 		public decimal PayRangeMaximum
 		{
-			get {return nudPayRangeMaximum.Value;}
+			get {return PrisaTia.ctlAxNUD.ValueShown(nudPayRangeMaximum);}
 			// Both events are detached. The setter re-attaches ValueChanged as well as the
 			// designer's TextChanged, so after the first set one edit may call the handler twice.
 			// MaybeRaiseDirty still raises only once.
@@ -143,7 +143,7 @@ namespace ApexRecruitmentCtls
 		}
 		public decimal PayRangeMinimum
 		{
-			get {return nudPayRangeMinimum.Value;}
+			get {return PrisaTia.ctlAxNUD.ValueShown(nudPayRangeMinimum);}
 			set 
 			{
 				nudPayRangeMinimum.TextChanged-=m_oDirtyAnnualizeHandler;
@@ -155,7 +155,7 @@ namespace ApexRecruitmentCtls
 		}
 		public decimal FTE
 		{
-			get {return nudFTE.Value;}
+			get {return PrisaTia.ctlAxNUD.ValueShown(nudFTE);}
 			set 
 			{
 				nudFTE.TextChanged-=m_oDirtyHandler;
@@ -613,7 +613,7 @@ namespace ApexRecruitmentCtls
 			if(this.chkSpecifyPayRange.Checked && this.ctlPayRangePeriodID.SelectedIndex>=0)
 			{
 				int x = this.ctlPayRangePeriodID.SelectedID.ID;
-				this.lblAnnualized.Text = WellaRia.Positions.AnnualizePay(nudPayRangeMinimum.Value, x).ToString("0.00") + " to " + WellaRia.Positions.AnnualizePay(nudPayRangeMaximum.Value, x).ToString("0.00");
+				this.lblAnnualized.Text = WellaRia.Positions.AnnualizePay(PrisaTia.ctlAxNUD.ValueShown(nudPayRangeMinimum), x).ToString("0.00") + " to " + WellaRia.Positions.AnnualizePay(PrisaTia.ctlAxNUD.ValueShown(nudPayRangeMaximum), x).ToString("0.00");
 			}
 			else
 			{

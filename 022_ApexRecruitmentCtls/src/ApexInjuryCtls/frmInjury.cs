@@ -104,8 +104,8 @@ namespace ApexInjuryCtls
 			m_oInjury.DOI = dtpDOI.Value.Date;
 			m_oInjury.TypeID = ctlType.SelectedInt;
 			m_oInjury.ResultID = ctlResult.SelectedID;
-			m_oInjury.DaysOffWork = (int)nudDaysOff.Value;
-			m_oInjury.DaysModifiedDuty = (int)nudDaysModified.Value;
+			m_oInjury.DaysOffWork = (int)ctlAxNUD.ValueShown(nudDaysOff);
+			m_oInjury.DaysModifiedDuty = (int)ctlAxNUD.ValueShown(nudDaysModified);
 			m_oInjury.PlaceOfInjury = txtPlace.Text;
 			m_oInjury.DescriptionOfInjury = txtDescription.Text;
 			m_oInjury.HarmfulObject = txtObject.Text;

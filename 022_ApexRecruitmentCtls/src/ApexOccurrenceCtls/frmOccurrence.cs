@@ -85,7 +85,7 @@ namespace ApexOccurrenceCtls
 			occurrence.EmployeeID = ctlEmployee.SelectedInt;
 			occurrence.TypeID = ctlType.SelectedInt;
 			occurrence.Date = dtpDate.Value.Date;
-			occurrence.Weight = nudWeight.Value;
+			occurrence.Weight = ctlAxNUD.ValueShown(nudWeight);
 			occurrence.Expires = dtpExpires.Value;
 			occurrence.Note = txtNote.Text;
 			using (SqlConnection conn = m_oGlobal.OpenConnection())
