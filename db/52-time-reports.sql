@@ -1,15 +1,14 @@
 -- Timecard reports (MariaDB dialect, database IHR): the timecard list and the hourly timecard (a row a
 -- day), the punch analysis, the time summary by group, hours per project, and the timecard
 -- summaries by employee and by day with the employees' columns. Loaded after db/51 (EmployeeTime).
--- Time type masks from the summaries' filters name the types to leave out; the time summary's name
--- the types to show.
+-- Time type masks (the summaries', the punch analysis' and the time summary's) name the types to include.
 
 INSERT IGNORE INTO ReportColumn (Report, colID, Name, Caption, Example, `Group`) VALUES
   ('spEmployeeTimeList5ReportColumns', 1, 'Row', 'Employee', 'Smith, John', ''),
-  ('spEmployeeTimeList5ReportColumns', 2, 'vIn', 'Actual In', '8:00 AM', 'Time'),
-  ('spEmployeeTimeList5ReportColumns', 3, 'vOut', 'Actual Out', '5:00 PM', 'Time'),
-  ('spEmployeeTimeList5ReportColumns', 4, 'vHours', 'Hours', '8.00', 'Time'),
-  ('spEmployeeTimeList5ReportColumns', 5, 'vBreak', 'Break', '1.00', 'Time'),
+  ('spEmployeeTimeList5ReportColumns', -1, 'vIn', 'Actual In', '8:00 AM', 'Time'),
+  ('spEmployeeTimeList5ReportColumns', -2, 'vOut', 'Actual Out', '5:00 PM', 'Time'),
+  ('spEmployeeTimeList5ReportColumns', -5, 'vHours', 'Hours', '8.00', 'Time'),
+  ('spEmployeeTimeList5ReportColumns', -6, 'vBreak', 'Break', '1.00', 'Time'),
   ('spEmployeeTimeList5ReportColumns', 6, 'Employee Number', 'Employee #', '1001', 'Employee'),
   ('spEmployeeTimeList5ReportColumns', 7, 'Department', 'Department', 'Sales', 'Employee');
 

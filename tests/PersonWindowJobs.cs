@@ -310,6 +310,59 @@ namespace InstantHR.Tests
             Assert.Equal(8m, hours);
         }
 
+        [System.Runtime.InteropServices.DllImport("libX11")]
+        static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+        // Where X stacks the form's window among its siblings, from the bottom (Mono keeps an order of its own beside it).
+        static int Stacked(Form form)
+        {
+            Type hwnd = typeof(Form).Assembly.GetType("System.Windows.Forms.Hwnd");
+            IntPtr window = (IntPtr)hwnd.GetProperty("WholeWindow").GetValue(hwnd.GetMethod("ObjectFromHandle").Invoke(null, new object[] { form.Handle }));
+            IntPtr display = (IntPtr)typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11")
+                .GetField("DisplayHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            IntPtr root, parent, children;
+            int count;
+            XQueryTree(display, window, out root, out parent, out children, out count);
+            XQueryTree(display, parent, out root, out parent, out children, out count);
+            return Enumerable.Range(0, count).Single(i => System.Runtime.InteropServices.Marshal.ReadIntPtr(children, i * IntPtr.Size) == window);
+        }
+
+        // Employees > Spreadsheets > List / Edit Spreadsheets... > Show Grid with a person window open over the grid closed
+        // before: the people grid comes to the front.
+        [Fact]
+        public void ShowGridBringsTheClosedPeopleGridInFrontOfThePersonWindow()
+        {
+            ReportTemplate2 template = new ReportTemplate2 { Template = TestDatabase.Unique("Grid"), Filter = FilterCriteriaEmployees.Active2 };
+            template.Fields = new[] { new ReportTemplateField(PeopleFieldEnum.FamilyName) };
+            int templateID;
+            using (SqlConnection connection = TestDatabase.Open())
+                templateID = template.Insert(connection);
+            try
+            {
+                WithPersonWindow(delegate(frmMain main, frmPerson person)
+                {
+                    GridJobs.Call(main, "OpenPeopleGrid", templateID);
+                    Form grid = main.ActiveMdiChild;
+                    grid.Close();
+                    person.Activate();
+                    MenuItem list = main.Menu.MenuItems.Cast<MenuItem>().Single(i => i.Text == "&Employees").MenuItems.Cast<MenuItem>()
+                        .Single(i => i.Text == "&Spreadsheets").MenuItems.Cast<MenuItem>().Single(i => i.Text == "&List / Edit Spreadsheets...");
+                    WhileModal(list.PerformClick, delegate(Form form)
+                    {
+                        TestDatabase.Find<ListView>(form).Items.Cast<ListViewItem>().Single(i => i.Text == template.Template).Selected = true;
+                        form.Controls.Find("btnGrid", true).OfType<Button>().Single().PerformClick();
+                    });
+                    Assert.True(grid.Visible);
+                    Assert.True(Stacked(grid) > Stacked(person), "the people grid lies under the person window");
+                });
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                    ReportTemplates2.Delete(connection, templateID);
+            }
+        }
+
         [Fact]
         public void MailMergeFillsTheDocumentWithEachEmployee()
         {

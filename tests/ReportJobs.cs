@@ -471,6 +471,34 @@ namespace InstantHR.Tests
             }
         }
 
+        // Timecards > Punch Analysis...: an employee's day of two punches shows its first in, last out, hours and break.
+        [Fact]
+        public void PunchAnalysisShowsADaysInOutHoursAndBreak()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = AddEmployee(connection, "Pat", TestDatabase.Unique("Punched"), 0);
+                int regular = TimeTypes.GetFirstTypeIDV44(connection);
+                int[] items = new[] { 8, 13 }.Select(hour => new EmployeeTime { EmployeeID = employeeID, In = DateTime.Today.AddHours(hour),
+                    Seconds = 4 * 3600, TypeID = regular, StatusID = EmployeeTimeStatusEnum.Approved, EmployeeComment = "" }.Insert(connection)).ToArray();
+                try
+                {
+                    List<string> shown = Preview("Timecards > Punch Analysis...",
+                        form => Controls(form).OfType<RadioButton>().Single(r => r.Text == "Report viewer").Checked = true);
+                    Assert.Contains(DateTime.Today.AddHours(8).ToString("t"), shown);
+                    Assert.Contains(DateTime.Today.AddHours(17).ToString("t"), shown);
+                    Assert.Contains("8.00", shown);
+                    Assert.Contains("1.00", shown);
+                }
+                finally
+                {
+                    foreach (int itemID in items)
+                        EmployeeTimes.Delete(connection, itemID);
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
         // Employees > Spreadsheets > List / Edit Spreadsheets..., Preview: the list closes once the report is shown and the
         // main window is usable again (Mono enables the windows a dialog disabled only once it closes, not when it hides).
         [Fact]
