@@ -25,11 +25,12 @@ namespace InstantHR.Tests
         }
 
         // A window message, as a click reaches a control: through the message loop's own error handling.
-        internal static void Send(Control control, int message, int wParam, int x, int y)
+        // Posted, it goes through the loop as a key does.
+        internal static void Send(Control control, int message, int wParam, int x, int y, string how = "SendMessage")
         {
             Assembly forms = typeof(Control).Assembly;
             Type msg = forms.GetType("System.Windows.Forms.Msg");
-            forms.GetType("System.Windows.Forms.XplatUI").GetMethod("SendMessage", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static,
+            forms.GetType("System.Windows.Forms.XplatUI").GetMethod(how, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static,
                 null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
                 .Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, message), (IntPtr)wParam, (IntPtr)((y << 16) | x) });
         }
@@ -497,6 +498,82 @@ namespace InstantHR.Tests
                 Employees.Delete(connection, employeeID);
             }
             Assert.Single(opened);
+        }
+
+        // Log On: a letter typed on the failed connection's message leaves the message up; once answered,
+        // the logon is asked again.
+        [Fact]
+        public void ALetterTypedOnALogonMessageLeavesTheProgramRunning()
+        {
+            UserSettings2 settings = UserSettings2.Load();
+            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
+            settings.LogonUser = "sa";
+            settings.LogonSQL = true;
+            settings.TrySALogonOnStartUp = false;
+            settings.Save();
+            bool tried = false, typed = false, keptUp = false;
+            using (Timer timer = new Timer { Interval = 250 })
+            {
+                timer.Tick += delegate
+                {
+                    Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                    Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
+                    if (box != null && !typed)
+                    {
+                        typed = true;
+                        Send(box.ActiveControl ?? box, 0x102, 'i', 0, 0, "PostMessage");
+                    }
+                    else if (box != null)
+                    {
+                        keptUp = true;
+                        box.DialogResult = DialogResult.OK;
+                    }
+                    else if (logon != null && !tried)
+                    {
+                        tried = true;
+                        TextBox password = logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*');
+                        password.Text = "wrong";
+                        // Enter, as the user logs on.
+                        Send(password, 0x100, (int)Keys.Return, 0, 0, "PostMessage");
+                    }
+                    else if (logon != null && keptUp)
+                        logon.DialogResult = DialogResult.Cancel;
+                };
+                timer.Start();
+                try
+                {
+                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                }
+                finally
+                {
+                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                }
+            }
+            Assert.True(keptUp, "the message went with the letter");
+        }
+
+        // Company > Departments: a name typed in a new row is kept when a row header is clicked.
+        [Fact]
+        public void ANameTypedInANewRowIsKeptOnARowHeaderClick()
+        {
+            object kept = null;
+            using (ApexOrgCtls.frmDepartments form = new ApexOrgCtls.frmDepartments())
+                WhileShown(() => form.ShowDialog(null, TestDatabase.NewGlobal()), delegate
+                {
+                    ApexOrgCtls.ctlDepartments departments = form.Controls.OfType<ApexOrgCtls.ctlDepartments>().Single();
+                    departments.Controls.OfType<Button>().Single(b => b.Text == "&Add").PerformClick();
+                    DataGrid grid = departments.DataGrid;
+                    Rectangle cell = grid.GetCellBounds(grid.CurrentCell.RowNumber, 0);
+                    grid.Controls.Cast<Control>().First(c => c.Visible && c.Bounds.IntersectsWith(cell)).Text = "Packing";
+                    Send(grid, 0x201, 1, cell.X - 5, cell.Y + 5);
+                    Send(grid, 0x202, 0, cell.X - 5, cell.Y + 5);
+                    kept = departments.CurrentRow[1];
+                    // Dropped, so OK closes without saving it.
+                    departments.RejectChanges();
+                    form.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                });
+            Assert.Equal("Packing", kept);
         }
     }
 }

@@ -121,6 +121,10 @@ namespace PrisaTia
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			// Mono's grid cancels the edit on a click on a row header, which wiped what was typed: it is
+			// committed first, as a click on another cell does.
+			if (HitTest(e.X, e.Y).Type == HitTestType.RowHeader)
+				EndEdit(TableStyles[0].GridColumnStyles[CurrentCell.ColumnNumber], CurrentCell.RowNumber, false);
 			base.OnMouseDown (e);
 		}
 

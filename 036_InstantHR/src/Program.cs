@@ -22,12 +22,27 @@ namespace InstantHR
 					closeRaised.SetValue(form, false);
 		}
 
+		// Mono's message box takes the letter I for its third button, Ignore, without checking that it has
+		// one (MessageBoxForm.ProcessDialogChar): on a message of one or two buttons the letter threw out of
+		// the message's loop, which then never enabled again the windows it had disabled (and at Log On the
+		// program ended). The letter is dropped there, as the framework's message box ignores it.
+		class MessageLetters : IMessageFilter
+		{
+			public bool PreFilterMessage(ref Message m)
+			{
+				Control control = m.Msg == 0x102 && char.ToUpper((char)(int)m.WParam) == 'I' ? Control.FromHandle(m.HWnd) : null;
+				Control box = control == null ? null : control.TopLevelControl;
+				return box != null && box.GetType().Name == "MessageBoxForm" && box.Controls.Count < 3;
+			}
+		}
+
 		[STAThread]
 		static void Main()
 		{
 			Application.EnableVisualStyles();
 			// Errors the program leaves to the framework show as its own error message; the program goes on.
 			Application.ThreadException += ShowError;
+			Application.AddMessageFilter(new MessageLetters());
 			UserSettings2 settings2 = UserSettings2.Load();
 			string connectionString;
 			bool sspi;
