@@ -138,7 +138,7 @@ INSERT IGNORE INTO FilterField (Kind, FieldID, Source) VALUES
   ('L', 8388608, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.`First Certified` AS Value FROM EmployeeLeaveUsed u'),
   ('L', 16777216, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.`Last MD Note` AS Value FROM EmployeeLeaveUsed u'),
   ('L', 33554432, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.Recertify AS Value FROM EmployeeLeaveUsed u'),
-  ('L', 67108864, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.Authorized AS Value FROM EmployeeLeaveUsed u'),
+  ('L', 67108864, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.`Expected Departure` AS Value FROM EmployeeLeaveUsed u'),
   ('L', 134217728, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.`Authorization Expires` AS Value FROM EmployeeLeaveUsed u');
 
 DELIMITER $$
