@@ -68,19 +68,24 @@ namespace PrisaTia
 			{
 				return box.Value;
 			}
-			return Math.Max(box.Minimum, Math.Min(box.Maximum, Math.Round(d, box.DecimalPlaces)));
+			return Limit(box, d);
 		}
 
 		private decimal Limit(decimal d)
 		{
-			d = Math.Round(d, nudValue.DecimalPlaces);
-			if (d < nudValue.Minimum)
+			return Limit(nudValue, d);
+		}
+
+		private static decimal Limit(NumericUpDown box, decimal d)
+		{
+			d = Math.Round(d, box.DecimalPlaces);
+			if (d < box.Minimum)
 			{
-				return nudValue.Minimum;
+				return box.Minimum;
 			}
-			if (d > nudValue.Maximum)
+			if (d > box.Maximum)
 			{
-				return nudValue.Maximum;
+				return box.Maximum;
 			}
 			return d;
 		}
