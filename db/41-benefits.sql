@@ -668,7 +668,7 @@ BEGIN
    WHERE (p_employee_id IS NULL OR eb.EmployeeID = p_employee_id) AND (p_benefit_id IS NULL OR eb.BenefitID = p_benefit_id)
      AND (COALESCE(p_plan, '') = '' OR eb.Plan = p_plan) AND (COALESCE(p_provider, '') = '' OR eb.Provider = p_provider)
      AND (COALESCE(p_coverage, '') = '' OR eb.Coverage = p_coverage) AND (COALESCE(p_zip, '') = '' OR p.`Home ZIP` LIKE CONCAT(p_zip, '%'))
-     AND (NOT COALESCE(p_exclude_inactive, 0) OR e.Active)
+     AND (NOT COALESCE(p_exclude_inactive, 0) OR fnBenefitEnrollment(eb.Eligible, eb.`First Enrolled`, eb.`Last Enrolled`, eb.Declined, eb.Expires, eb.`Wait List Queue`) = 'Enrolled')
      AND (fnBenefitDayBound(p_dob_min) IS NULL OR x.DOB >= fnBenefitDayBound(p_dob_min))
      AND (fnBenefitDayBound(p_dob_max) IS NULL OR x.DOB <= fnBenefitDayBound(p_dob_max));
   CALL spEmployeeBenefitSelectRows(0);
@@ -713,7 +713,7 @@ BEGIN
       AND (COALESCE(p_zip, '') = '' OR p.`Home ZIP` LIKE CONCAT(p_zip, '%'))
       AND (COALESCE(p_plan, '') = '' OR eb.Plan = p_plan) AND (COALESCE(p_provider, '') = '' OR eb.Provider = p_provider)
       AND (COALESCE(p_coverage, '') = '' OR eb.Coverage = p_coverage)))
-     AND (NOT COALESCE(p_exclude_inactive, 0) OR e.Active)
+     AND (NOT COALESCE(p_exclude_inactive, 0) OR fnBenefitEnrollment(eb.Eligible, eb.`First Enrolled`, eb.`Last Enrolled`, eb.Declined, eb.Expires, eb.`Wait List Queue`) = 'Enrolled')
      AND (p_employee_id IS NULL OR eb.EmployeeID = p_employee_id)
      AND (p_employee_batch_id IS NULL OR eb.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_employee_batch_id));
   SET p_count = fnInt((SELECT COUNT(*) FROM TempX WHERE BatchID = p_eb_batch_id));

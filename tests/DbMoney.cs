@@ -125,6 +125,24 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Benefits > Insurance Enrollment... with "Exclude people who are not actively enrolled" ticked.
+        [Fact]
+        public void ActiveInsuranceEnrollmentLeavesOutTheEnrolmentsNotActive()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int enrolled = AddEmployee(connection, "Enrolled");
+                int notEligible = AddEmployee(connection, "NotEligible");
+                int health = AddBenefit(connection, "Health");
+                Enrol(connection, enrolled, health, 90, 310);
+                BenefitFilter filter = new BenefitFilter { BenefitID = new NullableInt(health) };
+                bool authorized;
+                Assert.Contains(notEligible, filter.List(connection, out authorized).Select(e => e.EmployeeID));
+                filter.ExcludeInactive = true;
+                Assert.Equal(new[] { enrolled }, filter.List(connection, out authorized).Select(e => e.EmployeeID));
+            }
+        }
+
         [Fact]
         public void COBRAIsTrackedWithItsEventsAndTrackingWithoutAFirstPaymentIsRefused()
         {
