@@ -266,6 +266,13 @@ BEGIN
     SET p_value = COALESCE(p_value, '');
   ELSEIF v_type = 'tinyint' AND p_value IN ('True', 'true', 'False', 'false') THEN
     SET p_value = IF(p_value IN ('True', 'true'), '1', '0');
+  ELSEIF v_type = 'datetime' THEN
+    -- date text as SQL Server (us_english) reads it: m/d/y (a two-digit year from 50 is 19yy), y-m-d, a time with AM/PM
+    SET p_value = REGEXP_REPLACE(NULLIF(TRIM(p_value), ''), '^([0-9]{1,2})[-/.]([0-9]{1,2})[-/.]([0-9]{2,4})', '\\3-\\1-\\2');
+    SET p_value = REGEXP_REPLACE(p_value, '^([5-9][0-9]-)', '19\\1');
+    IF p_value REGEXP '[0-9] *[AaPp][Mm]$' THEN
+      SET p_value = ADDTIME(REGEXP_REPLACE(REGEXP_REPLACE(p_value, ' *[AaPp][Mm]$', ''), ' 12:', ' 0:'), IF(p_value LIKE '%p_', '12:00', '0:00'));
+    END IF;
   ELSE
     SET p_value = NULLIF(p_value, '');
   END IF;

@@ -383,5 +383,30 @@ namespace InstantHR.Tests
                 }
             }
         }
+
+        // Company > Import > Import Employees from CSV File...: cells go to the database as text, read as SQL Server
+        // reads dates (month/day/year).
+        [Fact]
+        public void AnEmployeeFileWithUSDatesImportsEachRowWithItsDates()
+        {
+            string number = TestDatabase.Unique("E");
+            PeopleFieldCollection mappings = new PeopleFieldCollection();
+            mappings.Add(new PeopleField(PeopleFieldEnum.LastName, 0));
+            mappings.Add(new PeopleField(PeopleFieldEnum.EmployeeNumber, 1));
+            mappings.Add(new PeopleField(PeopleFieldEnum.DOH, 2));
+            mappings.Add(new PeopleField(PeopleFieldEnum.SeniorityBegins, 3));
+            ImportEmployeesAsync importer = new ImportEmployeesAsync { ConnectionString = TestDatabase.ConnectionString, Mappings = mappings,
+                Tokens = new[] { new[] { TestDatabase.Unique("Csv"), number, "11/02/2026", "1/5/2027 2:30 PM" } } };
+            importer.Import();
+            Assert.Null(importer.Exception);
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = Employees.GetEmployeeIDFromEmployeeNumber(connection, number).ID;
+                EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
+                Employees.Delete(connection, employeeID);
+                Assert.Equal(new DateTime(2026, 11, 2), org.DOH.Date);
+                Assert.Equal(new DateTime(2027, 1, 5, 14, 30, 0), org.SeniorityBegins);
+            }
+        }
     }
 }
