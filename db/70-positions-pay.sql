@@ -855,6 +855,16 @@ SELECT c.CompensationID, c.EmployeeID, fnPersonListAs(c.EmployeeID) AS Employee,
   JOIN EmployeeCompensationEventStart se ON se.EventID = c.StartEventID
   LEFT JOIN EmployeeCompensationEventStop te ON te.EventID = c.StopEventID$$
 
+-- Employee.DOH follows the entries, as the person window shows it (ctlEmployeeCompensations2.GetDOH): the start
+-- of the latest entry begun by a hire event, else of the earliest; none without entries.
+CREATE OR REPLACE PROCEDURE spEmployeeCompensationKeepDOH(IN p_employee_id INT)
+BEGIN
+  UPDATE Employee SET DOH = COALESCE((SELECT MAX(c.Start) FROM EmployeeCompensation c JOIN EmployeeCompensationEventStart s ON s.EventID = c.StartEventID
+                                       WHERE c.EmployeeID = p_employee_id AND s.Flags & 1),
+                                     (SELECT MIN(Start) FROM EmployeeCompensation WHERE EmployeeID = p_employee_id))
+   WHERE EmployeeID = p_employee_id;
+END$$
+
 CREATE OR REPLACE PROCEDURE spEmployeeCompensationInsert(IN p_employee_id INT, IN p_employment_status_id INT, IN p_period_id INT,
   IN p_budgeted BOOL, IN p_start_day_past_1900 INT, IN p_stop_day_past_1900 INT, IN p_note VARCHAR(4000), IN p_base_pay DECIMAL(19,4),
   IN p_other_compensation VARCHAR(4000), IN p_position_id INT, IN p_step_id INT, IN p_start_event_id INT, IN p_stop_event_id INT,
@@ -866,6 +876,7 @@ BEGIN
           fnPeopleDay(p_stop_day_past_1900), COALESCE(p_note, ''), p_base_pay, COALESCE(p_other_compensation, ''), p_position_id,
           COALESCE(p_step_id, 1), COALESCE(p_start_event_id, 1), p_stop_event_id);
   SET p_compensation_id = LAST_INSERT_ID();
+  CALL spEmployeeCompensationKeepDOH(p_employee_id);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeCompensationUpdate(IN p_compensation_id INT, IN p_employment_status_id INT, IN p_period_id INT,
@@ -877,11 +888,14 @@ BEGIN
          `Base Pay` = p_base_pay, `Other Compensation` = COALESCE(p_other_compensation, ''), PositionID = p_position_id,
          PayStepID = COALESCE(p_step_id, 1), StartEventID = COALESCE(p_start_event_id, StartEventID), StopEventID = p_stop_event_id
    WHERE CompensationID = p_compensation_id;
+  CALL spEmployeeCompensationKeepDOH((SELECT EmployeeID FROM EmployeeCompensation WHERE CompensationID = p_compensation_id));
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeCompensationDelete(IN p_compensation_id INT)
 BEGIN
+  DECLARE v_employee_id INT DEFAULT (SELECT EmployeeID FROM EmployeeCompensation WHERE CompensationID = p_compensation_id);
   DELETE FROM EmployeeCompensation WHERE CompensationID = p_compensation_id;
+  CALL spEmployeeCompensationKeepDOH(v_employee_id);
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeCompensationSelect2(IN p_compensation_id INT)

@@ -230,6 +230,34 @@ namespace InstantHR.Tests
             }
         }
 
+        // Compensation: the Hire entry's start moved is the date of hire read again (General tab, reports).
+        [Fact]
+        public void MovingTheHireEntrysStartMovesTheDateOfHire()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int position = NewPosition(connection, TestDatabase.Unique("Baker"), "").Insert(connection);
+                int employee = Employees.Insert(connection, "", "Hal", "", TestDatabase.Unique("Rehired"), "", "");
+                try
+                {
+                    EmployeeCompensation pay = new EmployeeCompensation
+                    {
+                        PeriodID = (int)PeriodEnum.Hourly, Start = new DateTime(2026, 12, 14), BasePay = 20M, PositionID = position, PayStepID = 1, StartEventID = 1,
+                        EmploymentStatusID = EmploymentStatuses.GetFullTimeV25(connection).ID,
+                    };
+                    int compensation = pay.Insert(connection, employee);
+                    pay.Start = new DateTime(2026, 12, 2);
+                    pay.Update(connection, compensation);
+                    Assert.Equal(new DateTime(2026, 12, 2), Employees.SelectOrg(connection, employee).DOH.Date);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employee);
+                    Positions.Delete(connection, position, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void AnOwnersTasksAndRemindersAreListedAndAReminderOwnerCannotBeDeleted()
         {
