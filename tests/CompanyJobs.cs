@@ -14,8 +14,8 @@ using Xunit;
 
 namespace InstantHR.Tests
 {
-    // Company setup and administration (Company > Settings, Departments, Locations, Back Up Database,
-    // User Preferences, auditing) and the people grid's custom fields, through the forms, controls and
+    // Company setup and administration (Company > Set Up Company..., Settings, Departments, Locations, Back Up
+    // Database, User Preferences, auditing) and the people grid's custom fields, through the forms, controls and
     // business objects the main window uses, against the SQL Server stand-in and db/.
     public class CompanyJobs
     {
@@ -382,6 +382,30 @@ namespace InstantHR.Tests
                     Audit(connection, ReadWriteCreateDeleteEnum.None);
                 }
             }
+        }
+
+        // Company > Set Up Company...: the types of leave the wizard makes (NukeLeave) are paid where it counts them
+        // as paid leave, so its common-leave-plan step finds a type for the plans to accrue and is offered.
+        [Fact]
+        public void TheSetupWizardsPaidLeaveTypesArePaidAndItsLeavePlanStepIsOffered()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (NorneTo.frmCWizard wizard = new NorneTo.frmCWizard())
+            using (NorneTo.ctlCWiz5CommonLeavePlans plans = new NorneTo.ctlCWiz5CommonLeavePlans())
+            using (SqlConnection connection = TestDatabase.Open())
+                try
+                {
+                    typeof(NorneTo.frmCWizard).GetMethod("NukeLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard,
+                        new object[] { new object[] { global.ConnectionString, FeatureXtraEnum.VacationLeave | FeatureXtraEnum.STD } });
+                    Assert.Equal(new[] { "Vacation", "Other Paid Leave" },
+                        LeaveTypes.List(connection).Where(t => (t.Flags & LeaveTypeFlagEnum.Paid) != 0).Select(t => t.Type));
+                    plans.Init(global.ConnectionString);
+                    Assert.True(plans.Requery(global.CompanySettings.PayrollPeriodID, 3600));
+                }
+                finally
+                {
+                    LeaveTypes.Nuke(connection);
+                }
         }
     }
 }

@@ -598,33 +598,33 @@ namespace NorneTo
 				bool bAddedPaidLeave = false;
 				if ((extras & FeatureXtraEnum.VacationLeave) == FeatureXtraEnum.VacationLeave)
 					{
-					WellaRia.LeaveTypes.Insert(oTransaction, "Vacation", "VAC", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
+					WellaRia.LeaveTypes.Insert(oTransaction, "Vacation", "VAC", LeaveTypeFlagEnum.Paid|LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
 				if ((extras & FeatureXtraEnum.PTOLeave) == FeatureXtraEnum.PTOLeave)
 					{
-					WellaRia.LeaveTypes.Insert(oTransaction, "PTO", "PTO", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
+					WellaRia.LeaveTypes.Insert(oTransaction, "PTO", "PTO", LeaveTypeFlagEnum.Paid|LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
 				if ((extras & FeatureXtraEnum.AnnualLeave) == FeatureXtraEnum.AnnualLeave)
 					{
-					WellaRia.LeaveTypes.Insert(oTransaction, "Annual", "ANN", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
+					WellaRia.LeaveTypes.Insert(oTransaction, "Annual", "ANN", LeaveTypeFlagEnum.Paid|LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.DEFAULT_VACATION|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
 				if ((extras & FeatureXtraEnum.SickLeave) == FeatureXtraEnum.SickLeave)
 					{
-					WellaRia.LeaveTypes.Insert(oTransaction, "Sick Leave", "SIC", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
+					WellaRia.LeaveTypes.Insert(oTransaction, "Sick Leave", "SIC", LeaveTypeFlagEnum.Paid|LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
 				if ((extras & FeatureXtraEnum.PersonalLeave) == FeatureXtraEnum.PersonalLeave)
 					{
-					WellaRia.LeaveTypes.Insert(oTransaction, "Personal Leave", "PERS", LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
+					WellaRia.LeaveTypes.Insert(oTransaction, "Personal Leave", "PERS", LeaveTypeFlagEnum.Paid|LeaveTypeFlagEnum.DEFAULT_SUI|LeaveTypeFlagEnum.UNITS_USER, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
 				// The name depends only on the five paid types above, since Professional is added
 				// later. PAID and UNPD are always inserted, so at least two types exist.
 				string sOtherNameToUse = (bAddedPaidLeave) ? "Other Paid Leave" : "Paid Leave";
-				WellaRia.LeaveTypes.Insert(oTransaction, sOtherNameToUse, "PAID", LeaveTypeFlagEnum.DEFAULT_SUI, NullableInt.Null, NullableInt.Null);
+				WellaRia.LeaveTypes.Insert(oTransaction, sOtherNameToUse, "PAID", LeaveTypeFlagEnum.Paid|LeaveTypeFlagEnum.DEFAULT_SUI, NullableInt.Null, NullableInt.Null);
 				WellaRia.LeaveTypes.Insert(oTransaction, "Unpaid Leave", "UNPD", LeaveTypeFlagEnum.DEFAULT_SUI, NullableInt.Null, NullableInt.Null);
 				if ((extras & FeatureXtraEnum.STD) == FeatureXtraEnum.STD)
 					{
@@ -640,7 +640,7 @@ namespace NorneTo
 					}
 				if ((extras & FeatureXtraEnum.ProfessionalLeave) == FeatureXtraEnum.ProfessionalLeave)
 					{
-					WellaRia.LeaveTypes.Insert(oTransaction, "Professional", "PROF", LeaveTypeFlagEnum.DEFAULT_SUI, NullableInt.Null, NullableInt.Null);
+					WellaRia.LeaveTypes.Insert(oTransaction, "Professional", "PROF", LeaveTypeFlagEnum.Paid|LeaveTypeFlagEnum.DEFAULT_SUI, NullableInt.Null, NullableInt.Null);
 					bAddedPaidLeave = true;
 					}
 				if ((extras & FeatureXtraEnum.FederalFMLA) == FeatureXtraEnum.FederalFMLA)
