@@ -564,7 +564,8 @@ BEGIN
    WHERE e.PlanID = p_plan_id ORDER BY 1;
 END$$
 
--- A plan with rates for up to three types: the primary rate rises at two seniority steps (bumps).
+-- A plan with rates for up to three types: the primary rate rises at two seniority steps (bumps). The
+-- secondary and tertiary seconds are a year's (ctlLeavePlanInterview: days each year), so they accrue yearly.
 CREATE OR REPLACE PROCEDURE spLeavePlanAutoCreate(IN p_plan VARCHAR(50), IN p_description VARCHAR(4000), IN p_period_id INT,
   IN p_requires_6_months BOOL, IN p_requires_3_months BOOL, IN p_primary_id INT, IN p_primary_start_month INT, IN p_primary_seconds INT,
   IN p_bump1_start_month INT, IN p_bump1_seconds INT, IN p_bump2_start_month INT, IN p_bump2_seconds INT,
@@ -572,6 +573,7 @@ CREATE OR REPLACE PROCEDURE spLeavePlanAutoCreate(IN p_plan VARCHAR(50), IN p_de
 BEGIN
   DECLARE v_ineligible INT DEFAULT IF(COALESCE(p_requires_3_months, 0), 3, IF(COALESCE(p_requires_6_months, 0), 6, 0));
   DECLARE v_start INT DEFAULT COALESCE(p_primary_start_month, 0);
+  DECLARE v_yearly INT DEFAULT IF(p_period_id & 2047 = 2, p_period_id, 22530);
   CALL spLeavePlanInsert(p_plan, p_description, p_fte, p_plan_id);
   IF p_primary_id IS NOT NULL AND p_primary_seconds IS NOT NULL THEN
     INSERT INTO LeaveRate (PlanID, TypeID, `Start Month`, `Stop Month`, Seconds, PeriodID, `Ineligible Months`)
@@ -586,10 +588,10 @@ BEGIN
     END IF;
   END IF;
   IF p_secondary_id IS NOT NULL AND p_secondary_seconds IS NOT NULL THEN
-    INSERT INTO LeaveRate (PlanID, TypeID, Seconds, PeriodID, `Ineligible Months`) VALUES (p_plan_id, p_secondary_id, p_secondary_seconds, p_period_id, v_ineligible);
+    INSERT INTO LeaveRate (PlanID, TypeID, Seconds, PeriodID, `Ineligible Months`) VALUES (p_plan_id, p_secondary_id, p_secondary_seconds, v_yearly, v_ineligible);
   END IF;
   IF p_tertiary_id IS NOT NULL AND p_tertiary_seconds IS NOT NULL THEN
-    INSERT INTO LeaveRate (PlanID, TypeID, Seconds, PeriodID, `Ineligible Months`) VALUES (p_plan_id, p_tertiary_id, p_tertiary_seconds, p_period_id, v_ineligible);
+    INSERT INTO LeaveRate (PlanID, TypeID, Seconds, PeriodID, `Ineligible Months`) VALUES (p_plan_id, p_tertiary_id, p_tertiary_seconds, v_yearly, v_ineligible);
   END IF;
 END$$
 

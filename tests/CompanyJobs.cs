@@ -385,7 +385,8 @@ namespace InstantHR.Tests
         }
 
         // Company > Set Up Company...: the types of leave the wizard makes (NukeLeave) are paid where it counts them
-        // as paid leave, so its common-leave-plan step finds a type for the plans to accrue and is offered.
+        // as paid leave, so its common-leave-plan step finds a type for the plans to accrue and is offered; the
+        // days of sick leave a year it asks for accrue yearly.
         [Fact]
         public void TheSetupWizardsPaidLeaveTypesArePaidAndItsLeavePlanStepIsOffered()
         {
@@ -393,19 +394,30 @@ namespace InstantHR.Tests
             using (NorneTo.frmCWizard wizard = new NorneTo.frmCWizard())
             using (NorneTo.ctlCWiz5CommonLeavePlans plans = new NorneTo.ctlCWiz5CommonLeavePlans())
             using (SqlConnection connection = TestDatabase.Open())
+            {
+                int last = LeavePlans.List(connection).Select(p => p.PlanID).DefaultIfEmpty().Max();
                 try
                 {
                     typeof(NorneTo.frmCWizard).GetMethod("NukeLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard,
-                        new object[] { new object[] { global.ConnectionString, FeatureXtraEnum.VacationLeave | FeatureXtraEnum.STD } });
-                    Assert.Equal(new[] { "Vacation", "Other Paid Leave" },
-                        LeaveTypes.List(connection).Where(t => (t.Flags & LeaveTypeFlagEnum.Paid) != 0).Select(t => t.Type));
+                        new object[] { new object[] { global.ConnectionString, FeatureXtraEnum.VacationLeave | FeatureXtraEnum.SickLeave | FeatureXtraEnum.STD } });
+                    LeaveTypeSelect[] types = LeaveTypes.List(connection);
+                    Assert.Equal(new[] { "Vacation", "Sick Leave", "Other Paid Leave" },
+                        types.Where(t => (t.Flags & LeaveTypeFlagEnum.Paid) != 0).Select(t => t.Type));
                     plans.Init(global.ConnectionString);
                     Assert.True(plans.Requery(global.CompanySettings.PayrollPeriodID, 3600));
+                    SqlTransaction transaction = connection.BeginTransaction();
+                    plans.Save(transaction);
+                    transaction.Commit();
+                    int full = LeavePlans.List(connection).Single(p => p.PlanID > last && p.Plan == "Standard Full Time").PlanID;
+                    Assert.Equal("Annually", LeaveRates.GetPeriodForPlanIDTypeID(connection, full, types.Single(t => t.Type == "Sick Leave").TypeID));
                 }
                 finally
                 {
                     LeaveTypes.Nuke(connection);
+                    foreach (LeavePlanX plan in LeavePlans.List(connection).Where(p => p.PlanID > last))
+                        LeavePlans.Delete(connection, plan.PlanID);
                 }
+            }
         }
     }
 }
