@@ -355,6 +355,22 @@ namespace InstantHR.Tests
             return Enumerable.Range(0, count).Single(i => System.Runtime.InteropServices.Marshal.ReadIntPtr(children, i * IntPtr.Size) == window);
         }
 
+        // Opens the people grid over the person window, closes it and opens it again the same way, the person window
+        // in front between: the people grid comes to the front.
+        static void ReopenedGridComesInFront(Action<frmMain> open)
+        {
+            WithPersonWindow(delegate(frmMain main, frmPerson person)
+            {
+                open(main);
+                Form grid = main.ActiveMdiChild;
+                grid.Close();
+                person.Activate();
+                open(main);
+                Assert.True(grid.Visible);
+                Assert.True(Stacked(grid) > Stacked(person), "the people grid lies under the person window");
+            });
+        }
+
         // Employees > Spreadsheets > List / Edit Spreadsheets... > Show Grid with a person window open over the grid closed
         // before: the people grid comes to the front.
         [Fact]
@@ -367,12 +383,8 @@ namespace InstantHR.Tests
                 templateID = template.Insert(connection);
             try
             {
-                WithPersonWindow(delegate(frmMain main, frmPerson person)
+                ReopenedGridComesInFront(delegate(frmMain main)
                 {
-                    GridJobs.Call(main, "OpenPeopleGrid", templateID);
-                    Form grid = main.ActiveMdiChild;
-                    grid.Close();
-                    person.Activate();
                     MenuItem list = main.Menu.MenuItems.Cast<MenuItem>().Single(i => i.Text == "&Employees").MenuItems.Cast<MenuItem>()
                         .Single(i => i.Text == "&Spreadsheets").MenuItems.Cast<MenuItem>().Single(i => i.Text == "&List / Edit Spreadsheets...");
                     WhileModal(list.PerformClick, delegate(Form form)
@@ -380,8 +392,6 @@ namespace InstantHR.Tests
                         TestDatabase.Find<ListView>(form).Items.Cast<ListViewItem>().Single(i => i.Text == template.Template).Selected = true;
                         form.Controls.Find("btnGrid", true).OfType<Button>().Single().PerformClick();
                     });
-                    Assert.True(grid.Visible);
-                    Assert.True(Stacked(grid) > Stacked(person), "the people grid lies under the person window");
                 });
             }
             finally
@@ -389,6 +399,17 @@ namespace InstantHR.Tests
                 using (SqlConnection connection = TestDatabase.Open())
                     ReportTemplates2.Delete(connection, templateID);
             }
+        }
+
+        // The toolbar's Open People Grid, the same over a person window.
+        [Fact]
+        public void ToolbarBringsTheClosedPeopleGridInFrontOfThePersonWindow()
+        {
+            ReopenedGridComesInFront(delegate(frmMain main)
+            {
+                ToolBar bar = TestDatabase.Find<ToolBar>(main);
+                GridJobs.Call(bar, "OnButtonClick", new ToolBarButtonClickEventArgs(bar.Buttons.Cast<ToolBarButton>().Single(b => b.ToolTipText == "Open People Grid")));
+            });
         }
 
         [Fact]

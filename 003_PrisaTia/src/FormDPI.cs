@@ -30,6 +30,10 @@ namespace PrisaTia
             // Shown before sizing, so the fill and the maximize apply to a form that already has a
             // window.
             base.Show();
+            // Mono shows a closed (hidden) window again where it lay, under the windows opened since, though it
+            // counts it as in front; sent back first, it is brought to the front.
+            this.SendToBack();
+            this.BringToFront();
             if (fMaximize)
             {
                 WindowUtilities.FillMDIParent(this);

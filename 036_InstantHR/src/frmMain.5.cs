@@ -429,10 +429,6 @@ namespace InstantHR
 					}
 				}
 				success = this.m_oPeopleGridForm.Requery(templateID);
-				// Mono shows a closed (hidden) grid again where it lay, under the windows opened since,
-				// though it counts it as in front; sent back first, it is brought to the front.
-				this.m_oPeopleGridForm.SendToBack();
-				this.m_oPeopleGridForm.BringToFront();
 				if(success && !mdiIsOpen) WelleFen.WindowUtilities.FillMDIParent(this.m_oPeopleGridForm);
 			}
 			return(success);
