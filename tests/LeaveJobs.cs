@@ -161,6 +161,17 @@ namespace InstantHR.Tests
             });
         }
 
+        // The First Day Off box lies whole in its strip and the window, to be clicked and typed into.
+        [Fact]
+        public void TheFirstDayOffBoxShowsWhole()
+        {
+            WithNewLeave(form =>
+            {
+                for (Control box = Find<Control>(form, "dtpFirstDayOff"); box != form; box = box.Parent)
+                    Assert.True(box.Parent.ClientRectangle.Contains(box.Bounds), box.Name + " " + box.Bounds + " is cut off by " + box.Parent.Name + " " + box.Parent.ClientRectangle);
+            });
+        }
+
         [Fact]
         public void TheReasonListShowsTheReasonsText()
         {

@@ -330,7 +330,7 @@ namespace ZaldeZo
 			// 
 			this.ctlPerson.Location = new System.Drawing.Point(8, 8);
 			this.ctlPerson.Name = "ctlPerson";
-			this.ctlPerson.Size = new System.Drawing.Size(560, 56);
+			this.ctlPerson.Size = new System.Drawing.Size(632, 56);
 			this.ctlPerson.TabIndex = 0;
 			this.ctlPerson.EmployeeChanged += new System.EventHandler(this.HandleDirty);
 			this.ctlPerson.FirstDayOffChanged += new System.EventHandler(this.HandleDirty);
@@ -467,7 +467,7 @@ namespace ZaldeZo
 			// frmLeaveUsed
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(576, 440);
+			this.ClientSize = new System.Drawing.Size(648, 440);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.btnClose,
 																		  this.btnSave,
