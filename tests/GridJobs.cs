@@ -274,7 +274,7 @@ namespace InstantHR.Tests
                 ctlAxNUD box = TestDatabase.Find<ctlAxNUD>(grid.DataGrid);
                 NumericUpDown number = TestDatabase.Find<NumericUpDown>(box);
                 Assert.True(number.Focused, "the keys stay with " + form.ActiveControl);
-                Assert.True(number.Right <= box.ClientSize.Width && number.TextAlign == HorizontalAlignment.Left, "the number lies under the box's edge");
+                Assert.True(number.Right <= box.ClientSize.Width, "the number lies under the box's edge");
                 number.Text = "25.50";
                 grid.DataGrid.CurrentCell = new DataGridCell(0, 0);
                 Assert.Equal(25.5m, grid.Table.Rows[0][2]);
@@ -461,6 +461,72 @@ namespace InstantHR.Tests
                 text.SelectedText = "120";
                 Assert.Equal(120m, box.Value.Decimal);
             }
+        }
+
+        // Issue 47 item 3: in the program Program.Main starts, Reports > Leave Summaries > Most Absent Employees...
+        // shows its Top box's 100, aligned right, clear of the box's spin buttons.
+        [Fact]
+        public void ANumberAlignedRightShowsClearOfTheSpinButtons()
+        {
+            UserSettings2 settings = UserSettings2.Load();
+            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
+            settings.Database = "IHR";
+            settings.LogonUser = "sa";
+            settings.LogonSQL = true;
+            settings.TrySALogonOnStartUp = false;
+            settings.Save();
+            TextBox text = null;
+            Control buttons = null;
+            bool clicked = false;
+            using (Timer timer = new Timer { Interval = 250 })
+            {
+                timer.Tick += delegate
+                {
+                    Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                    frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
+                    frmMain main = forms.OfType<frmMain>().FirstOrDefault();
+                    Form top = forms.FirstOrDefault(f => f is ZenlaBex.frmFilterEmployeesPeriodTopAbsent);
+                    if (logon != null)
+                    {
+                        logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                        ((Button)logon.AcceptButton).PerformClick();
+                    }
+                    else if (top != null)
+                    {
+                        text = TestDatabase.Find<TextBox>(top.Controls.Find("nudTop", true).Single());
+                        buttons = text.Parent.Controls.Cast<Control>().Single(c => c != text);
+                        top.Close();
+                    }
+                    else if (main != null && !clicked)
+                    {
+                        clicked = true;
+                        main.BeginInvoke((MethodInvoker)StartExitJobs.Item(main.Menu, "Reports > Leave Summaries > Most Absent Employees...").PerformClick);
+                    }
+                    else if (main != null && text != null)
+                        main.Close();
+                    else if (text != null)
+                    {
+                        // The quit message can go unseen by the loop, as AnErrorShowsAsTheProgramsMessageAndTheProgramGoesOn
+                        // finds; a tick's error leaves it.
+                        timer.Stop();
+                        throw new OperationCanceledException("closed");
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                }
+                catch (TargetInvocationException e) when (e.InnerException is OperationCanceledException)
+                {
+                }
+                finally
+                {
+                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                }
+            }
+            Assert.Equal("100", text.Text);
+            Assert.True(text.Right <= buttons.Left, "the number is drawn under the spin buttons, its box ending at " + text.Right + ", the buttons at " + buttons.Left);
         }
 
         // Training > Training Matrix: a click on a course's cell opens the course dialog once.

@@ -20,7 +20,7 @@ namespace InstantHR.Tests
         // bin/Debug at the root, where the three programs are built.
         static readonly string BuildFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../bin/Debug"));
 
-        static MenuItem Item(Menu menu, string path)
+        internal static MenuItem Item(Menu menu, string path)
         {
             foreach (string text in path.Split('>').Select(t => t.Trim()))
                 menu = menu.MenuItems.Cast<MenuItem>().Single(i => i.Text.Replace("&", "") == text);

@@ -235,7 +235,7 @@ namespace PrisaTia
 			this.nudValue.Name = "nudValue";
 			this.nudValue.Size = new System.Drawing.Size(96, 20);
 			this.nudValue.TabIndex = 1;
-			// Left-aligned: Mono right-aligns under the spin buttons, which hid the number's last digits.
+			this.nudValue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.nudValue.TextChanged += new System.EventHandler(this.nudValue_TextChanged);
 			this.nudValue.Leave += new System.EventHandler(this.nudValue_Leave);
 			this.nudValue.Enter += new System.EventHandler(this.nudValue_Enter);

@@ -36,6 +36,21 @@ namespace InstantHR
 			}
 		}
 
+		// Mono's number box (UpDownBase) docks its text box to fill the box and its spin buttons to the right, and
+		// docks the last added first: the text box, added last, filled the whole box and the buttons lay over its
+		// right end, where a number aligned to the right was drawn unseen. At a message to the text box it is
+		// put first, so the buttons dock first and the text box fills the room they leave.
+		class NumberBoxes : IMessageFilter
+		{
+			public bool PreFilterMessage(ref Message m)
+			{
+				Control box = Control.FromHandle(m.HWnd);
+				if (box is TextBox && box.Parent is UpDownBase && box.Parent.Controls.GetChildIndex(box) > 0)
+					box.BringToFront();
+				return false;
+			}
+		}
+
 		[STAThread]
 		static void Main()
 		{
@@ -43,6 +58,7 @@ namespace InstantHR
 			// Errors the program leaves to the framework show as its own error message; the program goes on.
 			Application.ThreadException += ShowError;
 			Application.AddMessageFilter(new MessageLetters());
+			Application.AddMessageFilter(new NumberBoxes());
 			UserSettings2 settings2 = UserSettings2.Load();
 			string connectionString;
 			bool sspi;
