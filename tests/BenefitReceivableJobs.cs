@@ -51,6 +51,8 @@ namespace InstantHR.Tests
                     form.Shown += delegate
                     {
                         ApexRecruitmentCtls.ctlPosition position = TestDatabase.Find<ApexRecruitmentCtls.ctlPosition>(form);
+                        foreach (Control part in position.Controls)
+                            Assert.True(position.ClientRectangle.Contains(part.Bounds), part.Name + " " + part.Bounds + " is cut off");
                         position.JobTitle = title;
                         position.PayGrade = "g7";
                         Click(form, "OK");

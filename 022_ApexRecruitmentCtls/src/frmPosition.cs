@@ -125,13 +125,13 @@ namespace ApexRecruitmentCtls
 			// 
 			this.ctlPosition1.Location = new System.Drawing.Point(8, 8);
 			this.ctlPosition1.Name = "ctlPosition1";
-			this.ctlPosition1.Size = new System.Drawing.Size(456, 336);
+			this.ctlPosition1.Size = new System.Drawing.Size(672, 280);
 			this.ctlPosition1.TabIndex = 0;
 			// 
 			// btnOK
 			// 
 			this.btnOK.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.btnOK.Location = new System.Drawing.Point(264, 352);
+			this.btnOK.Location = new System.Drawing.Point(480, 296);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(96, 24);
 			this.btnOK.TabIndex = 1;
@@ -142,7 +142,7 @@ namespace ApexRecruitmentCtls
 			// 
 			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.btnCancel.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.btnCancel.Location = new System.Drawing.Point(368, 352);
+			this.btnCancel.Location = new System.Drawing.Point(584, 296);
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Size = new System.Drawing.Size(96, 24);
 			this.btnCancel.TabIndex = 2;
@@ -153,7 +153,7 @@ namespace ApexRecruitmentCtls
 			this.AcceptButton = this.btnOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.btnCancel;
-			this.ClientSize = new System.Drawing.Size(472, 384);
+			this.ClientSize = new System.Drawing.Size(688, 328);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.btnCancel,
 																		  this.btnOK,
