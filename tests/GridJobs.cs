@@ -76,79 +76,57 @@ namespace InstantHR.Tests
         [Fact]
         public void AnErrorShowsAsTheProgramsMessageAndTheProgramGoesOn()
         {
-            UserSettings2 settings = UserSettings2.Load();
-            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
-            settings.Database = "IHR";
-            settings.LogonUser = "sa";
-            settings.LogonSQL = true;
-            settings.TrySALogonOnStartUp = false;
-            settings.Save();
+            StartExitJobs.LogonSettings();
             string shown = null;
             bool clicked = false, goesOn = false, closing = false;
             Application.DoEvents();
-            using (Timer timer = new Timer { Interval = 250 })
+            StartExitJobs.RunProgram(timer =>
             {
-                timer.Tick += delegate
+                Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
+                Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                frmMain main = forms.OfType<frmMain>().FirstOrDefault();
+                if (logon != null)
                 {
-                    Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
-                    frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
-                    Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    frmMain main = forms.OfType<frmMain>().FirstOrDefault();
-                    if (logon != null)
-                    {
-                        logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
-                        ((Button)logon.AcceptButton).PerformClick();
-                    }
-                    else if (box != null)
-                    {
-                        string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                        shown = shown ?? text;
-                        box.DialogResult = text == shown ? DialogResult.OK : DialogResult.No;
-                    }
-                    else if (main != null && !clicked)
-                    {
-                        // The windows the main window restores are closed, as MainMenuJobs opens it.
-                        foreach (Form child in main.MdiChildren)
-                            child.Close();
-                        // Clicked after this tick, as the message shows in a loop of its own.
-                        clicked = true;
-                        Button button = new Button { Text = "Fails" };
-                        button.Click += delegate { throw new ApplicationException("The save failed."); };
-                        main.Controls.Add(button);
-                        main.BeginInvoke((MethodInvoker)delegate
-                        {
-                            Send(button, 0x201, 1, 5, 5);
-                            Send(button, 0x202, 0, 5, 5);
-                        });
-                    }
-                    else if (main != null && shown != null && !closing)
-                    {
-                        closing = true;
-                        goesOn = main.Visible;
-                        main.Close();
-                    }
-                    else if (closing && main == null)
-                    {
-                        // A quit message can go unseen by the loop Program.Main runs again; a tick's error
-                        // leaves it (Mono raises ticks outside the window procedure) once the window is gone.
-                        timer.Stop();
-                        throw new OperationCanceledException("closed");
-                    }
-                };
-                timer.Start();
-                try
-                {
-                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                    ((Button)logon.AcceptButton).PerformClick();
                 }
-                catch (TargetInvocationException e) when (e.InnerException is OperationCanceledException)
+                else if (box != null)
                 {
+                    string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    shown = shown ?? text;
+                    box.DialogResult = text == shown ? DialogResult.OK : DialogResult.No;
                 }
-                finally
+                else if (main != null && !clicked)
                 {
-                    // The handler Program.Main set stays with the test run otherwise.
-                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                    // The windows the main window restores are closed, as MainMenuJobs opens it.
+                    foreach (Form child in main.MdiChildren)
+                        child.Close();
+                    // Clicked after this tick, as the message shows in a loop of its own.
+                    clicked = true;
+                    Button button = new Button { Text = "Fails" };
+                    button.Click += delegate { throw new ApplicationException("The save failed."); };
+                    main.Controls.Add(button);
+                    main.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Send(button, 0x201, 1, 5, 5);
+                        Send(button, 0x202, 0, 5, 5);
+                    });
                 }
-            }
+                else if (main != null && shown != null && !closing)
+                {
+                    closing = true;
+                    goesOn = main.Visible;
+                    main.Close();
+                }
+                else if (closing && main == null)
+                {
+                    // A quit message can go unseen by the loop Program.Main runs again; a tick's error
+                    // leaves it (Mono raises ticks outside the window procedure) once the window is gone.
+                    timer.Stop();
+                    throw new OperationCanceledException("closed");
+                }
+            });
             Assert.Equal("The save failed.", shown);
             Assert.True(goesOn, "the main window went with the error");
         }
@@ -468,63 +446,42 @@ namespace InstantHR.Tests
         [Fact]
         public void ANumberAlignedRightShowsClearOfTheSpinButtons()
         {
-            UserSettings2 settings = UserSettings2.Load();
-            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
-            settings.Database = "IHR";
-            settings.LogonUser = "sa";
-            settings.LogonSQL = true;
-            settings.TrySALogonOnStartUp = false;
-            settings.Save();
+            StartExitJobs.LogonSettings();
             TextBox text = null;
             Control buttons = null;
             bool clicked = false;
-            using (Timer timer = new Timer { Interval = 250 })
+            StartExitJobs.RunProgram(timer =>
             {
-                timer.Tick += delegate
+                Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
+                frmMain main = forms.OfType<frmMain>().FirstOrDefault();
+                Form top = forms.FirstOrDefault(f => f is ZenlaBex.frmFilterEmployeesPeriodTopAbsent);
+                if (logon != null)
                 {
-                    Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
-                    frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
-                    frmMain main = forms.OfType<frmMain>().FirstOrDefault();
-                    Form top = forms.FirstOrDefault(f => f is ZenlaBex.frmFilterEmployeesPeriodTopAbsent);
-                    if (logon != null)
-                    {
-                        logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
-                        ((Button)logon.AcceptButton).PerformClick();
-                    }
-                    else if (top != null)
-                    {
-                        text = TestDatabase.Find<TextBox>(top.Controls.Find("nudTop", true).Single());
-                        buttons = text.Parent.Controls.Cast<Control>().Single(c => c != text);
-                        top.Close();
-                    }
-                    else if (main != null && !clicked)
-                    {
-                        clicked = true;
-                        main.BeginInvoke((MethodInvoker)StartExitJobs.Item(main.Menu, "Reports > Leave Summaries > Most Absent Employees...").PerformClick);
-                    }
-                    else if (main != null && text != null)
-                        main.Close();
-                    else if (text != null)
-                    {
-                        // The quit message can go unseen by the loop, as AnErrorShowsAsTheProgramsMessageAndTheProgramGoesOn
-                        // finds; a tick's error leaves it.
-                        timer.Stop();
-                        throw new OperationCanceledException("closed");
-                    }
-                };
-                timer.Start();
-                try
-                {
-                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                    ((Button)logon.AcceptButton).PerformClick();
                 }
-                catch (TargetInvocationException e) when (e.InnerException is OperationCanceledException)
+                else if (top != null)
                 {
+                    text = TestDatabase.Find<TextBox>(top.Controls.Find("nudTop", true).Single());
+                    buttons = text.Parent.Controls.Cast<Control>().Single(c => c != text);
+                    top.Close();
                 }
-                finally
+                else if (main != null && !clicked)
                 {
-                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                    clicked = true;
+                    main.BeginInvoke((MethodInvoker)StartExitJobs.Item(main.Menu, "Reports > Leave Summaries > Most Absent Employees...").PerformClick);
                 }
-            }
+                else if (main != null && text != null)
+                    main.Close();
+                else if (text != null)
+                {
+                    // The quit message can go unseen by the loop, as AnErrorShowsAsTheProgramsMessageAndTheProgramGoesOn
+                    // finds; a tick's error leaves it.
+                    timer.Stop();
+                    throw new OperationCanceledException("closed");
+                }
+            });
             Assert.Equal("100", text.Text);
             Assert.True(text.Right <= buttons.Left, "the number is drawn under the spin buttons, its box ending at " + text.Right + ", the buttons at " + buttons.Left);
         }
@@ -571,51 +528,34 @@ namespace InstantHR.Tests
         [Fact]
         public void ALetterTypedOnALogonMessageLeavesTheProgramRunning()
         {
-            UserSettings2 settings = UserSettings2.Load();
-            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
-            settings.LogonUser = "sa";
-            settings.LogonSQL = true;
-            settings.TrySALogonOnStartUp = false;
-            settings.Save();
+            StartExitJobs.LogonSettings();
             bool tried = false, typed = false, keptUp = false;
-            using (Timer timer = new Timer { Interval = 250 })
+            StartExitJobs.RunProgram(timer =>
             {
-                timer.Tick += delegate
+                Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
+                if (box != null && !typed)
                 {
-                    Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
-                    Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    frmLogon logon = forms.OfType<frmLogon>().FirstOrDefault();
-                    if (box != null && !typed)
-                    {
-                        typed = true;
-                        Send(box.ActiveControl ?? box, 0x102, 'i', 0, 0, "PostMessage");
-                    }
-                    else if (box != null)
-                    {
-                        keptUp = true;
-                        box.DialogResult = DialogResult.OK;
-                    }
-                    else if (logon != null && !tried)
-                    {
-                        tried = true;
-                        TextBox password = logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*');
-                        password.Text = "wrong";
-                        // Enter, as the user logs on.
-                        Send(password, 0x100, (int)Keys.Return, 0, 0, "PostMessage");
-                    }
-                    else if (logon != null && keptUp)
-                        logon.DialogResult = DialogResult.Cancel;
-                };
-                timer.Start();
-                try
-                {
-                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    typed = true;
+                    Send(box.ActiveControl ?? box, 0x102, 'i', 0, 0, "PostMessage");
                 }
-                finally
+                else if (box != null)
                 {
-                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                    keptUp = true;
+                    box.DialogResult = DialogResult.OK;
                 }
-            }
+                else if (logon != null && !tried)
+                {
+                    tried = true;
+                    TextBox password = logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*');
+                    password.Text = "wrong";
+                    // Enter, as the user logs on.
+                    Send(password, 0x100, (int)Keys.Return, 0, 0, "PostMessage");
+                }
+                else if (logon != null && keptUp)
+                    logon.DialogResult = DialogResult.Cancel;
+            });
             Assert.True(keptUp, "the message went with the letter");
         }
 

@@ -27,6 +27,42 @@ namespace InstantHR.Tests
             return (MenuItem)menu;
         }
 
+        // The logon points at the test database, as the program's own settings point it at this machine.
+        internal static UserSettings2 LogonSettings()
+        {
+            UserSettings2 settings = UserSettings2.Load();
+            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
+            settings.Database = "IHR";
+            settings.LogonUser = "sa";
+            settings.LogonSQL = true;
+            settings.TrySALogonOnStartUp = false;
+            settings.Save();
+            return settings;
+        }
+
+        // Program.Main, driven by a timer's ticks. A quit message can go unseen by the loop Main runs again; a
+        // tick that throws OperationCanceledException (Mono raises ticks outside the window procedure) ends it.
+        internal static void RunProgram(Action<Timer> tick)
+        {
+            using (Timer timer = new Timer { Interval = 250 })
+            {
+                timer.Tick += delegate { tick(timer); };
+                timer.Start();
+                try
+                {
+                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                }
+                catch (TargetInvocationException e) when (e.InnerException is OperationCanceledException)
+                {
+                }
+                finally
+                {
+                    // The handler Program.Main set stays with the test run otherwise.
+                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                }
+            }
+        }
+
         static frmMain OpenMain()
         {
             Application.DoEvents();
@@ -88,47 +124,28 @@ namespace InstantHR.Tests
         [Fact]
         public void ForceClientUpdateMakesTheBootstrapCheckAtTheNextStart()
         {
-            UserSettings2 settings = UserSettings2.Load();
-            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
-            settings.Database = "IHR";
-            settings.LogonUser = "sa";
-            settings.LogonSQL = true;
-            settings.TrySALogonOnStartUp = false;
-            settings.Save();
+            LogonSettings();
             LastUpdateCheckToday();
             Assert.False(UserSettings2.Load().AutoUpdate);
             Application.DoEvents();
-            using (Timer timer = new Timer { Interval = 250 })
+            // The logon is answered, then the main window's windows are closed and the update forced.
+            RunProgram(timer =>
             {
-                // The logon is answered, then the main window's windows are closed and the update forced.
-                timer.Tick += delegate
+                frmLogon logon = Application.OpenForms.OfType<frmLogon>().FirstOrDefault(f => f.Visible);
+                frmMain main = Application.OpenForms.OfType<frmMain>().FirstOrDefault(f => f.Visible);
+                if (logon != null)
                 {
-                    frmLogon logon = Application.OpenForms.OfType<frmLogon>().FirstOrDefault(f => f.Visible);
-                    frmMain main = Application.OpenForms.OfType<frmMain>().FirstOrDefault(f => f.Visible);
-                    if (logon != null)
-                    {
-                        logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
-                        ((Button)logon.AcceptButton).PerformClick();
-                    }
-                    else if (main != null)
-                    {
-                        timer.Stop();
-                        foreach (Form form in main.MdiChildren)
-                            form.Close();
-                        Item(main.Menu, "Company > Updates > Force Client Update...").PerformClick();
-                    }
-                };
-                timer.Start();
-                try
-                {
-                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                    ((Button)logon.AcceptButton).PerformClick();
                 }
-                finally
+                else if (main != null)
                 {
-                    // The handler Program.Main set stays with the test run otherwise.
-                    typeof(Application).GetField("ThreadException", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                    timer.Stop();
+                    foreach (Form form in main.MdiChildren)
+                        form.Close();
+                    Item(main.Menu, "Company > Updates > Force Client Update...").PerformClick();
                 }
-            }
+            });
             Assert.True(UserSettings2.Load().AutoUpdate, "the bootstrap's next start would not check for an update");
         }
 

@@ -20,13 +20,7 @@ namespace InstantHR.Tests
         [Fact]
         public void TheProgramLogsOnAndItsPeopleExplorerListsTheEmployees()
         {
-            UserSettings2 settings = UserSettings2.Load();
-            settings.LogonServer = new SqlConnectionStringBuilder(TestDatabase.ConnectionString).DataSource;
-            settings.Database = "IHR";
-            settings.LogonUser = "sa";
-            settings.LogonSQL = true;
-            settings.TrySALogonOnStartUp = false;
-            settings.Save();
+            UserSettings2 settings = StartExitJobs.LogonSettings();
             string last = TestDatabase.Unique("Starter");
             int employeeID;
             using (SqlConnection connection = TestDatabase.Open())
