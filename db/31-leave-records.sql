@@ -392,8 +392,8 @@ BEGIN
     CROSS JOIN LeaveType t
     LEFT JOIN EmployeeLeave l ON l.LeaveID = (SELECT m.LeaveID FROM EmployeeLeave m WHERE m.EmployeeID = x.X AND m.TypeID = t.TypeID AND NOT m.Auto
       ORDER BY m.Effective, m.LeaveID LIMIT 1)
-   WHERE x.BatchID = p_batch_id AND (t.Flags & 2) = 0
-   ORDER BY p.`List As`, x.X, t.`Order`;
+   WHERE x.BatchID = p_batch_id
+   ORDER BY p.`List As`, x.X, t.`Order`, t.TypeID;
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveClearInitialBalances()

@@ -228,6 +228,32 @@ namespace InstantHR.Tests
             }
         }
 
+        // Set Up Company's Initial Balances grid: with an Advanced (state family leave) type, each
+        // employee has a row and each type's column holds that type's balance.
+        [Fact]
+        public void TheInitialBalancesGridFillsEachTypesColumnWithThatTypeWithAnAdvancedTypePresent()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (PrivaFen.ctlInitialBalances balances = new PrivaFen.ctlInitialBalances())
+            {
+                int typeID = new LeaveType { Type = TestDatabase.Unique("State FML"), Abbreviation = "SFML", Flags = LeaveTypeFlagEnum.Advanced }.Insert(connection);
+                int employeeID = AddEmployee(connection, "Ian");
+                try
+                {
+                    balances.Init(TestDatabase.NewGlobal());
+                    balances.Requery(FilterCriteriaEmployees.Employee(employeeID));
+                    System.Data.DataRow row = Assert.Single(balances.Table.Rows.Cast<System.Data.DataRow>());
+                    for (int i = 1; i < balances.Table.Columns.Count; i++)
+                        Assert.Equal(balances.Table.Columns[i].ColumnName, ((EmployeeLeaveInitialBalance)row[i]).Item.TypeID.ToString());
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void HourlyCreditLeavesOutHolidayTimeUnlessAskedAndCountsAllDates()
         {
