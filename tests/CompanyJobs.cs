@@ -409,6 +409,31 @@ namespace InstantHR.Tests
             }
         }
 
+        // The same, a file with a bad date among good rows: the import stops at it, and the form's Yes to "resume
+        // the import after the last bad row?" (Resume) imports the rows after it without the error again.
+        [Fact]
+        public void AnEmployeeImportResumedPastABadDateImportsTheRestWithoutTheError()
+        {
+            string[] numbers = { TestDatabase.Unique("E"), TestDatabase.Unique("E"), TestDatabase.Unique("E") };
+            PeopleFieldCollection mappings = new PeopleFieldCollection();
+            mappings.Add(new PeopleField(PeopleFieldEnum.LastName, 0));
+            mappings.Add(new PeopleField(PeopleFieldEnum.EmployeeNumber, 1));
+            mappings.Add(new PeopleField(PeopleFieldEnum.DOH, 2));
+            ImportEmployeesAsync importer = new ImportEmployeesAsync { ConnectionString = TestDatabase.ConnectionString, Mappings = mappings,
+                Tokens = new[] { new[] { numbers[0], numbers[0], "1/2/2026" }, new[] { numbers[1], numbers[1], "13/45/2026" }, new[] { numbers[2], numbers[2], "1/3/2026" } } };
+            importer.Import();
+            Assert.NotNull(importer.Exception);
+            importer.Resume();
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                NullableInt[] ids = numbers.Select(n => Employees.GetEmployeeIDFromEmployeeNumber(connection, n)).ToArray();
+                foreach (NullableInt id in ids.Where(i => !i.IsNull))
+                    Employees.Delete(connection, id.ID);
+                Assert.Null(importer.Exception);
+                Assert.Equal(new[] { false, true, false }, ids.Select(i => i.IsNull));
+            }
+        }
+
         // Company > Set Up Company...: the types of leave the wizard makes (NukeLeave) are paid where it counts them
         // as paid leave, so its common-leave-plan step finds a type for the plans to accrue and is offered; the
         // days of sick leave a year it asks for accrue yearly.

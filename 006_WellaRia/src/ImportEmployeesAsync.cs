@@ -88,6 +88,7 @@ namespace WellaRia
 		public void	Import(int firstRow)
 		{
 			int iRow = 1;
+			Exception = null;
 			// A test run is rolled back as a whole at the end, which is only possible when every
 			// row shares one transaction.
 			if (TestImport && !UseTransaction)
