@@ -982,6 +982,9 @@ BEGIN
     FROM EmployeeCompensation c JOIN tmpRaise r ON r.CompensationID = c.CompensationID;
   UPDATE EmployeeCompensation c JOIN tmpRaise r ON r.CompensationID = c.CompensationID
      SET c.Stop = DATE_SUB(v_day, INTERVAL 1 DAY), c.StopEventID = p_old_event_id;
+  FOR r IN (SELECT c.EmployeeID FROM EmployeeCompensation c JOIN tmpRaise t ON t.CompensationID = c.CompensationID) DO
+    CALL spEmployeeCompensationKeepDOH(r.EmployeeID);
+  END FOR;
   DROP TEMPORARY TABLE tmpRaise;
 END$$
 

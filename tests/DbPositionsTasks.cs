@@ -258,6 +258,34 @@ namespace InstantHR.Tests
             }
         }
 
+        // Employees > Record Group Pay Change... left at its start event Hire: the new entry's start is the date of hire.
+        [Fact]
+        public void AGroupPayChangeStartedByAHireMovesTheDateOfHire()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int position = NewPosition(connection, TestDatabase.Unique("Cook"), "").Insert(connection);
+                int employee = Employees.Insert(connection, "", "Ida", "", TestDatabase.Unique("Raised"), "", "");
+                int batch = Batches.Prepare(connection, new[] { employee });
+                try
+                {
+                    new EmployeeCompensation
+                    {
+                        PeriodID = (int)PeriodEnum.Hourly, Start = new DateTime(2026, 1, 5), BasePay = 20M, PositionID = position, PayStepID = 1, StartEventID = 1,
+                        EmploymentStatusID = EmploymentStatuses.GetFullTimeV25(connection).ID,
+                    }.Insert(connection, employee);
+                    EmployeeCompensations.Raise(connection, new DateTime(2026, 12, 1), batch, 10M, 0M, 1, 1, 2, false);
+                    Assert.Equal(new DateTime(2026, 12, 1), Employees.SelectOrg(connection, employee).DOH.Date);
+                }
+                finally
+                {
+                    Batches.Delete(connection, batch);
+                    Employees.Delete(connection, employee);
+                    Positions.Delete(connection, position, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void AnOwnersTasksAndRemindersAreListedAndAReminderOwnerCannotBeDeleted()
         {
