@@ -251,6 +251,29 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Employment > Turnover Detail, Hires... at its first grouping, "Year, Month": a hire is headed by its month.
+        [Fact]
+        public void TurnoverDetailHiresGroupedByYearMonthHeadsTheMonth()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = Employees.Insert(connection, "", "Jan", "", TestDatabase.Unique("Hired"), "", "");
+                using (SqlTransaction transaction = connection.BeginTransaction())
+                {
+                    Employees.Hire(transaction, employeeID, new DateTime(DateTime.Today.Year, 1, 5));
+                    transaction.Commit();
+                }
+                try
+                {
+                    Assert.Contains("January", Preview("Reports > Employment > Turnover Detail, Hires...", null));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
         [Fact]
         public void CompensationReportsShowEmployerPremiumsAndDepartmentTotalsAndExportAligned()
         {

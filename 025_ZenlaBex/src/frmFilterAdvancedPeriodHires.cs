@@ -95,7 +95,7 @@ namespace ZenlaBex {
 				// This array is indexed by cboGroup.SelectedIndex, so its order and length must
 				// match the five combo items exactly.
 				TurnoverDetailGroupByEnum[] reportGroup = {
-					TurnoverDetailGroupByEnum.Year | TurnoverDetailGroupByEnum.Location,
+					TurnoverDetailGroupByEnum.YearMonth,
 					TurnoverDetailGroupByEnum.YearMonthLocation,
 					TurnoverDetailGroupByEnum.Age,
 					TurnoverDetailGroupByEnum.LastPostion,
