@@ -184,6 +184,44 @@ namespace InstantHR.Tests
             });
         }
 
+        // A person's Leave tab: Edit... on a scheduled leave opens that leave.
+        [Fact]
+        public void EditOnAScheduledLeaveInThePersonsLeaveTabOpensIt()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form form = new Form())
+            {
+                int typeID = AddType(connection, "Scheduled");
+                int employeeID = AddEmployee(connection, "Eve");
+                SqlTransaction transaction = connection.BeginTransaction();
+                int leaveID = new UsedLeave { DepartingEmployeeID = employeeID, Status = LOAStatusEnum.Approved, Requested = DateTime.Today }.Insert(transaction);
+                new UsedLeaveItem { Date = DateTime.Today.AddDays(-7), Seconds = 8 * 3600, TypeID = typeID }.Insert(transaction, leaveID);
+                transaction.Commit();
+                try
+                {
+                    QuaroTo.Global global = TestDatabase.NewGlobal();
+                    int opened = 0;
+                    global.FnOpenLeave = id => opened = id;
+                    ZaldeZo.ctlLeaveEmployee tab = new ZaldeZo.ctlLeaveEmployee { Dock = DockStyle.Fill };
+                    form.Controls.Add(tab);
+                    form.Show();
+                    tab.Init(global, () => DateTime.Today, () => true, () => "Eve");
+                    tab.SetPermission(ReadWriteCreateDeleteEnum.All, WriteCreateDeleteEnum.Both, ReadWriteEnum.Read | ReadWriteEnum.Write, true);
+                    tab.Requery(employeeID, DateTime.Today);
+                    TestDatabase.Pump(3);
+                    Find<ListView>(Find<Control>(tab, "ctlLeave"), "lvItems").Items[0].Selected = true;
+                    Find<Button>(Find<Control>(tab, "ctlLeave"), "btnEdit").PerformClick();
+                    Assert.Equal(leaveID, opened);
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, leaveID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void TheLeaveMatrixNamesEachEmployeeInItsRowHeader()
         {

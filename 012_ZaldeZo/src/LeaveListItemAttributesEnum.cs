@@ -4,7 +4,7 @@ namespace ZaldeZo
 {
 	/// <summary>
 	/// The bits of LeaveListItem.Attributes that the leave lists test, under the names the lists
-	/// use. The first three are EmployeeAbsenceAttributes bits; the others are the bits above
+	/// use. The first four are EmployeeAbsenceAttributes bits; the others are the bits above
 	/// them that the leave list procedures set.
 	/// </summary>
 	internal sealed class LeaveListItemAttributesEnum
@@ -16,8 +16,8 @@ namespace ZaldeZo
 		public const EmployeeAbsenceAttributes Adjustment = EmployeeAbsenceAttributes.AdjustmentNotLOA;
 		/// <summary>Leave that is not yet approved.</summary>
 		public const EmployeeAbsenceAttributes Pending = EmployeeAbsenceAttributes.Pending;
-		/// <summary>Leave taken under family or medical leave.</summary>
-		public const EmployeeAbsenceAttributes UsedByFamilyOrMedical = (EmployeeAbsenceAttributes)32768;
+		/// <summary>A scheduled leave (used leave), opened and deleted as a leave, not as earned leave.</summary>
+		public const EmployeeAbsenceAttributes UsedByFamilyOrMedical = EmployeeAbsenceAttributes.UsedLeave;
 		/// <summary>Shown for information only, such as a balance carried into the period.</summary>
 		public const EmployeeAbsenceAttributes Informational = (EmployeeAbsenceAttributes)65536;
 		/// <summary>An entry the accrual calculation could not process.</summary>
