@@ -284,6 +284,63 @@ namespace InstantHR.Tests
             Assert.Equal(3, dependants);
         }
 
+        // Issue 51 item 1: in the program Program.Main starts, 3 typed over the Dependants box's 0, then the Up key,
+        // and Save stores 4.
+        [Fact]
+        public void TheUpKeyRightAfterTypingStepsFromTheNumberTyped()
+        {
+            StartExitJobs.LogonSettings();
+            string last = TestDatabase.Unique("Spin");
+            int employeeID, step = 0;
+            using (SqlConnection connection = TestDatabase.Open())
+                employeeID = Employees.Insert(connection, "", "Lee", "", last, "", "");
+            StartExitJobs.RunProgram(timer =>
+            {
+                frmLogon logon = Application.OpenForms.OfType<frmLogon>().FirstOrDefault(f => f.Visible);
+                frmMain main = Application.OpenForms.OfType<frmMain>().FirstOrDefault(f => f.Visible);
+                frmPerson person = main == null ? null : main.MdiChildren.OfType<frmPerson>().FirstOrDefault(f => f.Text == "Lee " + last);
+                if (logon != null)
+                {
+                    logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                    ((Button)logon.AcceptButton).PerformClick();
+                }
+                else if (main != null && step == 0 && ++step > 0)
+                    main.OpenPerson(employeeID);
+                else if (person != null && step == 1 && ++step > 0)
+                {
+                    TabControl tabs = (TabControl)person.Controls.Find("tabControl1", true).Single();
+                    tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Personal");
+                }
+                else if (person != null && step == 2 && ++step > 0)
+                {
+                    TextBox box = TestDatabase.Find<TextBox>(TestDatabase.Find<NumericUpDown>(person.Controls.Find("ctlPersonal1", true).Single()));
+                    box.Focus();
+                    box.SelectAll();
+                    GridJobs.Send(box, 0x102, '3', 0, 0, "PostMessage");
+                    GridJobs.Send(box, 0x100, (int)Keys.Up, 0, 0, "PostMessage");
+                }
+                else if (person != null && step == 3 && ++step > 0)
+                {
+                    person.Controls.Find("btnSave", true).OfType<Button>().Single().PerformClick();
+                    person.Close();
+                    main.Close();
+                }
+                else if (main == null && step == 4)
+                {
+                    timer.Stop();
+                    throw new OperationCanceledException("closed");
+                }
+            });
+            using (SqlConnection connection = TestDatabase.Open())
+            using (SqlCommand command = new SqlCommand("SELECT Dependents FROM PersonX WHERE PersonID = @p", connection))
+            {
+                command.Parameters.AddWithValue("@p", employeeID);
+                object dependants = command.ExecuteScalar();
+                Employees.Delete(connection, employeeID);
+                Assert.Equal(4, dependants);
+            }
+        }
+
         // A course picked in the new row, then 8 typed into its Hours cell, and OK saves 8.00 hours.
         [Fact]
         public void TrainingHoursTypedIntoTheHoursCellAreSaved()

@@ -40,13 +40,20 @@ namespace InstantHR
 		// docks the last added first: the text box, added last, filled the whole box and the buttons lay over its
 		// right end, where a number aligned to the right was drawn unseen. At a message to the text box it is
 		// put first, so the buttons dock first and the text box fills the room they leave.
+		// Mono's box also leaves its ChangingText set when it puts up the number it already shows (at its EndInit, or
+		// a number the program sets), and counts the next key typed as no edit: a spin right after typing stepped from
+		// the number put up. At a key it is cleared, as the framework clears it after each text set.
 		class NumberBoxes : IMessageFilter
 		{
+			static readonly System.Reflection.PropertyInfo changingText = typeof(UpDownBase).GetProperty("ChangingText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
 			public bool PreFilterMessage(ref Message m)
 			{
 				Control box = Control.FromHandle(m.HWnd);
 				if (box is TextBox && box.Parent is UpDownBase && box.Parent.Controls.GetChildIndex(box) > 0)
 					box.BringToFront();
+				if (box is TextBox && box.Parent is UpDownBase && (m.Msg == 0x100 || m.Msg == 0x102))
+					changingText.SetValue(box.Parent, false, null);
 				return false;
 			}
 		}
