@@ -66,6 +66,46 @@ namespace InstantHR.Tests
             }
         }
 
+        // Positions > Add Position...: the pay range specified is kept as its grade's rates and shown on Edit.
+        [Fact]
+        public void APositionsPayRangeIsKeptAndShownAgainOnEdit()
+        {
+            Global global = TestDatabase.NewGlobal();
+            string title = TestDatabase.Unique("Welder");
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int tableID = PayTables.Insert(connection, TestDatabase.Unique("Table"));
+                new PayGrade { Grade = "W1" }.Insert(connection, tableID);
+                ApexRecruitmentCtls.ctlPosition position = null;
+                using (ApexRecruitmentCtls.frmPosition form = new ApexRecruitmentCtls.frmPosition())
+                {
+                    form.Shown += delegate
+                    {
+                        position = TestDatabase.Find<ApexRecruitmentCtls.ctlPosition>(form);
+                        position.JobTitle = title;
+                        position.PayGrade = "W1";
+                        position.PayRange = true;
+                        position.PayRangeMinimum = 10;
+                        position.PayRangeMaximum = 20;
+                        position.PayRangePeriodID = (int)PeriodEnum.Hourly;
+                        Click(form, "OK");
+                    };
+                    form.ShowDialogForInsert(null, global);
+                }
+                PositionSelect saved = Positions.List(connection).Single(p => p.JobTitle == title);
+                using (ApexRecruitmentCtls.frmPosition form = new ApexRecruitmentCtls.frmPosition())
+                {
+                    form.Shown += delegate { position = TestDatabase.Find<ApexRecruitmentCtls.ctlPosition>(form); form.Close(); };
+                    form.ShowDialogForUpdate(null, global, saved.PositionID);
+                }
+                Positions.Delete(connection, saved.PositionID, NullableInt.Null);
+                PayTables.Delete(connection, tableID);
+                Assert.Equal("20,800 - 41,600", saved.AnnualizedPayRange);
+                Assert.Equal(new object[] { true, 10m, 20m, (int)PeriodEnum.Hourly },
+                    new object[] { position.PayRange, position.PayRangeMinimum, position.PayRangeMaximum, position.PayRangePeriodID });
+            }
+        }
+
         // Company > Equipment... > Add: equipment checked out to an employee is saved.
         [Fact]
         public void EquipmentAddedAndCheckedOutIsSaved()
