@@ -13,13 +13,13 @@ namespace WellaRia
 	public class CompanyFolder
 	{
 		/// <summary>
-		/// The path always ends with a backslash when it is set through RootPath. Select assigns
+		/// The path always ends with the system's separator when it is set through RootPath. Select assigns
 		/// the database value directly, without that check.
 		/// </summary>
 		internal string m_tRootPath;
 		private SubfolderX[] m_oSubfolders;
 
-		public string ReportTemplates { get { return m_tRootPath + "ReportTemplates\\"; } }
+		public string ReportTemplates { get { return m_tRootPath + "ReportTemplates" + Path.DirectorySeparatorChar; } }
 		public SubfolderX[] Subfolders { get { return m_oSubfolders; } }
 
 		public static void Update(SqlTransaction transaction, string path)
@@ -42,28 +42,28 @@ namespace WellaRia
 		public string RootPath
 		{ 
 			get { return m_tRootPath; } 
-			// Adds a trailing backslash if needed, so the derived paths can simply append folder
+			// Adds a trailing separator if needed, so the derived paths can simply append folder
 			// names.
-			set { m_tRootPath = StringUtilities.InsureLastChar(value, '\\');	}
+			set { m_tRootPath = StringUtilities.InsureLastChar(value, Path.DirectorySeparatorChar);	}
 		}
 		public string RootPathStore
 		{ 
-			get { return m_tRootPath + "Store\\"; } 
+			get { return m_tRootPath + "Store" + Path.DirectorySeparatorChar; } 
 		}
 		public string RootPathInvoiceImage
 		{ 
-			get { return m_tRootPath + "ReportTemplates\\invoiceLogo.png"; } 
+			get { return Path.Combine(m_tRootPath, "ReportTemplates", "invoiceLogo.png"); } 
 		}
 		public string RootPathStatementImage
 		{ 
-			get { return m_tRootPath + "ReportTemplates\\statementLogo.png"; } 
+			get { return Path.Combine(m_tRootPath, "ReportTemplates", "statementLogo.png"); } 
 		}
 		/// <summary>
 		/// Builds a path such as Root\Store\42\subfolder without creating anything.
 		/// </summary>
 		public string GetSubfolderPath(int personID, string subfolder)
 		{
-			return m_tRootPath + "Store\\" + personID.ToString() + @"\" + subfolder;
+			return Path.Combine(m_tRootPath, "Store", personID.ToString(), subfolder);
 		}
 		/// <summary>
 		/// Makes sure every employee's folders and desktop shortcut exist. It never deletes any
@@ -83,7 +83,7 @@ namespace WellaRia
 		/// </summary>
 		private string BuildFolderPerson(int personID, string listAs, bool deleteBlankUnusedSubfolders)
 		{
-			string tPath = m_tRootPath + "Store\\" + personID.ToString() + @"\";
+			string tPath = Path.Combine(m_tRootPath, "Store", personID.ToString()) + Path.DirectorySeparatorChar;
 			ArrayList subfolders = new ArrayList();
 
 			try
@@ -181,20 +181,20 @@ namespace WellaRia
 		}
 		public string RootFolderReports
 		{
-			get{ return m_tRootPath + "Reports\\"; }
+			get{ return m_tRootPath + "Reports" + Path.DirectorySeparatorChar; }
 		}
 		public string RootFolderForms
 		{
-			get{ return m_tRootPath + "Forms\\"; }
+			get{ return m_tRootPath + "Forms" + Path.DirectorySeparatorChar; }
 		}
 		public string BuildFolderPersonImage(int personID, string listAs)
 		{
 			string tPath = BuildFolderPerson(personID, listAs, false);
 
-			return tPath + "Image\\";
+			return tPath + "Image" + Path.DirectorySeparatorChar;
 		}
 		/// <summary>
-		/// Creates the folder if it is missing, then opens it with the shell. A Win32Exception from
+		/// Creates the folder if it is missing, then opens it with the desktop's opener. A Win32Exception from
 		/// the launch becomes a FriendlyException; other exceptions are not caught.
 		/// </summary>
 		private void OpenFolder(string path)
@@ -210,11 +210,11 @@ namespace WellaRia
 
 			try
 			{
-				System.Diagnostics.Process.Start(path);
+				using (System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false })) {}
 			}
 			catch (Win32Exception)
 			{
-				//no folder available via Windows Explorer
+				//no desktop opener on this system
 				throw new FriendlyException("The system could not open the folder, \"" + path + "\". The path may be invalid, you may not have read permissions, or the application may not have permission to launch a new process.");
 			}
 		}
