@@ -124,6 +124,70 @@ namespace InstantHR.Tests
             }
         }
 
+        // Company > Set Up Company..., Leave Accrual page: a row's Change Accrual and the clear-all link show in the grid at once.
+        [Fact]
+        public void TheLeaveAccrualPageShowsEachChangeOfAccrualAtOnce()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form owner = new Form())
+            {
+                int typeID = AddType(connection, "Vacation");
+                int employeeID = AddEmployee(connection, "Di");
+                int planID = AddPlan(connection, typeID, 8 * 3600, 139280, employeeID, DateTime.Today);
+                try
+                {
+                    QuaroTo.Global global = TestDatabase.NewGlobal();
+                    NorneTo.ctlCWiz7LeaveEnrollment page = new NorneTo.ctlCWiz7LeaveEnrollment();
+                    owner.Controls.Add(page);
+                    owner.Show();
+                    page.Init(global);
+                    LeaveTypeSelect[] types; AccrualSummary[][] accrual; LAPEnrollment[] enrollment; LeavePlanX[] plans;
+                    NorneTo.ctlCWiz7LeaveEnrollment.Prequery(connection, out types, out accrual, out enrollment, out plans);
+                    page.Requery(types, accrual, enrollment, plans);
+                    PrivaFen.ctlAccrual grid = TestDatabase.Find<PrivaFen.ctlAccrual>(page);
+                    Func<object> enrolled = () => grid.Table.Select("EmployeeID = " + employeeID)[0]["Enrollment"];
+                    string plan = (string)enrolled();
+                    Assert.NotEqual("", plan);
+
+                    using (Timer timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += delegate
+                        {
+                            Form shown = Application.OpenForms.OfType<NorneTo.frmLeavePlansClearAll>().SingleOrDefault();
+                            if (shown == null || !shown.Visible)
+                                return;
+                            timer.Stop();
+                            shown.AcceptButton.PerformClick();
+                        };
+                        timer.Start();
+                        NorneTo.frmLeavePlansClearAll.ShowDialog(page, global);
+                    }
+                    Assert.Equal("", enrolled());
+
+                    using (PrivaFen.frmLeaveMultiple form = new PrivaFen.frmLeaveMultiple())
+                    {
+                        form.Shown += delegate
+                        {
+                            // Choosing the plan in its box enables Save.
+                            Find<SelriVel.ctlSelectLeavePlan>(form, "ctlPlanID").SelectedInt = planID;
+                            Find<Button>(form, "btnSave").Enabled = true;
+                            Find<Button>(form, "btnSave").PerformClick();
+                        };
+                        form.ShowDialog(owner, global, employeeID);
+                    }
+                    Assert.Equal(plan, enrolled());
+                }
+                finally
+                {
+                    foreach (EmployeeLeavePlanSelect item in EmployeeLeavePlans.List(connection, employeeID))
+                        EmployeeLeavePlans.Delete(connection, item.ItemID);
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Schedule Leave... for an employee, as the Leave menu opens it.
         static void WithNewLeave(Action<ZaldeZo.frmLeaveUsed> act)
         {

@@ -163,6 +163,8 @@ namespace PrivaFen
 		
 			this.Text = "Leave Accrual for " + fullName;
 			base.ShowDialog(owner);
+			if (RefreshEmployee)
+				global.Syncs.LeaveSync2.Requery(QuaroTo.RequeryLeaveReasonEnum.EmployeeLeavePlanChanged | QuaroTo.RequeryLeaveReasonEnum.OtherPeriodsEarnedChange);
 		}
 
 		/// <summary>

@@ -33,6 +33,7 @@ namespace NorneTo
 				using (SqlConnection cn = global.OpenConnection())
 				{
 					EmployeeLeavePlans.ClearAndSetAll(cn, NullableInt.Null, frm.dtpStart.Value.Date, false);
+					global.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.EmployeeLeavePlanChanged | RequeryLeaveReasonEnum.OtherPeriodsEarnedChange);
 				}
 			}
 		}

@@ -38,6 +38,7 @@ namespace NorneTo
 				using (SqlConnection cn = global.OpenConnection())
 				{
 					EmployeeLeavePlans.ClearAndSetAll(cn, frm.ctlPlan.SelectedID, frm.dtpStart.Value.Date, frm.chkRecordUnused.Checked);
+					global.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.EmployeeLeavePlanChanged | RequeryLeaveReasonEnum.OtherPeriodsEarnedChange);
 				}
 			}
 		}
