@@ -284,7 +284,7 @@ namespace InstantHR.Tests
             Assert.Equal(3, dependants);
         }
 
-        // Issue 51 item 1: in the program Program.Main starts, 3 typed over the Dependants box's 0, then the Up key,
+        // A number box: in the program Program.Main starts, 3 typed over the Dependants box's 0, then the Up key,
         // and Save stores 4.
         [Fact]
         public void TheUpKeyRightAfterTypingStepsFromTheNumberTyped()
