@@ -74,11 +74,14 @@ namespace ApexRecruitmentCtls
 				using (SqlConnection oConnection = m_oGlobal.OpenConnection())
 				using (IDataReader reader = PayTables.ListPayAsReader(oConnection, PayGrades.Select(oConnection, m_oPosition.PayGradeID).TableID))
 					while (reader.Read())
-						if ((int)reader["PayGradeID"] == m_oPosition.PayGradeID && reader.GetDecimal(0) > 0)
+					{
+						decimal dRate = reader.GetDecimal(0);
+						if ((int)reader["PayGradeID"] == m_oPosition.PayGradeID && dRate > 0)
 						{
-							m_dPayRangeMinimum = m_dPayRangeMinimum == 0 ? reader.GetDecimal(0) : Math.Min(m_dPayRangeMinimum, reader.GetDecimal(0));
-							m_dPayRangeMaximum = Math.Max(m_dPayRangeMaximum, reader.GetDecimal(0));
+							m_dPayRangeMinimum = m_dPayRangeMinimum == 0 ? dRate : Math.Min(m_dPayRangeMinimum, dRate);
+							m_dPayRangeMaximum = Math.Max(m_dPayRangeMaximum, dRate);
 						}
+					}
 			}
 			ctlPosition1.PayRange = m_dPayRangeMaximum > 0;
 			ctlPosition1.PayRangeMinimum = m_dPayRangeMinimum;

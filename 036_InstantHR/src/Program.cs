@@ -50,10 +50,13 @@ namespace InstantHR
 			public bool PreFilterMessage(ref Message m)
 			{
 				Control box = Control.FromHandle(m.HWnd);
-				if (box is TextBox && box.Parent is UpDownBase && box.Parent.Controls.GetChildIndex(box) > 0)
-					box.BringToFront();
-				if (box is TextBox && box.Parent is UpDownBase && (m.Msg == 0x100 || m.Msg == 0x102))
-					changingText.SetValue(box.Parent, false, null);
+				if (box is TextBox && box.Parent is UpDownBase)
+				{
+					if (box.Parent.Controls.GetChildIndex(box) > 0)
+						box.BringToFront();
+					if (m.Msg == 0x100 || m.Msg == 0x102)
+						changingText.SetValue(box.Parent, false, null);
+				}
 				return false;
 			}
 		}
