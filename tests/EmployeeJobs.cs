@@ -152,6 +152,69 @@ namespace InstantHR.Tests
             }
         }
 
+        // Add... on the Compensation tab of a person with pay starts from the latest entry: its position, pay and
+        // period, and a pay change, not a hire, as the start event.
+        [Fact]
+        public void AnotherCompensationStartsFromTheLatestEntry()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = Employees.Insert(connection, "", "Di", "", TestDatabase.Unique("Paid"), "", "");
+                int positionID = new Position
+                {
+                    JobTitle = TestDatabase.Unique("Clerk"),
+                    CategoryID = JobCategories.GetFirstCategoryIDv25(connection).ID,
+                    StatusID = PositionStatuses.GetFirstStatusIDv25(connection).ID,
+                    PayGradeID = PayGrades.GetFirstPayGradeIDv25(connection).ID,
+                    FLSAID = FLSAStatuses.GetFirstFLSAStatusID(connection, TriState.False).ID,
+                }.Insert(connection);
+                try
+                {
+                    new EmployeeCompensation
+                    {
+                        PeriodID = (int)PeriodEnum.Hourly, Start = DateTime.Today.AddYears(-1), BasePay = 20M, PositionID = positionID, PayStepID = 1,
+                        StartEventID = 1, EmploymentStatusID = EmploymentStatuses.GetFullTimeV25(connection).ID,
+                    }.Insert(connection, employeeID);
+                    object[] shown = null;
+                    using (ObveMex.frmEmployeeCompensation form = new ObveMex.frmEmployeeCompensation())
+                    {
+                        form.Shown += delegate
+                        {
+                            shown = new object[] { TestDatabase.Find<SelriVel.ctlSelectPosition>(form).SelectedInt, TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value.Decimal,
+                                TestDatabase.Find<SelriVel.ctlSelectPeriod>(form).SelectedInt, TestDatabase.Find<SelriVel.ctlSelectECStartEvent>(form).SelectedText };
+                            form.Close();
+                        };
+                        form.ShowDialogForAdd(null, TestDatabase.NewGlobal(), employeeID, NullableDate.Null);
+                    }
+                    Assert.Equal(new object[] { positionID, 20M, (int)PeriodEnum.Hourly, "Raise" }, shown);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    Positions.Delete(connection, positionID, NullableInt.Null);
+                }
+            }
+        }
+
+        // Employees > Record Group Pay Change... opens on a pay change: the old pay stops and the new one starts with
+        // Raise, not with a termination and a hire.
+        [Fact]
+        public void AGroupPayChangeOpensOnRaiseEvents()
+        {
+            string[] events = null;
+            using (GarriTia.frmGroupRaise form = new GarriTia.frmGroupRaise())
+            {
+                form.Shown += delegate
+                {
+                    events = new[] { TestDatabase.Find<SelriVel.ctlSelectECStopEvent>(form).SelectedText,
+                        TestDatabase.Find<SelriVel.ctlSelectECStartEvent>(form).SelectedText };
+                    form.Close();
+                };
+                form.ShowDialog(null, TestDatabase.NewGlobal());
+            }
+            Assert.Equal(new[] { "Raise", "Raise" }, events);
+        }
+
         // Change Manager for Group offers every employee as the new manager, even with no managers yet.
         [Fact]
         public void ChangeManagerForGroupMakesAnEmployeeTheGroupsManager()

@@ -55,10 +55,22 @@ namespace ObveMex
 		{
 			m_iEmployeeID = employeeID;
 			CompensationID = 0;
+			EmployeeCompensation item;
 			// The dialog has no pay step choice: a new entry takes the first pay step, as imported employees do.
+			// The rest starts from the employee's latest entry, if there is one.
 			using (SqlConnection connection = global.OpenConnection())
+			{
 				m_iPayStepID = PaySteps.GetFirstPayStepIDv26(connection).ID;
-			Init(global, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null);
+				item = EmployeeCompensations.GetDefaults(connection, employeeID);
+			}
+			if (item == null)
+				Init(global, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null);
+			else
+			{
+				Init(global, NullableInt.Int(item.PositionID), NullableInt.Int(item.EmploymentStatusID), NullableInt.Int(item.PeriodID),
+					NullableInt.Int(item.StartEventID), item.StopEventID);
+				nudPay.Value = new NullableDecimal(item.BasePay);
+			}
 			dtStart.Value = start.IsNull ? new NullableDate(DateTime.Today) : start;
 			dtStop.Value = NullableDate.Null;
 			Text = "Add Compensation";

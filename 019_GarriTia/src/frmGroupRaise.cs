@@ -48,6 +48,11 @@ namespace GarriTia
 			ctlStopEvent.Requery();
 			ctlStartEvent.Init(global);
 			ctlStartEvent.Requery();
+			// A pay change opens on the first events that are not a termination or a hire (flag 1).
+			foreach (EmployeeCompensationEventStopSelect item in ctlStopEvent.Items)
+				if ((item.Flags & EmployeeCompensationEventStopFlagEnum.Terminated) == 0) { ctlStopEvent.SelectedInt = item.EventID; break; }
+			foreach (EmployeeCompensationEventStartSelect item in ctlStartEvent.Items)
+				if ((item.Flags & EmployeeCompensationEventStartFlagEnum.Hire) == 0) { ctlStartEvent.SelectedInt = item.EventID; break; }
 			dtEffective.Value = DateTime.Today;
 			ShowDialog(owner);
 		}
