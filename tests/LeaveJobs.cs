@@ -124,6 +124,47 @@ namespace InstantHR.Tests
             }
         }
 
+        // Issue 55 item 1: Change Accrual... for a person with two accrual periods opens in Advanced, its grid on top with both.
+        [Fact]
+        public void AdvancedShowsEachAccrualPeriodOfAPersonWithTwo()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Vacation");
+                int employeeID = AddEmployee(connection, "Eve");
+                int planID = AddPlan(connection, typeID, 8 * 3600, 139280, employeeID, DateTime.Today.AddYears(-1));
+                new EmployeeLeavePlan { PlanID = planID, Start = DateTime.Today }.Insert(connection, employeeID);
+                try
+                {
+                    Control top = null;
+                    int rows = 0;
+                    using (PrivaFen.frmLeaveMultiple form = new PrivaFen.frmLeaveMultiple())
+                    {
+                        form.Shown += delegate
+                        {
+                            PrivaFen.ctlMultiplePlanGrid grid = Find<PrivaFen.ctlMultiplePlanGrid>(form, "ctlMultiple");
+                            rows = grid.Table.Rows.Count;
+                            // What lies on top at the middle of the grid's rows, as the user sees it.
+                            Point point = new Point(grid.Width / 4, grid.Height / 2);
+                            Control under;
+                            for (top = grid; !(top is DataGrid) && (under = top.GetChildAtPoint(point, GetChildAtPointSkip.Invisible)) != null; top = under)
+                                point.Offset(-under.Left, -under.Top);
+                            form.DialogResult = DialogResult.Cancel;
+                        };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID);
+                    }
+                    Assert.Equal(2, rows);
+                    Assert.IsAssignableFrom<DataGrid>(top);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Company > Set Up Company..., Leave Accrual page: a row's Change Accrual and the clear-all link show in the grid at once.
         [Fact]
         public void TheLeaveAccrualPageShowsEachChangeOfAccrualAtOnce()

@@ -362,8 +362,7 @@ namespace PrivaFen
             this.Controls.AddRange(new System.Windows.Forms.Control[] {
                                                                           this.btnDelete,
                                                                           this.btnAdd,
-                                                                          this.dataGrid1,
-                                                                          this.lblTitle});
+                                                                          this.pnlHost});
             this.Name = "ctlMultiplePlanGrid";
             ((System.ComponentModel.ISupportInitialize)(this.dataGrid1)).EndInit();
             this.ResumeLayout(false);
