@@ -870,17 +870,17 @@ BEGIN
    ORDER BY v.`Recertify Condition`, v.`List As`;
 END$$
 
--- Seniority anniversaries in the months of @year; @seniority_mask bit n-1 picks the n-th anniversary
--- (0 = every one).
+-- Seniority anniversaries in the months of @year; @seniority_mask as the window's boxes set it: bit n picks
+-- n years up to 5 (bit 0 the year of hire, New hire), bit n + 1 beyond (2048 = 10 years); 0 or all bits = every one.
 CREATE OR REPLACE PROCEDURE spEmployeeListSeniority(IN p_batch_id INT, IN p_start_month INT, IN p_stop_month INT, IN p_year INT, IN p_seniority_mask INT)
 BEGIN
   SELECT v.EmployeeID, v.`List As` AS Person, v.`Seniority Begins`, fnInt(MONTH(v.`Seniority Begins`)) AS Month,
          fnInt(DAY(v.`Seniority Begins`)) AS Day, fnInt(p_year) AS Year, fnInt(p_year - YEAR(v.`Seniority Begins`)) AS Years
     FROM vwPersonAll v JOIN TempX t ON t.X = v.PersonID AND t.BatchID = p_batch_id
    WHERE v.EmployeeID IS NOT NULL AND v.`Seniority Begins` IS NOT NULL AND MONTH(v.`Seniority Begins`) BETWEEN p_start_month AND p_stop_month
-     AND p_year > YEAR(v.`Seniority Begins`)
-     AND (COALESCE(p_seniority_mask, 0) = 0 OR (p_year - YEAR(v.`Seniority Begins`) BETWEEN 1 AND 31
-          AND (p_seniority_mask & (1 << (p_year - YEAR(v.`Seniority Begins`) - 1))) <> 0))
+     AND p_year >= YEAR(v.`Seniority Begins`)
+     AND (COALESCE(p_seniority_mask, 0) IN (0, 2147483647)
+          OR (p_seniority_mask & (1 << (p_year - YEAR(v.`Seniority Begins`) + (p_year - YEAR(v.`Seniority Begins`) > 5)))) <> 0)
    ORDER BY MONTH(v.`Seniority Begins`), DAY(v.`Seniority Begins`), v.`List As`;
 END$$
 

@@ -109,6 +109,85 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void PendingLeaveRequestsWithTheWindowsOwnDatesListThePendingLeaveOfThisPayPeriod()
+        {
+            // As Reports > Leave Lists and Calendars > Pending Leave Requests... opens: every date tab at this pay period.
+            using (SqlConnection connection = TestDatabase.Open())
+            using (ctlLeaveFilter control = new ctlLeaveFilter())
+            {
+                int typeID = new LeaveType { Type = TestDatabase.Unique("Personal"), Abbreviation = "PER", Flags = LeaveTypeFlagEnum.Paid }.Insert(connection);
+                int[] employeeIDs = { Employees.Insert(connection, "", "Ann", "", TestDatabase.Unique("Asking"), "", ""),
+                    Employees.Insert(connection, "", "Bo", "", TestDatabase.Unique("Granted"), "", "") };
+                int[] leaveIDs = new int[2];
+                SqlTransaction transaction = connection.BeginTransaction();
+                for (int i = 0; i < 2; i++)
+                {
+                    leaveIDs[i] = new UsedLeave { DepartingEmployeeID = employeeIDs[i], Status = i == 0 ? LOAStatusEnum.Pending : LOAStatusEnum.Approved,
+                        Requested = DateTime.Today, Authorized = i == 0 ? NullableDate.Null : new NullableDate(DateTime.Today) }.Insert(transaction);
+                    new UsedLeaveItem { Date = DateTime.Today, Seconds = 4 * 3600, TypeID = typeID }.Insert(transaction, leaveIDs[i]);
+                }
+                transaction.Commit();
+                try
+                {
+                    control.Init(TestDatabase.NewGlobal(), LeaveFilterControlDefaults.CreatePendingDefaults());
+                    bool authorized;
+                    DataTable table = EmployeeLeaves.ListAsTable(connection, Batches.Prepare(connection, employeeIDs), control.GetFilter(), out authorized);
+                    Assert.Equal(new[] { leaveIDs[0] }, table.Rows.Cast<DataRow>().Select(r => (int)r["LeaveID"]));
+                }
+                finally
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        UsedLeaves.Delete(connection, leaveIDs[i]);
+                        Employees.Delete(connection, employeeIDs[i]);
+                    }
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheSeniorityCalendarsNewHireAndOneYearBoxesPickThisYearsAndLastYearsHires()
+        {
+            // As Reports > Seniority Anniversaries > Seniority Anniversary Calendar, One Month... asks for this month, one box ticked.
+            using (SqlConnection connection = TestDatabase.Open())
+            using (ctlSeniorityRange range = new ctlSeniorityRange())
+            {
+                string last = TestDatabase.Unique("Anniversary");
+                int[] hired = new int[3];
+                for (int years = 0; years < 3; years++)
+                {
+                    hired[years] = Employees.Insert(connection, "", "Ann" + years, "", last, "", "");
+                    using (SqlTransaction transaction = connection.BeginTransaction())
+                    {
+                        Employees.Hire(transaction, hired[years], DateTime.Today.AddYears(-years));
+                        transaction.Commit();
+                    }
+                }
+                try
+                {
+                    ((System.Windows.Forms.RadioButton)range.Controls.Find("radChecked", true)[0]).Checked = true;
+                    string[] boxes = { "New hire", "One year" };
+                    for (int years = 0; years < 2; years++)
+                    {
+                        foreach (System.Windows.Forms.CheckBox box in range.Controls.Find("pnlChecks", true)[0].Controls)
+                            box.Checked = box.Text == boxes[years];
+                        DataTable table;
+                        using (IDataReader reader = Employees.ListSeniorityAnniversariesAsReader(connection, Batches.Prepare(connection, hired),
+                            range.SeniorityMask, DateTime.Today.Month, DateTime.Today.Month, DateTime.Today.Year))
+                            table = Data.ConvertDataReaderToDataTable(reader);
+                        Assert.Equal(new[] { hired[years] }, table.Rows.Cast<DataRow>().Select(r => (int)r["EmployeeID"]));
+                    }
+                }
+                finally
+                {
+                    foreach (int employeeID in hired)
+                        Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        [Fact]
         public void LeaveHistoryHeadsEachMonthOfTheLeaveTheCalendarQueryReturns()
         {
             // As Leave > Leave History runs it: the calendar entries of a batch of employees, then the report.
