@@ -99,6 +99,9 @@ CREATE TABLE IF NOT EXISTS Position (
   FLSAID INT NOT NULL DEFAULT 1,
   `Seconds per Week` INT NOT NULL DEFAULT 144000,
   `Position Number` VARCHAR(50) NOT NULL DEFAULT '',
+  `Pay Range Minimum` DECIMAL(19,4) NULL,
+  `Pay Range Maximum` DECIMAL(19,4) NULL,
+  PayRangePeriodID INT NOT NULL DEFAULT 512,
   CONSTRAINT IX_Position_JobTitle UNIQUE (`Job Title`, `Position Number`),
   CONSTRAINT CK_Position_BlankJobTitle CHECK (`Job Title` <> ''),
   CONSTRAINT CK_Position_FTE CHECK (FTE BETWEEN 0.01 AND 2),
@@ -586,36 +589,44 @@ END$$
 
 -- ---------------------------------------------------------------- positions
 
+-- The annualized pay range: the position's own range when it has one, else its grade's hourly rates.
 CREATE OR REPLACE VIEW vwPosition AS
 SELECT p.PositionID, p.CategoryID, p.StatusID, p.PayGradeID, p.FTE, p.`Job Title`, p.Note, p.`Other Compensation`, p.Active,
        p.`Workers Comp Code`, p.`Job Description`, f.Exempt AS `FLSA Exempt`, g.`Pay Grade`, g.PayTableID, s.Status, j.Category,
-       CAST(fnPayGradeRange(p.PayGradeID, p.`Seconds per Week`) AS CHAR(100)) AS `Annualized Pay Range`,
-       p.FLSAID, f.Status AS `FLSA Status`, p.`Seconds per Week`, p.`Position Number`
+       CAST(IF(p.`Pay Range Minimum` IS NULL, fnPayGradeRange(p.PayGradeID, p.`Seconds per Week`),
+               CONCAT(FORMAT(fnPayConvert(p.`Seconds per Week` / 144000, p.`Pay Range Minimum`, p.PayRangePeriodID, 2), 0), ' - ',
+                      FORMAT(fnPayConvert(p.`Seconds per Week` / 144000, p.`Pay Range Maximum`, p.PayRangePeriodID, 2), 0))) AS CHAR(100)) AS `Annualized Pay Range`,
+       p.FLSAID, f.Status AS `FLSA Status`, p.`Seconds per Week`, p.`Position Number`, p.`Pay Range Minimum`, p.`Pay Range Maximum`, p.PayRangePeriodID
   FROM Position p JOIN FLSA f ON f.FLSAID = p.FLSAID JOIN PayGrade g ON g.PayGradeID = p.PayGradeID
   JOIN PositionStatus s ON s.StatusID = p.StatusID JOIN JobCategory j ON j.CategoryID = p.CategoryID$$
 
 CREATE OR REPLACE PROCEDURE spPositionInsert(IN p_category_id INT, IN p_status_id INT, IN p_pay_grade_id INT, IN p_fte DECIMAL(9,4),
   IN p_job_title VARCHAR(50), IN p_note VARCHAR(2000), IN p_job_description TEXT, IN p_other_compensation VARCHAR(2000), IN p_active BOOL,
-  IN p_workers_comp_code VARCHAR(50), IN p_flsa_id INT, IN p_seconds_per_week INT, IN p_position_number VARCHAR(50), OUT p_position_id INT)
+  IN p_workers_comp_code VARCHAR(50), IN p_flsa_id INT, IN p_seconds_per_week INT, IN p_position_number VARCHAR(50),
+  IN p_pay_range_minimum DECIMAL(19,4), IN p_pay_range_maximum DECIMAL(19,4), IN p_pay_range_period_id INT, OUT p_position_id INT)
 BEGIN
   INSERT INTO Position (CategoryID, StatusID, PayGradeID, FTE, `Job Title`, Note, `Job Description`, `Other Compensation`, Active,
-                        `Workers Comp Code`, FLSAID, `Seconds per Week`, `Position Number`)
+                        `Workers Comp Code`, FLSAID, `Seconds per Week`, `Position Number`, `Pay Range Minimum`, `Pay Range Maximum`, PayRangePeriodID)
   VALUES (p_category_id, p_status_id, p_pay_grade_id, COALESCE(p_fte, 1), p_job_title, COALESCE(p_note, ''), COALESCE(p_job_description, ''),
           COALESCE(p_other_compensation, ''), COALESCE(p_active, 1), COALESCE(p_workers_comp_code, ''), COALESCE(p_flsa_id, 1),
-          COALESCE(p_seconds_per_week, 144000), COALESCE(p_position_number, ''));
+          COALESCE(p_seconds_per_week, 144000), COALESCE(p_position_number, ''), p_pay_range_minimum, p_pay_range_maximum,
+          COALESCE(p_pay_range_period_id, 512));
   SET p_position_id = LAST_INSERT_ID();
   CALL spAuditWrite(13, 4, 'Position added', NULL, p_job_title);
 END$$
 
 CREATE OR REPLACE PROCEDURE spPositionUpdate(IN p_position_id INT, IN p_category_id INT, IN p_status_id INT, IN p_pay_grade_id INT,
   IN p_fte DECIMAL(9,4), IN p_job_title VARCHAR(50), IN p_note VARCHAR(2000), IN p_job_description TEXT, IN p_other_compensation VARCHAR(2000),
-  IN p_active BOOL, IN p_workers_comp_code VARCHAR(50), IN p_flsa_id INT, IN p_seconds_per_week INT, IN p_position_number VARCHAR(50))
+  IN p_active BOOL, IN p_workers_comp_code VARCHAR(50), IN p_flsa_id INT, IN p_seconds_per_week INT, IN p_position_number VARCHAR(50),
+  IN p_pay_range_minimum DECIMAL(19,4), IN p_pay_range_maximum DECIMAL(19,4), IN p_pay_range_period_id INT)
 BEGIN
   UPDATE Position SET CategoryID = p_category_id, StatusID = p_status_id, PayGradeID = p_pay_grade_id, FTE = COALESCE(p_fte, 1),
          `Job Title` = p_job_title, Note = COALESCE(p_note, ''), `Job Description` = COALESCE(p_job_description, ''),
          `Other Compensation` = COALESCE(p_other_compensation, ''), Active = COALESCE(p_active, 1),
          `Workers Comp Code` = COALESCE(p_workers_comp_code, ''), FLSAID = COALESCE(p_flsa_id, FLSAID),
-         `Seconds per Week` = COALESCE(p_seconds_per_week, `Seconds per Week`), `Position Number` = COALESCE(p_position_number, `Position Number`)
+         `Seconds per Week` = COALESCE(p_seconds_per_week, `Seconds per Week`), `Position Number` = COALESCE(p_position_number, `Position Number`),
+         `Pay Range Minimum` = p_pay_range_minimum, `Pay Range Maximum` = p_pay_range_maximum,
+         PayRangePeriodID = COALESCE(p_pay_range_period_id, PayRangePeriodID)
    WHERE PositionID = p_position_id;
   CALL spAuditWrite(13, 2, 'Position changed', NULL, p_job_title);
 END$$
@@ -692,11 +703,10 @@ END$$
 
 CREATE OR REPLACE VIEW vwEmployeePosition AS
 SELECT ep.ItemID, ep.PositionID, ep.Start, fnInt(fnDateToDay(ep.Stop)) AS Stop, ep.EmployeeID, pe.Period AS `Pay Range Period`,
-       (SELECT MIN(y.Rate) FROM Pay y WHERE y.PayGradeID = p.PayGradeID AND y.Rate > 0) AS `Pay Range Minimum`,
-       (SELECT MAX(y.Rate) FROM Pay y WHERE y.PayGradeID = p.PayGradeID AND y.Rate > 0) AS `Pay Range Maximum`,
+       p.`Pay Range Minimum`, p.`Pay Range Maximum`,
        p.`Job Title`, g.`Pay Grade`, fnPersonListAs(ep.EmployeeID) AS Employee
   FROM EmployeePosition ep JOIN Position p ON p.PositionID = ep.PositionID JOIN PayGrade g ON g.PayGradeID = p.PayGradeID
-  JOIN Period pe ON pe.PeriodID = 512$$
+  JOIN Period pe ON pe.PeriodID = p.PayRangePeriodID$$
 
 -- A new position held from a day on; the position held until then ends the day before.
 CREATE OR REPLACE PROCEDURE spEmployeePositionInsert(IN p_employee_id INT, IN p_position_id INT, IN p_start_day_past_1900 INT,

@@ -66,43 +66,47 @@ namespace InstantHR.Tests
             }
         }
 
-        // Positions > Add Position...: the pay range specified is kept as its grade's rates and shown on Edit.
+        // Positions > Add Position...: two positions on one grade each keep the pay range specified for
+        // them, shown on Edit and in the list; the grade's rates stay as the pay table has them.
         [Fact]
-        public void APositionsPayRangeIsKeptAndShownAgainOnEdit()
+        public void EachPositionKeepsItsOwnPayRangeAndShowsItOnEdit()
         {
             Global global = TestDatabase.NewGlobal();
-            string title = TestDatabase.Unique("Welder");
+            string accountant = TestDatabase.Unique("Accountant"), clerk = TestDatabase.Unique("Clerk");
             using (SqlConnection connection = TestDatabase.Open())
             {
                 int tableID = PayTables.Insert(connection, TestDatabase.Unique("Table"));
                 new PayGrade { Grade = "W1" }.Insert(connection, tableID);
                 ApexRecruitmentCtls.ctlPosition position = null;
-                using (ApexRecruitmentCtls.frmPosition form = new ApexRecruitmentCtls.frmPosition())
-                {
-                    form.Shown += delegate
+                foreach (object[] range in new[] { new object[] { accountant, 25m, 35m, PeriodEnum.Hourly }, new object[] { clerk, 30000m, 40000m, PeriodEnum.Annually } })
+                    using (ApexRecruitmentCtls.frmPosition form = new ApexRecruitmentCtls.frmPosition())
                     {
-                        position = TestDatabase.Find<ApexRecruitmentCtls.ctlPosition>(form);
-                        position.JobTitle = title;
-                        position.PayGrade = "W1";
-                        position.PayRange = true;
-                        position.PayRangeMinimum = 10;
-                        position.PayRangeMaximum = 20;
-                        position.PayRangePeriodID = (int)PeriodEnum.Hourly;
-                        Click(form, "OK");
-                    };
-                    form.ShowDialogForInsert(null, global);
-                }
-                PositionSelect saved = Positions.List(connection).Single(p => p.JobTitle == title);
+                        form.Shown += delegate
+                        {
+                            position = TestDatabase.Find<ApexRecruitmentCtls.ctlPosition>(form);
+                            position.JobTitle = (string)range[0];
+                            position.PayGrade = "W1";
+                            position.PayRange = true;
+                            position.PayRangeMinimum = (decimal)range[1];
+                            position.PayRangeMaximum = (decimal)range[2];
+                            position.PayRangePeriodID = (int)(PeriodEnum)range[3];
+                            Click(form, "OK");
+                        };
+                        form.ShowDialogForInsert(null, global);
+                    }
+                PositionSelect[] saved = Positions.List(connection).Where(p => p.JobTitle == accountant || p.JobTitle == clerk).OrderBy(p => p.JobTitle).ToArray();
                 using (ApexRecruitmentCtls.frmPosition form = new ApexRecruitmentCtls.frmPosition())
                 {
                     form.Shown += delegate { position = TestDatabase.Find<ApexRecruitmentCtls.ctlPosition>(form); form.Close(); };
-                    form.ShowDialogForUpdate(null, global, saved.PositionID);
+                    form.ShowDialogForUpdate(null, global, saved[0].PositionID);
                 }
-                Positions.Delete(connection, saved.PositionID, NullableInt.Null);
+                object steps = Scalar(connection, "SELECT COUNT(*) FROM PayStep WHERE PayTableID = @p", tableID);
+                foreach (PositionSelect p in saved)
+                    Positions.Delete(connection, p.PositionID, NullableInt.Null);
                 PayTables.Delete(connection, tableID);
-                Assert.Equal("20,800 - 41,600", saved.AnnualizedPayRange);
-                Assert.Equal(new object[] { true, 10m, 20m, (int)PeriodEnum.Hourly },
-                    new object[] { position.PayRange, position.PayRangeMinimum, position.PayRangeMaximum, position.PayRangePeriodID });
+                Assert.Equal(new[] { "52,000 - 72,800", "30,000 - 40,000" }, saved.Select(p => p.AnnualizedPayRange));
+                Assert.Equal(new object[] { true, 25m, 35m, (int)PeriodEnum.Hourly, 0 },
+                    new object[] { position.PayRange, position.PayRangeMinimum, position.PayRangeMaximum, position.PayRangePeriodID, Convert.ToInt32(steps) });
             }
         }
 

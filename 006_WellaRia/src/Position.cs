@@ -42,6 +42,13 @@ namespace WellaRia
     /// </summary>
     public int SecondsPerWeek = 3600 * 40;
     public string PositionNumber = "";
+    /// <summary>
+    /// The position's own pay range, per PayRangePeriodID; stored as null when PayRange is false.
+    /// </summary>
+    public bool PayRange;
+    public decimal PayRangeMinimum;
+    public decimal PayRangeMaximum;
+    public int PayRangePeriodID = (int)PeriodEnum.Hourly;
 
     #endregion
 
@@ -82,6 +89,9 @@ namespace WellaRia
         parameters.Add("@seconds_per_week", SqlDbType.Int).Value = SecondsPerWeek;
       if (serverVersion >= 109)
         parameters.Add("@position_number", SqlDbType.NVarChar, 50).Value = PositionNumber;
+      parameters.Add("@pay_range_minimum", SqlDbType.Money).Value = PayRange ? (object)PayRangeMinimum : DBNull.Value;
+      parameters.Add("@pay_range_maximum", SqlDbType.Money).Value = PayRange ? (object)PayRangeMaximum : DBNull.Value;
+      parameters.Add("@pay_range_period_id", SqlDbType.Int).Value = PayRangePeriodID;
     }
 
     #endregion

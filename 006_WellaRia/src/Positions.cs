@@ -196,7 +196,8 @@ namespace WellaRia
 			private int m_iCategoryIDOrdinal, m_iStatusIDOrdinal, m_iPayGradeIDOrdinal, m_iFTEOrdinal, m_iJobTitleOrdinal,
 				m_iNoteOrdinal, m_iOtherCompensationOrdinal, m_iActiveOrdinal, m_iWorkersCompCodeOrdinal, m_iJobDescriptionOrdinal,
 				m_iFLSAIDOrdinal, m_iFLSAExemptOrdinal, m_iPositionIDOrdinal, m_iStatusOrdinal, m_iCategoryOrdinal, m_iAnnualizedPayRangeOrdinal,
-				m_iPayGradeOrdinal, m_iFLSAStatusOrdinal, m_iSecondsPerWeekOrdinal = -1, m_iPositionNumberOrdinal = -1;
+				m_iPayGradeOrdinal, m_iFLSAStatusOrdinal, m_iSecondsPerWeekOrdinal = -1, m_iPositionNumberOrdinal = -1,
+				m_iPayRangeMinimumOrdinal, m_iPayRangeMaximumOrdinal, m_iPayRangePeriodIDOrdinal;
 			
 			public PositionSelectOrdinals(IDataReader reader, int version)
 			{
@@ -216,6 +217,9 @@ namespace WellaRia
 				m_iCategoryOrdinal = reader.GetOrdinal("Category");
 				m_iAnnualizedPayRangeOrdinal = reader.GetOrdinal("Annualized Pay Range");
 				m_iPositionIDOrdinal = reader.GetOrdinal("PositionID");
+				m_iPayRangeMinimumOrdinal = reader.GetOrdinal("Pay Range Minimum");
+				m_iPayRangeMaximumOrdinal = reader.GetOrdinal("Pay Range Maximum");
+				m_iPayRangePeriodIDOrdinal = reader.GetOrdinal("PayRangePeriodID");
 				// Version 67 adds the FLSAID and "FLSA Status" columns, version 95 adds "Seconds
 				// per Week", and version 109 adds "Position Number". Calling GetOrdinal for a
 				// column the reader lacks throws, so each lookup must stay behind its version
@@ -258,6 +262,10 @@ namespace WellaRia
 				position.Category = reader.GetString(m_iCategoryOrdinal);
 				position.AnnualizedPayRange = reader.GetString(m_iAnnualizedPayRangeOrdinal);
 				position.PositionID = reader.GetInt32(m_iPositionIDOrdinal);
+				position.PayRange = !reader.IsDBNull(m_iPayRangeMinimumOrdinal);
+				position.PayRangeMinimum = position.PayRange ? reader.GetDecimal(m_iPayRangeMinimumOrdinal) : 0M;
+				position.PayRangeMaximum = position.PayRange ? reader.GetDecimal(m_iPayRangeMaximumOrdinal) : 0M;
+				position.PayRangePeriodID = reader.GetInt32(m_iPayRangePeriodIDOrdinal);
 				// When a column is absent on an older server, a fixed fallback is used: FLSAID 1,
 				// an empty FLSA status, 40 hours per week (40*3600 = 144000 seconds), and an empty
 				// position number.

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.ComponentModel;
-using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using WelleFen;
@@ -23,8 +21,6 @@ namespace ApexRecruitmentCtls
 		private QuaroTo.Global m_oGlobal;
 		private Position m_oPosition;
 		private NullableInt m_iPositionID = NullableInt.Null;
-		// The position's pay range as loaded: the lowest and highest hourly rate of its pay grade (0: none).
-		private decimal m_dPayRangeMinimum, m_dPayRangeMaximum;
 
 		public frmPosition()
 		{
@@ -69,24 +65,11 @@ namespace ApexRecruitmentCtls
 			ctlPosition1.Active = m_oPosition.Active;
 			ctlPosition1.Note = m_oPosition.Note;
 			if (m_oPosition is PositionSelect)
-			{
 				ctlPosition1.PayGrade = ((PositionSelect)m_oPosition).PayGrade;
-				using (SqlConnection oConnection = m_oGlobal.OpenConnection())
-				using (IDataReader reader = PayTables.ListPayAsReader(oConnection, PayGrades.Select(oConnection, m_oPosition.PayGradeID).TableID))
-					while (reader.Read())
-					{
-						decimal dRate = reader.GetDecimal(0);
-						if ((int)reader["PayGradeID"] == m_oPosition.PayGradeID && dRate > 0)
-						{
-							m_dPayRangeMinimum = m_dPayRangeMinimum == 0 ? dRate : Math.Min(m_dPayRangeMinimum, dRate);
-							m_dPayRangeMaximum = Math.Max(m_dPayRangeMaximum, dRate);
-						}
-					}
-			}
-			ctlPosition1.PayRange = m_dPayRangeMaximum > 0;
-			ctlPosition1.PayRangeMinimum = m_dPayRangeMinimum;
-			ctlPosition1.PayRangeMaximum = m_dPayRangeMaximum;
-			ctlPosition1.PayRangePeriodID = (int)PeriodEnum.Hourly;
+			ctlPosition1.PayRange = m_oPosition.PayRange;
+			ctlPosition1.PayRangeMinimum = m_oPosition.PayRangeMinimum;
+			ctlPosition1.PayRangeMaximum = m_oPosition.PayRangeMaximum;
+			ctlPosition1.PayRangePeriodID = m_oPosition.PayRangePeriodID;
 			ctlPosition1.UpdateAnnualize();
 			ctlPosition1.Dirty = false;
 		}
@@ -104,6 +87,10 @@ namespace ApexRecruitmentCtls
 			m_oPosition.FTE = ctlPosition1.FTE;
 			m_oPosition.Active = ctlPosition1.Active;
 			m_oPosition.Note = ctlPosition1.Note;
+			m_oPosition.PayRange = ctlPosition1.PayRange;
+			m_oPosition.PayRangeMinimum = ctlPosition1.PayRangeMinimum;
+			m_oPosition.PayRangeMaximum = ctlPosition1.PayRangeMaximum;
+			m_oPosition.PayRangePeriodID = ctlPosition1.PayRangePeriodID;
 			using (SqlConnection oConnection = m_oGlobal.OpenConnection())
 			{
 				// The typed pay grade, or the first one when none is typed; a position needs one.
@@ -122,35 +109,10 @@ namespace ApexRecruitmentCtls
 					m_iPositionID.ID = m_oPosition.Insert(oConnection);
 				else
 					m_oPosition.Update(oConnection, m_iPositionID.ID);
-				SavePayRange(oConnection, iPayGradeID.ID);
 			}
 			m_oGlobal.Syncs.PositionsSync2.Requery(QuaroTo.RequeryPositionReasonEnum.PositionChanged);
 			this.DialogResult = DialogResult.OK;
 			this.Close();
-		}
-
-		/// <summary>
-		/// A changed pay range becomes the grade's hourly rates, spread evenly from its table's first
-		/// step (the minimum) to its last (the maximum); a table with too few steps gets them added.
-		/// </summary>
-		private void SavePayRange(SqlConnection oConnection, int iPayGradeID)
-		{
-			decimal dHour = Positions.AnnualizePay(1, (int)PeriodEnum.Hourly);
-			decimal dMinimum = ctlPosition1.PayRange ? Positions.AnnualizePay(ctlPosition1.PayRangeMinimum, ctlPosition1.PayRangePeriodID) / dHour : 0;
-			decimal dMaximum = ctlPosition1.PayRange ? Positions.AnnualizePay(ctlPosition1.PayRangeMaximum, ctlPosition1.PayRangePeriodID) / dHour : 0;
-			if (dMinimum == m_dPayRangeMinimum && dMaximum == m_dPayRangeMaximum)
-				return;
-			int iTableID = PayGrades.Select(oConnection, iPayGradeID).TableID, iOrder = 0;
-			ArrayList steps = new ArrayList();
-			foreach (PayStepSelect step in PaySteps.List(oConnection, iTableID))
-			{
-				steps.Add(step.StepID);
-				iOrder = Math.Max(iOrder, step.Order + 1);
-			}
-			while (steps.Count < (dMinimum == dMaximum ? 1 : 2))
-				steps.Add(new PayStep { Step = (steps.Count + 1).ToString(), Order = iOrder++ }.Insert(oConnection, iTableID));
-			for (int i = 0; i < steps.Count; i++)
-				PayTables.UpdatePay(oConnection, iPayGradeID, (int)steps[i], steps.Count == 1 ? dMaximum : dMinimum + (dMaximum - dMinimum) * i / (steps.Count - 1));
 		}
 
 		protected override void Dispose(bool disposing)
