@@ -309,9 +309,19 @@ BEGIN
   CALL spPeopleUpdateColumn(v_table, v_column, p_value, p_person_id);
 END$$
 
+-- Every record of the person goes with it (the keys cascade; its payments before its invoices, which
+-- they may be applied to). Other employees' manager and delegated manager and a reminder's owner are
+-- cleared here, as spEmployeeDelete refuses a manager and a reminder owner. All or nothing.
 CREATE OR REPLACE PROCEDURE spPersonDelete(IN p_person_id INT)
 BEGIN
+  DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN ROLLBACK; RESIGNAL; END;
+  START TRANSACTION;
+  UPDATE Employee SET ManagerID = NULLIF(ManagerID, p_person_id), DelegatedManagerID = NULLIF(DelegatedManagerID, p_person_id)
+   WHERE p_person_id IN (ManagerID, DelegatedManagerID);
+  UPDATE Reminder SET OwnerID = NULL WHERE OwnerID = p_person_id;
+  DELETE FROM Payment WHERE EmployeeID = p_person_id;
   DELETE FROM Person WHERE PersonID = p_person_id;
+  COMMIT;
 END$$
 
 -- The personal record (PersonX)

@@ -130,6 +130,45 @@ namespace InstantHR.Tests
             }
         }
 
+        // The explorer's Delete (People.Delete): an inactive employee's time entries and leave go with her,
+        // and another employee keeps his leave she authorized and loses her as his manager.
+        [Fact]
+        public void DeletingAPersonDeletesHerRecordsAndClearsOthersReferencesToHer()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string last = TestDatabase.Unique("Gone");
+                int dora = AddEmployee(connection, "Dora", last);
+                int otto = AddEmployee(connection, "Otto", last);
+                DateTime monday = new DateTime(2021, 5, 3);
+                new EmployeeTime { EmployeeID = dora, In = monday.AddHours(8), Seconds = 4 * 3600, TypeID = TimeTypes.GetFirstTypeIDV44(connection),
+                    StatusID = EmployeeTimeStatusEnum.Pending, EmployeeComment = "" }.Insert(connection);
+                int typeID = new LeaveType { Type = last, Abbreviation = "GON", Flags = LeaveTypeFlagEnum.Paid }.Insert(connection);
+                new EmployeeLeaveEarned { EmployeeID = dora, TypeID = typeID, CreditSeconds = 8 * 3600, Effective = monday }.Insert(connection, false);
+                Employees.UpdateManager(connection, otto, NullableInt.Int(dora));
+                int leaveID;
+                using (SqlTransaction transaction = connection.BeginTransaction())
+                {
+                    leaveID = new UsedLeave { DepartingEmployeeID = otto, Status = LOAStatusEnum.Approved, Requested = monday,
+                        AuthorizingEmployeeID = NullableInt.Int(dora), Authorized = new NullableDate(monday) }.Insert(transaction);
+                    transaction.Commit();
+                }
+                Employees.Terminate(connection, dora, monday.AddDays(4), "Moved away", false, TerminateActionEnum.Inactivate,
+                    NullableInt.Null, 0, NullableInt.Null);
+                try
+                {
+                    People.Delete(connection, dora);
+                    Assert.DoesNotContain(dora, Employees.List(connection, TriState.Null).Select(i => i.Key));
+                    Assert.True(UsedLeaves.Select(connection, leaveID).AuthorizingEmployeeID.IsNull);
+                    Assert.True(Employees.GetManagerID(connection, otto).IsNull);
+                }
+                finally
+                {
+                    Remove(connection, otto);
+                }
+            }
+        }
+
         [Fact]
         public void APersonIsFoundByNameAndBySocialSecurityNumber()
         {
