@@ -309,9 +309,10 @@ BEGIN
   CALL spPeopleUpdateColumn(v_table, v_column, p_value, p_person_id);
 END$$
 
--- Every record of the person goes with it (the keys cascade; its payments before its invoices, which
--- they may be applied to). Other employees' manager and delegated manager and a reminder's owner are
--- cleared here, as spEmployeeDelete refuses a manager and a reminder owner. All or nothing.
+-- Every record of the person goes with it (here, as the keys that spEmployeeDelete is refused by do not
+-- cascade; its payments before its invoices, which they may be applied to). Other people's references to
+-- it (manager, delegated manager, reminder owner, authorizer, injury manager, project manager) are cleared.
+-- All or nothing.
 CREATE OR REPLACE PROCEDURE spPersonDelete(IN p_person_id INT)
 BEGIN
   DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN ROLLBACK; RESIGNAL; END;
@@ -319,7 +320,16 @@ BEGIN
   UPDATE Employee SET ManagerID = NULLIF(ManagerID, p_person_id), DelegatedManagerID = NULLIF(DelegatedManagerID, p_person_id)
    WHERE p_person_id IN (ManagerID, DelegatedManagerID);
   UPDATE Reminder SET OwnerID = NULL WHERE OwnerID = p_person_id;
+  UPDATE EmployeeLeaveUsed SET AuthorizingEmployeeID = NULL WHERE AuthorizingEmployeeID = p_person_id;
+  UPDATE EmployeeInjury SET ManagerID = NULL WHERE ManagerID = p_person_id;
+  UPDATE Project SET ProjectManagerID = NULL WHERE ProjectManagerID = p_person_id;
+  DELETE FROM EmployeeSuccessor WHERE SuccessorID = p_person_id;
+  DELETE FROM EmployeeInjury WHERE InjuredEmployeeID = p_person_id;
   DELETE FROM Payment WHERE EmployeeID = p_person_id;
+  DELETE FROM Invoice WHERE EmployeeID = p_person_id;
+  DELETE FROM LedgerTransaction WHERE PersonID = p_person_id;
+  DELETE FROM EmployeeTime WHERE EmployeeID = p_person_id;
+  DELETE FROM EmployeeLeave WHERE EmployeeID = p_person_id;
   DELETE FROM Person WHERE PersonID = p_person_id;
   COMMIT;
 END$$

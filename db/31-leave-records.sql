@@ -15,7 +15,7 @@ CREATE TABLE IF NOT EXISTS EmployeeLeave (
   Auto BOOL NOT NULL DEFAULT 0,
   Created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   KEY IX_EmployeeLeave_EmployeeTypeEffective (EmployeeID, TypeID, Effective),
-  CONSTRAINT FK_EmployeeLeave_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID) ON DELETE CASCADE,
+  CONSTRAINT FK_EmployeeLeave_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID),
   CONSTRAINT FK_EmployeeLeave_LeaveType FOREIGN KEY (TypeID) REFERENCES LeaveType (TypeID)
 );
 
@@ -76,7 +76,7 @@ CREATE TABLE IF NOT EXISTS EmployeeLeaveUsed (
   CONSTRAINT FK_EmployeeLeaveUsed_Reason FOREIGN KEY (ReasonID) REFERENCES Reason (ReasonID),
   CONSTRAINT FK_EmployeeLeaveUsed_DenialReason FOREIGN KEY (DenialReasonID) REFERENCES DenialReason (DenialReasonID),
   CONSTRAINT FK_EmployeeLeaveUsed_LeaveApprovalType FOREIGN KEY (ApprovalTypeID) REFERENCES LeaveApprovalType (TypeID),
-  CONSTRAINT FK_EmployeeLeaveUsed_Employee FOREIGN KEY (AuthorizingEmployeeID) REFERENCES Employee (EmployeeID) ON DELETE SET NULL,
+  CONSTRAINT FK_EmployeeLeaveUsed_Employee FOREIGN KEY (AuthorizingEmployeeID) REFERENCES Employee (EmployeeID),
   CONSTRAINT FK_EmployeeLeaveUsed_Covering FOREIGN KEY (CoveringEmployeeID) REFERENCES Employee (EmployeeID) ON DELETE SET NULL,
   CONSTRAINT FK_EmployeeLeaveUsed_FMLA FOREIGN KEY (FMLAID) REFERENCES FMLA (FMLAID) ON DELETE SET NULL
 );
@@ -142,6 +142,13 @@ INSERT IGNORE INTO FilterField (Kind, FieldID, Source) VALUES
   ('L', 134217728, 'SELECT u.EmployeeID AS PersonID, u.LeaveID AS UsedID, NULL AS EarnedID, u.`Authorization Expires` AS Value FROM EmployeeLeaveUsed u');
 
 DELIMITER $$
+
+-- An employee's accruals go with the employee (entries made by hand keep the employee, as
+-- FK_EmployeeLeave_Employee says); the person's row is what a delete removes.
+CREATE OR REPLACE TRIGGER trgPersonDeleteLeaveAccruals BEFORE DELETE ON Person FOR EACH ROW
+BEGIN
+  DELETE FROM EmployeeLeave WHERE EmployeeID = OLD.PersonID AND Auto;
+END$$
 
 -- ---------------------------------------------------------------- balances
 
@@ -804,8 +811,7 @@ BEGIN
          AND (u.Status & COALESCE(p_status_or_mask, 2147483647)) <> 0
          AND (p_approval_or_mask IS NULL OR p_approval_or_mask IN (0, 2147483647) OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
          AND (p_all_used_after_leave_id IS NULL OR p_all_used_after_leave_id = 2147483647 OR u.LeaveID > p_all_used_after_leave_id)
-         -- a pending leave has no authorization date yet: the authorized period does not leave it out
-         AND (u.Authorized IS NULL AND (COALESCE(p_authorized_start, -2147483648) = -2147483648 OR u.Status = 1)
+         AND (u.Authorized IS NULL AND COALESCE(p_authorized_start, -2147483648) = -2147483648
               OR u.Authorized BETWEEN fnDayToDate(COALESCE(p_authorized_start, -2147483648)) AND fnDayToDate(COALESCE(p_authorized_stop, 2147483647)))
          -- authorization begins (Expected Departure), else the first day off; flag 2048 is the filter's "approved after the first day off", 4096 "before"
          AND COALESCE(u.`Expected Departure`, s.Start) BETWEEN fnDayToDate(COALESCE(p_first_authorized_start, -2147483648))

@@ -30,7 +30,7 @@ CREATE TABLE IF NOT EXISTS LedgerTransaction (
   Number VARCHAR(50) NOT NULL DEFAULT '',
   Created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   CONSTRAINT FK_LedgerTransaction_LedgerTransactionBatch FOREIGN KEY (BatchID) REFERENCES LedgerTransactionBatch (BatchID) ON DELETE CASCADE,
-  CONSTRAINT FK_LedgerTransaction_Person FOREIGN KEY (PersonID) REFERENCES Person (PersonID) ON DELETE CASCADE
+  CONSTRAINT FK_LedgerTransaction_Person FOREIGN KEY (PersonID) REFERENCES Person (PersonID)
 );
 
 -- One line: a credit or a debit on an account.

@@ -26,7 +26,7 @@ CREATE TABLE IF NOT EXISTS Invoice (
   Total DECIMAL(19,4) NOT NULL DEFAULT 0,
   Payments DECIMAL(19,4) NOT NULL DEFAULT 0,
   Credits DECIMAL(19,4) NOT NULL DEFAULT 0,
-  CONSTRAINT FK_Invoice_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID) ON DELETE CASCADE,
+  CONSTRAINT FK_Invoice_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID),
   CONSTRAINT FK_Invoice_InvoiceTemplate FOREIGN KEY (TemplateID) REFERENCES InvoiceTemplate (TemplateID),
   CONSTRAINT CK_Invoice_PaymentsPlusCreditsGreaterThanTotal CHECK (Payments + Credits <= GREATEST(Total, 0))
 );
@@ -73,7 +73,7 @@ CREATE TABLE IF NOT EXISTS Payment (
   `Created By` VARCHAR(128) NOT NULL DEFAULT '',
   `Last Updated` DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   `Last Updated By` VARCHAR(128) NOT NULL DEFAULT '',
-  CONSTRAINT FK_Payment_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID) ON DELETE CASCADE,
+  CONSTRAINT FK_Payment_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID),
   CONSTRAINT FK_Payment_PaymentType FOREIGN KEY (TypeID) REFERENCES PaymentType (TypeID),
   CONSTRAINT CK_Payment_AppliedPlusRefundMoreThanTotal CHECK (Applied + Refund <= Total)
 );

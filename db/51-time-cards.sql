@@ -44,7 +44,7 @@ CREATE TABLE IF NOT EXISTS EmployeeTime (
   `Last Submitted` DATETIME NULL,
   `Last Submitted by` VARCHAR(128) NOT NULL DEFAULT '',
   KEY IX_EmployeeTime_EmployeeIn (EmployeeID, `In`),
-  CONSTRAINT FK_EmployeeTime_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID) ON DELETE CASCADE,
+  CONSTRAINT FK_EmployeeTime_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID),
   CONSTRAINT FK_EmployeeTime_Type FOREIGN KEY (TypeID) REFERENCES TimeType (TypeID),
   CONSTRAINT FK_EmployeeTime_EmployeeTimeStatus FOREIGN KEY (StatusID) REFERENCES EmployeeTimeStatus (StatusID),
   CONSTRAINT CK_EmployeeTime_InLessThanOut CHECK (`Out` IS NULL OR `Out` >= `In`),

@@ -47,7 +47,7 @@ CREATE TABLE IF NOT EXISTS EmployeeSuccessor (
   StageID INT NOT NULL,
   UNIQUE KEY IX_EmployeeSuccessor_Employee_Successor (EmployeeID, SuccessorID),
   CONSTRAINT FK_EmployeeSuccessor_Employee FOREIGN KEY (EmployeeID) REFERENCES Employee (EmployeeID) ON DELETE CASCADE,
-  CONSTRAINT FK_EmployeeSuccessor_Successor FOREIGN KEY (SuccessorID) REFERENCES Employee (EmployeeID) ON DELETE CASCADE,
+  CONSTRAINT FK_EmployeeSuccessor_Successor FOREIGN KEY (SuccessorID) REFERENCES Employee (EmployeeID),
   CONSTRAINT FK_EmployeeSuccessor_EmployeeSuccessorStage FOREIGN KEY (StageID) REFERENCES EmployeeSuccessorStage (StageID),
   CONSTRAINT CK_EmployeeSuccessor_EmpSucc_NotSame CHECK (EmployeeID <> SuccessorID)
 );

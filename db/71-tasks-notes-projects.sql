@@ -140,7 +140,7 @@ CREATE TABLE IF NOT EXISTS Project (
   DefaultTimeTypeID INT NULL,
   `Terminal Work Code` SMALLINT NOT NULL DEFAULT 0,
   CONSTRAINT CK_Project_ProjectNotBlank CHECK (Project <> ''),
-  CONSTRAINT FK_Project_Employee FOREIGN KEY (ProjectManagerID) REFERENCES Employee (EmployeeID) ON DELETE SET NULL,
+  CONSTRAINT FK_Project_Employee FOREIGN KEY (ProjectManagerID) REFERENCES Employee (EmployeeID),
   CONSTRAINT FK_Project_Location FOREIGN KEY (LocationID) REFERENCES Location (LocationID),
   CONSTRAINT FK_Project_Class FOREIGN KEY (ClassID) REFERENCES ProjectClass (ClassID)
 );
