@@ -356,6 +356,31 @@ namespace InstantHR.Tests
             }
         }
 
+        // Issue 54 item 1: in the Initial Balances grid a number typed and then the Up key stores that
+        // number for the row it was typed in, and the row above keeps its own.
+        [Fact]
+        public void TheInitialBalancesGridKeepsTheRowAboveAfterANumberTypedAndUp()
+        {
+            using (Form form = new Form())
+            {
+                PrivaFen.ctlInitialBalances balances = new PrivaFen.ctlInitialBalances();
+                form.Controls.Add(balances);
+                balances.Init(TestDatabase.NewGlobal());
+                EmployeeLeaveInitialBalance bob = new EmployeeLeaveInitialBalance { Employee = "Bob", LeaveID = NullableInt.Null, Item = new EmployeeLeaveEarned { CreditSeconds = 16 * 3600 } };
+                EmployeeLeaveInitialBalance carol = new EmployeeLeaveInitialBalance { Employee = "Carol", LeaveID = NullableInt.Null, Item = new EmployeeLeaveEarned() };
+                balances.Requery(new[] { bob, carol }, new[] { new LeaveTypeSelect { TypeID = 1, Type = "Vacation" } }, FilterCriteriaEmployees.Active2);
+                form.Show();
+                DataGrid grid = balances.DataGrid;
+                grid.CurrentCell = new DataGridCell(0, 1);
+                grid.CurrentCell = new DataGridCell(1, 1);
+                TestDatabase.Find<TextBox>(TestDatabase.Find<PrisaTia.ctlAxNUD>(grid)).Text = "5";
+                grid.CurrentCell = new DataGridCell(0, 1);
+                grid.CurrentCell = new DataGridCell(1, 1);
+                Assert.Equal(16 * 3600, bob.Item.CreditSeconds);
+                Assert.Equal(5 * 3600, carol.Item.CreditSeconds);
+            }
+        }
+
         [Fact]
         public void HourlyCreditLeavesOutHolidayTimeUnlessAskedAndCountsAllDates()
         {

@@ -40,6 +40,9 @@ namespace PrisaTia
 			{
 				bool isNull = value == null || value.IsNull;
 				chkValue.Checked = !isNull;
+				// Reading the box's Value takes a number typed and not yet taken, which Mono's box would
+				// otherwise parse over the number set here (a grid moved by the Up key loads the row above).
+				decimal typed = nudValue.Value;
 				nudValue.Value = Limit(isNull ? 0 : value.Decimal);
 				nudValue.Text = isNull && (m_fFreeForm || m_fShowCheckBox) ? "" : nudValue.Value.ToString("F" + nudValue.DecimalPlaces);
 				m_fBlank = isNull && !m_fShowCheckBox;
