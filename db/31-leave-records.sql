@@ -811,7 +811,8 @@ BEGIN
          AND (u.Status & COALESCE(p_status_or_mask, 2147483647)) <> 0
          AND (p_approval_or_mask IS NULL OR p_approval_or_mask IN (0, 2147483647) OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
          AND (p_all_used_after_leave_id IS NULL OR p_all_used_after_leave_id = 2147483647 OR u.LeaveID > p_all_used_after_leave_id)
-         AND (u.Authorized IS NULL AND COALESCE(p_authorized_start, -2147483648) = -2147483648
+         -- a pending leave has no authorization date yet: the authorized period does not leave it out
+         AND (u.Authorized IS NULL AND (COALESCE(p_authorized_start, -2147483648) = -2147483648 OR u.Status = 1)
               OR u.Authorized BETWEEN fnDayToDate(COALESCE(p_authorized_start, -2147483648)) AND fnDayToDate(COALESCE(p_authorized_stop, 2147483647)))
          -- authorization begins (Expected Departure), else the first day off; flag 2048 is the filter's "approved after the first day off", 4096 "before"
          AND COALESCE(u.`Expected Departure`, s.Start) BETWEEN fnDayToDate(COALESCE(p_first_authorized_start, -2147483648))
