@@ -124,7 +124,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Issue 55 item 1: Change Accrual... for a person with two accrual periods opens in Advanced, its grid on top with both.
+        // A person's Leave tab > Change Accrual... for a person with two accrual periods opens in Advanced, its grid on top with both.
         [Fact]
         public void AdvancedShowsEachAccrualPeriodOfAPersonWithTwo()
         {
@@ -397,7 +397,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Issue 54 item 1: in the Initial Balances grid a number typed and then the Up key stores that
+        // Company > Set Up Company..., Initial Balances grid: a number typed and then the Up key stores that
         // number for the row it was typed in, and the row above keeps its own.
         [Fact]
         public void TheInitialBalancesGridKeepsTheRowAboveAfterANumberTypedAndUp()

@@ -208,8 +208,12 @@ namespace InstantHR.Tests
                     Assert.Equal(new[] { day.ToString("MMM d,yyyy", CultureInfo.InvariantCulture) + " to " + day.AddDays(1).ToString("MMM d,yyyy", CultureInfo.InvariantCulture),
                         "Approved" }, granted.Skip(row + 1).Take(2));
 
-                    List<string> lost = Preview("Reports > Lost Time Analysis > Lost Time Analysis for One Department...",
-                        form => TestDatabase.Find<SelriVel.ctlSelectDepartment>(form).SelectedInt = departmentID);
+                    // Every type ticked: the saved type mask holds the types of the run that saved it, which may not take in this test's new one.
+                    List<string> lost = Preview("Reports > Lost Time Analysis > Lost Time Analysis for One Department...", form =>
+                    {
+                        TestDatabase.Find<SelriVel.ctlSelectDepartment>(form).SelectedInt = departmentID;
+                        TestDatabase.Find<SelriVel.ctlLeaveCategoryMask2>(form).SetMask(int.MaxValue);
+                    });
                     Assert.Contains(department.DepartmentText, lost);
                     Assert.Contains("Total", lost);
                 }
