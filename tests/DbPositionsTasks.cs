@@ -20,7 +20,7 @@ namespace InstantHR.Tests
             return TALLETRAUtilities.GetErrorMessage(sql ?? refused);
         }
 
-        static Position NewPosition(SqlConnection connection, string title, string number)
+        internal static Position NewPosition(SqlConnection connection, string title, string number)
         {
             return new Position
             {

@@ -105,14 +105,7 @@ namespace InstantHR.Tests
             using (SqlConnection connection = TestDatabase.Open())
             {
                 int employeeID = Employees.Insert(connection, "", "Cy", "", TestDatabase.Unique("Paid"), "", "");
-                int positionID = new Position
-                {
-                    JobTitle = TestDatabase.Unique("Clerk"),
-                    CategoryID = JobCategories.GetFirstCategoryIDv25(connection).ID,
-                    StatusID = PositionStatuses.GetFirstStatusIDv25(connection).ID,
-                    PayGradeID = PayGrades.GetFirstPayGradeIDv25(connection).ID,
-                    FLSAID = FLSAStatuses.GetFirstFLSAStatusID(connection, TriState.False).ID,
-                }.Insert(connection);
+                int positionID = DbPositionsTasks.NewPosition(connection, TestDatabase.Unique("Clerk"), "").Insert(connection);
                 Timer dismiss = new Timer { Interval = 500 };
                 // A refused save shows its message; closing it lets the test end.
                 dismiss.Tick += delegate
@@ -160,14 +153,7 @@ namespace InstantHR.Tests
             using (SqlConnection connection = TestDatabase.Open())
             {
                 int employeeID = Employees.Insert(connection, "", "Di", "", TestDatabase.Unique("Paid"), "", "");
-                int positionID = new Position
-                {
-                    JobTitle = TestDatabase.Unique("Clerk"),
-                    CategoryID = JobCategories.GetFirstCategoryIDv25(connection).ID,
-                    StatusID = PositionStatuses.GetFirstStatusIDv25(connection).ID,
-                    PayGradeID = PayGrades.GetFirstPayGradeIDv25(connection).ID,
-                    FLSAID = FLSAStatuses.GetFirstFLSAStatusID(connection, TriState.False).ID,
-                }.Insert(connection);
+                int positionID = DbPositionsTasks.NewPosition(connection, TestDatabase.Unique("Clerk"), "").Insert(connection);
                 try
                 {
                     new EmployeeCompensation

@@ -286,13 +286,7 @@ namespace InstantHR.Tests
                 string last = TestDatabase.Unique("Paid");
                 Department department = new Department { DepartmentText = TestDatabase.Unique("Pay Dept") };
                 int departmentID = department.Insert(connection);
-                Position position = new Position
-                {
-                    JobTitle = TestDatabase.Unique("Aide"), PositionNumber = "",
-                    CategoryID = JobCategories.GetFirstCategoryIDv25(connection).ID, StatusID = PositionStatuses.GetFirstStatusIDv25(connection).ID,
-                    PayGradeID = PayGrades.GetFirstPayGradeIDv25(connection).ID, FLSAID = FLSAStatuses.GetFirstFLSAStatusID(connection, TriState.False).ID,
-                };
-                int positionID = position.Insert(connection);
+                int positionID = DbPositionsTasks.NewPosition(connection, TestDatabase.Unique("Aide"), "").Insert(connection);
                 int[] employees = { AddEmployee(connection, "Pia", last, departmentID), AddEmployee(connection, "Pat", last, departmentID) };
                 foreach (int employeeID in employees)
                     new EmployeeCompensation
