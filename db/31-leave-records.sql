@@ -729,7 +729,8 @@ END$$
 
 -- Leave is projected day by day from @start_day over workdays (not weekends or the employee's
 -- holidays): each day takes @seconds_per_day from the batch's types (TempX, in order) while they
--- have a balance, the rest from the default type; it stops at @max_day, @max_used_seconds, a year,
+-- have a balance (leave earned on a day counts from that day on, as in fnLeaveBalance), the rest
+-- from the default type; it stops at @max_day, @max_used_seconds, a year,
 -- or, when all available leave is to be used, once the balances run out.
 CREATE OR REPLACE PROCEDURE spLeaveProjectIntoFuture2(IN p_employee_id INT, IN p_type_batch_id INT, IN p_start_day INT, IN p_seconds_per_day INT,
   IN p_default_type_id INT, IN p_all_available BOOL, IN p_max_day INT, IN p_max_used_seconds INT, OUT p_authorized BOOL)
@@ -745,6 +746,7 @@ BEGIN
   INSERT INTO tmpProjectedBalance SELECT t.TypeID, fnLeaveBalance(p_employee_id, t.TypeID, v_day - INTERVAL 1 DAY) - fnLeaveUsed(p_employee_id, t.TypeID, v_day, NULL, 10), t.`Order`
     FROM TempX x JOIN LeaveType t ON t.TypeID = x.X WHERE x.BatchID = p_type_batch_id;
   days: WHILE v_day <= v_stop AND v_used < COALESCE(p_max_used_seconds, 2147483647) DO
+    UPDATE tmpProjectedBalance SET Seconds = Seconds + fnLeaveEarned(p_employee_id, TypeID, v_day, v_day);
     IF DAYOFWEEK(v_day) NOT IN (1, 7) AND NOT EXISTS (SELECT * FROM Holiday h WHERE h.PlanID = v_plan AND h.Month = MONTH(v_day)
         AND h.Day = DAYOFMONTH(v_day) AND (h.Year IS NULL OR h.Year = YEAR(v_day))) THEN
       SET v_left = LEAST(p_seconds_per_day, COALESCE(p_max_used_seconds, 2147483647) - v_used);

@@ -140,6 +140,34 @@ namespace InstantHR.Tests
             }
         }
 
+        // Add Leave (Block Out Leave) with "Do not use more leave than is available": 16 hours dated on the
+        // block's first day (a Monday) are taken over the block's first two days.
+        [Fact]
+        public void BlockOutLeaveWithinTheAvailableTakesLeaveDatedOnItsFirstDay()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Holiday", "HOL");
+                int employeeID = AddEmployee(connection, "Alice");
+                DateTime monday = new DateTime(2026, 12, 14);
+                int creditID = new EmployeeLeaveEarned { EmployeeID = employeeID, TypeID = typeID, CreditSeconds = 16 * 3600, Effective = monday }.Insert(connection, false);
+                try
+                {
+                    bool authorized;
+                    UsedLeaveItem[] items = UsedLeaveItems.ProjectLeaveMaxDate(connection, employeeID, Batches.Prepare(connection, typeID), monday,
+                        8 * 3600, typeID, true, monday.AddDays(2), out authorized);
+                    Assert.Equal(new[] { monday, monday.AddDays(1) }, items.Select(i => i.Date).ToArray());
+                    Assert.Equal(new[] { 8 * 3600, 8 * 3600 }, items.Select(i => i.Seconds).ToArray());
+                }
+                finally
+                {
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, creditID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void APlanIsSetForABatchWhichAccruesAndThePlanCannotThenBeDeleted()
         {
