@@ -165,6 +165,61 @@ namespace InstantHR.Tests
             }
         }
 
+        // A person's Leave tab > Change Accrual..., Advanced >> and << Single: one period comes back with its plan and Save keeps
+        // it one; with two, << Single warns and stays.
+        [Fact]
+        public void SingleShowsTheOnePeriodAndRefusesTwo()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Vacation");
+                int employeeID = AddEmployee(connection, "Flo");
+                int planID = AddPlan(connection, typeID, 8 * 3600, 139280, employeeID, DateTime.Today.AddYears(-1));
+                try
+                {
+                    int shownPlan = 0;
+                    using (PrivaFen.frmLeaveMultiple form = new PrivaFen.frmLeaveMultiple())
+                    {
+                        form.Shown += delegate
+                        {
+                            Find<Button>(form, "btnAdvanced").PerformClick();
+                            Find<Button>(form, "btnAdvanced").PerformClick();
+                            shownPlan = Find<SelriVel.ctlSelectLeavePlan>(form, "ctlPlanID").SelectedInt;
+                            Find<Button>(form, "btnSave").Enabled = true;
+                            Find<Button>(form, "btnSave").PerformClick();
+                        };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID);
+                    }
+                    Assert.Equal(planID, shownPlan);
+                    Assert.Single(EmployeeLeavePlans.List(connection, employeeID));
+
+                    new EmployeeLeavePlan { PlanID = planID, Start = DateTime.Today }.Insert(connection, employeeID);
+                    List<string> shown = null;
+                    string text = null;
+                    using (PrivaFen.frmLeaveMultiple form = new PrivaFen.frmLeaveMultiple())
+                    {
+                        form.Shown += delegate
+                        {
+                            shown = Messages(() => Find<Button>(form, "btnAdvanced").PerformClick());
+                            text = Find<Button>(form, "btnAdvanced").Text;
+                            form.DialogResult = DialogResult.Cancel;
+                        };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID);
+                    }
+                    Assert.Contains("more than one plan", Assert.Single(shown));
+                    Assert.Equal("<< Single", text);
+                }
+                finally
+                {
+                    foreach (EmployeeLeavePlanSelect item in EmployeeLeavePlans.List(connection, employeeID))
+                        EmployeeLeavePlans.Delete(connection, item.ItemID);
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Company > Set Up Company..., Leave Accrual page: a row's Change Accrual and the clear-all link show in the grid at once.
         [Fact]
         public void TheLeaveAccrualPageShowsEachChangeOfAccrualAtOnce()

@@ -66,22 +66,13 @@ namespace PrivaFen
         #region Methods: Public Properties
 
         /// <summary>
-        /// Returns the number of changes made in this control.
+        /// Returns the number of rows shown: added, modified and unchanged, not deleted.
         /// </summary>
         public int RowCount
         {
             get
             {
-                // Counts added plus modified rows, adds deleted rows, then subtracts the
-                // ModifiedOriginal count. With 2 added, 1 modified and 1 deleted, that gives 3 + 1
-                // - 1 = 3.
-                int iChanges = this.GetChanges(System.Data.DataViewRowState.Added |
-                    System.Data.DataViewRowState.ModifiedCurrent).Length;
-                iChanges += this.GetChanges(
-                    System.Data.DataViewRowState.Deleted).Length;
-                iChanges -= this.GetChanges(
-                    System.Data.DataViewRowState.ModifiedOriginal).Length;
-                return iChanges;
+                return this.GetChanges(System.Data.DataViewRowState.CurrentRows).Length;
             }
         }
 
