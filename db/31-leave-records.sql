@@ -730,8 +730,8 @@ END$$
 -- Leave is projected day by day from @start_day over workdays (not weekends or the employee's
 -- holidays): each day takes @seconds_per_day from the batch's types (TempX, in order) while they
 -- have a balance (leave earned on a day counts from that day on, as in fnLeaveBalance), the rest
--- from the default type; it stops at @max_day, @max_used_seconds, a year,
--- or, when all available leave is to be used, once the balances run out.
+-- from the default type; it stops at @max_day, @max_used_seconds, a year, or, when all available
+-- leave is to be used, once the balances run out (a block to a @max_day within the year skips the days they don't cover).
 CREATE OR REPLACE PROCEDURE spLeaveProjectIntoFuture2(IN p_employee_id INT, IN p_type_batch_id INT, IN p_start_day INT, IN p_seconds_per_day INT,
   IN p_default_type_id INT, IN p_all_available BOOL, IN p_max_day INT, IN p_max_used_seconds INT, OUT p_authorized BOOL)
 BEGIN
@@ -759,10 +759,11 @@ BEGIN
         UPDATE tmpProjectedBalance SET Seconds = Seconds - v_take WHERE TypeID = v_type;
         SET v_left = v_left - v_take, v_used = v_used + v_take;
       END WHILE;
-      IF v_left > 0 THEN
-        IF COALESCE(p_all_available, 0) OR p_default_type_id IS NULL THEN LEAVE days; END IF;
+      IF v_left > 0 AND NOT (COALESCE(p_all_available, 0) OR p_default_type_id IS NULL) THEN
         INSERT INTO tmpProjected VALUES (v_day, p_default_type_id, v_left);
         SET v_used = v_used + v_left;
+      ELSEIF v_left > 0 AND v_stop < fnDayToDate(COALESCE(p_max_day, 2147483647)) THEN
+        LEAVE days;
       END IF;
     END IF;
     SET v_day = v_day + INTERVAL 1 DAY;

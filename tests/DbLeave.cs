@@ -140,8 +140,8 @@ namespace InstantHR.Tests
             }
         }
 
-        // Add Leave (Block Out Leave) with "Do not use more leave than is available": 16 hours dated on the
-        // block's first day (a Monday) are taken over the block's first two days.
+        // Add Leave (Block Out Leave) with "Do not use more leave than is available": 16 hours dated on a
+        // Monday are taken on that day and the next by a block from the Friday before to the Wednesday.
         [Fact]
         public void BlockOutLeaveWithinTheAvailableTakesLeaveDatedOnItsFirstDay()
         {
@@ -154,7 +154,7 @@ namespace InstantHR.Tests
                 try
                 {
                     bool authorized;
-                    UsedLeaveItem[] items = UsedLeaveItems.ProjectLeaveMaxDate(connection, employeeID, Batches.Prepare(connection, typeID), monday,
+                    UsedLeaveItem[] items = UsedLeaveItems.ProjectLeaveMaxDate(connection, employeeID, Batches.Prepare(connection, typeID), monday.AddDays(-3),
                         8 * 3600, typeID, true, monday.AddDays(2), out authorized);
                     Assert.Equal(new[] { monday, monday.AddDays(1) }, items.Select(i => i.Date).ToArray());
                     Assert.Equal(new[] { 8 * 3600, 8 * 3600 }, items.Select(i => i.Seconds).ToArray());
