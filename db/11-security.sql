@@ -529,7 +529,7 @@ BEGIN
      AND (p_person_batch_id IS NULL OR a.RegardingPersonID IN (SELECT X FROM TempX WHERE BatchID = p_person_batch_id))
      AND (p_object_id IS NULL OR a.ObjectID = p_object_id)
      AND (p_object_batch_id IS NULL OR a.ObjectID IN (SELECT X FROM TempX WHERE BatchID = p_object_batch_id))
-     AND (COALESCE(p_event_mask, 0) = 0 OR (a.EventMask & p_event_mask) <> 0)
+     AND (p_event_mask IS NULL OR (a.EventMask & p_event_mask) <> 0)
      AND (COALESCE(p_event, '') = '' OR a.Event LIKE CONCAT('%', p_event, '%') OR a.Description LIKE CONCAT('%', p_event, '%'))
      AND (p_start_day IS NULL OR a.Occurred >= fnDayToDate(p_start_day))
      AND (p_stop_day IS NULL OR p_stop_day >= 2147483647 OR a.Occurred < DATE_ADD(fnDayToDate(p_stop_day), INTERVAL 1 DAY))

@@ -891,7 +891,8 @@ BEGIN
 END$$
 
 -- Seniority anniversaries in the months of @year; @seniority_mask as the window's boxes set it: bit n picks
--- n years up to 5 (bit 0 the year of hire, New hire), bit n + 1 beyond (2048 = 10 years); 0 or all bits = every one.
+-- n years up to 5 (bit 0 the year of hire, New hire), bit n + 1 beyond (2048 = 10 years); all bits (or none sent) = every one,
+-- 0 (no box ticked) = none.
 CREATE OR REPLACE PROCEDURE spEmployeeListSeniority(IN p_batch_id INT, IN p_start_month INT, IN p_stop_month INT, IN p_year INT, IN p_seniority_mask INT)
 BEGIN
   SELECT v.EmployeeID, v.`List As` AS Person, v.`Seniority Begins`, fnInt(MONTH(v.`Seniority Begins`)) AS Month,
@@ -899,7 +900,7 @@ BEGIN
     FROM vwPersonAll v JOIN TempX t ON t.X = v.PersonID AND t.BatchID = p_batch_id
    WHERE v.EmployeeID IS NOT NULL AND v.`Seniority Begins` IS NOT NULL AND MONTH(v.`Seniority Begins`) BETWEEN p_start_month AND p_stop_month
      AND p_year >= YEAR(v.`Seniority Begins`)
-     AND (COALESCE(p_seniority_mask, 0) IN (0, 2147483647)
+     AND (COALESCE(p_seniority_mask, 2147483647) = 2147483647
           OR (p_seniority_mask & (1 << (p_year - YEAR(v.`Seniority Begins`) + (p_year - YEAR(v.`Seniority Begins`) > 5)))) <> 0)
    ORDER BY MONTH(v.`Seniority Begins`), DAY(v.`Seniority Begins`), v.`List As`;
 END$$

@@ -355,7 +355,7 @@ namespace InstantHR.Tests
             }
         }
 
-        static void Audit(SqlConnection connection, ReadWriteCreateDeleteEnum actions)
+        internal static void Audit(SqlConnection connection, ReadWriteCreateDeleteEnum actions)
         {
             using (SqlTransaction transaction = connection.BeginTransaction())
             {
@@ -374,7 +374,7 @@ namespace InstantHR.Tests
                 try
                 {
                     Departments.Delete(connection, new Department { DepartmentText = name }.Insert(connection), NullableInt.Null);
-                    DataTable log = AuditLog.ListAsTable(connection, 0, "", name, DateTime.Today, DateTime.Today, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null);
+                    DataTable log = AuditLog.ListAsTable(connection, (int)ReadWriteCreateDeleteEnum.All, "", name, DateTime.Today, DateTime.Today, NullableInt.Null, NullableInt.Null, NullableInt.Null, NullableInt.Null);
                     Assert.Equal(new[] { "Create Departments", "Delete Departments" }, log.Rows.Cast<DataRow>().Select(r => r["Action"] + " " + r["Object"]));
                 }
                 finally

@@ -455,6 +455,88 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Seniority Anniversaries > Seniority Anniversary Calendar, One Month... for December of next year, One year
+        // ticked: this year's December hire is listed, last year's is not.
+        [Fact]
+        public void TheSeniorityCalendarForDecemberNextYearListsThisYearsDecemberHiresUnderOneYear()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string[] last = { TestDatabase.Unique("New"), TestDatabase.Unique("Old") };
+                int[] hired = new int[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    hired[i] = Employees.Insert(connection, "", "Al", "", last[i], "", "");
+                    using (SqlTransaction transaction = connection.BeginTransaction())
+                    {
+                        Employees.Hire(transaction, hired[i], new DateTime(DateTime.Today.Year - i, 12, 10));
+                        transaction.Commit();
+                    }
+                }
+                try
+                {
+                    List<string> shown = Preview("Reports > Seniority Anniversaries > Seniority Anniversary Calendar, One Month...", form =>
+                    {
+                        TestDatabase.Find<PrisaTia.ctlSelectMonth>(form).SelectedInt = 12;
+                        TestDatabase.Find<PrisaTia.ctlSelectYear>(form).Year = DateTime.Today.Year + 1;
+                        TestDatabase.Find<ZenlaBex.ctlSeniorityRange>(form).SeniorityMask = 2;   // One year
+                    });
+                    Assert.Contains(shown, s => s.Contains(last[0]));
+                    Assert.DoesNotContain(shown, s => s.Contains(last[1]));
+                }
+                finally
+                {
+                    foreach (int employeeID in hired)
+                        Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
+        // Nothing ticked matches nothing: the seniority calendar with "Only include the checked anniversaries" and no box
+        // ticked, and Reports > Audit Log... with every action unticked, give their own empty messages.
+        [Fact]
+        public void NothingTickedInTheSeniorityCalendarOrTheAuditLogGivesItsEmptyMessage()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string last = TestDatabase.Unique("Anniversary");
+                int employeeID = Employees.Insert(connection, "", "Al", "", last, "", "");
+                using (SqlTransaction transaction = connection.BeginTransaction())
+                {
+                    Employees.Hire(transaction, employeeID, DateTime.Today.AddYears(-1));
+                    transaction.Commit();
+                }
+                CompanyJobs.Audit(connection, ReadWriteCreateDeleteEnum.Create);
+                try
+                {
+                    Departments.Delete(connection, new Department { DepartmentText = TestDatabase.Unique("Audited") }.Insert(connection), NullableInt.Null);
+                }
+                finally
+                {
+                    CompanyJobs.Audit(connection, ReadWriteCreateDeleteEnum.None);
+                }
+                try
+                {
+                    const string calendar = "Reports > Seniority Anniversaries > Seniority Anniversary Calendar, One Month...";
+                    Assert.Contains("shown No anniversaries occur for the dates and people that you selected.",
+                        Preview(calendar, form => TestDatabase.Find<ZenlaBex.ctlSeniorityRange>(form).SeniorityMask = 0));
+                    // "Include all seniority anniversaries" lists the hire, and is the choice the calendar saves for the next run.
+                    Assert.Contains(Preview(calendar, form => TestDatabase.Find<ZenlaBex.ctlSeniorityRange>(form).SeniorityMask = int.MaxValue),
+                        s => s.Contains(last));
+                    Assert.Contains("shown Nothing matched your criteria.", Preview("Reports > Audit Log...", form =>
+                    {
+                        CheckedListBox actions = Controls(form).OfType<CheckedListBox>().Single(l => l.Name == "lstActions");
+                        for (int i = 0; i < actions.Items.Count; i++)
+                            actions.SetItemChecked(i, false);
+                    }));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
         [Fact]
         public void PayrollDeductionListShowsTheEnrolledLeavingOutTheExcluded()
         {

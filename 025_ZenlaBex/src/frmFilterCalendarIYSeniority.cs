@@ -92,7 +92,7 @@ namespace ZenlaBex
 
 		protected override bool OpenReport()
 		{
-			int	nYear	= DateTime.Today.Year;
+			int	nYear	= Year;
 			int	nMask;
 			System.Data.DataTable	dtResult;
 
