@@ -959,10 +959,13 @@ BEGIN
                   (SELECT CurrentPayrollPeriodID FROM Constant LIMIT 1)) AS PeriodID;
 END$$
 
+-- Newer servers: the latest entry's position, pay and status, starting on the first start event in the list's order that is
+-- not a hire (flag 1), as Record Group Pay Change opens; the first hire if every event is one.
 CREATE OR REPLACE PROCEDURE spEmployeeCompensationSelectDefaults2(IN p_employee_id INT)
 BEGIN
   SELECT Budgeted, PeriodID, CAST(CURDATE() AS DATETIME) AS Start, CAST(NULL AS DATETIME) AS Stop, '' AS Note, `Base Pay`, `Other Compensation`,
-         PositionID, PayStepID, EmploymentStatusID, fnInt(2) AS StartEventID, fnInt(NULL) AS StopEventID
+         PositionID, PayStepID, EmploymentStatusID,
+         (SELECT EventID FROM EmployeeCompensationEventStart ORDER BY Flags & 1, `Order`, EventID LIMIT 1) AS StartEventID, fnInt(NULL) AS StopEventID
     FROM EmployeeCompensation WHERE EmployeeID = p_employee_id ORDER BY Start DESC, CompensationID DESC LIMIT 1;
 END$$
 

@@ -146,7 +146,8 @@ namespace InstantHR.Tests
         }
 
         // Add... on the Compensation tab of a person with pay starts from the latest entry: its position, pay and
-        // period, and a pay change, not a hire, as the start event.
+        // period, and as the start event the first that is not a hire, as Record Group Pay Change does: Promotion
+        // once it is moved above Raise (Positions > Employment Transition Start Events...).
         [Fact]
         public void AnotherCompensationStartsFromTheLatestEntry()
         {
@@ -154,6 +155,7 @@ namespace InstantHR.Tests
             {
                 int employeeID = Employees.Insert(connection, "", "Di", "", TestDatabase.Unique("Paid"), "", "");
                 int positionID = DbPositionsTasks.NewPosition(connection, TestDatabase.Unique("Clerk"), "").Insert(connection);
+                EmployeeCompensationEventStarts.MoveUp(connection, 3);
                 try
                 {
                     new EmployeeCompensation
@@ -172,10 +174,11 @@ namespace InstantHR.Tests
                         };
                         form.ShowDialogForAdd(null, TestDatabase.NewGlobal(), employeeID, NullableDate.Null);
                     }
-                    Assert.Equal(new object[] { positionID, 20M, (int)PeriodEnum.Hourly, "Raise" }, shown);
+                    Assert.Equal(new object[] { positionID, 20M, (int)PeriodEnum.Hourly, "Promotion" }, shown);
                 }
                 finally
                 {
+                    EmployeeCompensationEventStarts.MoveDown(connection, 3);
                     Employees.Delete(connection, employeeID);
                     Positions.Delete(connection, positionID, NullableInt.Null);
                 }

@@ -329,6 +329,32 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Compensation > Salary Table... prints each grade's name beside its rates.
+        [Fact]
+        public void TheSalaryTableNamesEachGradeBesideItsRates()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int tableID = PayTables.Insert(connection, TestDatabase.Unique("Table"));
+                try
+                {
+                    string grade = TestDatabase.Unique("Grade");
+                    int gradeID = new PayGrade { Grade = grade, Order = 1 }.Insert(connection, tableID);
+                    PayTables.UpdatePay(connection, gradeID, new PayStep { Step = "1", Order = 1 }.Insert(connection, tableID), 20M);
+                    List<string> shown = Preview("Reports > Compensation > Salary Table...", form =>
+                    {
+                        TestDatabase.Find<SelriVel.ctlSelectPayTable>(form).SelectedInt = tableID;
+                        TestDatabase.Find<SelriVel.ctlSelectPeriod>(form).SelectedInt = (int)PeriodEnum.Hourly;
+                    });
+                    Assert.Equal(new[] { grade, "20.00" }, shown.Skip(shown.IndexOf(grade)).Take(2));
+                }
+                finally
+                {
+                    PayTables.Delete(connection, tableID);
+                }
+            }
+        }
+
         [Fact]
         public void ReviewHistoryOpensForOneEmployeeAndItsAllChoiceListsEveryonesReviews()
         {
