@@ -59,7 +59,7 @@ namespace InstantHR.Tests
         }
 
         // Types into a grid cell as the user does: the cell's edit box takes the text.
-        static void Type(DataGrid grid, int row, int column, string text)
+        internal static void Type(DataGrid grid, int row, int column, string text)
         {
             grid.CurrentCell = new DataGridCell(row, column);
             Rectangle cell = grid.GetCellBounds(row, column);

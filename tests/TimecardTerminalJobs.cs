@@ -46,6 +46,54 @@ namespace InstantHR.Tests
             }
         }
 
+        // Timecards > In / Out Timecards for Week / Payroll...: after a time the column refuses with its message,
+        // the grid moves to another cell, and the time typed there is saved.
+        [Fact]
+        public void AfterABadTimeTheInOutGridTakesAnotherCellAndSavesIt()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form form = new Form { Size = new Size(1800, 500) })
+            {
+                int employeeID = Employees.Insert(connection, "", "Ida", "", TestDatabase.Unique("InOut"), "", "");
+                try
+                {
+                    ZaldeZo.ctlTimeInOut card = new ZaldeZo.ctlTimeInOut { Dock = DockStyle.Fill };
+                    form.Controls.Add(card);
+                    form.Show();
+                    card.Init(TestDatabase.NewGlobal());
+                    DateTime sunday = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
+                    card.Requery(employeeID, sunday, sunday.AddDays(6));
+                    TestDatabase.Pump(1);
+                    DataGrid grid = card.DataGrid;
+                    GridColumnStylesCollection columns = grid.TableStyles[0].GridColumnStyles;
+                    int in1 = columns.IndexOf(columns["In1"]);
+                    GridJobs.Type(grid, 1, in1, "25:99");
+                    // Tab, as the user leaves the cell.
+                    Assert.Throws<FriendlyException>(() => grid.CurrentCell = new DataGridCell(1, in1 + 1));
+                    // A click on the next day's In.
+                    grid.CurrentCell = new DataGridCell(2, in1);
+                    Assert.Equal(new DataGridCell(2, in1), grid.CurrentCell);
+                    GridJobs.Type(grid, 2, in1, "7:00");
+                    grid.CurrentCell = new DataGridCell(3, in1);
+                    using (SqlTransaction transaction = connection.BeginTransaction())
+                    {
+                        card.Save(transaction);
+                        transaction.Commit();
+                    }
+                    SqlCommand select = new SqlCommand("SELECT [In] FROM EmployeeTime WHERE EmployeeID = @id", connection);
+                    select.Parameters.AddWithValue("@id", employeeID);
+                    Assert.Equal(sunday.AddDays(2).AddHours(7), (DateTime)select.ExecuteScalar());
+                }
+                finally
+                {
+                    SqlCommand delete = new SqlCommand("DELETE FROM EmployeeTime WHERE EmployeeID = @id", connection);
+                    delete.Parameters.AddWithValue("@id", employeeID);
+                    delete.ExecuteNonQuery();
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
         [Fact]
         public void ATerminalPunchClosesTheTimecardSavedWithOutToBeDetermined()
         {

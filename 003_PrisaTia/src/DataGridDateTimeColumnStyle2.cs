@@ -76,6 +76,7 @@ namespace PrisaTia
 					m_fEditing = false;
 					m_oControl.Visible = false;
 					Invalidate();
+					ctlOverridenDataGrid.CommitRefused(this, rowNum);
 					throw new FriendlyException(e.Message);
 				}
 				// A copy of the old value is filled in and stored, so its default is carried into

@@ -95,6 +95,21 @@ namespace PrisaTia
 			}
 		}
 
+		// Mono's grid moves its current cell under a flag that only the end of the move clears, so a column's
+		// Commit that refused the typed value (it throws for its message) left the flag set: the grid took no
+		// other cell, click or key, and the refused cell still counted as in edit. Such a Commit calls this
+		// before it throws; the cell stays current and can be edited again.
+		internal static void CommitRefused(DataGridColumnStyle column, int rowNum)
+		{
+			DataGrid grid = column.DataGridTableStyle == null ? null : column.DataGridTableStyle.DataGrid;
+			System.Reflection.FieldInfo moving = typeof(DataGrid).GetField("setting_current_cell", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			if (grid != null && moving != null)
+			{
+				grid.EndEdit(column, rowNum, true);
+				moving.SetValue(grid, false);
+			}
+		}
+
 		// Mono's grid adds its new row to the list as soon as the cursor enters it, where the framework's
 		// adds it once a cell is edited: true while the cursor stands on such a row with nothing typed in.
 		internal bool OnUntouchedNewRow
