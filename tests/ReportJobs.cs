@@ -131,6 +131,17 @@ namespace InstantHR.Tests
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
 
+        static int AddHired(SqlConnection connection, string first, string last, DateTime hired)
+        {
+            int employeeID = Employees.Insert(connection, "", first, "", last, "", "");
+            using (SqlTransaction transaction = connection.BeginTransaction())
+            {
+                Employees.Hire(transaction, employeeID, hired);
+                transaction.Commit();
+            }
+            return employeeID;
+        }
+
         static int AddEmployee(SqlConnection connection, string first, string last, int departmentID)
         {
             int employeeID = Employees.Insert(connection, "", first, "", last, "", "");
@@ -261,12 +272,7 @@ namespace InstantHR.Tests
         {
             using (SqlConnection connection = TestDatabase.Open())
             {
-                int employeeID = Employees.Insert(connection, "", "Jan", "", TestDatabase.Unique("Hired"), "", "");
-                using (SqlTransaction transaction = connection.BeginTransaction())
-                {
-                    Employees.Hire(transaction, employeeID, new DateTime(DateTime.Today.Year, 1, 5));
-                    transaction.Commit();
-                }
+                int employeeID = AddHired(connection, "Jan", TestDatabase.Unique("Hired"), new DateTime(DateTime.Today.Year, 1, 5));
                 try
                 {
                     Assert.Contains("January", Preview("Reports > Employment > Turnover Detail, Hires...", null));
@@ -445,12 +451,7 @@ namespace InstantHR.Tests
             {
                 string last = TestDatabase.Unique("Remind");
                 int managerID = AddEmployee(connection, "Mo", last, 0);
-                int employeeID = Employees.Insert(connection, "", "Em", "", last, "", "");
-                using (SqlTransaction transaction = connection.BeginTransaction())
-                {
-                    Employees.Hire(transaction, employeeID, DateTime.Today.AddYears(-1).AddDays(3));
-                    transaction.Commit();
-                }
+                int employeeID = AddHired(connection, "Em", last, DateTime.Today.AddYears(-1).AddDays(3));
                 Employees.UpdateManager(connection, employeeID, NullableInt.Int(managerID));
                 string reminder = "Anniversary of Hire: " + last + ", Em";
                 try
@@ -492,12 +493,7 @@ namespace InstantHR.Tests
                 int[] hired = new int[2];
                 for (int i = 0; i < 2; i++)
                 {
-                    hired[i] = Employees.Insert(connection, "", "Al", "", last[i], "", "");
-                    using (SqlTransaction transaction = connection.BeginTransaction())
-                    {
-                        Employees.Hire(transaction, hired[i], new DateTime(DateTime.Today.Year - i, 12, 10));
-                        transaction.Commit();
-                    }
+                    hired[i] = AddHired(connection, "Al", last[i], new DateTime(DateTime.Today.Year - i, 12, 10));
                 }
                 try
                 {
@@ -526,12 +522,7 @@ namespace InstantHR.Tests
             using (SqlConnection connection = TestDatabase.Open())
             {
                 string last = TestDatabase.Unique("Anniversary");
-                int employeeID = Employees.Insert(connection, "", "Al", "", last, "", "");
-                using (SqlTransaction transaction = connection.BeginTransaction())
-                {
-                    Employees.Hire(transaction, employeeID, DateTime.Today.AddYears(-1));
-                    transaction.Commit();
-                }
+                int employeeID = AddHired(connection, "Al", last, DateTime.Today.AddYears(-1));
                 CompanyJobs.Audit(connection, ReadWriteCreateDeleteEnum.Create);
                 try
                 {

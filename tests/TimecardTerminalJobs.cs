@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using PrisaTia;
@@ -55,13 +56,13 @@ namespace InstantHR.Tests
             using (Form form = new Form { Size = new Size(1800, 500) })
             {
                 int employeeID = Employees.Insert(connection, "", "Ida", "", TestDatabase.Unique("InOut"), "", "");
+                DateTime sunday = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
                 try
                 {
                     ZaldeZo.ctlTimeInOut card = new ZaldeZo.ctlTimeInOut { Dock = DockStyle.Fill };
                     form.Controls.Add(card);
                     form.Show();
                     card.Init(TestDatabase.NewGlobal());
-                    DateTime sunday = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
                     card.Requery(employeeID, sunday, sunday.AddDays(6));
                     TestDatabase.Pump(1);
                     DataGrid grid = card.DataGrid;
@@ -80,15 +81,12 @@ namespace InstantHR.Tests
                         card.Save(transaction);
                         transaction.Commit();
                     }
-                    SqlCommand select = new SqlCommand("SELECT [In] FROM EmployeeTime WHERE EmployeeID = @id", connection);
-                    select.Parameters.AddWithValue("@id", employeeID);
-                    Assert.Equal(sunday.AddDays(2).AddHours(7), (DateTime)select.ExecuteScalar());
+                    Assert.Equal(sunday.AddDays(2).AddHours(7), EmployeeTimes.List(connection, employeeID, sunday, sunday.AddDays(6)).Single().In);
                 }
                 finally
                 {
-                    SqlCommand delete = new SqlCommand("DELETE FROM EmployeeTime WHERE EmployeeID = @id", connection);
-                    delete.Parameters.AddWithValue("@id", employeeID);
-                    delete.ExecuteNonQuery();
+                    foreach (EmployeeTimeSelect item in EmployeeTimes.List(connection, employeeID, sunday, sunday.AddDays(6)))
+                        EmployeeTimes.Delete(connection, item.ItemID);
                     Employees.Delete(connection, employeeID);
                 }
             }
