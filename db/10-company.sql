@@ -59,8 +59,9 @@ CREATE TABLE IF NOT EXISTS Place (
   Note VARCHAR(4000) NOT NULL DEFAULT ''
 );
 
--- PeriodEnum values; Seconds is the period's length, FTEM/FTEB say whether pay for the period
--- is a multiple (1) of a full-time salary or a base (1) rate (daily and hourly).
+-- PeriodEnum values; Seconds is the period's paid time (a 40-hour week, a 52-week year, as Periods.Select's
+-- own table), FTEM/FTEB say whether pay for the period is a multiple (1) of a full-time salary or a base (1)
+-- rate (daily and hourly).
 CREATE TABLE IF NOT EXISTS Period (
   PeriodID INT PRIMARY KEY,
   Period VARCHAR(50) NOT NULL,
@@ -69,10 +70,10 @@ CREATE TABLE IF NOT EXISTS Period (
   FTEB INT NOT NULL
 );
 INSERT IGNORE INTO Period (PeriodID, Period, Seconds, FTEM, FTEB) VALUES
-  (1, 'Biannually', 63072000, 1, 0), (2, 'Annually', 31536000, 1, 0), (4, 'Semiannually', 15768000, 1, 0),
-  (8, 'Bimonthly', 5256000, 1, 0), (16, 'Monthly', 2628000, 1, 0), (32, 'Semimonthly', 1314000, 1, 0),
-  (64, 'Biweekly', 1209600, 1, 0), (128, 'Weekly', 604800, 1, 0), (256, 'Daily', 86400, 0, 1),
-  (512, 'Hourly', 3600, 0, 1), (1024, 'Quarterly', 7884000, 1, 0);
+  (1, 'Biannually', 14976000, 1, 0), (2, 'Annually', 7488000, 1, 0), (4, 'Semiannually', 3744000, 1, 0),
+  (8, 'Bimonthly', 1248000, 1, 0), (16, 'Monthly', 624000, 1, 0), (32, 'Semimonthly', 312000, 1, 0),
+  (64, 'Biweekly', 288000, 1, 0), (128, 'Weekly', 144000, 1, 0), (256, 'Daily', 28800, 0, 1),
+  (512, 'Hourly', 3600, 0, 1), (1024, 'Quarterly', 1872000, 1, 0);
 
 -- Company settings kept on the constant row besides those db/00 creates.
 ALTER TABLE Constant

@@ -335,7 +335,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Reports > Compensation > Salary Table... prints each grade's name beside its rates.
+        // Reports > Compensation > Salary Table... prints each grade's name beside its rates, for the period's paid hours.
         [Fact]
         public void TheSalaryTableNamesEachGradeBesideItsRates()
         {
@@ -350,9 +350,9 @@ namespace InstantHR.Tests
                     List<string> shown = Preview("Reports > Compensation > Salary Table...", form =>
                     {
                         TestDatabase.Find<SelriVel.ctlSelectPayTable>(form).SelectedInt = tableID;
-                        TestDatabase.Find<SelriVel.ctlSelectPeriod>(form).SelectedInt = (int)PeriodEnum.Hourly;
+                        TestDatabase.Find<SelriVel.ctlSelectPeriod>(form).SelectedInt = (int)PeriodEnum.Annually;
                     });
-                    Assert.Equal(new[] { grade, "20.00" }, shown.Skip(shown.IndexOf(grade)).Take(2));
+                    Assert.Equal(new[] { grade, "41600.00" }, shown.Skip(shown.IndexOf(grade)).Take(2));
                 }
                 finally
                 {
