@@ -469,5 +469,21 @@ namespace InstantHR.Tests
                 }
             }
         }
+
+        // Company > Set Up Company..., common leave plans: 10 days a year credited each month of employment is a
+        // twelfth of the year, and each Biweekly pay period the period's share of the wizard's 2,080-hour year.
+        [Fact]
+        public void TheSetupWizardsLeavePlanCreditsEachMonthOfEmploymentAndPayPeriodTheirShareOfTheYear()
+        {
+            using (PrivaFen.ctlLeavePlanInterview plan = new PrivaFen.ctlLeavePlanInterview())
+            {
+                plan.Init("an employee", "Employees", true, "Vacation", "Vacation", "", "", (int)PeriodEnum.Biweekly, 60 * 60 * 40 * 2, 10M);
+                ComboBox period = (ComboBox)plan.Controls.Find("cboPeriod", true).Single();
+                period.SelectedIndex = 1;
+                Assert.Equal(24000, plan.StartSeconds.ID);
+                period.SelectedIndex = 2;
+                Assert.Equal(11077, plan.StartSeconds.ID);
+            }
+        }
     }
 }

@@ -228,11 +228,11 @@ namespace PrivaFen
 			// The indexes must stay in step with the item order in cboPeriod and the cases in
 			// PeriodID.
 			int nperiod = this.cboPeriod.SelectedIndex;
-			if (nperiod==0)			// calendar month
+			if (nperiod==0 || nperiod==1)	// calendar month, employment month
 			{
 				days = 0.08333333M;
 			}
-			else if (nperiod==1)	// employment month
+			else if (nperiod==2)	// pay period
 			{
 				days = (decimal)this.m_iPayrollPeriodSeconds / 7488000M;
 			}
