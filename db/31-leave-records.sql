@@ -224,17 +224,19 @@ END$$
 
 -- Writes the employee's accruals (of one type, or all) from @start on: for each plan the employee is
 -- on and each rate of it, the rate's seconds at the end of each period counted from the seniority
--- date that ends after the plan's first day (one ending on it was worked before the plan), while the
+-- date that ends after the plan's first day (one ending on it was worked before the plan) and by the
+-- day after its stop or the next plan's first day (the plan runs until the day before), while the
 -- seniority in months is within the rate, times the FTE and the employee's multiplier, capped by a
 -- plan's constant limit on the balance.
 CREATE OR REPLACE PROCEDURE spLeaveAccrue(IN p_employee_id INT, IN p_type_id INT, IN p_start DATETIME)
 BEGIN
   DECLARE v_done INT DEFAULT 0;
-  DECLARE v_plan_start, v_plan_stop, v_seniority, v_base, v_d, v_from, v_to DATETIME;
+  DECLARE v_plan_start, v_plan_stop, v_next, v_seniority, v_base, v_d, v_from, v_to DATETIME;
   DECLARE v_fte, v_multiplier DECIMAL(19,4);
   DECLARE v_type, v_seconds, v_period, v_flags, v_start_month, v_stop_month, v_ineligible, v_max, v_k, v_months, v_grant INT;
   DECLARE v_cur CURSOR FOR
-    SELECT ep.Start, ep.Stop, ep.FTE, r.TypeID, r.Seconds, r.PeriodID, r.Flags, r.`Start Month`, r.`Stop Month`, r.`Ineligible Months`, l.`Max Seconds`
+    SELECT ep.Start, ep.Stop, (SELECT MIN(n.Start) FROM EmployeeLeavePlan n WHERE n.EmployeeID = ep.EmployeeID AND n.Start > ep.Start),
+           ep.FTE, r.TypeID, r.Seconds, r.PeriodID, r.Flags, r.`Start Month`, r.`Stop Month`, r.`Ineligible Months`, l.`Max Seconds`
       FROM EmployeeLeavePlan ep JOIN LeaveRate r ON r.PlanID = ep.PlanID
       LEFT JOIN LeaveLimit l ON l.PlanID = ep.PlanID AND l.TypeID = r.TypeID AND l.PeriodID = 0
      WHERE ep.EmployeeID = p_employee_id AND (p_type_id IS NULL OR r.TypeID = p_type_id) AND r.PeriodID & 2047 <> 512
@@ -246,10 +248,10 @@ BEGIN
     FROM Employee WHERE EmployeeID = p_employee_id;
   OPEN v_cur;
   rates: LOOP
-    FETCH v_cur INTO v_plan_start, v_plan_stop, v_fte, v_type, v_seconds, v_period, v_flags, v_start_month, v_stop_month, v_ineligible, v_max;
+    FETCH v_cur INTO v_plan_start, v_plan_stop, v_next, v_fte, v_type, v_seconds, v_period, v_flags, v_start_month, v_stop_month, v_ineligible, v_max;
     IF v_done THEN LEAVE rates; END IF;
     SET v_base = fnLeaveRateBase(v_period, COALESCE(v_seniority, v_plan_start)), v_period = v_period & 2047;
-    SET v_from = GREATEST(v_plan_start, p_start), v_to = LEAST(COALESCE(v_plan_stop, CURDATE()), CURDATE());
+    SET v_from = GREATEST(v_plan_start, p_start), v_to = LEAST(COALESCE(v_plan_stop + INTERVAL 1 DAY, CURDATE()), COALESCE(v_next, CURDATE()), CURDATE());
     SET v_k = GREATEST(1, DATEDIFF(v_from, v_base) DIV fnLeavePeriodMaxDays(v_period) - 1);
     periods: LOOP
       SET v_d = fnLeavePeriodEnd(v_base, v_period, v_k);

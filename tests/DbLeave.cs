@@ -234,7 +234,8 @@ namespace InstantHR.Tests
         }
 
         // A plan from 07/01 at 8 hours a month from the seniority date (01/01) grants August to December:
-        // the month that ends on the plan's first day was worked before it.
+        // the month that ends on the plan's first day was worked before it. A plan at 12 hours from 10/01
+        // then grants November and December, and the first, left open or stopped on 09/30, still October.
         [Fact]
         public void AMidYearPlanAccruesOnlyThePeriodsEndingAfterItsStart()
         {
@@ -242,22 +243,31 @@ namespace InstantHR.Tests
             {
                 int typeID = AddType(connection, "Floating", "FLT");
                 int planID = new LeavePlan { Plan = TestDatabase.Unique("Mid-year"), Description = "", FTE = 1 }.Insert(connection);
+                int seniorID = new LeavePlan { Plan = TestDatabase.Unique("Senior"), Description = "", FTE = 1 }.Insert(connection);
                 int employeeID = AddEmployee(connection, "Mia");
                 EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
                 org.SeniorityBegins = new DateTime(2024, 1, 1);
                 SqlTransaction transaction = connection.BeginTransaction();
                 org.Update(transaction, employeeID);
                 LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 139280, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                LeaveRates.Insert(transaction, seniorID, typeID, 0, int.MaxValue, 12 * 3600, 139280, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
                 transaction.Commit();
                 int itemID = new EmployeeLeavePlan(planID, new DateTime(2024, 7, 1), NullableDate.Null).Insert(connection, employeeID);
+                int seniorItemID = 0;
                 try
                 {
                     Assert.Equal(40 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, new DateTime(2024, 12, 31)));
+                    seniorItemID = new EmployeeLeavePlan(seniorID, new DateTime(2024, 10, 1), NullableDate.Null).Insert(connection, employeeID);
+                    Assert.Equal(48 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, new DateTime(2024, 12, 31)));
+                    new EmployeeLeavePlan(planID, new DateTime(2024, 7, 1), new NullableDate(new DateTime(2024, 9, 30))).Update(connection, itemID);
+                    Assert.Equal(48 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, new DateTime(2024, 12, 31)));
                 }
                 finally
                 {
+                    EmployeeLeavePlans.Delete(connection, seniorItemID);
                     EmployeeLeavePlans.Delete(connection, itemID);
                     Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, seniorID);
                     LeavePlans.Delete(connection, planID);
                     LeaveTypes.Delete(connection, typeID, NullableInt.Null);
                 }
