@@ -811,16 +811,16 @@ BEGIN
         JOIN (SELECT LeaveID, MIN(Day) Start, MAX(Day) Stop, BIT_OR(TypeID) TypeMask, BIT_OR(AdvancedTypeMask) AdvancedMask, SUM(Seconds) Seconds,
                      MIN(PPE) PPEStart, MAX(PPE) PPEStop FROM EmployeeLeaveUsedItem GROUP BY LeaveID) s ON s.LeaveID = u.LeaveID
        WHERE u.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id)
-         AND (u.Status & COALESCE(p_status_or_mask, 2147483647)) <> 0
+         -- the leaves the filter matches, and every leave used after p_all_used_after_leave_id besides
+         AND (u.LeaveID > COALESCE(p_all_used_after_leave_id, 2147483647) OR (u.Status & COALESCE(p_status_or_mask, 2147483647)) <> 0
          AND (p_approval_or_mask IS NULL OR p_approval_or_mask IN (0, 2147483647) OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
-         AND (p_all_used_after_leave_id IS NULL OR p_all_used_after_leave_id = 2147483647 OR u.LeaveID > p_all_used_after_leave_id)
          -- a pending leave has no authorization date yet: the authorized period does not leave it out
          AND (u.Authorized IS NULL AND (COALESCE(p_authorized_start, -2147483648) = -2147483648 OR u.Status = 1)
               OR u.Authorized BETWEEN fnDayToDate(COALESCE(p_authorized_start, -2147483648)) AND fnDayToDate(COALESCE(p_authorized_stop, 2147483647)))
          -- authorization begins (Expected Departure), else the first day off; flag 2048 is the filter's "approved after the first day off", 4096 "before"
          AND COALESCE(u.`Expected Departure`, s.Start) BETWEEN fnDayToDate(COALESCE(p_first_authorized_start, -2147483648))
              AND fnDayToDate(COALESCE(p_first_authorized_stop, 2147483647))
-         AND ((v_flags & 6144) = 0 OR IF((v_flags & 2048) <> 0, u.Authorized >= s.Start, u.Authorized < s.Start));
+         AND ((v_flags & 6144) = 0 OR IF((v_flags & 2048) <> 0, u.Authorized >= s.Start, u.Authorized < s.Start)));
   END IF;
   SELECT fnInt(l.Earned - l.Used) AS Seconds, fnInt(l.Earned) AS `Earned Seconds`, fnInt(l.Used) AS `Used Seconds`, l.Stop, l.Requested,
          fnInt(fnLeaveEarned(l.EmployeeID, l.TypeMask, NULL, l.Stop) - fnLeaveUsed(l.EmployeeID, l.TypeMask, NULL, l.Stop, 10)) AS `Accumulated Seconds`,

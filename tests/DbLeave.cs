@@ -397,6 +397,39 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void PendingLeaveStaysListedWithTheLeavesUsedAfterTheLastID()
+        {
+            // As Enter Timecards or Leave for Many Employees... > Review pending entries refreshes after Save.
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Bereavement", "BER");
+                int employeeID = AddEmployee(connection, "Pia");
+                int approved = AddLeave(connection, employeeID, typeID, DateTime.Today);
+                UsedLeave leave = new UsedLeave { DepartingEmployeeID = employeeID, Status = LOAStatusEnum.Pending, Requested = DateTime.Today };
+                SqlTransaction transaction = connection.BeginTransaction();
+                int pending = leave.Insert(transaction);
+                new UsedLeaveItem { Date = DateTime.Today.AddDays(1), Seconds = 4 * 3600, TypeID = typeID }.Insert(transaction, pending);
+                transaction.Commit();
+                LeaveFilter filter = LeaveFilter.GetUsedLeave(false, LOAStatusEnum.Pending);
+                filter.AllUsedAfterLeaveID = UsedLeaves.GetLastUsedLeaveID(connection);
+                int saved = AddLeave(connection, employeeID, typeID, DateTime.Today.AddDays(2));
+                try
+                {
+                    bool authorized;
+                    DataTable table = EmployeeLeaves.ListAsTable(connection, Batches.Prepare(connection, new[] { employeeID }), filter, out authorized);
+                    Assert.Equal(new[] { pending, saved }, table.Rows.Cast<DataRow>().Select(r => (int)r["LeaveID"]));
+                }
+                finally
+                {
+                    foreach (int leaveID in new[] { approved, pending, saved })
+                        UsedLeaves.Delete(connection, leaveID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
         public void UsedLeaveIsSummarizedByEmployeeAndAnInvertedRangeListsNothing()
         {
             using (SqlConnection connection = TestDatabase.Open())
