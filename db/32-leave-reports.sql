@@ -219,7 +219,7 @@ BEGIN
    ORDER BY Employee;
 END$$
 
--- The employee's leave by type: accrued, scheduled and available on the day, the rate, and what was
+-- The employee's leave by type: accrued on the day, scheduled after it and available, the rate, and what was
 -- used and earned in this year, last year, the rolling year and the year to date.
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveSummarizeAccrual2(IN p_employee_id INT, IN p_day INT, IN p_advanced BOOL, IN p_type_mask INT, IN p_days BOOL,
   IN p_this_year_start INT, IN p_this_year_stop INT, IN p_last_year_start INT, IN p_last_year_stop INT, IN p_rolling_start INT, IN p_rolling_stop INT,
@@ -229,7 +229,7 @@ BEGIN
   CREATE OR REPLACE TEMPORARY TABLE tmpLeaveSummary AS
     SELECT t.Abbreviation, t.TypeID, t.Type, t.Flags, fnInt(t.Comp) AS FlagsRO, t.`Carryover Multiplier`, t.`Carryover Offset Days`,
            t.`Carryover Limit Seconds`, t.CarryoverTargetLeaveTypeID, t.`Order`,
-           fnInt(fnLeaveUsed(p_employee_id, t.TypeID, fnDayToDate(p_scheduled_start), fnDayToDate(p_scheduled_stop), 2)) AS Scheduled,
+           fnInt(fnLeaveUsed(p_employee_id, t.TypeID, v_day + INTERVAL 1 DAY, fnDayToDate(p_scheduled_stop), 2)) AS Scheduled,
            fnInt(fnLeaveBalance(p_employee_id, t.TypeID, v_day)) AS Accumulated,
            fnInt(COALESCE(r.Seconds, 0)) AS Rate, COALESCE(pe.Period, '') AS Period, r.PeriodID,
            fnInt(COALESCE(r.Seconds * 31536000 DIV NULLIF(pe.Seconds, 0), 0)) AS `Annualized Rate`,
@@ -253,7 +253,7 @@ BEGIN
   DROP TEMPORARY TABLE tmpLeaveSummary;
 END$$
 
--- The same for calendar years, the rolling year to the day and what is scheduled after today.
+-- The same for calendar years, the rolling year to the day and what is scheduled after the day.
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveSummarizeAccrual(IN p_employee_id INT, IN p_day INT, IN p_advanced BOOL, IN p_type_mask INT, IN p_days BOOL)
 BEGIN
   DECLARE v_year_start INT DEFAULT fnDateToDay(MAKEDATE(YEAR(CURDATE()), 1));

@@ -140,6 +140,32 @@ namespace InstantHR.Tests
             }
         }
 
+        // Leave Itemization and Summary for One Employee as of a later day: 12 hours earned less 4 approved
+        // for next week leave 8 available, as the Available Leave Summary gives; the 4 are taken off once.
+        [Fact]
+        public void TheOneEmployeeSummaryAsOfALaterDayTakesLeaveScheduledBeforeItOffOnce()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Sick", "SCK");
+                int employeeID = AddEmployee(connection, "Carol");
+                int creditID = new EmployeeLeaveEarned { EmployeeID = employeeID, TypeID = typeID, CreditSeconds = 12 * 3600, Effective = DateTime.Today }.Insert(connection, false);
+                int leaveID = AddLeave(connection, employeeID, typeID, DateTime.Today.AddDays(8));
+                try
+                {
+                    using (IDataReader reader = EmployeeLeaves.SummarizeAccruedLeaveForEmployeeAsReader(connection, employeeID, DateTime.Today.AddYears(1), TriState.Null, int.MaxValue, false, false))
+                        Assert.Equal(8M, Data.ConvertDataReaderToDataTable(reader).Select("TypeID = " + typeID)[0]["Available Hrs"]);
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, leaveID);
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, creditID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Add Leave (Block Out Leave) with "Do not use more leave than is available": 16 hours dated on a
         // Monday are taken on that day and the next by a block from the Friday before to the Wednesday.
         [Fact]
