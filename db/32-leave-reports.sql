@@ -191,8 +191,8 @@ BEGIN
 END$$
 
 -- The consolidated summary of one type for the batch's employees (columns as
--- spLeaveSummaryListReportColumns lists them): the balance at the end of the period (Accumulated,
--- Accumulated Hrs), less what is scheduled after it (Available Hrs), the annual accrual, the days
+-- spLeaveSummaryListReportColumns lists them): the balance at the end of the period (Available Hrs,
+-- Accumulated Hrs), less what is scheduled after it (Accumulated, shown as Available Hrs), the annual accrual, the days
 -- recently taken, and what was used in the period, this and last calendar year and the rolling year
 -- (flag 1 leaves out employees who used none in the period).
 CREATE OR REPLACE PROCEDURE spLeaveSummarizeUnused2(IN p_batch_id INT, IN p_type_id INT, IN p_day INT, IN p_start INT, IN p_flags INT, OUT p_authorized BOOL)
@@ -203,13 +203,13 @@ BEGIN
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
   SELECT * FROM (
   SELECT p.`List As` AS Employee, x.X AS EmployeeID,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS Accumulated,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), 0) AS Accumulated,
          fnLeaveUnits(COALESCE((SELECT r.Seconds * 7488000 DIV NULLIF(pe.Seconds, 0) FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
            WHERE r.RateID = fnLeaveRateID(x.X, p_type_id, LEAST(v_stop, CURDATE()))), 0), 0) AS `Annualized Hrs`,
-         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), 0) AS `Available Hrs`,
+         fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS `Available Hrs`,
          fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS `Accumulated Hrs`,
          fnLeaveRecent(x.X, p_type_id, LEAST(v_stop, CURDATE())) AS Recent,
-         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() + INTERVAL 1 DAY, NULL, 2), 0) AS `Scheduled Hrs`,
+         fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), 0) AS `Scheduled Hrs`,
          fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_start, v_stop, 10), 0) AS `Used Hrs`,
          fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, v_year - INTERVAL 1 YEAR, v_year - INTERVAL 1 DAY, 10), 0) AS `Used Last Year Hrs`,
          fnLeaveUnits(fnLeaveUsed(x.X, p_type_id, CURDATE() - INTERVAL 1 YEAR + INTERVAL 1 DAY, CURDATE(), 10), 0) AS `Used Rolling Year Hrs`,

@@ -166,6 +166,37 @@ namespace InstantHR.Tests
             }
         }
 
+        // The Consolidated Summary for One Type of Leave with the same leave: as of today its Available Hrs (data
+        // column Accumulated) give 8 and its Accumulated Hrs 12; for a period that takes the 4 in, none is scheduled.
+        [Fact]
+        public void TheConsolidatedSummaryGivesTheAvailableAndSchedulesNoLeaveUsedInThePeriod()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Sick", "SCK");
+                int employeeID = AddEmployee(connection, "Dora");
+                int creditID = new EmployeeLeaveEarned { EmployeeID = employeeID, TypeID = typeID, CreditSeconds = 12 * 3600, Effective = DateTime.Today }.Insert(connection, false);
+                int leaveID = AddLeave(connection, employeeID, typeID, DateTime.Today.AddDays(8));
+                try
+                {
+                    bool authorized;
+                    DataRow today = EmployeeLeaves.SummarizeLeaveForBatchAsTableV29(connection, Batches.Prepare(connection, employeeID), DateTime.Today, DateTime.Today,
+                        typeID, LeaveSummaryOptionEnum.None, out authorized).Rows[0];
+                    Assert.Equal(new[] { 8M, 12M }, new[] { (decimal)today["Accumulated"], (decimal)today["Available Hrs"] });
+                    DataRow period = EmployeeLeaves.SummarizeLeaveForBatchAsTableV29(connection, Batches.Prepare(connection, employeeID), DateTime.Today, DateTime.Today.AddDays(8),
+                        typeID, LeaveSummaryOptionEnum.None, out authorized).Rows[0];
+                    Assert.Equal(new[] { 4M, 0M }, new[] { (decimal)period["Used Hrs"], (decimal)period["Scheduled Hrs"] });
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, leaveID);
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, creditID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Add Leave (Block Out Leave) with "Do not use more leave than is available": 16 hours dated on a
         // Monday are taken on that day and the next by a block from the Friday before to the Wednesday.
         [Fact]
