@@ -637,6 +637,22 @@ namespace InstantHR.Tests
             }
         }
 
+        // Leave > Enter Timecards or Leave for Many Employees..., adding new entries, Next >>: Add Leave... under the leave list opens New Leave.
+        [Fact]
+        public void AddLeaveInTheNewEntriesBatchOpensNewLeave()
+        {
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                main.Show();
+                ZaldeZo.frmLeaveBatch.Show(main, TestDatabase.NewGlobal(), ZaldeZo.LeaveBatchFormInitEnum.AddEntries);
+                Form batch = main.MdiChildren.Single();
+                Find<Button>(batch, "btnNext").PerformClick();
+                TestDatabase.Pump(2);
+                Find<Button>(Find<Control>(batch, "ctlDetail"), "btnAdd").PerformClick();
+                Assert.Equal("New Leave", main.MdiChildren.OfType<ZaldeZo.frmLeaveUsed>().Single().Text);
+            }
+        }
+
         // Leave > Choices > Reasons for Leave: a reason typed, its FMLA box clicked, Add, a second reason typed: both are saved.
         [Fact]
         public void AReasonTypedAfterAddIsSavedWithTheFirst()

@@ -105,7 +105,7 @@ namespace InstantHR.Tests
             Assert.True(mode.IsNewSelected());
             Assert.Null(mode.GetTimeFilter());
             Assert.Null(mode.GetLeaveFilter());
-            Assert.Null(mode.GetLeaveFilter2());
+            Assert.Equal((LOAStatusEnum)0, mode.GetLeaveFilter2().StatusOrMask);
         }
 
         [Fact]

@@ -141,12 +141,13 @@ namespace ZaldeZo
         }
 
         /// <summary>
-        /// Used leave, for the leave detail list; null when new entries are added.
+        /// Used leave, for the leave detail list; when new entries are added, no status, so the
+        /// list starts without old leave and shows the leave added once the window widens it.
         /// </summary>
         public WellaRia.LeaveFilter GetLeaveFilter2()
         {
             if (radNew.Checked)
-                return null;
+                return WellaRia.LeaveFilter.GetUsedLeave(false, 0);
             WellaRia.LeaveFilter filter = WellaRia.LeaveFilter.GetUsedLeave(false);
             RestrictLeaveFilter(filter);
             return filter;
