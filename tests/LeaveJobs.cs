@@ -95,6 +95,51 @@ namespace InstantHR.Tests
             }
         }
 
+        // Leave > Set Up Leave..., Edit... a plan two people are on, its rate 8 h monthly typed as 10 h, Save: both are re-credited.
+        [Fact]
+        public void ARateChangedInThePlanWindowRecreditsEveryoneOnThePlan()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Vacation");
+                int[] employeeIDs = { AddEmployee(connection, "Ann"), AddEmployee(connection, "Bo") };
+                SqlTransaction transaction = connection.BeginTransaction();
+                foreach (int id in employeeIDs)
+                    Employees.Hire(transaction, id, DateTime.Today.AddMonths(-5));
+                transaction.Commit();
+                int planID = AddPlan(connection, typeID, 8 * 3600, 129040, employeeIDs[0], DateTime.Today.AddMonths(-5));
+                new EmployeeLeavePlan { PlanID = planID, Start = DateTime.Today.AddMonths(-5) }.Insert(connection, employeeIDs[1]);
+                try
+                {
+                    int[] before = employeeIDs.Select(id => EmployeeLeaves.GetAvailableLeave(connection, id, typeID, DateTime.Today)).ToArray();
+                    string type = ((LeaveType)LeaveTypes.List(connection).Single(t => t.TypeID == typeID)).Type;
+                    using (PrivaFen.frmLeavePlan form = new PrivaFen.frmLeavePlan())
+                    {
+                        form.Shown += delegate
+                        {
+                            PrisaTia.ctlAxGrid grid = Find<PrisaTia.ctlAxGrid>(Find<UserControl>(form, "ctlRates"), "ctlGrid");
+                            DataGridColumnStyle column = grid.ColumnStyles[type];
+                            grid.DataGrid.CurrentCell = new DataGridCell(0, grid.ColumnStyles.IndexOf(column));
+                            grid.DataGrid.Controls.Find("ctlAxNUD1", true).Cast<PrisaTia.ctlAxNUD>().Single(c => c.Parent.Visible).Value = new NullableDecimal(10m);
+                            grid.DataGrid.EndEdit(column, 0, false);
+                            Find<Button>(form, "btnSave").PerformClick();
+                            form.Close();
+                        };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), planID, false);
+                    }
+                    Assert.True(before[0] > 0);
+                    Assert.Equal(before.Select(s => s / 8 * 10), employeeIDs.Select(id => EmployeeLeaves.GetAvailableLeave(connection, id, typeID, DateTime.Today)));
+                }
+                finally
+                {
+                    foreach (int id in employeeIDs)
+                        Employees.Delete(connection, id);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void TheOwnerCanChooseAPlanInTheEmployeesAccrualDialog()
         {

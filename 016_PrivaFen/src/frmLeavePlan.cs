@@ -1,4 +1,6 @@
+using System;
 using System.Data.SqlClient;
+using System.Threading;
 using System.Windows.Forms;
 using PrisaTia;
 using QuaroTo;
@@ -76,26 +78,27 @@ namespace PrivaFen
 				StandardMsgs.Inform(this, "Enter a name for the leave plan.", "Name Required");
 				return false;
 			}
-			LeavePlanX plan = new LeavePlanX();
+			// The plan, its rates and the credits of everyone on it are saved together on a thread,
+			// with frmBusy2 shown if that takes more than 750 ms.
+			UpdateLeavePlanAsync async = new UpdateLeavePlanAsync(m_oGlobal.ConnectionString, new SqlTransactionDelegate(ctlRates.Save));
+			LeavePlanX plan = async.Plan;
 			plan.PlanID = m_iPlanID;
 			plan.Plan = txtPlan.Text.Trim();
 			plan.Description = StringUtilities.CleanNote(txtDescription.Text);
 			plan.FTE = ctlFTE.FTE;
-			using (SqlConnection openConnection = m_oGlobal.OpenConnection())
+			async.TypeIDs = ctlRates.GetTypeIDs();
+			Thread thread = new Thread(new ThreadStart(async.Save));
+			thread.Start();
+			thread.Join(TimeSpan.FromMilliseconds(750));
+			if (thread.ThreadState != ThreadState.Stopped)
 			{
-				SqlTransaction transaction = openConnection.BeginTransaction();
-				try
-				{
-					plan.Update(transaction);
-					ctlRates.Save(transaction);
-					transaction.Commit();
-				}
-				catch
-				{
-					try { transaction.Rollback(); } catch { }
-					throw;
-				}
+				using (frmBusy2 busy = new frmBusy2())
+					busy.ShowDialog(this, async, thread, "Recalculating leave...", "Recalculating leave for ");
 			}
+			if (async.Exception != null)
+				throw new ApplicationException(async.Exception.Message, async.Exception);
+			if (async.Cancel)
+				return false;
 			ctlRates.AcceptChanges();
 			Saved = true;
 			btnSave.Enabled = false;
