@@ -778,7 +778,8 @@ END$$
 -- ---------------------------------------------------------------- the leave list
 
 -- Earned entries and leaves of absence of the batch's employees, as the leave filter selects them:
--- flags (LeaveListFlagEnum) pick the kinds of entries, the masks pick types, approval types and statuses.
+-- flags (LeaveListFlagEnum) pick the kinds of entries, the masks pick types, approval types (of approved leaves) and statuses;
+-- earned entries and adjustments have no status and are listed where the status mask takes in approved leaves.
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveList2(IN p_type_or_mask INT, IN p_type_and_mask INT, IN p_approval_or_mask INT,
   IN p_approval_and_mask INT, IN p_status_or_mask INT, IN p_created_start INT, IN p_created_stop INT, IN p_requested_start INT,
   IN p_requested_stop INT, IN p_start_day INT, IN p_stop_day INT, IN p_days BOOL, IN p_adjustment BOOL, IN p_flags INT,
@@ -800,7 +801,7 @@ BEGIN
     SELECT l.LeaveID, l.EmployeeID, l.Effective, l.Effective, NULL, l.Created, l.TypeID, GREATEST(l.Seconds, 0), GREATEST(-l.Seconds, 0),
            8 | IF(l.Auto, 4, 4096), l.Note, COALESCE(l.PPE, l.Effective), COALESCE(l.PPE, l.Effective), '', l.Effective, l.TypeID, l.PPE
       FROM EmployeeLeave l
-     WHERE l.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id)
+     WHERE l.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id) AND (COALESCE(p_status_or_mask, 2147483647) & 2) <> 0
        AND ((l.Auto AND l.Seconds >= 0 AND (v_flags & 4) <> 0) OR (l.Auto AND l.Seconds < 0 AND (v_flags & 16) <> 0)
          OR (NOT l.Auto AND l.Seconds >= 0 AND (v_flags & 8) <> 0) OR (NOT l.Auto AND l.Seconds < 0 AND (v_flags & 32) <> 0));
   IF (v_flags & 66) <> 0 THEN
@@ -815,7 +816,7 @@ BEGIN
        WHERE u.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id)
          -- the leaves the filter matches, and every leave used after p_all_used_after_leave_id besides
          AND (u.LeaveID > COALESCE(p_all_used_after_leave_id, 2147483647) OR (u.Status & COALESCE(p_status_or_mask, 2147483647)) <> 0
-         AND (p_approval_or_mask IS NULL OR p_approval_or_mask IN (0, 2147483647) OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
+         AND (u.Status <> 2 OR p_approval_or_mask IS NULL OR p_approval_or_mask IN (0, 2147483647) OR (u.ApprovalTypeID IS NOT NULL AND (u.ApprovalTypeID & p_approval_or_mask) <> 0))
          -- a pending leave has no authorization date yet: the authorized period does not leave it out
          AND (u.Authorized IS NULL AND (COALESCE(p_authorized_start, -2147483648) = -2147483648 OR u.Status = 1)
               OR u.Authorized BETWEEN fnDayToDate(COALESCE(p_authorized_start, -2147483648)) AND fnDayToDate(COALESCE(p_authorized_stop, 2147483647)))

@@ -147,6 +147,54 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void LeaveRequestsListEveryTickedStatusAndAManualAdjustmentOnlyWithTheApproved()
+        {
+            // As Reports > Leave Lists and Calendars > Leave Requests... runs it with the three statuses and the approval type Manager
+            // ticked, then as Pending Leave Requests... opens; the manual adjustment of 2 used hours has no status.
+            using (SqlConnection connection = TestDatabase.Open())
+            using (ctlLeaveFilter control = new ctlLeaveFilter())
+            {
+                int typeID = new LeaveType { Type = TestDatabase.Unique("Sick"), Abbreviation = "SCK", Flags = LeaveTypeFlagEnum.Paid }.Insert(connection);
+                int managerID = new LeaveApprovalType { Type = TestDatabase.Unique("Manager") }.Insert(connection);
+                int[] employeeIDs = { Employees.Insert(connection, "", "Ann", "", TestDatabase.Unique("Requests"), "", ""),
+                    Employees.Insert(connection, "", "Bo", "", TestDatabase.Unique("Requests"), "", ""), Employees.Insert(connection, "", "Cy", "", TestDatabase.Unique("Requests"), "", "") };
+                LOAStatusEnum[] statuses = { LOAStatusEnum.Approved, LOAStatusEnum.Denied, LOAStatusEnum.Pending };
+                int[] leaveIDs = new int[3];
+                SqlTransaction transaction = connection.BeginTransaction();
+                for (int i = 0; i < 3; i++)
+                {
+                    leaveIDs[i] = new UsedLeave { DepartingEmployeeID = employeeIDs[i], Status = statuses[i], Requested = DateTime.Today,
+                        Authorized = i < 2 ? new NullableDate(DateTime.Today) : NullableDate.Null, ApprovalTypeID = i == 0 ? new NullableInt(managerID) : NullableInt.Null }.Insert(transaction);
+                    new UsedLeaveItem { Date = DateTime.Today, Seconds = 4 * 3600, TypeID = typeID }.Insert(transaction, leaveIDs[i]);
+                }
+                transaction.Commit();
+                int adjustmentID = new EmployeeLeaveEarned { EmployeeID = employeeIDs[0], TypeID = typeID, CreditSeconds = -2 * 3600 }.Insert(connection, false);
+                try
+                {
+                    int batchID = Batches.Prepare(connection, employeeIDs);
+                    bool authorized;
+                    control.Init(TestDatabase.NewGlobal(), new LeaveFilterControlDefaults { ApprovalTypesMask = managerID });
+                    Assert.Equal(new[] { "", "Approved", "Denied", "Pending" }, EmployeeLeaves.ListAsTable(connection, batchID, control.GetFilter(), out authorized)
+                        .Rows.Cast<DataRow>().Select(r => (string)r["Status Text"]).OrderBy(s => s));
+                    control.Init(TestDatabase.NewGlobal(), LeaveFilterControlDefaults.CreatePendingDefaults());
+                    Assert.Equal(new[] { "Pending" }, EmployeeLeaves.ListAsTable(connection, batchID, control.GetFilter(), out authorized)
+                        .Rows.Cast<DataRow>().Select(r => (string)r["Status Text"]));
+                }
+                finally
+                {
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, adjustmentID);
+                    for (int i = 0; i < 3; i++)
+                    {
+                        UsedLeaves.Delete(connection, leaveIDs[i]);
+                        Employees.Delete(connection, employeeIDs[i]);
+                    }
+                    LeaveApprovalTypes.Delete(connection, managerID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        [Fact]
         public void TheSeniorityCalendarsNewHireAndOneYearBoxesPickThisYearsAndLastYearsHires()
         {
             // As Reports > Seniority Anniversaries > Seniority Anniversary Calendar, One Month... asks for this month, one box ticked.
