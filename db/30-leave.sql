@@ -41,7 +41,8 @@ CREATE TABLE IF NOT EXISTS LeavePlan (
 -- The periods a rate accrues over, in groups. A PeriodID holds the PeriodEnum value of the Period table in its
 -- low 11 bits and the day the period starts from in the bits above (Periods.GetPeriodEnumFromPayrollPeriodID):
 -- the IDs the program names are the plan grid's 22530 (once a year from the seniority date) and the plan
--- interview's 129040, 139280, 40962, 43010 and 281088 (ctlLeavePlanInterview.PeriodID); see fnLeaveRateBase.
+-- interview's 129040, 139280, 40962, 43010 and 281088 (ctlLeavePlanInterview.PeriodID), whose "each pay period"
+-- is the payroll's own period (any of Company > Settings' periods, so each has a row); see fnLeaveRateBase.
 CREATE TABLE IF NOT EXISTS LeaveRatePeriodGroup (
   GroupID INT PRIMARY KEY,
   `Group` VARCHAR(50) NOT NULL,
@@ -59,7 +60,8 @@ INSERT IGNORE INTO LeaveRatePeriod VALUES
   (43010, 1, 'at the start of the administrative year'), (4, 1, 'every six months'), (1024, 1, 'every three months'),
   (139280, 2, 'once a month from the seniority date'), (129040, 2, 'on the first of each calendar month'),
   (8, 2, 'every other month'), (32, 3, 'twice a month'), (64, 3, 'every other week'),
-  (128, 3, 'every week'), (256, 3, 'every day'), (281088, 4, 'for each hour worked');
+  (128, 3, 'every week'), (256, 3, 'every day'), (281088, 4, 'for each hour worked'),
+  (1, 3, 'every other year'), (2, 3, 'every year'), (16, 3, 'every month'), (512, 3, 'every hour');
 
 -- Accrual rates: Seconds per period while the seniority in months is from Start Month up to Stop Month.
 CREATE TABLE IF NOT EXISTS LeaveRate (
@@ -470,11 +472,13 @@ BEGIN
   END IF;
 END$$
 
--- Clears all leave types with the leave recorded against them.
+-- Clears all leave types with the leave recorded against them, and the leave plans with the people's enrolments.
 CREATE OR REPLACE PROCEDURE spLeaveTypeNuke()
 BEGIN
   DELETE FROM EmployeeLeaveUsedItem;
   DELETE FROM EmployeeLeave;
+  DELETE FROM EmployeeLeavePlan;
+  DELETE FROM LeavePlan;
   DELETE FROM LeaveRate;
   DELETE FROM LeaveLimit;
   UPDATE Constant SET CarryoverSourceLeaveTypeID = NULL, CarryoverTargetLeaveTypeID = NULL;

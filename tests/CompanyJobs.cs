@@ -485,5 +485,58 @@ namespace InstantHR.Tests
                 Assert.Equal(11077, plan.StartSeconds.ID);
             }
         }
+
+        // Company > Set Up Company..., common leave plans "each pay period" with a Monthly payroll: the rate takes the
+        // payroll's own period, which the plan window's rate grid names (frmLeaveRateWhen, as ctlLeaveSeniorityVsX inits it).
+        [Fact]
+        public void TheSetupWizardsEachPayPeriodRateOfAMonthlyPayrollIsNamedInThePlanWindow()
+        {
+            using (PrivaFen.ctlLeavePlanInterview plan = new PrivaFen.ctlLeavePlanInterview())
+            using (PrivaFen.frmLeaveRateWhen when = new PrivaFen.frmLeaveRateWhen())
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                plan.Init("an employee", "Employees", true, "Vacation", "Vacation", "", "", (int)PeriodEnum.Monthly, 624000, 10M);
+                ((ComboBox)plan.Controls.Find("cboPeriod", true).Single()).SelectedIndex = 2;
+                when.Init(connection, false);
+                Assert.Equal("Monthly", when.Period(plan.PeriodID));
+            }
+        }
+
+        // Company > Set Up Company... run a second time, Yes to "…will clear all current leave and attendance records":
+        // the clear takes the first run's plans and the people's enrolments in them, so each plan stands once, with rates.
+        [Fact]
+        public void ASecondSetupWizardRunLeavesEachPlanOnceWithItsRatesAndNoOldEnrolments()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = Employees.Insert(connection, "", "Ann", "", TestDatabase.Unique("Wizard"), "", "");
+                try
+                {
+                    for (int run = 0; run < 2; run++)
+                        using (NorneTo.frmCWizard wizard = new NorneTo.frmCWizard())
+                        using (NorneTo.ctlCWiz5CommonLeavePlans plans = new NorneTo.ctlCWiz5CommonLeavePlans())
+                        {
+                            typeof(NorneTo.frmCWizard).GetMethod("NukeLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard,
+                                new object[] { new object[] { global.ConnectionString, FeatureXtraEnum.VacationLeave } });
+                            plans.Init(global.ConnectionString);
+                            plans.Requery(global.CompanySettings.PayrollPeriodID, 3600);
+                            SqlTransaction transaction = connection.BeginTransaction();
+                            plans.Save(transaction);
+                            transaction.Commit();
+                            if (run == 0)
+                                new EmployeeLeavePlan { PlanID = LeavePlans.List(connection).Max(p => p.PlanID), Start = DateTime.Today }.Insert(connection, employeeID);
+                        }
+                    LeavePlanX full = LeavePlans.List(connection).Single(p => p.Plan == "Standard Full Time");
+                    Assert.NotEmpty(LeaveRates.List(connection, full.PlanID, LeaveTypes.List(connection).Single(t => t.Type == "Vacation").TypeID));
+                    Assert.Empty(EmployeeLeavePlans.List(connection, employeeID));
+                }
+                finally
+                {
+                    LeaveTypes.Nuke(connection);
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
     }
 }
