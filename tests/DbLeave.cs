@@ -142,8 +142,10 @@ namespace InstantHR.Tests
 
         // Leave Itemization and Summary for One Employee as of a later day: 12 hours earned less 4 approved
         // for next week leave 8 available, as the Available Leave Summary gives; the 4 are taken off once.
+        // The Consolidated Summary for One Type of Leave as of today gives the same 8 as its Available Hrs (data
+        // column Accumulated) beside Accumulated Hrs 12; for a period that takes the 4 in, none is scheduled.
         [Fact]
-        public void TheOneEmployeeSummaryAsOfALaterDayTakesLeaveScheduledBeforeItOffOnce()
+        public void TheOneEmployeeAndConsolidatedSummariesTakeLeaveScheduledAfterTheirDayOffOnce()
         {
             using (SqlConnection connection = TestDatabase.Open())
             {
@@ -155,30 +157,6 @@ namespace InstantHR.Tests
                 {
                     using (IDataReader reader = EmployeeLeaves.SummarizeAccruedLeaveForEmployeeAsReader(connection, employeeID, DateTime.Today.AddYears(1), TriState.Null, int.MaxValue, false, false))
                         Assert.Equal(8M, Data.ConvertDataReaderToDataTable(reader).Select("TypeID = " + typeID)[0]["Available Hrs"]);
-                }
-                finally
-                {
-                    UsedLeaves.Delete(connection, leaveID);
-                    EmployeeLeaves.DeleteLeaveEarned(connection, false, creditID);
-                    Employees.Delete(connection, employeeID);
-                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
-                }
-            }
-        }
-
-        // The Consolidated Summary for One Type of Leave with the same leave: as of today its Available Hrs (data
-        // column Accumulated) give 8 and its Accumulated Hrs 12; for a period that takes the 4 in, none is scheduled.
-        [Fact]
-        public void TheConsolidatedSummaryGivesTheAvailableAndSchedulesNoLeaveUsedInThePeriod()
-        {
-            using (SqlConnection connection = TestDatabase.Open())
-            {
-                int typeID = AddType(connection, "Sick", "SCK");
-                int employeeID = AddEmployee(connection, "Dora");
-                int creditID = new EmployeeLeaveEarned { EmployeeID = employeeID, TypeID = typeID, CreditSeconds = 12 * 3600, Effective = DateTime.Today }.Insert(connection, false);
-                int leaveID = AddLeave(connection, employeeID, typeID, DateTime.Today.AddDays(8));
-                try
-                {
                     bool authorized;
                     DataRow today = EmployeeLeaves.SummarizeLeaveForBatchAsTableV29(connection, Batches.Prepare(connection, employeeID), DateTime.Today, DateTime.Today,
                         typeID, LeaveSummaryOptionEnum.None, out authorized).Rows[0];
