@@ -63,7 +63,7 @@ INSERT IGNORE INTO LeaveRatePeriod VALUES
   (128, 3, 'every week'), (256, 3, 'every day'), (281088, 4, 'for each hour worked'),
   (1, 3, 'every other year'), (2, 3, 'every year'), (16, 3, 'every month'), (512, 3, 'every hour');
 
--- Accrual rates: Seconds per period while the seniority in months is from Start Month up to Stop Month.
+-- Accrual rates: Seconds per period while the seniority in months is from Start Month through Stop Month (the step's last month).
 CREATE TABLE IF NOT EXISTS LeaveRate (
   RateID INT AUTO_INCREMENT PRIMARY KEY,
   PlanID INT NOT NULL,
@@ -581,10 +581,10 @@ BEGIN
   CALL spLeavePlanInsert(p_plan, p_description, p_fte, p_plan_id);
   IF p_primary_id IS NOT NULL AND p_primary_seconds IS NOT NULL THEN
     INSERT INTO LeaveRate (PlanID, TypeID, `Start Month`, `Stop Month`, Seconds, PeriodID, `Ineligible Months`)
-      VALUES (p_plan_id, p_primary_id, v_start, COALESCE(p_bump1_start_month, p_bump2_start_month, 2147483647), p_primary_seconds, p_period_id, v_ineligible);
+      VALUES (p_plan_id, p_primary_id, v_start, COALESCE(p_bump1_start_month - 1, p_bump2_start_month - 1, 2147483647), p_primary_seconds, p_period_id, v_ineligible);
     IF p_bump1_start_month IS NOT NULL AND p_bump1_seconds IS NOT NULL THEN
       INSERT INTO LeaveRate (PlanID, TypeID, `Start Month`, `Stop Month`, Seconds, PeriodID, `Ineligible Months`)
-        VALUES (p_plan_id, p_primary_id, p_bump1_start_month, COALESCE(p_bump2_start_month, 2147483647), p_bump1_seconds, p_period_id, v_ineligible);
+        VALUES (p_plan_id, p_primary_id, p_bump1_start_month, COALESCE(p_bump2_start_month - 1, 2147483647), p_bump1_seconds, p_period_id, v_ineligible);
     END IF;
     IF p_bump2_start_month IS NOT NULL AND p_bump2_seconds IS NOT NULL THEN
       INSERT INTO LeaveRate (PlanID, TypeID, `Start Month`, `Stop Month`, Seconds, PeriodID, `Ineligible Months`)
@@ -603,7 +603,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spLeaveRateInsertMajor(IN p_planid INT, IN p_ptid INT, IN p_bump BOOL, IN p_seconds INT, IN p_periodid INT)
 BEGIN
   INSERT INTO LeaveRate (PlanID, TypeID, `Start Month`, `Stop Month`, Seconds, PeriodID)
-    VALUES (p_planid, p_ptid, 0, IF(p_bump, 60, 2147483647), p_seconds, p_periodid);
+    VALUES (p_planid, p_ptid, 0, IF(p_bump, 59, 2147483647), p_seconds, p_periodid);
   IF p_bump THEN
     INSERT INTO LeaveRate (PlanID, TypeID, `Start Month`, `Stop Month`, Seconds, PeriodID)
       VALUES (p_planid, p_ptid, 60, 2147483647, p_seconds + 144000, p_periodid);
@@ -660,7 +660,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spLeaveRateRequiresMonthView(IN p_plan_id INT, OUT p_requires BOOL)
 BEGIN
   SET p_requires = EXISTS (SELECT * FROM LeaveRate WHERE PlanID = p_plan_id
-    AND (`Start Month` % 12 <> 0 OR (`Stop Month` < 2147483647 AND `Stop Month` % 12 <> 0) OR `Ineligible Months` % 12 <> 0));
+    AND (`Start Month` % 12 <> 0 OR (`Stop Month` < 2147483647 AND (`Stop Month` + 1) % 12 <> 0) OR `Ineligible Months` % 12 <> 0));
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveRateCopy(IN p_source_plan_id INT, IN p_target_plan_id INT)

@@ -226,8 +226,9 @@ END$$
 -- on and each rate of it, the rate's seconds at the end of each period counted from the seniority
 -- date that ends after the plan's first day (one ending on it was worked before the plan) and by the
 -- day after its stop or the next plan's first day (the plan runs until the day before), while the
--- seniority in months is within the rate, times the FTE and the employee's multiplier, capped by a
--- plan's constant limit on the balance.
+-- seniority in months on the period's last day (the day before the credit) is from the rate's Start
+-- Month through its Stop Month (its last month) and past its ineligible months, times the FTE and the
+-- employee's multiplier, capped by a plan's constant limit on the balance.
 CREATE OR REPLACE PROCEDURE spLeaveAccrue(IN p_employee_id INT, IN p_type_id INT, IN p_start DATETIME)
 BEGIN
   DECLARE v_done INT DEFAULT 0;
@@ -257,8 +258,8 @@ BEGIN
       SET v_d = fnLeavePeriodEnd(v_base, v_period, v_k);
       IF v_d IS NULL OR v_d > v_to THEN LEAVE periods; END IF;
       IF v_d >= v_from AND v_d > v_plan_start THEN
-        SET v_months = TIMESTAMPDIFF(MONTH, COALESCE(v_seniority, v_plan_start), v_d);
-        IF v_months >= v_start_month AND v_months < v_stop_month AND v_months >= v_ineligible THEN
+        SET v_months = TIMESTAMPDIFF(MONTH, COALESCE(v_seniority, v_plan_start), v_d - INTERVAL 1 DAY);
+        IF v_months >= v_start_month AND v_months <= v_stop_month AND v_months >= v_ineligible THEN
           SET v_grant = ROUND(v_seconds * IF(v_flags & 8, 1, v_fte) * v_multiplier);
           IF v_max IS NOT NULL THEN
             SET v_grant = GREATEST(0, LEAST(v_grant, v_max - fnLeaveBalance(p_employee_id, v_type, v_d)));
@@ -920,7 +921,7 @@ BEGIN
     FROM EmployeeLeavePlan ep JOIN LeavePlan l ON l.PlanID = ep.PlanID JOIN LeaveRate r ON r.PlanID = ep.PlanID
     JOIN LeaveType t ON t.TypeID = r.TypeID JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
    WHERE ep.EmployeeID = p_employee_id AND ep.Start <= CURDATE() AND (ep.Stop IS NULL OR ep.Stop >= CURDATE())
-     AND TIMESTAMPDIFF(MONTH, v_seniority, CURDATE()) >= r.`Start Month` AND TIMESTAMPDIFF(MONTH, v_seniority, CURDATE()) < r.`Stop Month`
+     AND TIMESTAMPDIFF(MONTH, v_seniority, CURDATE()) >= r.`Start Month` AND TIMESTAMPDIFF(MONTH, v_seniority, CURDATE()) <= r.`Stop Month`
    GROUP BY l.PlanID, l.Plan;
   SET p_description = COALESCE(p_description, '');
 END$$

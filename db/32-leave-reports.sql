@@ -133,7 +133,7 @@ BEGIN
   DECLARE v_months INT DEFAULT (SELECT TIMESTAMPDIFF(MONTH, COALESCE(`Seniority Begins`, DOH, p_day), p_day) FROM Employee WHERE EmployeeID = p_employee_id);
   RETURN (SELECT r.RateID FROM EmployeeLeavePlan ep JOIN LeaveRate r ON r.PlanID = ep.PlanID
     WHERE ep.EmployeeID = p_employee_id AND r.TypeID = p_type_id AND ep.Start <= p_day AND (ep.Stop IS NULL OR ep.Stop >= p_day)
-      AND v_months >= r.`Start Month` AND v_months < r.`Stop Month` ORDER BY ep.Start DESC, r.`Start Month` DESC LIMIT 1);
+      AND v_months >= r.`Start Month` AND v_months <= r.`Stop Month` ORDER BY ep.Start DESC, r.`Start Month` DESC LIMIT 1);
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveSummarizeAccrualForType(IN p_type_id INT, IN p_day INT, IN p_batch_id INT)

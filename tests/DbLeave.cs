@@ -76,7 +76,7 @@ namespace InstantHR.Tests
                         .OrderBy(p => p.PlanID).Select(p => p.Plan).ToArray());
 
                     SqlTransaction transaction = connection.BeginTransaction();
-                    LeaveRates.Insert(transaction, fullID, vacation, 0, 60, 8 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                    LeaveRates.Insert(transaction, fullID, vacation, 0, 59, 8 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
                     LeaveRates.Insert(transaction, fullID, vacation, 60, int.MaxValue, 12 * 3600, 16, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
                     transaction.Commit();
                     Assert.Equal(new[] { 8 * 3600, 12 * 3600 }, LeaveRates.List(connection, fullID, vacation).Select(r => r.Seconds).ToArray());
@@ -305,6 +305,43 @@ namespace InstantHR.Tests
                     LeavePlans.Delete(connection, seniorID);
                     LeavePlans.Delete(connection, planID);
                     LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        // Steps as the plan window writes them (Stop Month the step's last month), seniority 01/15/2024: 80 hours a year
+        // in year 0 and 120 from year 1 pay 80 on 01/15/2025 and 120 on 01/15/2026, each for the year just worked;
+        // 8 hours a month after 3 months' wait first pays on 05/15/2024, for month 3.
+        [Fact]
+        public void EachCreditIsPaidAtTheSeniorityOfThePeriodItPaysFor()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int vacation = AddType(connection, "Vacation", "VAC");
+                int sick = AddType(connection, "Sick", "SCK");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Steps"), Description = "", FTE = 1 }.Insert(connection);
+                int employeeID = AddEmployee(connection, "Ned");
+                EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
+                org.SeniorityBegins = new DateTime(2024, 1, 15);
+                SqlTransaction transaction = connection.BeginTransaction();
+                org.Update(transaction, employeeID);
+                LeaveRates.Insert(transaction, planID, vacation, 0, 11, 80 * 3600, 22530, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                LeaveRates.Insert(transaction, planID, vacation, 12, int.MaxValue, 120 * 3600, 22530, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                LeaveRates.Insert(transaction, planID, sick, 0, int.MaxValue, 8 * 3600, 139280, 3, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                transaction.Commit();
+                int itemID = new EmployeeLeavePlan(planID, new DateTime(2024, 1, 15), NullableDate.Null).Insert(connection, employeeID);
+                try
+                {
+                    Assert.Equal(new[] { 80 * 3600, 200 * 3600 }, new[] { 2025, 2026 }.Select(y => EmployeeLeaves.GetAvailableLeave(connection, employeeID, vacation, new DateTime(y, 1, 15))));
+                    Assert.Equal(new[] { 0, 8 * 3600 }, new[] { 14, 15 }.Select(d => EmployeeLeaves.GetAvailableLeave(connection, employeeID, sick, new DateTime(2024, 5, d))));
+                }
+                finally
+                {
+                    EmployeeLeavePlans.Delete(connection, itemID);
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, vacation, NullableInt.Null);
+                    LeaveTypes.Delete(connection, sick, NullableInt.Null);
                 }
             }
         }
