@@ -794,7 +794,8 @@ BEGIN
 END$$
 
 -- Puts every employee of the batch (every active employee without one) on the plan from @start_day:
--- later plans go, the current one stops the day before; no plan just ends the plans there.
+-- later plans go, the current one stops the day before; no plan just ends the plans there. The enrolment's
+-- FTE / Multiplier keeps its default 1: the accrual takes the plan's FTE itself.
 CREATE OR REPLACE PROCEDURE spLeavePlanSetForBatch(IN p_plan_id INT, IN p_start_day INT, IN p_batch_id INT)
 BEGIN
   DECLARE v_start DATETIME DEFAULT fnDayToDate(p_start_day);
@@ -805,8 +806,8 @@ BEGIN
   UPDATE EmployeeLeavePlan SET Stop = v_start - INTERVAL 1 DAY
    WHERE (Stop IS NULL OR Stop >= v_start) AND EmployeeID IN (SELECT EmployeeID FROM tmpLeavePlanEmployee);
   IF p_plan_id IS NOT NULL THEN
-    INSERT INTO EmployeeLeavePlan (EmployeeID, PlanID, Start, FTE)
-      SELECT EmployeeID, p_plan_id, v_start, (SELECT FTE FROM LeavePlan WHERE PlanID = p_plan_id) FROM tmpLeavePlanEmployee;
+    INSERT INTO EmployeeLeavePlan (EmployeeID, PlanID, Start)
+      SELECT EmployeeID, p_plan_id, v_start FROM tmpLeavePlanEmployee;
   END IF;
 END$$
 

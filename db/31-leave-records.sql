@@ -226,8 +226,8 @@ END$$
 -- on and each rate of it, the rate's seconds at the end of each period counted from the seniority
 -- date that ends after the plan's first day (one ending on it was worked before the plan) and by the
 -- day after its stop or the next plan's first day (the plan runs until the day before), while the
--- seniority in months is within the rate, times the FTE and the employee's multiplier, capped by a
--- plan's constant limit on the balance.
+-- seniority in months is within the rate, times the plan's FTE and the enrolment's FTE / Multiplier (unless
+-- the rate does not apply FTE) and the employee's multiplier, capped by a plan's constant limit on the balance.
 CREATE OR REPLACE PROCEDURE spLeaveAccrue(IN p_employee_id INT, IN p_type_id INT, IN p_start DATETIME)
 BEGIN
   DECLARE v_done INT DEFAULT 0;
@@ -236,7 +236,8 @@ BEGIN
   DECLARE v_type, v_seconds, v_period, v_flags, v_start_month, v_stop_month, v_ineligible, v_max, v_k, v_months, v_grant INT;
   DECLARE v_cur CURSOR FOR
     SELECT ep.Start, ep.Stop, (SELECT MIN(n.Start) FROM EmployeeLeavePlan n WHERE n.EmployeeID = ep.EmployeeID AND n.Start > ep.Start),
-           ep.FTE, r.TypeID, r.Seconds, r.PeriodID, r.Flags, r.`Start Month`, r.`Stop Month`, r.`Ineligible Months`, l.`Max Seconds`
+           ep.FTE * (SELECT p.FTE FROM LeavePlan p WHERE p.PlanID = ep.PlanID),
+           r.TypeID, r.Seconds, r.PeriodID, r.Flags, r.`Start Month`, r.`Stop Month`, r.`Ineligible Months`, l.`Max Seconds`
       FROM EmployeeLeavePlan ep JOIN LeaveRate r ON r.PlanID = ep.PlanID
       LEFT JOIN LeaveLimit l ON l.PlanID = ep.PlanID AND l.TypeID = r.TypeID AND l.PeriodID = 0
      WHERE ep.EmployeeID = p_employee_id AND (p_type_id IS NULL OR r.TypeID = p_type_id) AND r.PeriodID & 2047 <> 512
@@ -413,7 +414,8 @@ END$$
 
 -- Credits for hours worked, from the time cards of the period (db/50's EmployeeTime: `In`, Seconds;
 -- none while that table is missing or differs), for the
--- hourly rates of the employees' plans.
+-- hourly rates of the employees' plans, times the plan's FTE and the enrolment's FTE / Multiplier
+-- (unless the rate does not apply FTE).
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveCalcHourlyAccrual(IN p_start_day INT, IN p_stop_day INT, IN p_max_seconds INT, IN p_flags INT,
   IN p_paid_leave BOOL, IN p_max_credit INT)
 BEGIN
@@ -435,7 +437,8 @@ BEGIN
       ON DUPLICATE KEY UPDATE Seconds = tmpLeaveWorked.Seconds + VALUES(Seconds);
   END IF;
   SELECT IF(v_stop >= '9999-12-31', CURDATE(), v_stop) AS Effective, '' AS Note, r.TypeID, fnInt(LEAST(COALESCE(p_max_credit, 2147483647),
-           ROUND(LEAST(w.Seconds, COALESCE(p_max_seconds, 2147483647)) / 3600 * r.Seconds * IF(r.Flags & 8, 1, ep.FTE)))) AS Seconds,
+           ROUND(LEAST(w.Seconds, COALESCE(p_max_seconds, 2147483647)) / 3600 * r.Seconds
+             * IF(r.Flags & 8, 1, ep.FTE * (SELECT p.FTE FROM LeavePlan p WHERE p.PlanID = ep.PlanID))))) AS Seconds,
          w.EmployeeID, NULL AS PPE
     FROM tmpLeaveWorked w
     JOIN EmployeeLeavePlan ep ON ep.EmployeeID = w.EmployeeID AND ep.Start <= v_stop AND (ep.Stop IS NULL OR ep.Stop >= v_stop)

@@ -120,7 +120,7 @@ BEGIN
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
   SET @leave_pivot_day = fnDayToDate(p_day);
   CREATE OR REPLACE TEMPORARY TABLE tmpLeavePivot (K INT, N VARCHAR(400), TypeID INT, Seconds BIGINT);
-  INSERT INTO tmpLeavePivot SELECT x.X, fnPersonListAs(x.X), t.TypeID, (SELECT r.Seconds * 7488000 DIV NULLIF(pe.Seconds, 0)
+  INSERT INTO tmpLeavePivot SELECT x.X, fnPersonListAs(x.X), t.TypeID, (SELECT r.Seconds * fnLeaveRateFTE(x.X, r.RateID, @leave_pivot_day) * 7488000 DIV NULLIF(pe.Seconds, 0)
       FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047 WHERE r.RateID = fnLeaveRateID(x.X, t.TypeID, @leave_pivot_day))
     FROM TempX x CROSS JOIN LeaveType t WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) AND (t.Flags & 2) = 0;
   CALL spLeavePivot('EmployeeID', 'Employee', 0, 'COALESCE((SELECT l.Plan FROM EmployeeLeavePlan ep JOIN LeavePlan l ON l.PlanID = ep.PlanID
@@ -136,10 +136,19 @@ BEGIN
       AND v_months >= r.`Start Month` AND v_months < r.`Stop Month` ORDER BY ep.Start DESC, r.`Start Month` DESC LIMIT 1);
 END$$
 
+-- The share of the rate the employee is credited on the day: the plan's FTE times the enrolment's FTE / Multiplier,
+-- or 1 where the rate does not apply FTE (as spLeaveAccrue credits it).
+CREATE OR REPLACE FUNCTION fnLeaveRateFTE(p_employee_id INT, p_rate_id INT, p_day DATETIME) RETURNS DECIMAL(19,8) READS SQL DATA
+BEGIN
+  RETURN (SELECT IF(r.Flags & 8, 1, ep.FTE * l.FTE) FROM LeaveRate r JOIN LeavePlan l ON l.PlanID = r.PlanID JOIN EmployeeLeavePlan ep ON ep.PlanID = r.PlanID
+    WHERE r.RateID = p_rate_id AND ep.EmployeeID = p_employee_id AND ep.Start <= p_day AND (ep.Stop IS NULL OR ep.Stop >= p_day) ORDER BY ep.Start DESC LIMIT 1);
+END$$
+
 CREATE OR REPLACE PROCEDURE spLeaveSummarizeAccrualForType(IN p_type_id INT, IN p_day INT, IN p_batch_id INT)
 BEGIN
-  SELECT p.`List As` AS Employee, x.X AS EmployeeID, fnInt(COALESCE(r.Seconds, 0)) AS Rate, COALESCE(pe.Period, '') AS Period, r.PeriodID,
-         fnInt(COALESCE(r.Seconds * 7488000 DIV NULLIF(pe.Seconds, 0), 0)) AS `Annualized Rate`
+  SELECT p.`List As` AS Employee, x.X AS EmployeeID, fnInt(COALESCE(r.Seconds * fnLeaveRateFTE(x.X, r.RateID, fnDayToDate(p_day)), 0)) AS Rate,
+         COALESCE(pe.Period, '') AS Period, r.PeriodID,
+         fnInt(COALESCE(r.Seconds * fnLeaveRateFTE(x.X, r.RateID, fnDayToDate(p_day)) * 7488000 DIV NULLIF(pe.Seconds, 0), 0)) AS `Annualized Rate`
     FROM TempX x JOIN Person p ON p.PersonID = x.X
     LEFT JOIN LeaveRate r ON r.RateID = fnLeaveRateID(x.X, p_type_id, fnDayToDate(p_day)) LEFT JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
    WHERE x.BatchID = p_batch_id AND fnLeaveReadable(x.X) ORDER BY p.`List As`;
@@ -204,7 +213,8 @@ BEGIN
   SELECT * FROM (
   SELECT p.`List As` AS Employee, x.X AS EmployeeID,
          fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop) - fnLeaveUsed(x.X, p_type_id, v_stop + INTERVAL 1 DAY, NULL, 2), 0) AS Accumulated,
-         fnLeaveUnits(COALESCE((SELECT r.Seconds * 7488000 DIV NULLIF(pe.Seconds, 0) FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
+         fnLeaveUnits(COALESCE((SELECT r.Seconds * fnLeaveRateFTE(x.X, r.RateID, LEAST(v_stop, CURDATE())) * 7488000 DIV NULLIF(pe.Seconds, 0)
+           FROM LeaveRate r JOIN Period pe ON pe.PeriodID = r.PeriodID & 2047
            WHERE r.RateID = fnLeaveRateID(x.X, p_type_id, LEAST(v_stop, CURDATE()))), 0), 0) AS `Annualized Hrs`,
          fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS `Available Hrs`,
          fnLeaveUnits(fnLeaveBalance(x.X, p_type_id, v_stop), 0) AS `Accumulated Hrs`,
@@ -231,8 +241,8 @@ BEGIN
            t.`Carryover Limit Seconds`, t.CarryoverTargetLeaveTypeID, t.`Order`,
            fnInt(fnLeaveUsed(p_employee_id, t.TypeID, v_day + INTERVAL 1 DAY, fnDayToDate(p_scheduled_stop), 2)) AS Scheduled,
            fnInt(fnLeaveBalance(p_employee_id, t.TypeID, v_day)) AS Accumulated,
-           fnInt(COALESCE(r.Seconds, 0)) AS Rate, COALESCE(pe.Period, '') AS Period, r.PeriodID,
-           fnInt(COALESCE(r.Seconds * 7488000 DIV NULLIF(pe.Seconds, 0), 0)) AS `Annualized Rate`,
+           fnInt(COALESCE(r.Seconds * fnLeaveRateFTE(p_employee_id, r.RateID, v_day), 0)) AS Rate, COALESCE(pe.Period, '') AS Period, r.PeriodID,
+           fnInt(COALESCE(r.Seconds * fnLeaveRateFTE(p_employee_id, r.RateID, v_day) * 7488000 DIV NULLIF(pe.Seconds, 0), 0)) AS `Annualized Rate`,
            fnInt(fnLeaveUsed(p_employee_id, t.TypeID, fnDayToDate(p_last_year_start), fnDayToDate(p_last_year_stop), 10)) AS `Used Last Year`,
            fnInt(fnLeaveUsed(p_employee_id, t.TypeID, fnDayToDate(p_this_year_start), fnDayToDate(p_this_year_stop), 10)) AS `Used This Year`,
            fnInt(fnLeaveUsed(p_employee_id, t.TypeID, fnDayToDate(p_rolling_start), fnDayToDate(p_rolling_stop), 10)) AS `Used Rolling Year`,

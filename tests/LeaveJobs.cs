@@ -265,6 +265,54 @@ namespace InstantHR.Tests
             }
         }
 
+        // A person's Leave tab > Change Accrual... on a 0.5 FTE plan of 8 h a month (the setup wizard's part-time plan: full-time
+        // rates, FTE 0.5) credits 4 h a month and the Leave tab shows the halved rate; a later Save of the enrolment keeps half.
+        [Fact]
+        public void APartTimePlanChosenInChangeAccrualCreditsHalfAndALaterSaveKeepsIt()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Vacation");
+                int employeeID = AddEmployee(connection, "Pat");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Part Time"), Description = "", FTE = 0.5M }.Insert(connection);
+                EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
+                org.SeniorityBegins = DateTime.Today.AddMonths(-3).AddDays(-1);
+                SqlTransaction transaction = connection.BeginTransaction();
+                org.Update(transaction, employeeID);
+                LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, 8 * 3600, 139280, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+                transaction.Commit();
+                try
+                {
+                    for (int save = 0; save < 2; save++)
+                    {
+                        using (PrivaFen.frmLeaveMultiple form = new PrivaFen.frmLeaveMultiple())
+                        {
+                            form.Shown += delegate
+                            {
+                                Find<SelriVel.ctlSelectLeavePlan>(form, "ctlPlanID").SelectedInt = planID;
+                                Find<Button>(form, "btnSave").Enabled = true;
+                                Find<Button>(form, "btnSave").PerformClick();
+                            };
+                            form.ShowDialog(null, TestDatabase.NewGlobal(), employeeID);
+                        }
+                        Assert.Equal(3 * 4 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, DateTime.Today));
+                    }
+                    DateRange year, lastYear;
+                    LeaveTypeSelectSummary tab = EmployeeLeaves.SummarizeAccruedLeaveForEmployee(connection, employeeID, DateTime.Today, TriState.Null, int.MaxValue,
+                        false, LeaveSummaryYearEnum.Rolling, true, out year, out lastYear).Single(t => t.TypeID == typeID);
+                    Assert.Equal(new[] { 4 * 3600, 48 * 3600 }, new[] { tab.Rate, tab.AnnualizedRate });
+                }
+                finally
+                {
+                    foreach (EmployeeLeavePlanSelect item in EmployeeLeavePlans.List(connection, employeeID))
+                        EmployeeLeavePlans.Delete(connection, item.ItemID);
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Company > Set Up Company..., Leave Accrual page: a row's Change Accrual and the clear-all link show in the grid at once.
         [Fact]
         public void TheLeaveAccrualPageShowsEachChangeOfAccrualAtOnce()
