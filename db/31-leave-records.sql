@@ -222,20 +222,41 @@ BEGIN
   RETURN IF(v_base > p_seniority, v_base - INTERVAL 1 YEAR, v_base);
 END$$
 
+-- The first day of a rate's limit period (LimitPeriodID is LeavePeriodEnum) that holds the day: for Annually
+-- (1) the last Limit Month/Limit Day on or before it, the seniority anniversary (2) or its eve (3), for
+-- Monthly (4) the last Limit Day of a month (the month's last day in a shorter month); Constantly (0): all time.
+CREATE OR REPLACE FUNCTION fnLeaveRateLimitStart(p_period INT, p_month INT, p_day INT, p_seniority DATETIME, p_on DATETIME) RETURNS DATETIME DETERMINISTIC
+BEGIN
+  DECLARE v_start DATETIME;
+  CASE p_period
+    WHEN 1 THEN SET v_start = MAKEDATE(YEAR(p_on), 1) + INTERVAL (p_month - 1) MONTH + INTERVAL (p_day - 1) DAY;
+      RETURN IF(v_start > p_on, v_start - INTERVAL 1 YEAR, v_start);
+    WHEN 2 THEN RETURN p_seniority + INTERVAL TIMESTAMPDIFF(YEAR, p_seniority, p_on) YEAR;
+    WHEN 3 THEN RETURN p_seniority + INTERVAL TIMESTAMPDIFF(YEAR, p_seniority, p_on + INTERVAL 1 DAY) YEAR - INTERVAL 1 DAY;
+    WHEN 4 THEN SET v_start = p_on - INTERVAL (DAY(p_on) - 1) DAY;
+      IF DAY(p_on) < LEAST(p_day, DAY(LAST_DAY(p_on))) THEN SET v_start = v_start - INTERVAL 1 MONTH; END IF;
+      RETURN v_start + INTERVAL (LEAST(p_day, DAY(LAST_DAY(v_start))) - 1) DAY;
+    ELSE RETURN '1753-01-01';
+  END CASE;
+END$$
+
 -- Writes the employee's accruals (of one type, or all) from @start on: for each plan the employee is
 -- on and each rate of it, the rate's seconds at the end of each period counted from the seniority
 -- date that ends after the plan's first day (one ending on it was worked before the plan) and by the
 -- day after its stop or the next plan's first day (the plan runs until the day before), while the
 -- seniority in months is within the rate, times the FTE and the employee's multiplier, capped by a
 -- plan's constant limit on the balance.
+-- A rate's "accrue at most" caps its automatic credits within each of its limit periods.
 CREATE OR REPLACE PROCEDURE spLeaveAccrue(IN p_employee_id INT, IN p_type_id INT, IN p_start DATETIME)
 BEGIN
   DECLARE v_done INT DEFAULT 0;
   DECLARE v_plan_start, v_plan_stop, v_next, v_seniority, v_base, v_d, v_from, v_to DATETIME;
   DECLARE v_fte, v_multiplier DECIMAL(19,4);
   DECLARE v_type, v_seconds, v_period, v_flags, v_start_month, v_stop_month, v_ineligible, v_max, v_k, v_months, v_grant INT;
+  DECLARE v_limit_period, v_limit_month, v_limit_day, v_limit_max INT;
   DECLARE v_cur CURSOR FOR
     SELECT ep.Start, ep.Stop, (SELECT MIN(n.Start) FROM EmployeeLeavePlan n WHERE n.EmployeeID = ep.EmployeeID AND n.Start > ep.Start),
+           r.LimitPeriodID, r.`Limit Month`, r.`Limit Day`, r.`Limit Max Seconds`,
            ep.FTE, r.TypeID, r.Seconds, r.PeriodID, r.Flags, r.`Start Month`, r.`Stop Month`, r.`Ineligible Months`, l.`Max Seconds`
       FROM EmployeeLeavePlan ep JOIN LeaveRate r ON r.PlanID = ep.PlanID
       LEFT JOIN LeaveLimit l ON l.PlanID = ep.PlanID AND l.TypeID = r.TypeID AND l.PeriodID = 0
@@ -248,7 +269,7 @@ BEGIN
     FROM Employee WHERE EmployeeID = p_employee_id;
   OPEN v_cur;
   rates: LOOP
-    FETCH v_cur INTO v_plan_start, v_plan_stop, v_next, v_fte, v_type, v_seconds, v_period, v_flags, v_start_month, v_stop_month, v_ineligible, v_max;
+    FETCH v_cur INTO v_plan_start, v_plan_stop, v_next, v_limit_period, v_limit_month, v_limit_day, v_limit_max, v_fte, v_type, v_seconds, v_period, v_flags, v_start_month, v_stop_month, v_ineligible, v_max;
     IF v_done THEN LEAVE rates; END IF;
     SET v_base = fnLeaveRateBase(v_period, COALESCE(v_seniority, v_plan_start)), v_period = v_period & 2047;
     SET v_from = GREATEST(v_plan_start, p_start), v_to = LEAST(COALESCE(v_plan_stop + INTERVAL 1 DAY, CURDATE()), COALESCE(v_next, CURDATE()), CURDATE());
@@ -260,6 +281,9 @@ BEGIN
         SET v_months = TIMESTAMPDIFF(MONTH, COALESCE(v_seniority, v_plan_start), v_d);
         IF v_months >= v_start_month AND v_months < v_stop_month AND v_months >= v_ineligible THEN
           SET v_grant = ROUND(v_seconds * IF(v_flags & 8, 1, v_fte) * v_multiplier);
+          SET v_grant = LEAST(v_grant, GREATEST(0, v_limit_max - COALESCE((SELECT SUM(Seconds) FROM EmployeeLeave WHERE EmployeeID = p_employee_id
+            AND TypeID = v_type AND Auto AND Seconds > 0 AND Effective BETWEEN fnLeaveRateLimitStart(v_limit_period, v_limit_month, v_limit_day,
+            COALESCE(v_seniority, v_plan_start), v_d) AND v_d), 0)));
           IF v_max IS NOT NULL THEN
             SET v_grant = GREATEST(0, LEAST(v_grant, v_max - fnLeaveBalance(p_employee_id, v_type, v_d)));
           END IF;
@@ -414,11 +438,13 @@ END$$
 -- Credits for hours worked, from the time cards of the period (db/50's EmployeeTime: `In`, Seconds;
 -- none while that table is missing or differs), for the
 -- hourly rates of the employees' plans.
+-- A rate's "accrue at most" caps it by what the type was credited other than automatically in its limit period through the day.
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveCalcHourlyAccrual(IN p_start_day INT, IN p_stop_day INT, IN p_max_seconds INT, IN p_flags INT,
   IN p_paid_leave BOOL, IN p_max_credit INT)
 BEGIN
   DECLARE v_start DATETIME DEFAULT fnDayToDate(p_start_day);
   DECLARE v_stop DATETIME DEFAULT fnDayToDate(p_stop_day);
+  DECLARE v_day DATETIME DEFAULT IF(v_stop >= '9999-12-31', CURDATE(), v_stop);
   CREATE OR REPLACE TEMPORARY TABLE tmpLeaveWorked (EmployeeID INT PRIMARY KEY, Seconds BIGINT NOT NULL);
   IF EXISTS (SELECT * FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'EmployeeTime') THEN BEGIN
     DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN END;
@@ -435,11 +461,15 @@ BEGIN
       ON DUPLICATE KEY UPDATE Seconds = tmpLeaveWorked.Seconds + VALUES(Seconds);
   END IF;
   SELECT IF(v_stop >= '9999-12-31', CURDATE(), v_stop) AS Effective, '' AS Note, r.TypeID, fnInt(LEAST(COALESCE(p_max_credit, 2147483647),
+           GREATEST(0, r.`Limit Max Seconds` - COALESCE((SELECT SUM(l.Seconds) FROM EmployeeLeave l WHERE l.EmployeeID = w.EmployeeID AND l.TypeID = r.TypeID
+             AND NOT l.Auto AND l.Seconds > 0 AND l.Effective BETWEEN fnLeaveRateLimitStart(r.LimitPeriodID, r.`Limit Month`, r.`Limit Day`,
+             COALESCE(e.`Seniority Begins`, e.DOH, ep.Start), v_day) AND v_day), 0)),
            ROUND(LEAST(w.Seconds, COALESCE(p_max_seconds, 2147483647)) / 3600 * r.Seconds * IF(r.Flags & 8, 1, ep.FTE)))) AS Seconds,
          w.EmployeeID, NULL AS PPE
     FROM tmpLeaveWorked w
     JOIN EmployeeLeavePlan ep ON ep.EmployeeID = w.EmployeeID AND ep.Start <= v_stop AND (ep.Stop IS NULL OR ep.Stop >= v_stop)
     JOIN LeaveRate r ON r.PlanID = ep.PlanID AND r.PeriodID & 2047 = 512
+    JOIN Employee e ON e.EmployeeID = w.EmployeeID
    ORDER BY w.EmployeeID, r.TypeID;
   DROP TEMPORARY TABLE tmpLeaveWorked;
 END$$

@@ -57,11 +57,11 @@ namespace InstantHR.Tests
         }
 
         // A plan with one rate of the type, and the employee on it from start.
-        static int AddPlan(SqlConnection connection, int typeID, int seconds, int periodID, int employeeID, DateTime start)
+        static int AddPlan(SqlConnection connection, int typeID, int seconds, int periodID, int employeeID, DateTime start, int limitMaxSeconds = int.MaxValue)
         {
             int planID = new LeavePlan { Plan = TestDatabase.Unique("Plan"), Description = "", FTE = 1 }.Insert(connection);
             SqlTransaction transaction = connection.BeginTransaction();
-            LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, seconds, periodID, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+            LeaveRates.Insert(transaction, planID, typeID, 0, int.MaxValue, seconds, periodID, 0, 0, LeavePeriodEnum.Annually, 1, 1, limitMaxSeconds);
             transaction.Commit();
             new EmployeeLeavePlan { PlanID = planID, Start = start }.Insert(connection, employeeID);
             return planID;
@@ -545,6 +545,35 @@ namespace InstantHR.Tests
                 {
                     foreach (int itemID in times)
                         EmployeeTimes.Delete(connection, itemID);
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        // Leave > Credit Hourly Earned Leave...: an hourly rate that accrues at most 5 hours a year (from Jan 1), already
+        // credited 4 this year, is offered the 1 hour left, not the 2 its time cards earn.
+        [Fact]
+        public void HourlyCreditStopsAtTheRatesAccrueAtMostForTheYear()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Sick");
+                int employeeID = AddEmployee(connection, "Ann");
+                DateTime monday = DateTime.Today.AddDays(-14);
+                int planID = AddPlan(connection, typeID, 360, 281088, employeeID, DateTime.Today.AddYears(-1), 5 * 3600);
+                int creditID = new EmployeeLeaveEarned { EmployeeID = employeeID, TypeID = typeID, Effective = new DateTime(monday.AddDays(6).Year, 1, 1), CreditSeconds = 4 * 3600 }.Insert(connection, false);
+                int timeID = new EmployeeTime { EmployeeID = employeeID, In = monday.AddHours(8), Seconds = 20 * 3600, TypeID = 1 }.Insert(connection);
+                try
+                {
+                    Assert.Equal(3600, EmployeeLeaves.CalcHourlyCredit(connection, monday, monday.AddDays(6), false, false, int.MaxValue, int.MaxValue)
+                        .Single(c => c.EmployeeID == employeeID).CreditSeconds);
+                }
+                finally
+                {
+                    EmployeeTimes.Delete(connection, timeID);
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, creditID);
                     Employees.Delete(connection, employeeID);
                     LeavePlans.Delete(connection, planID);
                     LeaveTypes.Delete(connection, typeID, NullableInt.Null);
