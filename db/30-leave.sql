@@ -343,11 +343,20 @@ BEGIN
   CALL spAuditWrite(35, 4, 'Leave type added', NULL, p_type);
 END$$
 
--- A parameter the caller does not send keeps the stored value (UpdateBasic sends type and paid only).
+-- The type's carryover settings, to tell a change.
+CREATE OR REPLACE FUNCTION fnLeaveTypeCarryover(p_type_id INT) RETURNS VARCHAR(100) READS SQL DATA
+BEGIN
+  RETURN (SELECT CONCAT_WS(' ', `Carryover Multiplier`, `Carryover Offset Days`, `Carryover Limit Seconds`, CarryoverTargetLeaveTypeID)
+    FROM LeaveType WHERE TypeID = p_type_id);
+END$$
+
+-- A parameter the caller does not send keeps the stored value (UpdateBasic sends type and paid only); a changed
+-- carryover is rewritten into the accruals of everyone on a plan.
 CREATE OR REPLACE PROCEDURE spLeaveTypeUpdate(IN p_type_id INT, IN p_abbreviation VARCHAR(4), IN p_type VARCHAR(50), IN p_paid INT,
   IN p_ot_eligible INT, IN p_bank INT, IN p_holiday_concurrent BOOL, IN p_suspend_accrual BOOL, IN p_comp_eligible BOOL,
   IN p_carryover_limit_seconds INT, IN p_carryover_offset_days INT, IN p_carryover_target_leave_type_id INT, IN p_carryover_multiplier DECIMAL(9,8))
 BEGIN
+  DECLARE v_carryover VARCHAR(100) DEFAULT fnLeaveTypeCarryover(p_type_id);
   UPDATE LeaveType SET Type = COALESCE(p_type, Type), Abbreviation = COALESCE(p_abbreviation, Abbreviation),
     Flags = (Flags & ~(1 | IF(p_ot_eligible IS NULL, 0, 8) | IF(p_bank IS NULL, 0, 16) | IF(p_holiday_concurrent IS NULL, 0, 32)
                        | IF(p_suspend_accrual IS NULL, 0, 64) | IF(p_comp_eligible IS NULL, 0, 128)))
@@ -358,6 +367,12 @@ BEGIN
     CarryoverTargetLeaveTypeID = IF(p_carryover_multiplier IS NULL, CarryoverTargetLeaveTypeID, p_carryover_target_leave_type_id),
     `Carryover Multiplier` = COALESCE(p_carryover_multiplier, `Carryover Multiplier`)
    WHERE TypeID = p_type_id;
+  IF v_carryover <> fnLeaveTypeCarryover(p_type_id) THEN
+    CREATE OR REPLACE TEMPORARY TABLE tmpLeavePlanEmployee (EmployeeID INT PRIMARY KEY);
+    INSERT INTO tmpLeavePlanEmployee SELECT DISTINCT EmployeeID FROM EmployeeLeavePlan;
+    CALL spLeaveAccrueBatch(NULL);
+    DROP TEMPORARY TABLE tmpLeavePlanEmployee;
+  END IF;
   CALL spAuditWrite(35, 2, 'Leave type changed', NULL, p_type);
 END$$
 

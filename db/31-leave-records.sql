@@ -227,7 +227,8 @@ END$$
 -- date that ends after the plan's first day (one ending on it was worked before the plan) and by the
 -- day after its stop or the next plan's first day (the plan runs until the day before), while the
 -- seniority in months is within the rate, times the FTE and the employee's multiplier, capped by a
--- plan's constant limit on the balance.
+-- plan's constant limit on the balance; then the plans' other limits and the types' carryover
+-- (spLeaveAccrueLimits). A type that leave moves out of or into is rewritten with every type.
 CREATE OR REPLACE PROCEDURE spLeaveAccrue(IN p_employee_id INT, IN p_type_id INT, IN p_start DATETIME)
 BEGIN
   DECLARE v_done INT DEFAULT 0;
@@ -243,6 +244,7 @@ BEGIN
      ORDER BY ep.Start, r.TypeID, r.`Start Month`;
   DECLARE CONTINUE HANDLER FOR NOT FOUND SET v_done = 1;
   SET p_start = COALESCE(p_start, '1753-01-01');
+  SET p_type_id = IF(fnLeaveTypeMoves(p_type_id), NULL, p_type_id);
   DELETE FROM EmployeeLeave WHERE EmployeeID = p_employee_id AND Auto AND (p_type_id IS NULL OR TypeID = p_type_id) AND Effective >= p_start;
   SELECT COALESCE(`Seniority Begins`, DOH), COALESCE(`Leave Accrual Multiplier`, 1) INTO v_seniority, v_multiplier
     FROM Employee WHERE EmployeeID = p_employee_id;
@@ -272,6 +274,82 @@ BEGIN
     END LOOP;
   END LOOP;
   CLOSE v_cur;
+  CALL spLeaveAccrueLimits(p_employee_id, p_type_id, p_start);
+END$$
+
+-- Whether leave moves out of or into the type: Company's carryover account, or a type's own carryover into another.
+CREATE OR REPLACE FUNCTION fnLeaveTypeMoves(p_type_id INT) RETURNS BOOL READS SQL DATA
+BEGIN
+  RETURN EXISTS (SELECT * FROM Constant WHERE p_type_id IN (CarryoverSourceLeaveTypeID, CarryoverTargetLeaveTypeID))
+    OR EXISTS (SELECT * FROM LeaveType WHERE p_type_id IN (TypeID, CarryoverTargetLeaveTypeID) AND CarryoverTargetLeaveTypeID IS NOT NULL);
+END$$
+
+-- The day in the month from @first that a plan's limit names (LeavePeriodEnum: 1 annually on its month and day,
+-- 2 the seniority anniversary, 3 its eve, 4 monthly on its day; a day past the month's end is its last), or NULL.
+CREATE OR REPLACE FUNCTION fnLeaveLimitDay(p_period INT, p_month INT, p_day INT, p_seniority DATETIME, p_first DATETIME) RETURNS DATETIME DETERMINISTIC
+BEGIN
+  IF p_period = 4 OR (p_period = 1 AND MONTH(p_first) = p_month) THEN
+    RETURN p_first + INTERVAL (LEAST(p_day, DAY(LAST_DAY(p_first))) - 1) DAY;
+  END IF;
+  IF p_period IN (2, 3) AND MONTH(p_first) = MONTH(p_seniority) AND YEAR(p_first) > YEAR(p_seniority) THEN
+    RETURN p_seniority + INTERVAL (YEAR(p_first) - YEAR(p_seniority)) YEAR - INTERVAL (p_period - 2) DAY;
+  END IF;
+  RETURN NULL;
+END$$
+
+-- Writes the employee's balances cut back (of one type, or all) from @start through today, day by day in order
+-- (on a day, the moves into another type last, so that leave moved in is not cut the day it comes):
+-- on each day a limit (other than constantly) of the plan the employee is on names, the balance above the limit
+-- is forfeited (a negative automatic entry) and, where the type is the source of Company's carryover account,
+-- credited to its target that day; on each December 31 plus a type's offset days, of the balance its multiplier
+-- times it, at most its limit, carries over (moved into its carryover type where one is set, the entry out
+-- noted so that Forfeited Leave leaves it out) and the rest is forfeited.
+CREATE OR REPLACE PROCEDURE spLeaveAccrueLimits(IN p_employee_id INT, IN p_type_id INT, IN p_start DATETIME)
+BEGIN
+  DECLARE v_done INT DEFAULT 0;
+  DECLARE v_seniority, v_first, v_day DATETIME;
+  DECLARE v_type, v_max, v_target, v_balance, v_kept, v_moved INT;
+  DECLARE v_multiplier DECIMAL(9,8);
+  DECLARE v_cur CURSOR FOR SELECT Day, TypeID, `Max Seconds`, Multiplier, TargetID FROM tmpLeaveLimitDay
+    ORDER BY Day, TargetID IS NOT NULL, Multiplier IS NOT NULL, TypeID;
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET v_done = 1;
+  SELECT COALESCE(`Seniority Begins`, DOH) INTO v_seniority FROM Employee WHERE EmployeeID = p_employee_id;
+  SELECT GREATEST(MIN(Start), p_start) INTO v_first FROM EmployeeLeavePlan WHERE EmployeeID = p_employee_id;
+  CREATE OR REPLACE TEMPORARY TABLE tmpLeaveLimitDay (Day DATETIME, TypeID INT, `Max Seconds` INT, Multiplier DECIMAL(9,8), TargetID INT);
+  INSERT INTO tmpLeaveLimitDay SELECT Day, TypeID, `Max Seconds`, Multiplier, TargetID FROM (
+    WITH RECURSIVE m AS (SELECT v_first - INTERVAL (DAY(v_first) - 1) DAY - INTERVAL 13 MONTH AS First UNION ALL
+                         SELECT First + INTERVAL 1 MONTH FROM m WHERE First < CURDATE())
+    SELECT fnLeaveLimitDay(l.PeriodID, l.Month, l.Day, COALESCE(v_seniority, ep.Start), m.First) AS Day, l.TypeID, l.`Max Seconds`,
+           NULL AS Multiplier, (SELECT c.CarryoverTargetLeaveTypeID FROM Constant c WHERE c.CarryoverSourceLeaveTypeID = l.TypeID LIMIT 1) AS TargetID,
+           GREATEST(ep.Start, p_start) AS `From`, LEAST(COALESCE(ep.Stop, CURDATE()), CURDATE(),
+             COALESCE((SELECT MIN(n.Start) FROM EmployeeLeavePlan n WHERE n.EmployeeID = ep.EmployeeID AND n.Start > ep.Start) - INTERVAL 1 DAY, CURDATE())) AS `To`
+      FROM m JOIN EmployeeLeavePlan ep ON ep.EmployeeID = p_employee_id
+      JOIN LeaveLimit l ON l.PlanID = ep.PlanID AND l.PeriodID <> 0 AND l.`Max Seconds` IS NOT NULL AND (p_type_id IS NULL OR l.TypeID = p_type_id)
+    UNION ALL
+    SELECT LAST_DAY(m.First) + INTERVAL t.`Carryover Offset Days` DAY, t.TypeID, t.`Carryover Limit Seconds`, t.`Carryover Multiplier`,
+           t.CarryoverTargetLeaveTypeID, v_first, CURDATE()
+      FROM m JOIN LeaveType t ON MONTH(m.First) = 12 AND (p_type_id IS NULL OR t.TypeID = p_type_id)) x
+   WHERE Day BETWEEN `From` AND `To`;
+  OPEN v_cur;
+  days: LOOP
+    FETCH v_cur INTO v_day, v_type, v_max, v_multiplier, v_target;
+    IF v_done THEN LEAVE days; END IF;
+    SET v_balance = fnLeaveBalance(p_employee_id, v_type, v_day);
+    SET v_kept = LEAST(IF(v_multiplier IS NULL, v_balance, ROUND(v_balance * v_multiplier)), v_max);
+    SET v_moved = IF(v_target IS NULL, 0, IF(v_multiplier IS NULL, v_balance - v_kept, v_kept));
+    IF v_balance > 0 AND v_kept <> v_balance THEN
+      INSERT INTO EmployeeLeave (EmployeeID, TypeID, Effective, Seconds, Auto) VALUES (p_employee_id, v_type, v_day, v_kept - v_balance, 1);
+    END IF;
+    IF v_balance > 0 AND v_moved > 0 THEN
+      IF v_multiplier IS NOT NULL THEN
+        INSERT INTO EmployeeLeave (EmployeeID, TypeID, Effective, Seconds, Note, Auto)
+          VALUES (p_employee_id, v_type, v_day, -v_moved, CONCAT('Carried over into ', (SELECT Type FROM LeaveType WHERE TypeID = v_target)), 1);
+      END IF;
+      INSERT INTO EmployeeLeave (EmployeeID, TypeID, Effective, Seconds, Auto) VALUES (p_employee_id, v_target, v_day, v_moved, 1);
+    END IF;
+  END LOOP;
+  CLOSE v_cur;
+  DROP TEMPORARY TABLE tmpLeaveLimitDay;
 END$$
 
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveCalcForEmployeeType(IN p_employee_id INT, IN p_type_id INT, IN p_start INT)

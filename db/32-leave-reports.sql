@@ -102,13 +102,14 @@ BEGIN
   CALL spLeavePivot('EmployeeID', 'Employee', 0, NULL);
 END$$
 
--- Leave lost in the period: negative accrual entries (balances cut back to a limit).
+-- Leave lost in the period: negative accrual entries (balances cut back to a limit or at a carryover), but for
+-- the noted ones a type's carryover moves into another type.
 CREATE OR REPLACE PROCEDURE spEmployeeLeaveForefeited(IN p_batch_id INT, IN p_start_day INT, IN p_stop_day INT, OUT p_authorized BOOL)
 BEGIN
   SET p_authorized = fnLeaveBatchReadable(p_batch_id);
   CREATE OR REPLACE TEMPORARY TABLE tmpLeavePivot (K INT, N VARCHAR(400), TypeID INT, Seconds BIGINT);
   INSERT INTO tmpLeavePivot SELECT l.EmployeeID, fnPersonListAs(l.EmployeeID), l.TypeID, -l.Seconds FROM EmployeeLeave l
-   WHERE l.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id) AND fnLeaveReadable(l.EmployeeID) AND l.Auto AND l.Seconds < 0
+   WHERE l.EmployeeID IN (SELECT X FROM TempX WHERE BatchID = p_batch_id) AND fnLeaveReadable(l.EmployeeID) AND l.Auto AND l.Seconds < 0 AND l.Note = ''
      AND l.Effective BETWEEN fnDayToDate(p_start_day) AND fnDayToDate(p_stop_day);
   CALL spLeavePivot('EmployeeID', 'Employee', 0, NULL);
 END$$

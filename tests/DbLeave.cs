@@ -309,6 +309,87 @@ namespace InstantHR.Tests
             }
         }
 
+        // Ann on a plan from 12/15/2022 (her seniority) crediting each type's hours on the first of each calendar month.
+        static int AddAnnOnPlan(SqlConnection connection, int planID, params int[] typeHours)
+        {
+            int employeeID = AddEmployee(connection, "Ann");
+            EmployeeOrgSelect org = Employees.SelectOrg(connection, employeeID);
+            org.SeniorityBegins = new DateTime(2022, 12, 15);
+            SqlTransaction transaction = connection.BeginTransaction();
+            org.Update(transaction, employeeID);
+            for (int i = 0; i < typeHours.Length; i += 2)
+                LeaveRates.Insert(transaction, planID, typeHours[i], 0, int.MaxValue, typeHours[i + 1] * 3600, 129040, 0, 0, LeavePeriodEnum.Constantly, 1, 1, int.MaxValue);
+            transaction.Commit();
+            new EmployeeLeavePlan(planID, new DateTime(2022, 12, 15), NullableDate.Null).Insert(connection, employeeID);
+            return employeeID;
+        }
+
+        // Vacation 10 h a month and, saved as the plan's limit window saves it, "use or lose above 100 hours every
+        // December 31": 120 is cut to 100 on 12/31/2023 and 220 on 12/31/2024, so 160 on 06/30/2024; Forfeited Leave lists 140.
+        [Fact]
+        public void AnAnnualLimitForfeitsTheBalanceAboveItOnItsDayAndForfeitedLeaveListsIt()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Vacation", "VAC");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Main"), Description = "", FTE = 1 }.Insert(connection);
+                int employeeID = AddAnnOnPlan(connection, planID, typeID, 10);
+                try
+                {
+                    LeaveLimit limit = new LeaveLimit { PlanID = planID, TypeID = typeID, MaxSeconds = NullableInt.Int(100 * 3600), PeriodID = LeavePeriodEnum.Annually, Month = 12, Day = 31 };
+                    UpdateLimitAsync save = new UpdateLimitAsync(TestDatabase.ConnectionString, true, limit, false, NullableInt.Null, NullableInt.Null);
+                    save.Save();
+                    Assert.Null(save.Exception);
+                    Assert.Equal(160 * 3600, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, new DateTime(2024, 6, 30)));
+                    bool authorized;
+                    DataTable forfeited = EmployeeLeaves.SummarizeForfeitedAsTable(connection, Batches.Prepare(connection, new[] { employeeID }),
+                        new DateTime(2023, 1, 1), new DateTime(2024, 12, 31), null, out authorized);
+                    Assert.Equal(140M, Convert.ToDecimal(forfeited.Rows.Cast<DataRow>().Single()[LeaveTypes.GetNameFromTypeID(connection, typeID)]));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        // Sick 8 h a month "use or lose above 40 hours every June 30" with Company's carryover account Sick into Vacation:
+        // on 06/30/2023 Sick 48 is cut to 40 and Vacation's 60 gets the 8. Vacation (10 h a month) then set in the type
+        // window to "carry over at most 40 hours": its 128 at 12/31/2023 carries 40, the rest is forfeited.
+        [Fact]
+        public void ATypesCarryoverForfeitsAboveItsLimitAtYearEndAndTheCarryoverAccountTakesAnotherTypesForfeit()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int vacationID = AddType(connection, "Vacation", "VAC");
+                int sickID = AddType(connection, "Sick", "SCK");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Main"), Description = "", FTE = 1 }.Insert(connection);
+                int employeeID = AddAnnOnPlan(connection, planID, vacationID, 10, sickID, 8);
+                try
+                {
+                    LeaveLimit limit = new LeaveLimit { PlanID = planID, TypeID = sickID, MaxSeconds = NullableInt.Int(40 * 3600), PeriodID = LeavePeriodEnum.Annually, Month = 6, Day = 30 };
+                    UpdateLimitAsync save = new UpdateLimitAsync(TestDatabase.ConnectionString, true, limit, true, NullableInt.Null, NullableInt.Int(vacationID));
+                    save.Save();
+                    Assert.Null(save.Exception);
+                    new LeaveType { Type = LeaveTypes.GetNameFromTypeID(connection, vacationID), Abbreviation = "VAC", Flags = LeaveTypeFlagEnum.Paid,
+                        CarryoverLimitSeconds = 40 * 3600 }.Update(connection, vacationID);
+                    Assert.Equal(new[] { 40, 68, 40 }.Select(h => h * 3600), new[] { EmployeeLeaves.GetAvailableLeave(connection, employeeID, sickID, new DateTime(2023, 6, 30)),
+                        EmployeeLeaves.GetAvailableLeave(connection, employeeID, vacationID, new DateTime(2023, 6, 30)),
+                        EmployeeLeaves.GetAvailableLeave(connection, employeeID, vacationID, new DateTime(2023, 12, 31)) });
+                }
+                finally
+                {
+                    Company.UpdateCarryover(connection, NullableInt.Null, NullableInt.Null);
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, sickID, NullableInt.Null);
+                    LeaveTypes.Delete(connection, vacationID, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void FMLACasesAreRecordedAndADuplicateReasonIsRefused()
         {
