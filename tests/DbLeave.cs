@@ -342,6 +342,10 @@ namespace InstantHR.Tests
                     LeavePlans.Delete(connection, planID);
                     LeaveTypes.Delete(connection, vacation, NullableInt.Null);
                     LeaveTypes.Delete(connection, sick, NullableInt.Null);
+                }
+            }
+        }
+
         // Ann on a plan from 12/15/2022 (her seniority) crediting each type's hours on the first of each calendar month.
         static int AddAnnOnPlan(SqlConnection connection, int planID, params int[] typeHours)
         {
