@@ -409,6 +409,42 @@ namespace InstantHR.Tests
             }
         }
 
+        // The same, with the fields the importer looks up: department, manager (by employee number), current position
+        // with its pay and leave plan (by name) are offered for mapping and imported; a later row for the same
+        // employee moves that employee's own enrolment to its plan.
+        [Fact]
+        public void AnEmployeeFileWithDepartmentManagerPositionPayAndLeavePlanImportsThem()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                LeavePlan[] plans = { new LeavePlan { Plan = TestDatabase.Unique("Import"), Description = "" }, new LeavePlan { Plan = TestDatabase.Unique("Import"), Description = "" } };
+                int[] planIDs = plans.Select(p => p.Insert(connection)).ToArray();
+                // A person with no plan first, so that the imported people's IDs are not their enrolments' IDs.
+                int spare = Employees.Insert(connection, "", "", "", TestDatabase.Unique("Spare"), "", "");
+                string boss = TestDatabase.Unique("E"), number = TestDatabase.Unique("E"), department = TestDatabase.Unique("Dept");
+                string[] labels = { "Last Name", "Employee Number", "Department", "Manager", "Current Position", "Hourly Pay", "Last Leave Accrual Plan" };
+                ListItem[] fields = People.ListImportableFields(connection);
+                PeopleFieldCollection mappings = new PeopleFieldCollection();
+                for (int i = 0; i < labels.Length; i++)
+                    mappings.Add(new PeopleField((PeopleFieldEnum)fields.Single(f => f.Text == labels[i]).Key, i));
+                ImportEmployeesAsync importer = new ImportEmployeesAsync { ConnectionString = TestDatabase.ConnectionString, Mappings = mappings,
+                    Tokens = new[] { new[] { "Boss", boss, department, "", "", "", plans[0].Plan }, new[] { "Clerk", number, department, boss, "Clerk", "20.50", plans[0].Plan },
+                        new[] { "Clerk", number, department, boss, "Clerk", "20.50", plans[1].Plan } } };
+                importer.Import();
+                Assert.Null(importer.Exception);
+                int[] ids = { Employees.GetEmployeeIDFromEmployeeNumber(connection, boss).ID, Employees.GetEmployeeIDFromEmployeeNumber(connection, number).ID };
+                EmployeeOrgSelect org = Employees.SelectOrg(connection, ids[1]);
+                EmployeeCompensationSelect pay = EmployeeCompensations.List(connection, ids[1]).Single();
+                int[][] enrolments = ids.Select(id => EmployeeLeavePlans.List(connection, id).Select(e => e.PlanID).ToArray()).ToArray();
+                foreach (int id in new[] { ids[1], ids[0], spare })
+                    Employees.Delete(connection, id);
+                foreach (int planID in planIDs)
+                    LeavePlans.Delete(connection, planID);
+                Assert.Equal(new object[] { department, ids[0], "Clerk", 20.50M, 512 }, new object[] { org.Department, org.ManagerID.ID, pay.JobTitle, pay.BasePay, pay.PeriodID });
+                Assert.Equal(new[] { new[] { planIDs[0] }, new[] { planIDs[1] } }, enrolments);
+            }
+        }
+
         // The same, a file with a bad date among good rows: the import stops at it, and the form's Yes to "resume
         // the import after the last bad row?" (Resume) imports the rows after it without the error again.
         [Fact]

@@ -498,7 +498,7 @@ namespace WellaRia
 												else
 												{
 													oELP.PlanID = plan.PlanID;
-													oELP.Update(oTran, iNewPersonID);
+													oELP.Update(oTran);
 												}
 												recalcLookback = oELP.Start;
 												continue;
