@@ -95,11 +95,13 @@ namespace InstantHR.Tests
             }
         }
 
-        // Leave > Set Up Leave..., Edit... a plan two people are on, its rate 8 h monthly typed as 10 h, Save: both are re-credited.
+        // Leave > Set Up Leave..., Edit... a plan two people are on, its rate 8 h monthly typed as 10 h, Save: both are re-credited,
+        // and the Leave tab of a person window left open lists the new credits.
         [Fact]
         public void ARateChangedInThePlanWindowRecreditsEveryoneOnThePlan()
         {
             using (SqlConnection connection = TestDatabase.Open())
+            using (Form person = new Form())
             {
                 int typeID = AddType(connection, "Vacation");
                 int[] employeeIDs = { AddEmployee(connection, "Ann"), AddEmployee(connection, "Bo") };
@@ -113,6 +115,14 @@ namespace InstantHR.Tests
                 {
                     int[] before = employeeIDs.Select(id => EmployeeLeaves.GetAvailableLeave(connection, id, typeID, DateTime.Today)).ToArray();
                     string type = ((LeaveType)LeaveTypes.List(connection).Single(t => t.TypeID == typeID)).Type;
+                    QuaroTo.Global global = TestDatabase.NewGlobal();
+                    ZaldeZo.ctlLeaveEmployee tab = new ZaldeZo.ctlLeaveEmployee { Dock = DockStyle.Fill };
+                    person.Controls.Add(tab);
+                    person.Show();
+                    tab.Init(global, () => DateTime.Today, () => true, () => "Ann");
+                    tab.SetPermission(ReadWriteCreateDeleteEnum.All, WriteCreateDeleteEnum.Both, ReadWriteEnum.Read | ReadWriteEnum.Write, true);
+                    tab.Requery(employeeIDs[0], DateTime.Today);
+                    TestDatabase.Pump(3);
                     using (PrivaFen.frmLeavePlan form = new PrivaFen.frmLeavePlan())
                     {
                         form.Shown += delegate
@@ -125,8 +135,10 @@ namespace InstantHR.Tests
                             Find<Button>(form, "btnSave").PerformClick();
                             form.Close();
                         };
-                        form.ShowDialog(null, TestDatabase.NewGlobal(), planID, false);
+                        form.ShowDialog(null, global, planID, false);
                     }
+                    TestDatabase.Pump(3);
+                    Assert.Contains("10.00", Find<ListView>(tab, "lvItems").Items.Cast<ListViewItem>().SelectMany(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>()).Select(i => i.Text));
                     Assert.True(before[0] > 0);
                     Assert.Equal(before.Select(s => s / 8 * 10), employeeIDs.Select(id => EmployeeLeaves.GetAvailableLeave(connection, id, typeID, DateTime.Today)));
                 }
@@ -136,6 +148,44 @@ namespace InstantHR.Tests
                         Employees.Delete(connection, id);
                     LeavePlans.Delete(connection, planID);
                     LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        // Employees > a person > Hire, Leave Accrual..., a plan and OK: the Hire window is back, and Hire puts the person on the plan.
+        [Fact]
+        public void OKInTheHireWindowsLeaveAccrualReturnsToItAndHireKeepsThePlan()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (ObveMex.frmHire hire = new ObveMex.frmHire())
+            {
+                int employeeID = AddEmployee(connection, "Hal");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Plan"), Description = "", FTE = 1 }.Insert(connection);
+                try
+                {
+                    Form accrual = (Form)typeof(ObveMex.frmHire).GetField("m_oAccrualForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hire);
+                    accrual.Shown += delegate
+                    {
+                        Find<SelriVel.ctlSelectLeavePlan>(accrual, "ctlPlan").SelectedInt = planID;
+                        Find<Button>(accrual, "btnOK").PerformClick();
+                    };
+                    bool enabled = false;
+                    hire.Shown += delegate
+                    {
+                        Find<Button>(hire, "btnAccrue").PerformClick();
+                        enabled = hire.Enabled;
+                        // Enabled again so that Hire ends the test either way.
+                        hire.Enabled = true;
+                        Find<Button>(hire, "btnHire").PerformClick();
+                    };
+                    hire.ShowDialog(null, TestDatabase.NewGlobal(), employeeID);
+                    Assert.True(enabled, "the Hire window is left disabled");
+                    Assert.Equal(1, EmployeeLeavePlans.Count(connection, employeeID));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
                 }
             }
         }

@@ -51,5 +51,18 @@ namespace InstantHR.Tests
                 }
             }
         }
+
+        // Reports > Timecards > Timecard Summary, "Group by day for one week, starting" a past day, picked at some time of
+        // that day as the date box holds it: the week starts on that day.
+        [Fact]
+        public void TheTimecardSummarysWeekOfDaysStartsOnThePickedDay()
+        {
+            using (ZenlaBex.ctlGroupByPeriod group = new ZenlaBex.ctlGroupByPeriod())
+            {
+                group.Controls.Find("rdoDay", true).OfType<RadioButton>().Single().Checked = true;
+                group.Controls.Find("dtpDay", true).OfType<DateTimePicker>().Single().Value = DateTime.Today.AddDays(-9).AddHours(10);
+                Assert.Equal(DateTime.Today.AddDays(-9), group.GetSelection().Date);
+            }
+        }
     }
 }

@@ -244,7 +244,7 @@ namespace WellaRia
 			// Only the offset in whole days from today is stored, so a deserialized value moves
 			// with the calendar. For example, a date set 3 days ahead stays "today + 3" when read
 			// a week later.
-			set{m_iDifference = (int)value.Subtract(DateTime.Today).TotalDays;}
+			set{m_iDifference = (int)value.Date.Subtract(DateTime.Today).TotalDays;}
 		}
 	}
 

@@ -88,13 +88,17 @@ namespace ObveMex
 	    Close();
 	  }
 	  /// <summary>
-	  /// Cancelling the close keeps the form and its data for reuse. Edits not accepted by OK are
+	  /// A dialog is only hidden when it closes, so the form and its data are kept for reuse;
+	  /// hiding a dialog instead (Mono) leaves its owner disabled. Edits not accepted by OK are
 	  /// rolled back, so Cancel discards them.
 	  /// </summary>
 	  private void frmHireLeave_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
 	    ctlLeave.RejectChanges();
-	    e.Cancel = true;
-	    Hide();
+	    if (!Modal)
+	    {
+	      e.Cancel = true;
+	      Hide();
+	    }
 	  }
 	  /// <summary>
 	  /// Must run inside the caller's transaction. With "&lt;None&gt;" selected no plan row is

@@ -63,7 +63,7 @@ namespace PrivaFen
 			btnSave.Enabled = false;
 			base.ShowDialog(owner);
 			if (Saved || m_fNew)
-				global.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeavePlanChanged);
+				global.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeavePlanChanged | RequeryLeaveReasonEnum.OtherPeriodsEarnedChange);
 		}
 
 		private void HandleDirty(object sender, System.EventArgs e)
