@@ -152,6 +152,43 @@ namespace InstantHR.Tests
             }
         }
 
+        // Leave > Set Up Leave..., Edit... a plan someone is on, its FTE 1.000 typed as 0.750, Save: the person is re-credited at 0.75.
+        [Fact]
+        public void AnFTEChangedInThePlanWindowRecreditsEveryoneOnThePlan()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Vacation");
+                int employeeID = AddEmployee(connection, "Pat");
+                SqlTransaction transaction = connection.BeginTransaction();
+                Employees.Hire(transaction, employeeID, DateTime.Today.AddMonths(-5));
+                transaction.Commit();
+                int planID = AddPlan(connection, typeID, 8 * 3600, 129040, employeeID, DateTime.Today.AddMonths(-5));
+                try
+                {
+                    int before = EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, DateTime.Today);
+                    using (PrivaFen.frmLeavePlan form = new PrivaFen.frmLeavePlan())
+                    {
+                        form.Shown += delegate
+                        {
+                            Find<NumericUpDown>(form, "nudFTE").Value = 0.75m;
+                            Find<Button>(form, "btnSave").PerformClick();
+                            form.Close();
+                        };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), planID, false);
+                    }
+                    Assert.True(before > 0);
+                    Assert.Equal(before / 4 * 3, EmployeeLeaves.GetAvailableLeave(connection, employeeID, typeID, DateTime.Today));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Employees > a person > Hire, Leave Accrual..., a plan and OK: the Hire window is back, and Hire puts the person on the plan.
         [Fact]
         public void OKInTheHireWindowsLeaveAccrualReturnsToItAndHireKeepsThePlan()

@@ -427,8 +427,8 @@ namespace PrivaFen
             m_fDirty = false;
         }
 
-        // Type IDs
-        public int[] GetTypeIDs()
+        // Type IDs; with allRated (the plan's FTE changed) also every type that has a rate
+        public int[] GetTypeIDs(bool allRated)
         {
             // Supporting
             ArrayList arrIDs = new ArrayList();
@@ -440,8 +440,13 @@ namespace PrivaFen
                 DataGridSecondsPeriodIDColumnStyle typeCol =
                     (DataGridSecondsPeriodIDColumnStyle)col;
 
-                // If dirty - notify revisions
-                if (typeCol.Dirty)
+                bool fRated = false;
+                if (allRated)
+                    foreach (DataRow row in ctlGrid.Rows)
+                        fRated |= ((SecondsPeriodID)row[typeCol.MappingName]).Seconds > 0;
+
+                // If dirty or rated - notify revisions
+                if (typeCol.Dirty || fRated)
                 {
                     // Add
                     arrIDs.Add(typeCol.TypeID);

@@ -18,6 +18,7 @@ namespace PrivaFen
 		public bool Saved = false;
 		private QuaroTo.Global m_oGlobal;
 		private int m_iPlanID;
+		private decimal m_dFTE;
 		private bool m_fNew;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.TextBox txtPlan;
@@ -54,7 +55,7 @@ namespace PrivaFen
 				throw new FriendlyException("The leave plan cannot be opened because it was deleted.");
 			txtPlan.Text = plan.Plan;
 			txtDescription.Text = plan.Description;
-			ctlFTE.FTE = plan.FTE;
+			ctlFTE.FTE = m_dFTE = plan.FTE;
 			Text = "Leave Plan - " + plan.Plan;
 			ctlRates.Init(global);
 			ctlRates.Requery(planID);
@@ -86,7 +87,7 @@ namespace PrivaFen
 			plan.Plan = txtPlan.Text.Trim();
 			plan.Description = StringUtilities.CleanNote(txtDescription.Text);
 			plan.FTE = ctlFTE.FTE;
-			async.TypeIDs = ctlRates.GetTypeIDs();
+			async.TypeIDs = ctlRates.GetTypeIDs(plan.FTE != m_dFTE);
 			Thread thread = new Thread(new ThreadStart(async.Save));
 			thread.Start();
 			thread.Join(TimeSpan.FromMilliseconds(750));
@@ -100,6 +101,7 @@ namespace PrivaFen
 			if (async.Cancel)
 				return false;
 			ctlRates.AcceptChanges();
+			m_dFTE = plan.FTE;
 			Saved = true;
 			btnSave.Enabled = false;
 			return true;
