@@ -675,7 +675,7 @@ END$$
 CREATE OR REPLACE PROCEDURE spLeaveRateRequiresMonthView(IN p_plan_id INT, OUT p_requires BOOL)
 BEGIN
   SET p_requires = EXISTS (SELECT * FROM LeaveRate WHERE PlanID = p_plan_id
-    AND (`Start Month` % 12 <> 0 OR (`Stop Month` < 2147483647 AND (`Stop Month` + 1) % 12 <> 0) OR `Ineligible Months` % 12 <> 0));
+    AND (`Start Month` % 12 <> 0 OR (`Stop Month` < 2147483647 AND (`Stop Month` + 1) % 12 <> 0)));
 END$$
 
 CREATE OR REPLACE PROCEDURE spLeaveRateCopy(IN p_source_plan_id INT, IN p_target_plan_id INT)

@@ -152,6 +152,37 @@ namespace InstantHR.Tests
             }
         }
 
+        // Leave > Set Up Leave..., Edit... a plan saved in the year view (8 h, 10 h from year 1) whose rate waits 3 months:
+        // it reopens in the year view.
+        [Fact]
+        public void APlanWhoseRateWaitsMonthsReopensInTheYearView()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Sick");
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Plan"), Description = "", FTE = 1 }.Insert(connection);
+                SqlTransaction transaction = connection.BeginTransaction();
+                LeaveRates.Insert(transaction, planID, typeID, 0, 11, 8 * 3600, 139280, 3, 0, LeavePeriodEnum.Annually, 1, 1, int.MaxValue);
+                LeaveRates.Insert(transaction, planID, typeID, 12, int.MaxValue, 10 * 3600, 139280, 3, 0, LeavePeriodEnum.Annually, 1, 1, int.MaxValue);
+                transaction.Commit();
+                try
+                {
+                    bool years = false;
+                    using (PrivaFen.frmLeavePlan form = new PrivaFen.frmLeavePlan())
+                    {
+                        form.Shown += delegate { years = Find<RadioButton>(form, "radYears").Checked; form.Close(); };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), planID, false);
+                    }
+                    Assert.True(years);
+                }
+                finally
+                {
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Employees > a person > Hire, Leave Accrual..., a plan and OK: the Hire window is back, and Hire puts the person on the plan.
         [Fact]
         public void OKInTheHireWindowsLeaveAccrualReturnsToItAndHireKeepsThePlan()
