@@ -64,5 +64,42 @@ namespace InstantHR.Tests
                 Assert.Equal(DateTime.Today.AddDays(-9), group.GetSelection().Date);
             }
         }
+
+        // Reports > Timecards > Timecard Summary Report..., "Group by day for one payroll" picked on the period's last day:
+        // a column a day from the period's first, and a person's time on that first day in the row's total.
+        [Fact]
+        public void TheTimecardSummaryByDayForOnePayrollShowsThePeriodsDays()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                DateTime start, stop;
+                Company.GetPayrollPeriod(connection, DateTime.Today.AddDays(-30), out start, out stop);
+                string last = TestDatabase.Unique("Payroll");
+                int employee = Employees.Insert(connection, "", "Ann", "", last, "", "");
+                int timeID = new EmployeeTime { EmployeeID = employee, In = start.AddHours(8), Seconds = 5 * 3600, TypeID = TimeTypes.GetFirstTypeIDV44(connection),
+                    StatusID = EmployeeTimeStatusEnum.Pending }.Insert(connection);
+                try
+                {
+                    Global global = TestDatabase.NewGlobal();
+                    global.UserSettings.TimeSummaryFilterSettings.Selection = new GroupByPeriodSelection { GroupBy = TimecardReportColumnRadioEnum.DayPayroll, Date = stop };
+                    using (ZenlaBex.frmFilterTimeSummary form = new ZenlaBex.frmFilterTimeSummary())
+                    {
+                        form.Shown += delegate { form.Controls.OfType<Button>().Single(b => b.Text == "&Preview...").PerformClick(); };
+                        form.ShowDialog(main, global);
+                    }
+                    Page.Item[] items = TestDatabase.Find<DataDynamics.ActiveReports.Viewer.Viewer>(main.MdiChildren.Single()).Document.Pages.Cast<Page>()
+                        .SelectMany(p => p.Items.Cast<Page.Item>()).Where(i => i.Text != null).ToArray();
+                    float row = items.Single(i => i.Text.Contains(last)).Bounds.Y;
+                    Assert.Equal("5.00", items.Last(i => i.Bounds.Y == row).Text);
+                    Assert.Contains(items, i => i.Text == start.ToString(NullableDate.GetShortDateYYFormatString()));
+                }
+                finally
+                {
+                    EmployeeTimes.Delete(connection, timeID);
+                    Employees.Delete(connection, employee);
+                }
+            }
+        }
     }
 }

@@ -139,7 +139,7 @@ namespace ZenlaBex
             string category;
 
             // If a single pay period, expand to the days of that period.
-            if (loSettings.Selection.GroupBy == TimecardReportColumnRadioEnum.Payroll)
+            if (loSettings.Selection.GroupBy == TimecardReportColumnRadioEnum.DayPayroll)
             {
                 DateTime startDate, endDate;
                 using (SqlConnection connection = m_oGlobal.OpenConnection())
