@@ -95,6 +95,27 @@ namespace InstantHR.Tests
             }
         }
 
+        // Leave > Set Up Leave..., a plan's Edit..., a Sick rate "once a month from the seniority date" and its period: the dialog
+        // opens on the rate's own row alone, and OK untouched keeps the period.
+        [Fact]
+        public void TheRatesPeriodDialogShowsOnlyItsOwnRowAndOKUntouchedKeepsIt()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (PrivaFen.frmLeaveRateWhen when = new PrivaFen.frmLeaveRateWhen())
+            {
+                when.Init(connection, false);
+                int[] selected = null;
+                when.Shown += delegate
+                {
+                    selected = Find<ListView>(when, "lvPeriodID").SelectedItems.Cast<ListViewItem>().Select(i => ((LeaveRatePeriod)i.Tag).PeriodID).ToArray();
+                    Find<Button>(when, "btnSave").PerformClick();
+                };
+                when.ShowDialog(null, 139280, false, false, false, true, 0, LeavePeriodEnum.Annually, 1, 1, int.MaxValue);
+                Assert.Equal(new[] { 139280 }, selected);
+                Assert.False(when.Changed);
+            }
+        }
+
         // Leave > Set Up Leave..., Edit... a plan two people are on, its rate 8 h monthly typed as 10 h, Save: both are re-credited,
         // and the Leave tab of a person window left open lists the new credits.
         [Fact]

@@ -129,15 +129,14 @@ namespace PrivaFen
         private void RefreshPeriods(LeaveRatePeriod[] periods, int periodID)
         {
             lvPeriodID.Items.Clear();
-            bool bFirst = true;
+            bool bFirst = !Array.Exists(periods, p => p.PeriodID == periodID);
             foreach (LeaveRatePeriod oP in periods)
             {
                 ListViewItem Y = lvPeriodID.Items.Add(oP.Period);
                 Y.Tag = oP;
                 Y.SubItems.Add(oP.Example);
-                // The first row is always selected. With MultiSelect off, a later row matching
-                // periodID takes the selection over, so the previous option wins when it is in
-                // this group.
+                // Only the row matching periodID is selected, so the previous option wins when it
+                // is in this group; where no row matches, the first row is.
                 if (bFirst || oP.PeriodID == periodID)
                 {
                     Y.Selected = true;
