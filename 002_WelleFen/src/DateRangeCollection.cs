@@ -69,6 +69,13 @@ namespace WelleFen
 		{
 		}
 
+		protected override void OnClearComplete()
+		{
+			m_oStartArray = null;
+			m_oStopArray = null;
+			m_oArray = null;
+		}
+
         public DateTime[] ToStartArray()
 		{
 			if (m_oStartArray == null)
@@ -137,7 +144,7 @@ namespace WelleFen
 					m_oStartArray[c] = r.Start;
 					m_oStopArray[c] = r.Stop;
 				}
-				this.List.Clear();
+				this.InnerList.Clear();
 				foreach (DateRange r in m_oArray)
 				{
 					this.List.Add(r);
