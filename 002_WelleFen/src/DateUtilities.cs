@@ -181,7 +181,7 @@ namespace WelleFen
                             bool isMonthStart1 = start.Date.Day == 1;
                             // The stop date is the last day of its month when the next day is the
                             // 1st, e.g. Jan 31 or Feb 29 in a leap year.
-                            bool isMonthEnd = stop.Date.AddDays(1).Day == 1;
+                            bool isMonthEnd = stop.Date.Date == DateTime.MaxValue.Date || stop.Date.AddDays(1).Day == 1;
                             bool isMonthSingleMonth = overlappingYears && start.Date.Month == stop.Date.Month;
                             // Only adjacent months in the same year count, so Dec to Jan is not
                             // matched here.
@@ -378,6 +378,10 @@ namespace WelleFen
 
         public static int ConvertHoursToSeconds(decimal hours)
         {
+            if (hours >= MaxHours)
+            {
+                return System.Int32.MaxValue;
+            }
             int iHour = System.Decimal.ToInt32(hours);
             // Two-decimal hundredths of the hour, used to recognise thirds and sixths typed as
             // rounded decimals. For example, 1.33 becomes 1.33333 hours, which is 4800 seconds
