@@ -60,6 +60,25 @@ namespace WelleFen
 			this.List.Insert(index, item);
 		}
 
+		protected override void OnClearComplete()
+		{
+			m_oItems = null;
+			m_oSortedItems = null;
+			m_oItemsHashedByKey.Clear();
+			m_oItemsHashedByName.Clear();
+		}
+
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			// The hashes are rebuilt in list order, so a later duplicate still wins as in Add.
+			OnClearComplete();
+			foreach (IListItem x in List)
+			{
+				m_oItemsHashedByName[x.Text.ToLower()] = x;
+				m_oItemsHashedByKey[x.Key] = x;
+			}
+		}
+
 		public IListItem ItemAt(int index)
 		{
 			return (IListItem)this.List[index];
