@@ -299,9 +299,9 @@ namespace WelleFen
 
                         string logonId = GetPropertyValue (targetInstance.Properties, "LogonId", PropertyNotFoundBehavior.ThrowErrorIfNull).ToString ();
                         // Looks up the user linked to the session through Win32_LoggedOnUser. This
-                        // runs against the default local scope, not the watched machine's scope.
+                        // runs against the watched machine's scope.
                         ObjectQuery oq = new ObjectQuery ("Associators of {Win32_LogonSession.LogonId=" + logonId + "} Where AssocClass=Win32_LoggedOnUser");
-                        ManagementObjectSearcher query = new ManagementObjectSearcher (oq);
+                        ManagementObjectSearcher query = new ManagementObjectSearcher (m_oLogonEventWatcher.Scope, oq);
                         ManagementObjectCollection queryCollection;
                         try
                         {
