@@ -55,15 +55,14 @@ namespace WelleFen {
             }
         }
         /// <summary>
-        /// Returns the same value as LastMonthStart: the first of the previous month, not its last
-        /// day.
+        /// Returns the last day of the previous month at midnight.
         /// </summary>
         public static DateTime LastMonthStop {
             get {
                 DateTime dt = DateTime.Today;
                 dt = new DateTime(dt.Year, dt.Month, 1);
                 try {
-                    return dt.AddMonths(-1);
+                    return dt.AddDays(-1);
                 } catch {
                     return DateTime.MinValue;
                 }
@@ -452,11 +451,10 @@ namespace WelleFen {
             return MyFormatDateRange(start, stop, format, shortDateFormatString);
         }
 		/// <summary>
-		/// formatString is ignored here; the culture's short date pattern is used instead.
+		/// formatString is used as the short date pattern.
 		/// </summary>
 		public static string FormatDateRange(NullableDate start, NullableDate stop, string formatString) {
-			string shortDateFormatString = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
-            return MyFormatDateRange(start, stop, DateFormat.Short, shortDateFormatString);
+            return MyFormatDateRange(start, stop, DateFormat.Short, formatString);
         }
 
 		private static string MyFormatDateRange(NullableDate start, NullableDate stop, DateFormat format, string shortDateFormatString) {
@@ -651,9 +649,9 @@ namespace WelleFen {
         public static void GetWeekStartStop(System.DateTime reference, System.DayOfWeek firstDayOfWeek, out System.DateTime start, out System.DateTime stop) {
             start = reference;
             // Moves back or forward to the firstDayOfWeek of the same week, at midnight. If that
-            // lands after today, it goes back one week.
+            // lands after the reference, it goes back one week.
             start = start.AddDays((int)firstDayOfWeek-(int)start.DayOfWeek).Date;
-            if (start > DateTime.Today) {
+            if (start > reference) {
                 start = start.AddDays(-7);
             }
             // Stop falls 3 ms before the next week start, matching SQL Server datetime precision
