@@ -187,7 +187,7 @@ namespace WelleFen
 		public static string ValueEncode (string p_tBefore)
 		{
 			// can't have a " in an XML value
-			return p_tBefore.Replace ("\"", "<&quot;>");
+			return p_tBefore.Replace ("\"", "&quot;");
 		}
 
 		public static string RemoveNonAlphaNumericCharacters(string p_tX)
@@ -485,8 +485,12 @@ namespace WelleFen
 		}
 		private static void GetFieldOrPropertyValue(ref StringBuilder sbJSON, object value)
 		{
-			// A null field or property value throws here, since GetType is called without a null
-			// check.
+			// A null field or property value is written as null before GetType is called.
+			if (value == null)
+			{
+				sbJSON.Append("null");
+				return;
+			}
 			Type fieldType = value.GetType();
 			if (fieldType == typeof(DateTime))
 			{
@@ -1059,7 +1063,10 @@ namespace WelleFen
 
 				// The leading blank header cell lines up over the open-button cell that each row
 				// gets when an ID column is set.
-				html.Append("<TR><TD>&nbsp;</TD>");
+				if (m_oIDColumn != null)
+					html.Append("<TR><TD>&nbsp;</TD>");
+				else
+					html.Append("<TR>");
 
 				DataGridHTMLColumn gColumn;
 				foreach (DataColumn column in m_oColumns)
