@@ -177,10 +177,17 @@ namespace PrisaTia
 			if (m_oMouseDownRectangle != Rectangle.Empty)
 				{
 				ButtonCell cell = GetCell(m_iClickRow);
-				Rectangle cellRect = GetRectFromMousePosition(e);
-				Graphics g = m_oGrid.CreateGraphics();
-				g.DrawImage(cell.UpImage, cellRect);
-				g.Dispose();
+				Rectangle cellRect = m_oMouseDownRectangle;
+				if (cell.UpImage != null)
+					{
+					Graphics g = m_oGrid.CreateGraphics();
+					g.DrawImage(cell.UpImage, cellRect);
+					g.Dispose();
+					}
+				else
+					{
+					m_oGrid.Invalidate(cellRect);
+					}
 				// It counts as a click only if the release falls inside the pressed rectangle; the
 				// 1x1 rectangle is the mouse point.
 				bool clicked = m_oMouseDownRectangle.Contains(new Rectangle(e.X, e.Y, 1, 1));
