@@ -98,6 +98,8 @@ namespace PrisaTia
 		#region Column property overrides
 		protected override void Abort(int rowNum)
 			{
+			m_fEditing = false;
+			m_oControl.Visible = false;
 			Invalidate();
 			}
 		#endregion

@@ -273,6 +273,13 @@ namespace PrisaTia
 			{
 				return;
 			}
+			// Mono's grid cancels the cell's edit as the new row joins the list (a ticked box was lost):
+			// it is committed first, as the framework's grid does when the focus leaves for Add.
+			System.Reflection.MethodInfo endEdit = typeof(DataGrid).GetMethod("EndEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, Type.EmptyTypes, null);
+			if (endEdit != null)
+			{
+				endEdit.Invoke(dataGrid1, null);
+			}
 			EndCurrentEdit();
 			// Focus first: the grid then edits the new row, and the focus stays in its cell.
 			dataGrid1.Focus();
