@@ -462,11 +462,11 @@ namespace PrisaTia
 			}
 			else
 			{
-				if (m_oHash.ContainsKey(val))
+				if (val != null && m_oHash.ContainsKey(val))
 				{
 					m_oControl.SelectedItem = m_oHash[val];
 				}
-				else if (m_oInactiveIListItemsKeyedByInt.ContainsKey(val))
+				else if (val != null && m_oInactiveIListItemsKeyedByInt.ContainsKey(val))
 				{
 					// The cast to int assumes that inactive keys are always ints, as
 					// AddInactiveItem stores them.
