@@ -176,7 +176,9 @@ namespace PrisaTia {
 						NullableDecimal valueToUse = m_oControl.Value; //copy so as not to modify the control's value. 
 						// Only the local copy is divided. The spinner keeps the scaled value it is
 						// showing.
-						valueToUse.Decimal = valueToUse.Decimal / this.Multiplier;
+						if (!valueToUse.IsNull) {
+							valueToUse.Decimal = valueToUse.Decimal / this.Multiplier;
+						}
 						m_oCell.Value = valueToUse; 
 					}
 					else {
