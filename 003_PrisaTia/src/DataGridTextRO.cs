@@ -26,7 +26,7 @@ namespace PrisaTia
             set
             {
                 base.Alignment =
-                    m_iAlignment == HorizontalAlignment.Left
+                    value == HorizontalAlignment.Left
                         ? HorizontalAlignment.Left
                         : HorizontalAlignment.Right;
                 m_iAlignment = value;
