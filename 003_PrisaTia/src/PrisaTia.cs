@@ -135,6 +135,10 @@ namespace PrisaTia
 			DateTime stop = this.RangeStop;
 			if (this.EveryWeekDay)
 			{
+				while (start.DayOfWeek == DayOfWeek.Saturday || start.DayOfWeek == DayOfWeek.Sunday)
+				{
+					start = start.AddDays(1);
+				}
 				while (start.Date <= stop.Date)
 				{
 					arr.Add(start.Date);
@@ -273,7 +277,7 @@ namespace PrisaTia
 				// month. If it has already passed, the series begins one period later.
 				if (day > start.Day)
 				{
-					start = start.AddDays(day - start.Day);
+					start = GetNewStartDate(start, day, 0);
 				}
 				else if (day < start.Day)
 				{
@@ -450,18 +454,18 @@ namespace PrisaTia
 				// otherwise the following year.
 				if (start.Date.Month < month || (start.Date.Month == month && start.Date.Day <= day))
 				{
-					// new DateTime throws ArgumentOutOfRangeException if the day does not exist in
-					// that month and year, for example 29 February in a non-leap year.
-					start = new DateTime(start.Date.Year, month, day);
+					// A day that does not exist in that month and year, for example 29 February in
+					// a non-leap year, is pinned to the last day of the month.
+					start = new DateTime(start.Date.Year, month, Math.Min(day, DateTime.DaysInMonth(start.Date.Year, month)));
 				}
 				else
 				{
-					start = new DateTime(start.Date.Year + 1, month, day);
+					start = new DateTime(start.Date.Year + 1, month, Math.Min(day, DateTime.DaysInMonth(start.Date.Year + 1, month)));
 				}
 				while (start.Date <= stop.Date)
 				{
 					arr.Add(start.Date);
-					start = start.AddYears(1);
+					start = GetNewStartDate(start, day, 12);
 				}
 			}
 			else if (this.EveryOrdinalDayOfEveryMonth)
