@@ -46,7 +46,7 @@ namespace PrisaTia
 					return(0);
 				}
 				int ret;
-				if(t==typeof(DateTime))
+				if(t==typeof(DateTime) || t==typeof(NullableDate))
 				{
 					NullableDate x;
 					NullableDate y;
@@ -90,7 +90,7 @@ namespace PrisaTia
 					}
 					ret=x.CompareTo(y);
 				}
-				else if(t==typeof(int))
+				else if(t==typeof(int) || t==typeof(NullableInt))
 				{
 					NullableInt x;
 					NullableInt y;
@@ -788,10 +788,9 @@ namespace PrisaTia
 							}
 							foreach(string s in properties)
 							{
-								// This loop only skips text, unlike the header loop, so an id
-								// listed in properties would add a cell with no column and shift
-								// the width and visibility indexes.
-								if(s!=text)
+								// Like the header loop, this skips text and id so every cell
+								// matches a column and the width and visibility indexes line up.
+								if(s!=text && s!=id)
 								{
 									MemberInfo m=type.GetMember(s)[0];	// type is preserved by array creation
 									object objAdd=this.GetFieldPropertyValue(m, type, o);
@@ -878,6 +877,7 @@ namespace PrisaTia
 								if(!s)
 								{
 									this.lvItems.Columns.Remove(lvItems.Columns[i]);
+									dataTypes.RemoveAt(i);
 								}
 								else
 								{
