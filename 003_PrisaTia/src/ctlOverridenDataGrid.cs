@@ -209,7 +209,7 @@ namespace PrisaTia
 					//This case is when we are going backward through the grid
 					else if(iNewCol < 0)
 					{
-						iRow = iRow - 1;
+						iNewRow = iRow - 1;
 						iNewCol = colcol.Count-1;
 						for(; iNewCol < colcol.Count && iNewCol >= 0 && 
 							colcol[iNewCol].ReadOnly == true; iNewCol = iNewCol + iIncrement)
