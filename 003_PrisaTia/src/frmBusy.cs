@@ -113,7 +113,7 @@ namespace PrisaTia
 			// Short threads finish within this join, and the dialog is shown only if the thread is
 			// still running afterwards.
 			m_oThread.Join(System.TimeSpan.FromMilliseconds(750));
-			if (m_oThread.ThreadState == System.Threading.ThreadState.Running)
+			if (m_oThread.IsAlive)
 			{
 				MyShowDialog(owner);
 			}
@@ -228,7 +228,7 @@ namespace PrisaTia
 					timer1.Enabled = false;
 
 					int iCount = 0;
-					while ((m_oTimeout > System.TimeSpan.Zero) && m_oThread.ThreadState == System.Threading.ThreadState.Running)
+					while ((m_oTimeout > System.TimeSpan.Zero) && m_oThread.IsAlive)
 					{
 						// Cancel can change here because DoEvents lets UI handlers run between
 						// joins.
