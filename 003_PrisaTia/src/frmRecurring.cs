@@ -74,15 +74,15 @@ namespace PrisaTia {
 		}
 		/// <summary>
 		/// Builds the recurrence for the selected period kind, or returns null when no kind is
-		/// checked. It converts every text box of that kind, including disabled ones, so each must
-		/// hold a number. Their designer default is "1".
+		/// checked. It converts every text box of that kind, including disabled ones; a box that
+		/// holds no number gives 0. Their designer default is "1".
 		/// </summary>
 		public RecurringTask GetSelected() {
 			if (radDaily.Checked) {
 				var recurringTaskDaily = new RecurringTaskDaily();
 				recurringTaskDaily.EveryWeekDay = radEveryWeekday.Checked;
 				recurringTaskDaily.EveryXDays = radEvery.Checked;
-				recurringTaskDaily.EveryXValueDays = Convert.ToInt32(txtEveryXDays.Text);
+				recurringTaskDaily.EveryXValueDays = ToIntOrZero(txtEveryXDays.Text);
 				recurringTaskDaily.RangeStart = Start;
 				recurringTaskDaily.RangeStop = Stop;
 				return recurringTaskDaily;
@@ -100,13 +100,13 @@ namespace PrisaTia {
 				recurringTaskMonthly.DayXOfEveryXMonths = radMonthly1.Checked;
 				recurringTaskMonthly.DayXAndXOfEveryMonth = radMonthly2.Checked;
 				recurringTaskMonthly.OrdinalDayOfEveryXMonths = radMonthly3.Checked;
-				recurringTaskMonthly.DayXValueOfEveryXMonths = Convert.ToInt32(txtDayX.Text);
-				recurringTaskMonthly.DayXOfEveryXValueMonths = Convert.ToInt32(txtEveryXMonths.Text);
-				recurringTaskMonthly.DayXValueAndXOfEveryMonth = Convert.ToInt32(txtDay1.Text);
-				recurringTaskMonthly.DayXAndXValueOfEveryMonth = Convert.ToInt32(txtDay2.Text);
+				recurringTaskMonthly.DayXValueOfEveryXMonths = ToIntOrZero(txtDayX.Text);
+				recurringTaskMonthly.DayXOfEveryXValueMonths = ToIntOrZero(txtEveryXMonths.Text);
+				recurringTaskMonthly.DayXValueAndXOfEveryMonth = ToIntOrZero(txtDay1.Text);
+				recurringTaskMonthly.DayXAndXValueOfEveryMonth = ToIntOrZero(txtDay2.Text);
 				recurringTaskMonthly.OrdinalValueDayOfEveryXMonths = ctlSelectOrdinal2.SelectedInt;
 				recurringTaskMonthly.OrdinalDayValueOfEveryXMonths = ctlSelectDay2.SelectedInt;
-				recurringTaskMonthly.OrdinalDayOfEveryXValueMonths = Convert.ToInt32(txtEveryXMonths2.Text);
+				recurringTaskMonthly.OrdinalDayOfEveryXValueMonths = ToIntOrZero(txtEveryXMonths2.Text);
 				recurringTaskMonthly.RangeStart = ctlPeriod.Start.Date;
 				recurringTaskMonthly.RangeStop = ctlPeriod.Stop.Date;
 				return recurringTaskMonthly;
@@ -116,7 +116,7 @@ namespace PrisaTia {
 				recurringTaskAnnually.EveryMonthX = radAnnually1.Checked;
 				recurringTaskAnnually.EveryOrdinalDayOfEveryMonth = radAnnually2.Checked;
 				recurringTaskAnnually.EveryMonthXValue = ctlSelectMonth1.SelectedInt;
-				recurringTaskAnnually.EveryMonthValueX = Convert.ToInt32(txtDay3.Text);
+				recurringTaskAnnually.EveryMonthValueX = ToIntOrZero(txtDay3.Text);
 				recurringTaskAnnually.EveryOrdinalValueDayOfEveryMonth = ctlSelectOrdinal1.SelectedInt;
 				recurringTaskAnnually.EveryOrdinalDayValueOfEveryMonth = ctlSelectDay1.SelectedInt;
 				recurringTaskAnnually.EveryOrdinalDayOfEveryMonthValue = ctlSelectMonth2.SelectedInt;
@@ -132,6 +132,13 @@ namespace PrisaTia {
 		/// </summary>
 		private void IgnoreNonNumeric(object sender, KeyPressEventArgs e) {
 			e.Handled = (e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != '\b';
+		}
+		/// <summary>
+		/// Returns 0 for text that is not a number, which the range checks in btnOk_Click reject.
+		/// </summary>
+		private int ToIntOrZero(string text) {
+			int val;
+			return int.TryParse(text, out val) ? val : 0;
 		}
 		private void InitializeComponent()
 		{
@@ -939,7 +946,7 @@ namespace PrisaTia {
 					HideParentForm();
 				}
 				else if (radEvery.Checked) {
-					int val = Convert.ToInt32(txtEveryXDays.Text);
+					int val = ToIntOrZero(txtEveryXDays.Text);
 					if (val < 1) {
 						StandardMsgs.Warn(this, "The number of days must be greater than 0.", "Warning");
 						return;
@@ -948,7 +955,7 @@ namespace PrisaTia {
 				}
 			}
 			else if (radWeekly.Checked) {
-				int val = Convert.ToInt32(txtEveryXWeeks.Text);
+				int val = ToIntOrZero(txtEveryXWeeks.Text);
 				if (val <= 0) {
 					StandardMsgs.Warn(this, "The number of weeks must be greater than 0.", "Warning");
 					return;
@@ -962,8 +969,8 @@ namespace PrisaTia {
 			}
 			else if (radMonthly.Checked) {
 				if (radMonthly1.Checked) {
-					int v1 = Convert.ToInt32(txtDayX.Text);
-					int v2 = Convert.ToInt32(txtEveryXMonths.Text);
+					int v1 = ToIntOrZero(txtDayX.Text);
+					int v2 = ToIntOrZero(txtEveryXMonths.Text);
 					if (v1 < 1 || v1 > 31) {
 						StandardMsgs.Warn(this, "The day number must be between 1 and 31.", "Warning");
 						return;
@@ -985,8 +992,8 @@ namespace PrisaTia {
 					}
 				}
 				else if (radMonthly2.Checked) {
-					int v1 = Convert.ToInt32(txtDay1.Text);
-					int v2 = Convert.ToInt32(txtDay2.Text);
+					int v1 = ToIntOrZero(txtDay1.Text);
+					int v2 = ToIntOrZero(txtDay2.Text);
 					if (v1 < 1 || v2 < 1 || v1 > 31 || v2 > 31) {
 						StandardMsgs.Warn(this, "The day number must be between 1 and 31.", "Warning");
 						return;
@@ -1015,7 +1022,7 @@ namespace PrisaTia {
 					}
 				}
 				else if (radMonthly3.Checked) {
-					int val = Convert.ToInt32(txtEveryXMonths2.Text);
+					int val = ToIntOrZero(txtEveryXMonths2.Text);
 					if (val < 1) {
 						StandardMsgs.Warn(this, "The number of months must be greater than 0.", "Warning");
 						return;
@@ -1025,7 +1032,7 @@ namespace PrisaTia {
 			}
 			else if (radAnnually.Checked) {
 				if (radAnnually1.Checked) {
-					int v1 = Convert.ToInt32(txtDay3.Text);
+					int v1 = ToIntOrZero(txtDay3.Text);
 					int v2 = ctlSelectMonth1.SelectedInt;
 					// 1900 is not a leap year, so February counts 28 days here and day 29 of
 					// February is rejected. SelectedInt must be 1 to 12, or DaysInMonth throws.
