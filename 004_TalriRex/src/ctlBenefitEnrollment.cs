@@ -77,7 +77,10 @@ namespace TalriRex
         /// </summary>
         public void Requery()
         {
-            Thread t = new Thread(new ThreadStart(m_oAsyncRequery.Work));
+            MyAsyncRequery requery = new MyAsyncRequery();
+            requery.Filter = m_oAsyncRequery.Filter;
+            requery.ConnectionString = m_oAsyncRequery.ConnectionString;
+            Thread t = new Thread(new ThreadStart(requery.Work));
             t.Start();
             using (frmBusyMessageCancel f = new frmBusyMessageCancel())
             {
@@ -85,11 +88,12 @@ namespace TalriRex
             }
             // Canceled starts true and Work clears it only after it finishes, so a dialog closed
             // before then reads as cancelled.
-            if (m_oAsyncRequery.Canceled) return;
-            if (m_oAsyncRequery.Exception != null)
+            if (requery.Canceled) return;
+            if (requery.Exception != null)
             {
-                throw new ApplicationException(m_oAsyncRequery.Exception.Message, m_oAsyncRequery.Exception);
+                throw new ApplicationException(requery.Exception.Message, requery.Exception);
             }
+            m_oAsyncRequery = requery;
             RefreshList();
         }
 
@@ -432,6 +436,7 @@ namespace TalriRex
             }
             public string ConnectionString
             {
+                get { lock(this) { return m_tConnectionString; } }
                 set { lock(this) { m_tConnectionString = value; } }
             }
         }
