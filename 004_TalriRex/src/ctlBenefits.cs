@@ -212,6 +212,7 @@ namespace TalriRex
             // 
             this.mnuAddTDRP.Index = 2;
             this.mnuAddTDRP.Text = "Add &TDRP...";
+            this.mnuAddTDRP.Click += new System.EventHandler(this.btnAddTDRP_Click);
             // 
             // ctlBenefits
             // 
