@@ -53,6 +53,10 @@ namespace TalriRex
 			// row twice since it's still in the datatable.
 
 			DataRow row = this.CurrentRow;
+			if (row == null)
+			{
+				return;
+			}
 			// An Added row was never written, so it is only removed from the table.
 			if (row.RowState != DataRowState.Added)
 			{
