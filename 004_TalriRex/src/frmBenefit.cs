@@ -88,6 +88,7 @@ namespace TalriRex
 			}
 
 			txtBenefit.Enabled = permissionInsertUpdate;
+			txtDeductionCode.Enabled = permissionInsertUpdate;
 			txtNote.ReadOnly = (! permissionInsertUpdate);
 			// Push is offered only when the server version is 78 or later.
 			btnPush.Visible = (dbVersion >= 78);
