@@ -36,6 +36,7 @@ namespace TalriRex
 		private bool m_fDirtyGender=false;
 		private bool m_fDirtyRelationship=false;
 		private bool m_fDirtyNote=false;
+		private bool m_fReadWork=false;
 		private SelriVel.ctlSelectGender ctlGender;
 		public bool Saved=false;
 		private System.Windows.Forms.TabControl tabControl1;
@@ -78,6 +79,7 @@ namespace TalriRex
 			using(SqlConnection oConn=m_oGlobal.OpenConnection()){
 				EmployeeDependents.GetPermissionOnEmployeeDependent(oConn,m_iContactID,
 					out RightsHome,out  RightsWork,out RightsRelationship,out RightsPersonal);
+				m_fReadWork=((RightsWork & ReadWriteEnum.AllowRead)!=0);
 
 				ctlName1.SetPermission(RightsWork);
 				ctlWorkAddress1.SetPermission(RightsWork);
@@ -504,11 +506,11 @@ namespace TalriRex
 			using(SqlConnection oConn=m_oGlobal.OpenConnection()){
 				SqlTransaction oTran=oConn.BeginTransaction ();
 				try{
-					// Any change in the name, gender, note, phone or work-address controls
-					// rewrites the whole work record from the current control values. Relationship
-					// is saved separately further down.
-					if(ctlImportantContact1.Dirty || ctlName1.Dirty || m_fDirtyGender ||
-						m_fDirtyNote || ctlImportantPhone1.Dirty || ctlWorkAddress1.Dirty){
+					// When the work data was readable, any change in the name, gender, note, phone
+					// or work-address controls rewrites the whole work record from the current
+					// control values. Relationship is saved separately further down.
+					if(m_fReadWork && (ctlImportantContact1.Dirty || ctlName1.Dirty || m_fDirtyGender ||
+						m_fDirtyNote || ctlImportantPhone1.Dirty || ctlWorkAddress1.Dirty)){
 						
 						Person oPerson=new Person();
 						oPerson.Extension =ctlImportantContact1.Extension;
