@@ -65,9 +65,10 @@ namespace CalviNo
 
 		public override void SetPermission(BOA.ReadWriteCreateDeleteEnum permission)
 		{
-            // The TDRP menu entry follows only the Create flag; the other buttons and menu items
+            // The TDRP button and menu entry follow only the Create flag; the other buttons and menu items
             // are set by the base control.
             this.mnuAddTDRP.Enabled = ((permission & BOA.ReadWriteCreateDeleteEnum.Create) != 0);
+            this.btnAddTDRP.Enabled = this.mnuAddTDRP.Enabled;
 			base.SetPermission (permission);
 		}
 
@@ -314,6 +315,7 @@ namespace CalviNo
 			// 
 			this.mnuAddTDRP.Index = 2;
 			this.mnuAddTDRP.Text = "Add &TDRP...";
+			this.mnuAddTDRP.Click += new System.EventHandler(this.btnAddTDRP_Click);
 			// 
 			// ctlBenefits
 			// 
