@@ -166,7 +166,7 @@ namespace CalviNo
 			this.EmployeeID.IsNull = false;
 			this.EmployeeID.ID = employeeID;
 
-			EmployeeBenefitTDRPSelect[] oEmployeeBenefits = EmployeeBenefitsTDRP.List(this.m_oConnection, employeeID);
+			EmployeeBenefitTDRPSelect[] oEmployeeBenefits = EmployeeBenefitsTDRP.List(openConnection, employeeID);
 
 			// The grid is unbound while rows are added and rebound afterwards.
 			this.Unbind();
