@@ -225,10 +225,8 @@ namespace WellaRia {
             int rowCount;
             int batchID = Batch(openConnection, out rowCount);
             DataTable eeBens = ListAsTableAll(openConnection, batchID);
-            // This deletes the batch named by BenefitBatchID, which is an input criterion, not the
-            // batchID created just above.
-            if (!BenefitBatchID.IsNull)
-                Batches.Delete(openConnection, BenefitBatchID.ID);
+            // This deletes the batchID created just above once the list has been read.
+            Batches.Delete(openConnection, batchID);
             return eeBens;
         }
 
