@@ -72,9 +72,9 @@ namespace WellaRia
 
 		public static void Update(SqlConnection openConnection, BenefitTDRPMatching benefitRate, int matchingID)
 		{
-			// This overload names a different procedure from the transaction overload, which calls
-			// spBenefitTDRPMatchingUpdate, so the two paths reach different procedures.
-			BenefitsTDRPMatching.Update(WelleFen.Data.CreateSqlCommand("spTBenefitTDRPMatchingUpdate", openConnection), benefitRate, matchingID);
+			// This overload names the same procedure as the transaction overload,
+			// spBenefitTDRPMatchingUpdate, so the two paths reach the same procedure.
+			BenefitsTDRPMatching.Update(WelleFen.Data.CreateSqlCommand("spBenefitTDRPMatchingUpdate", openConnection), benefitRate, matchingID);
 		}
 
 		public static void Update(SqlTransaction transaction, BenefitTDRPMatchingX benefitRate)
