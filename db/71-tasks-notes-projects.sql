@@ -374,6 +374,7 @@ CREATE OR REPLACE PROCEDURE spCompanySelect()
 BEGIN
   SELECT `Division Label`, Currency, HeadquartersID, Company, `Timecard Rounding`, CurrentPayrollPeriodID,
          `Fiscal Year Start Day`, `Fiscal Year Start Month`, `Administrative Year Start Day`, `Administrative Year Start Month`,
+         `Operational Year Start Day`, `Operational Year Start Month`,
          `Project Label`, TODOption, BenefitPremiumPeriodID, `Timecard Flags`, DateFirst, DateFirstDefault, `Audit Purge Days`,
          FieldInvisibleMask, `Max Shift Seconds`, OrgUserField1, `Expense KM`, `Expense Reimbursement Rate`, `Timecard Max 24 Hours per Day`,
          `Reminder E-mail Subject`, `Reminder E-mail Sender`, `Reminder E-mail Suppress Days`, `Reminder E-mail Repeat Days`,

@@ -136,10 +136,9 @@ namespace WellaRia
 				m_iFiscalYearStartMonthOrdinal = reader.GetOrdinal( "Fiscal Year Start Month" );
 				m_iAdminYearStartDayOrdinal = reader.GetOrdinal( "Administrative Year Start Day" );
 				m_iAdminYearStartMonthOrdinal = reader.GetOrdinal( "Administrative Year Start Month" );
-				// The operational year start reads the same administrative columns, so the Op and
-				// Admin start values always load as equal.
-				m_iOpYearStartDayOrdinal = reader.GetOrdinal( "Administrative Year Start Day" );
-				m_iOpYearStartMonthOrdinal = reader.GetOrdinal( "Administrative Year Start Month" );
+				// The operational year start reads its own columns, separate from the administrative ones.
+				m_iOpYearStartDayOrdinal = reader.GetOrdinal( "Operational Year Start Day" );
+				m_iOpYearStartMonthOrdinal = reader.GetOrdinal( "Operational Year Start Month" );
 				m_iProjectLabelOrdinal = reader.GetOrdinal( "Project Label" );
 				m_iTODOptionOrdinal = reader.GetOrdinal( "TODOption" );
 				if ( serverVersion >= 46)
