@@ -49,7 +49,7 @@ namespace WellaRia
 			ccs.CreditType = reader.GetString (m_iCreditTypeOrdinal);
 			ccs.AbbreviatedCreditType = reader.GetString (m_iAbbreviatedCreditTypeOrdinal);
 			ccs.CourseID = reader.GetInt32 (m_iCourseIDOrdinal);
-			ccs.CourseID = reader.GetInt32 (m_iCourseIDOrdinal);
+			ccs.AbbreviatedCourse = reader.GetString (m_iAbbreviatedCourseOrdinal);
 			ccs.CreditTypeID = reader.GetInt32 (m_iCreditTypeIDOrdinal);
 			ccs.CourseFlags = reader.GetInt32 (m_iCourseFlagsOrdinal);
 			// The raw integer is cast straight to the enum, so bits without a named member are
