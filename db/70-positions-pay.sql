@@ -1029,7 +1029,7 @@ BEGIN
 END$$
 
 -- The range of an adjustment for a compensation (both 0: none).
-CREATE OR REPLACE PROCEDURE spEmployeeCompensationAdjustmentUpdate(IN p_compensation_id INT, IN p_adjustment_id INT, IN p_min INT, IN p_max INT,
+CREATE OR REPLACE PROCEDURE spEmployeeCompensationAdjustmentUpdate(IN p_compensation_id INT, IN p_adjustment_id INT, IN p_min DECIMAL(19,4), IN p_max DECIMAL(19,4),
   IN p_employment_status_id INT, IN p_period_id INT, IN p_budgeted BOOL, IN p_start_day_past_1900 INT, IN p_stop_day_past_1900 INT,
   IN p_note VARCHAR(4000), IN p_base_pay DECIMAL(19,4), IN p_other_compensation VARCHAR(4000), IN p_position_id INT, IN p_step_id INT,
   IN p_start_event_id INT, IN p_stop_event_id INT)

@@ -6,8 +6,8 @@ namespace WellaRia
 		public decimal Maximum;
 		public int AdjustmentID;
 		internal void FillParameters(SqlParameterCollection parameters)
-		{	parameters.Add("@min", System.Data.SqlDbType.Int).Value = Minimum;
-			parameters.Add("@max", System.Data.SqlDbType.Int).Value = Maximum;
+		{	parameters.Add("@min", System.Data.SqlDbType.Decimal).Value = Minimum;
+			parameters.Add("@max", System.Data.SqlDbType.Decimal).Value = Maximum;
 			parameters.Add("@adjustment_id", System.Data.SqlDbType.Int).Value = AdjustmentID;
 		}
 
