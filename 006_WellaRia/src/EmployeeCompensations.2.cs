@@ -219,11 +219,11 @@ namespace WellaRia
 
 		public static int LastCompensationSelect(SqlConnection openConnection, int employeeID)
 		{
-			return LastCompensationSelect(Data.CreateSqlCommand("spEmployeeCompensationInsert", openConnection), employeeID);
+			return LastCompensationSelect(Data.CreateSqlCommand("spEmployeeCompensationGetLast", openConnection), employeeID);
 		}
 
 		/// <summary>
-		/// Runs the insert procedure with only the employee ID. Any other parameters are left to
+		/// Runs the get-last procedure with only the employee ID. Any other parameters are left to
 		/// the procedure's defaults.
 		/// </summary>
 		private static int LastCompensationSelect(SqlCommand command, int employeeID)
