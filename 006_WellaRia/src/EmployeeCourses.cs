@@ -379,9 +379,9 @@ namespace WellaRia
 					dst.Rows.Add(values.ToArray(typeof(object)));
 			}
 
-			// The Job Title column is removed when all titles match but the RemovePositionsIfSame
-			// flag is clear.
-			if (sameTitle && (options & ECPivotOptionEnum.RemovePositionsIfSame) == 0)
+			// The Job Title column is removed when all titles match and the RemovePositionsIfSame
+			// flag is set.
+			if (sameTitle && (options & ECPivotOptionEnum.RemovePositionsIfSame) != 0)
 				cols.Remove("Job Title");
 
 			return dst;
