@@ -29,7 +29,7 @@ namespace WellaRia
 			parameters.Add("@employee_id", SqlDbType.Int).Value = EmployeeID;
 			parameters.Add("@deduction_id", SqlDbType.Int).Value = DeductionID;
 			parameters.Add("@amount", SqlDbType.Money).Value = Amount;
-			parameters.Add("@comment", SqlDbType.VarChar, 50).Value = Comment;
+			parameters.Add("@comment", SqlDbType.VarChar, 50).Value = Comment == null ? (object)DBNull.Value : Comment;
 		
 			command.ExecuteNonQuery();
 		}
