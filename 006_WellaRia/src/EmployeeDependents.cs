@@ -227,7 +227,7 @@ namespace WellaRia
 		/// <returns>The employee ID for the employee dependent</returns>
 		public static NullableInt GetEmployeeID(SqlConnection openConnection,int contactID)
 		{
-			return Data.ExecuteCommandReturnNullableInt(openConnection,"spEmployeeDependentGetEmployeeID","@employee_id");
+			return Data.ExecuteCommandReturnNullableInt(openConnection,"spEmployeeDependentGetEmployeeID","@contact_id",contactID,"@employee_id");
 		}
 
 		/// <summary>
