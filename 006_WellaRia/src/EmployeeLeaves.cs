@@ -98,6 +98,7 @@ namespace WellaRia
 				if (shift.IsWorkDay(openConnection, dt, holidays, true))
 				{
 					consecutiveWorkDays += 1;
+					if (consecutiveWorkDays >= maxDays) return false;
 				}
 				else
 				{
@@ -619,9 +620,9 @@ namespace WellaRia
 				{
 					// PPE is the same as Start/Stop for older database versions
 					m_iPPEStartOrdinal = m_iStartDayOrdinal;
-					// The PPE stop is mapped to the Start column as well, not Stop, so on these
-					// versions PPEStart and PPEStop both hold the leave's start date.
-					m_iPPEStopOrdinal = m_iStartDayOrdinal;
+					// The PPE stop is mapped to the Stop column, so on these versions PPEStart
+					// and PPEStop hold the leave's start and stop dates.
+					m_iPPEStopOrdinal = m_iStopDayOrdinal;
 				}
 				else
 				{
