@@ -1,6 +1,7 @@
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
+using System.Globalization;
 using WelleFen;
 
 namespace WellaRia
@@ -20,7 +21,7 @@ namespace WellaRia
 			parameters.Add("@account_id", SqlDbType.Int).Value = AccountID;
 			// Amount is sent as a VarChar of length 50 although it is held as a decimal and read
 			// back with GetDecimal.
-			parameters.Add("@amount", SqlDbType.VarChar, 50).Value = Amount;
+			parameters.Add("@amount", SqlDbType.VarChar, 50).Value = Amount.ToString(CultureInfo.InvariantCulture);
 			parameters.Add("@taxable", SqlDbType.Bit).Value = Taxable;
 		}
 
