@@ -434,8 +434,8 @@ namespace WellaRia
         {
             DataTable ret;
             SqlParameter authorizedParam;
-            // This overload can receive a null authorizedParam from servers below 132. The cast
-            // that follows assumes a server that supplies it.
+            // This overload can receive a null authorizedParam from servers below 132. A null
+            // parameter is treated as authorized.
             using (IDataReader reader = ListAsDataReader_DayPerRow(openConnection, employeeID, start, stop, flags, out authorizedParam))
             {
                 Hashtable extraColumns = new Hashtable();
@@ -448,7 +448,7 @@ namespace WellaRia
             }
             // The @authorized output is read only after the using block disposes the reader.
             // SqlClient fills output parameters only once the reader is closed.
-            authorized = (bool)authorizedParam.Value;
+            authorized = authorizedParam == null || (bool)authorizedParam.Value;
             return ret;
         }
         /// <summary>
@@ -1590,7 +1590,11 @@ namespace WellaRia
                     // after the loop.
                     if (currentRow.Count > 0)
                     {
-                        ret.Rows.Add(currentRow.ToArray());
+                        DataRow lastRow = ret.Rows.Add(currentRow.ToArray());
+                        if (!employeeID.IsNull)
+                        {
+                            employeeIDHash[employeeID.ID] = lastRow;
+                        }
                     }
                     // Removing the total-entry In/Out columns after the rows are added drops their
                     // values from every row.
