@@ -63,8 +63,8 @@ namespace WellaRia
         private int m_iBillingZIPOrdinal;
         private int m_iTypeFlagsOrdinal;
         private int m_iColumnMaskOrdinal;
-        private int m_iVINOrdinal;
-        private int m_iYearOrdinal;
+        private int m_iVINOrdinal = -1;
+        private int m_iYearOrdinal = -1;
 
         /// <summary>
         /// Starts at -1 and acts as the only guard for the group read from version 184. The other
