@@ -152,10 +152,12 @@ namespace WellaRia
 
         public static ExpenseAccountX Select(SqlConnection openConnection, int accountID)
         {
-            // This reader is not disposed here or in MySelect, so it stays open on the connection
-            // after the call.
-            IDataReader reader = Data.ExecuteCommandReturnReader(openConnection, "spExpenseAccountSelect", "@account_id", accountID);
-            return MySelect(reader);
+            // This reader is disposed here once MySelect returns, so it does not stay open on the
+            // connection after the call.
+            using (IDataReader reader = Data.ExecuteCommandReturnReader(openConnection, "spExpenseAccountSelect", "@account_id", accountID))
+            {
+                return MySelect(reader);
+            }
         }
 
         private class ExpenseAccountXOrdinals
