@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using WelleFen;
 
@@ -217,6 +218,30 @@ namespace WellaRia
 			}
 		}
 		
+		// Limits the types that may be read back from a stored filter stream
+		private class FilterItemsBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName, false);
+				if(type==null || !IsAllowed(type))
+					throw new SerializationException("Unexpected type in stored filter: " + typeName);
+				return type;
+			}
+
+			private static bool IsAllowed(Type type)
+			{
+				if(type.IsArray) return IsAllowed(type.GetElementType());
+				if(type.Assembly==typeof(FilterCriteria).Assembly || type.Assembly==typeof(NullableInt).Assembly) return true;
+				if(type.Assembly!=typeof(object).Assembly) return false;
+				return (	type==typeof(string) || type.IsPrimitive || type.IsEnum ||
+							type==typeof(decimal) || type==typeof(DateTime) || type==typeof(TimeSpan) ||
+							type==typeof(Guid) || type==typeof(System.Collections.ArrayList) ||
+							// DBNull, the default Value and Limit, is stored through this holder
+							type.FullName=="System.UnitySerializationHolder");
+			}
+		}
+
 		// Internal Class to find ordinal positions within a reader
 		private class FilterCriteriaOrdinals
 		{
@@ -245,6 +270,7 @@ namespace WellaRia
 				stream.Write(toStore,0,size);
 				stream.Seek(0,System.IO.SeekOrigin.Begin);
 				BinaryFormatter Bf = new BinaryFormatter();
+				Bf.Binder = new FilterItemsBinder();
 				filter.Items = new FilterCriterion[0];
 				try
 				{
