@@ -18,10 +18,12 @@ namespace WellaRia {
 		public PeopleFieldEnum FieldID;
 
 		/// <summary>
-		/// Changes FieldID itself: the COBRA and Life enrollment fields are relabeled as
-		/// EmploymentStatus and PositionStatus before the text is built.
+		/// The COBRA and Life enrollment fields are described as EmploymentStatus and
+		/// PositionStatus; FieldID is restored once the text is built.
 		/// </summary>
 		public void SetDescription(SqlConnection connection, Hashtable labelHash) {
+			PeopleFieldEnum originalFieldID = FieldID;
+			try {
 			if (FieldID == PeopleFieldEnum.COBRAEligibilityAndEnrollment) {
 				FieldID = PeopleFieldEnum.EmploymentStatus;
 			} else if (FieldID == PeopleFieldEnum.LifeEligibilityAndEnrollment) {
@@ -38,6 +40,9 @@ namespace WellaRia {
 				valueText = " " + GetValueText(connection);
 			}
 			m_tDescription = fieldText + operationText + valueText;
+			} finally {
+				FieldID = originalFieldID;
+			}
 		}
 
 		public string GetFieldIDText(Hashtable labelHash) {
