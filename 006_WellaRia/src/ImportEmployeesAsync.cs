@@ -781,8 +781,10 @@ namespace WellaRia
 					{
 						StreamWriter oWriter = new StreamWriter(SaveFailedRecordsTo);
 						// iRow was already advanced past the failing row before it was parsed, and
-						// tokens include the header. Stepping back one points into m_oTokens at
-						// the failed row, and from there every remaining line is written out.
+						// tokens include the header when there is one. Stepping back one, and one
+						// more without a header, points into m_oTokens at the failed row, and from
+						// there every remaining line is written out.
+						if (!SkipFirstRow && iRow > 1) iRow--;
 						iRow--;
 						for (; iRow < m_oTokens.Length; iRow++)
 						{
