@@ -395,16 +395,19 @@ namespace WellaRia
 		}
 
 		/// <summary>
-		/// Runs the list procedure and returns its first item, or null when the list is empty.
+		/// Runs the list procedure and returns the item whose key is resultID, or null when there is none.
 		/// </summary>
 		private static IntListItem MySelect(SqlCommand command, int resultID)
 		{
 			// The column names must match those in the procedure's result set: text, key, then the
 			// OSHA id.
 			IntListItem[] results = IntListItems.List(command, "Result", "ResultID", "OSHAResultID");
-			if (results.Length == 0)
-				return null;
-			return results[0];
+			foreach (IntListItem item in results)
+			{
+				if (((IListItem) item).Key == resultID)
+					return item;
+			}
+			return null;
 		}
 
 		public static IntListItem[] List(SqlConnection openConnection)
