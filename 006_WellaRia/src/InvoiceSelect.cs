@@ -140,12 +140,12 @@ namespace WellaRia
 			// Created and LastUpdated are read as DateTime here, while Due is sent to the database
 			// as a day count; the list procedure has to return real dates.
 			invoice.Created		    = reader.GetDateTime(m_iCreatedOrdinal);
-			invoice.CreatedBy	    = reader.GetString(m_iCreatedByOrdinal);
+			invoice.CreatedBy	    = reader.IsDBNull(m_iCreatedByOrdinal) ? null : reader.GetString(m_iCreatedByOrdinal);
 			invoice.LastUpdated	    = reader.GetDateTime(m_iLastUpdatedOrdinal);
-			invoice.LastUpdatedBy	= reader.GetString(m_iLastUpdatedByOrdinal);
-			// Text columns are read without a null check, so NULL values in them make the read
-			// throw.
-			invoice.InvoiceTemplate = reader.GetString(m_iInvoiceTemplateOrdinal);
+			invoice.LastUpdatedBy	= reader.IsDBNull(m_iLastUpdatedByOrdinal) ? null : reader.GetString(m_iLastUpdatedByOrdinal);
+			// The nullable text columns are read as null on NULL; the other text columns are read
+			// without a null check, so NULL values in them make the read throw.
+			invoice.InvoiceTemplate = reader.IsDBNull(m_iInvoiceTemplateOrdinal) ? null : reader.GetString(m_iInvoiceTemplateOrdinal);
 			invoice.InvoiceID		= reader.GetInt32(m_iInvoiceIDOrdinal);
 			invoice.EmployeeID		= reader.GetInt32(m_iEmployeeIDOrdinal);
 			invoice.TemplateID		= reader.GetInt32(m_iTemplateIDOrdinal);
