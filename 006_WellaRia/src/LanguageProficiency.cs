@@ -43,8 +43,7 @@ namespace WellaRia
     {
         public static LanguageProficiencyX[] List(SqlConnection openConnection)
         {
-            // The widest int range is passed, but the shown overload does not use minLevel or
-            // maxLevel to filter rows.
+            // The widest int range is passed, so the overload keeps every row.
             return List(openConnection, Int32.MinValue, Int32.MaxValue);
         }
 
@@ -78,7 +77,8 @@ namespace WellaRia
                 {
                     LanguageProficiencyX employee = new LanguageProficiencyX();
                     ordinals.FillObjectFromReader(employee, reader);
-                    employees.Add(employee);
+                    if (employee.Level >= minLevel && employee.Level <= maxLevel)
+                        employees.Add(employee);
                 }
             }
             finally
@@ -100,8 +100,8 @@ namespace WellaRia
                 m_iProficiencyOrdinal = reader.GetOrdinal("Proficiency");
                 m_iProficiencyIDOrdinal = reader.GetOrdinal("ProficiencyID");
                 m_iLevelOrdinal = reader.GetOrdinal("Level");
-                // The Flags column must be present for the ordinal lookup to succeed, but
-                // FillObjectFromReader does not copy it, so FlagMask stays at its default of zero.
+                // The Flags column must be present for the ordinal lookup to succeed, and
+                // FillObjectFromReader copies it into FlagMask.
                 m_iFlagMaskOrdinal = reader.GetOrdinal("Flags");
             }
             public void FillObjectFromReader(LanguageProficiencyX proficiency, System.Data.IDataReader reader)
@@ -109,6 +109,7 @@ namespace WellaRia
                 proficiency.Proficiency = reader.GetString(m_iProficiencyOrdinal);
                 proficiency.ProficiencyID = reader.GetInt32(m_iProficiencyIDOrdinal);
                 proficiency.Level = reader.GetInt32(m_iLevelOrdinal);
+                proficiency.FlagMask = (LanguageProficiencyFlagEnum)reader.GetInt32(m_iFlagMaskOrdinal);
             }
         }
     }
