@@ -130,17 +130,21 @@ namespace WellaRia
 		}
 
 		/// <summary>
-		/// Returns the first row from spLeaveApprovalTypeSelect, or null when it returns none.
-		/// typeID is not sent to the procedure.
+		/// Returns the row from spLeaveApprovalTypeSelect whose TypeID matches typeID, or null when
+		/// none does. typeID is not sent to the procedure.
 		/// </summary>
 		public static LeaveApprovalTypeSelect Select(SqlConnection openConnection, int typeID) {
 			int serverVersion = Company.GetServerVersion(openConnection);
 			LeaveApprovalTypeSelect empPermission = null;
 			using (System.Data.IDataReader reader = Data.ExecuteCommandReturnReader(openConnection, "spLeaveApprovalTypeSelect")) {				
-				if (reader.Read()) {
-					LeaveApprovalTypeSelectOrdinals ordinals = new LeaveApprovalTypeSelectOrdinals(serverVersion, reader);
-					empPermission = new LeaveApprovalTypeSelect();
-					ordinals.FillObjectFromReader(empPermission, reader);
+				LeaveApprovalTypeSelectOrdinals ordinals = new LeaveApprovalTypeSelectOrdinals(serverVersion, reader);
+				while (reader.Read()) {
+					LeaveApprovalTypeSelect item = new LeaveApprovalTypeSelect();
+					ordinals.FillObjectFromReader(item, reader);
+					if (item.TypeID == typeID) {
+						empPermission = item;
+						break;
+					}
 				}
 			}
 
