@@ -185,8 +185,7 @@ namespace WellaRia
 					);
 			}
 			/// <summary>
-			/// Nothing calls SecondsSet in this file, so for the pairs checked here Contains stays
-			/// false.
+			/// Records each checked pair, so a later check of the same pair throws.
 			/// </summary>
 			public void MaybeThrowError(int employeeID, int typeID, int tokenRow, int tokenColumn)
 			{
@@ -198,6 +197,7 @@ namespace WellaRia
 						, tokenColumn
 						);
 				}
+				this.SecondsSet(employeeID, typeID, 0);
 			}
 			public bool Contains(int employeeID, int typeID)
 			{
