@@ -411,11 +411,11 @@ namespace WellaRia
             tertiaryParameter.Direction = ParameterDirection.Output;
             command.ExecuteNonQuery();
             primaryID = new NullableInt(primaryIDParameter.Value);
-            primary = (string)primaryParameter.Value;
+            primary = Convert.ToString(primaryParameter.Value);
             secondaryID = new NullableInt(secondaryIDParameter.Value);
-            secondary = (string)secondaryParameter.Value;
+            secondary = Convert.ToString(secondaryParameter.Value);
             tertiaryID = new NullableInt(tertiaryIDParameter.Value);
-            tertiary = (string)tertiaryParameter.Value;
+            tertiary = Convert.ToString(tertiaryParameter.Value);
         }
 	}
 }
