@@ -31,8 +31,7 @@ namespace WellaRia
                 SqlDbType.Int).Value = Flags;
         }
         /// <summary>
-        /// The command runs with only the parameters that CreateSqlCommand sets; FillParameters is
-        /// not called here.
+        /// The command runs with the parameters that CreateSqlCommand and FillParameters set.
         /// </summary>
         public void Insert(SqlTransaction transaction)
         {
@@ -40,6 +39,7 @@ namespace WellaRia
                 "spMedicalFacilityInsert",
                 transaction);
             SqlParameterCollection parameters = command.Parameters;
+            FillParameters(parameters);
             command.ExecuteNonQuery();
         }
         public void Update(SqlTransaction transaction)
@@ -48,6 +48,7 @@ namespace WellaRia
                 "spMedicalFacilityUpdate",
                 transaction);
             SqlParameterCollection parameters = command.Parameters;
+            FillParameters(parameters);
             command.ExecuteNonQuery();
         }
     }
