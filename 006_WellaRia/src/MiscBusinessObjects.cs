@@ -336,9 +336,9 @@ namespace WellaRia
 				case PeriodEnum.Hourly:
 					return new Period(PeriodEnum.Hourly, "Hourly", 60*60, 0, 1);
 				case PeriodEnum.Quarterly:
-					// Quarterly passes an FTEB of 2, unlike every other period here. Any code that
+					// Quarterly passes an FTEB of 0, like the other periods longer than a day here. Any code that
 					// reads FTEB sees this value as it stands.
-					return new Period(PeriodEnum.Quarterly, "Quarterly", 60*60*40*52/4, 1, 2);
+					return new Period(PeriodEnum.Quarterly, "Quarterly", 60*60*40*52/4, 1, 0);
 				default:
 					throw new System.ApplicationException("Case not handeled " + period.ToString());
 			}
