@@ -185,7 +185,7 @@ namespace WellaRia
 		/// <param name="itemID"></param>
 		public static void Update(SqlTransaction transaction, PayCheck item, int itemID) 
 		{
-			SqlCommand updateCommand = Data.CreateSqlCommand("spEmployeePayCheckUpdate", transaction);
+			SqlCommand updateCommand = Data.CreateSqlCommand("spPayCheckUpdate", transaction);
 			Update(updateCommand, item, itemID);
 		}
 
