@@ -79,8 +79,8 @@ namespace WellaRia
 				int iTextOrdinal = reader.GetOrdinal("Text");
 				while (reader.Read())
 				{
-					// GetString throws on a null Text, so every row in the batch must carry text.
-					string sText = reader.GetString(iTextOrdinal);
+					// A null Text is returned as a null entry, so each row keeps its place.
+					string sText = reader.IsDBNull(iTextOrdinal) ? null : reader.GetString(iTextOrdinal);
 					aOut.Add(sText);
 				} // while
 			} // using
