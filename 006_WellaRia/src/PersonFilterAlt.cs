@@ -41,11 +41,10 @@ namespace WellaRia
 			parameters.Add("@role_and_mask", System.Data.SqlDbType.Int).Value = this.RoleAndMask;
 			parameters.Add("@role_not_mask", System.Data.SqlDbType.Int).Value = this.RoleNotMask;
 
-			// These masks are sent as Bit, so any nonzero mask arrives as 1 rather than as its
-			// role bits.
-			parameters.Add("@active_role_or_mask", System.Data.SqlDbType.Bit).Value = this.ActiveRoleOrMask;
-			parameters.Add("@active_role_and_mask", System.Data.SqlDbType.Bit).Value = this.ActiveRoleAndMask;
-			parameters.Add("@active_role_not_mask", System.Data.SqlDbType.Bit).Value = this.ActiveRoleNotMask;
+			// These masks are sent as Int, so each mask arrives with all of its role bits.
+			parameters.Add("@active_role_or_mask", System.Data.SqlDbType.Int).Value = this.ActiveRoleOrMask;
+			parameters.Add("@active_role_and_mask", System.Data.SqlDbType.Int).Value = this.ActiveRoleAndMask;
+			parameters.Add("@active_role_not_mask", System.Data.SqlDbType.Int).Value = this.ActiveRoleNotMask;
 		} // FillParameters
 
 		public PersonListItem[] List(SqlConnection openConnection)
