@@ -14,9 +14,9 @@ namespace WellaRia
     public int PayGradeID;
     public int PayTableID;
     /// <summary>
-    /// Default is 3600 times 4 seconds, that is 14,400 seconds or 4 hours per week.
+    /// Default is 3600 times 40 seconds, that is 144,000 seconds or 40 hours per week.
     /// </summary>
-    public int SecondsPerWeek = 3600 * 4;
+    public int SecondsPerWeek = 3600 * 40;
   }
 
   #endregion
