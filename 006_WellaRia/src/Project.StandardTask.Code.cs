@@ -59,8 +59,11 @@ namespace WellaRia
 					task.OwnerID = employeeID;
 					break;
 
-				// Every other owner value, SeeOwnerEmployeeID included, falls back to the creating
-				// user. OwnerEmployeeID is not consulted here.
+				case StandardTaskOwnerEnum.SeeOwnerEmployeeID:
+					task.OwnerID = (int)OwnerEmployeeID.Value;
+					break;
+
+				// Every other owner value falls back to the creating user.
 				default:
 					task.OwnerID = userID;
 					break;
