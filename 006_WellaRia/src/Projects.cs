@@ -164,8 +164,8 @@ namespace WellaRia
 						(int)Data.ProtectAgainstDBNull(reader.GetInt32(m_iLocationIDOrdinal), 
 						reader, m_iLocationIDOrdinal, -1);
 					stage = 80;
-					project.Manager = (string)Data.ProtectAgainstDBNull(
-						reader.GetString(m_iManagerOrdinal), reader, m_iManagerOrdinal, "");
+					project.Manager = reader.IsDBNull(m_iManagerOrdinal) ? "" : 
+						reader.GetString(m_iManagerOrdinal);
 					stage = 100;
 					project.Location = 
 						(string)Data.ProtectAgainstDBNull(reader.GetString(m_iLocationOrdinal), 
