@@ -85,10 +85,10 @@ namespace WellaRia {
 				// When current is before Start, the start is moved back by a whole number of
 				// cycles, so the index keeps its phase and days stays positive. Example: a 7-day
 				// cycle gives 366/7+1 = 53 rounds, and for a current one year before Start that is
-				// 53*7*0 = 0. Years is Year difference + 1, which can be 0 or negative when
-				// current is in an earlier year, and then the shift does not move back far enough.
+				// 53*7*2 = 742. Years is the Year difference + 1, so it is at least 1 when
+				// current is in an earlier year, and the shift moves back far enough.
 				int numberOfTimesRound = (366 / numberOfDaysInACycle) + 1;
-				int numberOfYears = current.Year - Start.Year + 1;
+				int numberOfYears = Start.Year - current.Year + 1;
 				my_start = Start.AddDays(-numberOfDaysInACycle * numberOfTimesRound * numberOfYears);
 			} else {
 				my_start = Start;
@@ -318,16 +318,18 @@ namespace WellaRia {
 			return ret;
 		}
 		/// <summary>
-		/// Parses strings such as "8:30pm". A trailing p or pm adds 12 hours, even to 12pm, which
-		/// becomes 24:00 (86400). Any bad token stops parsing and keeps the parts already read.
+		/// Parses strings such as "8:30pm". A trailing p or pm adds 12 hours, except to 12pm, which
+		/// stays noon, and 12am becomes 0:00. Any bad token stops parsing and keeps the parts already read.
 		/// Example: "8:xx" gives 28800.
 		/// </summary>
 		int GetSecondsFromTime(string t) {
 			int ret = 0;
-			int pm = 0;
+			int pm = -1;
 			t = t.ToLower().Replace(" ", "");
 			if (t.EndsWith("p") || t.EndsWith("pm"))
 				pm = 12;
+			else if (t.EndsWith("a") || t.EndsWith("am"))
+				pm = 0;
 			// Every a, p and m is removed, not only the suffix, so letters anywhere in the string
 			// are dropped before the split.
 			t = t.Replace("a", "").Replace("p", "").Replace("m", "");
@@ -335,7 +337,7 @@ namespace WellaRia {
 				return 0;
 			string[] tokens = t.Split(':');
 			if (tokens.Length > 0) {
-				try { ret += (pm + int.Parse(tokens[0])) * 3600;
+				try { int h = int.Parse(tokens[0]); ret += (pm < 0 ? h : (h % 12) + pm) * 3600;
 				} catch { return ret; }
 			}
 			if (tokens.Length > 1) {
