@@ -236,6 +236,7 @@ namespace WellaRia {
                     if (m_oSettings.UseTransaction) transaction = connection.BeginTransaction();
                     try {
                         foreach (ImportRow row in m_oParsedRows) {
+                            if (this.Cancel) break;
                             et.In = row.In;
                             et.Seconds = row.Seconds;
                             et.EmployeeID = row.EmployeeID;
@@ -247,7 +248,10 @@ namespace WellaRia {
                                 m_tCurrentText = "Importing EmployeeID " + row.EmployeeID.ToString();
                             }
                         }
-                        if (transaction!=null) transaction.Commit();
+                        if (transaction!=null) {
+                            if (this.Cancel) transaction.Rollback();
+                            else transaction.Commit();
+                        }
                     } catch {
                         // A rollback failure is swallowed so the original insert error is the one
                         // rethrown and recorded.
