@@ -153,6 +153,7 @@ namespace WellaRia
 
 			this.IsNull = true;
 			// Unlike SetBlank, this also clears the project and keeps the pending flag and status.
+			this.m_oProjectID = this.m_oProjectID.Clone();
 			this.m_oProjectID.IsNull = true;
 			this.Default = defaultReference;
 			this.m_fInitialized = true;
