@@ -57,26 +57,25 @@ namespace WellaRia
         }
 
         /// <summary>
-        /// This runs the list procedure without the union ID, so it returns the first row of the
-        /// list rather than the row for that key.
+        /// This runs the list procedure and returns the row whose union ID matches the given key,
+        /// or null if there is none.
         /// </summary>
         public static UnionX Select(SqlConnection openConnection, int unionID)
         {
             int version = Company.GetServerVersion(openConnection);
             using (System.Data.IDataReader reader = Data.ExecuteCommandReturnReader(openConnection, "spUnionList"))
             {
-                if (reader.Read())
+                while (reader.Read())
                 {
                     UnionOrdinals ordinals = new UnionOrdinals(reader, version);
                     UnionX item = new UnionX();
                     ordinals.FillObjectFromReader(item, reader);
-                    return item;
+                    if (item.UnionID == unionID)
+                    {
+                        return item;
+                    }
                 }
-
-                else
-                {
-                    return null;
-                }
+                return null;
             }
         }
 
