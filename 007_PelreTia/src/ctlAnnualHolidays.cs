@@ -44,7 +44,7 @@ namespace PelreTia
 			oNUDColumnStyle.DecimalPlaces = 0;
 			oNUDColumnStyle.Minimum = 1;
 			oNUDColumnStyle.Maximum = 31;
-			AddColumnAndStyle(oNUDColumnStyle, typeof(Decimal), false, 0);
+			AddColumnAndStyle(oNUDColumnStyle, typeof(Decimal), false, 1);
 			oNUDColumnStyle.BeganEdit += new System.EventHandler(MaybeRaiseDirty);
 
 
