@@ -105,11 +105,10 @@ namespace PelreTia
 
 		public void Requery(int ShiftID)
 		{
-			// Open the connction.
-			m_oConnection.Open();
+			// Requery opens the connection itself.
 			try
 			{
-				this.Requery(ShiftID);
+				this.Requery();
 			}
 			finally
 			{
