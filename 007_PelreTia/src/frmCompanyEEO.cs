@@ -457,10 +457,10 @@ namespace PelreTia
 					// False switches the page label to "PAGE 1 of N" and skips the own-company
 					// overwrite in GenerateSingleReport.
 					m_Single = false;
+					this.FillDataForReport(openConnection, new NullableInt());
 					this.GenerateSingleReport("       CONSOLIDATED REPORT");
 					// FillDataForReport re-reads the parent company fields on every call. This
-					// restores them after GenerateSingleReport overwrote them with the company's
-					// own data.
+					// loads the headquarters location and its counts.
 					this.FillDataForReport(openConnection, new NullableInt(m_oGlobal.CompanySettings.HeadquartersID));
 					this.GenerateMultiReport("HEADQUARTERS UNIT REPORT", 2);
 					for (int i = 0; i < m_LocationsGreaterThan50.Rows.Count; i++)
