@@ -219,8 +219,8 @@ namespace PelreTia
           = Permissions.GetPermissionOnObjectForCurrentUser(
           oConn,PermissionObjectRWCDEnum.Equipment);
       }
-      // Only a user with no rights at all is stopped; the read bit alone decides whether the
-      // control is editable.
+      // Only a user with no rights at all is stopped; the write bit (create bit for a copy)
+      // decides whether the control is editable.
       if(permissions == ReadWriteCreateDeleteEnum._None) {
         StandardMsgs.Warn(this,"Cannot view equipment.","Permission Denied");
         return;
@@ -237,7 +237,7 @@ namespace PelreTia
 				issuers = Equipments.ListDistinctIssuers(oConn, equip.TypeID);
 			}
 
-        this.ctlEquipment1.Enabled = ((permissions & ReadWriteCreateDeleteEnum._Read) !=0);
+        this.ctlEquipment1.Enabled = ((permissions & (isCopy ? ReadWriteCreateDeleteEnum._Create : ReadWriteCreateDeleteEnum.Write)) !=0);
 				// Check-in clears the employee and both dates and enables Save, so the change can
 				// be saved without further edits.
 				if(checkIn) {
