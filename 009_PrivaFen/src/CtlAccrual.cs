@@ -135,7 +135,7 @@ namespace PrivaFen
         {
             m_oOrgFilter = org;
             m_dtDate = date;
-            Requery(m_oConnection);
+            Requery();
         }
 
         /// <summary>
