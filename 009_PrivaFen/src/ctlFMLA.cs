@@ -110,9 +110,9 @@ namespace PrivaFen
 			this.RecertificationPeriod = oFMLA.RecertificationPeriod;
 			this.Status = oFMLA.Status;
 
-			// This is set after all the field assignments, so a freshly loaded request ends in the
-			// same unsaved state as a new one.
-			this.Saved = false;
+			// This is set after all the field assignments, so a freshly loaded request ends with
+			// no unsaved changes.
+			this.Saved = true;
 		}
 
 		public System.DateTime Requested
