@@ -35,9 +35,9 @@ namespace PrivaFen
 		{
 			if (disposing)
 			{
-				// This dereferences m_oGlobal, so disposing before Init throws a
-				// NullReferenceException.
-				if (m_oGlobal.Syncs.FMLASync != null)
+				// m_oGlobal is set only by Init, so before Init there is no subscription to
+				// remove.
+				if (m_oGlobal != null && m_oGlobal.Syncs.FMLASync != null)
 				{
 					m_oGlobal.Syncs.FMLASync.Unsubscribe(this);
 				}
