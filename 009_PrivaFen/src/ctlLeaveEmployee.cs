@@ -80,9 +80,9 @@ namespace PrivaFen
 			ctlLeave.SetPermission(detailPermission);
 			this.ctlFMLA.SetPermission(detailPermission);
 
-			// Summary read access allows viewing the totals without deleting; otherwise the totals
+			// Summary read access allows viewing the totals read-only; otherwise the totals
 			// are denied outright.
-			this.ctlTotals.SetPermission(summaryRead ? ReadWriteCreateDeleteEnum.NoDelete : ReadWriteCreateDeleteEnum.Disallowed);
+			this.ctlTotals.SetPermission(summaryRead ? ReadWriteCreateDeleteEnum.ReadOnly : ReadWriteCreateDeleteEnum.Disallowed);
 
 		}
 		/// <summary> 
@@ -154,9 +154,10 @@ namespace PrivaFen
 		{
 			LeaveTypeX	oType = this.ctlType.SelectedType;
 
-			// The int.MaxValue type stands for all leave and tardiness; any other type is cast to
+			// The int.MaxValue type stands for all leave and tardiness; any other non-FMLA type is cast to
 			// LeaveType, so only paid types enable the earned-leave box.
 			chkShowEarned.Enabled = oType != null
+									&& !this.ctlType.IsFMLASelected()
 									&& (oType.TypeID == int.MaxValue	// Leave / Tardiness
 									|| ((LeaveType)oType).Paid);
 
