@@ -166,6 +166,8 @@ namespace PrivaFen
 			typeMask = 0;
 			foreach (System.Data.DataRow row in this.Rows)
 			{
+				if (row.RowState == System.Data.DataRowState.Deleted)
+					continue;
 				System.DateTime date = (System.DateTime)row[1];
 				int typeID = (int)row[3];
 				if (date < start)
@@ -214,7 +216,7 @@ namespace PrivaFen
 				// whole cycles so the day offset stays positive and the cycle phase is kept. For a
 				// 7-day cycle over one year that is 53 cycles, or 371 days.
 				int periods = 366 / shiftDays + 1;
-				int years = departing.Year - shift.Start.Year + 1;
+				int years = shift.Start.Year - departing.Year + 1;
 				dateShiftStart = shift.Start.AddDays(0 - shiftDays * periods * years);
 			}
 			else
@@ -262,7 +264,7 @@ namespace PrivaFen
 			if (shift.Start > departing)
 			{
 				int periods = 366 / shiftDays + 1;
-				int years = departing.Year - shift.Start.Year + 1;
+				int years = shift.Start.Year - departing.Year + 1;
 				dateStart = shift.Start.AddDays(0 - shiftDays * periods * years);
 			}
 			else
