@@ -78,6 +78,7 @@ namespace PrivaFen
 		protected void Init(SqlConnection openConnection, VoidReturnIntDelegate fnGetEmployeeID, NullableID reasonID, NullableID coveringEmployeeID, NullableID approvedByEmployeeID, Boolean blockByPeriod)
 		{
 			this.m_fnGetEmployeeID = fnGetEmployeeID;
+			this.m_oConnection = openConnection;
 			ctlReasonID.Init(openConnection);
 			ctlGrid.Init(openConnection, fnGetEmployeeID, blockByPeriod);
 			// Each list is loaded with "<Unspecified>" as its empty choice. ClearFields relies on
