@@ -222,6 +222,9 @@ namespace PrivaFen
 					// Keeps the employee and dates and returns to the qualification check for the
 					// next occurrence.
 					m_iStep = StepEnum.Availability;
+					m_fDirtyTotal = true;
+					m_fDirtyAvailable = true;
+					m_fDirtyRunsOut = true;
 					RefreshStep();
 				}
 				else
@@ -335,6 +338,7 @@ namespace PrivaFen
 		private void ctlEmployeeDay_FirstDayOffChanged(object sender, System.EventArgs e)
 		{
 			m_fDirtyTotal = true;
+			m_fDirtyRunsOut = true;
 			RequerySummary();
 		}
 
