@@ -96,8 +96,8 @@ namespace PrivaFen
             this.ShowDialog(owner);
             if (this.Saved) 
             {
-                // The last saved type becomes the leave-type filter setting.
-                global.UserSettings.FilterTypesOfLeave = ctlTypeID.SelectedID.ID;
+                // The last saved type becomes the default type for the next new entry.
+                global.UserSettings.LeaveTypeIDLastAdded = ctlTypeID.SelectedID.ID;
                 global.Syncs.LeaveSync.RequeryBCEntryAdded(
                     (RequeryLeaveArgs[]) m_oNewArgs.ToArray(typeof(RequeryLeaveArgs)));
             }
