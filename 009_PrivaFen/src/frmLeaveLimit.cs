@@ -451,7 +451,7 @@ namespace PrivaFen
 				// cast, e.g. 7.5 h * 3600 = 27000. An unchecked box saves a null maximum, meaning
 				// unlimited.
 				limit.MaxSeconds = (this.checkBox1.Checked) ?
-					new NullableID((int)Math.Min(numericUpDown1.Value * 3600, int.MaxValue)) : 
+					new NullableID((int)Math.Min(Math.Ceiling(numericUpDown1.Value * 3600), int.MaxValue)) : 
 					new NullableID();
 				if (radDec31.Checked)
 				{
