@@ -149,7 +149,7 @@ namespace PrivaFen
 
 		private void ctlLeaveCompany_VisibleChanged(object sender, System.EventArgs e)
 		{
-			if(m_fCompanyDirty && this.ctlLeaveDepartment.Visible)
+			if(m_fCompanyDirty && this.ctlLeaveCompany.Visible)
 				this.RefreshCompany();
 		}
 
@@ -396,6 +396,7 @@ namespace PrivaFen
 			this.ctlLeaveDepartment.Name = "ctlLeaveDepartment";
 			this.ctlLeaveDepartment.Size = new System.Drawing.Size(632, 200);
 			this.ctlLeaveDepartment.TabIndex = 43;
+			this.ctlLeaveDepartment.VisibleChanged += new System.EventHandler(this.ctlLeaveDepartment_VisibleChanged);
 			// 
 			// lblDepartment
 			// 
@@ -423,6 +424,7 @@ namespace PrivaFen
 			this.ctlLeaveCompany.Name = "ctlLeaveCompany";
 			this.ctlLeaveCompany.Size = new System.Drawing.Size(632, 200);
 			this.ctlLeaveCompany.TabIndex = 44;
+			this.ctlLeaveCompany.VisibleChanged += new System.EventHandler(this.ctlLeaveCompany_VisibleChanged);
 			// 
 			// lblCompany
 			// 
