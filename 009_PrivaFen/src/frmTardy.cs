@@ -132,7 +132,7 @@ namespace PrivaFen
 				}
 
 				// Wipe out and requery panel.
-				if (m_fInsertedNullEmployee)
+				if (employeeID.IsNull)
 					ctlEmployeeID.Requery(m_oConnection, "<Unspecified>");
 				else
 					ctlEmployeeID.Requery(m_oConnection, employeeID);
