@@ -417,8 +417,10 @@ namespace ApexCustomFieldCtls {
 			return this.ctlAxDateTimePicker1.Value;
 		}
 		private object GetValueFromNUDInt() {
-			// Truncates the decimal to int and always returns a non-null value, even when the
-			// checkbox leaves the number unspecified.
+			// Truncates the decimal to int; returns a null value when the checkbox leaves the
+			// number unspecified.
+			if (ctlAxNUD1.Value.IsNull)
+				return NullableInt.Null;
 			return NullableInt.Int((int)ctlAxNUD1.Value.Decimal);
 		}
 		// corresponds to CustomFieldType.Decimal
