@@ -135,8 +135,8 @@ namespace ApexCustomFieldCtls
 		{
 			base.EnableDisableMenuItems();
 			ListViewItem lvi = SelectedItem;
-			mnuMoveUp.Visible = lvi != null;
-			mnuMoveDown.Visible = lvi != null;
+			mnuMoveUp.Visible = lvi != null && (m_iPermission & ReadWriteCreateDeleteEnum.Write) != 0;
+			mnuMoveDown.Visible = lvi != null && (m_iPermission & ReadWriteCreateDeleteEnum.Write) != 0;
 		}
 
 		private void btnMoveUp_Click(object sender, System.EventArgs e)
