@@ -194,10 +194,9 @@ namespace PrivaFen
     protected override void EnableDisableButtons()
     {
       base.EnableDisableButtons();
-      // Enabled whenever the list has rows, even with no selection; the menu items below need a
-      // selection.
-      btnMoveUp.Enabled	= !base.IsEmpty;
-      btnMoveDn.Enabled	= !base.IsEmpty;
+      // Enabled only when a row is selected, like the menu items below.
+      btnMoveUp.Enabled	= base.SelectedItem != null;
+      btnMoveDn.Enabled	= base.SelectedItem != null;
     }
 
     protected override void EnableDisableMenuItems()
