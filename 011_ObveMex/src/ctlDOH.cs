@@ -50,9 +50,8 @@ namespace ObveMex
 		{
 			string d = doh.ToShortDateString("<Unspecified>");
 			lnkDOH.Text=d;
-			// The greyed box gets the date too, so after this call it shows the date, not
-			// "Permission Denied".
-			txtPermissionDenied.Text=d;
+			// The greyed box keeps "Permission Denied"; it never shows the date.
+			txtPermissionDenied.Text="Permission Denied";
 		}
 
 	#region Dispose
