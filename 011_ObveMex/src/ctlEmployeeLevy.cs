@@ -150,14 +150,17 @@ namespace ObveMex
 
 		public void Requery(SqlConnection openConnection, int employeeID)
 		{
-			// This uses the stored m_oConnection and not the openConnection argument, so
-			// m_oConnection must already be open when this overload is called.
-			RequeryCombo(m_oConnection);
+			// This uses the openConnection argument, which must already be open when this
+			// overload is called.
+			RequeryCombo(openConnection);
 
 			EmployeeID.IsNull = false;
 			EmployeeID.ID = employeeID;
 
-			EmployeeLevySelect[] aoLevys = EmployeeLevys.List(m_oConnection, employeeID);
+			EmployeeLevySelect[] aoLevys = EmployeeLevys.List(openConnection, employeeID);
+			// Dirty is set first so that loading these rows does not raise DirtyRaised; it is
+			// reset to false below.
+			Dirty = true;
 			// Rows are added while the grid is unbound, then Bind is called again after the loop.
 			Unbind();
 			foreach (EmployeeLevySelect oTax in aoLevys)
@@ -298,6 +301,7 @@ namespace ObveMex
 				{
 					oLevy = GetObjectFromColumnValues(oRow);
 					nNewID = oLevy.Insert(transaction, m_oEmployeeID.ID);
+					oRow[0] = nNewID;
 					// Hashtable.Add throws if Insert returns the same key twice.
 					m_oKeysForNewlySavedRows.Add(nNewID, oRow);
 				}
