@@ -66,10 +66,10 @@ namespace ObveMex {
 		private void ValidateRow(Object sender, DataRowChangeEventArgs e) {
 			if (e.Action == DataRowAction.Add || e.Action == DataRowAction.Change) {
 				// Reads the proposed values, because the check runs before the edit is committed;
-				// a non-null Out is cast to NullableDate.
+				// a non-null Out is read as a date, whether it holds a NullableDate or a plain date.
 				Object Out = e.Row[2, DataRowVersion.Proposed];
 				if ( Out != null && ! DBNull.Value.Equals(Out) ) {
-					DateTime dtOut = ((NullableDate)Out).Date;
+					DateTime dtOut = (Out is NullableDate) ? ((NullableDate)Out).Date : (DateTime)Out;
 					DateTime dtIn = (DateTime)e.Row[1, DataRowVersion.Proposed];
 					// In equal to Out passes; only an In later than Out is rejected, and the
 					// exception cancels the row change.
