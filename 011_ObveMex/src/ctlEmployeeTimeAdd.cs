@@ -70,7 +70,7 @@ namespace ObveMex {
 			if (e.Action == DataRowAction.Add || e.Action == DataRowAction.Change) {
 				Object Out = e.Row[2, DataRowVersion.Proposed];
 				if ( Out != null && ! DBNull.Value.Equals(Out) ) {
-					DateTime dtOut = ((NullableDate)Out).Date;
+					DateTime dtOut = Convert.ToDateTime(Out);
 					DateTime dtIn = (DateTime)e.Row[1, DataRowVersion.Proposed];
 					if ( dtIn > dtOut ) {
 						throw new FriendlyException("In must preceed Out.");
@@ -137,8 +137,8 @@ namespace ObveMex {
 		}
 
 		/// <summary>
-		/// Unlike the single-employee grid, this never calls AcceptChanges, so saved rows stay
-		/// Added and a second Save inserts them again.
+		/// After a successful commit the saved rows are accepted, so a later Save does not
+		/// insert them again.
 		/// </summary>
 		public bool Save() {
 			bool fOk = false;
@@ -155,6 +155,7 @@ namespace ObveMex {
 					throw;
 				}
 				transaction.Commit();
+				Table.AcceptChanges();
 				fOk = true;
 			} finally {
 				m_oConnection.Close();
