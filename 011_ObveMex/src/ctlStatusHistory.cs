@@ -114,11 +114,15 @@ namespace ObveMex
 		/// </summary>
 		private void CheckIfTerminatedFell()
 		{
+			CheckIfTerminatedFell(this.CurrentRow);
+		}
+		private void CheckIfTerminatedFell(DataRow skippedRow)
+		{
 			// Look through the history, checking for terminated
 			bool fFoundTerminated = false;
 			foreach (DataRow oRow in this.Rows)
 			{
-				if (oRow != this.CurrentRow && oRow.RowState != DataRowState.Deleted)
+				if (oRow != skippedRow && oRow.RowState != DataRowState.Deleted)
 				{
 					// Assumes every live row other than the current one has a status id present in
 					// the combo's Hash; a null or unknown id throws here.
@@ -150,9 +154,9 @@ namespace ObveMex
 					throw new FriendlyException("You must select a status.");
 			}
 
-			// A deleted row may have been the only terminated one, so the flag is rechecked.
+			// A deleted row may have been the only terminated one, so the flag is rechecked after the delete.
 			if (m_fTerminated && e.Action == DataRowAction.Delete)
-				CheckIfTerminatedFell();
+				CheckIfTerminatedFell(null);
 		}
 		public void Init(SqlConnection closedConnection)
 		{
@@ -186,6 +190,7 @@ namespace ObveMex
 
 			// Populate the grid
 			this.Table.RowChanging -= new DataRowChangeEventHandler(this.ValidateRow);
+			this.Table.RowDeleted -= new DataRowChangeEventHandler(this.ValidateRow);
 			this.Unbind();
 			foreach (EmployeeStatusSelect oItem in oEmployeeStatuses)
 			{
@@ -197,6 +202,7 @@ namespace ObveMex
 			}
 			this.Bind();
 			this.Table.RowChanging += new DataRowChangeEventHandler(this.ValidateRow);
+			this.Table.RowDeleted += new DataRowChangeEventHandler(this.ValidateRow);
 			this.EncounteredErrorDuringSave = false;
 
 			// Save the employee id
