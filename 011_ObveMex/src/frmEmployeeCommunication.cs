@@ -132,7 +132,13 @@ namespace ObveMex
 		public DateTime Date
 		{
 			get {return ctlAxDateTimePicker1.Date;}
-			set {ctlAxDateTimePicker1.Date = value;}
+			set
+			{
+				// Same as Note: only a change by the user should enable Save.
+				ctlAxDateTimePicker1.ValueChanged -= m_oDirtyHandler;
+				ctlAxDateTimePicker1.Date = value;
+				ctlAxDateTimePicker1.ValueChanged += m_oDirtyHandler;
+			}
 		}
 		
 		public string Note
