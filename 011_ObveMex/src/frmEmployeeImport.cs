@@ -437,7 +437,7 @@ namespace ObveMex
 			{
 				workerThread.Start();
 				workerThread.Join(TimeSpan.FromMilliseconds(750));
-				if (workerThread.ThreadState == ThreadState.Running)
+				if (workerThread.IsAlive)
 				{
 					using (frmBusy2 dlg = new frmBusy2())
 					{
