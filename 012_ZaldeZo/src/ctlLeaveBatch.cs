@@ -435,10 +435,13 @@ namespace ZaldeZo
 					rowForException = row;
 					FillItemFromRow(item, row, DataRowVersion.Current);
 					recalc.SetMinimumDateForEmployeeType(item);
-					// A new row with zero hours is not inserted. An inserted row gets its new
-					// LeaveID written into column 0.
+					// A new row with zero hours is not inserted and its LeaveID is set to 0. An
+					// inserted row gets its new LeaveID written into column 0.
 					if (item.CreditSeconds != 0) {
 						row[0] = item.Insert(transaction, false);
+					}
+					else {
+						row[0] = 0;
 					}
 				}
 			}
