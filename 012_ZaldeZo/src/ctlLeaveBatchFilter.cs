@@ -204,12 +204,16 @@ namespace ZaldeZo
 
         private void btnEmployeePrev_Click(object sender, EventArgs e)
         {
+            if (SaveCancelled())
+                return;
             ctlEmployeeID.SelectPreviousActiveEmployee();
             MyRequery();
         }
 
         private void btnEmployeeNext_Click(object sender, EventArgs e)
         {
+            if (SaveCancelled())
+                return;
             ctlEmployeeID.SelectNextActiveEmployee();
             MyRequery();
         }
@@ -232,13 +236,8 @@ namespace ZaldeZo
         /// </summary>
         private void MyRequery()
         {
-            if (SaveRequested != null)
-            {
-                CancelEventArgs oCancelArg = new CancelEventArgs();
-                SaveRequested(this, oCancelArg);
-                if (oCancelArg.Cancel)
-                    return;
-            }
+            if (SaveCancelled())
+                return;
             // Every filter control starts disabled and stays so until the first requery that is
             // not cancelled.
             foreach (Control c in pnlFilter.Controls)
@@ -246,6 +245,19 @@ namespace ZaldeZo
             RefreshDate();
             if (Requery != null)
                 Requery(this, new EventArgs());
+        }
+
+        /// <summary>
+        /// The buttons that move the employee or the period ask first, so a cancel leaves them
+        /// where they were.
+        /// </summary>
+        private bool SaveCancelled()
+        {
+            if (SaveRequested == null)
+                return false;
+            CancelEventArgs oCancelArg = new CancelEventArgs();
+            SaveRequested(this, oCancelArg);
+            return oCancelArg.Cancel;
         }
 
         public event EventHandler Requery;
@@ -279,6 +291,8 @@ namespace ZaldeZo
 
         private void btnPeriodLeft_Click(object sender, System.EventArgs e)
         {
+            if (SaveCancelled())
+                return;
             if (cboPeriod.SelectedIndex == 0) // Weekly
             {
                 dtpEnding.Value = dtpEnding.Value.AddDays(-7);
@@ -306,6 +320,8 @@ namespace ZaldeZo
 
         private void btnPeriodRight_Click(object sender, System.EventArgs e)
         {
+            if (SaveCancelled())
+                return;
             if (cboPeriod.SelectedIndex == 0) // Weekly
             {
                 dtpEnding.Value = dtpEnding.Value.AddDays(7);
