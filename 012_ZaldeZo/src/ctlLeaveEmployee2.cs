@@ -306,6 +306,7 @@ namespace ZaldeZo
 				// text.
 				if (this.ctlType.InvokeRequired) {throw new System.ApplicationException("Invoke required.");}
 				LeaveTypeX lt = ctlType.SelectedType;
+				if (lt == null) return;
 				// Casts to LeaveType when a single type is selected. An all-types selection is
 				// titled " Leave".
 				string sType = lt.IsAllSelected() ? " Leave" : ((LeaveType)lt).Type;
