@@ -1228,6 +1228,10 @@ namespace ZaldeZo
         /// </summary>
         public void Save (SqlTransaction transaction)
         {
+            // A pending grid edit is committed while the row handlers are still hooked, so it is
+            // validated, recalculated and included in the row states selected below.
+            this.EndCurrentEdit ();
+
             // Prevent infinite looping (change event handlers are not supposed to allow value changes)
             this.UnhookRowChangeEventHandlers();
 
@@ -1235,9 +1239,6 @@ namespace ZaldeZo
             {
                 EmployeeTime timecard = null;
                 DataRow changedRow = null;
-                // Commits any pending grid edit so it is included in the row states selected
-                // below.
-                this.EndCurrentEdit ();
 
                 try
                 {
