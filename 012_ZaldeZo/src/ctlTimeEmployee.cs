@@ -29,9 +29,9 @@ namespace ZaldeZo
 
 		public void Requery( int employeeID )
 		{
-			// This setup runs only while no employee is loaded. Later calls skip the schema,
-			// permission and filter setup.
-			if( m_oEmployeeID.IsNull )
+			// The schema and permission setup runs whenever a different employee is loaded.
+			// The filter setup runs only while no employee is loaded.
+			if( m_oEmployeeID.IsNull || m_oEmployeeID.ID != employeeID )
 			{
 				int  schemaID;
 				bool permittedToChange;
@@ -41,7 +41,8 @@ namespace ZaldeZo
 					permittedToChange = Permissions.GetPermissionOnAttributeForCurrentUser( cn, PermissionAttributeWEnum.TimecardSchema, employeeID );
 				}
 
-				ctlTimecardFilter.FillOptionsForTimeCards( m_oGlobal );
+				if( m_oEmployeeID.IsNull )
+					ctlTimecardFilter.FillOptionsForTimeCards( m_oGlobal );
 				SetSchema( schemaID );
 				ctlSchema.Enabled = permittedToChange;
 			}
