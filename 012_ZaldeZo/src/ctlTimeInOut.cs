@@ -338,6 +338,12 @@ namespace ZaldeZo
 
 		public void Requery(int employeeID, DateTime start, DateTime stop)
 		{
+			// A run still going is stopped before the shared querier's fields change.
+			if ( m_oRequeryThread != null && m_oRequeryThread.IsAlive)
+			{
+				m_oRequeryThread.Abort();
+				m_oRequeryThread.Join();
+			}
 			m_oAsync.EmployeeID = employeeID;
 			m_oAsync.Start = start;
 			m_oAsync.Stop  = stop;
@@ -352,10 +358,13 @@ namespace ZaldeZo
 		new public void Requery()
 		{
 			Debug.AssertIfNull(m_oAsync, "m_oAsync. Call Requery(employeeID,start,stop) first.");
-			// Only a thread still running is aborted before a new one starts. The querier is
-			// shared, so its fields belong to whichever run wrote them last.
-			if ( m_oRequeryThread != null && m_oRequeryThread.ThreadState == ThreadState.Running)
+			// A run still going is aborted and waited for before a new one starts, as the querier
+			// is shared.
+			if ( m_oRequeryThread != null && m_oRequeryThread.IsAlive)
+			{
 				m_oRequeryThread.Abort();
+				m_oRequeryThread.Join();
+			}
 
 			m_oRequeryThread = new Thread(new ThreadStart(m_oAsync.Work));
 			BeginRequeryingList(m_oRequeryThread);
