@@ -196,7 +196,7 @@ namespace ZaldeZo
 				RoundInOut (intervalSeconds, attributes, 0,									false,	ref timeinR, ref timeoutR);
 				// The second pair is the last entry of the day. previousSeconds is the first
 				// pair's length, so day-based out rounding sees the whole day's total.
-				RoundInOut (intervalSeconds, attributes, timeoutActual - timeinActual,		true,	ref timein2R, ref timeout2R);
+				RoundInOut (intervalSeconds, attributes, timeoutR - timeinR,				true,	ref timein2R, ref timeout2R);
 			}
 
 			// Round the reports
@@ -209,7 +209,7 @@ namespace ZaldeZo
 			if (intervalSeconds > 1 && (attributes & WellaRia.TimecardRoundingEnum.RoundClock) == 0)
 			{
 				RoundInOut (intervalSeconds, attributes, 0,									false,	ref timein, ref timeout);
-				// Unlike the record pass, this uses the first pair's rounded length, because
+				// Like the record pass, this uses the first pair's rounded length, because
 				// reports are built from already rounded values.
 				RoundInOut (intervalSeconds, attributes, timeout - timein,					true,	ref timein2, ref timeout2);
 			}
