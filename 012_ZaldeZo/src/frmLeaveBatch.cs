@@ -46,6 +46,8 @@ namespace ZaldeZo {
 			frmLeaveBatch f = null;
 			foreach(Form f2 in mdiParent.MdiChildren) {
 				if(f2 is frmLeaveBatch) {
+					if(((frmLeaveBatch) f2).m_fInOutMode)
+						continue;
 					f = (frmLeaveBatch) f2;
 					f.BringToFront();
 					f.Focus();
