@@ -154,8 +154,8 @@ namespace ZaldeZo {
         }
 
         /// <summary>
-        /// All four flags are set, but only the visible grids query now. The analysis flag stays
-        /// set until its grid becomes visible or the ongoing box changes. Hidden tabs keep their
+        /// All four flags are set, but only the visible grids query now. The analysis grid, like
+        /// the others, requeries at once when it is visible. Hidden tabs keep their
         /// flags and load when first shown.
         /// </summary>
         private void Requery() {
@@ -169,6 +169,7 @@ namespace ZaldeZo {
 
             RefreshUnusedIfDirtyAndVisible();
             RefreshUsedIfDirtyAndVisible();
+            RefreshAnalysisIfDirtyAndVisible();
         }
 
         /// <summary>
