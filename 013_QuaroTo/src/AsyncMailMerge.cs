@@ -106,7 +106,10 @@ namespace QuaroTo
 				// the merged result.
 				oMI.Invoke(m_oWordApp.ActiveDocument, oArgs.ToArray());
 			}
-			catch{}
+			catch(Exception ex)
+			{
+				this.Exception = ex.InnerException ?? ex;
+			}
 		}
 
 		#region Dialogs
@@ -199,7 +202,9 @@ namespace QuaroTo
 				ArrayList alFormFields = new ArrayList();
 				int iForm = 0;
 
-				foreach(Word.FormField oForm in oWD.FormFields)
+				ArrayList alTemplateFields = new ArrayList();
+				foreach(Word.FormField oField in oWD.FormFields) {alTemplateFields.Add(oField);}
+				foreach(Word.FormField oForm in alTemplateFields)
 				{
 					// Unnamed fields are skipped because they could not be matched again after the
 					// merge. The index in the placeholder matches the field's position in
