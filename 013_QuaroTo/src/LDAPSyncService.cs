@@ -44,13 +44,14 @@ namespace QuaroTo
 
 
 			this.LogInformation("Retrieving values for custom fields");
-			// These lists start with every configured custom field and lose each one found in the
-			// database; whatever remains afterwards is reported as missing.
-			ArrayList arrCustomSourceFields= new ArrayList(this.FieldMappings.ListFieldsForType(LDAPSyncServiceSettings.FieldTypeEnum.CustomSource));
-			ArrayList arrCustomTargetFields= new ArrayList(this.FieldMappings.ListFieldsForType(LDAPSyncServiceSettings.FieldTypeEnum.CustomTarget));
 			//Populate oValuesHashedByPersonField with values for custom fields
 			foreach (string tConnection in this.ConnectionStrings){
 				new ArrayList();
+				oValuesHashedByPersonField.Clear();
+				// These lists start with every configured custom field and lose each one found in
+				// this database; whatever remains afterwards is reported as missing.
+				ArrayList arrCustomSourceFields= new ArrayList(this.FieldMappings.ListFieldsForType(LDAPSyncServiceSettings.FieldTypeEnum.CustomSource));
+				ArrayList arrCustomTargetFields= new ArrayList(this.FieldMappings.ListFieldsForType(LDAPSyncServiceSettings.FieldTypeEnum.CustomTarget));
 				// Filled only when SkipInactiveEmployees is set and sorted afterwards, because the
 				// update path looks up IDs in it with BinarySearch.
 				ArrayList arrInactiveEmployees = new ArrayList();
@@ -458,11 +459,8 @@ namespace QuaroTo
 					try{
 						oManagerID = WelleFen.NullableInt.Null;
 
-						//Matcher for one or more zeroes at the start of the string
-						Regex oRegExpDbl0 = new System.Text.RegularExpressions.Regex(@"^[0]");
-
 						//ldaps that dont specify managers
-						if (oManagerResult.ManagerKey == null || oManagerResult.ManagerKey == "" || !oRegExpDbl0.IsMatch(oManagerResult.ManagerKey) ){
+						if (oManagerResult.ManagerKey == null || oManagerResult.ManagerKey == ""){
 							WellaRia.Employees.UpdateManager(openConnection, oManagerResult.EmployeeID, WelleFen.NullableInt.Null);
 						}else if (personIDHashedByLDAPKey.Contains(oManagerResult.ManagerKey)){
 							//Guard against manager ids that have leading zeroes
@@ -636,6 +634,11 @@ namespace QuaroTo
 					}
 				}
 			}catch(Exception oEx){
+				if (!this.Test){
+					try{
+						transaction.Rollback();
+					}catch{}
+				}
 				this.LogException(oEx);
 			}
 		}
