@@ -311,11 +311,18 @@ namespace QuaroTo
 			FileStream fs = new FileStream(pathOfFile, FileMode.Create);
 			StreamWriter w = new StreamWriter(fs);
 
-			// Everything after "Initial Catalog=" (16 characters) is taken as the database name.
-			// With "Data Source=x;Initial Catalog=Db" this gives "Db". Any key after it stays in
-			// the name, and if the key is missing IndexOf returns -1, so i becomes 15.
-			int i = connectionString.IndexOf("Initial Catalog=") + 16;
-			string dbName = connectionString.Substring(i, connectionString.Length-i);
+			// The text after "Initial Catalog=" (16 characters) up to the next ';' is taken as the
+			// database name. With "Data Source=x;Initial Catalog=Db" this gives "Db". If the key
+			// is missing the name is left empty.
+			int i = connectionString.IndexOf("Initial Catalog=");
+			string dbName = "";
+			if (i >= 0)
+			{
+				i += 16;
+				int end = connectionString.IndexOf(';', i);
+				if (end < 0) end = connectionString.Length;
+				dbName = connectionString.Substring(i, end-i);
+			}
 
 			string contents = "<html>\r\n" + 
 				"<head>\r\n" + 
