@@ -58,7 +58,10 @@ namespace QuaroTo
 				}
 
 				long lParsedPersonID = Int64.Parse(m.Groups[2].Value);
-				// If the numeric form is missing as well, unboxing the null value throws.
+				// If the numeric form is missing as well, the result is 0.
+				if (!this.m_oLongHash.Contains(lParsedPersonID)){
+					return 0;
+				}
 				return (int) this.m_oLongHash[lParsedPersonID];
 			}
 
