@@ -57,12 +57,12 @@ namespace QuaroTo
                     // 10th of the previous month to the 12th are listed.
                     DateTime due_start = DateTime.Today.AddDays(-settings.IgnoreDays);
                     DateTime due_stop = DateTime.Today;
-                    // A null SuppressDays turns reminders off, and the return also skips every
-                    // database still left in the loop, not only this one.
+                    // A null SuppressDays turns reminders off for this database only; the loop
+                    // moves on to the next one.
                     if (settings.SuppressDays.IsNull)
                     {
-                        LogInformation("Reminders are disabled. Returning from ReminderEmailServices.EmailTasks");
-                        return;
+                        LogInformation("Reminders are disabled for this database. Skipping it in ReminderEmailServices.EmailTasks");
+                        continue;
                     }
                     due_stop = due_stop.AddDays(settings.SuppressDays.ID);
 
