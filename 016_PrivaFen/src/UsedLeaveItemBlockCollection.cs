@@ -249,7 +249,7 @@ namespace PrivaFen
 									MyAddBlock(a);
 
 									list_i.Stop = list_j.Date.AddDays(-1);
-									list_j.Date = a.Date.AddDays(1);									
+									list_j.Date = a.Stop.AddDays(1);									
 									return true;
 								}
 								else if (list_i.Stop == list_j.Stop)
