@@ -197,6 +197,7 @@ namespace PrivaFen{
 					stC.Width = iWidth;
 				this.Rows.Add(row);
 			}
+			g.Dispose();
 			Bind();
 
 			// Subscribes only once, after the first fill, so refresh notifications don't arrive
