@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
@@ -167,6 +168,8 @@ namespace PrivaFen {
       bool saved = false;
       int i;
       EmployeeLeaveInitialBalance balance;
+      ArrayList written = new ArrayList();
+      ArrayList inserted = new ArrayList();
 
       using (SqlConnection cn = m_oGlobal.OpenConnection()) {
         SqlTransaction tr = cn.BeginTransaction();
@@ -185,6 +188,7 @@ namespace PrivaFen {
 
                   if (balance.Item.CreditSeconds != 0) {
                     balance.LeaveID.ID = balance.Item.Insert(tr, true);
+                    inserted.Add(balance.LeaveID);
                   }
                 }
                 else {
@@ -198,18 +202,24 @@ namespace PrivaFen {
                   }
                 }
 
-                // Dirty is cleared only as each write succeeds, but a later failure rolls the
-                // whole transaction back while these flags stay cleared.
-                balance.Dirty = false;
+                // Dirty is cleared only once the whole transaction commits; a rollback takes the
+                // new IDs back.
+                written.Add(balance);
                 saved = true;
               }
             }
           }
 
           tr.Commit();
+          foreach (EmployeeLeaveInitialBalance done in written) {
+            done.Dirty = false;
+          }
         }
         catch {
           try { tr.Rollback(); } catch { }
+          foreach (NullableInt id in inserted) {
+            id.IsNull = true;
+          }
           throw;
         }
       }
