@@ -56,6 +56,8 @@ namespace PrivaFen
 			// Assigned through the properties so the start-up values raise no ValueChanged.
 			this.Departing = DateTime.Today;
 			this.PPE = DateTime.Today;
+			this.Credit = 0;
+			this.Note = "";
 		}
 
 		public int PreferredHeight
