@@ -756,17 +756,17 @@ namespace PrivaFen
 		}
 
 		/// <summary>
-		/// On Add, the new row's seconds are added to the table sum and its type and next day
-		/// become defaults for the next new row. Columns[1] is the PPE column, added just after
+		/// On Add, the total is taken from the table, which already holds the new row, and its type
+		/// and next day become defaults for the next new row. Columns[1] is the PPE column, added just after
 		/// ItemID.
 		/// </summary>
 		private void RequeryTotal(Object sender, System.Data.DataRowChangeEventArgs e)
 		{
 			if (e.Action == DataRowAction.Add)
 			{
-				RequeryTotal((int) e.Row[m_oHoursColumn]);
+				RequeryTotal();
 				DefaultTypeID = (int) e.Row[m_oTypeIDColumn];
-				base.Columns[1].DefaultValue = ((DateTime) e.Row[m_oDateColumn]).AddDays(1);
+				m_oDateColumn.DefaultValue = ((DateTime) e.Row[m_oDateColumn]).AddDays(1);
 			}
 			else
 			{
