@@ -458,6 +458,7 @@ namespace PrivaFen
 			radSeniority.CheckedChanged += handler;
 			radSeniorityEve.CheckedChanged += handler;
 			radAnnually.CheckedChanged += handler;
+			cboMonth.SelectedIndexChanged += handler;
 		}
 
 		public event EventHandler DirtyRaised;
