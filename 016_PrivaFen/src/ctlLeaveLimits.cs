@@ -324,7 +324,7 @@ namespace PrivaFen
 			Thread oThread=new Thread(oStart);
 			oThread.Start();
 			oThread.Join(new TimeSpan(0, 0, 0, 0, 750));
-			if(oThread.ThreadState==System.Threading.ThreadState.Running)
+			if(oThread.IsAlive)
 			{
 				using(frmBusy2 frm=new frmBusy2())
 				{
