@@ -85,7 +85,7 @@ namespace PrivaFen
 			ShowDialog(owner);
 			if (Saved)
 			{
-				global.UserSettings.FilterTypesOfLeave = ctlLeaveEarned1.TypeID;
+				global.UserSettings.LeaveTypeIDLastAdded = ctlLeaveEarned1.TypeID;
 				global.Syncs.LeaveSync2.Requery(RequeryLeaveReasonEnum.LeaveAdjustment);
 			}
 		}
