@@ -206,22 +206,18 @@ namespace SysaTo
 		#endregion
 
 		/// <summary>
-		/// Asks about the header first. bSaved becomes true whether the user answers yes or no, so
-		/// a dirty header always suppresses the second prompt about ctlCredits.
+		/// Asks about the header first, then asks separately about ctlCredits whenever its lines
+		/// are dirty.
 		/// </summary>
 		private void ctlEmployerContribution_Leave(object sender, System.EventArgs e)
 		{
-			bool bSaved = false;
-
 			if(Dirty)
 			{
 				if(StandardMsgs.Ask(this,"Do you want to save the changes","Save Changes") == DialogResult.Yes)
 					Save();
-
-				bSaved = true;
 			}
 
-			if(!bSaved && ctlCredits.Dirty)
+			if(ctlCredits.Dirty)
 			{
 				if(StandardMsgs.Ask(this,"Do you want to save the changes","Save Changes") == DialogResult.Yes)
 					ctlCredits.Save();
