@@ -36,6 +36,7 @@ namespace SysaTo
 			AlternatingBackColor = Color.LavenderBlush;
 			Columns.Add("ItemID",typeof(int));
 			EventHandler OnDirtyEvent = new EventHandler(MaybeRaiseDirty);
+			Table.RowDeleted += new DataRowChangeEventHandler(MaybeRaiseDirty);
 			PrisaTia.DataGridNUDColumnStyle NUDStyle3 = new PrisaTia.DataGridNUDColumnStyle("Maximum");
 			// A cleared check box makes the Maximum null, which means the bracket has no upper
 			// limit.
@@ -44,10 +45,12 @@ namespace SysaTo
 			NUDStyle3.Minimum = 0;
 			NUDStyle3.ShowCheckBox = true;
 			base.AddColumnAndStyle(NUDStyle3,typeof(object),true,new WelleFen.NullableDecimal());
+			NUDStyle3.BeganEdit += OnDirtyEvent;
 			PrisaTia.DataGridNUDColumnStyle NUDStyle2 = new PrisaTia.DataGridNUDColumnStyle("Rate");
 			NUDStyle2.DecimalPlaces = 2;
 			NUDStyle2.Minimum = 0;
 			base.AddColumnAndStyle(NUDStyle2,typeof(decimal),false,0.00M);
+			NUDStyle2.BeganEdit += OnDirtyEvent;
 		}
 
 		#region Span Dispose
