@@ -153,9 +153,8 @@ namespace SysaTo
 			TransactionID.IsNull = false;
 			TransactionID.ID = transactionID;
 			RequeryCombo( openConnection );
-			// Lists through the stored connection rather than the one passed in. Both are the same
-			// object only when called through Requery(int).
-			PayCheckSelect[] oItems = PayChecks.List( m_oConnection, transactionID );
+			// Lists through the open connection that was passed in.
+			PayCheckSelect[] oItems = PayChecks.List( openConnection, transactionID );
 			// Detach from the grid
 			Unbind();
 
