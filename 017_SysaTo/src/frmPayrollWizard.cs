@@ -232,6 +232,7 @@ namespace SysaTo {
 			// 
 			// btnFinish
 			// 
+			this.btnFinish.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnFinish.Location = new System.Drawing.Point(968, 488);
 			this.btnFinish.Name = "btnFinish";
 			this.btnFinish.Size = new System.Drawing.Size(96, 24);
