@@ -66,7 +66,13 @@ namespace GarriTia
       m_oConnection.Open();
       try
       {
-    Requery(employeeID);
+    CustomFieldX[] customFields = CustomFields.List(m_oConnection);
+    Unbind();
+    foreach (CustomFieldX item in customFields)
+    {
+      Table.Rows.Add(GetColumnValuesFromObject(item));
+    }
+    Bind();
       }
       finally
       {
@@ -211,7 +217,7 @@ namespace GarriTia
 
       if (updatedRecords!=null)
       {
-    foreach(DataRow updatedRow in updatedRecords.Rows) 
+    foreach(DataRow updatedRow in Table.Select(null, null, DataViewRowState.Added)) 
     {
       item = GetObjectFromColumnValues(updatedRow);
       newKey = item.Insert(transaction);
