@@ -134,7 +134,7 @@ namespace GarriTia
 
 		/// <summary>
 		/// Copies the control list first because removing controls while looping over the live
-		/// collection would skip items. The button and the note box are kept.
+		/// collection would skip items. The button, the note box and its label are kept.
 		/// </summary>
 		private void NukeControls()
 		{
@@ -142,7 +142,7 @@ namespace GarriTia
 			Controls.CopyTo(list,0);
 			foreach (Control ctl in list)
 			{
-				if (ctl != txtNote)
+				if (ctl != txtNote && ctl != lblNote)
 					if ((ctl is TextBox) || (ctl is Label))
 					{
 						Controls.Remove(ctl);
@@ -229,7 +229,7 @@ namespace GarriTia
 						i++;
 						// Height grows only on left-column fields, once per row, since the right
 						// field shares the row.
-						memoheight += lblName.Height;
+						memoheight += 25;
 					}
 					else
 					{
@@ -268,7 +268,7 @@ namespace GarriTia
 
 			
 			this.txtNote.Multiline = true;
-			this.txtNote.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left) |AnchorStyles.Right);
+			this.txtNote.Anchor = ((AnchorStyles.Top | AnchorStyles.Left) |AnchorStyles.Right);
 			txtNote.ScrollBars = ScrollBars.Vertical;
 			// The note box sits just below its label; memoheight then moves past both plus an
 			// 8-pixel gap before the long fields are stacked.
@@ -306,7 +306,7 @@ namespace GarriTia
 					txtValue.BackColor = ((m_iCustomPermission & ReadWriteEnum.Read) != 0) ? System.Drawing.SystemColors.Window : System.Drawing.SystemColors.Control;
 					txtValue.KeyPress += new KeyPressEventHandler(txtMultiline_KeyPress);
 					Controls.Add(txtValue);
-					txtValue.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left) |AnchorStyles.Right);
+					txtValue.Anchor = ((AnchorStyles.Top | AnchorStyles.Left) |AnchorStyles.Right);
 					memoheight += (lblName.Height+txtValue.Height + 8);
 				}
 			}
@@ -392,7 +392,7 @@ namespace GarriTia
 		private void txtMultiline_KeyPress(object sender, KeyPressEventArgs e)
 				{
 					// Whether any input on this control should be accepted or not depends on the BackColor
-					e.Handled = txtNote.BackColor == System.Drawing.SystemColors.Control;
+					e.Handled = ((Control)sender).BackColor == System.Drawing.SystemColors.Control;
 				}
     }
 }
