@@ -273,10 +273,10 @@ namespace GarriTia
 				row = (DataRow) m_oKeysForNewlySavedRows [intKey];
 				row [0] = intKey;
 			}
-			Dirty = false;	
 			m_oKeysForNewlySavedRows.Clear ();
 
 			base.AcceptChanges ();
+			Dirty = false;
 		}
 
 
