@@ -1358,7 +1358,7 @@ namespace ApexPeopleGridCtls
 		
 		public void AddColumn_CurrentPosition() 
 		{
-		    bool allowEdit = (CurrentPersonRow.PersonalPermissionMask & SecurityPermissions.WritePermission) != 0;
+		    bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
 		    bool allowView = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.ReadPermission) != 0;
 		    bool isOwnedPerson = (CurrentPersonRow.RoleMask & SecurityRoles.Employee) != 0;
 
