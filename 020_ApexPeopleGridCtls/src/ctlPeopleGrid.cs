@@ -123,14 +123,13 @@ namespace ApexPeopleGridCtls {
     }
 
     private bool InsurePersonIDNotLocked(int personID) {
-      // BinarySearch assumes both lock lists are sorted; an unsorted list can report a locked ID
-      // as free.
-      bool ret=m_oHelper.PersonIDsInGridLockedByPersonForm.BinarySearch(personID)>=0;
+      // Both lock lists are searched linearly, since IDs are added to them in any order.
+      bool ret=m_oHelper.PersonIDsInGridLockedByPersonForm.Contains(personID);
       if(ret) {
         StandardMsgs.Warn(this,PeopleGridHelper.LockedWarning,"Close Person");
       }
       if(!ret) {
-        ret=m_oHelper.PersonIDsLockedByGrid.BinarySearch(personID)>=0;
+        ret=m_oHelper.PersonIDsLockedByGrid.Contains(personID);
         if(ret) {
           // Answering Yes saves all pending grid edits, which clears the grid locks, so the wizard
           // may then run. Any other answer keeps the wizard blocked.
