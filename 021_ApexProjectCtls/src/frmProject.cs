@@ -627,7 +627,7 @@ namespace ApexProjectCtls
             // 
             this.nudWC.Location = new System.Drawing.Point(112, 48);
             this.nudWC.Maximum = new decimal(new int[] {
-            65535,
+            32767,
             0,
             0,
             0});
