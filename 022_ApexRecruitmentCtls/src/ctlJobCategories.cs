@@ -49,6 +49,7 @@ namespace ApexRecruitmentCtls
             snud.Minimum = int.MinValue;
             snud.Maximum = int.MaxValue;
             AddColumnAndStyle(snud, typeof(decimal), false, 0);
+            snud.BeganEdit += eh;
 
             Table.RowDeleted += new System.Data.DataRowChangeEventHandler(this.MaybeRaiseDirty);
 
