@@ -163,7 +163,7 @@ namespace ApexRecruitmentCtls
                     this.RowHeaderWidth = widthScheduleDescriptionColumn;
                     this.Bind();
                 }
-                catch { gr.Dispose(); }
+                catch { gr.Dispose(); throw; }
                 finally { this.ResumeLayout(); }
             }
         }
