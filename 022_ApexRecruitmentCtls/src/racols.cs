@@ -692,8 +692,8 @@ namespace ApexRecruitmentCtls
 			{
 				rgRaces = WellaRia.Races.List(oConnection);
 			}
-			// Rows are appended without clearing the table first, so each call adds the listed
-			// races after whatever rows are already there.
+			// Unbind empties the table, so each call replaces the existing rows with the listed
+			// races.
 			base.Unbind();
 			foreach(WellaRia.RaceX race in rgRaces)
 				this.Table.Rows.Add(GetColumnValuesFromObject(race));
