@@ -168,6 +168,7 @@ namespace GalneTec
 				return;
 
 			ListViewItem oItemIn = (ListViewItem) e.Data.GetData(typeof(System.Windows.Forms.ListViewItem));
+			object oSortItem = this.cbSort.SelectedItem;
 			
 			// A drag that starts and ends in lvSelected is a reorder: the item is first put back
 			// in lvAvailable and selected there, so SelectOne below can move it to the drop
@@ -204,6 +205,9 @@ namespace GalneTec
 			// Index -1 appends. For a reorder the drop index is read after the item was removed,
 			// so items after its old position have already shifted up by one.
 			SelectOne(iMoveTo);
+
+			if(oSortItem != null && this.cbSort.Items.Contains(oSortItem))
+				this.cbSort.SelectedItem = oSortItem;
 		} // lvSelected_DragDrop
 		
 		private void lvSelected_ItemDrag(object sender, System.Windows.Forms.ItemDragEventArgs e)
