@@ -643,7 +643,7 @@ namespace TorvaTor
 						control.TextBoxSubTotal.SummaryGroup= "Group1Header";
 						control.TextBoxSubTotal.SummaryRunning = SummaryRunning.None;
 						control.TextBoxSubTotal.SummaryFunc		= SummaryFunc.Sum;
-						control.TextBoxSubTotal.SummaryType		= SummaryType.PageTotal;
+						control.TextBoxSubTotal.SummaryType		= SummaryType.SubTotal;
 						control.TextBoxSubTotal.OutputFormat		= "0.00;-0.00;0";
 						control.TextBoxSubTotal.Alignment = TextAlignment.Right;
 						control.TextBoxSubTotal.Font		= new Font("Arial", 8, FontStyle.Italic);
@@ -666,7 +666,7 @@ namespace TorvaTor
 							control.TextBoxSubTotal.SummaryGroup= "Group1Header";
 							control.TextBoxSubTotal.SummaryRunning = SummaryRunning.None;
 							control.TextBoxSubTotal.SummaryFunc		= SummaryFunc.Sum;
-							control.TextBoxSubTotal.SummaryType		= SummaryType.PageTotal;
+							control.TextBoxSubTotal.SummaryType		= SummaryType.SubTotal;
 
 							control.TextBoxSubTotal.OutputFormat		= "0.00;-0.00;0";
 							control.TextBoxSubTotal.Alignment = TextAlignment.Right;
