@@ -79,6 +79,7 @@ namespace TorvaTor
 			// Required for Windows Form Designer support
 			//
 			base.LoadLayout(this.GetType(), "TorvaTor.rptInvoice.rpx");
+			BindControls();
 			MyInit();
 		}
 		
@@ -92,6 +93,7 @@ namespace TorvaTor
 				base.LoadLayout(rptFile);
 			else
 				base.LoadLayout(this.GetType(), "TorvaTor.rptInvoice.rpx");
+			BindControls();
 			MyInit();
 		}
 		
@@ -134,6 +136,11 @@ namespace TorvaTor
 		public void InitializeReport()
 		{
 			base.LoadLayout(this.GetType(), "TorvaTor.rptInvoice.rpx");
+			BindControls();
+		}
+
+		private void BindControls()
+		{
 			// A section name that is missing from the layout gives null here, and the control
 			// lookups below then throw.
 			this.PageHeader = (PageHeader)this.Sections["PageHeader"];
