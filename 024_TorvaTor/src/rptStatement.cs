@@ -82,6 +82,7 @@ namespace TorvaTor
         public rptStatement()
 		{
 			this.LoadLayout(this.GetType(), "TorvaTor.rptStatement.rpx");
+			BindFields();
 			MyInit();
 		}
 
@@ -96,6 +97,7 @@ namespace TorvaTor
 			} else {
 				this.LoadLayout(this.GetType(), "TorvaTor.rptStatement.rpx");
 			}
+			BindFields();
 			MyInit();
 		}
 
@@ -132,6 +134,11 @@ namespace TorvaTor
         public void InitializeReport()
         {
             this.LoadLayout(this.GetType(), "TorvaTor.rptStatement.rpx");
+            BindFields();
+        }
+
+        private void BindFields()
+        {
             this.PageHeader = ((DataDynamics.ActiveReports.PageHeader)(this.Sections["PageHeader"]));
             this.GroupHeader1 = ((DataDynamics.ActiveReports.GroupHeader)(this.Sections["GroupHeader1"]));
             this.GroupHeader2 = ((DataDynamics.ActiveReports.GroupHeader)(this.Sections["GroupHeader2"]));
