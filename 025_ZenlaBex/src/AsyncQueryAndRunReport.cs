@@ -55,8 +55,8 @@ namespace ZenlaBex
 
 			bool fUserCanceled = false;
 			// A thread that has already finished skips the dialog. One that is blocked or sleeping
-			// also skips it, because its state is not Running.
-			if (thread.ThreadState == ThreadState.Running)
+			// still gets it, because it is still alive.
+			if (thread.IsAlive)
 			{
 				using (frmBusyMessageCancel frm = new frmBusyMessageCancel())
 				{
