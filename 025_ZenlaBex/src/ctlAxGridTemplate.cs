@@ -93,13 +93,10 @@ namespace ZenlaBex {
     }
 
     /// <summary>
-    /// Enables Edit, Delete and Preview on any click without checking permission or whether a row
-    /// is selected.
+    /// Refreshes Edit, Delete and Preview on any click through the usual enabling rules.
     /// </summary>
     private void HandleClick(object sender, System.EventArgs e) {
-      btnEdit.Enabled = true;
-      btnDelete.Enabled = true;
-      this.btnPreview.Enabled = true;      
+      EnableDisableButtons ();
     }
 
     /// <summary>
