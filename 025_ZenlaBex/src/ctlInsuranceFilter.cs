@@ -92,11 +92,9 @@ namespace ZenlaBex
             // Resets the filter before applying settings, so a criterion whose box is unchecked
             // keeps its reset value rather than a value left from earlier.
             filter.Reset();
-            // Copies the working employee criteria into the filter's current object, then makes
-            // the filter hold this control's own instance, so later edits in ctlFilter1 also reach
-            // the filter.
+            // Copies the working employee criteria into the filter's own object (a new one from
+            // Reset), so later edits in ctlFilter1 do not reach the filter.
             m_oFilterEmployees.CopyTo(filter.FilterEmployees);
-            filter.FilterEmployees = m_oFilterEmployees;
 
             if(this.chkExcludeInactive.Checked)
                 filter.ExcludeInactive = true;
