@@ -79,7 +79,7 @@ namespace ZenlaBex
 		}
 
 		/// <summary>
-		/// Saves only status and the two type masks. The date periods and Only list last are not
+		/// Saves only status, the two type masks and Only list last. The date periods are not
 		/// kept in control defaults.
 		/// </summary>
 		public void SaveDefaults(WellaRia.LeaveFilterControlDefaults defaults)
@@ -101,6 +101,7 @@ namespace ZenlaBex
 				defaults.StatusMask |= WellaRia.LOAStatusEnum.LOARequest;
 			}
 
+			defaults.OnlyListLast = chkOnlyListLast.Checked;
 			defaults.LeaveTypesMask = this.ctlTypes.GetMask();
 			defaults.ApprovalTypesMask = this.ctlApprovalMask.GetMask();
 		}	
