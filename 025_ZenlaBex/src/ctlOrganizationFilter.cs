@@ -192,6 +192,7 @@ namespace ZenlaBex
 				}
 				else
 				{
+					settings.FilterManagerIDNone = false;
 					settings.FilterManagerID = this.ManagerID;
 				}
 			}
