@@ -186,8 +186,7 @@ namespace WellaRia
 			ecs.ItemID = reader.GetInt32(m_iItemIDOrdinal);
 			ecs.Course = reader.GetString(m_iCourseOrdinal);
 			ecs.CreditType = reader.GetString(m_iCreditTypeOrdinal);
-			// AbbreviatedCourse is looked up in the constructor but never copied here, so it stays
-			// null on list rows.
+			ecs.AbbreviatedCourse = reader.GetString(m_iAbbreviatedCourseOrdinal);
 			ecs.AbbreviatedCreditType = reader.GetString(m_iAbbreviatedCreditTypeOrdinal);
 
 			ecs.CourseID = reader.GetInt32(m_iCourseIDOrdinal);
