@@ -470,6 +470,28 @@ namespace InstantHR.Tests
             }
         }
 
+        // The same, with a file to save the failed rows to and no header row: the file begins with the bad row.
+        [Fact]
+        public void AnEmployeeImportSavesTheRowsFromTheBadOneOn()
+        {
+            string[] numbers = { TestDatabase.Unique("E"), TestDatabase.Unique("E"), TestDatabase.Unique("E") };
+            string failed = System.IO.Path.GetTempFileName();
+            PeopleFieldCollection mappings = new PeopleFieldCollection();
+            mappings.Add(new PeopleField(PeopleFieldEnum.LastName, 0));
+            mappings.Add(new PeopleField(PeopleFieldEnum.EmployeeNumber, 1));
+            mappings.Add(new PeopleField(PeopleFieldEnum.DOH, 2));
+            ImportEmployeesAsync importer = new ImportEmployeesAsync { ConnectionString = TestDatabase.ConnectionString, Mappings = mappings, SaveFailedRecordsTo = failed,
+                Tokens = new[] { new[] { numbers[0], numbers[0], "1/2/2026" }, new[] { numbers[1], numbers[1], "13/45/2026" }, new[] { numbers[2], numbers[2], "1/3/2026" } } };
+            importer.Import();
+            string[] lines = System.IO.File.ReadAllLines(failed);
+            System.IO.File.Delete(failed);
+            using (SqlConnection connection = TestDatabase.Open())
+                foreach (NullableInt id in numbers.Select(n => Employees.GetEmployeeIDFromEmployeeNumber(connection, n)).Where(i => !i.IsNull))
+                    Employees.Delete(connection, id.ID);
+            Assert.NotNull(importer.Exception);
+            Assert.Equal(new[] { "\"" + numbers[1] + "\",\"" + numbers[1] + "\",\"13/45/2026\"", "\"" + numbers[2] + "\",\"" + numbers[2] + "\",\"1/3/2026\"" }, lines);
+        }
+
         // Company > Set Up Company...: the types of leave the wizard makes (NukeLeave) are paid where it counts them
         // as paid leave, so its common-leave-plan step finds a type for the plans to accrue and is offered; the
         // days of sick leave a year it asks for accrue yearly.

@@ -46,6 +46,31 @@ namespace InstantHR.Tests
             }
         }
 
+        // An operational year that starts apart from the administrative one is read back as saved.
+        [Fact]
+        public void TheOperationalYearStartIsReadBackApartFromTheAdministrativeOne()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                CompanySettings original = CompanySettings.Select(connection);
+                CompanySettings settings = CompanySettings.Select(connection);
+                settings.AdminYearStartDay = 1;
+                settings.AdminYearStartMonth = 1;
+                settings.OpYearStartDay = 15;
+                settings.OpYearStartMonth = 7;
+                settings.Update(connection);
+                try
+                {
+                    CompanySettings read = CompanySettings.Select(connection);
+                    Assert.Equal(new byte[] { 1, 1, 15, 7 }, new[] { read.AdminYearStartDay, read.AdminYearStartMonth, read.OpYearStartDay, read.OpYearStartMonth });
+                }
+                finally
+                {
+                    original.Update(connection);
+                }
+            }
+        }
+
         [Fact]
         public void LocationsAreListedAndOneWithoutACityIsRefused()
         {
