@@ -954,5 +954,22 @@ namespace InstantHR.Tests
                 Assert.Equal(new[] { first + " True", second + " False" }, saved.Select(r => r.Text + " " + r.FMLA).OrderBy(t => t).ToArray());
             }
         }
+
+        // Leave > Import Leave from CSV File...: with year-to-date totals each row subtracts the leave already
+        // recorded, so an employee listed twice for a type is refused rather than recorded twice.
+        [Fact]
+        public void AYearToDateLeaveImportRefusesAnEmployeeListedTwice()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Import");
+                string employee = AddEmployee(connection, "Ivy").ToString();
+                LeaveImportAdvancedSettings7 settings = new LeaveImportAdvancedSettings7 { ColumnHour = new[] { new IntInt(typeID, 1) },
+                    Content = LeaveImportContentEnum.YearToDate };
+                LeaveImportAsync import = new LeaveImportAsync(TestDatabase.ConnectionString, new[] { new[] { employee, "8" }, new[] { employee, "4" } }, settings);
+                import.ParseTokens();
+                Assert.StartsWith("When the import file contains total hours of leave, an employee can only appear once", import.Exception?.Message);
+            }
+        }
     }
 }
