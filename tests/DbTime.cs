@@ -355,5 +355,23 @@ namespace InstantHR.Tests
                 Assert.Equal(new[] { 8m, 6m }, days.Rows.Cast<DataRow>().OrderBy(r => (DateTime)r["Date"]).Select(r => (decimal)r["Total Hrs"]).ToArray());
             }
         }
+
+        // Timecards > Import Time from CSV File...: Cancel while the rows are imported leaves no time.
+        [Fact]
+        public void ATimeImportCancelledWhileImportingLeavesNoTime()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = AddEmployee(connection, "Cal");
+                TimeImportSettings3 settings = new TimeImportSettings3 { SkipFirst = false, KeyByEmployeeID = true, ImportDateHours = true,
+                    ColumnOut = NullableInt.Int(1), In = new NullableDate(Monday), TimeTypeID = TimeTypes.GetFirstTypeIDV44(connection) };
+                TimeImportAsync import = new TimeImportAsync(TestDatabase.ConnectionString, new[] { new[] { employeeID.ToString(), "8" } }, settings);
+                import.ParseTokens();
+                import.Cancel = true;
+                import.Import();
+                Assert.Null(import.Exception);
+                Assert.Empty(EmployeeTimes.List(connection, employeeID, Monday, Monday));
+            }
+        }
     }
 }
