@@ -177,7 +177,7 @@ namespace ZenlaBex
             Thread threadWork = new Thread(new ThreadStart(asyncListQuery.Load));
             threadWork.Start();
             threadWork.Join(TimeSpan.FromMilliseconds(1000));
-            if (threadWork.ThreadState == ThreadState.Running)
+            if (threadWork.IsAlive)
             {
                 frmBusy2 busyDialog = new frmBusy2();
                 using (busyDialog)
@@ -201,7 +201,7 @@ namespace ZenlaBex
                 threadWork = new Thread(new ThreadStart(asyncListQuery.Report2.Run));
                 threadWork.Start();
                 threadWork.Join(TimeSpan.FromMilliseconds(1000));
-                if (threadWork.ThreadState == ThreadState.Running)
+                if (threadWork.IsAlive)
                 {
                     frmBusy2 busyDialog = new frmBusy2();
                     using (busyDialog)
