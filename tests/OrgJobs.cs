@@ -111,5 +111,36 @@ namespace InstantHR.Tests
                 }
             }
         }
+
+        // A holiday row added without touching its day is saved on the 1st, the least day the grid allows.
+        [Fact]
+        public void AnAnnualHolidayAddedWithoutADayIsSavedOnTheFirst()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int planID = HolidayPlans.Insert(connection, TestDatabase.Unique("Plant"));
+                try
+                {
+                    PelreTia.ctlAnnualHolidays annual = new PelreTia.ctlAnnualHolidays();
+                    annual.Init(TestDatabase.ConnectionString);
+                    annual.Requery(connection, planID);
+                    DataRow row = annual.Table.NewRow();
+                    row[1] = "Founders Day";
+                    annual.Table.Rows.Add(row);
+                    using (SqlTransaction transaction = connection.BeginTransaction())
+                    {
+                        annual.CommitUpdatesInserts(transaction);
+                        transaction.Commit();
+                    }
+                    Assert.Equal(1, Holidays.List(connection, planID).Recurring.Single().Day);
+                }
+                finally
+                {
+                    foreach (HolidayX holiday in Holidays.List(connection, planID).Recurring)
+                        Holidays.Delete(connection, holiday.HolidayID);
+                    HolidayPlans.Delete(connection, planID);
+                }
+            }
+        }
     }
 }

@@ -69,6 +69,19 @@ namespace InstantHR.Tests
             }
         }
 
+        // Where the user may not read the employee's organisation, the box in the hire date's place says so and holds
+        // no date.
+        [Fact]
+        public void TheHireDateStaysHiddenFromAUserWhoMayNotReadIt()
+        {
+            using (ObveMex.ctlDOH doh = new ObveMex.ctlDOH())
+            {
+                doh.SetPermission(WelleFen.ReadWriteEnum.None);
+                doh.SetDate(new WelleFen.NullableDate(new DateTime(2001, 2, 3)));
+                Assert.Equal("Permission Denied", doh.Controls.OfType<TextBox>().Single().Text);
+            }
+        }
+
         [Fact]
         public void TheLowerTerminateButtonOpensTheTerminationWindow()
         {
