@@ -105,6 +105,11 @@ namespace InstantHR
 			string saveAs = Path.Combine(Path.GetDirectoryName(txtDocument.Text), Path.GetFileNameWithoutExtension(txtDocument.Text) + " Merged.doc");
 			if (merge.SaveAsClean(ref saveAs))
 				merge.SaveAs(saveAs);
+			if (merge.Exception != null)
+			{
+				PrisaTia.StandardMsgs.Err(this, TALLETRAUtilities.GetErrorMessage(merge.Exception), "Mail Merge");
+				return;
+			}
 			merge.CopyPathToClipboard(m_oGlobal.UserSettings, this);
 			DialogResult = DialogResult.OK;
 		}
