@@ -898,6 +898,51 @@ namespace InstantHR.Tests
             }
         }
 
+        // A new adjustment row left at zero hours is not saved; deleting it after the save keeps the loaded entry
+        // whose values it started from.
+        [Fact]
+        public void DeletingASavedZeroHourAdjustmentKeepsTheLoadedOne()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form form = new Form())
+            {
+                int typeID = AddType(connection, "Sick");
+                int employeeID = AddEmployee(connection, "Ann");
+                int creditID = new EmployeeLeaveEarned { EmployeeID = employeeID, TypeID = typeID, Effective = DateTime.Today, CreditSeconds = 4 * 3600 }.Insert(connection, false);
+                try
+                {
+                    ZaldeZo.ctlLeaveBatch adjustments = new ZaldeZo.ctlLeaveBatch { Dock = DockStyle.Fill };
+                    form.Controls.Add(adjustments);
+                    form.Show();
+                    adjustments.Init(TestDatabase.NewGlobal(), SelectPersonOptionEnum.All);
+                    adjustments.Requery(FilterCriteriaEmployees.Employee(employeeID), LeaveFilter.GetELEarnedManual());
+                    TestDatabase.Pump(3);
+                    System.Data.DataRow added = adjustments.Table.NewRow();
+                    added[5] = 0;
+                    adjustments.Table.Rows.Add(added);
+                    Action save = delegate
+                    {
+                        using (SqlTransaction transaction = connection.BeginTransaction())
+                        {
+                            adjustments.Save(transaction);
+                            transaction.Commit();
+                        }
+                        adjustments.AcceptChanges();
+                    };
+                    save();
+                    added.Delete();
+                    save();
+                    Assert.NotNull(EmployeeLeaves.SelectLeaveEarned(connection, creditID));
+                }
+                finally
+                {
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, creditID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
         // Leave > Enter Timecards or Leave for Many Employees..., adding new entries, Next >>: Add Leave... under the leave list opens New Leave.
         [Fact]
         public void AddLeaveInTheNewEntriesBatchOpensNewLeave()

@@ -47,6 +47,40 @@ namespace InstantHR.Tests
             }
         }
 
+        // The person window's Timecards tab, moving on to the next person: the grid takes that person's schema.
+        [Fact]
+        public void TheTimecardGridTakesTheSchemaOfTheNextEmployee()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form form = new Form { Size = new Size(1800, 500) })
+            {
+                int first = Employees.Insert(connection, "", "Tia", "", TestDatabase.Unique("Card"), "", "");
+                int second = Employees.Insert(connection, "", "Ned", "", TestDatabase.Unique("Card"), "", "");
+                int schemaID = new TimeSchema { Schema = TestDatabase.Unique("Own"), ColumnMask = TimecardColumnEnum.Project }.Insert(connection);
+                try
+                {
+                    using (SqlTransaction transaction = connection.BeginTransaction())
+                    {
+                        Employees.UpdateTimecardSchemaID(transaction, second, schemaID);
+                        transaction.Commit();
+                    }
+                    ZaldeZo.ctlTimeEmployee card = new ZaldeZo.ctlTimeEmployee { Dock = DockStyle.Fill };
+                    form.Controls.Add(card);
+                    form.Show();
+                    card.Init(TestDatabase.NewGlobal(), SelectPersonOptionEnum.All, NullableInt.Int(first));
+                    card.Requery(first);
+                    card.Requery(second);
+                    Assert.Equal(schemaID, card.SchemaID);
+                }
+                finally
+                {
+                    Employees.Delete(connection, first);
+                    Employees.Delete(connection, second);
+                    TimeSchemas.Delete(connection, schemaID, NullableInt.Null);
+                }
+            }
+        }
+
         // Timecards > In / Out Timecards for Week / Payroll...: after a time the column refuses with its message,
         // the grid moves to another cell, and the time typed there is saved.
         [Fact]
