@@ -248,5 +248,52 @@ namespace InstantHR.Tests
                         Employees.Delete(connection, id);
             }
         }
+
+        // A directory field mapped to Manager: bob's names ann's account, and ann becomes bob's manager.
+        [Fact]
+        public void TheLDAPSyncAssignsTheManagerTheDirectoryNames()
+        {
+            string[] accounts = { "ann", "bob" };
+            int[] ids = new int[2];
+            using (SqlConnection connection = TestDatabase.Open())
+                for (int i = 0; i < 2; i++)
+                {
+                    ids[i] = Employees.Insert(connection, "", accounts[i], "", TestDatabase.Unique("Managed"), "", "");
+                    using (SqlTransaction transaction = connection.BeginTransaction())
+                    {
+                        new EmployeeAccount { Account = accounts[i] }.Update(transaction, ids[i]);
+                        transaction.Commit();
+                    }
+                }
+            DirectoryEntry bob = new DirectorySearcher(new DirectoryEntry(), "(sAMAccountName=bob)").FindOne().GetDirectoryEntry();
+            bob.Properties["description"].Value = "ann";
+            bob.CommitChanges();
+            string settings = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(settings, "<config><connectionString value='" + TestDatabase.ConnectionString.Replace("\"", "&quot;") + "'/>"
+                    + "<syncLDAP keyApexField='Account' keyLDAPField='sAMAccountName' LDAPQuery='(&amp;(objectCategory=person)(objectClass=user))'>"
+                    + "<LDAPtoIntrinsicApexFieldMaps><fieldMap targetApexField='Manager' sourceLDAPField='description'/></LDAPtoIntrinsicApexFieldMaps>"
+                    + "<runTimes><runTime value='03:00'/></runTimes></syncLDAP></config>");
+                QuaroTo.LDAPSyncService sync = new QuaroTo.LDAPSyncService("InstantHRLDAPSync") { UseEventLog = false };
+                sync.GetSettings(settings);
+                sync.SyncLDAP();
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    SqlCommand command = new SqlCommand("SELECT ManagerID FROM Employee WHERE EmployeeID=@id", connection);
+                    command.Parameters.AddWithValue("@id", ids[1]);
+                    Assert.Equal(ids[0], command.ExecuteScalar());
+                }
+            }
+            finally
+            {
+                bob.Properties["description"].Clear();
+                bob.CommitChanges();
+                File.Delete(settings);
+                using (SqlConnection connection = TestDatabase.Open())
+                    foreach (int id in ids.Reverse())
+                        Employees.Delete(connection, id);
+            }
+        }
     }
 }
