@@ -57,6 +57,7 @@ namespace PrivaFen {
     private void DeleteType() {
       bool delete = true;
       DataRow row = this.CurrentRow;
+      if (row == null) return;
 
       // A row that already exists in the database is deleted there at once, outside Save, and then
       // accepted so Save does not delete it again.
