@@ -43,7 +43,7 @@ namespace InstantHR.Tests
 
         // The windows a click opened, modal or not, and what it threw. With preview,
         // a dialog's Preview... button is clicked once it is enabled, and the dialog is left to act.
-        static List<string> Opens(Action click, bool preview)
+        internal static List<string> Opens(Action click, bool preview)
         {
             HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             List<string> seen = new List<string>();

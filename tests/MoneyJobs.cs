@@ -57,6 +57,18 @@ namespace InstantHR.Tests
             Assert.True(told);
         }
 
+        // Benefits > List / Edit Benefits: the list's menu entry Add TDRP... opens the plan dialog, as its button does.
+        [Fact]
+        public void TheBenefitListsAddTDRPMenuEntryOpensThePlanDialog()
+        {
+            using (TalriRex.ctlBenefits benefits = new TalriRex.ctlBenefits())
+            {
+                benefits.Init(TestDatabase.NewGlobal());
+                MenuItem item = TestDatabase.Find<ListView>(benefits).ContextMenu.MenuItems.Cast<MenuItem>().Single(i => i.Text == "Add &TDRP...");
+                Assert.Equal(new[] { "TalriRex.frmTDRP" }, MainMenuJobs.Opens(item.PerformClick, false));
+            }
+        }
+
         // Benefits > COBRA Qualifying Events: rows entered in the grid are saved when the dialog closes.
         [Fact]
         public void AQualifyingEventEnteredInTheCOBRADialogIsSavedWhenItCloses()
