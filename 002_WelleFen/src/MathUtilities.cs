@@ -75,6 +75,9 @@ namespace WelleFen
         /// </summary>
         public static int Multiply (decimal units, int secondsPerUnit, bool roundThirds)
         {
+            // Caps at Int32.MaxValue so the casts below do not overflow for large values.
+            if (units >= NullableDate.MaxHours)
+                return Int32.MaxValue;
             if(roundThirds)
             {
                 int whole = (int) units;
@@ -104,10 +107,6 @@ namespace WelleFen
                 else if (part == 91 || part == 92)
                     units = whole + 0.91667M;
             }
-            // Caps at Int32.MaxValue so the cast below does not overflow for large values.
-            if (units >= NullableDate.MaxHours)
-                return Int32.MaxValue;
-
             int value = (int) Math.Round (units * secondsPerUnit);
             return value;
         }
