@@ -705,5 +705,37 @@ namespace InstantHR.Tests
                 }
             }
         }
+
+        // Employees > Spreadsheets > List / Edit Spreadsheets... for a user without the delete right: a click on a
+        // spreadsheet in the list leaves Delete off.
+        [Fact]
+        public void AClickInTheSpreadsheetsListLeavesDeleteOffWithoutTheRight()
+        {
+            ReportTemplate2 template = new ReportTemplate2 { Template = TestDatabase.Unique("Names"), Filter = FilterCriteriaEmployees.Active2 };
+            template.Fields = new[] { new ReportTemplateField(PeopleFieldEnum.FamilyName) };
+            int templateID;
+            using (SqlConnection connection = TestDatabase.Open())
+                templateID = template.Insert(connection);
+            try
+            {
+                using (Form form = new Form())
+                {
+                    ZenlaBex.ctlAxGridTemplate list = new ZenlaBex.ctlAxGridTemplate();
+                    form.Controls.Add(list);
+                    form.Show();
+                    list.Init(TestDatabase.NewGlobal(), null);
+                    list.SetPermission(ReadWriteCreateDeleteEnum.Read | ReadWriteCreateDeleteEnum.Write);
+                    list.Requery();
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(TestDatabase.Find<ListView>(list), new object[] { EventArgs.Empty });
+                    Assert.False(((Button)list.Controls["btnDelete"]).Enabled);
+                }
+            }
+            finally
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                    ReportTemplates2.Delete(connection, templateID);
+            }
+        }
     }
 }

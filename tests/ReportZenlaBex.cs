@@ -54,6 +54,16 @@ namespace InstantHR.Tests
             Assert.True(Array.IndexOf(texts, "Bo") < Array.IndexOf(texts, "Ann"));
             Assert.Contains("10.00", texts);
             Assert.Equal(2, texts.Count(t => t == "2.00"));
+
+            // A department that runs over more than one page is subtotalled over all of them.
+            table.Rows.Clear();
+            table.Rows.Add("Admin", "Bo", 2m);
+            for (int i = 0; i < 90; i++)
+                table.Rows.Add("Sales", "Ann " + i, 1m);
+            report = new rptLeaveAnalysis();
+            report.Run(table, "All Leave", "Department", "Department");
+            Assert.True(report.Document.Pages.Count > 1);
+            Assert.Contains("90.00", Texts(report));
         }
     }
 }
