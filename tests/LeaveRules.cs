@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using PrivaFen;
 using WellaRia;
@@ -62,6 +63,13 @@ namespace InstantHR.Tests
             Assert.Single(items);
             Assert.Equal(6 * 3600, items[0].Seconds);
             Assert.Equal(2 * 6 * 3600, items[0].TotalSeconds);
+
+            // Two entries that share only their middle days add up there alone.
+            blocks = new UsedLeaveItemBlockCollection();
+            blocks.Add(new UsedLeaveItem[] { Day(day, 4, 1), Day(day.AddDays(1), 4, 1), Day(day.AddDays(1), 2, 1),
+                Day(day.AddDays(2), 4, 1), Day(day.AddDays(2), 2, 1), Day(day.AddDays(3), 2, 1) });
+            Assert.Equal(new[] { "2 2 4 4", "3 4 6 12", "5 5 2 2" },
+                blocks.Items().Select(b => b.Date.Day + " " + b.Stop.Day + " " + b.Seconds / 3600 + " " + b.TotalSeconds / 3600));
         }
 
         [Fact]
