@@ -839,6 +839,49 @@ namespace InstantHR.Tests
             }
         }
 
+        // Leave > Enter Adjustment...: the next adjustment starts on the type of the one saved last.
+        [Fact]
+        public void TheNextAdjustmentStartsOnTheTypeSavedLast()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int firstID = AddType(connection, "Annual"), typeID = AddType(connection, "Comp");
+                int employeeID = AddEmployee(connection, "Ed");
+                try
+                {
+                    QuaroTo.Global global = TestDatabase.NewGlobal();
+                    int offered = 0;
+                    foreach (bool save in new[] { true, false })
+                        using (PrivaFen.frmLeaveEarned form = new PrivaFen.frmLeaveEarned())
+                        {
+                            form.Shown += delegate
+                            {
+                                PrivaFen.ctlLeaveEarned leave = Find<PrivaFen.ctlLeaveEarned>(form, "ctlLeaveEarned1");
+                                offered = leave.TypeID;
+                                if (save)
+                                {
+                                    leave.TypeID = typeID;
+                                    Find<Button>(form, "btnSave").Enabled = true;
+                                    Find<Button>(form, "btnSave").PerformClick();
+                                }
+                                form.DialogResult = DialogResult.Cancel;
+                            };
+                            form.ShowDialogForInsert(null, global, NullableInt.Int(employeeID), NullableInt.Null);
+                        }
+                    Assert.Equal(typeID, offered);
+                }
+                finally
+                {
+                    SqlCommand delete = new SqlCommand("DELETE FROM EmployeeLeave WHERE EmployeeID = @id", connection);
+                    delete.Parameters.AddWithValue("@id", employeeID);
+                    delete.ExecuteNonQuery();
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                    LeaveTypes.Delete(connection, firstID, NullableInt.Null);
+                }
+            }
+        }
+
         // Leave > Choices > Reasons for Leave: a click on a reason's FMLA box ticks it, and the tick is saved.
         [Fact]
         public void TickingAReasonsFamilyLeaveBoxSavesIt()
