@@ -339,11 +339,7 @@ namespace ZaldeZo
 		public void Requery(int employeeID, DateTime start, DateTime stop)
 		{
 			// A run still going is stopped before the shared querier's fields change.
-			if ( m_oRequeryThread != null && m_oRequeryThread.IsAlive)
-			{
-				m_oRequeryThread.Abort();
-				m_oRequeryThread.Join();
-			}
+			AbortRequery();
 			m_oAsync.EmployeeID = employeeID;
 			m_oAsync.Start = start;
 			m_oAsync.Stop  = stop;
@@ -360,11 +356,7 @@ namespace ZaldeZo
 			Debug.AssertIfNull(m_oAsync, "m_oAsync. Call Requery(employeeID,start,stop) first.");
 			// A run still going is aborted and waited for before a new one starts, as the querier
 			// is shared.
-			if ( m_oRequeryThread != null && m_oRequeryThread.IsAlive)
-			{
-				m_oRequeryThread.Abort();
-				m_oRequeryThread.Join();
-			}
+			AbortRequery();
 
 			m_oRequeryThread = new Thread(new ThreadStart(m_oAsync.Work));
 			BeginRequeryingList(m_oRequeryThread);
@@ -372,6 +364,15 @@ namespace ZaldeZo
 			// Totals show "?" until the threaded query completes and OnRequeryCompleted rewrites
 			// the label.
 			lblTotals.Text = "Unpaid Leave: ?   Pending Leave: ?   OT: ?   Pend Hrs: ?   Paid Hrs: ?";
+		}
+
+		private void AbortRequery()
+		{
+			if ( m_oRequeryThread != null && m_oRequeryThread.IsAlive)
+			{
+				m_oRequeryThread.Abort();
+				m_oRequeryThread.Join();
+			}
 		}
 
 		private Thread m_oRequeryThread;
