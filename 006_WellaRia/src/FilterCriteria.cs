@@ -218,30 +218,6 @@ namespace WellaRia
 			}
 		}
 		
-		// Limits the types that may be read back from a stored filter stream
-		private class FilterItemsBinder : SerializationBinder
-		{
-			public override Type BindToType(string assemblyName, string typeName)
-			{
-				Type type = Type.GetType(typeName + ", " + assemblyName, false);
-				if(type==null || !IsAllowed(type))
-					throw new SerializationException("Unexpected type in stored filter: " + typeName);
-				return type;
-			}
-
-			private static bool IsAllowed(Type type)
-			{
-				if(type.IsArray) return IsAllowed(type.GetElementType());
-				if(type.Assembly==typeof(FilterCriteria).Assembly || type.Assembly==typeof(NullableInt).Assembly) return true;
-				if(type.Assembly!=typeof(object).Assembly) return false;
-				return (	type==typeof(string) || type.IsPrimitive || type.IsEnum ||
-							type==typeof(decimal) || type==typeof(DateTime) || type==typeof(TimeSpan) ||
-							type==typeof(Guid) || type==typeof(System.Collections.ArrayList) ||
-							// DBNull, the default Value and Limit, is stored through this holder
-							type.FullName=="System.UnitySerializationHolder");
-			}
-		}
-
 		// Internal Class to find ordinal positions within a reader
 		private class FilterCriteriaOrdinals
 		{
@@ -270,7 +246,7 @@ namespace WellaRia
 				stream.Write(toStore,0,size);
 				stream.Seek(0,System.IO.SeekOrigin.Begin);
 				BinaryFormatter Bf = new BinaryFormatter();
-				Bf.Binder = new FilterItemsBinder();
+				Bf.Binder = new StoredObjectBinder();
 				filter.Items = new FilterCriterion[0];
 				try
 				{
@@ -283,5 +259,33 @@ namespace WellaRia
 			}
 		}
 
+	}
+
+	/// <summary>
+	/// Limits the types that a stored filter or a saved settings file may build when it is read
+	/// back: the program's own, simple values, their lists and arrays.
+	/// </summary>
+	public class StoredObjectBinder : SerializationBinder
+	{
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			Type type = Type.GetType(typeName + ", " + assemblyName, false);
+			if(type==null || !IsAllowed(type))
+				throw new FriendlyException("The file was not in the correct format. Choose a different file.");
+			return type;
+		}
+
+		private static bool IsAllowed(Type type)
+		{
+			if(type.IsArray) return IsAllowed(type.GetElementType());
+			if(type.Assembly==typeof(FilterCriteria).Assembly || type.Assembly==typeof(NullableInt).Assembly) return true;
+			if(type.Assembly!=typeof(object).Assembly) return false;
+			return (	type==typeof(string) || type.IsPrimitive || type.IsEnum ||
+						type==typeof(decimal) || type==typeof(DateTime) || type==typeof(TimeSpan) ||
+						type==typeof(Guid) || type==typeof(System.Collections.ArrayList) ||
+						type==typeof(System.Collections.Hashtable) ||
+						// DBNull, the default Value and Limit of a filter, is stored through this holder
+						type.FullName=="System.UnitySerializationHolder");
+		}
 	}
 }

@@ -489,7 +489,7 @@ namespace ObveMex
 			{
 				FileStream stream = new FileStream(dlg.FileName, FileMode.Open, FileAccess.Read);
 				BinaryFormatter formatter = new BinaryFormatter();
-				formatter.Binder = new MappingsBinder();
+				formatter.Binder = new StoredObjectBinder();
 				Object obj = formatter.Deserialize(stream);
 				stream.Close(); 
 
@@ -508,18 +508,6 @@ namespace ObveMex
 				}
 
 				ctlEmployeeImportListRight1.Requery(m_oGlobal, ctlEmployeeImportListLeft1.Tokens[0], mappings);
-			}
-		}
-
-		private sealed class MappingsBinder : System.Runtime.Serialization.SerializationBinder
-		{
-			public override Type BindToType(string assemblyName, string typeName)
-			{
-				Type t = System.Type.GetType(typeName + ", " + assemblyName);
-				if (t != null && (t.Assembly == typeof(PeopleFieldCollection).Assembly || t.IsPrimitive || t.IsEnum
-					|| t == typeof(string) || t == typeof(Hashtable) || t == typeof(ArrayList)))
-					return t;
-				throw new FriendlyException("The file was not in the correct format. Choose a different file.");
 			}
 		}
 	}

@@ -980,7 +980,7 @@ namespace ZaldeZo
 
 				FileStream fis = new FileStream( dlg.FileName, FileMode.Open, FileAccess.Read );
 				BinaryFormatter fmt = new BinaryFormatter();
-				fmt.Binder = new SettingsBinder();
+				fmt.Binder = new StoredObjectBinder();
 				object obj = fmt.Deserialize( fis );
 				fis.Close();
 
@@ -1011,29 +1011,6 @@ namespace ZaldeZo
 
 				m_oGlobal.UserSettings.TimeImportSettings = s;
 				ApplySettings( true, true );
-			}
-		}
-
-		private sealed class SettingsBinder : System.Runtime.Serialization.SerializationBinder
-		{
-			public override Type BindToType(string assemblyName, string typeName)
-			{
-				Type t = System.Type.GetType( typeName + ", " + assemblyName );
-				if( t != null )
-				{
-					foreach( Type k in new Type[] { typeof(TimeImportSettings), typeof(TimeImportSettings2), typeof(TimeImportSettings3), typeof(NullableDate) } )
-					{
-						if( t.Assembly == k.Assembly )
-						{
-							return t;
-						}
-					}
-					if( t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime) || t == typeof(decimal) || t == typeof(TimeSpan) )
-					{
-						return t;
-					}
-				}
-				throw new FriendlyException( "The file was not in the correct format. Choose a different file." );
 			}
 		}
 

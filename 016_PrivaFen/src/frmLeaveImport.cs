@@ -1744,7 +1744,7 @@ namespace PrivaFen
             {
                 FileStream fs=new FileStream(load.FileName, FileMode.Open, FileAccess.Read); 
                 BinaryFormatter bf=new BinaryFormatter(); 
-                bf.Binder = new SettingsBinder();
+                bf.Binder = new StoredObjectBinder();
                 object val = bf.Deserialize(fs);
                 fs.Close();
                 LeaveImportAdvancedSettings7 settings = null;
@@ -1779,25 +1779,6 @@ namespace PrivaFen
                     throw new FriendlyException("The file was not in the correct format. Choose a different file.");
                 m_oGlobal.UserSettings.LeaveImportAdvancedSettings = settings;
                 ApplySettings(true, true);
-            }
-        }
-
-        private sealed class SettingsBinder : System.Runtime.Serialization.SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                Type type = System.Reflection.Assembly.Load(assemblyName).GetType(typeName, true);
-                Type check = type;
-                while (check.IsArray)
-                    check = check.GetElementType();
-                System.Reflection.Assembly a = check.Assembly;
-                if (a == typeof(LeaveImportAdvancedSettings7).Assembly || a == typeof(LeaveImportAdvancedSettings).Assembly
-                    || a == typeof(IntInt).Assembly || a == typeof(NullableInt).Assembly || a == typeof(NullableDecimal).Assembly)
-                    return type;
-                if (check.IsPrimitive || check.IsEnum || check == typeof(string) || check == typeof(decimal)
-                    || check == typeof(DateTime) || check == typeof(TimeSpan))
-                    return type;
-                throw new System.Runtime.Serialization.SerializationException("The file was not in the correct format.");
             }
         }
 
