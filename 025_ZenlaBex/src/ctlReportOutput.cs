@@ -63,6 +63,7 @@ namespace ZenlaBex
 				radFile.Checked=true;
 				Path=selections.Path;
 				cboFormat.SelectedIndex=(int)selections.Format;
+				m_iSaveAsFileExportFormat=selections.Format;
 			}
 			SetVisibleControls();
 			radTemp.CheckedChanged+=evFunc;
