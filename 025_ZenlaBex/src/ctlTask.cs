@@ -277,7 +277,7 @@ namespace ZenlaBex
 			// dtIncomplete
 			// 
 			this.dtIncomplete.CustomFormat = "dddd MMM dd,yyyy";
-			this.dtIncomplete.Enabled = false;
+			this.dtIncomplete.Enabled = true;
 			this.dtIncomplete.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
 			this.dtIncomplete.Location = new System.Drawing.Point(160, 24);
 			this.dtIncomplete.Name = "dtIncomplete";
