@@ -223,7 +223,7 @@ private void btnPreview_Click(object sender, System.EventArgs e)
 		LeaveTypeX type = ctlType.SelectedType;
 		string typeName;
 		string typeTitle;
-		if ( type.TypeID == Int32.MaxValue )
+		if ( ( type == null ) || ( type.TypeID == Int32.MaxValue ) )
 		{
 			typeName = "Leave and Tardiness";
 			typeTitle = "Leave";
