@@ -86,6 +86,7 @@ namespace ZenlaBex
 			}
             
 			chkShowEarned.Checked = showEarned;
+			this.EnableDisableCheckbox();
 			ShowHideMany();
 			base.ShowDialog(owner);
 		}
@@ -623,6 +624,7 @@ namespace ZenlaBex
                     // both single and many-employee runs.
                     int batch = WellaRia.FilterCriteriaEmployees.Employee(employeeID).Batch(openConnection);
                     detail = EmployeeLeaves.ListAsTable(openConnection, batch, LeaveFilter.LeaveBetween(m_dtStart, m_dtStop, false, m_fShowEarned, true, m_fShowEarned, m_oReport.ShowDays, m_oType.TypeID), out hasAuthorization);
+                    Batches.Delete(openConnection, batch);
 
                     if (m_fIncludeDetail)
                     {
