@@ -79,9 +79,9 @@ namespace ZenlaBex
 			else if (radEligibleNo.Checked)
 			{
 				filter.EligibleStart = DateTime.MinValue;
-				// First pass for "ineligible": eligibility that ended before the enrolled stop.
+				// First pass for "ineligible": eligibility that ended before the enrolled start.
 				// The second pass below reuses this filter with the later range.
-				filter.EligibleStop = filter.EnrolledStop.AddDays(-1);
+				filter.EligibleStop = filter.EnrolledStart.AddDays(-1);
 				filter.EligibleNull.Lower();
 			}
 			
@@ -97,9 +97,9 @@ namespace ZenlaBex
 				if (radEligibleNo.Checked)
 				{
 					// Second pass for "ineligible": eligibility ranges starting after the enrolled
-					// start, appended to the same batch as the first pass so one result set holds
+					// stop, appended to the same batch as the first pass so one result set holds
 					// both.
-					filter.EligibleStart = filter.EnrolledStart.AddDays(1);
+					filter.EligibleStart = filter.EnrolledStop.AddDays(1);
 					filter.EligibleStop = DateTime.MaxValue;
 
 					int rowCountIne;
