@@ -63,10 +63,10 @@ namespace ZenlaBex
 			else if (radEnrolledNo.Checked)
 			{
 				// First of two passes for "not enrolled": the range runs from the earliest date to
-				// the day before the eligible stop. For a period of Jan 1 to Jan 31, this gives
-				// MinValue to Jan 30.
+				// the day before the eligible start. For a period of Jan 1 to Jan 31, this gives
+				// MinValue to Dec 31.
 				cFilter.EnrolledStart = DateTime.MinValue;
-				cFilter.EnrolledStop = cFilter.EligibleStop.AddDays(-1);
+				cFilter.EnrolledStop = cFilter.EligibleStart.AddDays(-1);
 				cFilter.EnrolledNull.Lower();
 			}
 			cFilter.FilterEmployees = m_oCriteria;
@@ -83,9 +83,9 @@ namespace ZenlaBex
 				if (this.radEnrolledNo.Checked)
 				{
 					// EnrolledNull==false; EnrolledEnd>EligibleStop.
-					cFilter.EnrolledStart = cFilter.EligibleStart.AddDays(1);
-					// Second pass: the day after the eligible start up to MaxValue. For Jan 1 to
-					// Jan 31, this is Jan 2 onward.
+					cFilter.EnrolledStart = cFilter.EligibleStop.AddDays(1);
+					// Second pass: the day after the eligible stop up to MaxValue. For Jan 1 to
+					// Jan 31, this is Feb 1 onward.
 					cFilter.EnrolledStop = DateTime.MaxValue;
 					// Reuses nBatch so both passes land in the same batch; its count is added to
 					// the total.
