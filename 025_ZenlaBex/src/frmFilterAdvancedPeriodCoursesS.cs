@@ -63,7 +63,7 @@ namespace ZenlaBex {
 			if (!filter.NotExpiredAsOf.IsNull) {
 				au = filter.NotExpiredAsOf.Date;
 			} else {
-				au = DateTime.Today;
+				au = dtpExpired.Value;
 			}
 
 			// Pivot
