@@ -765,7 +765,7 @@ namespace ZenlaBex
 						view.Sort = m_tSort;
 						// The filter is applied only for a positive minimum, and it keeps only
 						// rows strictly above it.
-						if (m_cHoursMin > 0) view.RowFilter = "[Total Hrs] > " + m_cHoursMin.ToString("0.00");
+						if (m_cHoursMin > 0) view.RowFilter = "[Total Hrs] > " + m_cHoursMin.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
 						string title = "Timecard Summary";
 						// The date range goes into the title unless the period is open at both
 						// ends.
