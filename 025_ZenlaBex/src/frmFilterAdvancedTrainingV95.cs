@@ -260,7 +260,7 @@ namespace ZenlaBex
                     reportTitle     = People.GetFullNameFromPersonID(cn , this.ctlSelectPerson1.SelectedInt) + " ";
                 }
 
-                if(!filter.Completed.IsTrue()) reportTitle += "Completed ";
+                if(filter.Completed.IsTrue()) reportTitle += "Completed ";
 
                 if(filter.TrainingID.IsNull)
                 {
