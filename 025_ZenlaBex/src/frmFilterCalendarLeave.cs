@@ -50,8 +50,7 @@ namespace ZenlaBex
 			if (global.UserSettings.ShowInitialsOnCalendars)
 			{
 				// Initials and full names share one group box, so checking one radio button
-				// unchecks the other. When neither old flag is set, full names win even if the
-				// saved mask asks for initials.
+				// unchecks the other. When neither old flag is set, the saved mask decides.
 				radInitials.Checked = true;
 			}
 			else if (global.UserSettings.ShowCoveringEmployee)
@@ -61,7 +60,7 @@ namespace ZenlaBex
 			}
 			else
 			{
-				radFull.Checked = true;
+				radFull.Checked = !radInitials.Checked;
 			}
 
 			base.ShowDialog(owner, global);
