@@ -39,7 +39,7 @@ namespace ZenlaBex
         /// <summary>
         /// The filter batch must be built inside the same Open/Close as the query that uses it.
         /// </summary>
-        protected override void OpenReport()
+        protected override bool OpenReport()
         {
             DataTable oEmployees;
             WellaRia.EmployeeOrgFilter oFilter = GetFilter();
@@ -66,7 +66,7 @@ namespace ZenlaBex
                     "No anniversaries occur for the dates and people that you selected.",
                     "Empty Calendar");
                 // Returning keeps the dialog open to adjust the filter.
-                return;
+                return false;
             }
 
             Form oParent = WindowUtilities.GetMDIParent((Form) this);
@@ -79,6 +79,7 @@ namespace ZenlaBex
                 "Seniority Anniversary Calendar");
             frmReportViewer oForm = new frmReportViewer();
             oForm.Show(oParent, oReport);
+            return true;
         }
     }
 }
