@@ -54,7 +54,7 @@ namespace ZenlaBex
 		}
 		#endregion
 
-	protected override void OpenReport() 
+	protected override void OpenReportAfterVerifyingEmployeeSelection() 
 	{
 		// The connection is closed in the finally block even if loading fails.
 		m_oConnection.Open();
