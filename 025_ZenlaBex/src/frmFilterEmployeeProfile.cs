@@ -94,6 +94,7 @@ namespace ZenlaBex
 					{
 						iLine = 13;
 						radioDateRange.Checked = true;
+						RadioButtonClicked(radioDateRange, EventArgs.Empty);
 
 						iLine = 14;
 						ctlRange.SetPeriod(filter.Start, filter.Stop);
