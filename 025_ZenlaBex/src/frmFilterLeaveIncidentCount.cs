@@ -129,9 +129,6 @@ namespace ZenlaBex
 							}
 
 							++i;
-
-							if (i == 1)
-								continue;
 						}
 
 						// Iterate through the columns of the datatable.
@@ -152,7 +149,7 @@ namespace ZenlaBex
 
 					// Copy the array to the 'Data' worksheet.
 					string finalColRow = finalColLetter.ToString() + 
-						(data.Rows.Count+ 1).ToString();
+						(data.Rows.Count+ 2).ToString();
 					oWorksheetData.get_Range("A1", finalColRow).Value2= items;
 			
 
