@@ -63,6 +63,10 @@ namespace ZenlaBex
 				{
 					sSummary = ctlTypeMask.SelectedTypes;
 				}
+				if (chkOngoing.Checked)
+				{
+					sSummary += ", Employees with an Ongoing Condition";
+				}
 
 				rptLeaveAnalysis oReport = new rptLeaveAnalysis();
 				oReport.Run(oTable, sSummary, "Department", "Department");
