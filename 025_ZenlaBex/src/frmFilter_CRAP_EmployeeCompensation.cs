@@ -40,8 +40,8 @@ namespace ZenlaBex {
 			this.ctlPeriod.Location = new System.Drawing.Point(8, 72);
 			this.ctlPeriod.Visible = true;
 			this.ctlPeople.Size = new System.Drawing.Size(256, 24);
-			this.ctlPeople.Visible = true;
-			this.lblSelectPeople.Visible = true;
+			this.ctlPeople.Visible = false;
+			this.lblSelectPeople.Visible = false;
 			this.btnCancel.Location = new System.Drawing.Point(304, 376);
 			this.btnCancel.Visible = true;
 			this.btnPreview.Location = new System.Drawing.Point(200, 376);
