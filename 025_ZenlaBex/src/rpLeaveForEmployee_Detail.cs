@@ -263,7 +263,7 @@ namespace ZenlaBex
                 if ( ( attributes & EmployeeAbsenceAttributes.Leave ) != 0 )
                 {
                     // Leave days are to be printed under the row
-                    DataTable days = (DataTable)m_oDaysHashedByLeaveID[iLeaveID];
+                    DataTable days = m_oDaysHashedByLeaveID != null ? (DataTable)m_oDaysHashedByLeaveID[iLeaveID] : null;
                     // The breakdown appears only for incidents with more than one day. A
                     // single-day incident is already fully described by its own row.
                     if (days != null)
