@@ -363,7 +363,7 @@ namespace ZenlaBex
                 line = 1075;
 				// Sorting is skipped when the sort field was not selected as a column or its
 				// column was dropped, e.g. Sex, which is removed above.
-				if(sResultSortFieldName.Length>0 && m_oTable.Columns.Contains(sResultSortFieldName))
+				if(sResultSortFieldName!=null && sResultSortFieldName.Length>0 && m_oTable.Columns.Contains(sResultSortFieldName))
 					m_oTable.DefaultView.Sort=sResultSortFieldName;
 
                 line = 1076;
