@@ -121,7 +121,7 @@ namespace ZenlaBex
 
 		private void grpReasonID_Format(object sender, EventArgs eArgs)
 		{
-			if (m_oReasonIDColumn == null || txtRehire.Value == null || txtReason.Value == null)
+			if (m_oReasonIDColumn == null || (m_oRehireColumn != null && txtRehire.Value == null) || txtReason.Value == null)
 			{
 				return; 
 			}
