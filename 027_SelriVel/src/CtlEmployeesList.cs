@@ -196,7 +196,10 @@ namespace SelriVel
 			{
 				if(m_oAvailableListItemHashedByEmployeeID.Contains(iEmployeeID))
 				{
-					available.Add(m_oAvailableListItemHashedByEmployeeID[iEmployeeID]);
+					if(available.Contains(m_oAvailableListItemHashedByEmployeeID[iEmployeeID]) == false)
+					{
+						available.Add(m_oAvailableListItemHashedByEmployeeID[iEmployeeID]);
+					}
 				}
 				else if(m_oSelectedListViewItemsHashedByEmployeeID.Contains(iEmployeeID) == false)
 				{
