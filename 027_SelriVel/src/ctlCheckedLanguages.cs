@@ -35,6 +35,7 @@ namespace SelriVel
 		{
 			m_oGlobal = global;
 			m_oGlobal.Syncs.LanguagesSync.Subscribe(new VoidDelegate(Requery));
+			this.Requery(languagesMask);
 		}
 		public void Requery()
 		{
