@@ -683,6 +683,7 @@ namespace SelriVel
 			this.ctlAxNUD1.TabEnable = true;
 			this.ctlAxNUD1.TabIndex = 15;
 			this.ctlAxNUD1.Visible = false;
+			this.ctlAxNUD1.TextChanged += new System.EventHandler(this.OnValueChanged);
 			// 
 			// ctlAxNUDRange1
 			// 
@@ -691,6 +692,7 @@ namespace SelriVel
 			this.ctlAxNUDRange1.Size = new System.Drawing.Size(192, 24);
 			this.ctlAxNUDRange1.TabIndex = 16;
 			this.ctlAxNUDRange1.Visible = false;
+			this.ctlAxNUDRange1.TextChanged += new System.EventHandler(this.OnValueChanged);
 			// 
 			// ctlCriterion
 			// 
