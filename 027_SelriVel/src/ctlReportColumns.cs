@@ -342,10 +342,17 @@ namespace SelriVel
 			DragDropEffects effect = DoDragDrop(oColumn, DragDropEffects.Move | DragDropEffects.Copy);
 			if (effect == DragDropEffects.Move)
 			{
-				// This compares the stored column with the ListViewItem, two different types, so
-				// the removal from the hash only happens when the same object is stored under that
-				// key.
-				if (m_oObjectsHashedByID[oColumn.FieldID] == oItem)
+				// The ID is dropped from the hash only when no other item in this list still
+				// shows it, as after a move within this control.
+				bool fStillListed = false;
+				foreach (ListViewItem oOther in lvItems.Items)
+				{
+					if (oOther != oItem && object.Equals(oOther.Tag, oColumn.FieldID))
+					{
+						fStillListed = true;
+					}
+				}
+				if (!fStillListed)
 				{
 					// the checks are because if there are two identical items, dragging one of them will remove the other one.
 					m_oObjectsHashedByID.Remove(oColumn.FieldID);
