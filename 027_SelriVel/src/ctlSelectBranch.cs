@@ -27,7 +27,7 @@ namespace SelriVel
 			comboBox1.Items.Clear();
 			// Index 0 is always the "<None>" string entry, not a BoolListItem.
 			comboBox1.Items.Add("<None>");
-			int i = 0;
+			int i = 1;
 			foreach (BoolListItem li in list)
 			{
 				m_oHash.Add(li.Key, i);
