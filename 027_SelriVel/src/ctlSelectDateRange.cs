@@ -184,9 +184,9 @@ namespace SelriVel
             if (nSelect < 0)
                 nSelect = 0; // default to first option.
 
-            // Guards against an empty list, where setting SelectedIndex to 0 would throw.
+            // Guards against an empty list, where reading item 0 would throw.
             if (nSelect < comboBox1.Items.Count)
-                this.comboBox1.SelectedIndex = nSelect;
+                this.comboBox1.SelectedItem = this.comboBox1.Items[nSelect];
         }
 
         protected override void Dispose(bool disposing)
