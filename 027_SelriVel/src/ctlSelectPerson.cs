@@ -1227,7 +1227,7 @@ namespace SelriVel
 			}
 			else
 			{
-				pos = (int)m_oSortedTextIndexKeyedByKey[id.ID];
+				pos = m_oSortedText.IndexOf(((PersonListItem)m_oKeyedByID[id.ID.ToString()]).Text.ToLower());
 				pos += 1;
 				this.SelectNextPreviousActiveEmployee(pos, 1);
 			}
@@ -1246,7 +1246,7 @@ namespace SelriVel
 			}
 			else
 			{
-				pos = (int)m_oSortedTextIndexKeyedByKey[id.ID];
+				pos = m_oSortedText.IndexOf(((PersonListItem)m_oKeyedByID[id.ID.ToString()]).Text.ToLower());
 				pos -= 1;
 				this.SelectNextPreviousActiveEmployee(pos, -1);
 			}
