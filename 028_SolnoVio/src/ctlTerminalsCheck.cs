@@ -42,9 +42,16 @@ namespace SolnoVio
 			// While m_iIgnoreChecks is positive, the ItemChecked event is not raised. The counter
 			// is decremented on every call, so it can go below zero.
 			if (ItemChecked != null && m_iIgnoreChecks <= 0)
-				ItemChecked(this, new EventArgs());
+				listView1.BeginInvoke(new MethodInvoker(RaiseItemChecked));
 
 			--m_iIgnoreChecks;
+		}
+
+
+		private void RaiseItemChecked()
+		{
+			if (ItemChecked != null)
+				ItemChecked(this, new EventArgs());
 		}
 
 
