@@ -110,6 +110,9 @@ namespace SolnoVio
 			chkMaster.CheckedChanged += new EventHandler(HandleDirty);
 			chkFP.CheckedChanged += new EventHandler(HandleDirty);
 			chkUseV10.CheckedChanged += new EventHandler(HandleDirty);
+			ctlTerminal.TextChanged += new EventHandler(HandleDirty);
+			ctlPort.TextChanged += new EventHandler(HandleDirty);
+			ctlPassword.TextChanged += new EventHandler(HandleDirty);
 		}
 
 		private void HandleDirty(object sender, EventArgs e)
@@ -251,7 +254,6 @@ namespace SolnoVio
 			this.ctlTerminal.Size = new System.Drawing.Size(56, 20);
 			this.ctlTerminal.TabEnable = true;
 			this.ctlTerminal.TabIndex = 20;
-			this.ctlTerminal.TextChanged += new System.EventHandler(this.HandleDirty);
 			// 
 			// label1
 			// 
@@ -315,7 +317,6 @@ namespace SolnoVio
 			this.ctlPort.Size = new System.Drawing.Size(56, 20);
 			this.ctlPort.TabEnable = true;
 			this.ctlPort.TabIndex = 60;
-			this.ctlPort.TextChanged += new System.EventHandler(this.HandleDirty);
 			// 
 			// label4
 			// 
@@ -352,7 +353,6 @@ namespace SolnoVio
 			this.ctlPassword.Size = new System.Drawing.Size(56, 20);
 			this.ctlPassword.TabEnable = true;
 			this.ctlPassword.TabIndex = 80;
-			this.ctlPassword.TextChanged += new System.EventHandler(this.HandleDirty);
 			// 
 			// btnSave
 			// 
