@@ -777,6 +777,7 @@ namespace RalveVelCtls
 				{
 					e.Row[m_oTimeTypeIDColumn] = oRate.DefaultTimeTypeID;
 				} // if
+				Table.RowChanged -= new DataRowChangeEventHandler(this.CalcValues);
 				Table.RowChanged += new DataRowChangeEventHandler(this.CalcValues);
 
 				oProjectID = new NullableInt(e.Row[m_oProjectIDColumn]);
