@@ -283,7 +283,7 @@ namespace ApexNoteCtls
             // 
             // lvItems
             // 
-            this.lvItems.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
+            this.lvItems.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Clickable;
             this.lvItems.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.lvItems_ColumnClick);
             // 
             // btnAdd
