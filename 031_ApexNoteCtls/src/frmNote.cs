@@ -41,6 +41,7 @@ namespace ApexNoteCtls
 		private Label label2;
 
 		private WelleFen.NullableInt m_oNoteID = WelleFen.NullableInt.Null;
+		private WelleFen.NullableInt m_oInvoiceID = WelleFen.NullableInt.Null;
 		private RadioButton radPerson;
 		private ctlSelectPerson ctlPersonID;
 		private Timer timer1;
@@ -199,6 +200,7 @@ namespace ApexNoteCtls
 			else if (!(attachedTo.InvoiceID.IsNull))
 			{
 				radInvoice.Checked = true;
+				m_oInvoiceID = attachedTo.InvoiceID;
 			}
 			else
 			{
@@ -231,6 +233,7 @@ namespace ApexNoteCtls
 			if (!noteSelect.InvoiceID.IsNull)
 			{
 				radInvoice.Checked = true;
+				m_oInvoiceID = noteSelect.InvoiceID;
 			}
 			else
 			{
@@ -269,7 +272,7 @@ namespace ApexNoteCtls
 		private bool Save()
 		{
 			WelleFen.NullableInt personID = WelleFen.NullableInt.Null;
-			WelleFen.NullableInt invoiceID = WelleFen.NullableInt.Null;
+			WelleFen.NullableInt invoiceID = radInvoice.Checked ? m_oInvoiceID : WelleFen.NullableInt.Null;
 
 			if (radPerson.Checked)
 			{
