@@ -450,6 +450,10 @@ namespace ApexExpenseCtls
 
             // The debit or credit choice is offered only for accumulated accounts.
             pnlType.Visible = oAccount.Accumulated;
+            if (!oAccount.Accumulated)
+            {
+                IsExpense = true;
+            }
             
             // The reimbursed date applies only to a debit on a reimbursable account. Switching to
             // credit hides it.
