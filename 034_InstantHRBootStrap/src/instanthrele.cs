@@ -158,13 +158,13 @@ namespace InstantHRBootStrap
                         ProcessStartInfo psi = p.StartInfo;
                         psi.Verb = "runas";
                         psi.FileName = m_tAppFolder + "\\InstantHRElevated.exe";
-                        psi.Arguments = (m_fVerbose ? "-v " : "") + "-x " + m_tNetworkSEPath;
+                        psi.Arguments = (m_fVerbose ? "-v " : "") + "-x \"" + m_tNetworkSEPath + "\"";
                         psi.UseShellExecute = true;
                         psi.WindowStyle = ProcessWindowStyle.Minimized;
 
                         MainClass.WriteMessage(m_fVerbose, "SelfExtractingZIP spawning elevated process.");
                         p.Start();
-                        p.WaitForExit(1000 * 30);
+                        p.WaitForExit();
                         try { p.Kill(); }
                         catch { }
                         MainClass.WriteMessage(m_fVerbose, "SelfExtractingZIP returned from spawning process.");
@@ -267,7 +267,7 @@ namespace InstantHRBootStrap
                 p.StartInfo.WorkingDirectory = UpdatesFolder;
                 p.StartInfo.FileName = PathSE;
                 p.Start();
-                p.WaitForExit(1000 * 10);
+                p.WaitForExit();
                 try { p.Kill(); }
                 catch { }
             }
