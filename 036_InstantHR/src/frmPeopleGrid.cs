@@ -223,6 +223,7 @@ namespace InstantHR {
 			SaveChangesResult rtn = StandardMsgs.SaveChanges(this, btnSave.Enabled);
 			if(rtn == SaveChangesResult.Yes) {
 				this.Save();
+				bClose = !this.btnSave.Enabled;
 			}
 			else if(rtn == SaveChangesResult.Cancel) {
 				bClose = false;
