@@ -1240,7 +1240,7 @@ namespace InstantHR
 			if(e.OrgPermission != ReadWriteEnum.NoPermission)
 			{
 				this.ctlOrganization1.Requery(e.Org.ManagerID, "", true);
-				this.ActiveEmployee = this.chkActiveEmployee.Checked = e.Org.ActiveEmployee;
+				this.ActiveEmployee = e.Org.ActiveEmployee;
 				this.ctlDOH1.SetDate(e.Org.DOH);
 				this.ctlOrganization1.DepartmentID = e.Org.DepartmentID;
 				this.ctlOrganization1.DivisionID = e.Org.DivisionID;
