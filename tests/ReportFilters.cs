@@ -52,6 +52,48 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Benefits > List of Employees Eligible for Benefit..., this year, "not enrolled": an employee first enrolled
+        // within the year is left out, one first enrolled after it is listed.
+        [Fact]
+        public void TheEligibleNotEnrolledListLeavesOutThoseEnrolledInThePeriod()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                DateTime first = new DateTime(DateTime.Today.Year, 1, 1);
+                int benefitID = new InsuranceBenefit { Benefit = TestDatabase.Unique("Eligible"), Note = "", DeductionCode = "" }.Insert(connection);
+                string inPeriod = TestDatabase.Unique("Inside"), later = TestDatabase.Unique("Later");
+                int[] employees = { Employees.Insert(connection, "", "Ann", "", inPeriod, "", ""), Employees.Insert(connection, "", "Bob", "", later, "", "") };
+                for (int i = 0; i < 2; i++)
+                    new EmployeeBenefit { EmployeeID = employees[i], BenefitID = benefitID, Provider = "Blue", Plan = "PPO", Coverage = "Single", IndividualPolicyNumber = "",
+                        GroupPolicyNumber = "", Note = "", Eligible = new NullableDate(first), FirstEnrolled = new NullableDate(first.AddYears(i)), LastEnrolled = NullableDate.Null,
+                        Notified = NullableDate.Null, Declined = NullableDate.Null, Expires = NullableDate.Null }.Update(connection);
+                try
+                {
+                    Global global = TestDatabase.NewGlobal();
+                    PeriodBenefitReportSettings settings = global.UserSettings.EligiblePeriodBenefitReportSettings;
+                    settings.Tag = -1;
+                    settings.BenefitID = NullableInt.Int(benefitID);
+                    settings.SelectedPeriod = new SelectedPeriodStandard(PeriodOptionEnum.ThisYear);
+                    using (ZenlaBex.frmFilterAdvancedPeriodBenefitEligible form = new ZenlaBex.frmFilterAdvancedPeriodBenefitEligible())
+                    {
+                        form.Shown += delegate { form.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Preview...").PerformClick(); };
+                        form.ShowDialog(main, global);
+                    }
+                    string[] texts = TestDatabase.Find<DataDynamics.ActiveReports.Viewer.Viewer>(main.MdiChildren.Single()).Document.Pages.Cast<Page>()
+                        .SelectMany(p => p.Items.Cast<Page.Item>()).Where(i => i.Text != null).Select(i => i.Text).ToArray();
+                    Assert.Contains(texts, t => t.Contains(later));
+                    Assert.DoesNotContain(texts, t => t.Contains(inPeriod));
+                }
+                finally
+                {
+                    foreach (int employee in employees)
+                        Employees.Delete(connection, employee);
+                    InsuranceBenefits.Delete(connection, benefitID);
+                }
+            }
+        }
+
         // Reports > Timecards > Timecard Summary, "Group by day for one week, starting" a past day, picked at some time of
         // that day as the date box holds it: the week starts on that day.
         [Fact]
