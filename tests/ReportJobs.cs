@@ -187,10 +187,15 @@ namespace InstantHR.Tests
                 int pending = AddLeave(connection, asking, LOAStatusEnum.Pending, typeID, DateTime.Today.AddDays(20), NullableDate.Null);
                 try
                 {
+                    SqlCommand batched = new SqlCommand("SELECT COUNT(*) FROM TempX WHERE X = @x", connection);
+                    batched.Parameters.AddWithValue("@x", away);
+                    long batchedBefore = Convert.ToInt64(batched.ExecuteScalar());
                     List<string> itemized = Preview("Reports > Leave Lists and Calendars > Leave Itemization and Summary for One Employee...",
                         form => TestDatabase.Find<SelriVel.ctlSelectPerson>(form).SelectedInt = away);
                     Assert.True(itemized.Contains("Expected return " + new NullableDate(day.AddDays(3)).ToShortDateYYString("") + ". Trip"), string.Join("|", itemized));
                     Assert.Contains("12.00", itemized);
+                    // The one-employee batch the history is listed from is deleted after it.
+                    Assert.Equal(batchedBefore, Convert.ToInt64(batched.ExecuteScalar()));
 
                     List<string> asked = Preview("Reports > Leave Lists and Calendars > Pending Leave Requests...", Regardless);
                     Assert.Contains(last + ", Abe", asked);
