@@ -53,6 +53,10 @@ namespace ZenlaBex
 				{
 					typeDescr = this.ctlTypeMask.SelectedTypes;
 				}
+				if (this.chkOngoing.Checked)
+				{
+					typeDescr += ", Employees with an Ongoing Condition";
+				}
 				rptLeaveAnalysis rptLeaveAnalysis = new rptLeaveAnalysis();
 				rptLeaveAnalysis.Run(dataTable, typeDescr, "Manager", "Manager");
 				Form parentForm = WindowUtilities.GetMDIParent(base.Owner);

@@ -52,7 +52,7 @@ namespace ZenlaBex
 				}
 				if (this.chkOngoing.Checked)
 				{
-					// Only this dialog adds the ongoing-condition note to the report heading.
+					// The report heading states that the ongoing-condition filter was applied.
 					text += ", Employees with an Ongoing Condition";
 				}
 				rptLeaveAnalysis rptLeaveAnalysis = new rptLeaveAnalysis();
