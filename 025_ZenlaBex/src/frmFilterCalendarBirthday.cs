@@ -44,7 +44,7 @@ namespace ZenlaBex
         /// The filter batch is built on the same open connection as the query, so both must run
         /// between Open and Close.
         /// </summary>
-        protected override void OpenReport()
+        protected override bool OpenReport()
         {
             DataTable oEmployees;
             WellaRia.EmployeeOrgFilter oFilter = GetFilter();
@@ -71,7 +71,7 @@ namespace ZenlaBex
                     "No birthdays occur for the dates and people that you selected.",
                     "Empty Calendar");
                 // Returning leaves the dialog open so the user can change the filter.
-                return;
+                return false;
             }
 
             Form oParent = WindowUtilities.GetMDIParent((Form) this);
@@ -84,6 +84,7 @@ namespace ZenlaBex
 			oReport.RunBirthday(oEmployees, this.Month, this.Month, Initials, "Birthday Calendar");
             frmReportViewer oForm = new frmReportViewer();
             oForm.Show(oParent, oReport);
+            return true;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace ZenlaBex
 		}
         #endregion
 
-        protected override void OpenReport()
+        protected override bool OpenReport()
         {
             // The range runs from the first to the last day of the chosen month. For Month 2 of a
             // leap year that is 1 Feb to 29 Feb, and for Month 4 it is 1 Apr to 30 Apr. The end
@@ -73,7 +73,7 @@ namespace ZenlaBex
                     "No leave is scheduled for the dates and people that you selected.",
                     "Empty Calendar");
                 // Returning leaves the dialog open so the month or filter can be changed.
-                return;
+                return false;
             }
 
             CalendarReport oReport = new CalendarReport();
@@ -86,6 +86,7 @@ namespace ZenlaBex
             oReport.RunReviewLeave(oEmployees, dstart, dstart.AddMonths(1).AddDays(-1), Initials, "Leave Calendar");
             frmReportViewer oForm = new frmReportViewer();
             oForm.Show(oParent, oReport);
+            return true;
         }
     }
 }

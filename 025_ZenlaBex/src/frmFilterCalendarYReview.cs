@@ -37,7 +37,7 @@ namespace ZenlaBex
         }
         #endregion
 
-        protected override void OpenReport()
+        protected override bool OpenReport()
         {
             // The first day of the chosen month. The end is AddMonths(1).AddDays(-1), the last
             // day: for Month 2 of a leap year, 1 Feb to 29 Feb.
@@ -68,7 +68,7 @@ namespace ZenlaBex
                     "No reviews are scheduled for the dates and people that you selected.",
                     "Empty Calendar");
                 // Returning leaves the dialog open so the month or filter can be changed.
-                return;
+                return false;
             }
 
             CalendarReport oReport = new CalendarReport();
@@ -81,6 +81,7 @@ namespace ZenlaBex
             oReport.RunReviewLeave(oEmployees, dstart, dstart.AddMonths(1).AddDays(-1), Initials, "Scheduled Performance Reviews" );
             frmReportViewer oForm = new frmReportViewer();
             oForm.Show(oParent, oReport);
+            return true;
         }
     }
 }
