@@ -660,6 +660,38 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Timecards > Timecard Summary for Payroll... with an hours minimum, on a machine that writes decimals
+        // with a comma: the employee above the minimum is listed.
+        [Fact]
+        public void TheTimecardSummaryForPayrollKeepsTheEmployeesAboveTheHoursMinimumWithACommaDecimal()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                string last = TestDatabase.Unique("Minimum");
+                int employeeID = AddEmployee(connection, "Max", last, 0);
+                int timeID = new EmployeeTime { EmployeeID = employeeID, In = DateTime.Today.AddHours(8), Seconds = 5 * 3600,
+                    TypeID = TimeTypes.GetFirstTypeIDV44(connection), StatusID = EmployeeTimeStatusEnum.Approved, EmployeeComment = "" }.Insert(connection);
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                try
+                {
+                    List<string> shown = Preview("Reports > Timecards > Timecard Summary for Payroll...", form =>
+                    {
+                        System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                        Controls(form).OfType<RadioButton>().Single(r => r.Text == "Include time for all dates").Checked = true;
+                        TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(1.5m);
+                    });
+                    Assert.Contains(shown, t => t.Contains(last));
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                    CultureInfo.DefaultThreadCurrentCulture = null;
+                    EmployeeTimes.Delete(connection, timeID);
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
         // Employees > Spreadsheets > List / Edit Spreadsheets..., Preview: the list closes once the report is shown and the
         // main window is usable again (Mono enables the windows a dialog disabled only once it closes, not when it hides).
         [Fact]
