@@ -107,6 +107,31 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Employee Profile..., reopened after a preview for a range of dates: the range is chosen and its dates
+        // can be changed.
+        [Fact]
+        public void TheEmployeeProfileReopensWithItsRangeOfDatesToChange()
+        {
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                Global global = TestDatabase.NewGlobal();
+                global.UserSettings.ProfileFilter = new ProfileFilter { Start = DateTime.Today.AddMonths(-1), Stop = DateTime.Today };
+                bool chosen = false, editable = false;
+                using (ZenlaBex.frmFilterEmployeeProfile form = new ZenlaBex.frmFilterEmployeeProfile())
+                {
+                    form.Shown += delegate
+                    {
+                        chosen = form.Controls.Find("radioDateRange", true).OfType<RadioButton>().Single().Checked;
+                        editable = form.Controls.Find("ctlRange", true).Single().Enabled;
+                        form.Close();
+                    };
+                    form.ShowDialog(main, main, global, true, 0, NullableInt.Null);
+                }
+                Assert.True(chosen);
+                Assert.True(editable);
+            }
+        }
+
         // Reports > Timecards > Timecard Summary Report..., "Group by day for one payroll" picked on the period's last day:
         // a column a day from the period's first, and a person's time on that first day in the row's total.
         [Fact]
