@@ -437,9 +437,12 @@ namespace InstantHR.Tests
                     {
                         peopleFilterShown = TestDatabase.Find<SelriVel.ctlFilter>(form).Visible;
                         TestDatabase.Find<SelriVel.ctlSelectPerson>(form).SelectedInt = employeeID;
+                        Regardless(form);
                     });
                     Assert.False(peopleFilterShown);
                     Assert.Contains(course, shown);
+                    // Training listed regardless of completion is not titled as completed.
+                    Assert.DoesNotContain(shown, t => t.Contains("Completed Training"));
                 }
                 finally
                 {
