@@ -599,7 +599,8 @@ namespace InstantHR.Tests
             }
         }
 
-        // Employees > Spreadsheets, Preview of a spreadsheet with the Sex column: each person's sex is printed.
+        // Employees > Spreadsheets, Preview of a spreadsheet with the Sex column: each person's sex is printed;
+        // one sorted by a custom field that is not a column still runs.
         [Fact]
         public void ASpreadsheetWithTheSexColumnPrintsEachPersonsSex()
         {
@@ -624,6 +625,10 @@ namespace InstantHR.Tests
                 Assert.True(report.Run(null, TestDatabase.NewGlobal(), template));
                 string[] texts = report.Document.Pages.SelectMany(p => p.Items).Where(i => !string.IsNullOrEmpty(i.Text)).Select(i => i.Text).ToArray();
                 Assert.Equal(new[] { "Ann", "F", last + ", Bob", "Bob", "M" }, texts.SkipWhile(t => t != last + ", Ann").Skip(1).Take(5));
+
+                // Sorted by a custom field that is no column (e.g. deleted since), it still runs, unsorted.
+                template.SortBy = new ReportTemplateField(ReportTemplateFieldTypeEnum.CustomField, 0);
+                Assert.True(new ZenlaBex.rptCustomTabular().Run(null, TestDatabase.NewGlobal(), template));
             }
             finally
             {
