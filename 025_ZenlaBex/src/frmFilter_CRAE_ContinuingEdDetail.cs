@@ -82,6 +82,7 @@ namespace ZenlaBex
             this.ctlSelectPerson1.Requery(
                 personID,
                 SelectPersonOptionEnum.All);
+            lblSelectPeople.Visible = ctlPeople.Visible = false;
 
             base.OurShowDialog(owner, global, report);
         }
