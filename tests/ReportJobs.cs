@@ -394,6 +394,34 @@ namespace InstantHR.Tests
             }
         }
 
+        // Continuing Education History for One Employee opens on its employee picker, the people filter hidden, and runs for the one picked.
+        [Fact]
+        public void ContinuingEducationHistoryOpensForOneEmployeeAndRunsForTheOnePicked()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = AddEmployee(connection, "Cal", TestDatabase.Unique("Schooled"), 0);
+                string course = TestDatabase.Unique("Ethics");
+                PersonXEducationContinuings.Insert(connection, new PersonXEducationContinuing { Credits = 1m, Completed = DateTime.Today,
+                    Location = "Online", Course = course, Grade = "A", Comment = "" }, employeeID);
+                try
+                {
+                    bool peopleFilterShown = true;
+                    List<string> shown = Preview("Reports > Continuing Education > Continuing Education History for One Employee...", form =>
+                    {
+                        peopleFilterShown = TestDatabase.Find<SelriVel.ctlFilter>(form).Visible;
+                        TestDatabase.Find<SelriVel.ctlSelectPerson>(form).SelectedInt = employeeID;
+                    });
+                    Assert.False(peopleFilterShown);
+                    Assert.Contains(course, shown);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                }
+            }
+        }
+
         // The one-employee qualification reports print headed columns, without the rows' database IDs.
         [Fact]
         public void LicensingHistoryForOneEmployeeHeadsItsColumnsWithoutIDs()
