@@ -69,6 +69,7 @@ namespace PrisaTia
 				nudMax.Value = nudMin.Value;
 				m_fAdjusting = false;
 			}
+			OnTextChanged(e);
 		}
 
 		private void nudMax_TextChanged(object sender, EventArgs e)
@@ -79,6 +80,7 @@ namespace PrisaTia
 				nudMin.Value = nudMax.Value;
 				m_fAdjusting = false;
 			}
+			OnTextChanged(e);
 		}
 
 		#region Component Designer generated code
