@@ -269,13 +269,20 @@ namespace InstantHR.Tests
             Assert.Equal(0, rowsLeft);
         }
 
-        // Personal tab: 3 typed over the 0 the Dependants box shows, and Save stores 3.
+        // Personal tab: 3 typed over the 0 the Dependants box shows, and Save stores 3 and keeps the military branch stored (Navy).
         [Fact]
         public void DependantsTypedOverTheNumberShownAreSaved()
         {
-            object dependants = null;
+            object dependants = null, branch = null;
             WithPersonWindow(delegate(frmMain main, frmPerson person)
             {
+                using (SqlConnection connection = TestDatabase.Open())
+                using (SqlCommand command = new SqlCommand("UPDATE PersonX SET MilitaryBranchID = 2 WHERE PersonID = @p", connection))
+                {
+                    command.Parameters.AddWithValue("@p", person.PersonID);
+                    command.ExecuteNonQuery();
+                }
+                person.Requery(false);
                 TabControl tabs = (TabControl)person.Controls.Find("tabControl1", true).Single();
                 tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Personal");
                 TestDatabase.Pump(1);
@@ -288,13 +295,19 @@ namespace InstantHR.Tests
                 save.PerformClick();
                 TestDatabase.Pump(1);
                 using (SqlConnection connection = TestDatabase.Open())
-                using (SqlCommand command = new SqlCommand("SELECT Dependents FROM PersonX WHERE PersonID = @p", connection))
+                using (SqlCommand command = new SqlCommand("SELECT Dependents, MilitaryBranchID FROM PersonX WHERE PersonID = @p", connection))
                 {
                     command.Parameters.AddWithValue("@p", person.PersonID);
-                    dependants = command.ExecuteScalar();
+                    using (SqlDataReader reader = command.ExecuteReader())
+                    {
+                        reader.Read();
+                        dependants = reader[0];
+                        branch = reader[1];
+                    }
                 }
             });
             Assert.Equal(3, dependants);
+            Assert.Equal(2, branch);
         }
 
         // A number box: in the program Program.Main starts, 3 typed over the Dependants box's 0, then the Up key,
