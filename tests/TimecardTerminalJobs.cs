@@ -126,6 +126,40 @@ namespace InstantHR.Tests
             }
         }
 
+        // Timecards > In / Out Timecards for Week / Payroll...: the next and previous employee buttons step through the
+        // names as the picker lists them, where a hyphen sorts otherwise than in the database's order.
+        [Fact]
+        public void TheNextAndPreviousEmployeeButtonsStepToTheNeighbouringNames()
+        {
+            string last = "Step" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                int hyphened = Employees.Insert(connection, "", "Ann", "", last + "-Jones", "", "");
+                int plain = Employees.Insert(connection, "", "Bo", "", last + "e", "", "");
+                try
+                {
+                    main.Show();
+                    Form batch = ZaldeZo.frmLeaveBatch.ShowInOut(main, TestDatabase.NewGlobal());
+                    Control filter = batch.Controls.Find("ctlLeaveBatchFilter1", true).Single();
+                    SelriVel.ctlSelectPerson picker = TestDatabase.Find<SelriVel.ctlSelectPerson>(filter);
+                    for (DateTime giveUp = DateTime.Now.AddSeconds(30); !TestDatabase.Find<ComboBox>(picker).Enabled && DateTime.Now < giveUp; TestDatabase.Pump(0.1)) { }
+                    picker.SelectedInt = plain;
+                    GridJobs.Call(picker, "RaiseSelectionChangeCommitted");
+                    TestDatabase.Pump(1);
+                    filter.Controls.Find("btnEmployeeNext", true).OfType<Button>().Single().PerformClick();
+                    Assert.Equal(hyphened, picker.SelectedInt);
+                    filter.Controls.Find("btnEmployeePrev", true).OfType<Button>().Single().PerformClick();
+                    Assert.Equal(plain, picker.SelectedInt);
+                }
+                finally
+                {
+                    Employees.Delete(connection, hyphened);
+                    Employees.Delete(connection, plain);
+                }
+            }
+        }
+
         [Fact]
         public void ATerminalPunchClosesTheTimecardSavedWithOutToBeDetermined()
         {
