@@ -226,6 +226,40 @@ namespace InstantHR.Tests
             }
         }
 
+        // A terminal opened from the Terminals tab to be edited is clean until the user changes it.
+        [Fact]
+        public void ATerminalEditedInItsDialogOpensCleanAndSaves()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int id = new Random().Next(1000, 60000);
+                Terminal terminal = new Terminal { TerminalID = id, Port = id, Source = "Door" };
+                terminal.ParseIP("127.0.0.1");
+                terminal.Insert(connection);
+                try
+                {
+                    bool openedDirty = true;
+                    using (SolnoVio.frmTerminal form = new SolnoVio.frmTerminal())
+                    {
+                        form.Shown += delegate
+                        {
+                            Button save = Find<Button>(form, "&Save");
+                            openedDirty = save.Enabled;
+                            Find<TextBox>(form, "Door").Text = "Gate";
+                            save.PerformClick();
+                        };
+                        Assert.True(form.ShowDialogForUpdate(null, TestDatabase.NewGlobal(), id));
+                    }
+                    Assert.False(openedDirty, "Save was enabled before any edit");
+                    Assert.Equal("Gate", Terminals.Select(connection, id).Source);
+                }
+                finally
+                {
+                    Terminals.Delete(connection, id);
+                }
+            }
+        }
+
         [Fact]
         public void ACourseEnteredInTheCourseDialogIsSavedWithItsType()
         {
