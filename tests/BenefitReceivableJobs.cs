@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DataDynamics.ActiveReports.Document;
 using QuaroTo;
@@ -161,6 +162,38 @@ namespace InstantHR.Tests
                 object account = Scalar(connection, "SELECT a.Account FROM EmployeeExpense x JOIN ExpenseAccount a ON a.AccountID = x.AccountID WHERE x.EmployeeID = @p", employeeID);
                 Employees.Delete(connection, employeeID);
                 Assert.Equal("Expenses", account);
+            }
+        }
+
+        // Credit picked on an accumulated account, then a switch to the debit-only account: the expense is saved as a debit.
+        [Fact]
+        public void AnExpenseMovedToADebitOnlyAccountIsSavedAsADebit()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int employeeID = Employees.Insert(connection, "", "Sam", "", TestDatabase.Unique("Credit"), "", "");
+                int accountID = new ExpenseAccount { Account = TestDatabase.Unique("Advances"), Flags = ExpenseAccountFlagEnum.Accumulated }.Insert(connection);
+                MethodInfo commit = typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance);
+                using (ApexExpenseCtls.frmExpense form = new ApexExpenseCtls.frmExpense())
+                {
+                    form.Shown += delegate
+                    {
+                        TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(42m);
+                        ComboBox type = (ComboBox)form.Controls.Find("cboType", true).Single();
+                        type.SelectedIndex = 1;
+                        commit.Invoke(type, new object[] { EventArgs.Empty });
+                        SelriVel.ctlSelectExpenseAccount account = TestDatabase.Find<SelriVel.ctlSelectExpenseAccount>(form);
+                        account.SelectedInt = 1;
+                        commit.Invoke(TestDatabase.Find<ComboBox>(account), new object[] { EventArgs.Empty });
+                        Click(form, "&Save");
+                    };
+                    form.ShowDialogForInsert(null, global, new NullableInt(employeeID), new NullableInt(accountID));
+                }
+                object amount = Scalar(connection, "SELECT Amount FROM EmployeeExpense WHERE EmployeeID = @p", employeeID);
+                Employees.Delete(connection, employeeID);
+                ExpenseAccounts.Delete(connection, accountID);
+                Assert.Equal(-42m, amount);
             }
         }
 
