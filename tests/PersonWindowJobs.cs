@@ -310,6 +310,26 @@ namespace InstantHR.Tests
             Assert.Equal(2, branch);
         }
 
+        // Refresh after the employee was made inactive elsewhere: Active shows unchecked and Save stays off.
+        [Fact]
+        public void RefreshShowsTheActiveFlagChangedElsewhereWithoutAnEdit()
+        {
+            bool active = true, dirty = true;
+            WithPersonWindow(delegate(frmMain main, frmPerson person)
+            {
+                using (SqlConnection connection = TestDatabase.Open())
+                    People.PersonUpdateField(connection, person.PersonID, PeopleFieldEnum.Active, false);
+                person.Controls.Find("btnRefresh", true).OfType<Button>().Single().PerformClick();
+                TestDatabase.Pump(1);
+                active = person.Controls.Find("chkActiveEmployee", true).OfType<CheckBox>().Single().Checked;
+                dirty = person.Dirty;
+                // Saved, so that closing asks nothing.
+                if (dirty) person.Controls.Find("btnSave", true).OfType<Button>().Single().PerformClick();
+            });
+            Assert.False(active);
+            Assert.False(dirty, "Save is on after a refresh with no edit");
+        }
+
         // A number box: in the program Program.Main starts, 3 typed over the Dependants box's 0, then the Up key,
         // and Save stores 4.
         [Fact]
