@@ -13,7 +13,8 @@ namespace InstantHR.Tests
 {
     // Leave, occurrences and timecards as the Leave menu and the person window's Leave tab run them:
     // the leave plan's rate periods, a plan for an employee, leave and its status, the leave matrix,
-    // hourly credits, occurrences and the timecard/leave adjustment grids (009, 012, 016, 022).
+    // hourly credits, occurrences and the timecard/leave adjustment grids (PrivaFen, ZaldeZo,
+    // ApexOccurrenceCtls).
     public class LeaveJobs
     {
         static T Find<T>(Control parent, string name) where T : Control

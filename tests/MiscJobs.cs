@@ -11,8 +11,9 @@ using Xunit;
 namespace InstantHR.Tests
 {
     // Tasks, courses, projects, positions and pay tables, notes, terminals, injuries and occurrences
-    // through the forms and controls the main window opens with its Global (001, 008, 021, 022,
-    // 028, 031), against the SQL Server stand-in and db/.
+    // through the forms and controls the main window opens with its Global (ApexActivitiesCtls,
+    // ApexCourseCtls, ApexProjectCtls, ApexRecruitmentCtls, ApexInjuryCtls, ApexOccurrenceCtls,
+    // SolnoVio, ApexNoteCtls), against the SQL Server stand-in and db/.
     public class MiscJobs
     {
         // The first control of the type (and text, when given) anywhere inside parent.

@@ -11,7 +11,7 @@ using Xunit;
 namespace InstantHR.Tests
 {
     // Employees, the person window's dialogs and security accounts through the forms and controls
-    // the main window and the person window open with their Global (011, 019, 026), against the
+    // the main window and the person window open with their Global (ObveMex, GarriTia, ApexSecurity), against the
     // SQL Server stand-in and db/.
     public class PeopleJobs
     {

@@ -12,7 +12,8 @@ using Xunit;
 
 namespace InstantHR.Tests
 {
-    // A person's timecards: the grid after its schema is edited, and an open timecard that a terminal's punch closes (012, 028).
+    // A person's timecards: the grid after its schema is edited, and an open timecard that a terminal's punch closes
+    // (ZaldeZo, SolnoVio).
     public class TimecardTerminalJobs
     {
         [Fact]
