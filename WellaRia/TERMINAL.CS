@@ -1,7 +1,0 @@
-using System.Data.SqlClient;
-
-using WelleFen;
-
-namespace WellaRia
-{
-}
