@@ -52,7 +52,7 @@ namespace WellaRia
 
 		public static ListItem[] List( System.Data.SqlClient.SqlConnection openConnection )
 		{
-			return List( openConnection, (object) System.DBNull.Value, new NullableID() );
+			return List( openConnection, System.DBNull.Value, new NullableID() );
 		}
 
 		public static ListItem[] List( System.Data.SqlClient.SqlConnection openConnection, bool active )
@@ -83,7 +83,7 @@ namespace WellaRia
 		// 'active' blank (DBNull.Value) will return all persons
 		public static ListItem[] ListInRequisition( System.Data.SqlClient.SqlConnection openConnection, int requisitionID )
 		{
-			return ListInRequisition( openConnection, requisitionID, (object) System.DBNull.Value, new NullableID() );
+			return ListInRequisition( openConnection, requisitionID, System.DBNull.Value, new NullableID() );
 		}
 
 		public static ListItem[] ListInRequisition( System.Data.SqlClient.SqlConnection openConnection, int requisitionID, bool active )

@@ -394,19 +394,19 @@ namespace WellaRia
 	/// </summary>
 	public enum FilterCriterionOperationEnum
 	{
-		Is = (int)1,
+		Is = 1,
 		IsNot,
-		Like = (int)4,
-		NotLike = (int)8,
-		Between = (int)16,
-		LessThan = (int)32,
-		LessThanOrEqualTo = (int)64,
-		GreaterThan = (int)128,
-		GreaterThanOrEqualTo = (int)256,
-		IsTrue = (int)512,
-		IsFalse = (int)1024,
-		Includes = (int)2048,
-		Excludes = (int)4096
+		Like = 4,
+		NotLike = 8,
+		Between = 16,
+		LessThan = 32,
+		LessThanOrEqualTo = 64,
+		GreaterThan = 128,
+		GreaterThanOrEqualTo = 256,
+		IsTrue = 512,
+		IsFalse = 1024,
+		Includes = 2048,
+		Excludes = 4096
     }
     
 	public enum FilterFormMaskEnum
@@ -421,7 +421,7 @@ namespace WellaRia
 	public enum GroupByFieldEnum
 	{
 		None = 0,
-		Manager = (int)1,
+		Manager = 1,
 		Department,
 		Division,
 		Shift,
@@ -745,7 +745,7 @@ namespace WellaRia
     }
     public enum LeaveStatusOrderByEnum
     {
-        Name = (int)0,
+        Name = 0,
         StartMonthName,
         StopMonthName
     }

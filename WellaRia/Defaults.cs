@@ -163,7 +163,7 @@ namespace WellaRia
 				key.SetValue("Database",this.Database);
 				// Stored as whole days since 1900-01-01, so a last update on 1900-01-11 is saved
 				// as 10.
-				key.SetValue("AutoUpdateLast",(int)((TimeSpan)(m_dtAutoUpdateLast - m_dt1900)).TotalDays);
+				key.SetValue("AutoUpdateLast",(int)(m_dtAutoUpdateLast - m_dt1900).TotalDays);
 			}
 			catch(UnauthorizedAccessException)
 			{

@@ -263,7 +263,7 @@ namespace WellaRia
 				item.AvgHoursPerIncident = reader.GetDecimal(m_iAvgHoursPerIncidentOrdinal);
 				item.BradfordFactor = reader.GetDecimal(m_iBradfordFactorOrdinal);
 				// GetDecimal already returns decimal, and the cast here has no effect.
-				item.LostHoursPerWeek = (decimal)reader.GetDecimal(m_iLostHoursPerWeekOrdinal);
+				item.LostHoursPerWeek = reader.GetDecimal(m_iLostHoursPerWeekOrdinal);
 			}
 		}
 
@@ -890,7 +890,7 @@ namespace WellaRia
 			{
 				reader.Close();
 			}
-			return (EmployeeLeaveEarnedSelect)item;
+			return item;
 		}
 
 		public static void UpdateFMLA(SqlConnection openConnection, int leaveID, NullableInt fmlaID)

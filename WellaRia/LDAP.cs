@@ -231,7 +231,7 @@ namespace WellaRia
 					
 						// Passes when the field is not one of the IgnoreNulls kinds, or when the
 						// value is neither null nor DBNull.
-						if (((int) (normalizeType & MyDbFieldsEnum.IgnoreNulls)) <= 0 || (ldapValue.Value != null && !((object) System.DBNull.Value).Equals(ldapValue.Value))) {				
+						if (((int) (normalizeType & MyDbFieldsEnum.IgnoreNulls)) <= 0 || (ldapValue.Value != null && !System.DBNull.Value.Equals(ldapValue.Value))) {				
 							string column;
 							if (normalizeType == MyDbFieldsEnum.SenorityBegins) {
 								column = "Seniority Begins Day past 1900";

@@ -16,7 +16,7 @@ namespace WellaRia
 		/// <summary>
 		/// Default of all bits set. Sent only to servers reporting version 95 or later.
 		/// </summary>
-		public int LeaveTypeMask = (int) int.MaxValue;
+		public int LeaveTypeMask = int.MaxValue;
 
 		public int Insert(SqlConnection openConnection) {
 			int serverVersion = Company.GetServerVersion(openConnection);

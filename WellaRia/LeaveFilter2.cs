@@ -58,13 +58,13 @@ namespace WellaRia
 			LeaveFilter2 filter = new LeaveFilter2();
 			filter.Start = start;
 			filter.Stop = stop;
-			filter.StatusOrMask = (LOAStatusEnum)(LOAStatusEnum.Pending|LOAStatusEnum.Approved);
+			filter.StatusOrMask = LOAStatusEnum.Pending|LOAStatusEnum.Approved;
 			filter.TypesOfLeaveOrMask = int.MaxValue;
 			filter.TypesOfApprovalOrMask = int.MaxValue;
 			filter.Earned.LowerIfFalse(showEarned);
 			filter.ShowDaysInsteadOfHrs = showDaysInsteadOfHrs;
 
-			filter.StatusOrMask = (LOAStatusEnum)(LOAStatusEnum.Pending|LOAStatusEnum.Approved);
+			filter.StatusOrMask = LOAStatusEnum.Pending|LOAStatusEnum.Approved;
 			if(showDenied) filter.StatusOrMask |= LOAStatusEnum.Denied;
 			return filter;
 		}
@@ -80,7 +80,7 @@ namespace WellaRia
 			filter.ShowDaysInsteadOfHrs = showDaysInsteadOfHrs;
 			filter.Start = start;
 			filter.Stop = stop;
-			filter.StatusOrMask = (LOAStatusEnum)(LOAStatusEnum.Pending|LOAStatusEnum.Approved);
+			filter.StatusOrMask = LOAStatusEnum.Pending|LOAStatusEnum.Approved;
 			filter.Earned.LowerIfFalse(showEarnedAndDeclined);
 			if(showEarnedAndDeclined)
 				filter.StatusOrMask |= LOAStatusEnum.Denied;

@@ -33,7 +33,7 @@ namespace WellaRia
 			this.SortColumns = new string[] {"Row"};
 			this.SelectedColumns = new string[] {"Row", "vIn", "vOut", "vHours", "vBreak"};
 			this.BasisID = CustomReportBasisEnum.PunchAnalysis;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.ThisWeek);
 

@@ -33,7 +33,7 @@ namespace WellaRia
 			this.SelectedColumns = new string[] {"Person List As", "Date", "Actual In", "Actual Out", "PPE", "Hours", "Project", "Type", "Pay Rate", "Exceptions"};
 			
 			this.BasisID = CustomReportBasisEnum.TimecardExceptions;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 			
 			// This is slot 2 only if base.Reset left exactly two entries. ExceptionMaskFilter and
 			// IsValid depend on that position.
@@ -125,7 +125,7 @@ namespace WellaRia
 			// set the defaults
 			this.SelectedColumns = new string[] {"Person List As", "Type", "Date", "Weight", "Balance", "Balance3", "Expires", "Balance2"};
 			this.BasisID = CustomReportBasisEnum.OccurrenceDetail;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 
 			// This stores a NullableInt null, not a C# null, so the "!= null" test in IsValid
 			// still passes. A plain null here would make a freshly reset template invalid.
@@ -424,7 +424,7 @@ namespace WellaRia
 			this.BasisID = CustomReportBasisEnum.LeavesOfAbsence;
 			this.Filter = FilterCriteriaEmployees.Active2;
 
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 			
 			// Every period defaults to Everything, so no date range narrows the list until the
 			// user sets one.
@@ -537,7 +537,7 @@ namespace WellaRia
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Course", "Credits", "Completed", "Expires", "Comment"};
 			this.BasisID = CustomReportBasisEnum.ContinuingEducationDetail;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
 			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.Everything);
@@ -620,7 +620,7 @@ namespace WellaRia
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Credits", "Courses"};
 			this.BasisID = CustomReportBasisEnum.ContinuingEducationSummary;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
 			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.Everything);
@@ -727,7 +727,7 @@ namespace WellaRia
 			this.SortColumns = new string[] {"Person"};
 			this.SelectedColumns = new string[] {"Person", "Hours", "Courses"};
 			this.BasisID = CustomReportBasisEnum.TrainingSummary;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
 			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.Everything);
@@ -858,7 +858,7 @@ namespace WellaRia
 			// the column procedure.
 			this.SelectedColumns = new string[] {"Employee", "Last Position", "Course", "Required", "Last Completed", "Expires", "__Credits_*"};
 			this.BasisID = CustomReportBasisEnum.TrainingDetail;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
 			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.Everything);
@@ -973,7 +973,7 @@ namespace WellaRia
 			this.SortColumns = new string[] {"Employee", "Date"};
 			this.SelectedColumns = new string[] {"Employee", "Date", "Type", "Rating", "Changed Salary", "Reviewed", "Comment"};
 			this.BasisID = CustomReportBasisEnum.PerformanceReviewHistory;
-			this.Name = WelleFen.StringUtilities.FormatObjectName(((CustomReportBasisEnum) BasisID).ToString());
+			this.Name = WelleFen.StringUtilities.FormatObjectName(BasisID.ToString());
 			this.Filter = FilterCriteriaEmployees.Active2;
 			// defaults
 			this.Period = new SelectedPeriodStandard(PeriodOptionEnum.YearToDate);

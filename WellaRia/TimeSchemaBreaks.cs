@@ -31,12 +31,12 @@ namespace WellaRia {
 
             public void FillObjectFromReader(TimeSchemaBreakX tsBreak, IDataReader reader) {
                 // Each column is read with GetInt32, so a database null throws.
-                tsBreak.ItemID = (int)reader.GetInt32(m_iItemIDOrdinal);
-                tsBreak.SchemaID = (int)reader.GetInt32(m_iSchemaIDOrdinal);
-                tsBreak.BreakSeconds = (int)reader.GetInt32(m_iBreakSecondsOrdinal);
-                tsBreak.BreakStart = (int)reader.GetInt32(m_iBreakStartOrdinal);
-                tsBreak.Start = (int)reader.GetInt32(m_iStartOrdinal);
-                tsBreak.Seconds = (int)reader.GetInt32(m_iSecondsOrdinal);
+                tsBreak.ItemID = reader.GetInt32(m_iItemIDOrdinal);
+                tsBreak.SchemaID = reader.GetInt32(m_iSchemaIDOrdinal);
+                tsBreak.BreakSeconds = reader.GetInt32(m_iBreakSecondsOrdinal);
+                tsBreak.BreakStart = reader.GetInt32(m_iBreakStartOrdinal);
+                tsBreak.Start = reader.GetInt32(m_iStartOrdinal);
+                tsBreak.Seconds = reader.GetInt32(m_iSecondsOrdinal);
             }
         }
 

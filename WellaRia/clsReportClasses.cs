@@ -779,7 +779,7 @@ namespace WellaRia
 			parameters.Add("@flags", SqlDbType.Int).Value = this.Flags;
 			parameters.Add("@basis_id", SqlDbType.Int).Value = (int)this.BasisID;
 			parameters.Add("@parent_menu_id", SqlDbType.Int).Value = (int)this.ParentMenuID;
-			parameters.Add("@tag", SqlDbType.Int).Value = (int)0;
+			parameters.Add("@tag", SqlDbType.Int).Value = 0;
 
 			// Serializes a fresh ReportTemplate4 copy, so the stream always holds the base type
 			// even when this is a subclass, and subclass-only fields are not stored.

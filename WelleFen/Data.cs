@@ -223,7 +223,7 @@ namespace WelleFen
 		/// </summary>
 		/// <param name="connectionString">The connection string to use.</param>
 		public static SqlConnection OpenConnection(string connectionString)
-		{	Debug.AssertIfNull((object)connectionString,"connectionString");
+		{	Debug.AssertIfNull(connectionString,"connectionString");
 			SqlConnection ret = new SqlConnection(connectionString);
 			Data.OpenConnection(ret);
 			return ret;

@@ -133,7 +133,7 @@ namespace WelleFen
 			{
 				return;
 			}
-			DataColumn keyColumn = (DataColumn)table.Columns[ordinal];
+			DataColumn keyColumn = table.Columns[ordinal];
 
 			foreach(DataRow row in table.Rows)
 			{

@@ -636,7 +636,7 @@ namespace WelleFen
 			{
 				if (value is bool) m_oValue = value;
 				else if (value is int) m_oValue = ((int)value > 0);
-				else if (value == null || ((object)System.DBNull.Value).Equals(value)) m_oValue = System.DBNull.Value;
+				else if (value == null || System.DBNull.Value.Equals(value)) m_oValue = System.DBNull.Value;
 				else if (value.ToString() == "0") m_oValue = false;
 				else if (value.ToString() == "1") m_oValue = true;
 				else
