@@ -1124,7 +1124,7 @@ namespace WellaRia
 			// Bit 8 of the current user's Employees permission decides which delete procedure is
 			// used.
 			bool canDeleteAnyEmployee = ((int)Permissions.GetPermissionOnObjectForCurrentUser(
-				openConnection, PermissionObjectCDEnum.Employees) & 8) > 0;
+				openConnection, PermissionObjectCDEnum.Employees) & (int) CreateDeleteEnum.Delete) > 0;
 			Data.ExecuteCommand(openConnection , MyGetDeleteSP(canDeleteAnyEmployee, Company.GetServerVersion(openConnection)) , 
 				"@employee_id" , employeeID);
 		} // End of Delete()
@@ -1135,7 +1135,7 @@ namespace WellaRia
 			// Same permission test as the connection overload, read inside the caller's
 			// transaction.
 			bool canDeleteAnyEmployee = ((int)Permissions.GetPermissionOnObjectForCurrentUser(
-				transaction, PermissionObjectCDEnum.Employees) & 8) > 0;
+				transaction, PermissionObjectCDEnum.Employees) & (int) CreateDeleteEnum.Delete) > 0;
 			Data.ExecuteCommand(transaction , MyGetDeleteSP(canDeleteAnyEmployee, Company.GetServerVersion(transaction)) , 
 				"@employee_id" , employeeID);
 		} // End of Delete()

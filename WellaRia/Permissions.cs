@@ -32,7 +32,7 @@ namespace WellaRia
 				// Schemas 1.90 to 2.09 do not return the employee-edit flag separately, so bit 2
 				// (the create-employee bit) is taken to imply it; from 2.10 onward the stored
 				// procedure's flags are used exactly as returned.
-				if (serverVersion <= 209 && ((int) summary & 2) > 0)
+				if (serverVersion <= 209 && ((int) summary & (int) CommonPermissionEnum.CanAddEmployee) > 0)
 				{
 					summary |= CommonPermissionEnum.CanEditEmployee;
 				}

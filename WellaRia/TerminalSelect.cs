@@ -125,8 +125,7 @@ namespace WellaRia
 
 		public bool	UseV10Algorithm()
 		{
-			// Tests bit value 4 of Flags directly rather than through a named enum member.
-			return ((int)Flags & 4) > 0;
+			return ((int)Flags & (int)TerminalFlagEnum.UseV10Algorithm) > 0;
 		}
 
 		public bool AreFingerprintsEnabled()
