@@ -262,7 +262,6 @@ namespace WellaRia
 				item.PercentWorkingTimeLost = reader.GetDecimal(m_iPercentWorkingTimeLostOrdinal);
 				item.AvgHoursPerIncident = reader.GetDecimal(m_iAvgHoursPerIncidentOrdinal);
 				item.BradfordFactor = reader.GetDecimal(m_iBradfordFactorOrdinal);
-				// GetDecimal already returns decimal, and the cast here has no effect.
 				item.LostHoursPerWeek = reader.GetDecimal(m_iLostHoursPerWeekOrdinal);
 			}
 		}
