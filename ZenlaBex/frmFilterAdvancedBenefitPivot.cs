@@ -179,7 +179,7 @@ namespace ZenlaBex
 
             // .Date drops the time of day, so only the calendar date goes to the pivot query.
             DateTime date = ctlAxDateTimePicker1.Value.Date;
-            bool incomplete;
+            bool authorized;
             DataTable table;
             string description;
 
@@ -196,7 +196,7 @@ namespace ZenlaBex
                     settings.Data,
                     date,
                     batch,
-                    out incomplete);
+                    out authorized);
                 description = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
             }
 
@@ -208,7 +208,7 @@ namespace ZenlaBex
             {
                 StandardMsgs.Inform(
                     this,
-                    incomplete
+                    authorized
                     ? "No one matched your criteria."
                     : "You lack permission to see benefit enrollment.",
                     "Empty Report");
@@ -238,7 +238,7 @@ namespace ZenlaBex
                 this.Close();
                 viewer.Show(owner, m_oGlobal, report);
 
-                if (!incomplete)
+                if (!authorized)
                 {
                     StandardMsgs.Warn(
                         "This report may be incomplete because you lack permission to see everyone's benefit enrollment.",

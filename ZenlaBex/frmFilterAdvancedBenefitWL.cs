@@ -71,12 +71,12 @@ namespace ZenlaBex
                 // build table
                 DataTable table;
                 string description;
-                bool incomplete;
+                bool authorized;
                 // A second connection is opened. The batch id from the first connection is reused
                 // to read the list.
                 using (SqlConnection cn = m_oGlobal.OpenConnection())
                 {
-                    table = BenefitFilter.ListAsTable(cn, batch, out incomplete);
+                    table = BenefitFilter.ListAsTable(cn, batch, out authorized);
                     description = m_oCriteria.GetDescriptions(cn, m_oGlobal.LabelHash, FilterCriteriaEmployeeDescriptionOptionEnum.None);
                 }
 
@@ -85,7 +85,7 @@ namespace ZenlaBex
                     ? "Benefit Waiting List"
                     : ctlBenefitID.SelectedText + " Waiting List";
 
-                if (!incomplete)
+                if (!authorized)
                 {
                     StandardMsgs.Warn(
                         this,

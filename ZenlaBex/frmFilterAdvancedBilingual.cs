@@ -41,12 +41,12 @@ namespace ZenlaBex
 		protected override void OpenReport()
 		{
 			DataTable            table;
-			bool                 incomplete;
+			bool                 authorized;
 
 			using (SqlConnection cn = m_oGlobal.OpenConnection())
 			{
                 System.Int32 batch = m_oCriteria.Batch(cn);
-                table = PeopleExtended.ListBilingualAsTable(cn, batch, out incomplete);
+                table = PeopleExtended.ListBilingualAsTable(cn, batch, out authorized);
 			}
 
 			// let the screen refresh
@@ -57,7 +57,7 @@ namespace ZenlaBex
 			{
 				PrisaTia.StandardMsgs.Inform(
 					this,
-					incomplete
+					authorized
 						? "No one matched your criteria."
 						: "You lack permission to see known languages.",
 					"Empty Report");
@@ -77,7 +77,7 @@ namespace ZenlaBex
 				this.Close();
 				viewer.Show(owner, m_oGlobal, report);
 
-				if (!incomplete)
+				if (!authorized)
 				{
 					PrisaTia.StandardMsgs.Warn(
 						"This report may be incomplete because you lack permission to see everyone's known languages.",

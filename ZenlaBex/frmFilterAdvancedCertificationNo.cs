@@ -60,7 +60,7 @@ namespace ZenlaBex
 			string              certification   = ctlCertifications.SelectedText;
             string              description;
 			DataTable			table;
-			bool                incomplete;
+			bool                authorized;
 
 			using (SqlConnection cn = m_oGlobal.OpenConnection())
 			{
@@ -74,7 +74,7 @@ namespace ZenlaBex
 					batch,
 					certificationID,
 					date,
-					out incomplete);
+					out authorized);
 			}
 
 			if (table.Rows.Count > 0)
@@ -90,7 +90,7 @@ namespace ZenlaBex
                 frmReportViewer viewer = new frmReportViewer();
                 viewer.Show(owner, m_oGlobal, report);
 
-				if (!incomplete)
+				if (!authorized)
 				{
 					StandardMsgs.Inform(
 						this,
@@ -100,8 +100,8 @@ namespace ZenlaBex
 			}
 			else
 			{
-				// The two empty-report messages are told apart only by the incomplete flag.
-				if (incomplete)
+				// The two empty-report messages are told apart only by the authorized flag.
+				if (authorized)
 				{
 					StandardMsgs.Inform(
 						this,

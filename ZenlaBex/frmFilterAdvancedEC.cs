@@ -99,7 +99,7 @@ namespace ZenlaBex
         {
                 // retrieve data
             DataTable dt;
-            bool bRestricted = false;
+            bool bAuthorized = false;
 
             // The columns are defined here, before the data call, and the table is passed in to be
             // filled. The column names must match what EmergencyContacts.ListAsTable writes.
@@ -120,11 +120,11 @@ namespace ZenlaBex
                 // The employee selection is resolved to a batch number on the same connection that
                 // the list query then uses. This keeps both steps inside one using block.
                 int Batch = m_oCriteria.Batch(cn);
-			    dt = EmergencyContacts.ListAsTable(cn, dt, Batch, out bRestricted);
+			    dt = EmergencyContacts.ListAsTable(cn, dt, Batch, out bAuthorized);
             }
             if (dt.Rows.Count == 0)
             {
-                StandardMsgs.Inform(bRestricted ? "Nothing to report." : "You lack read permission on emergency contacts.", "Empty Report");
+                StandardMsgs.Inform(bAuthorized ? "Nothing to report." : "You lack read permission on emergency contacts.", "Empty Report");
             }
             else
             {
@@ -143,7 +143,7 @@ namespace ZenlaBex
                     frmViewer.Show(wParent, m_oGlobal, r);
 					base.Close();
 
-                    if (!bRestricted) StandardMsgs.Warn(wParent, "This report is incomplete because you lack read permission on some emergency contacts.", "Incomplete Report");
+                    if (!bAuthorized) StandardMsgs.Warn(wParent, "This report is incomplete because you lack read permission on some emergency contacts.", "Incomplete Report");
             }
         }
     }

@@ -38,7 +38,7 @@ namespace ZenlaBex
 
         protected override void OpenReport()
         {
-            bool bRestricted = false;
+            bool bAuthorized = false;
             System.Data.DataTable dt;
 
             // Reads the language id when Preview is used. SelectedText is read again later for the
@@ -51,7 +51,7 @@ namespace ZenlaBex
 
                 // The checkbox defaults to checked, so employees with the language as a secondary
                 // language are included unless the user clears it.
-                dt = PeopleExtended.ListWhoSpeakAsTable(cn, Batch, langID, this.chkSecondary.Checked, out bRestricted);
+                dt = PeopleExtended.ListWhoSpeakAsTable(cn, Batch, langID, this.chkSecondary.Checked, out bAuthorized);
             }
             // Pumps pending window messages after the query and before any message box or viewer
             // appears.
@@ -60,7 +60,7 @@ namespace ZenlaBex
             // process table
             if (dt.Rows.Count == 0)
             {
-                StandardMsgs.Inform(this, bRestricted ? "No one matched your criteria." : "You lack permission to see known languages.", "Empty Report");
+                StandardMsgs.Inform(this, bAuthorized ? "No one matched your criteria." : "You lack permission to see known languages.", "Empty Report");
             }
             else
             {
@@ -77,7 +77,7 @@ namespace ZenlaBex
                     this.Close();
                     frmViewer.Show(wParent, m_oGlobal, rpt);
 
-                    if (!bRestricted) StandardMsgs.Warn("This report may be incomplete because you lack permission to see everyone's known languages.", "Incomplete Report");
+                    if (!bAuthorized) StandardMsgs.Warn("This report may be incomplete because you lack permission to see everyone's known languages.", "Incomplete Report");
             }
         }
 		

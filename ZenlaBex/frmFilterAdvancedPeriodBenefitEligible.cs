@@ -104,7 +104,7 @@ namespace ZenlaBex
 
 
 			// Save global settings.
-			bool bReadDenied = false;
+			bool bAuthorized = false;
 			// Settings are saved only after a non-empty selection. The early return above leaves
 			// the previous choices in place.
 			PeriodBenefitReportSettings settings = m_oGlobal.UserSettings.EligiblePeriodBenefitReportSettings;
@@ -124,8 +124,8 @@ namespace ZenlaBex
 			string strCriteria;
 			using (SqlConnection cnTmp = m_oGlobal.OpenConnection())
 			{
-				// bReadDenied is passed by ref and may be set here; it drives the warning below.
-				dtTable = BenefitFilter.ListAsTable(cnTmp, nBatch, out bReadDenied);
+				// bAuthorized is set here; it drives the warning below.
+				dtTable = BenefitFilter.ListAsTable(cnTmp, nBatch, out bAuthorized);
 				strCriteria = m_oCriteria.GetDescriptions(cnTmp, m_oGlobal.LabelHash
 					,FilterCriteriaEmployeeDescriptionOptionEnum.None);
 			}
@@ -145,7 +145,7 @@ namespace ZenlaBex
 			else
 				benefitId = ctlBenefitID.SelectedText + " Eligibility";
 
-			if (!bReadDenied)
+			if (!bAuthorized)
 			{
 				StandardMsgs.Warn(this
 					, "This report is incomplete because you lack read permission on some employee selections."

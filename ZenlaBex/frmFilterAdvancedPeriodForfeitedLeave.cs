@@ -27,19 +27,19 @@ namespace ZenlaBex {
 
 		protected override void OpenReport() {
 			// Set by the summary call; false means some leave summaries could not be read.
-			bool notNull = false;
+			bool authorized = false;
 
 			DateTime start, stop;
 			DataTable dt;
 			GetPeriod(out start, out stop);
 			using (SqlConnection conn = m_oGlobal.OpenConnection()) {
 				int batchID = m_oCriteria.Batch(conn);
-				dt = EmployeeLeaves.SummarizeForfeitedAsTable(conn, batchID, start, stop, null, out notNull);
+				dt = EmployeeLeaves.SummarizeForfeitedAsTable(conn, batchID, start, stop, null, out authorized);
 			}
 			if (dt.Rows.Count == 0) {
-				// An empty result with notNull false is reported as a lack of permission, not as
+				// An empty result with authorized false is reported as a lack of permission, not as
 				// no data.
-				StandardMsgs.Inform(this, notNull ? "No forfeited leave matched your criteria." : "You lack read permission on employee leave summaries.", "Empty Report");
+				StandardMsgs.Inform(this, authorized ? "No forfeited leave matched your criteria." : "You lack read permission on employee leave summaries.", "Empty Report");
 				return;
 			}
 
@@ -47,7 +47,7 @@ namespace ZenlaBex {
 			string title = "Hours of Forfeited Leave";
 			string title2 = ctlPeriod.GetPeriodText(true);
 
-			if (!notNull) {
+			if (!authorized) {
 				StandardMsgs.Warn(this, "This report is incomplete because you lack read permission on some employee leave summaries.", "Incomplete Report");
 			}
 

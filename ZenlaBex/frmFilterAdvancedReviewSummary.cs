@@ -128,13 +128,13 @@ namespace ZenlaBex
 				criteria.NextReviewMin = this.ctlNextPeriod.Start.Date;
 				criteria.NextReviewMax = this.ctlNextPeriod.Stop.Date;
 			}
-			bool incomplete = false;
+			bool authorized = false;
 			DataTable data;
 			// The query fills a DataTable, so the connection can be closed before the report runs.
 			using (SqlConnection connection = m_oGlobal.OpenConnection())
 			{
 				int batch = m_oCriteria.Batch(connection);
-				data = criteria.SummarizeAsTable(connection, batch, out incomplete);
+				data = criteria.SummarizeAsTable(connection, batch, out authorized);
 			}
 			Application.DoEvents();
 			if (data.Rows.Count > 0)
@@ -147,13 +147,13 @@ namespace ZenlaBex
 				frmReportViewer viewer = new frmReportViewer();
 				viewer.Show(parent, m_oGlobal, report);
 				this.Close();
-				if (!incomplete)
+				if (!authorized)
 					StandardMsgs.Inform(parent, "You lack read permission on some employee reviews.",
 						"Incomplete Report");
 			}
 			else
 			{
-				if (incomplete)
+				if (authorized)
 					StandardMsgs.Inform(this, "No employee reviews matched your criteria.",
 						"Empty Report");
 				else

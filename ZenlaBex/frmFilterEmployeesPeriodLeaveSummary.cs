@@ -168,9 +168,9 @@ namespace ZenlaBex
 				flags |= UsedLeaveReportFlagEnum.DisplayAccumulatedBalance;
 
 			DataTable tbl;
-			// The report is told whether to show balances by this value from SummarizeUsed, not by
-			// the check box.
-			bool reportUsesAccumulatedBalances;
+			// Set by SummarizeUsed; false means some leave was withheld for lack of read
+			// permission, and the report then warns that it is incomplete.
+			bool authorized;
 			using (SqlConnection conn = m_oGlobal.OpenConnection ())
 			{
 				int selectBatch = this.FilterCriteriaEmployees.Batch (conn);
@@ -181,7 +181,7 @@ namespace ZenlaBex
 					selectBatch, 
 					groupBy,
 					flags,
-					out reportUsesAccumulatedBalances);
+					out authorized);
 			}
 
 			// let the combo box close nicely
@@ -198,7 +198,7 @@ namespace ZenlaBex
 				fromDate, toDate,
 				groupBy,
 				((int)flags & (int)UsedLeaveReportFlagEnum.DisplayTimeInDays) > 0,
-				reportUsesAccumulatedBalances
+				authorized
 				))
 				this.Close ();
 		}

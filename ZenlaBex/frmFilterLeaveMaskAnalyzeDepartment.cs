@@ -37,7 +37,7 @@ namespace ZenlaBex
 
 		protected override void OpenReport()
 		{
-			bool bMissingAccessMask;
+			bool bAuthorized;
 			DataTable oTable;
 			string sSummary;
 			int iTypeMask = ctlTypeMask.GetMask();
@@ -48,7 +48,7 @@ namespace ZenlaBex
 				// to that one department.
 				oTable = EmployeeLeaves.AnalyzeGroupByDepartmentAsTable(
 					cn, LeaveAnalysisSortBy.Name, TriState.RaiseIfTrueS(chkOngoing.Checked),
-					iTypeMask, ctlDepartment.SelectedID, out bMissingAccessMask);
+					iTypeMask, ctlDepartment.SelectedID, out bAuthorized);
 			}
 			// Lets pending window messages run after the query and before the report is built.
 			Application.DoEvents();
@@ -83,14 +83,14 @@ namespace ZenlaBex
 				// previously saved choice.
 				m_oGlobal.UserSettings.AnalysisTypeMask = iTypeMask;
 
-				if (!bMissingAccessMask)
+				if (!bAuthorized)
 				{
 					StandardMsgs.Inform(oOwner, "This report is incomplete because you lack read permission on some employee leave.", "Incomplete Report");
 				}
 			}
 			else
 			{
-				if (bMissingAccessMask)
+				if (bAuthorized)
 				{
 					StandardMsgs.Inform(this, "No leave matched your criteria.", "Empty Report");
 				}

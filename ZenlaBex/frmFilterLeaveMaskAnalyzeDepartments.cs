@@ -32,7 +32,7 @@ namespace ZenlaBex
 
 		protected override void OpenReport()
 		{
-			bool bMissingAccessMask;
+			bool bAuthorized;
 			DataTable oTable;
 			string sSummary;
 			int iTypeMask = ctlTypeMask.GetMask();
@@ -44,7 +44,7 @@ namespace ZenlaBex
 				// chosen sort.
 				oTable = EmployeeLeaves.AnalyzeGroupByDepartmentAsTable(
 					cn, iSortBy, TriState.RaiseIfTrueS(chkOngoing.Checked),
-					iTypeMask, NullableInt.Null, out bMissingAccessMask);
+					iTypeMask, NullableInt.Null, out bAuthorized);
 			}
 			Application.DoEvents();
 			if (oTable.Rows.Count > 1)
@@ -80,14 +80,14 @@ namespace ZenlaBex
 				m_oGlobal.UserSettings.AnalysisTypeMask = iTypeMask;
 				m_oGlobal.UserSettings.AnalysisSort = iSortBy;
 
-				if (!bMissingAccessMask)
+				if (!bAuthorized)
 				{
 					StandardMsgs.Inform(oOwner, "This report is incomplete because you lack read permission on some employee leave.", "Incomplete Report");
 				}
 			}
 			else
 			{
-				if (bMissingAccessMask)
+				if (bAuthorized)
 				{
 					StandardMsgs.Inform(this, "No leave matched your criteria.", "Empty Report");
 				}

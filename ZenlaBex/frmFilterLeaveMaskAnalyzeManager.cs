@@ -34,11 +34,11 @@ namespace ZenlaBex
 		protected override void OpenReport()
 		{
 			int typeMask = this.ctlTypeMask.GetMask();
-			bool flag;
+			bool authorized;
 			DataTable dataTable;
 			using (SqlConnection sqlConnection = this.m_oGlobal.OpenConnection())
 			{
-				dataTable = EmployeeLeaves.AnalyzeGroupByManagerAsTable(sqlConnection, LeaveAnalysisSortBy.Name, TriState.RaiseIfTrueS(this.chkOngoing.Checked), typeMask, this.ctlManager.SelectedID, out flag);
+				dataTable = EmployeeLeaves.AnalyzeGroupByManagerAsTable(sqlConnection, LeaveAnalysisSortBy.Name, TriState.RaiseIfTrueS(this.chkOngoing.Checked), typeMask, this.ctlManager.SelectedID, out authorized);
 			}
 			Application.DoEvents();
 			// A table with only one row takes the empty branch, the same as zero rows.
@@ -65,9 +65,9 @@ namespace ZenlaBex
 				base.Close();
 				// The type mask is saved to user settings only when a report actually opens.
 				this.m_oGlobal.UserSettings.AnalysisTypeMask = typeMask;
-				// A false flag means some leave was withheld for lack of permission. The report
+				// A false authorized flag means some leave was withheld for lack of permission. The report
 				// still shows, but the user is told it is incomplete.
-				if (!flag)
+				if (!authorized)
 				{
 					StandardMsgs.Inform(parentForm, "This report is incomplete because you lack read permission on some employee leave.", "Incomplete Report");
 					return;
@@ -75,7 +75,7 @@ namespace ZenlaBex
 			}
 			else
 			{
-				if (flag)
+				if (authorized)
 				{
 					StandardMsgs.Inform(this, "No leave matched your criteria.", "Empty Report");
 					return;

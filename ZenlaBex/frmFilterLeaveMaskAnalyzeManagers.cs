@@ -30,12 +30,12 @@ namespace ZenlaBex
 		{
 			int typeMask = this.ctlTypeMask.GetMask();
 			LeaveAnalysisSortBy orderBy = this.ctlSort.Value;
-			bool flag;
+			bool authorized;
 			DataTable dataTable;
 			using (SqlConnection sqlConnection = this.m_oGlobal.OpenConnection())
 			{
 				// No manager ID is passed, unlike the single-manager dialog.
-				dataTable = EmployeeLeaves.AnalyzeGroupByManagerAsTable(sqlConnection, orderBy, TriState.RaiseIfTrueS(this.chkOngoing.Checked), typeMask, NullableInt.Null, out flag);
+				dataTable = EmployeeLeaves.AnalyzeGroupByManagerAsTable(sqlConnection, orderBy, TriState.RaiseIfTrueS(this.chkOngoing.Checked), typeMask, NullableInt.Null, out authorized);
 			}
 			Application.DoEvents();
 			// A single row is treated as empty, as in the single-manager dialog.
@@ -63,7 +63,7 @@ namespace ZenlaBex
 				base.Close();
 				this.m_oGlobal.UserSettings.AnalysisSort = orderBy;
 				this.m_oGlobal.UserSettings.AnalysisTypeMask = typeMask;
-				if (!flag)
+				if (!authorized)
 				{
 					StandardMsgs.Inform(parentForm, "This report is incomplete because you lack read permission on some employee leave.", "Incomplete Report");
 					return;
@@ -71,8 +71,8 @@ namespace ZenlaBex
 			}
 			else
 			{
-				// With no rows, the flag tells "nothing matched" apart from "no read permission".
-				if (flag)
+				// With no rows, the authorized flag tells "nothing matched" apart from "no read permission".
+				if (authorized)
 				{
 					StandardMsgs.Inform(this, "No leave matched your criteria.", "Empty Report");
 					return;

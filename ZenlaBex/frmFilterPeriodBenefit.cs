@@ -50,11 +50,11 @@ namespace ZenlaBex
 			if (!iBenefitGroupId.IsNull)
 				subtitle = ctlBenefitID.SelectedText + " " + subtitle;
 
-		    bool noPermission;
+		    bool authorized;
 			DataTable table;
 		    using (SqlConnection cn = m_oGlobal.OpenConnection())
 		    {
-		        table = EmployeeBenefits.ListEstimateAsTable(cn, dtStart, dtEnd, iBenefitGroupId, out noPermission);
+		        table = EmployeeBenefits.ListEstimateAsTable(cn, dtStart, dtEnd, iBenefitGroupId, out authorized);
 		    }
 			// On an empty result the dialog stays open, so the filter can be changed and previewed
 			// again.
