@@ -175,10 +175,10 @@ namespace ZenlaBex
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.ContinuingEducation) > 0)
                 {
-                    bool bNoReview;
+                    bool bAuthorized;
                     // Only continuing education, communications and reviews are filtered by the
-                    // start and stop dates. The bNoReview output is not used.
-                    m_oContinuingEducationTable = PersonXEducationContinuings.ListAsTable(oCon, m_iPersonID, false, m_oStartDate, m_oStopDate, out bNoReview);
+                    // start and stop dates. The bAuthorized output is not used.
+                    m_oContinuingEducationTable = PersonXEducationContinuings.ListAsTable(oCon, m_iPersonID, false, m_oStartDate, m_oStopDate, out bAuthorized);
                     bIsContentCheckFailed = bIsContentCheckFailed || m_oContinuingEducationTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Certifications) > 0)

@@ -36,21 +36,21 @@ namespace ZenlaBex
 
 		public static bool RunOSHA300Report(Global global, Form mdiParent)
 		{
-			bool empty, ret = false;
+			bool authorized, ret = false;
 
 			DataTable table;
 			using (var oConnection = global.OpenConnection())
 			{
 				var filter = new InjuryFilter();
-				// "empty" here is true when permissions did not filter out any rows. With no rows,
+				// "authorized" is true when permissions did not filter out any rows. With no rows,
 				// it decides between the "no match" notice and the permission notice. With rows,
 				// false means the report is partial.
-				table = filter.ListAsTable(oConnection, out empty);
+				table = filter.ListAsTable(oConnection, out authorized);
 			}
 
 			if (table.Rows.Count == 0)
 			{
-				StandardMsgs.Inform(mdiParent, empty ?
+				StandardMsgs.Inform(mdiParent, authorized ?
 					"No injuries matched your criteria." :
 					"You lack read permission on employee leave accrual.", "Empty Report");
 				return ret;
@@ -66,7 +66,7 @@ namespace ZenlaBex
 
 			// When rows exist and some were withheld by permission, the report is still shown,
 			// followed by this warning.
-			if (!empty)
+			if (!authorized)
 			{
 				StandardMsgs.Warn(mdiParent,
 					"This report is incomplete because you lack read permission on some injuries.",
@@ -81,7 +81,7 @@ namespace ZenlaBex
 
 		public static bool RunOccurrencesReport(Form owner, Global global, OccurrenceFilter filter)
 		{
-			bool empty;
+			bool authorized;
 			string label = "";
 
 			DataTable table;
@@ -89,7 +89,7 @@ namespace ZenlaBex
 			{
 				// Everything that needs the connection stays inside this block: the descriptions
 				// and the type lookup both query the database.
-				table = filter.ListAsTable_Obsolete(connection, out empty);
+				table = filter.ListAsTable_Obsolete(connection, out authorized);
 
 				if (filter.Employees.Items.Length > 0)
 				{
@@ -130,13 +130,13 @@ namespace ZenlaBex
 
 			if (table.Rows.Count == 0)
 			{
-				StandardMsgs.Inform(owner, empty ?
+				StandardMsgs.Inform(owner, authorized ?
 					"No occurrences matched your criteria." :
 					"You lack read permission on employee leave summaries.", "Empty Report");
 				return false;
 			}
 
-			if (!empty)
+			if (!authorized)
 			{
 				StandardMsgs.Warn(owner,
 					"This report is incomplete because you lack read permission on some employee time entries.",
@@ -438,14 +438,14 @@ namespace ZenlaBex
 			DataTable table;
 			string caption;
 
-			bool empty;
+			bool authorized;
 
 			using (var connection = global.OpenConnection())
 			{
 				caption = filter.GetTitle(connection);
 				// The title is read on the same connection before the rows, so both come from one
 				// open connection.
-				table = filter.ListAsTable(connection, out empty);
+				table = filter.ListAsTable(connection, out authorized);
 			}
 
 			bool non_empty = table.Rows.Count > 0;
@@ -472,13 +472,13 @@ namespace ZenlaBex
 		public static bool RunAnalyzeLeaveForEmployee(Form owner, Global global, string leaves, TriState ongoing, int typeMask, LeaveAnalysisSortBy sort, int batchID)
 		{
 			bool ret = false;
-			bool empty;
+			bool authorized;
 			DataTable table;
 			string title;
 
 			using (var connection = global.OpenConnection())
 			{
-				table = EmployeeLeaves.AnalyzeGroupByEmployeeAsTable(connection, sort, ongoing, typeMask, batchID, true, out empty);
+				table = EmployeeLeaves.AnalyzeGroupByEmployeeAsTable(connection, sort, ongoing, typeMask, batchID, true, out authorized);
 			}
 
 			// The report is shown only when the table has more than one row. A table with one row
@@ -497,7 +497,7 @@ namespace ZenlaBex
 				frm.Show(owner, global, rpt);
 
 				// A permission-limited result is reported here as a notice, not a warning.
-				if (!empty)
+				if (!authorized)
 				{
 					StandardMsgs.Inform(owner, "This report is incomplete because you lack read permission on some employee leave.", "Incomplete Report");
 				}
@@ -506,7 +506,7 @@ namespace ZenlaBex
 			}
 			else
 			{
-				if (empty)
+				if (authorized)
 				{
 					StandardMsgs.Inform(owner, "No leave matched your criteria.", "Empty Report");
 				}
@@ -836,18 +836,18 @@ namespace ZenlaBex
 		public static bool RunLeaveAccrualSummary(Global global, Form mdiParent, DateTime start, FilterCriteriaEmployees filter)
 		{
 			bool ret = false;
-			bool empty;
+			bool authorized;
 			DataTable table;
 			using (var connection = global.OpenConnection())
 			{
 				int batch_id = filter.Batch(connection);
 				table = EmployeeLeaves.SummarizeAccrualAsTable(connection, start,
-					batch_id, out empty);
+					batch_id, out authorized);
 			}
 
 			if (table.Rows.Count == 0)
 			{
-				StandardMsgs.Inform(mdiParent, empty ? "No leave accrual matched your criteria." :
+				StandardMsgs.Inform(mdiParent, authorized ? "No leave accrual matched your criteria." :
 					"You lack read permission on employee leave accrual.", "Empty Report");
 			}
 			else
@@ -865,7 +865,7 @@ namespace ZenlaBex
 				var form = new frmReportViewer();
 				form.Show(mdiParent, global, rpt);
 
-				if (!empty)
+				if (!authorized)
 				{
 					StandardMsgs.Warn(mdiParent,
 						"This report is incomplete because you lack read permission on some employee leave accrual.",
