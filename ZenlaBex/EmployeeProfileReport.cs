@@ -90,7 +90,7 @@ namespace ZenlaBex
             m_oStopDate = stopDate;
 
             lblDatebot.Text = System.DateTime.Now.ToString("d");
-            bool bIsContentCheckFailed = false;
+            bool bHasContent = false;
             using (SqlConnection oCon = m_oGlobal.OpenConnection())
             {
                 // Custom field definitions are loaded only when Custom1 is set. ReportStart
@@ -134,7 +134,7 @@ namespace ZenlaBex
                     // must stay a DataTable here and in the else branch.
                     DataSource = dt;
                     // Any person-field section counts as content even when every field is empty.
-                    bIsContentCheckFailed = true;
+                    bHasContent = true;
                     ReportHeader.Visible = true;
                 }
                 else
@@ -154,7 +154,7 @@ namespace ZenlaBex
                 // person.
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Portrait) > 0)
                 {
-                    bIsContentCheckFailed = true;
+                    bHasContent = true;
                 }
 
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.EducationHistory) > 0)
@@ -171,7 +171,7 @@ namespace ZenlaBex
                             oEduReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oEducationTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oEducationTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.ContinuingEducation) > 0)
                 {
@@ -179,7 +179,7 @@ namespace ZenlaBex
                     // Only continuing education, communications and reviews are filtered by the
                     // start and stop dates. The bAuthorized output is not used.
                     m_oContinuingEducationTable = PersonXEducationContinuings.ListAsTable(oCon, m_iPersonID, false, m_oStartDate, m_oStopDate, out bAuthorized);
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oContinuingEducationTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oContinuingEducationTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Certifications) > 0)
                 {
@@ -195,7 +195,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oCertificationsTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oCertificationsTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Licenses) > 0)
                 {
@@ -211,7 +211,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oLicensesTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oLicensesTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.TestResults) > 0)
                 {
@@ -227,7 +227,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oTestResultsTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oTestResultsTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.TrainingHistory) > 0)
                 {
@@ -243,7 +243,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oTrainingTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oTrainingTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Unions) > 0)
                 {
@@ -259,7 +259,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oUnionTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oUnionTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Skills) > 0)
                 {
@@ -275,7 +275,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oSkillsTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oSkillsTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.SuccessionPlanning) > 0)
                 {
@@ -291,7 +291,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oSuccessionTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oSuccessionTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.ExitChecklist) > 0)
                 {
@@ -307,7 +307,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oExitChecklistTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oExitChecklistTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.NewHireChecklist) > 0)
                 {
@@ -323,7 +323,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oNewHireChecklistTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oNewHireChecklistTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.Notes) > 0)
                 {
@@ -339,7 +339,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oCommunicationTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oCommunicationTable.Rows.Count > 0;
                 }
                 if ((m_iSectionMask & EmployeeProfileReportSectionEnum.PerformanceReviews) > 0)
                 {
@@ -355,7 +355,7 @@ namespace ZenlaBex
                             oReader.Dispose();
                         }
                     }
-                    bIsContentCheckFailed = bIsContentCheckFailed || m_oReviewTable.Rows.Count > 0;
+                    bHasContent = bHasContent || m_oReviewTable.Rows.Count > 0;
                 }
             }
             // Run() raises ReportStart, which builds the layout from the tables filled above.
@@ -365,7 +365,7 @@ namespace ZenlaBex
             // Returns true only when no selected section produced content. Person-field sections
             // and the portrait always count as content; list sections count only when they return
             // at least one row.
-            return !bIsContentCheckFailed;
+            return !bHasContent;
         }
 
 		/// <summary>
