@@ -40,7 +40,7 @@ namespace ZenlaBex
 			this.ShowDialog(owner, global
 					,settings.Criteria			// Starting employee selections.
 					,settings.SelectedPeriod	// Pass missing period selection to form.
-					,settings.BenefitID			// Valid BenefitID and ClosedOn for Enhancement #1067.
+					,settings.BenefitID			// Valid BenefitID and ClosedOn.
 				);
 		}
 
