@@ -232,7 +232,7 @@ namespace ZenlaBex
 
                 // The MDI parent is looked up before Close, while Owner is still at hand. The
                 // viewer is then shown under that parent rather than under this dialog.
-                Form owner = WindowUtilities.GetMDIParent((Control)Owner);
+                Form owner = WindowUtilities.GetMDIParent(Owner);
 
                 frmReportViewer viewer = new frmReportViewer();
                 this.Close();

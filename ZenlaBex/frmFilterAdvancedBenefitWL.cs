@@ -99,7 +99,7 @@ namespace ZenlaBex
                 this.Close();
 
                 // Unlike the other dialogs, this one looks up the owner after Close.
-                Form owner = WindowUtilities.GetMDIParent((Control)this.Owner);
+                Form owner = WindowUtilities.GetMDIParent(this.Owner);
                 frmReportViewer viewer = new frmReportViewer();
                 viewer.Show(owner, m_oGlobal, report);
 			}

@@ -71,7 +71,7 @@ namespace ZenlaBex
 
 				// The owner is resolved before Close so the viewer can be parented to the MDI
 				// window.
-				Form owner = WindowUtilities.GetMDIParent((Control)Owner);
+				Form owner = WindowUtilities.GetMDIParent(Owner);
 
 				frmReportViewer viewer = new frmReportViewer();
 				this.Close();

@@ -83,7 +83,7 @@ namespace ZenlaBex
                 report.Run(table.DefaultView, "Employees without " + certification, description, LayoutColumnCollectionFlagEnum.None, new LayoutMatrixDelegate(LayoutColumns));
 
                 // Resolved from this dialog itself rather than from Owner, and before Close.
-                Form owner = WindowUtilities.GetMDIParent((Control)this);
+                Form owner = WindowUtilities.GetMDIParent(this);
 
                 this.Close();
 

@@ -26,7 +26,7 @@ namespace ZenlaBex
 			protected override DataDynamics.ActiveReports.ActiveReport WorkSafe()
 			{
 				DataTable table;
-				string title = ((WellaRia.ReportTemplate3)m_oReport).Name;
+				string title = m_oReport.Name;
 				WellaRia.ContinuingEdReportSettings report = (WellaRia.ContinuingEdReportSettings)(m_oReport);
 				using (System.Data.SqlClient.SqlConnection conn = m_oGlobal.OpenConnection())
 				{

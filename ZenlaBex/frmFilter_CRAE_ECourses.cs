@@ -29,7 +29,7 @@ namespace ZenlaBex
 			protected override DataDynamics.ActiveReports.ActiveReport WorkSafe()
 			{
 				DataTable dtResults;
-				string title = ((WellaRia.ReportTemplate3)m_oReport).Name;
+				string title = m_oReport.Name;
 				WellaRia.EmployeeCourseReportSettings report = (WellaRia.EmployeeCourseReportSettings)(m_oReport);
 				// All three course sources are included, whatever courses are chosen.
 				WellaRia.EmployeeCourseFilter filter = new WellaRia.EmployeeCourseFilter();

@@ -327,7 +327,7 @@ namespace ZenlaBex
 				this.m_dtStop = stop;
 				// The worker keeps its own copies of the dates, type and flags so that it reads no
 				// form controls while it runs.
-				this.m_oType = (WellaRia.LeaveTypeX)type;
+				this.m_oType = type;
 				this.m_iFlags = flags;
 				return;
 			}

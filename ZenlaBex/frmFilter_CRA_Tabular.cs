@@ -157,7 +157,7 @@ namespace ZenlaBex
 
 				// The title is the saved report name and the header is the people filter
 				// description.
-				rpt.Run(dtbl.DefaultView, ((ReportTemplate3)m_oReport).Name, sFilterDescription, LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.None, m_oReportColumns, m_oSelections, 0.0F);
+				rpt.Run(dtbl.DefaultView, m_oReport.Name, sFilterDescription, LayoutColumnCollectionFlagEnum.None | LayoutColumnCollectionFlagEnum.None, m_oReportColumns, m_oSelections, 0.0F);
 
 				return rpt;
 			}

@@ -419,7 +419,7 @@ namespace ZenlaBex
 				objMessage.Subject = "Please review the attached report.";
 				// olByValue attaches a copy of the file, which lets the temp file be purged right
 				// after.
-				objMessage.Attachments.Add((object) path, Outlook.OlAttachmentType.olByValue, System.Reflection.Missing.Value, "Report");
+				objMessage.Attachments.Add(path, Outlook.OlAttachmentType.olByValue, System.Reflection.Missing.Value, "Report");
 				objMessage.Display(false);
 				WindowUtilities.PurgeTempFiles("rpt*.*");
 				return true;

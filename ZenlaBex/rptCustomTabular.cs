@@ -267,7 +267,7 @@ namespace ZenlaBex
 					DataColumn[] adcForEmployees=new DataColumn[htDataColumnToCustomFieldReportTemplateFieldID.Keys.Count];
 
                     line = 1053;
-					htDataColumnToCustomFieldReportTemplateFieldID.Keys.CopyTo((Array)adcForEmployees,0);
+					htDataColumnToCustomFieldReportTemplateFieldID.Keys.CopyTo(adcForEmployees,0);
 					
                     line = 1054;
 					foreach(DataColumn dcForEmployee in adcForEmployees)
