@@ -521,7 +521,7 @@ namespace TorvaTor
 			//	Create the column header control...
 			//
 			control.Label					= new Label();
-			control.Label.Font				= new Font("Arial", (float)8, FontStyle.Bold);
+			control.Label.Font				= new Font("Arial", 8, FontStyle.Bold);
 			control.Label.Top				= SectionTopMarginInches;
 			control.Label.BackColor			= Color.Transparent;
 			control.Label.VerticalAlignment	= VerticalTextAlignment.Bottom;
@@ -555,7 +555,7 @@ namespace TorvaTor
 			else
 			{
 				control.TextBox				= new TextBox();
-				control.TextBox.Font		= new Font("Arial", (float)8);
+				control.TextBox.Font		= new Font("Arial", 8);
 				control.TextBox.Top			= 0f;
 				control.TextBox.Height		= DetailHeight;
 				if (column.DataType == typeof(DateTime))
@@ -678,7 +678,7 @@ namespace TorvaTor
 			}
 
 			// The starting width is the bold caption on one line plus 0.125 in.
-			control.Width	= MeasureText(strCaption, new Font("Arial", (float)8, FontStyle.Bold)).Width+0.125f;
+			control.Width	= MeasureText(strCaption, new Font("Arial", 8, FontStyle.Bold)).Width+0.125f;
 
 			if (true == bWordWrap)	// Special code for column names.
 			{
@@ -753,7 +753,7 @@ namespace TorvaTor
 					}
 				}
 
-				float suggestedWidth = MeasureText(temp, new Font("Arial", (float)8, FontStyle.Bold)).Width+0.125f;
+				float suggestedWidth = MeasureText(temp, new Font("Arial", 8, FontStyle.Bold)).Width+0.125f;
 
 				// A wrapped width is used only when it is at least the single-line width divided
 				// by 1.9; otherwise the single-line width is kept.
@@ -784,7 +784,7 @@ namespace TorvaTor
 		{
 			// Widths plus a fixed 0.064 in gap between neighbouring columns; for example, three
 			// columns have two gaps, 0.128 in.
-			float	totalWidth	= (float)(m_oReportColumnControlss.Count-1)*0.064f;
+			float	totalWidth	= (m_oReportColumnControlss.Count-1)*0.064f;
 
 			foreach (ReportColumnControls rcc in m_oReportColumnControlss)
 			{
@@ -800,7 +800,7 @@ namespace TorvaTor
 		public void PadWidths(float pad)
 		{
 			// The padding is shared equally, so every column grows by the same amount.
-			float	adj	= pad / (float)m_oReportColumnControlss.Count;
+			float	adj	= pad / m_oReportColumnControlss.Count;
 
 			foreach (ReportColumnControls rcc in m_oReportColumnControlss)
 			{
@@ -997,7 +997,7 @@ namespace TorvaTor
 
 						// Widths only ever grow here, so after this loop each column is at least
 						// as wide as its widest value plus 0.064 in.
-						SizeF size	= MeasureText(text, new Font("Arial", (float)8, FontStyle.Regular));
+						SizeF size	= MeasureText(text, new Font("Arial", 8, FontStyle.Regular));
 						float neededSize	= size.Width + 0.064f;
 						if (rcc.Width < neededSize)
 						{
