@@ -522,23 +522,23 @@ namespace ZenlaBex
 
 		public static void RunCompensationByDepartmentReport(Form mdiParent, Global global)
 		{
-			SqlParameter pkDescrimination;
+			SqlParameter authorizedParam;
 
 			DataTable table;
 
 			using (var connection = global.OpenConnection())
-			using (var reader = EmployeeCompensations.GroupByDepartmentAsReader(connection, out pkDescrimination))
+			using (var reader = EmployeeCompensations.GroupByDepartmentAsReader(connection, out authorizedParam))
 				table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
 
 			// SqlClient fills output parameters only after the reader is closed. That is why this
 			// value is read after the using block and not inside it.
-			bool discrimination_access = (bool)pkDescrimination.Value;
+			bool authorized = (bool)authorizedParam.Value;
 
 			// The output flag decides the notice. True means the empty result is a real empty
 			// result; false means permission limited what could be read.
 			if (table.Rows.Count == 0)
 			{
-				StandardMsgs.Inform(discrimination_access ? "Nothing to report." : "You lack read permission on employee compensation history.",
+				StandardMsgs.Inform(authorized ? "Nothing to report." : "You lack read permission on employee compensation history.",
 					"Empty Report");
 					return;
 			}
@@ -551,7 +551,7 @@ namespace ZenlaBex
 			form.Show(mdiParent, global, report);
 
 			// The warning follows the viewer, so the user sees it over the open report.
-			if (!discrimination_access)
+			if (!authorized)
 			{
 				StandardMsgs.Warn(mdiParent,
 					"This report is incomplete because you lack read permission on some employee compensation history.",
