@@ -74,8 +74,8 @@ namespace ZenlaBex {
 			bool readPermission;
 			{
 				using (SqlConnection connection = this.m_oGlobal.OpenConnection()) {
-					int num = this.m_oCriteria.Batch(connection);
-					listTable = WellaRia.EmployeeLeaves.ListAsTable(connection, num, filter, out readPermission);
+					int batchID = this.m_oCriteria.Batch(connection);
+					listTable = WellaRia.EmployeeLeaves.ListAsTable(connection, batchID, filter, out readPermission);
 				}
 				Application.DoEvents();
 			}
