@@ -188,7 +188,7 @@ namespace TorvaTor
             ngHF.TextBox = new DataDynamics.ActiveReports.TextBox();
             ngHF.Header.Controls.Add(ngHF.TextBox);
 
-            ngHF.TextBox.Font = new System.Drawing.Font("Arial", 8F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Bold)));
+            ngHF.TextBox.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Bold);
             ngHF.TextBox.Location = new System.Drawing.PointF(0F, 0F);
             ngHF.TextBox.DataField = dataField;
             ngHF.TextBox.Size = new System.Drawing.SizeF(4F, 0.175F);
