@@ -221,7 +221,7 @@ namespace PrisaTia
 			WelleFen.PossibleReadOnlyCell possibleReadOnlyCellVal = m_fExpectPossibleReadOnlyCells ? (WelleFen.PossibleReadOnlyCell)val : null;
 			// Cells with ChangeIfContainingRecordUnlocked never show the checkbox; a mouse click
 			// toggles them through ToggleValue instead.
-			bool bVisible = possibleReadOnlyCellVal != null && possibleReadOnlyCellVal.Behavior == (WelleFen.CellBehaviorEnum)CellBehaviorEnum.ChangeIfContainingRecordUnlocked ? false : true;
+			bool bVisible = possibleReadOnlyCellVal != null && possibleReadOnlyCellVal.Behavior == CellBehaviorEnum.ChangeIfContainingRecordUnlocked ? false : true;
 
 			m_oControl.Visible = cellIsVisible ? bVisible : false;
 			if (m_fEditing == false)
@@ -266,7 +266,7 @@ namespace PrisaTia
 
 			// Each refusal hides the checkbox and repaints, so the cell shows its stored value
 			// again; m_fEditing stays false, so Commit writes nothing.
-			if (this.m_oCell != null && this.m_oCell.Behavior == (CellBehaviorEnum)CellBehaviorEnum.SoundWarningOnChange)
+			if (this.m_oCell != null && this.m_oCell.Behavior == CellBehaviorEnum.SoundWarningOnChange)
 				{
 				this.m_oControl.Visible = false;
 				this.Invalidate();
@@ -356,7 +356,7 @@ namespace PrisaTia
 						throw new System.ApplicationException("Expected a PossibleReadOnlyCell, but cell contained another type of object.");
 						}
 					WelleFen.PossibleReadOnlyCell cell = (WelleFen.PossibleReadOnlyCell)val;
-					if ((object)cell.Value != null && !System.DBNull.Value.Equals(cell.Value))
+					if (cell.Value != null && !System.DBNull.Value.Equals(cell.Value))
 						{
 						cellContentsBool = (bool)cell.Value;
 						}
@@ -509,7 +509,7 @@ namespace PrisaTia
 			// Checks run in order: warning cells, then grid locks, then read-only for plain
 			// values; the first refusal returns with nothing changed.
 			WelleFen.PossibleReadOnlyCell possibleReadOnlyCellVal = val as WelleFen.PossibleReadOnlyCell;
-			if ( possibleReadOnlyCellVal != null && possibleReadOnlyCellVal.Behavior == (WelleFen.CellBehaviorEnum)CellBehaviorEnum.SoundWarningOnChange)
+			if ( possibleReadOnlyCellVal != null && possibleReadOnlyCellVal.Behavior == CellBehaviorEnum.SoundWarningOnChange)
 				{
 				StandardMsgs.Warn(possibleReadOnlyCellVal.MessageOnWriteAttempt, "Read Only");
 				return;

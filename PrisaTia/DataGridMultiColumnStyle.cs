@@ -61,7 +61,7 @@ namespace PrisaTia {
 					sf.Alignment = StringAlignment.Near;
 					// Right alignment: in a 60 pixel slot, text 40 pixels wide is shifted 19
 					// pixels. Text wider than the slot is not shifted.
-					int shiftRight = subAlignLeft ? 0 : subWidth - 1 - (int)(g.MeasureString(s, this.DataGridTableStyle.DataGrid.Font).ToSize().Width);
+					int shiftRight = subAlignLeft ? 0 : subWidth - 1 - g.MeasureString(s, this.DataGridTableStyle.DataGrid.Font).ToSize().Width;
 					if (shiftRight < 0) shiftRight = 0;
 					subBounds.X = subBounds.X + shiftRight;
 					subBounds.Width = subBounds.Width - shiftRight;

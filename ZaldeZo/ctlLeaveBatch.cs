@@ -202,7 +202,7 @@ namespace ZaldeZo
 				m_oTypeColumnStyle.AddItem(item.Type, item.TypeID);
 			}
 			if (aItems.Length > 0)
-				DefaultTypeID = ((LeaveTypeX)aItems[0]).TypeID;
+				DefaultTypeID = aItems[0].TypeID;
             
 			Earned = m_oGlobal.UserSettings.LeaveBatchEarned;
 		}

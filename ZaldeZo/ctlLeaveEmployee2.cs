@@ -307,9 +307,9 @@ namespace ZaldeZo
 				if (this.ctlType.InvokeRequired) {throw new System.ApplicationException("Invoke required.");}
 				LeaveTypeX lt = ctlType.SelectedType;
 				if (lt == null) return;
-				// Casts to LeaveType when a single type is selected. An all-types selection is
-				// titled " Leave".
-				string sType = lt.IsAllSelected() ? " Leave" : ((LeaveType)lt).Type;
+				// A single type is titled by its name. An all-types selection is titled
+				// " Leave".
+				string sType = lt.IsAllSelected() ? " Leave" : lt.Type;
 				PeriodOption po = ctlPeriod.SelectedPeriod;
 				string sTitle = po.AppendPeriod2(sType,", ");
 				// The hidden note is added only when the checkbox is both enabled and unchecked.

@@ -722,7 +722,7 @@ namespace ZaldeZo
 			totals.PendingTime += row.PendingTimeHrs;
 			totals.TotalPaid += row.TotalPaidHrs;
 
-			return (object[]) list.ToArray();
+			return list.ToArray();
 		}
 
 		public void Save(SqlTransaction transaction)
@@ -797,7 +797,7 @@ namespace ZaldeZo
 						else
 							item.Seconds = Convert.ToInt32((newOut.Date - newIn.Date).TotalSeconds);
 
-						item.StatusID    = (EmployeeTimeStatusEnum) newStatusID;
+						item.StatusID    = newStatusID;
 						item.ProjectID   = newProjectID;
 						// The rate is looked up as of today, not the entry's date. It supplies
 						// billing, pay and time type only for newly inserted entries; updates keep
@@ -826,7 +826,7 @@ namespace ZaldeZo
 					else
 						item.Seconds = Convert.ToInt32((newOut.Date - newIn.Date).TotalSeconds);
 
-					item.StatusID   = (EmployeeTimeStatusEnum) newStatusID;
+					item.StatusID   = newStatusID;
 					item.ProjectID   = newProjectID;
 					item.Update(transaction, itemID.ID);
 				}

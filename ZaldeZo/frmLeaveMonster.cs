@@ -234,8 +234,8 @@ namespace ZaldeZo {
         private void RefreshUsedCaption() {
             LeaveTypeX leaveType = ctlType.SelectedType;
             // int.MaxValue is the only type id given the generic word "Leave". Any other selection
-            // must be a LeaveType, or the cast throws InvalidCastException.
-            string sLeaveType = (leaveType.TypeID == int.MaxValue ? "Leave" : ((LeaveType)leaveType).Type);
+            // is titled by its type name.
+            string sLeaveType = (leaveType.TypeID == int.MaxValue ? "Leave" : leaveType.Type);
             PeriodOption period = ctlPeriod.SelectedPeriod;
             string sCaption = period.AppendPeriod2("Used " + sLeaveType, ", ");
             // The suffix appears only while the box is enabled and unchecked. For type "Sick" it
