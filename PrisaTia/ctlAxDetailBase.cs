@@ -919,8 +919,7 @@ namespace PrisaTia
 
 					// If either the text or the id column is missing, only the heading column is
 					// shown and sorting stays off.
-					bool b=table.Columns.Contains(text) && table.Columns.Contains(id);
-					if(b)	// items are valid
+					if(table.Columns.Contains(text) && table.Columns.Contains(id))	// items are valid
 					{
 						ArrayList dataTypes=new ArrayList();
 						dataTypes.Add(table.Columns[text].DataType);

@@ -307,8 +307,7 @@ namespace PrivaFen
 		{
 			get
 			{
-				LeaveLimitSelect limit=(LeaveLimitSelect) this.listView1.SelectedItems[0].Tag;
-				return limit;
+				return (LeaveLimitSelect) this.listView1.SelectedItems[0].Tag;
 			}
 		}
 

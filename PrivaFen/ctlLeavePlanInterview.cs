@@ -102,8 +102,7 @@ namespace PrivaFen
 
 			// With fte 1 this gives "Starts with 5 days annually (40 hrs/wk 1.000 FTE)". Days are
 			// rounded to whole numbers for display only.
-			string sz = "Starts with " + days.ToString("0") + " days annually (" + (40M*fte).ToString("0") + " hrs/wk " + fte.ToString("0.000") + " FTE)";
-			return sz;
+			return "Starts with " + days.ToString("0") + " days annually (" + (40M*fte).ToString("0") + " hrs/wk " + fte.ToString("0.000") + " FTE)";
 		}
 
 		[ReadOnly(true)]public NullableInt StartSeconds
