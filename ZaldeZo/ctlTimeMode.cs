@@ -67,7 +67,7 @@ namespace ZaldeZo
             }
             else
             {
-                cboOperationRange.SelectedIndex = 0;
+                cboOperationRange.SelectedIndex = (int)MyFilterFieldEnum.dated;
             }
 
             if (global.UserSettings.TimeBatchFilterFieldIndex < cboOperationTarget.Items.Count)
@@ -76,7 +76,7 @@ namespace ZaldeZo
             }
             else
             {
-                cboOperationTarget.SelectedIndex = 0;
+                cboOperationTarget.SelectedIndex = (int)MyFilterFieldEnum.dated;
             }
             m_oGlobal = global;
             ctlFilter1.Init(global, m_oCriteria);
@@ -160,8 +160,8 @@ namespace ZaldeZo
         public void EditEntriesDated(DateTime date)
         {
             radTarget.Checked = true;
-            cboOperationTarget.SelectedIndex = 0; // dated
-            cboOperationRange.SelectedIndex = 0; // dated
+            cboOperationTarget.SelectedIndex = (int)MyFilterFieldEnum.dated;
+            cboOperationRange.SelectedIndex = (int)MyFilterFieldEnum.dated;
             dtTarget.Value = date;
         }
 
