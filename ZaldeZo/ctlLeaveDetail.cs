@@ -315,12 +315,12 @@ namespace ZaldeZo
 				{
 					if (this.m_oLeaves == null) 
 					{
-						bool fErrorsOccurred;
+						bool fAuthorized;
 						using (SqlConnection cn = this.m_oGlobal.OpenConnection()) 
 						{
 							// The database is touched only when no preloaded items were supplied.
 							int iBatch = this.m_oFilter.Batch(cn);
-							this.m_oLeaves = EmployeeLeaves.List(cn, iBatch, m_oTypeFilter, out fErrorsOccurred);
+							this.m_oLeaves = EmployeeLeaves.List(cn, iBatch, m_oTypeFilter, out fAuthorized);
 						}
 					}
 					ListViewItem[] items = new ListViewItem[m_oLeaves.Length];

@@ -1564,7 +1564,7 @@ namespace ZaldeZo
             /// </summary>
             private void WorkUnsafe ()
             {              
-                bool arrivedEmpty;
+                bool authorized;
                 EmployeeProjectSelect[] oEmployeeProjects;
 
                 // Get all projects in an active, available-to-assign status
@@ -1582,11 +1582,11 @@ namespace ZaldeZo
                     // employee's filter.
                     if (this.m_oEmployeeID.IsNull)
                     {
-                        oEmployeeProjects = EmployeeProjects.List(cn, EmployeeProjectFilter.AsOf(cn, TriState.True, System.DateTime.Today), out arrivedEmpty);
+                        oEmployeeProjects = EmployeeProjects.List(cn, EmployeeProjectFilter.AsOf(cn, TriState.True, System.DateTime.Today), out authorized);
                     }
                     else
                     {
-                        oEmployeeProjects = EmployeeProjects.List(cn, EmployeeProjectFilter.Employee(cn, this.m_oEmployeeID.ID, NullableDate.Today), out arrivedEmpty);
+                        oEmployeeProjects = EmployeeProjects.List(cn, EmployeeProjectFilter.Employee(cn, this.m_oEmployeeID.ID, NullableDate.Today), out authorized);
                     }
                 }
                 finally

@@ -683,12 +683,12 @@ namespace ZaldeZo {
                 DateTime start = ctlUsedPeriod.Start.Date;
                 DateTime stop = ctlUsedPeriod.Stop.Date;
                 DataTable oData;
-                bool fRelevent;
+                bool fAuthorized;
                 using(SqlConnection cn = m_oGlobal.OpenConnection()) {
                     int iBatch = m_oFilterCriteriaEmployees.Batch(cn);
-                    oData = EmployeeLeaves.SummarizeUsed(cn, start, stop, iBatch, LeaveSummaryReportEnum.Employee, UsedLeaveReportFlagEnum.None, out fRelevent);
+                    oData = EmployeeLeaves.SummarizeUsed(cn, start, stop, iBatch, LeaveSummaryReportEnum.Employee, UsedLeaveReportFlagEnum.None, out fAuthorized);
                 }
-                ZenlaBex.Reports.RunUsedLeaveSummary(mdi, m_oGlobal, oData, start, stop, LeaveSummaryReportEnum.Employee, false, fRelevent);    
+                ZenlaBex.Reports.RunUsedLeaveSummary(mdi, m_oGlobal, oData, start, stop, LeaveSummaryReportEnum.Employee, false, fAuthorized);    
             } else {
                 // Every tab needs a branch here and in the help handler, or the button throws.
                 throw new System.ApplicationException("Print is not handeled for selected tab " + tabControl1.SelectedIndex + ".");
