@@ -301,13 +301,13 @@ namespace PrisaTia
 			{
 				if (fEditable)
 				{
-					bool fWasntVisible = m_oControl.Visible;
+					bool fWasVisible = m_oControl.Visible;
 					// Inset by 2px so the cell border stays visible around the box.
 					this.m_oControl.Bounds = new Rectangle(bounds.X + 2, bounds.Y + 2, bounds.Width - 3, bounds.Height - 4);
 					this.m_oControl.Visible = true;
 					// Invoke runs on the UI thread and needs the control handle to exist. The
 					// selectAll argument is ignored by SetFocusToControl.
-					m_oControl.Invoke(new BoolDelegate(SetFocusToControl), !fWasntVisible);
+					m_oControl.Invoke(new BoolDelegate(SetFocusToControl), !fWasVisible);
 					Invalidate();
 					return;
 				}

@@ -76,12 +76,12 @@ namespace PrivaFen {
 
     private void ChangeTypes(DataRow row) {
       using (frmLeaveTypesSelected types = new frmLeaveTypesSelected()) {
-        int topleft;
-        int bottomright;
-        m_oTypesStyle.GetButtonCorner(out topleft, out bottomright);
+        int left;
+        int top;
+        m_oTypesStyle.GetButtonCorner(out left, out top);
         types.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-        types.Left = topleft;
-        types.Top  = bottomright;
+        types.Left = left;
+        types.Top  = top;
 
         types.ShowDialog(this, m_oGlobal, (int)row[m_oTypeIDsColumn]);
         if (types.Changed) {
