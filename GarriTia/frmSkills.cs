@@ -5,7 +5,7 @@ using QuaroTo;
 namespace GarriTia
 {
 	/// <summary>
-	/// Edits the skill choices in the part's ctlSkills, which takes the place of the base dialog's
+	/// Edits the skill choices in its own ctlSkills, which takes the place of the base dialog's
 	/// grid, so OK and closing save it as in every list dialog.
 	/// </summary>
 	public class frmSkills : frmListItems

@@ -5,7 +5,7 @@ using QuaroTo;
 namespace GarriTia
 {
 	/// <summary>
-	/// Edits the test choices in the part's ctlTests, which takes the place of the base dialog's
+	/// Edits the test choices in its own ctlTests, which takes the place of the base dialog's
 	/// grid, so OK and closing save it as in every list dialog.
 	/// </summary>
 	public class frmTests : frmListItems

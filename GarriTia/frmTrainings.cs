@@ -5,7 +5,7 @@ using QuaroTo;
 namespace GarriTia
 {
 	/// <summary>
-	/// Edits the training course choices in the part's ctlTrainings, which takes the place of the base dialog's
+	/// Edits the training course choices in its own ctlTrainings, which takes the place of the base dialog's
 	/// grid, so OK and closing save it as in every list dialog.
 	/// </summary>
 	public class frmTrainings : frmListItems
