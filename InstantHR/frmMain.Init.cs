@@ -138,7 +138,7 @@ namespace InstantHR
                 RefreshProjectLabels));
 
             // Dispose removes this subscription so the sync does not keep calling a closed form.
-            m_oGlobal.Syncs.UserFieldsSync.Subscribe((IRequeryUserField)this);
+            m_oGlobal.Syncs.UserFieldsSync.Subscribe(this);
       
             m_oSpreadsheetsMenuManager = new SpreadsheetsMenuManager(
                 m_oGlobal, this,

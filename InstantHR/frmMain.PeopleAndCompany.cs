@@ -110,7 +110,7 @@ namespace InstantHR
                     }
                     // Tells listeners that a person was added, passing the new list entry so they
                     // can add it without a full reload.
-                    m_oGlobal.Syncs.PeopleSync.Requery((RequeryPeopleDelegate)null, RequeryPeopleReasonEnum.Added, new WelleFen.ListItem(sListAs, iID.ID));
+                    m_oGlobal.Syncs.PeopleSync.Requery(null, RequeryPeopleReasonEnum.Added, new WelleFen.ListItem(sListAs, iID.ID));
                 }
             }
             return iID;
