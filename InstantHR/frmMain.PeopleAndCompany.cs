@@ -152,8 +152,7 @@ namespace InstantHR
 
                     // After a save the lock is expected to succeed. If it still fails, an
                     // exception is thrown rather than opening the person unlocked.
-                    bool bLocked = m_oPeopleGridForm.LockRowInGrid(personID);
-                    if (bLocked)
+                    if (m_oPeopleGridForm.LockRowInGrid(personID))
                     {
                         MyOpenPerson(personID, tab);
                     }
@@ -480,9 +479,7 @@ namespace InstantHR
         private void mnuSecurityUsers_Click(object sender, System.EventArgs e)
         {
             // There is one security groups window at most. An existing one is focused.
-            Form oForm = WelleFen.WindowUtilities.SetFocusToFormIfAlreadyOpen(this, typeof(ApexSecurity.frmSecurityGroups));
-
-            if (oForm == null)
+            if (WelleFen.WindowUtilities.SetFocusToFormIfAlreadyOpen(this, typeof(ApexSecurity.frmSecurityGroups)) == null)
             {
                 ApexSecurity.frmSecurityGroups.Show(this, m_oGlobal);
             }
@@ -626,8 +623,7 @@ namespace InstantHR
                 // to reopen them.
                 if (bAnyPersonsVisible)
                 {
-                    string sQuestion = "Features will not be shown or hidden for currently open people. Close and reopen the people to see the changes.";
-                    StandardMsgs.Inform(this, sQuestion, "Settings Saved");
+                    StandardMsgs.Inform(this, "Features will not be shown or hidden for currently open people. Close and reopen the people to see the changes.", "Settings Saved");
                 }
             }
 
