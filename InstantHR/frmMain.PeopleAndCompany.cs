@@ -846,9 +846,9 @@ namespace InstantHR
                 appIsDBO = Permissions.IsCurrentUserDBOwner(db);
             }
 
-            // Bit 1 of the company flags with a DBO logon opens the company setup wizard before
+            // The show-wizard company flag with a DBO logon opens the company setup wizard before
             // the other windows.
-            if (appIsDBO && ((int)m_oGlobal.Flags & 1) != 0)
+            if (appIsDBO && (m_oGlobal.Flags & CompanyFlagEnum.ShowWizOnStartup) != 0)
             {
                 OpenCompanySetupWizard();
             }
