@@ -616,7 +616,7 @@ namespace InstantHR
 				}
 
 				// Called after the connection is closed. AdjustFeatures itself does no database
-				// work in the shown code.
+				// work.
 				AdjustFeatures(serverVersion, custom, dbOwner);
 			}
 		}
