@@ -313,7 +313,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Issue 29 item 9: letters typed into a number column are refused and the program goes on.
+        // Letters typed into a number column are refused and the program goes on.
         [Fact]
         public void LettersInANumberColumnAreRefused()
         {
@@ -441,7 +441,7 @@ namespace InstantHR.Tests
             }
         }
 
-        // Issue 47 item 3: in the program Program.Main starts, Reports > Leave Summaries > Most Absent Employees...
+        // In the program Program.Main starts, Reports > Leave Summaries > Most Absent Employees...
         // shows its Top box's 100, aligned right, clear of the box's spin buttons.
         [Fact]
         public void ANumberAlignedRightShowsClearOfTheSpinButtons()
