@@ -75,8 +75,8 @@ namespace ApexCourseCtls
 		{
 			object[] args = new object[]{
 											item.ItemID,
-											((CourseCredit)item).CreditTypeID,
-											((CourseCredit)item).Credits};
+											item.CreditTypeID,
+											item.Credits};
 			return args;
 		}
 

@@ -111,8 +111,8 @@ namespace ApexCourseCtls
 		{
 			object[] args = new object[]{
 											item.CreditTypeID,
-											((CreditType)item).Type,
-											((CreditType)item).Abbreviation};
+											item.Type,
+											item.Abbreviation};
 			return args;
 		}
 

@@ -259,7 +259,7 @@ namespace ApexCustomFieldCtls
 			this.gbList.Visible = false;
 			// Every combo key needs a case here. A key without one throws instead of saving with a
 			// stale type.
-			int k = (int) ((ListItem)comboBox1.SelectedItem).Key;
+			int k = ((ListItem)comboBox1.SelectedItem).Key;
 			switch (k) 
 			{
 				case (int) CustomListBoxItem.CheckBoxSingle:	

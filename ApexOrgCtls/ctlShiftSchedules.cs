@@ -87,7 +87,7 @@ namespace ApexOrgCtls
             {
                 Dirty = true;
                 if (m_dirtyRaised != null)
-                    m_dirtyRaised((object)this, e);
+                    m_dirtyRaised(this, e);
             }
         }
 

@@ -49,9 +49,8 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 1;
-			// When there is no Work record the cell gets DBNull rather than null. Otherwise Work
-			// is cast to Person to reach the field.
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Title;
+			// When there is no Work record the cell gets DBNull rather than null.
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Title;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 
@@ -65,7 +64,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 2;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).FirstName;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.FirstName;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);
@@ -78,7 +77,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 3;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).MiddleName;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.MiddleName;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);
@@ -91,7 +90,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 4;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).LastName;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.LastName;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);
@@ -104,7 +103,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 5;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Suffix;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Suffix;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);
@@ -117,7 +116,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 84;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Credentials;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Credentials;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);
@@ -179,7 +178,7 @@ namespace ApexPeopleGridCtls
 			// The column is typed bool, but the value stored is the integer 1 for Male and 0
 			// otherwise, or DBNull when there is no Work record.
 			tempColumn.Type = typeof(bool);
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (((Person) CurrentPersonRow.Work).Male ? (object)1 : (object)0);
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (CurrentPersonRow.Work.Male ? (object)1 : (object)0);
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			 
 			ColumnValues.Add(tempColumn);
@@ -193,7 +192,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 7;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkEmail;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkEmail;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;			
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);
@@ -206,8 +205,6 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 83;
-			// FullWorkPhone is read from Work without a cast to Person, unlike the other work
-			// fields.
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.FullWorkPhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -236,7 +233,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 10;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkPhoneNote;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkPhoneNote;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);
@@ -250,7 +247,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 11;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkFax;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkFax;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -263,7 +260,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 8;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkPhone;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkPhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -276,7 +273,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 9;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Extension;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Extension;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -289,7 +286,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 12;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).TollFreePhone;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.TollFreePhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -302,7 +299,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 13;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).MobilePhone;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.MobilePhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);			
@@ -317,7 +314,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 14;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).HomeOfficePhone;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.HomeOfficePhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -330,7 +327,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 15;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Pager;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Pager;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);						
@@ -344,7 +341,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 16;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).Note;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Note;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);
@@ -358,7 +355,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 17;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkAddress;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkAddress;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -375,7 +372,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 18;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkAddress2;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkAddress2;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -391,7 +388,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 19;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkCity;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkCity;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -407,7 +404,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 20;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkState;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkState;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -423,7 +420,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 21;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkZip;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkZip;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);
@@ -439,7 +436,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 22;
-			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)((Person)CurrentPersonRow.Work).WorkCountry;
+			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkCountry;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);	
@@ -496,10 +493,10 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 1027;
-			// The value is whatever GetExtendedAddress returns for the Home record cast to
-			// PersonAddress. The cell has ColumnID 1027, which sits outside the low-numbered
+			// The value is whatever GetExtendedAddress returns for the Home record. The cell has
+			// ColumnID 1027, which sits outside the low-numbered
 			// block.
-			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).GetExtendedAddress();
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.GetExtendedAddress();
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);						
@@ -512,7 +509,6 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 1028;
-			// FullWorkAddress is read from Work without a cast to Person.
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.FullWorkAddress;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -526,7 +522,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 26;
-			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).Address;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.Address;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);						
@@ -539,7 +535,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 27;
-			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).Address2;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.Address2;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
 			ColumnValues.Add(tempColumn);			
@@ -552,7 +548,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 28;
-			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).City;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.City;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);						
@@ -565,7 +561,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 29;
-			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).State;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.State;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);						
@@ -578,7 +574,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 30;
-			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).Zip;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.Zip;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);						
@@ -591,7 +587,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 31;
-			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)((PersonAddress)CurrentPersonRow.Home).Country;
+			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.Country;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 			ColumnValues.Add(tempColumn);						
@@ -610,7 +606,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 32;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).RaceID;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.RaceID;
 			// A person outside both roles always gets AllowNourishment, whatever the permission
 			// bits. Only owned people are switched between AllowAll and AllowNone by the write
 			// bit.
@@ -667,7 +663,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 106;
 			tempColumn.Type = typeof(NullableDate);
-			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)((EmployeeInOutStatus)CurrentPersonRow.InOut).Returning;
+			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.Returning;
 			// Behavior and the texts are chosen by two separate tests on the same flag. Both
 			// branches must stay in step so that a non-owned cell never carries the no-permission
 			// message.
@@ -695,7 +691,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 105;
-			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)((EmployeeInOutStatus)CurrentPersonRow.InOut).Comment;
+			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.Comment;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -720,7 +716,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 104;
-			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)((EmployeeInOutStatus)CurrentPersonRow.InOut).StatusID;
+			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.StatusID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -747,7 +743,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 61;
-			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).EmployeeNumber;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.EmployeeNumber;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -772,9 +768,9 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 1060;
-			// The card number comes from the Terminal record cast to TerminalEmployee. A missing
-			// Terminal record gives DBNull.
-			tempColumn.Value = CurrentPersonRow.Terminal == null ? DBNull.Value : (object)((TerminalEmployee)CurrentPersonRow.Terminal).PIDCardNumber;
+			// The card number comes from the Terminal record. A missing Terminal record gives
+			// DBNull.
+			tempColumn.Value = CurrentPersonRow.Terminal == null ? DBNull.Value : (object)CurrentPersonRow.Terminal.PIDCardNumber;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -799,7 +795,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 33;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).SSN;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.SSN;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -826,7 +822,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 34;
 			tempColumn.Type = typeof(NullableInt);
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).DOB;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.DOB;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -851,7 +847,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 35;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).DriverLicense;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.DriverLicense;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -877,7 +873,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 36;
 			tempColumn.Type = typeof(NullableInt);
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).DriverLicenseExpires.Value;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.DriverLicenseExpires.Value;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -903,7 +899,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 37;
 			tempColumn.Type = typeof(NullableInt);
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).InsuranceExpires.Value;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.InsuranceExpires.Value;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -929,7 +925,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 39;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Spouse;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Spouse;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -954,7 +950,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 40;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Children;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Children;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -979,7 +975,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 41;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).MaritalStatusID;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.MaritalStatusID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1004,7 +1000,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 42;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Smoker;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Smoker;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1029,7 +1025,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 43;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Disabled;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Disabled;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1054,7 +1050,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 44;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).I9StatusID;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.I9StatusID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1081,7 +1077,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 45;
 			tempColumn.Type = typeof(NullableInt);
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).RenewI9Status.Value;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.RenewI9Status.Value;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1106,7 +1102,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 46;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).CountryOfCitizenship;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.CountryOfCitizenship;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1131,7 +1127,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 47;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Visa;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Visa;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1157,7 +1153,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 48;
 			tempColumn.Type = typeof(NullableInt);
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).VisaExpires.Value;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.VisaExpires.Value;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1182,7 +1178,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 49;
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).Passport;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Passport;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1208,7 +1204,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 50;
 			tempColumn.Type = typeof(NullableInt);
-			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)((PersonExtended)CurrentPersonRow.PersonalExt).PassportExpires.Value;
+			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.PassportExpires.Value;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1235,7 +1231,7 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 51;
-			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).ShiftID;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.ShiftID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1261,7 +1257,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 52;
 			tempColumn.Type = typeof(NullableInt);
-			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).ManagerID;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.ManagerID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1288,7 +1284,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 53;
-			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).DivisionID;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.DivisionID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1313,7 +1309,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 54;
-			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).LocationID;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.LocationID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1338,7 +1334,7 @@ namespace ApexPeopleGridCtls
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 55;
-			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).DepartmentID;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.DepartmentID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1398,7 +1394,7 @@ namespace ApexPeopleGridCtls
 			// Typed int. The value is SeniorityBegins from the Org record, or DBNull when that
 			// record is missing.
 			tempColumn.Type = typeof(int);
-			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).SeniorityBegins;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.SeniorityBegins;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1424,9 +1420,9 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 60;
 			tempColumn.Type = typeof(NullableInt);
-			// Read from the Termination record cast to EmployeeTermination2. A missing record
+			// Read from the Termination record. A missing record
 			// gives DBNull, which shows "<Not Applicable>" to an owned person with read rights.
-			tempColumn.Value = CurrentPersonRow.Termination == null ? DBNull.Value : (object)((EmployeeTermination2)CurrentPersonRow.Termination).Terminated;
+			tempColumn.Value = CurrentPersonRow.Termination == null ? DBNull.Value : (object)CurrentPersonRow.Termination.Terminated;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1481,7 +1477,7 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 62;
 			tempColumn.Type = typeof(NullableInt);
-			tempColumn.Value = CurrentPersonRow.Review == null ? DBNull.Value : (object)((EmployeeReviewInfo)CurrentPersonRow.Review).NextPerformanceReview.Value;
+			tempColumn.Value = CurrentPersonRow.Review == null ? DBNull.Value : (object)CurrentPersonRow.Review.NextPerformanceReview.Value;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
@@ -1751,9 +1747,9 @@ namespace ApexPeopleGridCtls
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = 71;
-			// ActiveEmployee is read from the Org record cast to EmployeeOrg. A missing record
+			// ActiveEmployee is read from the Org record. A missing record
 			// gives DBNull and the "<Unspecified>" text for an owned reader.
-			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)((EmployeeOrg)CurrentPersonRow.Org).ActiveEmployee;
+			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.ActiveEmployee;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {

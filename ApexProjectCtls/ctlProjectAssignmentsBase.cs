@@ -200,19 +200,19 @@ namespace ApexProjectCtls
 			ArrayList oRow = new ArrayList();
 
 			oRow.Add(item.ItemID);
-			oRow.Add(NullableInt.Int(((EmployeeProject)item).EmployeeID));
-			oRow.Add(((((EmployeeProject)item).Flags & EmployeeProjectFlagEnum.Default) != 0));
+			oRow.Add(NullableInt.Int(item.EmployeeID));
+			oRow.Add(((item.Flags & EmployeeProjectFlagEnum.Default) != 0));
 
-			oRow.Add(((EmployeeProject)item).ProjectID);
+			oRow.Add(item.ProjectID);
 
-			oRow.Add(((EmployeeProject)item).BillingRate);
-			oRow.Add(((EmployeeProject)item).FixedBilling);
-			oRow.Add(((EmployeeProject)item).PayRate);
-			oRow.Add(((EmployeeProject)item).FixedPay);
-			oRow.Add(((EmployeeProject)item).Start);
-			oRow.Add(((EmployeeProject)item).Stop);
-			oRow.Add(((EmployeeProject)item).Percent);
-			oRow.Add(((EmployeeProject)item).Comment);
+			oRow.Add(item.BillingRate);
+			oRow.Add(item.FixedBilling);
+			oRow.Add(item.PayRate);
+			oRow.Add(item.FixedPay);
+			oRow.Add(item.Start);
+			oRow.Add(item.Stop);
+			oRow.Add(item.Percent);
+			oRow.Add(item.Comment);
 
 			return (oRow.ToArray());
 		}

@@ -227,7 +227,7 @@ namespace ApexProjectCtls
             oProject.LocationID = ctlLocationID.SelectedInt;
             oProject.ClassID = this.ctlClassID.SelectedInt;
             oProject.Number = this.txtNumber.Text;
-            oProject.TerminalWorkCode = (System.Int16)Decimal.ToInt16(ctlAxNUD.ValueShown(this.nudWC));
+            oProject.TerminalWorkCode = Decimal.ToInt16(ctlAxNUD.ValueShown(this.nudWC));
             oProject.DefaultTimeTypeID = this.ctlTTypeID.SelectedID;
 
             using (SqlConnection oConnection = m_oGlobal.OpenConnection())

@@ -121,7 +121,7 @@ namespace InstantHR
 			int idx;
 			for(idx = 0; idx < parent.MenuItems.Count; idx++)
 			{
-				mnuBefore = parent.MenuItems[(int)idx];
+				mnuBefore = parent.MenuItems[idx];
 
 				String str1 = mnuBefore.Text.Replace("&", "").ToLower();
 				String str2 = item.Text.Replace("&", "").ToLower();

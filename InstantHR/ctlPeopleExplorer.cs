@@ -83,7 +83,7 @@ namespace InstantHR
 			Dirty = true;
 			m_oGlobal.Syncs.DepartmentsSync.Subscribe(new VoidDelegate(RequeryIfDepartmentView));
 			m_oGlobal.Syncs.LocationsSync.Subscribe(new VoidDelegate(RequeryIfLocationView));
-			m_oGlobal.Syncs.UserFieldsSync.Subscribe((IRequeryUserField) this);
+			m_oGlobal.Syncs.UserFieldsSync.Subscribe(this);
 			m_oGlobal.Syncs.PeopleSync.Subscribe(new RequeryPeopleDelegate(RequeryBecausePersonChanged));
 			ctlSelectPersonView1.SetDivisionLabel(m_oGlobal.CompanySettings.DivisionLabel);
 			
@@ -354,7 +354,7 @@ namespace InstantHR
 					// delegate subscribed in Init.
 					m_oGlobal.Syncs.DepartmentsSync.Unsubscribe(new VoidDelegate(RequeryIfDepartmentView));
 					m_oGlobal.Syncs.LocationsSync.Unsubscribe(new VoidDelegate(RequeryIfLocationView));
-					m_oGlobal.Syncs.UserFieldsSync.Unsubscribe((IRequeryUserField) this);
+					m_oGlobal.Syncs.UserFieldsSync.Unsubscribe(this);
 				}
 				if(components != null)
 				{

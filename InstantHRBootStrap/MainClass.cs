@@ -266,7 +266,7 @@ namespace InstantHRBootStrap
 				rootKey = rootKey.CreateSubKey("Software");
 				rootKey = rootKey.CreateSubKey("Apex");
 				rootKey = rootKey.CreateSubKey("HR");
-				rootKey.SetValue("AutoUpdateLast", (int)((TimeSpan)(this.m_dtAutoUpdateLast-m_dt1900)).TotalDays);
+				rootKey.SetValue("AutoUpdateLast", (int)(this.m_dtAutoUpdateLast-m_dt1900).TotalDays);
 			} 
 			catch { }
 		}

@@ -100,7 +100,7 @@ namespace ObveMex
 			EmployeeTaxSelect oTax;
 			foreach (EmployeeTaxSelect item in aoTaxes)
 			{
-				oTax = (EmployeeTaxSelect)item;
+				oTax = item;
 				this.Table.Rows.Add(GetColumnValuesFromObject(oTax));
 			}
 			this.Bind();

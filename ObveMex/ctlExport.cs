@@ -154,13 +154,13 @@ namespace ObveMex
 				oItem.Tag = oExport.ExportID;
 				switch (oExport.Seperator)
 				{
-					case (char)',': 
+					case ',': 
 						oItem.SubItems.Add("Comma");
 						break;
-					case (char)'\t':
+					case '\t':
 						oItem.SubItems.Add("Tab");
 						break;
-					case (char)';':
+					case ';':
 						oItem.SubItems.Add("Semicolon");
 						break;
 					// Any other separator is shown as its single character.

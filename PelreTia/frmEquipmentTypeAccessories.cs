@@ -39,7 +39,7 @@ namespace PelreTia
 			base.ShowDialog(owner, global.ConnectionString, MyList, EquipmentTypeAccessories.Delete, MyUpdate, MyInsert, Color.LavenderBlush, "", permissions);
 			// Counts only current rows, so rows deleted in the grid are left out and added rows
 			// are included, giving the number of accessories that remain after the dialog closes.
-			return ((ctlAxGrid) (this.ctlGrid)).Table.Select("", "", DataViewRowState.CurrentRows).Length;
+			return this.ctlGrid.Table.Select("", "", DataViewRowState.CurrentRows).Length;
 		}
 
 		// delegates 

@@ -162,7 +162,7 @@ namespace SysaTo
 			foreach( PayCheckSelect oItem in oItems )
 			{
 				Table.Rows.Add( GetColumnValuesFromObject( oItem ) );
-				m_oBasePay = ((PayCheck)oItem).Credit;
+				m_oBasePay = oItem.Credit;
 			}
 
 			// Reattach to the grid

@@ -136,7 +136,7 @@ namespace InstantHR.Tests
                 try
                 {
                     int[] before = employeeIDs.Select(id => EmployeeLeaves.GetAvailableLeave(connection, id, typeID, DateTime.Today)).ToArray();
-                    string type = ((LeaveType)LeaveTypes.List(connection).Single(t => t.TypeID == typeID)).Type;
+                    string type = LeaveTypes.List(connection).Single(t => t.TypeID == typeID).Type;
                     QuaroTo.Global global = TestDatabase.NewGlobal();
                     ZaldeZo.ctlLeaveEmployee tab = new ZaldeZo.ctlLeaveEmployee { Dock = DockStyle.Fill };
                     person.Controls.Add(tab);
