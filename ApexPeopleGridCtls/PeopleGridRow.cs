@@ -43,12 +43,12 @@ namespace ApexPeopleGridCtls
 			// marked not applicable.
 			bool allowEdit = (CurrentPersonRow.WorkPermissionMask & SecurityPermissions.WritePermission) != 0;
 
-			// ColumnID values such as 1 here identify the column the cell belongs to. Each method
-			// uses its own number, and any two cells that share a number would address the same
+			// The ColumnID, a PeopleFieldEnum value, identifies the column the cell belongs to. Each
+			// method uses its own field, and any two cells that share a value would address the same
 			// column.
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 1;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Title;
 			// When there is no Work record the cell gets DBNull rather than null.
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Title;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -63,7 +63,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 2;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.FirstName;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.FirstName;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -76,7 +76,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 3;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.MiddleName;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.MiddleName;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -89,7 +89,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 4;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.LastName;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.LastName;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -102,7 +102,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 5;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Suffix;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Suffix;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -115,7 +115,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 84;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Credentials;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Credentials;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -131,7 +131,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 100;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.PayGrade;
 			tempColumn.Value = CurrentPersonRow.Compensation == null ? System.DBNull.Value : (object)CurrentPersonRow.Compensation.PayGrade;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -140,12 +140,12 @@ namespace ApexPeopleGridCtls
 
 		public void AddColumn_PayStep()
 		{
-			// Uses the same organization mask and null handling as pay grade, with ColumnID 101.
+			// Uses the same organization mask and null handling as pay grade.
 			bool allowEdit = (CurrentPersonRow.OrgPermissionMask & SecurityPermissions.WritePermission) != 0;
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 101;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.PayStep;
 			tempColumn.Value = CurrentPersonRow.Compensation == null ? System.DBNull.Value : (object)CurrentPersonRow.Compensation.PayStep;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -158,7 +158,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 102;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.DOH;
 			// The hire date is turned into a short date string here. The text "<Unspecified>" is
 			// passed to the formatter for an unset date, so the cell holds text rather than a date
 			// value.
@@ -174,7 +174,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 6;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Sex;
 			// The column is typed bool, but the value stored is the integer 1 for Male and 0
 			// otherwise, or DBNull when there is no Work record.
 			tempColumn.Type = typeof(bool);
@@ -191,7 +191,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 7;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkEmail;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkEmail;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;			
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -204,7 +204,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 83;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.ExtendedWorkPhone;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.FullWorkPhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -219,7 +219,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 1019;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.FITExemptions;
 			tempColumn.Value = CurrentPersonRow.PayStep == null ? System.DBNull.Value : (object)CurrentPersonRow.PayStep.FITExemptions;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -232,7 +232,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 10;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkPhoneNote;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkPhoneNote;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -246,7 +246,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 11;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkFax;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkFax;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -259,7 +259,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 8;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkPhone;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkPhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -272,7 +272,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 9;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkPhoneExtension;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Extension;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -285,7 +285,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 12;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.TollFreePhone;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.TollFreePhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -298,7 +298,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 13;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.MobilePhone;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.MobilePhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -313,7 +313,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 14;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeOfficePhone;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.HomeOfficePhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -326,7 +326,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 15;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Pager;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Pager;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -340,7 +340,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 16;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Note;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.Note;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -354,7 +354,7 @@ namespace ApexPeopleGridCtls
 								
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 17;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkAddress;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkAddress;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -371,7 +371,7 @@ namespace ApexPeopleGridCtls
 			 	
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 18;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkAddress2;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkAddress2;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -387,7 +387,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 19;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkCity;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkCity;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -403,7 +403,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 20;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkState;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkState;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -419,7 +419,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 21;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkZip;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkZip;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -435,7 +435,7 @@ namespace ApexPeopleGridCtls
 					
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 22;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.WorkCountry;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.WorkCountry;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -452,7 +452,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 23;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeEmail;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.HomeEmail;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -466,7 +466,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 24;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomePhone;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.HomePhone;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;			
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -479,7 +479,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 25;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeFax;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.HomeFax;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -492,10 +492,9 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 1027;
-			// The value is whatever GetExtendedAddress returns for the Home record. The cell has
-			// ColumnID 1027, which sits outside the low-numbered
-			// block.
+			tempColumn.ColumnID = (int)PeopleFieldEnum.ExtendedHomeAddress;
+			// The value is whatever GetExtendedAddress returns for the Home record. The cell's
+			// ColumnID, 1027, sits outside the low-numbered block.
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.GetExtendedAddress();
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -508,7 +507,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 1028;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.ExtendedWorkAddress;
 			tempColumn.Value = CurrentPersonRow.Work == null ? DBNull.Value : (object)CurrentPersonRow.Work.FullWorkAddress;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -521,7 +520,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 26;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeAddress;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.Address;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -534,7 +533,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 27;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeAddress2;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.Address2;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;			
@@ -547,7 +546,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 28;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeCity;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.City;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -560,7 +559,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 29;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeState;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.State;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -573,7 +572,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 30;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeZip;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.Zip;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -586,7 +585,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 31;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HomeCountry;
 			tempColumn.Value = CurrentPersonRow.Home == null ? DBNull.Value : (object)CurrentPersonRow.Home.Country;
 			tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -605,7 +604,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 32;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Race;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.RaceID;
 			// A person outside both roles always gets AllowNourishment, whatever the permission
 			// bits. Only owned people are switched between AllowAll and AllowNone by the write
@@ -636,7 +635,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 107;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.InOutLastUpdated;
 			// Typed NullableInt. The stored value is LastUpdated or DBNull.
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.LastUpdated;
@@ -661,7 +660,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 106;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.InOutLastReturn;
 			tempColumn.Type = typeof(NullableDate);
 			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.Returning;
 			// Behavior and the texts are chosen by two separate tests on the same flag. Both
@@ -690,7 +689,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 105;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.InOutComment;
 			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.Comment;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -715,7 +714,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 104;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.InOutStatus;
 			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.StatusID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -742,7 +741,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 61;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.EmployeeNumber;
 			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.EmployeeNumber;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -767,7 +766,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 1060;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.PIDCardNumber;
 			// The card number comes from the Terminal record. A missing Terminal record gives
 			// DBNull.
 			tempColumn.Value = CurrentPersonRow.Terminal == null ? DBNull.Value : (object)CurrentPersonRow.Terminal.PIDCardNumber;
@@ -794,7 +793,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 33;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.SSN;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.SSN;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -820,7 +819,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 34;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.DOB;
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.DOB;
 			if (isOwnedPerson) {
@@ -846,7 +845,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 35;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.DriverLicense;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.DriverLicense;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -871,7 +870,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 36;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.DriverLicenseExpires;
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.DriverLicenseExpires.Value;
 			if (isOwnedPerson) {
@@ -897,7 +896,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 37;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.DriverInsuranceExpires;
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.InsuranceExpires.Value;
 			if (isOwnedPerson) {
@@ -924,7 +923,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 39;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Spouse;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Spouse;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -949,7 +948,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 40;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Children;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Children;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -974,7 +973,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 41;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.MaritalStatus;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.MaritalStatusID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -999,7 +998,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 42;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Smoker;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Smoker;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1024,7 +1023,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 43;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Disabled;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Disabled;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1049,7 +1048,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 44;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.I9Status;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.I9StatusID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1075,7 +1074,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 45;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.RenewI9Status;
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.RenewI9Status.Value;
 			if (isOwnedPerson) {
@@ -1101,7 +1100,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 46;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.CountryOfCitizenship;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.CountryOfCitizenship;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1126,7 +1125,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 47;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Visa;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Visa;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1151,7 +1150,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 48;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.VisaExpires;
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.VisaExpires.Value;
 			if (isOwnedPerson) {
@@ -1177,7 +1176,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 49;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Passport;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.Passport;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1202,7 +1201,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 50;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.PassportExpires;
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.PassportExpires.Value;
 			if (isOwnedPerson) {
@@ -1230,7 +1229,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 51;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Shift;
 			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.ShiftID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1255,7 +1254,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 52;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Manager;
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.ManagerID;
 			if (isOwnedPerson) {
@@ -1283,7 +1282,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 53;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Division;
 			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.DivisionID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1308,7 +1307,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 54;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Location;
 			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.LocationID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1333,7 +1332,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 55;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Department;
 			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.DepartmentID;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1360,7 +1359,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 56;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.CurrentPosition;
 			tempColumn.Type = typeof(NullableInt);
 			// There are two levels of absence. A missing Org record and a null LastPositionID both
 			// give DBNull. A position object is stored only when the ID is set, so the NullText
@@ -1390,7 +1389,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 58;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.SeniorityBegins;
 			// Typed int. The value is SeniorityBegins from the Org record, or DBNull when that
 			// record is missing.
 			tempColumn.Type = typeof(int);
@@ -1418,7 +1417,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 60;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Terminated;
 			tempColumn.Type = typeof(NullableInt);
 			// Read from the Termination record. A missing record
 			// gives DBNull, which shows "<Not Applicable>" to an owned person with read rights.
@@ -1449,7 +1448,7 @@ namespace ApexPeopleGridCtls
 
 	        var tempColumn = new PossibleReadOnlyCell();
 	        tempColumn.RowID = CurrentPersonRow.PersonID;
-	        tempColumn.ColumnID = 59;
+	        tempColumn.ColumnID = (int)PeopleFieldEnum.Account;
 	        tempColumn.Value = CurrentPersonRow.SecurityAccount == null ? DBNull.Value : (object)CurrentPersonRow.SecurityAccount.Account;
 	        if (isOwnedPerson) {
 	            tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1475,7 +1474,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 62;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.NextPerformanceReview;
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.Review == null ? DBNull.Value : (object)CurrentPersonRow.Review.NextPerformanceReview.Value;
 			if (isOwnedPerson) {
@@ -1502,7 +1501,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 63;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.LastPerformanceReview;
 			// Formatted like the hire date, so the cell value is a string. "<Unspecified>" is
 			// handed to the formatter for an unset date.
 			tempColumn.Value = CurrentPersonRow.Review == null ? DBNull.Value : (object)CurrentPersonRow.Review.LastPerformanceReview.ToShortDateString("<Unspecified>");
@@ -1531,7 +1530,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 1035;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.PositionStatus;
 			tempColumn.Value = CurrentPersonRow.Compensation == null ? DBNull.Value : (object)CurrentPersonRow.Compensation.PositionStatus;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1556,7 +1555,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 1034;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.EmploymentStatus;
 			tempColumn.Value = CurrentPersonRow.Compensation == null ? DBNull.Value : (object)CurrentPersonRow.Compensation.EmploymentStatus;
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
@@ -1581,7 +1580,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 64;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.AnnualizedPay;
 			// The cell holds a formatted string, not a number. For example, 52000 becomes
 			// "52000.00" and 18.5 becomes "18.50". Whenever Compensation exists the value is never
 			// DBNull, so "<No Compensation>" can only appear when the Compensation record itself
@@ -1611,7 +1610,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 103;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.HourlyPay;
 			// Formatted the same way as the annualized pay. An hourly rate of 18.5 is stored as
 			// "18.50".
 			tempColumn.Value = CurrentPersonRow.Compensation == null ? DBNull.Value : (object)CurrentPersonRow.Compensation.HourlyCompensation.ToString("0.00");
@@ -1640,7 +1639,7 @@ namespace ApexPeopleGridCtls
 			
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 67;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.SuccessorsNames;
 			// Read straight from the row with no null check on a related record, unlike the other
 			// columns. The cell value is whatever SuccessorNames.Value holds.
 			tempColumn.Value = CurrentPersonRow.SuccessorNames.Value;
@@ -1668,7 +1667,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 68;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.SuccessorsInitials;
 			// Same direct read as the successor names.
 			tempColumn.Value = CurrentPersonRow.SuccessorInitials.Value;
 			if (isOwnedPerson) {
@@ -1694,7 +1693,7 @@ namespace ApexPeopleGridCtls
 			
 		 	PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 69;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.SucceedsNames;
 			// Same direct read as the successor names.
 			tempColumn.Value = CurrentPersonRow.SucceedsNames.Value;
 			if (isOwnedPerson) {
@@ -1720,7 +1719,7 @@ namespace ApexPeopleGridCtls
 
 			var tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 70;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.SucceedsInitials;
 			// Same direct read as the successor names.
 			tempColumn.Value = CurrentPersonRow.SucceedsInitials.Value;
 			if (isOwnedPerson) {
@@ -1746,7 +1745,7 @@ namespace ApexPeopleGridCtls
 
 			PossibleReadOnlyCell tempColumn = new PossibleReadOnlyCell();
 			tempColumn.RowID = CurrentPersonRow.PersonID;
-			tempColumn.ColumnID = 71;
+			tempColumn.ColumnID = (int)PeopleFieldEnum.Active;
 			// ActiveEmployee is read from the Org record. A missing record
 			// gives DBNull and the "<Unspecified>" text for an owned reader.
 			tempColumn.Value = CurrentPersonRow.Org == null ? DBNull.Value : (object)CurrentPersonRow.Org.ActiveEmployee;

@@ -27,7 +27,7 @@ namespace ObveMex
         private System.Windows.Forms.CheckBox chkDD;
         private System.Windows.Forms.GroupBox gbDirectDeposit;
         EventHandler m_oHandler = null;
-        private ReadWriteEnum m_iPermission = (ReadWriteEnum)0;
+        private ReadWriteEnum m_iPermission = ReadWriteEnum.None;
         /// <summary>
         /// This is a required designer variable.
         /// </summary>
@@ -57,9 +57,9 @@ namespace ObveMex
         }
         public void MySetPermission(Control ctl, ReadWriteEnum permission)
         {
-            // Zero means no permission at all; only then are the "?" placeholder text boxes shown
+            // None means no permission at all; only then are the "?" placeholder text boxes shown
             // in place of the real inputs.
-            bool bHidden = permission == (ReadWriteEnum)0;
+            bool bHidden = permission == ReadWriteEnum.None;
             ctl.Enabled = ((permission & ReadWriteEnum.Write) != 0);
             foreach (Control ctlChild in ctl.Controls)
             {

@@ -49,7 +49,7 @@ namespace SolnoVio
 		/// </summary>
 		public void SetPermission(WelleFen.ReadWriteEnum permission)
 		{
-			bool	fVisible = permission != (WelleFen.ReadWriteEnum)0;
+			bool	fVisible = permission != WelleFen.ReadWriteEnum.None;
 
 			this.lblPermissionDenied.Visible = !fVisible;
 			this.lblSyncStatus.Visible = fVisible;
