@@ -133,8 +133,7 @@ namespace ApexActivitiesCtls
 
 				// CurrentRows leaves out deleted rows. For example, 5 rows with one deleted counts
 				// as 4.
-				int count = base.Table.Select("", "", DataViewRowState.CurrentRows).Length;
-				return count;
+				return base.Table.Select("", "", DataViewRowState.CurrentRows).Length;
 			}
 		}
 		/// <summary>

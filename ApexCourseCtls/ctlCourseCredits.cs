@@ -154,7 +154,6 @@ namespace ApexCourseCtls
 
 		public bool Save(int courseID)
 		{
-			bool		fResult = false;
 			using (SqlConnection cnn = m_oGlobal.OpenConnection())
 			{
 				SqlTransaction trans = cnn.BeginTransaction();
@@ -176,8 +175,7 @@ namespace ApexCourseCtls
 			// and can be retried.
 			AcceptChanges();
 
-			fResult = true;
-			return fResult;
+			return true;
 		}
 
 		public void Save(SqlTransaction transaction, int courseID)

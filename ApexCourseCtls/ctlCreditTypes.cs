@@ -130,7 +130,6 @@ namespace ApexCourseCtls
 
 		public bool Save()
 		{
-			bool		fResult = false;
 			try
 			{
 				using (SqlConnection cnn = m_oGlobal.OpenConnection())
@@ -161,8 +160,7 @@ namespace ApexCourseCtls
 			// stored.
 			AcceptChanges();
 
-			fResult = true;
-			return fResult;
+			return true;
 		}
 
 		private void Save(SqlTransaction transaction)

@@ -181,7 +181,6 @@ namespace ApexOrgCtls
         /// </summary>
         public bool Save()
         {
-            bool retVal = false;
             try
             {
                 using (SqlConnection conn = m_oGlobal.OpenConnection())
@@ -212,8 +211,7 @@ namespace ApexOrgCtls
             // Changes are accepted only after a commit; on failure the rows keep their states, so
             // the same edits can be saved again.
             AcceptChanges();
-            retVal = true;
-            return retVal;
+            return true;
         }
         public void Save(SqlTransaction transaction)
         {

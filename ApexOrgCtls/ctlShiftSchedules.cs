@@ -168,7 +168,6 @@ namespace ApexOrgCtls
 
         public bool Save()
         {
-            bool bool_ret = false;
             try
             {
                 using (SqlConnection conn = m_oGlobal.OpenConnection())
@@ -199,8 +198,7 @@ namespace ApexOrgCtls
             // Accepting changes only after a successful commit keeps the grid's pending edits
             // intact when the save throws.
             AcceptChanges();
-            bool_ret = true;
-            return bool_ret;
+            return true;
         }
 
         private void Save(SqlTransaction transaction)

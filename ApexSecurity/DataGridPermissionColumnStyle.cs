@@ -371,9 +371,7 @@ namespace ApexSecurity
 		}
 		private PermissionListItem GetValueFromControlSelection()
 		{
-			object val = m_oControl.SelectedItem;
-			PermissionListItem oItem = (PermissionListItem)m_oControl.SelectedItem;
-			return oItem;
+			return (PermissionListItem)m_oControl.SelectedItem;
 		}
 		private void SelectValueInControl(ReadWriteCreateDeleteEnum val)
 		{

@@ -97,11 +97,9 @@ namespace ObveMex
 		{
 			EmployeeTax[] aoTaxes = EmployeeTaxes.List(openConnection, personID);
 			this.Unbind();
-			EmployeeTaxSelect oTax;
 			foreach (EmployeeTaxSelect item in aoTaxes)
 			{
-				oTax = item;
-				this.Table.Rows.Add(GetColumnValuesFromObject(oTax));
+				this.Table.Rows.Add(GetColumnValuesFromObject(item));
 			}
 			this.Bind();
 			this.Dirty = false;

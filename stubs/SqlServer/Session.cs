@@ -256,8 +256,7 @@ public sealed partial class Session(TcpClient client, Settings settings)
 		if (SystemStatement(text, ps, w, doneToken, out long handled)) return handled;
 		using var c = new MySqlCommand(Translator.Translate(text), db);
 		if (ps != null) foreach (var p in ps) c.Parameters.AddWithValue(p.Name, p.Value);
-		long n = Results(c, w, doneToken);
-		return n;
+		return Results(c, w, doneToken);
 	}
 
 	void Rpc(TdsReader r, TdsWriter w)
