@@ -278,7 +278,7 @@ public sealed partial class Session(TcpClient client, Settings settings)
 			var export = System.Text.RegularExpressions.Regex.Match(bare, @"^spExportX(\d+)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			if (export.Success)
 			{
-				ps.Add(new ParamInfo { Name = "@export_id", Type = 0x26, MaxLen = 4, Value = int.Parse(export.Groups[1].Value) });
+				ps.Add(new ParamInfo { Name = "@export_id", Type = TdsType.IntN, MaxLen = 4, Value = int.Parse(export.Groups[1].Value) });
 				bare = "spExportX";
 			}
 			Call(bare, ps, w);

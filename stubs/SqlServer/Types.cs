@@ -57,7 +57,7 @@ public sealed class TdsType
 			case FltN: case 0x3E: case 0x3B: return Float(p.MaxLen == 4 || p.Type == 0x3B ? 4 : 8);
 			case DateTimeN: case 0x3D: case 0x3A: return DateTime;
 			case BigVarBin: case 0xAD: case 0x22: return Binary(p.MaxLen);
-			case 0xE7: case 0xEF: case 0xA7: case 0xAF: return String(p.MaxLen == 0xFFFF ? 0 : p.MaxLen / (p.Type >= 0xE0 ? 2 : 1));
+			case NVarChar: case 0xEF: case 0xA7: case 0xAF: return String(p.MaxLen == 0xFFFF ? 0 : p.MaxLen / (p.Type >= 0xE0 ? 2 : 1));
 			default: return String(0);
 		}
 	}
@@ -206,10 +206,10 @@ public sealed class ParamInfo
 				decimal v = (decimal)mag / (decimal)Math.Pow(10, p.Scale);
 				return positive ? v : -v;
 			}
-			case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD:
+			case TdsType.NVarChar: case 0xEF: case 0xA7: case 0xAF: case TdsType.BigVarBin: case 0xAD:
 			{
 				p.MaxLen = r.UShort();
-				bool text = t != 0xA5 && t != 0xAD;
+				bool text = t != TdsType.BigVarBin && t != 0xAD;
 				if (text) r.Bytes(5);
 				var b = r.PlpOrShort(p.MaxLen == 0xFFFF, 2);
 				if (b == null) return DBNull.Value;
@@ -240,9 +240,9 @@ public sealed class ParamInfo
 						var mag = new BigInteger(data.AsSpan(1), isUnsigned: true);
 						v = (data[0] == 1 ? 1 : -1) * ((decimal)mag / (decimal)Math.Pow(10, propBytes[1]));
 						break;
-					case 0xE7: case 0xEF: v = Encoding.Unicode.GetString(data); break;
+					case TdsType.NVarChar: case 0xEF: v = Encoding.Unicode.GetString(data); break;
 					case 0xA7: case 0xAF: v = Tds.CodePage.GetString(data); break;
-					case 0xA5: case 0xAD: v = data; break;
+					case TdsType.BigVarBin: case 0xAD: v = data; break;
 					default: v = ReadTypedValue(new TdsReader(data), inner); break;
 				}
 				return v;
