@@ -2603,10 +2603,10 @@ namespace InstantHR
 				frm.ShowDialog(MdiParent,m_oGlobal,m_iPersonID);
 				if(frm.DialogResult == DialogResult.OK)
 				{
-					bool terminated = frm.Terminated.IsNull;
+					bool employed = frm.Terminated.IsNull;
 
-					ctlStatusButtons2.Requery(terminated);
-					ctlStatusButtons1.Requery(terminated);
+					ctlStatusButtons2.Requery(employed);
+					ctlStatusButtons1.Requery(employed);
 				}
 			}
 		}
