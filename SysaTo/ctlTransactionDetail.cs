@@ -126,8 +126,8 @@ namespace SysaTo
 		}
 		public void RequeryCombo( SqlConnection openConnection )
 		{
-			// The account types are given as the raw value 31 cast to the enum.
-			LedgerAccountTypeEnum oType = (LedgerAccountTypeEnum)31;
+			// Accounts of every type are listed.
+			LedgerAccountTypeEnum oType = LedgerAccountTypeEnum.ALL;
 			LedgerAccountX[] oLedgers = LedgerAccounts.List( openConnection,oType  );
 
 			// Column style 0 is the account combo, because the hidden ItemID column has no style.
