@@ -424,8 +424,7 @@ namespace InstantHR
 				// controls shift right by the button width plus 8 to make room for it.
 				if(!xbuttons && !training)
 				{
-					int pictureButtonHeight = ctlNumber.Top;
-					btnPicture.Top = pictureButtonHeight;
+					btnPicture.Top = ctlNumber.Top;
 					int delta = btnPicture.Width + 8;
 					ctlNumber.Width -= delta;
 					ctlNumber.Left += delta;

@@ -48,8 +48,7 @@ namespace ObveMex
 
 		public void SetDate(NullableDate doh)
 		{
-			string d = doh.ToShortDateString("<Unspecified>");
-			lnkDOH.Text=d;
+			lnkDOH.Text=doh.ToShortDateString("<Unspecified>");
 			// The greyed box keeps "Permission Denied"; it never shows the date.
 			txtPermissionDenied.Text="Permission Denied";
 		}
