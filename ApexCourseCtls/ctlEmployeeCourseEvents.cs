@@ -179,9 +179,9 @@ namespace ApexCourseCtls
 		public void Requery(SqlConnection openConnection,
 			int employeeCourseID)
 		{
-			// Rows load only when the lowest permission bit is set; otherwise the grid keeps its
-			// rows, yet is still marked clean.
-			if (((int)m_iPermission & 1) != 0)
+			// Rows load only with read permission; otherwise the grid keeps its rows, yet is still
+			// marked clean.
+			if ((m_iPermission & WelleFen.ReadWriteCreateDeleteEnum.Read) != 0)
 			{
 				WellaRia.EmployeeCourseEventSelect[] itemCollection;
 				itemCollection = WellaRia.EmployeeCourseEvents.ListForEmployeeCourse(

@@ -107,7 +107,7 @@ namespace ApexOrgCtls
 			m_oStartTimeColumn = AddColumnAndStyle(ds2, typeof(DateTime), false, new DateTime(2000,1,1,9, 0, 0));
 
 			// SecondsPerDay -> Hours per day
-			DataGridHoursColumnStyle ns = new DataGridHoursColumnStyle("Length (Hrs)", ((int)global.Flags & 64) == 0);
+			DataGridHoursColumnStyle ns = new DataGridHoursColumnStyle("Length (Hrs)", (global.Flags & CompanyFlagEnum.DontRoundThirdsOfHoursToTensOfMinutes) == 0);
 			ns.Minimum = 0;
 			ns.Maximum = 24;
 			m_oSecondsPerDayColumn = AddColumnAndStyle(ns, typeof(int), false, 3600);		// 1 hpd * 3600 spd

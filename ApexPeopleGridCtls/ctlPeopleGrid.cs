@@ -380,7 +380,7 @@ namespace ApexPeopleGridCtls {
 
       ButtonCell2 osButton2=new ButtonCell2();
       //check permission
-      if(((int)oRow.OrgPermissionMask&1)!=0) {
+      if((oRow.OrgPermissionMask&ReadWriteCreateDeleteEnum.Read)!=0) {
         if(oRow.Terminated) {
           osButton2.Buttons=CellButtonsEnum.Hire;
         } else {
