@@ -617,7 +617,6 @@ namespace ObteMex
 			// whether the list has any rows.
 			EnableDisableBasedOnCheck( null );
 
-			int count = this.lvItems.Items.Count;
 			this.btnCheckAll.Enabled = ( this.lvItems.Items.Count > 0 );
 			this.btnCheckAll.Enabled = ( this.lvItems.Items.Count > 0 );
 		}

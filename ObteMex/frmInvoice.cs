@@ -84,7 +84,6 @@ namespace ObteMex {
 		private void AttachEventHandlers() {
 			/* Dirty state handlers are set in the designer as EventHandler.
 			 */
-			var handler= new EventHandler(this.HandleDirty);
 		}
 
 		private void Init(Global global) {
