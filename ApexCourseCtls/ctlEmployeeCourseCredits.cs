@@ -200,8 +200,6 @@ namespace ApexCourseCtls
 		/// </summary>
 		public bool Save(int courseID)
 		{
-			bool fOK = false;
-
 			using (SqlConnection oConnection = m_oGlobal.OpenConnection())
 			{
 				SqlTransaction oTransaction = oConnection.BeginTransaction();
@@ -228,9 +226,7 @@ namespace ApexCourseCtls
 			// state for a retry.
 			this.AcceptChanges();
 
-			fOK = true;
-
-			return fOK;
+			return true;
 		}
 
 		/// <summary>

@@ -204,8 +204,6 @@ namespace ApexCourseCtls
 		/// </summary>
 		public bool Save(int employeeCourseID)
 		{
-			bool fOK = false;
-
 			using (SqlConnection oConnection = m_oGlobal.OpenConnection())
 			{
 				SqlTransaction oTransaction = oConnection.BeginTransaction();
@@ -232,9 +230,7 @@ namespace ApexCourseCtls
 			// retry.
 			this.AcceptChanges();
 
-			fOK = true;
-
-			return fOK;
+			return true;
 		}
 
 		/// <summary>

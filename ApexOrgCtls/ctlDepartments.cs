@@ -156,8 +156,6 @@ namespace ApexOrgCtls
 		/// <returns></returns>
 		public bool Save()
 		{
-			bool saved = false;
-
 			try
 			{
 				using (SqlConnection cn = m_oGlobal.OpenConnection())
@@ -193,10 +191,9 @@ namespace ApexOrgCtls
 			// Runs only after commit. On failure the method has already thrown, so the pending row
 			// states remain for another save.
 			base.AcceptChanges();
-			saved = true;
 
 			// Never false. Failure is reported by the exception instead.
-			return saved;
+			return true;
 		}
 
 		private void Save(SqlTransaction transaction)

@@ -158,8 +158,6 @@ namespace ApexOrgCtls
 		/// <returns></returns>
 		public bool Save()
 		{
-			bool saved = false;
-
 			try
 			{
 				using (SqlConnection cn = m_oGlobal.OpenConnection())
@@ -195,10 +193,9 @@ namespace ApexOrgCtls
 			// Accepting changes only after commit keeps failed rows marked Modified or Added, so a
 			// retry resends them.
 			base.AcceptChanges();
-			saved = true;
 
 			// Always true when reached. A failed save throws rather than returning false.
-			return saved;
+			return true;
 		}
 
 		private void Save(SqlTransaction transaction)

@@ -242,8 +242,6 @@ namespace ApexOrgCtls
 		/// </summary>
 		public bool Save()
 		{
-			bool ret = false;
-
 			try
 			{
 				using (SqlConnection openConnection = m_oGlobal.OpenConnection())
@@ -281,9 +279,7 @@ namespace ApexOrgCtls
 			AcceptChanges();
 
 			// ok
-			ret = true;
-
-			return ret;
+			return true;
 		}
 
 		/// <summary>

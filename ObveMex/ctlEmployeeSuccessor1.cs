@@ -223,8 +223,6 @@ namespace ObveMex
 		/// </summary>
 		public bool Save()
 		{
-			bool bReturn = false;
-
 			using (SqlConnection oConnection = m_oGlobal.OpenConnection())
 			{
 				SqlTransaction transaction = oConnection.BeginTransaction();
@@ -248,9 +246,8 @@ namespace ObveMex
 				}
 			}
 			AcceptChanges();
-			bReturn = true;
 
-			return bReturn;
+			return true;
 		}
 
 		/// <summary>

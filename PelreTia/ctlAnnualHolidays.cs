@@ -160,8 +160,6 @@ namespace PelreTia
 
 		public bool Save()
 		{
-			bool bResult = false;
-
 			using (SqlConnection oConnection = Data.OpenConnection(m_tConnectionString))
 			{
 				SqlTransaction oTransaction = oConnection.BeginTransaction();
@@ -186,9 +184,7 @@ namespace PelreTia
 			// again.
 			AcceptChanges();
 
-			bResult = true;
-
-			return bResult;
+			return true;
 		}
 
 		/// <summary>

@@ -125,8 +125,6 @@ namespace PelreTia
 
 		public bool Save()
 		{
-			bool bResult = false;
-
 			using (SqlConnection oConnection = Data.OpenConnection(m_tConnectionString))
 			{
 				SqlTransaction oTransaction = oConnection.BeginTransaction();
@@ -152,9 +150,7 @@ namespace PelreTia
 			// retries them.
 			AcceptChanges();
 
-			bResult = true;
-
-			return bResult;
+			return true;
 		}
 
 		/// <summary>
