@@ -606,10 +606,10 @@ namespace ApexPeopleGridCtls
 			tempColumn.RowID = CurrentPersonRow.PersonID;
 			tempColumn.ColumnID = (int)PeopleFieldEnum.Race;
 			tempColumn.Value = CurrentPersonRow.PersonalExt == null ? DBNull.Value : (object)CurrentPersonRow.PersonalExt.RaceID;
-			// A person outside both roles always gets AllowNourishment, whatever the permission
+			// A person outside both roles always gets IgnoreEdit, whatever the permission
 			// bits. Only owned people are switched between AllowAll and AllowNone by the write
 			// bit.
-			tempColumn.Behavior = isOwnedPerson ? (allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone) : CellBehaviorEnum.AllowNourishment;
+			tempColumn.Behavior = isOwnedPerson ? (allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone) : CellBehaviorEnum.IgnoreEdit;
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 				// With read rights an empty value shows "<Unspecified>". Without them the helper's
@@ -639,9 +639,9 @@ namespace ApexPeopleGridCtls
 			// Typed NullableInt. The stored value is LastUpdated or DBNull.
 			tempColumn.Type = typeof(NullableInt);
 			tempColumn.Value = CurrentPersonRow.InOut == null ? DBNull.Value : (object)CurrentPersonRow.InOut.LastUpdated;
-			// This column is AllowNourishment for every person, whatever the permissions. No write
+			// This column is IgnoreEdit for every person, whatever the permissions. No write
 			// right is read, so only the message and NullText depend on role and read rights.
-			tempColumn.Behavior = CellBehaviorEnum.AllowNourishment; // Read Only
+			tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit; // Read Only
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
 				tempColumn.NullText = (allowView ? "<Unspecified>" : PeopleGridHelper.NullTextForNoPermission);
@@ -669,7 +669,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -694,7 +694,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -719,7 +719,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -746,7 +746,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -773,7 +773,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -798,7 +798,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -825,7 +825,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -850,7 +850,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -876,7 +876,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -902,7 +902,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -928,7 +928,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -953,7 +953,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -978,7 +978,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1003,7 +1003,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1028,7 +1028,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1053,7 +1053,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1080,7 +1080,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1105,7 +1105,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1130,7 +1130,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1156,7 +1156,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1181,7 +1181,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1207,7 +1207,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1234,7 +1234,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1260,7 +1260,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1287,7 +1287,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1312,7 +1312,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1337,7 +1337,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1368,7 +1368,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1397,7 +1397,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1425,7 +1425,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1453,7 +1453,7 @@ namespace ApexPeopleGridCtls
 	        if (isOwnedPerson) {
 	            tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 	        } else {
-	            tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+	            tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 	        }
 	        if (isOwnedPerson) {
 	            tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1480,7 +1480,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1508,7 +1508,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1535,7 +1535,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1560,7 +1560,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1589,7 +1589,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1617,7 +1617,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1646,7 +1646,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1673,7 +1673,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1699,7 +1699,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1725,7 +1725,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;
@@ -1752,7 +1752,7 @@ namespace ApexPeopleGridCtls
 			if (isOwnedPerson) {
 				tempColumn.Behavior = allowEdit ? CellBehaviorEnum.AllowAll : CellBehaviorEnum.AllowNone;
 			}else {
-				tempColumn.Behavior = CellBehaviorEnum.AllowNourishment;
+				tempColumn.Behavior = CellBehaviorEnum.IgnoreEdit;
 			}
 			if (isOwnedPerson) {
 				tempColumn.MessageOnWriteAttempt = m_tNoPermission;

@@ -194,7 +194,6 @@ namespace WelleFen
 		// each does to an edit.
 		AllowAll = ReadWrite,
 		AllowNone = ReadDenyWrite,
-		AllowNourishment = IgnoreEdit,
 		Read = IgnoreEdit,
 		Protected = ReadDenyWrite,
 		ChangeIfContainingRecordUnlocked = ReadWrite,
