@@ -5,7 +5,7 @@ using QuaroTo;
 namespace ObveMex
 {
 	/// <summary>
-	/// Edits the succession stage choices in the part's ctlEmployeeSuccessorStages, which takes the place of the base dialog's
+	/// Edits the succession stage choices in its own ctlEmployeeSuccessorStages, which takes the place of the base dialog's
 	/// grid, so OK and closing save it as in every list dialog.
 	/// </summary>
 	public class frmEmployeeSuccessorStages : frmListItems

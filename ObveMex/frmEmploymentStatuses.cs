@@ -5,7 +5,7 @@ using QuaroTo;
 namespace ObveMex
 {
 	/// <summary>
-	/// Edits the employment status choices in the part's ctlEmploymentStatuses, which takes the place of the base dialog's
+	/// Edits the employment status choices in its own ctlEmploymentStatuses, which takes the place of the base dialog's
 	/// grid, so OK and closing save it as in every list dialog.
 	/// </summary>
 	public class frmEmploymentStatuses : frmListItems
