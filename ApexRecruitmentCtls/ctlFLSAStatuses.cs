@@ -99,9 +99,9 @@ namespace ApexRecruitmentCtls
 				permission = Permissions.GetPermissionOnObjectForCurrentUser(oConn, PermissionObjectWCDEnum.FLSAOptions);
 			}
 			SetPermission(permission);
-            // Move Up and Move Down are enabled only when the permission value includes bit 2.
-            btnUp.Enabled = ((int)permission & 2) != 0;
-            btnDown.Enabled = ((int)permission & 2) != 0;
+            // Move Up and Move Down are enabled only with the Write permission.
+            btnUp.Enabled = (permission & WriteCreateDeleteEnum.Write) != 0;
+            btnDown.Enabled = (permission & WriteCreateDeleteEnum.Write) != 0;
 		}
 
 		public void Requery()
