@@ -848,7 +848,7 @@ namespace InstantHR
 
             // The show-wizard company flag with a DBO logon opens the company setup wizard before
             // the other windows.
-            if (appIsDBO && (m_oGlobal.Flags & CompanyFlagEnum.ShowWizOnStartup) != 0)
+            if (appIsDBO && (m_oGlobal.Flags & CompanyFlagEnum.ShowWizardOnStartup) != 0)
             {
                 OpenCompanySetupWizard();
             }

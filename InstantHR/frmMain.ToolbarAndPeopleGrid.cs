@@ -502,7 +502,7 @@ namespace InstantHR
 		{
 			using (ZenlaBex.frmFilterEmployeesPeriodTopAbsent frm = new ZenlaBex.frmFilterEmployeesPeriodTopAbsent())
 			{
-				// Opens on last month, like the other leave reports.
+				// Opens on last month.
 				frm.ShowDialog(this, this.m_oGlobal, new WellaRia.SelectedPeriodStandard(WellaRia.PeriodOptionEnum.LastMonth));
 			}
 		}
