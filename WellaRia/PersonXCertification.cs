@@ -72,13 +72,16 @@ namespace WellaRia
 			// The tri-state is sent as a tinyint, so one filter can ask for set, unset or either.
 			parameters.Add("@exires", SqlDbType.TinyInt).Value = ExpiresIsNotNull.Value;
 			// Dates travel as whole day counts since 1900, so any time of day is dropped before
-			// comparing. Completed bounds are never sent, so they have no effect.
+			// comparing.
 			parameters.Add("@expires_min", SqlDbType.Int).Value = NullableDate.ConvertDateTimeToDaysPast1900(ExpiresMin);
 			parameters.Add("@expires_max", SqlDbType.Int).Value = NullableDate.ConvertDateTimeToDaysPast1900(ExpiresMax);
 			
 			parameters.Add("@renewed", SqlDbType.TinyInt).Value = RenewedIsNotNull.Value;
 			parameters.Add("@renewed_min", SqlDbType.Int).Value = NullableDate.ConvertDateTimeToDaysPast1900(RenewedMin);
 			parameters.Add("@renewed_max", SqlDbType.Int).Value = NullableDate.ConvertDateTimeToDaysPast1900(RenewedMax);
+			
+			parameters.Add("@completed_min", SqlDbType.Int).Value = NullableDate.ConvertDateTimeToDaysPast1900(CompletedMin);
+			parameters.Add("@completed_max", SqlDbType.Int).Value = NullableDate.ConvertDateTimeToDaysPast1900(CompletedMax);
 			
 			// The caller owns the returned reader and has to dispose it; List does this through
 			// its using block.

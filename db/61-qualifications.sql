@@ -298,10 +298,10 @@ BEGIN
 END$$
 
 -- The certification search (CertificationFilter): people and certifications by id or batch,
--- expiry and renewal present (@exires/@renewed 1), absent (0) or either (NULL), and their ranges.
+-- expiry and renewal present (@exires/@renewed 1), absent (0) or either (NULL), and their ranges, and the range of completion.
 CREATE OR REPLACE PROCEDURE spPersonXCertificationList5(IN p_person_batch_id INT, IN p_person_id INT, IN p_certification_batch_id INT,
   IN p_certification_id INT, IN p_exires TINYINT, IN p_expires_min INT, IN p_expires_max INT, IN p_renewed TINYINT, IN p_renewed_min INT,
-  IN p_renewed_max INT)
+  IN p_renewed_max INT, IN p_completed_min INT, IN p_completed_max INT)
 BEGIN
   SELECT * FROM vwPersonXCertification x
    WHERE (p_person_batch_id IS NULL OR x.PersonID IN (SELECT X FROM TempX WHERE BatchID = p_person_batch_id))
@@ -310,6 +310,7 @@ BEGIN
      AND (p_certification_id IS NULL OR x.CertificationID = p_certification_id)
      AND (p_exires IS NULL OR (p_exires = 0 AND x.Expires IS NULL) OR (p_exires <> 0 AND fnQualInDays(x.Expires, p_expires_min, p_expires_max)))
      AND (p_renewed IS NULL OR (p_renewed = 0 AND x.Renewed IS NULL) OR (p_renewed <> 0 AND fnQualInDays(x.Renewed, p_renewed_min, p_renewed_max)))
+     AND fnQualInDays(x.Completed, p_completed_min, p_completed_max)
    ORDER BY x.`Person Name`, x.Certification, x.Completed DESC;
 END$$
 

@@ -177,6 +177,7 @@ namespace InstantHR.Tests
                     PersonXCertificationSelect[] held = PersonXCertifications.List(connection, employeeID);
                     Assert.Equal(new[] { cprID, hazmatID }.OrderBy(i => Certifications.Select(connection, i)), held.Select(h => h.CertificationID));
                     Assert.True(held[0].Verified);
+                    Assert.Empty(new CertificationFilter { PersonID = NullableInt.Int(employeeID), CompletedMax = done.AddDays(-1) }.List(connection));
                     PersonXLicenseSelect license = PersonXLicenses.List(connection, employeeID).Single();
                     Assert.Equal("OR", license.Jurisdiction);
                     Assert.True(license.Expires.IsNull);
