@@ -78,6 +78,7 @@ namespace WellaRia
 			// AnnualMaximum.Value is read directly, so the caller must have set a value before
 			// inserting.
 			parameters.Add("@annual_maximum", SqlDbType.Money).Value = tax.AnnualMaximum.Value;
+			parameters.Add("@lifetime_maximum", SqlDbType.Money).Value = tax.LifetimeMaximum.Value;
 			parameters.Add("@employee_credit_account_id", SqlDbType.Int).Value = tax.EmployeeCreditAccountID;
 
 			SqlParameter pTaxID = parameters.Add("@tax_id", SqlDbType.Int);

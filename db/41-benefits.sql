@@ -1142,9 +1142,11 @@ END$$
 
 -- Taxes: spTaxInsert writes the common row, then the kind's insert sets its own columns.
 
-CREATE OR REPLACE PROCEDURE spTaxInsert(IN p_tax VARCHAR(50), IN p_annual_maximum DECIMAL(19,4), IN p_employee_credit_account_id INT, OUT p_tax_id INT)
+CREATE OR REPLACE PROCEDURE spTaxInsert(IN p_tax VARCHAR(50), IN p_annual_maximum DECIMAL(19,4), IN p_lifetime_maximum DECIMAL(19,4),
+  IN p_employee_credit_account_id INT, OUT p_tax_id INT)
 BEGIN
-  INSERT INTO Tax (Tax, `Annual Maximum`, EmployeeCreditAccountID) VALUES (TRIM(COALESCE(p_tax, '')), p_annual_maximum, p_employee_credit_account_id);
+  INSERT INTO Tax (Tax, `Annual Maximum`, `Lifetime Maximum`, EmployeeCreditAccountID)
+  VALUES (TRIM(COALESCE(p_tax, '')), p_annual_maximum, p_lifetime_maximum, p_employee_credit_account_id);
   SET p_tax_id = LAST_INSERT_ID();
 END$$
 

@@ -271,9 +271,10 @@ namespace InstantHR.Tests
                 int payable = AddAccount(connection, "Payable", LedgerAccountTypeEnum.Liability);
                 SqlTransaction transaction = connection.BeginTransaction();
                 int tax = TaxesMarginal.Insert(transaction, new TaxMarginal { TaxName = TestDatabase.Unique("FICA"), AnnualMaximum = NullableDecimal.Null,
-                    LifetimeMaximum = NullableDecimal.Null, EmployeeCreditAccountID = payable, EmployerCreditAccountID = payable, EmployerDebitAccountID = wages,
+                    LifetimeMaximum = new NullableDecimal(5000m), EmployeeCreditAccountID = payable, EmployerCreditAccountID = payable, EmployerDebitAccountID = wages,
                     EmployeeRate = 6.2m, EmployerRate = 6.2m });
                 transaction.Commit();
+                Assert.Equal(5000m, Taxes.List(connection).Single(t => t.TaxID == tax).LifetimeMaximum.Decimal);
                 new EmployeeTax { EmployeeID = employee, TaxID = tax, Check = true }.Update(connection);
                 new EmployeeLevy { AccountID = payable, Amount = 25, Taxable = false }.Insert(connection, employee);
 
