@@ -404,8 +404,8 @@ namespace WellaRia
 			this.Created.GetPeriod(out filter.CreatedStart, out filter.CreatedStop);
 			this.Absent.GetPeriod (out filter.Start, out filter.Stop);
 			this.Requested.GetPeriod(out filter.RequestedStart, out filter.RequestedStop);
-			this.AuthorizedStart.GetPeriod(out filter.AuthorizedStart, out filter.AuthorizedStop);
-			
+			this.AuthorizedStart.GetPeriod(out filter.FirstAuthorizedStart, out filter.FirstAuthorizedStop);
+			this.AuthorizedDuring.GetPeriod(out filter.AuthorizedStart, out filter.AuthorizedStop);
 			
 			return filter;
 			}

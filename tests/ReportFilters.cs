@@ -168,5 +168,17 @@ namespace InstantHR.Tests
                 }
             }
         }
+
+        // A leaves-of-absence report's settings filter by when authorization begins and when it was given, as its filter dialog does.
+        [Fact]
+        public void TheLeavesOfAbsenceSettingsFilterByBothAuthorizedPeriods()
+        {
+            LeavesOfAbsenceReportSettings settings = new LeavesOfAbsenceReportSettings();
+            settings.AuthorizedStart = new SelectedPeriodCustom(new DateTime(2024, 1, 1), new DateTime(2024, 1, 31));
+            settings.AuthorizedDuring = new SelectedPeriodCustom(new DateTime(2024, 3, 1), new DateTime(2024, 3, 31));
+            LeaveFilter filter = settings.GetLeaveFilter();
+            Assert.Equal(new DateTime(2024, 1, 31), filter.FirstAuthorizedStop);
+            Assert.Equal(new DateTime(2024, 3, 1), filter.AuthorizedStart);
+        }
     }
 }
