@@ -179,8 +179,8 @@ namespace WellaRia
             using (IDataReader reader = MyListAsDataReader(openConnection, NullableInt.Int(personID), NullableInt.Null, start, stop, extend, out parameter))
             {
                 table = WelleFen.Data.ConvertDataReaderToDataTable(reader);
-                // Here authorized is read while the reader is still open, unlike the batch
-                // overload, so the output value may not have arrived yet.
+                // ConvertDataReaderToDataTable has closed the reader already, so the output
+                // value has arrived.
                 if (parameter == null)
                     authorized = true;
                 else
