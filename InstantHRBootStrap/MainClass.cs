@@ -11,7 +11,7 @@ namespace InstantHRBootStrap
 {
 	public class MainClass
 	{
-		public const string m_UPDATE_EXE_URL = "http://updates.example/updates/updateSE2.exe";
+		public const string m_UPDATE_EXE_URL = "https://updates.example/updates/updateSE2.exe";
 
 
 		[STAThread]

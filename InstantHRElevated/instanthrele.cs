@@ -77,7 +77,7 @@ namespace InstantHRBootStrap
     public class SelfExtractingZIP
     {
         public const String UpdateSEFileName = "updateSE2.exe";
-        public const String UpdateEXEURL = "http://updates.example/updates/" + UpdateSEFileName;
+        public const String UpdateEXEURL = "https://updates.example/updates/" + UpdateSEFileName;
         private String m_tNetworkSEPath = "";
         private String m_tAppFolder;
         private bool m_fVerbose;
