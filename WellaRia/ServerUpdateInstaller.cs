@@ -7,7 +7,7 @@ using WelleFen;
 
 namespace WellaRia {
 	public class ServerUpdateInstaller {
-		private const string m_UPDATE_SQL_FOLDER = "http://updates.example/updates/";
+		private const string m_UPDATE_SQL_FOLDER = "https://updates.example/updates/";
 
 		private IListItem[] m_oAvailableVersions;
 		private int m_iCurrentServerVersion;
@@ -78,7 +78,7 @@ namespace WellaRia {
 			try {
 				response = request.GetResponse();
 			} catch (WebException) {
-				throw new FriendlyException("The update could not be retrieved from the server. If this problem persists then you or your system administrator should modify your firewall to allow incoming SOAP packets from http://updates.example");
+				throw new FriendlyException("The update could not be retrieved from the server. If this problem persists then you or your system administrator should modify your firewall to allow incoming SOAP packets from https://updates.example");
 			}
 			using (Stream responseStream = response.GetResponseStream()) {
 				return UpdateServerStream(responseStream, m_tConnectionString, file);
