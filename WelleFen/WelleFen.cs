@@ -1128,10 +1128,9 @@ namespace WelleFen
 						html.Append("<TD><A href=javascript:");
 						html.Append(FnOpen);
 						html.Append("(");
-						// The ID value goes into the script call unquoted and unencoded, so it
-						// only yields a valid call when the ID is numeric or already a script
-						// expression.
-						html.Append(row[m_oIDColumn].ToString());
+						// The ID value goes into the script call as a quoted script string, then
+						// URL-encoded, as the browser decodes a javascript: address before running it.
+						html.Append(Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(row[m_oIDColumn].ToString(), true)));
 						html.Append(") > <img border=0 src=\"");
 						html.Append(OpenButtonSrc);
 						html.Append("\"></A>&nbsp; </TD>\n");

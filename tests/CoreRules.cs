@@ -138,5 +138,18 @@ namespace InstantHR.Tests
             Assert.Equal(42, seen);
             Assert.Equal(0, own);
         }
+
+        [Fact]
+        public void AnHtmlTableOpensARowByItsIDTextAsAScriptString()
+        {
+            System.Data.DataTable table = new System.Data.DataTable();
+            table.Columns.Add("ID", typeof(string));
+            table.Rows.Add("Smith Co");
+            DataGridHTML grid = new DataGridHTML(DataGridHTMLRenderFunctionEnum.EntireTable, table, "");
+            grid.IDColumn = "ID";
+            grid.FnOpen = "Open";
+            string href = grid.Render().Split(new string[] { "href=" }, StringSplitOptions.None)[1].Split(' ')[0];
+            Assert.Equal("javascript:Open(\"Smith Co\")", Uri.UnescapeDataString(href));
+        }
     }
 }
