@@ -114,9 +114,6 @@ namespace PrivaFen
 				wcde=Permissions.GetPermissionOnObjectForCurrentUser(conn,PermissionObjectWCDEnum.LeaveNotes);
 				notes=LeaveNotes.List(conn);
 			}
-			// Write is always added, so editing is offered whatever the stored permission; create
-			// and delete still follow it.
-			wcde=wcde | WriteCreateDeleteEnum.Write;
 			this.SetPermission(wcde);
 			Requery(notes);
 		}
