@@ -84,6 +84,7 @@ namespace ApexRecruitmentCtls
             {
                 permission = Permissions.GetPermissionOnObjectForCurrentUser(openConnection, PermissionObjectWCDEnum.I9Status);
             }
+            SetPermission(permission);
 		}
 
         public void Requery()

@@ -156,6 +156,32 @@ namespace InstantHR.Tests
             Assert.DoesNotContain(name, shown);
         }
 
+        // Company > Choices > Form I-9 Status Choices, for a user with no rights on them: no Add or Delete.
+        [Fact]
+        public void FormI9StatusChoicesOfferNoAddOrDeleteToAUserWithoutThoseRights()
+        {
+            string user = "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                Permissions.AddSQLUser(connection, user, "Pw-" + user);
+                try
+                {
+                    Global global = new Global();
+                    global.SetConnectionString(new SqlConnectionStringBuilder(TestDatabase.ConnectionString) { UserID = user, Password = "Pw-" + user }.ConnectionString, "");
+                    using (ApexRecruitmentCtls.ctlI9Statuses statuses = new ApexRecruitmentCtls.ctlI9Statuses())
+                    {
+                        statuses.Init(global);
+                        Assert.False(Button(statuses, "Add").Enabled);
+                        Assert.False(Button(statuses, "Delete").Enabled);
+                    }
+                }
+                finally
+                {
+                    Permissions.DropSQLUser(connection, user, user);
+                }
+            }
+        }
+
         // Company > Shifts: OK with a blank shift fails and says so; named, OK saves and the main window is usable again.
         [Fact]
         public void AShiftNamedAfterAFailedSaveIsSavedAndLeavesTheOwnerEnabled()
