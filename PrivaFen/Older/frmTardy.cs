@@ -38,6 +38,7 @@ namespace PrivaFen
 		public bool Saved;
 
 		private bool m_fInsertedNullEmployee = false;
+		private bool m_fCanUpdate = true;
 
 		public frmTardy()
 		{
@@ -50,7 +51,7 @@ namespace PrivaFen
 
 		private void EnableSave(object sender, EventArgs e)
 		{
-			btnSave.Enabled = true;
+			btnSave.Enabled = m_fCanUpdate;
 		}
 
 		/// <summary>
@@ -214,6 +215,7 @@ namespace PrivaFen
 			txtNote.Height = chkAnother.Bottom - txtNote.Top;
 			Saved = false;
 			oOldArgs = GetRequeryLeaveArgs();
+			m_fCanUpdate = fDoUpdate;
 
 			if (!fDoUpdate)
 				StandardMsgs.Warn(owner, "You do not have permission to update tardiness for " + strName + ".", "Warning");
