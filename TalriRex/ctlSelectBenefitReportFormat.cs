@@ -90,9 +90,6 @@ namespace TalriRex
 				{
 					intdefault = item.Key;
 					haveDefault = true;
-					// The loop stops at the first default template, so templates after it are
-					// never added.
-					break;
 				}
 				// Search for the save ID
 				if (saveID.Equals(item.Key))

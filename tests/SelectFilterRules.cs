@@ -189,6 +189,30 @@ namespace InstantHR.Tests
             }
         }
 
+        // The insurance enrollment format picker lists the saved formats after the stored default too.
+        [Fact]
+        public void TheBenefitReportFormatPickerListsTheFormatsAfterTheDefault()
+        {
+            Global global = NewGlobal();
+            using (SqlConnection connection = global.OpenConnection())
+            using (TalriRex.ctlSelectBenefitReportFormat picker = new TalriRex.ctlSelectBenefitReportFormat())
+            {
+                int usualID = new ReportTemplate4 { Name = TestDatabase.Unique("A Usual"), BasisID = CustomReportBasisEnum.InsuranceEnrollment, Flags = CustomReportFlagEnum.Default }.Insert(connection);
+                int laterID = new ReportTemplate4 { Name = TestDatabase.Unique("B Later"), BasisID = CustomReportBasisEnum.InsuranceEnrollment }.Insert(connection);
+                try
+                {
+                    picker.Init(global);
+                    picker.Requery();
+                    Assert.Contains(laterID, picker.Items.OfType<IListItem>().Select(i => i.Key));
+                }
+                finally
+                {
+                    ReportTemplates3.Delete(connection, usualID);
+                    ReportTemplates3.Delete(connection, laterID);
+                }
+            }
+        }
+
         [Fact]
         public void APaymentFilterIsShownAsItsStandardChoiceOrAsAll()
         {
