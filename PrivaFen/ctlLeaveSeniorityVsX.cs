@@ -724,6 +724,15 @@ namespace PrivaFen
                                         value.CommonSettings.ProrateLast = (val.Flags & WellaRia.LeaveRateFlagEnum.ProrateLastPeriod) != 0;
                                     }
                                 }
+                                else
+                                {
+                                    // Rows after the skipped rate's start row take the value of the row before
+                                    for (iRow = GetRowIndexFromMonth(val.StartMonth) + 1; iRow <= GetRowIndexFromMonth(val.StopMonth) && iRow < ctlGrid.Rows.Count; iRow++)
+                                    {
+                                        var value = (SecondsPeriodID)ctlGrid.Rows[iRow][iColumn + 3];
+                                        value.Previous.CopyTo(value);
+                                    }
+                                }
                             }
                         }
                     }

@@ -22,8 +22,8 @@ namespace InstantHR.Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        // Runs act while each message box it shows is answered OK, and hands back their texts.
-        static List<string> Messages(Action act)
+        // Runs act while each message box it shows is answered OK (or answer), and hands back their texts.
+        static List<string> Messages(Action act, DialogResult answer = DialogResult.OK)
         {
             List<string> texts = new List<string>();
             HashSet<Form> answered = new HashSet<Form>();
@@ -36,7 +36,7 @@ namespace InstantHR.Tests
                         if (!answered.Add(form))
                             continue;
                         texts.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
-                        form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = DialogResult.OK; });
+                        form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = answer; });
                     }
                 };
                 timer.Start();
@@ -233,6 +233,42 @@ namespace InstantHR.Tests
                         form.ShowDialog(null, TestDatabase.NewGlobal(), planID, false);
                     }
                     Assert.True(years);
+                }
+                finally
+                {
+                    LeavePlans.Delete(connection, planID);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
+
+        // Leave > Set Up Leave..., Edit... a plan whose rate rises at month 18, then the year view and Yes: year 2 on keeps the rate before.
+        [Fact]
+        public void TheYearViewKeepsTheRateBeforeADroppedMidYearIncrease()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = AddType(connection, "Vacation");
+                string vacation = LeaveTypes.List(connection).Single(t => t.TypeID == typeID).Type;
+                int planID = new LeavePlan { Plan = TestDatabase.Unique("Plan"), Description = "", FTE = 1 }.Insert(connection);
+                SqlTransaction transaction = connection.BeginTransaction();
+                LeaveRates.Insert(transaction, planID, typeID, 0, 17, 80 * 3600, 22530, 0, 0, LeavePeriodEnum.Annually, 1, 1, int.MaxValue);
+                LeaveRates.Insert(transaction, planID, typeID, 18, int.MaxValue, 120 * 3600, 22530, 0, 0, LeavePeriodEnum.Annually, 1, 1, int.MaxValue);
+                transaction.Commit();
+                try
+                {
+                    object year2 = null;
+                    using (PrivaFen.frmLeavePlan form = new PrivaFen.frmLeavePlan())
+                    {
+                        form.Shown += delegate
+                        {
+                            Messages(() => Find<RadioButton>(form, "radYears").Checked = true, DialogResult.Yes);
+                            year2 = Find<PrisaTia.ctlAxGrid>(Find<PrivaFen.ctlLeaveSeniorityVsX>(form, "ctlRates"), "ctlGrid").Rows[2][vacation];
+                            Messages(form.Close);
+                        };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), planID, false);
+                    }
+                    Assert.Equal(80 * 3600, year2.GetType().GetField("Seconds").GetValue(year2));
                 }
                 finally
                 {
