@@ -62,9 +62,9 @@ namespace ZenlaBex
 
 		private void PageFooter_Format(object sender, System.EventArgs eArgs)
 		{
-			// MaxPages is the page total of the whole document, so the footer reads, for example,
-			// "Page 2 of 5".
-			txtPage.Text = "Page " + PageNumber +" of " + MaxPages;
+			// Only "Page N of " is set here; the page total of the whole document comes from the
+			// page count box beside it in the footer, so the footer reads, for example, "Page 2 of 5".
+			txtPage.Text = "Page " + PageNumber +" of ";
 		}
 
 		/// <summary>

@@ -71,8 +71,9 @@ namespace ZenlaBex
 
 		private void PageFooter_Format(object sender, EventArgs eArgs)
 		{
-			// Rebuilt for each page footer as it is formatted. Example: "Page 2 of 5".
-			txtPage.Text = "Page " + PageNumber.ToString() + " of " + MaxPages.ToString();
+			// Rebuilt for each page footer as it is formatted; the page count box beside it adds the
+			// total. Example: "Page 2 of 5".
+			txtPage.Text = "Page " + PageNumber.ToString() + " of ";
 		}
 
 		public void InitializeReport()

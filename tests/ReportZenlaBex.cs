@@ -35,6 +35,23 @@ namespace InstantHR.Tests
                 Assert.Contains(value, texts);
         }
 
+        // The positions list's footer counts the document's own pages: "Page 1 of 2".
+        [Fact]
+        public void ThePositionsFooterGivesTheDocumentsPageCount()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Job Title");
+            for (int i = 0; i < 60; i++) table.Rows.Add("Clerk");
+
+            PositionReport report = new PositionReport();
+            report.Run(table.CreateDataReader());
+
+            Assert.Equal(2, report.Document.Pages.Count);
+            string[] first = report.Document.Pages[0].Items.Cast<Page.Item>().Select(i => i.Text).ToArray();
+            Assert.Contains("Page 1 of ", first);
+            Assert.Contains("2", first);
+        }
+
         [Fact]
         public void LostTimeByDepartmentHeadsEachGroupAndSubtotalsIt()
         {
