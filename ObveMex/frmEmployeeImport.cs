@@ -409,16 +409,12 @@ namespace ObveMex
 
 		private bool MyImport(DialogResult result, PeopleFieldCollection mappings, bool test, StringBuilder messages)
 		{
+			ImportEmployeesAsync importer = new ImportEmployeesAsync();
 			if (ctlImportIntro1.DeleteEmployees	&& result == DialogResult.Yes)
 			{
-				using (SqlConnection cn = m_oGlobal.OpenConnection())
-				{
-					Employees.Clear(cn);
-					ctlImportIntro1.DeleteEmployees = false;
-				}
+				importer.DeleteEmployees = true;
+				ctlImportIntro1.DeleteEmployees = false;
 			}
-
-			ImportEmployeesAsync importer = new ImportEmployeesAsync();
 
 			importer.ConnectionString			= m_oGlobal.ConnectionString;
 			importer.Mappings					= mappings;

@@ -331,19 +331,19 @@ namespace PelreTia
 			m_oConnection.Open();
 			try
 			{
+				SqlTransaction oTran = m_oConnection.BeginTransaction();
 				// Delete existing employees
 				if (this.ctlImportIntro1.DeleteEmployees && Result == DialogResult.Yes)
 				{
-					// This runs on the bare connection before the transaction below begins. A
-					// rollback of the import does not bring these employees back.
-					Employees.Clear(m_oConnection);
+					// This runs in the import's transaction, so a rollback of the import brings
+					// these employees back.
+					Employees.Clear(oTran);
 					// Reset so a second Import click in the same dialog neither asks again nor
 					// deletes the rows just imported.
 					this.ctlImportIntro1.DeleteEmployees = false;
 				}
 
 				// Import actual records
-				SqlTransaction oTran = m_oConnection.BeginTransaction();
 				try
 				{
 					// Import tokenized lines

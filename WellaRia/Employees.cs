@@ -116,6 +116,14 @@ namespace WellaRia
 			cmd_sql.ExecuteNonQuery();
 		} // End of Clear()
 
+		// Deletes all employees within the transaction:
+		public static void Clear(SqlTransaction transaction)
+		{
+			SqlCommand cmd_sql = Data.CreateSqlCommand("spEmployeeDeleteAll" , transaction);
+			cmd_sql.CommandTimeout = 300;
+			cmd_sql.ExecuteNonQuery();
+		} // End of Clear()
+
 		// Sets the employee ID's account to the current user:
 		public static void SetSecurityAccountToCurrentUser(SqlConnection openConnection, int employeeID)
 		{	// Write:

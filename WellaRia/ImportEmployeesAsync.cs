@@ -24,6 +24,7 @@ namespace WellaRia
 		public bool SkipFirstRow;
 		public bool InactivateNewEmployees;
 		public bool UseTransaction;
+		public bool DeleteEmployees;
 		public bool TestImport;
 		public bool RoundThirdsOfHoursToTensOfMinutes = true;
 		public string SaveFailedRecordsTo;
@@ -180,6 +181,13 @@ namespace WellaRia
 				if (UseTransaction) oTran = oConn.BeginTransaction();
 				try
 				{
+					// Existing employees are deleted in the group transaction, so its rollback
+					// brings them back; a resumed import does not delete again.
+					if (DeleteEmployees)
+					{
+						if (UseTransaction) Employees.Clear(oTran); else Employees.Clear(oConn);
+						DeleteEmployees = false;
+					}
 					// Only the very first line is skipped as a header, and that skip does not
 					// advance iRow, so row numbers count data rows from 1.
 					bool skipContinue = SkipFirstRow;

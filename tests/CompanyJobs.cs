@@ -496,6 +496,31 @@ namespace InstantHR.Tests
             }
         }
 
+        // The same, with "Yes. Delete all employees." and a bad date on a later row: the import is undone, and the
+        // employees it deleted with it.
+        [Fact]
+        public void AnImportThatDeletesTheEmployeesAndFailsKeepsThem()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (ObveMex.frmEmployeeImport form = new ObveMex.frmEmployeeImport())
+            {
+                int kept = Employees.Insert(connection, "", "", "", TestDatabase.Unique("Kept"), "", "");
+                PeopleFieldCollection mappings = new PeopleFieldCollection();
+                mappings.Add(new PeopleField(PeopleFieldEnum.LastName, 0));
+                mappings.Add(new PeopleField(PeopleFieldEnum.DOH, 1));
+                BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+                typeof(ObveMex.frmEmployeeImport).GetField("m_oGlobal", own).SetValue(form, TestDatabase.NewGlobal());
+                typeof(ObveMex.frmEmployeeImport).GetField("m_oSettings", own).SetValue(form, new EmployeeImportSettings());
+                TestDatabase.Find<PelreTia.ctlImportIntro>(form).DeleteEmployees = true;
+                TestDatabase.Find<PelreTia.ctlEmployeeImportListLeft>(form).Tokens = new[] { new[] { "Last", "Hired" }, new[] { "Csv", "1/2/2026" }, new[] { "Csv", "13/45/2026" } };
+                Answering(DialogResult.No, () => typeof(ObveMex.frmEmployeeImport).GetMethod("MyImport", own).Invoke(form, new object[] { DialogResult.Yes, mappings, false, null }));
+                bool exists = Employees.DoesEmployeeExist(connection, kept);
+                if (exists)
+                    Employees.Delete(connection, kept);
+                Assert.True(exists, "the employees deleted before the failed import are gone");
+            }
+        }
+
         // The same, with a file to save the failed rows to and no header row: the file begins with the bad row.
         [Fact]
         public void AnEmployeeImportSavesTheRowsFromTheBadOneOn()
