@@ -202,7 +202,8 @@ namespace ObveMex
 		}
 
 		/// <summary>
-		/// Reads columns 7 to 20 in the order MyRequery adds them. The casts fail if a cell holds
+		/// Reads columns 7 to 20 in the order MyRequery adds them. An Unspecified department,
+		/// division or location (DBNull) is read as 0, none; the other casts fail if a cell holds
 		/// DBNull or another type.
 		/// </summary>
 		private void GetFieldsFromRow2(DataRow row, out bool male,
@@ -221,9 +222,9 @@ namespace ObveMex
 			employeeNumber = (string)row[11];
 			ssn = (string)row[12];
 			dob = (NullableDate)row[13];
-			departmentID = (int)row[14];
-            divisionID = (int)row[15];
-			locationID = (int)row[16];
+			departmentID = row[14] is int ? (int)row[14] : 0;
+            divisionID = row[15] is int ? (int)row[15] : 0;
+			locationID = row[16] is int ? (int)row[16] : 0;
             workEmail = (string)row[17];
 
 			// The stored work phone combines the number and extension, split at the first 'x'. For
@@ -326,19 +327,19 @@ namespace ObveMex
             m_oDepartmentStyle.BeganEdit +=new EventHandler(doNull);
             // The lookup columns must exist before their Requery call, because those methods
             // return early while the style is still null.
-            m_oDepartmentColumn = AddColumnAndStyle(m_oDepartmentStyle, typeof(object), false);
+            m_oDepartmentColumn = AddColumnAndStyle(m_oDepartmentStyle, typeof(object), true);
             m_oDepartmentStyle.NullText = "<Unspecified>";
 			RequeryDepartments();
             
             m_oDivisionStyle = new DataGridComboColumnStyle("Division", (string)m_oGlobal.LabelHash[PeopleFieldEnum.DivisionID]);
             m_oDivisionStyle.BeganEdit +=new EventHandler(doNull);
-            m_oDivisionColumn = AddColumnAndStyle(m_oDivisionStyle, typeof(object), false);
+            m_oDivisionColumn = AddColumnAndStyle(m_oDivisionStyle, typeof(object), true);
             m_oDivisionStyle.NullText = "<Unspecified>";
 			RequeryDivisions();
             
 			m_oLocationStyle = new DataGridComboColumnStyle((string)m_oGlobal.LabelHash[PeopleFieldEnum.LocationID]);
             m_oLocationStyle.BeganEdit +=new EventHandler(doNull);
-            m_oLocationColumn = AddColumnAndStyle(m_oLocationStyle, typeof(object), false);
+            m_oLocationColumn = AddColumnAndStyle(m_oLocationStyle, typeof(object), true);
             m_oLocationStyle.NullText = "<Unspecified>";
 			RequeryLocations();
 

@@ -478,11 +478,12 @@ BEGIN
   END IF;
 END$$
 
+-- 0 is no department, division or location.
 CREATE OR REPLACE PROCEDURE spEmployeeUpdate2(IN p_employee_id INT, IN p_active BOOL, IN p_seniority INT, IN p_terminated INT,
   IN p_employee_number VARCHAR(50), IN p_department_id INT, IN p_division_id INT, IN p_location_id INT)
 BEGIN
   UPDATE Employee SET Active = COALESCE(p_active, Active), `Seniority Begins` = fnPeopleDay(p_seniority), `Terminated` = fnPeopleDay(p_terminated),
-         `Employee Number` = COALESCE(p_employee_number, ''), DepartmentID = p_department_id, DivisionID = p_division_id, LocationID = p_location_id
+         `Employee Number` = COALESCE(p_employee_number, ''), DepartmentID = NULLIF(p_department_id, 0), DivisionID = NULLIF(p_division_id, 0), LocationID = NULLIF(p_location_id, 0)
    WHERE EmployeeID = p_employee_id;
 END$$
 

@@ -579,6 +579,42 @@ namespace InstantHR.Tests
             }
         }
 
+        // Company > Set Up Company..., employees: an employee added with the Unspecified department, division and
+        // location is saved without them.
+        [Fact]
+        public void TheSetupWizardSavesAnEmployeeWithAnUnspecifiedDepartment()
+        {
+            string last = TestDatabase.Unique("Wizard");
+            bool saved = false;
+            using (Form host = new Form())
+            using (ObveMex.ctlEmployeeSA grid = new ObveMex.ctlEmployeeSA())
+            {
+                host.Controls.Add(grid);
+                Global global = TestDatabase.NewGlobal();
+                using (SqlConnection connection = TestDatabase.Open())
+                    global.LabelHash = People.GetMapsOfFieldIDsToLabels(connection, global.CompanySettings.DivisionLabel);
+                grid.Init(global);
+                host.Shown += delegate
+                {
+                    grid.Requery();
+                    DataRow row = grid.Table.NewRow();
+                    row[4] = last;
+                    row[14] = row[15] = row[16] = DBNull.Value;
+                    grid.Table.Rows.Add(row);
+                    saved = grid.Save();
+                    host.Close();
+                };
+                host.ShowDialog();
+            }
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int[] ids = Employees.List(connection, TriState.Null).Where(e => e.Text.StartsWith(last)).Select(e => e.Key).ToArray();
+                foreach (int id in ids)
+                    Employees.Delete(connection, id);
+                Assert.True(saved && ids.Length == 1, "the employee is not saved");
+            }
+        }
+
         // Company > Set Up Company..., common leave plans: 10 days a year credited each month of employment is a
         // twelfth of the year, and each Biweekly pay period the period's share of the wizard's 2,080-hour year.
         [Fact]
