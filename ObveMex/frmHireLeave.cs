@@ -106,11 +106,11 @@ namespace ObveMex
 	  /// </summary>
 	  public void Commit(SqlTransaction transaction, int employeeID)
 	  {
-	    if (!ctlPlan.SelectedID.IsNull)
+	    if (!PlanID.IsNull)
 	    {
 	      EmployeeLeavePlan plan = new EmployeeLeavePlan();
-	      plan.PlanID = ctlPlan.SelectedInt;
-	      plan.Start = dtpAccrue.Value.Date;
+	      plan.PlanID = PlanID.ID;
+	      plan.Start = StartDate;
 	      // An empty stop date leaves the plan open-ended.
 	      plan.Stop = new NullableDate();
 	      plan.Insert(transaction, employeeID);
@@ -121,7 +121,7 @@ namespace ObveMex
 	    EmployeeLeaveEarned credit = new EmployeeLeaveEarned();
 	    credit.EmployeeID = employeeID;
 	    credit.Note = "Initial Credit";
-	    credit.Effective = dtpAccrue.Value.Date;
+	    credit.Effective = StartDate;
 
 	    foreach (DataRow dr in ctlLeave.Rows)
 	    {

@@ -316,6 +316,46 @@ namespace InstantHR.Tests
             }
         }
 
+        // The same, reopened, another plan chosen and Cancel: Hire puts the person on the plan saved with OK.
+        [Fact]
+        public void HireKeepsThePlanSavedWithOKNotOneChosenThenCancelled()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (ObveMex.frmHire hire = new ObveMex.frmHire())
+            {
+                int employeeID = AddEmployee(connection, "Hal");
+                int[] planIDs = new[] { 0, 1 }.Select(i => new LeavePlan { Plan = TestDatabase.Unique("Plan"), Description = "", FTE = 1 }.Insert(connection)).ToArray();
+                try
+                {
+                    Form accrual = (Form)typeof(ObveMex.frmHire).GetField("m_oAccrualForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hire);
+                    int showings = 0;
+                    accrual.VisibleChanged += delegate
+                    {
+                        if (!accrual.Visible)
+                            return;
+                        int n = showings++;
+                        Find<SelriVel.ctlSelectLeavePlan>(accrual, "ctlPlan").SelectedInt = planIDs[n];
+                        accrual.BeginInvoke((MethodInvoker)delegate { Find<Button>(accrual, n == 0 ? "btnOK" : "btnCancel").PerformClick(); });
+                    };
+                    hire.Shown += delegate
+                    {
+                        Find<Button>(hire, "btnAccrue").PerformClick();
+                        Find<Button>(hire, "btnAccrue").PerformClick();
+                        hire.Enabled = true;
+                        Find<Button>(hire, "btnHire").PerformClick();
+                    };
+                    hire.ShowDialog(null, TestDatabase.NewGlobal(), employeeID);
+                    Assert.Equal(new[] { planIDs[0] }, EmployeeLeavePlans.List(connection, employeeID).Select(e => e.PlanID));
+                }
+                finally
+                {
+                    Employees.Delete(connection, employeeID);
+                    foreach (int planID in planIDs)
+                        LeavePlans.Delete(connection, planID);
+                }
+            }
+        }
+
         [Fact]
         public void TheOwnerCanChooseAPlanInTheEmployeesAccrualDialog()
         {
