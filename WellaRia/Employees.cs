@@ -120,7 +120,6 @@ namespace WellaRia
 		public static void Clear(SqlTransaction transaction)
 		{
 			SqlCommand cmd_sql = Data.CreateSqlCommand("spEmployeeDeleteAll" , transaction);
-			cmd_sql.CommandTimeout = 300;
 			cmd_sql.ExecuteNonQuery();
 		} // End of Clear()
 
