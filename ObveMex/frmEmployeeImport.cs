@@ -440,6 +440,8 @@ namespace ObveMex
 						dlg.ShowDialog(this, importer, workerThread, "Importing Employees...", "Importing ");
 					}
 				}
+				// An import undone or only tested leaves the delete still to do.
+				if (result == DialogResult.Yes) ctlImportIntro1.DeleteEmployees = importer.DeleteEmployees;
 				if (importer.Exception != null)
 				{
 					StandardMsgs.Warn(this, importer.Exception.ToString(), "Import Exception");

@@ -338,9 +338,6 @@ namespace PelreTia
 					// This runs in the import's transaction, so a rollback of the import brings
 					// these employees back.
 					Employees.Clear(oTran);
-					// Reset so a second Import click in the same dialog neither asks again nor
-					// deletes the rows just imported.
-					this.ctlImportIntro1.DeleteEmployees = false;
 				}
 
 				// Import actual records
@@ -402,6 +399,9 @@ namespace PelreTia
 
 				// Good to go
 				oTran.Commit();
+				// Reset once the delete stands, so a second Import click in the same dialog neither
+				// asks again nor deletes the rows just imported.
+				if (Result == DialogResult.Yes) this.ctlImportIntro1.DeleteEmployees = false;
 			}
 			finally
 			{

@@ -182,11 +182,11 @@ namespace WellaRia
 				try
 				{
 					// Existing employees are deleted in the group transaction, so its rollback
-					// brings them back; a resumed import does not delete again.
+					// brings them back and DeleteEmployees stays set until the group commits.
+					// Without one the delete stands at once, and a resumed import does not delete again.
 					if (DeleteEmployees)
 					{
-						if (UseTransaction) Employees.Clear(oTran); else Employees.Clear(oConn);
-						DeleteEmployees = false;
+						if (UseTransaction) Employees.Clear(oTran); else { Employees.Clear(oConn); DeleteEmployees = false; }
 					}
 					// Only the very first line is skipped as a header, and that skip does not
 					// advance iRow, so row numbers count data rows from 1.
@@ -740,7 +740,7 @@ namespace WellaRia
 
 					// Commit GROUP
 					if (UseTransaction)
-						if (m_fCancel || TestImport) oTran.Rollback(); else oTran.Commit();
+						if (m_fCancel || TestImport) oTran.Rollback(); else { oTran.Commit(); DeleteEmployees = false; }
 
 					// Warnings gathered in a real run are raised only after the commit, so the
 					// data stays saved while the caller still sees the problems.

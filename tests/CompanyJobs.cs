@@ -497,7 +497,7 @@ namespace InstantHR.Tests
         }
 
         // The same, with "Yes. Delete all employees." and a bad date on a later row: the import is undone, and the
-        // employees it deleted with it.
+        // employees it deleted with it, and a retry still deletes them.
         [Fact]
         public void AnImportThatDeletesTheEmployeesAndFailsKeepsThem()
         {
@@ -518,6 +518,7 @@ namespace InstantHR.Tests
                 if (exists)
                     Employees.Delete(connection, kept);
                 Assert.True(exists, "the employees deleted before the failed import are gone");
+                Assert.True(TestDatabase.Find<PelreTia.ctlImportIntro>(form).DeleteEmployees, "a retry after the undone import no longer deletes");
             }
         }
 
