@@ -109,8 +109,8 @@ namespace PrivaFen
 				employeeName  = People.GetFullNameFromPersonID(m_oConnection, iEmployeeID);
 
 				this.ctlLeaveEmployee.Requery(m_oConnection, iEmployeeID, dtStart, dtStop, false);
-				this.ctlLeaveDepartment.Requery(m_oConnection, new NullableID(item.Key), dtStart, dtStop);
-				this.ctlLeaveCompany.Requery(m_oConnection, new NullableID(), dtStart, dtStop);
+				this.ctlLeaveDepartment.Requery(m_oConnection, new NullableID(item.Key), m_dtStart, m_dtStop);
+				this.ctlLeaveCompany.Requery(m_oConnection, new NullableID(), m_dtStart, m_dtStop);
 
 				this.ctlTotal.Requery(m_oConnection, iEmployeeID, dtSelected);
 			}
