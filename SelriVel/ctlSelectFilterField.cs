@@ -385,7 +385,8 @@ namespace SelriVel
                 switch (customField.TypeID)
                 {
                     case CustomFieldType.Decimal:
-						customItem.OperationMask = FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
+						customItem.ValueControl = FilterFieldValueControlEnum.Decimal;
+						customItem.OperationMask = FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
                         break;
 
                     case CustomFieldType.Date:

@@ -189,6 +189,35 @@ namespace InstantHR.Tests
             }
         }
 
+        // A decimal custom field is offered the number comparisons with a number editor.
+        [Fact]
+        public void ADecimalCustomFieldCanBeComparedAsANumber()
+        {
+            Global global = NewGlobal();
+            int fieldID;
+            using (SqlConnection connection = global.OpenConnection())
+                fieldID = CustomFields.Insert(connection, new CustomField { Field = TestDatabase.Unique("Rate"), RoleMask = PersonRoleEnum.Employee, TypeID = CustomFieldType.Decimal });
+            try
+            {
+                using (ctlSelectFilterField picker = new ctlSelectFilterField())
+                {
+                    picker.Init(global, false);
+                    picker.SelectCustomField(fieldID);
+                    FilterCriterionOperationEnum mask;
+                    FilterFieldValueControlEnum valueControl;
+                    SqlConnectionReturnIListItemsDelegate fill;
+                    picker.GetSelectedOperationMask(out mask, out valueControl, out fill);
+                    Assert.Equal(FilterFieldValueControlEnum.Decimal, valueControl);
+                    Assert.Equal(FilterCriterionOperationEnum.GreaterThan, mask & FilterCriterionOperationEnum.GreaterThan);
+                }
+            }
+            finally
+            {
+                using (SqlConnection connection = global.OpenConnection())
+                    CustomFields.Delete(connection, fieldID);
+            }
+        }
+
         // The insurance enrollment format picker lists the saved formats after the stored default too.
         [Fact]
         public void TheBenefitReportFormatPickerListsTheFormatsAfterTheDefault()
