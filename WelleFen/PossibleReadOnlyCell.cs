@@ -93,9 +93,9 @@ namespace WelleFen
                                                 else
                                                     if (this.Type == typeof(bool))
                                                     {
-                                                        // Value must be a boxed int here. Only 1 gives true,
-                                                        // and any other int gives false.
-                                                        if ((int)this.Value == 1)
+                                                        // A boolean Value is kept; of ints only 1 gives true.
+                                                        // Any other int, null or DBNull gives false.
+                                                        if (this.Value is bool ? (bool)this.Value : this.Value is int && (int)this.Value == 1)
                                                         {
                                                             o = true;
                                                         }

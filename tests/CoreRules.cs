@@ -29,6 +29,14 @@ namespace InstantHR.Tests
             Assert.Equal("x", People.GetParameterValue("x"));
         }
 
+        // The people grid's yes/no cell (Sex) sends a boolean, whether it holds a boolean or nothing.
+        [Fact]
+        public void AYesNoGridCellGivesABooleanForABooleanOrAnEmptyValue()
+        {
+            Assert.Equal(true, new PossibleReadOnlyCell { Type = typeof(bool), Value = true }.CastedValue);
+            Assert.Equal(false, new PossibleReadOnlyCell { Type = typeof(bool), Value = DBNull.Value }.CastedValue);
+        }
+
         [Fact]
         public void ACustomFieldListsItsOwnItemsUnlessItCopiesAnotherFieldsList()
         {
