@@ -384,9 +384,8 @@ namespace SelriVel
                 // Any value left unset here keeps the field default from MyItem.
                 switch (customField.TypeID)
                 {
-                    case CustomFieldType.Decimal:
-						customItem.ValueControl = FilterFieldValueControlEnum.Decimal;
-						customItem.OperationMask = FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
+                    case CustomFieldType.Checkbox:
+						customItem.OperationMask = FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
                         break;
 
                     case CustomFieldType.Date:
@@ -394,15 +393,15 @@ namespace SelriVel
 						customItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot | FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo | FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
                         break;
 
-                    case CustomFieldType.Integer:
+                    case CustomFieldType.Decimal:
 						customItem.ValueControl = FilterFieldValueControlEnum.Decimal;
 						customItem.OperationMask = FilterCriterionOperationEnum.Between | FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.GreaterThan | FilterCriterionOperationEnum.GreaterThanOrEqualTo | FilterCriterionOperationEnum.LessThan | FilterCriterionOperationEnum.LessThanOrEqualTo | FilterCriterionOperationEnum.IsNot;
                         break;
 
-                    case CustomFieldType.Text:
+                    case CustomFieldType.Integer:
 						customItem.OperationMask = FilterCriterionOperationEnum.Is | FilterCriterionOperationEnum.IsNot;
-                        // Multi-line text also allows the null and not-null tests, on top of
-                        // equality.
+                        // A field with the Text_MultiLine bit set also allows the null and not-null
+                        // tests, on top of equality.
                         if ((customField.Attributes & CustomFieldAttributeEnum.Text_MultiLine) != 0)
 							customItem.OperationMask |= FilterCriterionOperationEnum.IsFalse | FilterCriterionOperationEnum.IsTrue;
 
@@ -454,7 +453,7 @@ namespace SelriVel
 								customItem.OperationMask |= FilterCriterionOperationEnum.Includes | FilterCriterionOperationEnum.Excludes;
 								customItem.FillComboFn = new SqlConnectionReturnIListItemsDelegate(customItem.ListItems);
                                 break;
-							// A text field with no recognised control flag adds range comparisons
+							// A plain integer field, with no list or lookup, adds range comparisons
 							// to the equality and null tests set above.
 							default:
 								customItem.ValueControl = FilterFieldValueControlEnum.Integer;

@@ -189,32 +189,41 @@ namespace InstantHR.Tests
             }
         }
 
-        // A decimal custom field is offered the number comparisons with a number editor.
+        // A decimal custom field is offered the number comparisons with a number editor, and a text field the text editor.
         [Fact]
-        public void ADecimalCustomFieldCanBeComparedAsANumber()
+        public void ACustomFieldIsComparedByItsOwnType()
         {
             Global global = NewGlobal();
-            int fieldID;
+            int decimalID, textID;
             using (SqlConnection connection = global.OpenConnection())
-                fieldID = CustomFields.Insert(connection, new CustomField { Field = TestDatabase.Unique("Rate"), RoleMask = PersonRoleEnum.Employee, TypeID = CustomFieldType.Decimal });
+            {
+                decimalID = CustomFields.Insert(connection, new CustomField { Field = TestDatabase.Unique("Rate"), RoleMask = PersonRoleEnum.Employee, TypeID = CustomFieldType.Decimal });
+                textID = CustomFields.Insert(connection, new CustomField { Field = TestDatabase.Unique("Shirt"), RoleMask = PersonRoleEnum.Employee, TypeID = CustomFieldType.Text });
+            }
             try
             {
                 using (ctlSelectFilterField picker = new ctlSelectFilterField())
                 {
                     picker.Init(global, false);
-                    picker.SelectCustomField(fieldID);
                     FilterCriterionOperationEnum mask;
                     FilterFieldValueControlEnum valueControl;
                     SqlConnectionReturnIListItemsDelegate fill;
+                    picker.SelectCustomField(decimalID);
                     picker.GetSelectedOperationMask(out mask, out valueControl, out fill);
                     Assert.Equal(FilterFieldValueControlEnum.Decimal, valueControl);
                     Assert.Equal(FilterCriterionOperationEnum.GreaterThan, mask & FilterCriterionOperationEnum.GreaterThan);
+                    picker.SelectCustomField(textID);
+                    picker.GetSelectedOperationMask(out mask, out valueControl, out fill);
+                    Assert.Equal(FilterFieldValueControlEnum.Text, valueControl);
                 }
             }
             finally
             {
                 using (SqlConnection connection = global.OpenConnection())
-                    CustomFields.Delete(connection, fieldID);
+                {
+                    CustomFields.Delete(connection, decimalID);
+                    CustomFields.Delete(connection, textID);
+                }
             }
         }
 
