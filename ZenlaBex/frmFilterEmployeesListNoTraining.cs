@@ -251,7 +251,7 @@ namespace ZenlaBex
                     rpt.Run (dt.DefaultView,
                         title,
                         subtitle,
-                        LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals & LayoutColumnCollectionFlagEnum.IncludeSubTotal,
+                        LayoutColumnCollectionFlagEnum.AddReportFooterWithTotals | LayoutColumnCollectionFlagEnum.IncludeSubTotal,
                         new TorvaTor.LayoutMatrixDelegate(MyLayoutColumns));
                     
                     // The viewer is shown before Close, and the permission warning is owned by the

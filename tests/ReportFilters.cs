@@ -169,6 +169,41 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Training > List People without Selected Training...: the list closes with its totals
+        // footer's rule under the rows.
+        [Fact]
+        public void TheEmployeesWithoutTrainingListClosesWithItsFooterRule()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                int trainingID = Trainings.Insert(connection, TestDatabase.Unique("Safety"));
+                string last = TestDatabase.Unique("Untrained");
+                int employee = Employees.Insert(connection, "", "Una", "", last, "", "");
+                try
+                {
+                    using (ZenlaBex.frmFilterEmployeesListNoTraining form = new ZenlaBex.frmFilterEmployeesListNoTraining())
+                    {
+                        form.Shown += delegate
+                        {
+                            TestDatabase.Find<SelriVel.ctlSelectTraining>(form).SelectedInt = trainingID;
+                            form.Controls.OfType<Button>().Single(b => b.Text == "&Preview...").PerformClick();
+                        };
+                        form.ShowDialog(main, TestDatabase.NewGlobal());
+                    }
+                    Page.Item[] items = TestDatabase.Find<DataDynamics.ActiveReports.Viewer.Viewer>(main.MdiChildren.Single()).Document.Pages.Cast<Page>()
+                        .Last().Items.Cast<Page.Item>().ToArray();
+                    float row = items.Single(i => i.Text != null && i.Text.Contains(last)).Bounds.Y;
+                    Assert.Contains(items, i => i.IsLine && i.Bounds.Y > row);
+                }
+                finally
+                {
+                    Employees.Delete(connection, employee);
+                    Trainings.Delete(connection, trainingID);
+                }
+            }
+        }
+
         // A leaves-of-absence report's settings filter by when authorization begins and when it was given, as its filter dialog does.
         [Fact]
         public void TheLeavesOfAbsenceSettingsFilterByBothAuthorizedPeriods()
