@@ -141,7 +141,6 @@ namespace ZenlaBex
           }
         }
         this.txtType.Value = oTypes.ToString();
-        this.txtType.Value = (string) m_oTypesHash[iTypeID];
         // Seconds are turned into decimal hours. For example, 27000 gives 7.5 and 1800 gives 0.5.
         this.txtHours.Value = ((Decimal) iSeconds) / ((Decimal) 3600);
       }

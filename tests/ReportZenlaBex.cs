@@ -82,5 +82,23 @@ namespace InstantHR.Tests
             Assert.True(report.Document.Pages.Count > 1);
             Assert.Contains("90.00", Texts(report));
         }
+
+        // A leave of absence's day whose advanced type mask names a second type prints both types: "V,S".
+        [Fact]
+        public void ALeaveOfAbsenceDayPrintsTheTypesItsMaskAdds()
+        {
+            DataTable detail = new DataTable();
+            detail.Columns.Add("TypeID", typeof(int));
+            detail.Columns.Add("Seconds", typeof(int));
+            detail.Columns.Add("Advanced Type Mask", typeof(int));
+            detail.Rows.Add(1, 27000, 4);
+            WellaRia.LeaveTypeSelect[] types = { new WellaRia.LeaveTypeSelect { TypeID = 1, Type = "Vacation", Abbreviation = "V" },
+                new WellaRia.LeaveTypeSelect { TypeID = 4, Type = "Sick", Abbreviation = "S" } };
+
+            rptLOA report = new rptLOA();
+            report.Run(new WellaRia.UsedLeaveSelect(), detail, "Vacation,Sick", types);
+
+            Assert.Contains("V,S", Texts(report));
+        }
     }
 }
