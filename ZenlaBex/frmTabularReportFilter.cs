@@ -227,7 +227,16 @@ namespace ZenlaBex
             }
             else
             {
-                this.ctlAdvancedFilter1.Init( m_oConnection, SelriVel.OrgFilterOptionEnum.ActiveEmployeesOnly, 0); 
+                // A saved simple template reopens on the organisational criterion it stored; a new
+                // one, or one that stored none, on the active employees.
+                SelriVel.OrgFilterOptionEnum option = SelriVel.OrgFilterOptionEnum.ActiveEmployeesOnly;
+                NullableInt id = new NullableInt();
+                if (!m_ReportTemplate.ManagerID.IsNull) { option = SelriVel.OrgFilterOptionEnum.Managers; id = m_ReportTemplate.ManagerID; }
+                else if (!m_ReportTemplate.DepartmentID.IsNull) { option = SelriVel.OrgFilterOptionEnum.Departments; id = m_ReportTemplate.DepartmentID; }
+                else if (!m_ReportTemplate.DivisionID.IsNull) { option = SelriVel.OrgFilterOptionEnum.Divisions; id = m_ReportTemplate.DivisionID; }
+                else if (!m_ReportTemplate.LocationID.IsNull) { option = SelriVel.OrgFilterOptionEnum.Locations; id = m_ReportTemplate.LocationID; }
+                else if (!m_ReportTemplate.ShiftID.IsNull) { option = SelriVel.OrgFilterOptionEnum.Shifts; id = m_ReportTemplate.ShiftID; }
+                this.ctlAdvancedFilter1.Init( m_oConnection, option, id.IsNull ? 0 : id.ID); 
             }
 
             ResizeCtls();
