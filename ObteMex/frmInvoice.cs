@@ -146,8 +146,8 @@ namespace ObteMex {
 								invoiceId= newInvoiceId;
 								isFirst= false;
 							}
-							ctlDetail.Save(tr, invoiceId);
-							WellaRia.Invoices.Calc(tr, invoiceId);
+							ctlDetail.Save(tr, newInvoiceId);
+							WellaRia.Invoices.Calc(tr, newInvoiceId);
 						}
 					} else {
 						if (ctlDetail.InvoiceID.IsNull) {
@@ -174,10 +174,12 @@ namespace ObteMex {
 			// save clears it.
 			btnSave.Enabled= false;
 			// After a series is saved, the form shows the first invoice of the series with its
-			// date, and the due control is toggled.
+			// date and its own lines and credits, read again as the grid rows took the keys of
+			// the last invoice's rows, and the due control is toggled.
 			if (firstDate < DateTime.MaxValue) {
 				ctlInvoiceDue1.Due= firstDate;
 				ctlInvoiceDue1.Toggle();
+				ctlDetail.Requery(invoiceId);
 			}
 			this.Text= "Invoice " + invoiceId.ToString();
 			// From here on the form holds an existing invoice, so a later save takes the update

@@ -336,6 +336,48 @@ namespace InstantHR.Tests
             }
         }
 
+        // Receivables > Create Invoice, recurring: each invoice of the series gets the line and the credit, and a line
+        // changed after the save changes the first invoice, the one the window then shows.
+        [Fact]
+        public void EachInvoiceOfARecurringSeriesGetsTheLinesAndCredits()
+        {
+            Global global = TestDatabase.NewGlobal();
+            using (SqlConnection connection = TestDatabase.Open())
+            using (Form main = new Form { IsMdiContainer = true })
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                int employeeID = Employees.Insert(connection, "", "Rae", "", TestDatabase.Unique("Series"), "", "");
+                main.Show();
+                ObteMex.frmInvoice.ShowForInsert(main, global, new NullableInt(employeeID));
+                ObteMex.frmInvoice invoice = main.MdiChildren.OfType<ObteMex.frmInvoice>().Single();
+                ObteMex.ctlInvoiceDetail lines = TestDatabase.Find<ObteMex.ctlInvoiceDetail>(invoice);
+                lines.Table.Rows.Add(null, "Premium", 50m, 0);
+                TestDatabase.Find<ObteMex.ctlInvoiceCredit>(invoice).Table.Rows.Add(null, 10m, DateTime.Today, "");
+                // Every weekday from Monday 4 to Wednesday 6 January 2027: three invoices.
+                timer.Tick += delegate
+                {
+                    foreach (PrisaTia.frmRecurring dialog in Application.OpenForms.OfType<PrisaTia.frmRecurring>().ToArray())
+                    {
+                        dialog.Start = new DateTime(2027, 1, 4);
+                        dialog.Stop = new DateTime(2027, 1, 6);
+                        Click(dialog, "&OK");
+                    }
+                };
+                timer.Start();
+                TestDatabase.Find<ObteMex.ctlInvoiceDue>(invoice).Toggle();
+                timer.Stop();
+                Click(invoice, "&Apply");
+                lines.Table.Rows[0]["Split Amount"] = 60m;
+                Click(invoice, "&Apply");
+                invoice.Close();
+                InvoiceSelect[] series = InvoiceFilter.InvoicesForEmployee(employeeID).List(connection).OrderBy(i => i.Due).ToArray();
+                foreach (InvoiceSelect saved in series)
+                    Invoices.Delete(connection, saved.InvoiceID);
+                Employees.Delete(connection, employeeID);
+                Assert.Equal(new[] { 50m, 40m, 40m }, series.Select(i => i.Balance));
+            }
+        }
+
         // Receivables > Record Payment...: a payment applied to an invoice brings its balance down.
         [Fact]
         public void APaymentAppliedToAnInvoiceBringsItsBalanceDown()
