@@ -165,8 +165,8 @@ namespace ObteMex
 				Table.Rows.Add( GetColumnValuesFromObject(item) );
 			Bind();
 
-			// Cleared after the fill; the added rows are still in the Added state, so a Save
-			// before AcceptChanges would insert them again.
+			// Cleared after the fill; Bind has accepted the loaded rows, so they stand unchanged
+			// and a Save writes only the rows edited after this.
 			Dirty = false;
 
 			InvoiceID.ID = invoiceID;
