@@ -122,13 +122,11 @@ namespace InstantHR
 
 
 		/// <summary>
-		/// Only narrows visibility. An item already hidden is left alone, so its final state is the
-		/// AND of the earlier checks and version &gt;= required.
+		/// Shows the item on a server of at least the required version and hides it on an older one.
 		/// </summary>
 		private void InsureSupport(MenuItem menu, int version, int required)
 		{
-			if (menu.Visible == true)
-				menu.Visible = (version >= required);
+			menu.Visible = (version >= required);
 		}
 
 
@@ -310,13 +308,13 @@ namespace InstantHR
 
 			AdjustFeature(menus, m_oGlobal.Features, FeatureEnum.Expense);
 
-			// These checks only ever hide an item and never show one, so they must run after the
-			// feature checks above. An item a feature has hidden stays hidden here, and one that
-			// is still visible is hidden when the server is older. For example,
-			// mnuReportReceivables with Receivables licensed but serverVersion 110 ends hidden,
-			// because 110 < 111.
+			// These items take their visibility from the server version. The two a feature also
+			// sets are only narrowed, after the feature checks above: an item a feature has hidden
+			// stays hidden, and one that is still visible is hidden when the server is older. For
+			// example, mnuReportReceivables with Receivables licensed but serverVersion 110 ends
+			// hidden, because 110 < 111.
 			InsureSupport(mnuModifiedReportsAddReview, serverVersion, 183);
-			InsureSupport(mnuReportReceivables, serverVersion, 111);
+			mnuReportReceivables.Visible &= (serverVersion >= 111);
 			InsureSupport(mnuReportsBenefitsEnrollment, serverVersion, 111);
 			InsureSupport(mnuCustomReports, serverVersion, 111);
 			InsureSupport(mnuCOBRAQEs, serverVersion, 56);
@@ -329,7 +327,7 @@ namespace InstantHR
 			InsureSupport(mnuReportsEmploymentEC, serverVersion, 75);
 			// mnuReportsExpense was just set by the Expense feature. It stays visible only if that
 			// feature is licensed and the server is version 75 or higher.
-			InsureSupport(mnuReportsExpense, serverVersion, 75);
+			mnuReportsExpense.Visible &= (serverVersion >= 75);
 			InsureSupport(mnuCompanyChoicesFLSA, serverVersion, 67);
 			InsureSupport(mnuReportCurrentComp2, serverVersion, 91);
 			InsureSupport(mnuReportsEmploymentEEODetail, serverVersion, 91);

@@ -219,6 +219,46 @@ namespace InstantHR.Tests
             Assert.True(faults.Count == 0, string.Join("\n", faults));
         }
 
+        // Help > About > Log On... to a newer server shows again what the older server's version hid.
+        [Fact]
+        public void LoggingOnAgainFromAboutShowsWhatAnOlderServerHid()
+        {
+            StartExitJobs.LogonSettings();
+            frmMain main = OpenMain();
+            try
+            {
+                // The menus as Init leaves them on a server of version 50, older than COBRA Qualifying Events' 56.
+                typeof(frmMain).GetMethod("AdjustFeatures", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { 50, 0, true });
+                MenuItem cobra = Item(main.Menu, "Benefits > COBRA Qualifying Events...");
+                Assert.False(cobra.Visible);
+                using (Timer timer = new Timer { Interval = 250 })
+                {
+                    timer.Tick += delegate
+                    {
+                        Form logon = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is frmLogon && f.Visible);
+                        Form about = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is frmAbout && f.Visible);
+                        if (logon != null)
+                        {
+                            logon.Controls.OfType<TextBox>().Single(t => t.PasswordChar == '*').Text = "ihr";
+                            logon.BeginInvoke((MethodInvoker)((Button)logon.AcceptButton).PerformClick);
+                        }
+                        else if (about != null)
+                            about.BeginInvoke((MethodInvoker)about.Controls.OfType<Button>().Single(b => b.Text == "&Log On...").PerformClick);
+                    };
+                    timer.Start();
+                    Item(main.Menu, "Help > About...").PerformClick();
+                    timer.Stop();
+                }
+                Assert.True(cobra.Visible, "COBRA Qualifying Events stays hidden after logging on to a version 234 server");
+            }
+            finally
+            {
+                main.Close();
+                main.Dispose();
+                TestDatabase.Pump(0.3);
+            }
+        }
+
         [Fact]
         public void FiltersWindowOpens()
         {
