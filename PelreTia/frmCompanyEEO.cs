@@ -543,13 +543,13 @@ namespace PelreTia
 				foreach (DataColumn dc in m_EmployeeCount.Columns)
 				{
 					string column = dc.ColumnName;
-					if (column != "T")
+					if (column != "T" && column != "RowID")
 					{
 						bool isMale = column.EndsWith("M");
 						// Column names are "<id>.M" or "<id>.F", so dropping the last two
 						// characters leaves the id: "3.F" gives 3, female. Any other column
-						// besides "T" makes int.Parse throw, and each cell must hold a boxed int
-						// for the cast below.
+						// besides "T" and the pivot's "RowID" makes int.Parse throw, and each
+						// cell must hold a boxed int for the cast below.
 						int eeoID = int.Parse(column.Substring(0, column.Length - 2));
 						Locations.UpdateLocationRaceEEO(openConnection, locationID.ID, eeoID, isMale, (int)tableInfo[dc]);
 					}
