@@ -531,8 +531,9 @@ namespace PelreTia
 			m_CompanyParentCityCounty = StringUtilities.LeftAlignText(parent.City, 15) + "     " + StringUtilities.LeftAlignText(parent.County, 15);
 			m_CompanyParentStateZip = StringUtilities.LeftAlignText(parent.State + "  " + parent.Zip, 9);
 
-			// Save the result in the EEORace column if "Save Result at end of report" is checked
-			if (this.chkSaveResult.Checked && !locationID.IsNull)
+			// Save the result in the EEORace column if "Save Result at end of report" is checked; a
+			// single-establishment company's company-wide result goes under its headquarters
+			if (this.chkSaveResult.Checked && (!locationID.IsNull || m_LocationsGreaterThan50.Rows.Count <= 1))
 			{
 				// With the twelve rows WriteRows prints, Count - 2 is row 10, the TOTAL line, not
 				// the PREVIOUS REPORTED TOTAL line after it. A table with fewer than two rows
@@ -551,7 +552,7 @@ namespace PelreTia
 						// besides "T" and the pivot's "RowID" makes int.Parse throw, and each
 						// cell must hold a boxed int for the cast below.
 						int eeoID = int.Parse(column.Substring(0, column.Length - 2));
-						Locations.UpdateLocationRaceEEO(openConnection, locationID.ID, eeoID, isMale, (int)tableInfo[dc]);
+						Locations.UpdateLocationRaceEEO(openConnection, locationID.IsNull ? m_oGlobal.CompanySettings.HeadquartersID : locationID.ID, eeoID, isMale, (int)tableInfo[dc]);
 					}
 				} // foreach
 			} // If checked Save Result at end of report

@@ -75,6 +75,67 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > EEO-1 of a single-establishment company with "Save result for next year's EEO-1 Report" ticked:
+        // the totals are saved under the headquarters, where next year's report reads them.
+        [Fact]
+        public void ASingleEstablishmentEeoReportSavesItsTotalsForNextYear()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "ihr-eeo-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            Global global = TestDatabase.NewGlobal();
+            int employeeID, year = DateTime.Today.Year, saved = -1;
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                employeeID = Employees.Insert(connection, "", "Eeo", "", TestDatabase.Unique("Officer"), "", "");
+                Locations.UpdateLocationRaceEEO(connection, global.CompanySettings.HeadquartersID, 0, true, -1);
+            }
+            string thrown = null;
+            try
+            {
+                using (PelreTia.frmCompanyEEO form = new PelreTia.frmCompanyEEO())
+                using (Timer timer = new Timer { Interval = 250 })
+                {
+                    timer.Tick += delegate
+                    {
+                        if (!form.Visible)
+                            return;
+                        timer.Stop();
+                        foreach (string picker in new[] { "ctlCertifyingOfficial", "ctlContactPerson" })
+                            ((SelriVel.ctlSelectPerson)form.Controls.Find(picker, true).Single()).SelectedInt = employeeID;
+                        TestDatabase.Find<PrisaTia.ctlAxPeriod>(form).Start = new NullableDate(new DateTime(year, 7, 1));
+                        TestDatabase.Find<PrisaTia.ctlAxPeriod>(form).Stop = new NullableDate(new DateTime(year, 9, 30));
+                        TestDatabase.Find<PrisaTia.ctlBrowseFileDialog>(form).Path = root;
+                        ((CheckBox)form.Controls.Find("chkSaveResult", true).Single()).Checked = true;
+                        form.BeginInvoke((MethodInvoker)delegate
+                        {
+                            // Mono opens no .txt through a shell association; by then the report and its totals are saved.
+                            try { Button(form, "Report...").PerformClick(); }
+                            catch (Exception e) { thrown = e is System.ComponentModel.Win32Exception ? null : e.ToString(); }
+                            form.Close();
+                        });
+                    };
+                    timer.Start();
+                    form.ShowDialog(null, global);
+                }
+                Assert.True(thrown == null, thrown);
+                using (SqlConnection connection = TestDatabase.Open())
+                {
+                    DataTable counts = Employees.ListEmployeeCountEEO(connection, new DateTime(year, 7, 1), new DateTime(year, 9, 30), NullableInt.Null);
+                    using (IDataReader reader = Locations.ListLocationRaceEEOAsReader(connection, global.CompanySettings.HeadquartersID))
+                        while (reader.Read())
+                            if (Convert.ToInt32(reader["RaceID"]) == 0 && Convert.ToBoolean(reader["Male"]))
+                                saved = Convert.ToInt32(reader["Previous Count"]);
+                    Assert.Equal((int)counts.Rows[counts.Rows.Count - 2]["0.M"], saved);
+                }
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+                using (SqlConnection connection = TestDatabase.Open())
+                    Employees.Delete(connection, employeeID);
+            }
+        }
+
         [Fact]
         public void DeleteInTheDepartmentsWindowAsksAndRemovesTheDepartment()
         {
