@@ -79,9 +79,9 @@ namespace ZenlaBex
 				else
 				{
 					ctlPeriod.FillOptionsForLeave(m_oGlobal, PeriodOptionEnum.ThisYear);
-					// Filling the options first and then setting the period keeps the ThisYear
-					// list loaded behind the custom dates.
-					ctlPeriod.SetPeriod(spc.Start, spc.Stop);
+					// The ThisYear list stays loaded behind the custom dates, which go to the
+					// range control.
+					ctlRange.SetPeriod(spc.Start, spc.Stop);
 
 					SelectedRadio = PeriodRadioEnum.CustomPeriod;
 				}
@@ -182,8 +182,8 @@ namespace ZenlaBex
 
 				else
 				{
-					// CustomPeriod and any other value check the standard-period radio.
-					radioDatePeriod.Checked = true;
+					// CustomPeriod and any other value check the custom range radio.
+					radioDateRange.Checked = true;
 				}
 			}
 		}

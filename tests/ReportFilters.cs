@@ -132,6 +132,25 @@ namespace InstantHR.Tests
             }
         }
 
+        // Reports > Timecards > Timecard Summary for Payroll..., reopened after a preview "between" two dates: the same dates.
+        [Fact]
+        public void TheTimecardSummaryForPayrollReopensWithItsDatesBetween()
+        {
+            using (Form main = new Form { IsMdiContainer = true })
+            {
+                Global global = TestDatabase.NewGlobal();
+                global.UserSettings.TimecardSummaryFilterPeriod = new SelectedPeriodCustom(DateTime.Today.AddDays(-16), DateTime.Today.AddDays(-12));
+                DateTime start = DateTime.MinValue, stop = DateTime.MinValue;
+                using (ZenlaBex.frmFilterAdvancedTCSummary2 form = new ZenlaBex.frmFilterAdvancedTCSummary2())
+                {
+                    form.Shown += delegate { TestDatabase.Find<ZenlaBex.ctlFilterList>(form).GetPeriod(out start, out stop); form.Close(); };
+                    form.ShowDialog(main, global);
+                }
+                Assert.Equal(DateTime.Today.AddDays(-16), start);
+                Assert.Equal(DateTime.Today.AddDays(-12), stop);
+            }
+        }
+
         // Reports > Timecards > Timecard Summary Report..., "Group by day for one payroll" picked on the period's last day:
         // a column a day from the period's first, and a person's time on that first day in the row's total.
         [Fact]
