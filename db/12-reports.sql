@@ -382,6 +382,10 @@ BEGIN
     SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'This field cannot be filtered on.', MYSQL_ERRNO = 50000;
   END IF;
   SET @filter_value = p_value, @filter_limit = p_limit, @filter_field_id = p_field_id, @filter_batch_id = p_batch_id;
+  -- An integer or decimal custom field keeps its value as text: a number to compare with makes the test numeric.
+  IF p_kind = 'C' AND (SELECT TypeID FROM CustomField WHERE FieldID = p_field_id) IN (1, 2) THEN
+    SET @filter_value = p_value + 0, @filter_limit = p_limit + 0;
+  END IF;
   IF p_operation = 4096 THEN
     SET v_match = CONCAT('SELECT p.PersonID FROM Person p WHERE p.PersonID NOT IN (SELECT s.PersonID FROM (', v_source,
       ') s WHERE s.PersonID IS NOT NULL AND s.Value <=> @filter_value)');

@@ -416,6 +416,9 @@ SELECT 'P', FieldID, CONCAT('SELECT PersonID, `', CASE WHEN `Update Column` LIKE
          WHEN `Update Column` = 'Active' THEN 'Active Employee' WHEN `Update Column` = 'Male' THEN 'Male' ELSE `Column Name` END,
        '` AS Value FROM vwPersonAll')
   FROM PeopleField WHERE Reportable OR `Update Column` IS NOT NULL;
+-- A custom field (kind C, any field id) tests the value each person holds for it.
+INSERT IGNORE INTO FilterField (Kind, FieldID, Source) VALUES
+  ('C', 0, 'SELECT PersonID, Value FROM PersonCustomField WHERE FieldID = @filter_field_id');
 
 DELIMITER $$
 

@@ -53,6 +53,42 @@ namespace InstantHR.Tests
             }
         }
 
+        // A filter on a custom field keeps the people whose value matches: a decimal field by number, a text field by text.
+        [Fact]
+        public void AFilterOnACustomFieldKeepsThePeopleWhoseValueMatches()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int rateID = CustomFields.Insert(connection, new CustomField { Field = TestDatabase.Unique("Rate"), RoleMask = PersonRoleEnum.Employee, TypeID = CustomFieldType.Decimal });
+                int shirtID = CustomFields.Insert(connection, new CustomField { Field = TestDatabase.Unique("Shirt"), RoleMask = PersonRoleEnum.Employee, TypeID = CustomFieldType.Text });
+                int high = Employees.Insert(connection, "", "Ann", "", TestDatabase.Unique("High"), "", "");
+                int low = Employees.Insert(connection, "", "Bob", "", TestDatabase.Unique("Low"), "", "");
+                try
+                {
+                    new PersonCustomField { PersonID = high, FieldID = rateID, Value = 12.5m }.Update(connection);
+                    new PersonCustomField { PersonID = low, FieldID = rateID, Value = 3m }.Update(connection);
+                    new PersonCustomField { PersonID = high, FieldID = shirtID, Value = "Blue" }.Update(connection);
+                    new PersonCustomField { PersonID = low, FieldID = shirtID, Value = "Red" }.Update(connection);
+                    foreach (FilterCriterionCustom criterion in new[] {
+                        new FilterCriterionCustom { FieldID = rateID, Operation = FilterCriterionOperationEnum.GreaterThan, Value = 10m, And = true },
+                        new FilterCriterionCustom { FieldID = shirtID, Operation = FilterCriterionOperationEnum.Is, Value = "Blue", And = true } })
+                    {
+                        FilterCriteriaEmployees filter = new FilterCriteriaEmployees { Employees = new[] { high, low }, Items = new FilterCriterion[] { criterion } };
+                        int batchID = filter.Batch(connection);
+                        Assert.Equal(new[] { high }, Batches.ListAsIntInt(connection, batchID, false).Select(i => i.X).ToArray());
+                        Batches.Delete(connection, batchID);
+                    }
+                }
+                finally
+                {
+                    Employees.Delete(connection, high);
+                    Employees.Delete(connection, low);
+                    CustomFields.Delete(connection, rateID);
+                    CustomFields.Delete(connection, shirtID);
+                }
+            }
+        }
+
         [Fact]
         public void ExportsRunTheirOwnSqlOverABatchAndAMistakeInTheSqlFails()
         {
