@@ -845,7 +845,8 @@ END$$
 -- Leave is projected day by day from @start_day over workdays (not weekends or the employee's
 -- holidays): each day takes @seconds_per_day from the batch's types (TempX, in order) while they
 -- have a balance (leave earned on a day counts from that day on, as in fnLeaveBalance), the rest
--- from the default type; it stops at @max_day, @max_used_seconds, a year, or, when all available
+-- from the default type (the batch's advanced types are not taken but go in each day's Advanced Type
+-- Mask); it stops at @max_day, @max_used_seconds, a year, or, when all available
 -- leave is to be used, once the balances run out (a block to a @max_day within the year skips the days they don't cover).
 CREATE OR REPLACE PROCEDURE spLeaveProjectIntoFuture2(IN p_employee_id INT, IN p_type_batch_id INT, IN p_start_day INT, IN p_seconds_per_day INT,
   IN p_default_type_id INT, IN p_all_available BOOL, IN p_max_day INT, IN p_max_used_seconds INT, OUT p_authorized BOOL)
@@ -855,11 +856,12 @@ BEGIN
   DECLARE v_used INT DEFAULT 0;
   DECLARE v_left, v_take, v_type, v_balance INT;
   DECLARE v_plan INT DEFAULT COALESCE((SELECT HolidayPlanID FROM Employee WHERE EmployeeID = p_employee_id), 1);
+  DECLARE v_advanced INT DEFAULT (SELECT BIT_OR(t.TypeID) FROM TempX x JOIN LeaveType t ON t.TypeID = x.X WHERE x.BatchID = p_type_batch_id AND (t.Flags & 2) <> 0);
   SET p_authorized = fnLeaveReadable(p_employee_id);
   CREATE OR REPLACE TEMPORARY TABLE tmpProjected (Day DATETIME, TypeID INT, Seconds INT);
   CREATE OR REPLACE TEMPORARY TABLE tmpProjectedBalance (TypeID INT PRIMARY KEY, Seconds INT, `Order` INT);
   INSERT INTO tmpProjectedBalance SELECT t.TypeID, fnLeaveBalance(p_employee_id, t.TypeID, v_day - INTERVAL 1 DAY) - fnLeaveUsed(p_employee_id, t.TypeID, v_day, NULL, 10), t.`Order`
-    FROM TempX x JOIN LeaveType t ON t.TypeID = x.X WHERE x.BatchID = p_type_batch_id;
+    FROM TempX x JOIN LeaveType t ON t.TypeID = x.X WHERE x.BatchID = p_type_batch_id AND (t.Flags & 2) = 0;
   days: WHILE v_day <= v_stop AND v_used < COALESCE(p_max_used_seconds, 2147483647) DO
     UPDATE tmpProjectedBalance SET Seconds = Seconds + fnLeaveEarned(p_employee_id, TypeID, v_day, v_day);
     IF DAYOFWEEK(v_day) NOT IN (1, 7) AND NOT EXISTS (SELECT * FROM Holiday h WHERE h.PlanID = v_plan AND h.Month = MONTH(v_day)
@@ -883,7 +885,7 @@ BEGIN
     END IF;
     SET v_day = v_day + INTERVAL 1 DAY;
   END WHILE;
-  SELECT fnDateToDay(Day) AS `Day past 1900`, Seconds, TypeID, fnInt(0) AS `Advanced Type Mask`, CAST(NULL AS DATETIME) AS PPE FROM tmpProjected ORDER BY Day;
+  SELECT fnDateToDay(Day) AS `Day past 1900`, Seconds, TypeID, fnInt(v_advanced) AS `Advanced Type Mask`, CAST(NULL AS DATETIME) AS PPE FROM tmpProjected ORDER BY Day;
   DROP TEMPORARY TABLE tmpProjected;
   DROP TEMPORARY TABLE tmpProjectedBalance;
 END$$

@@ -203,6 +203,36 @@ namespace InstantHR.Tests
             }
         }
 
+        // Add Leave with an advanced (concurrent) type ticked: the block's type batch holds it beside the
+        // primary type; each day is taken from the primary type and carries the advanced type in its mask.
+        [Fact]
+        public void BlockOutLeaveWithAnAdvancedTypeTakesThePrimaryTypeAndMarksTheAdvancedOne()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                LeaveType sick = new LeaveType { Type = TestDatabase.Unique("Sick"), Abbreviation = "S", Flags = LeaveTypeFlagEnum.Paid | LeaveTypeFlagEnum.Advanced };
+                int sickID = sick.Insert(connection);
+                int vacationID = AddType(connection, "Vacation", "V");
+                int employeeID = AddEmployee(connection, "Dora");
+                DateTime monday = new DateTime(2026, 12, 14);
+                int creditID = new EmployeeLeaveEarned { EmployeeID = employeeID, TypeID = sickID, CreditSeconds = 8 * 3600, Effective = monday }.Insert(connection, false);
+                try
+                {
+                    bool authorized;
+                    UsedLeaveItem[] items = UsedLeaveItems.ProjectLeaveMaxDate(connection, employeeID, Batches.Prepare(connection, new[] { vacationID, sickID }),
+                        monday, 8 * 3600, vacationID, false, monday, out authorized);
+                    Assert.Equal(new[] { new[] { vacationID, 8 * 3600, sickID } }, items.Select(i => new[] { i.TypeID, i.Seconds, i.AdvancedTypeMask }).ToArray());
+                }
+                finally
+                {
+                    EmployeeLeaves.DeleteLeaveEarned(connection, false, creditID);
+                    Employees.Delete(connection, employeeID);
+                    LeaveTypes.Delete(connection, vacationID, NullableInt.Null);
+                    LeaveTypes.Delete(connection, sickID, NullableInt.Null);
+                }
+            }
+        }
+
         [Fact]
         public void APlanIsSetForABatchWhichAccruesAndThePlanCannotThenBeDeleted()
         {
