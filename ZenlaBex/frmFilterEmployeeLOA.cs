@@ -28,7 +28,8 @@ namespace ZenlaBex
             base.ShowDialog(owner, global, employeeID);
         }
         /// <summary>
-        /// Reloads the leave list each time the user commits a different employee.
+        /// Reloads the leave list each time the user commits a different employee, and once the
+        /// people list first loads, which may pick an employee itself.
         /// </summary>
         private void ctlEmployeeID_SelectionChangeCommitted(object sender, System.EventArgs e)
         {
@@ -100,6 +101,7 @@ namespace ZenlaBex
             // 
             this.ctlEmployeeID.Visible = true;
             this.ctlEmployeeID.SelectionChangeCommitted += new System.EventHandler(this.ctlEmployeeID_SelectionChangeCommitted);
+            this.ctlEmployeeID.RequeriedFirstTime += new System.EventHandler(this.ctlEmployeeID_SelectionChangeCommitted);
             // 
             // label3
             // 

@@ -234,5 +234,46 @@ namespace InstantHR.Tests
             Assert.Equal(new DateTime(2024, 1, 31), filter.FirstAuthorizedStop);
             Assert.Equal(new DateTime(2024, 3, 1), filter.AuthorizedStart);
         }
+
+        // Reports > Leave Lists and Calendars > Single Leave of Absence..., opened with no employee chosen in the main window:
+        // the dialog picks the first employee itself, and lists that employee's approved leave.
+        [Fact]
+        public void TheSingleLeaveOfAbsenceListsTheLeaveOfTheEmployeeItPicksItself()
+        {
+            using (SqlConnection connection = TestDatabase.Open())
+            {
+                int typeID = new LeaveType { Type = TestDatabase.Unique("Vacation"), Abbreviation = "V", Flags = LeaveTypeFlagEnum.Paid }.Insert(connection);
+                int employee = Employees.Insert(connection, "", "Ann", "", TestDatabase.Unique("0Absent"), "", "");
+                SqlTransaction transaction = connection.BeginTransaction();
+                int leaveID = new UsedLeave { DepartingEmployeeID = employee, Status = LOAStatusEnum.Approved, Requested = DateTime.Today,
+                    Authorized = new NullableDate(DateTime.Today) }.Insert(transaction);
+                new UsedLeaveItem { Date = DateTime.Today, Seconds = 8 * 3600, TypeID = typeID }.Insert(transaction, leaveID);
+                transaction.Commit();
+                try
+                {
+                    NullableInt picked = NullableInt.Null;
+                    int listed = -1;
+                    using (ZenlaBex.frmFilterEmployeeLOA form = new ZenlaBex.frmFilterEmployeeLOA())
+                    {
+                        form.Shown += delegate
+                        {
+                            TestDatabase.Pump(2);
+                            picked = form.EmployeeID;
+                            listed = TestDatabase.Find<ListView>(form).Items.Count;
+                            form.DialogResult = DialogResult.Cancel;
+                        };
+                        form.ShowDialog(null, TestDatabase.NewGlobal(), NullableInt.Null);
+                    }
+                    Assert.Equal(employee, picked.ID);
+                    Assert.Equal(1, listed);
+                }
+                finally
+                {
+                    UsedLeaves.Delete(connection, leaveID);
+                    Employees.Delete(connection, employee);
+                    LeaveTypes.Delete(connection, typeID, NullableInt.Null);
+                }
+            }
+        }
     }
 }
