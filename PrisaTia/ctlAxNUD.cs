@@ -9,12 +9,12 @@ namespace PrisaTia
 	/// <summary>
 	/// A number box. With ShowCheckBox an unchecked box means no value; with FreeForm a blank box
 	/// means no value, otherwise a blank box reads as zero kept in range. A typed value is kept
-	/// within Minimum and Maximum and rounded to DecimalPlaces.
+	/// within Minimum and Maximum and rounded to DecimalPlaces; a FreeForm box shows only the places it has.
 	/// </summary>
 	public class ctlAxNUD : System.Windows.Forms.UserControl
 	{
 		private System.Windows.Forms.CheckBox chkValue;
-		private System.Windows.Forms.NumericUpDown nudValue;
+		private NumberBox nudValue;
 		private bool m_fShowCheckBox = false;
 		private bool m_fFreeForm = false;
 		// The box was cleared: the number box itself always shows some number.
@@ -44,7 +44,7 @@ namespace PrisaTia
 				// otherwise parse over the number set here (a grid moved by the Up key loads the row above).
 				decimal typed = nudValue.Value;
 				nudValue.Value = Limit(isNull ? 0 : value.Decimal);
-				nudValue.Text = isNull && (m_fFreeForm || m_fShowCheckBox) ? "" : nudValue.Value.ToString("F" + nudValue.DecimalPlaces);
+				nudValue.Text = isNull && (m_fFreeForm || m_fShowCheckBox) ? "" : nudValue.Shown();
 				m_fBlank = isNull && !m_fShowCheckBox;
 				// The number shown is selected, so typing replaces it (as a text cell's does), not "8" before "1.00".
 				nudValue.Select(0, nudValue.Text.Length);
@@ -137,7 +137,7 @@ namespace PrisaTia
 		public bool FreeForm
 		{
 			get { return m_fFreeForm; }
-			set { m_fFreeForm = value; }
+			set { m_fFreeForm = nudValue.FreeForm = value; }
 		}
 
 		public bool TabEnable
@@ -215,11 +215,32 @@ namespace PrisaTia
 			}
 		}
 
+		/// <summary>The number box; a FreeForm one shows its number without padding it to DecimalPlaces.</summary>
+		private class NumberBox : NumericUpDown
+		{
+			public bool FreeForm;
+
+			public string Shown()
+			{
+				return Value.ToString(FreeForm ? "0." + new string('#', DecimalPlaces) : "F" + DecimalPlaces);
+			}
+
+			protected override void UpdateEditText()
+			{
+				base.UpdateEditText();
+				if (FreeForm)
+				{
+					ChangingText = true;
+					Text = Shown();
+				}
+			}
+		}
+
 		#region Component Designer generated code
 		private void InitializeComponent()
 		{
 			this.chkValue = new System.Windows.Forms.CheckBox();
-			this.nudValue = new System.Windows.Forms.NumericUpDown();
+			this.nudValue = new NumberBox();
 			((System.ComponentModel.ISupportInitialize)(this.nudValue)).BeginInit();
 			this.SuspendLayout();
 			// 

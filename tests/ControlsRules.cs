@@ -149,6 +149,18 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void AFreeFormNumberBoxShowsOnlyThePlacesItsNumberHas()
+        {
+            // As a floating-places custom field's box: up to 10 places, 12.5 stays 12.5, not 12.5000000000.
+            ctlAxNUD nud = Hosted(new ctlAxNUD());
+            nud.DecimalPlaces = 10;
+            nud.FreeForm = true;
+            nud.Value = new NullableDecimal(12.5m);
+            Assert.Equal("12.5", TestDatabase.Find<NumericUpDown>(nud).Text);
+            Assert.Equal("12.5", nud.Value.Decimal.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
         public void NumberRangeStaysInOrder()
         {
             ctlAxNUDRange range = Hosted(new ctlAxNUDRange());
