@@ -19,6 +19,8 @@ namespace PrisaTia
 		private bool m_fFreeForm = false;
 		// The box was cleared: the number box itself always shows some number.
 		private bool m_fBlank = false;
+		// The program sets the value or its places: no TextChanged, as the date picker raises no ValueChanged then.
+		private bool m_fSetting = false;
 
 		public ctlAxNUD()
 		{
@@ -39,6 +41,7 @@ namespace PrisaTia
 			set
 			{
 				bool isNull = value == null || value.IsNull;
+				m_fSetting = true;
 				chkValue.Checked = !isNull;
 				// Reading the box's Value takes a number typed and not yet taken, which Mono's box would
 				// otherwise parse over the number set here (a grid moved by the Up key loads the row above).
@@ -46,6 +49,7 @@ namespace PrisaTia
 				nudValue.Value = Limit(isNull ? 0 : value.Decimal);
 				nudValue.Text = isNull && (m_fFreeForm || m_fShowCheckBox) ? "" : nudValue.Shown();
 				m_fBlank = isNull && !m_fShowCheckBox;
+				m_fSetting = false;
 				// The number shown is selected, so typing replaces it (as a text cell's does), not "8" before "1.00".
 				nudValue.Select(0, nudValue.Text.Length);
 			}
@@ -96,7 +100,7 @@ namespace PrisaTia
 		public int DecimalPlaces
 		{
 			get { return nudValue.DecimalPlaces; }
-			set { nudValue.DecimalPlaces = value; }
+			set { m_fSetting = true; nudValue.DecimalPlaces = value; m_fSetting = false; }
 		}
 
 		public decimal Minimum
@@ -193,13 +197,13 @@ namespace PrisaTia
 		private void chkValue_CheckedChanged(object sender, EventArgs e)
 		{
 			nudValue.Enabled = chkValue.Checked;
-			OnTextChanged(e);
+			if (!m_fSetting) OnTextChanged(e);
 		}
 
 		private void nudValue_TextChanged(object sender, EventArgs e)
 		{
 			m_fBlank = nudValue.Text.Trim().Length == 0;
-			OnTextChanged(e);
+			if (!m_fSetting) OnTextChanged(e);
 		}
 
 		private void nudValue_Leave(object sender, EventArgs e)

@@ -161,6 +161,19 @@ namespace InstantHR.Tests
         }
 
         [Fact]
+        public void ANumberCustomFieldIsMarkedChangedByAnEditAndNotByItsLoad()
+        {
+            // The person window saves a custom field only once an edit has raised DirtyRaised.
+            ApexCustomFieldCtls.ctlCustomField field = Hosted(new ApexCustomFieldCtls.ctlCustomField());
+            field.Init(null, ReadWriteEnum.Read | ReadWriteEnum.Write);
+            field.Requery(new WellaRia.PersonCustomFieldSelect { Field = "Rate", TypeID = WellaRia.CustomFieldType.Decimal }, new NullableDecimal(12.5m));
+            int raised = 0;
+            field.DirtyRaised += delegate { raised++; };
+            TestDatabase.Find<NumericUpDown>(field).Text = "13";
+            Assert.Equal(1, raised);
+        }
+
+        [Fact]
         public void NumberRangeStaysInOrder()
         {
             ctlAxNUDRange range = Hosted(new ctlAxNUDRange());
