@@ -154,7 +154,7 @@ namespace InstantHR.Tests
                 {
                     form.Shown += delegate
                     {
-                        TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(42m);
+                        TestDatabase.Find<NumericUpDown>(TestDatabase.Find<PrisaTia.ctlAxNUD>(form)).Text = "42";
                         Click(form, "&Save");
                     };
                     form.ShowDialogForInsert(null, global, new NullableInt(employeeID), new NullableInt(1));
@@ -179,7 +179,7 @@ namespace InstantHR.Tests
                 {
                     form.Shown += delegate
                     {
-                        TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(42m);
+                        TestDatabase.Find<NumericUpDown>(TestDatabase.Find<PrisaTia.ctlAxNUD>(form)).Text = "42";
                         ComboBox type = (ComboBox)form.Controls.Find("cboType", true).Single();
                         type.SelectedIndex = 1;
                         commit.Invoke(type, new object[] { EventArgs.Empty });
@@ -393,7 +393,7 @@ namespace InstantHR.Tests
                 ObteMex.frmPayment form = new ObteMex.frmPayment();
                 form.ShowForInsert(main, global, new NullableInt(employeeID));
                 TestDatabase.Find<SelriVel.ctlSelectPaymentType>(form).SelectedIndex = 0;
-                TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(30m);
+                TestDatabase.Find<NumericUpDown>(TestDatabase.Find<PrisaTia.ctlAxNUD>(form)).Text = "30";
                 TestDatabase.Find<NorleFen.ctlPaymentDetail>(form).Table.Rows.Add(null, invoiceID.ToString(), 30m, "");
                 Click(form, "&Save");
                 form.Close();
@@ -428,7 +428,7 @@ namespace InstantHR.Tests
                 NorleFen.ctlPaymentDetail detail = TestDatabase.Find<NorleFen.ctlPaymentDetail>(form);
                 bool offered = TestDatabase.Find<PrisaTia.ComboBox2>(detail).Items.Contains(invoiceID.ToString());
                 TestDatabase.Find<SelriVel.ctlSelectPaymentType>(form).SelectedIndex = 0;
-                TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(30m);
+                TestDatabase.Find<NumericUpDown>(TestDatabase.Find<PrisaTia.ctlAxNUD>(form)).Text = "30";
                 detail.Table.Rows.Add(null, invoiceID.ToString(), 30m, "");
                 Click(form, "&Save");
                 form.Close();

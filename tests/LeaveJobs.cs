@@ -152,7 +152,7 @@ namespace InstantHR.Tests
                             PrisaTia.ctlAxGrid grid = Find<PrisaTia.ctlAxGrid>(Find<UserControl>(form, "ctlRates"), "ctlGrid");
                             DataGridColumnStyle column = grid.ColumnStyles[type];
                             grid.DataGrid.CurrentCell = new DataGridCell(0, grid.ColumnStyles.IndexOf(column));
-                            grid.DataGrid.Controls.Find("ctlAxNUD1", true).Cast<PrisaTia.ctlAxNUD>().Single(c => c.Parent.Visible).Value = new NullableDecimal(10m);
+                            grid.DataGrid.Controls.Find("ctlAxNUD1", true).Cast<PrisaTia.ctlAxNUD>().Single(c => c.Parent.Visible).Controls.OfType<NumericUpDown>().Single().Text = "10";
                             grid.DataGrid.EndEdit(column, 0, false);
                             Find<Button>(form, "btnSave").PerformClick();
                             form.Close();

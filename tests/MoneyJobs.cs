@@ -217,7 +217,7 @@ namespace InstantHR.Tests
                 ObteMex.frmPayment form = new ObteMex.frmPayment();
                 form.ShowForInsert(main, global, new NullableInt(employeeID));
                 TestDatabase.Find<SelriVel.ctlSelectPaymentType>(form).SelectedIndex = 0;
-                TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(75m);
+                TestDatabase.Find<NumericUpDown>(TestDatabase.Find<PrisaTia.ctlAxNUD>(form)).Text = "75";
                 form.Controls.OfType<TextBox>().First().Text = "1001";
                 Click(form, "&Save");
                 form.Close();

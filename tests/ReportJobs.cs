@@ -714,7 +714,7 @@ namespace InstantHR.Tests
                     {
                         System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
                         Controls(form).OfType<RadioButton>().Single(r => r.Text == "Include time for all dates").Checked = true;
-                        TestDatabase.Find<PrisaTia.ctlAxNUD>(form).Value = new NullableDecimal(1.5m);
+                        TestDatabase.Find<NumericUpDown>(TestDatabase.Find<PrisaTia.ctlAxNUD>(form)).Text = "1,5";
                     });
                     Assert.Contains(shown, t => t.Contains(last));
                 }
