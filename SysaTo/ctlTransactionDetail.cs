@@ -184,8 +184,8 @@ namespace SysaTo
 		{
 			PayCheckSelect oItem = new PayCheckSelect();
 			oItem.TransactionID = this.m_oTransactionID.ID;
-			// These casts throw if a new row has no account chosen or holds a non-matching type,
-			// because the columns are typed as object.
+			// The account column refuses nulls, so a line with no account chosen is refused when
+			// Save ends its edit, before this cast; the combo holds only int account IDs.
 			oItem.AccountID = (int)row[1];
 			oItem.Credit = (decimal)row[2];
 			oItem.Debit = (decimal)row[3];

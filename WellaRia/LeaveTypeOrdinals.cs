@@ -24,7 +24,7 @@ namespace WellaRia
 		public void FillObjectFromReader(LeaveType type, IDataReader reader)
 		{
 			type.Type=reader.GetString(m_iTypeOrdinal);
-			type.Paid=reader.GetBoolean(m_iPaidOrdinal);
+			if (reader.GetBoolean(m_iPaidOrdinal)) type.Flags|=LeaveTypeFlagEnum.Paid;
 			type.Accrued=reader.GetBoolean(m_iAccruedOrdinal);
 		}
 	}
